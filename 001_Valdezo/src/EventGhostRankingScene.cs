@@ -1,0 +1,8 @@
+using Valdezo.Scene;
+
+/// <summary>
+/// ゴーストチャレンジ用のランキングシーン
+/// </summary>
+public class EventGhostRankingScene : ValdezoSceneManagerBase
+{
+}

@@ -1,0 +1,13 @@
+using Valdezo.Scene;
+using UnityEngine;
+
+/// <summary>
+/// SetBackgroundId currently does nothing with the id.
+/// </summary>
+public class EventScene : ValdezoSceneManagerBase
+{
+    public void SetBackgroundId(int id)
+    {
+
+    }
+}

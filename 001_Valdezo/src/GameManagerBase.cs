@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// GameManagr基底クラス
+/// </summary>
+public class GameManagerBase : MonoBehaviour
+{
+}

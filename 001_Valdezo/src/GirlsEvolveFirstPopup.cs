@@ -1,0 +1,81 @@
+using System;
+using UnityEngine;
+using Valdezo.Common;
+using Valdezo.Dialog;
+
+/// <summary>
+/// こすると進化の初回ポップアップ
+/// </summary>
+public class GirlsEvolveFirstPopup : BaseDialog
+{
+	[SerializeField]
+	private Animator popupAnimation_;
+	[SerializeField]
+	private UITextureCacher puchiGirlTexture_;
+	[SerializeField]
+	private UITextureCacher messageTexture_;
+	[SerializeField]
+	private UITextureCacher explanationTexture_;
+	
+	/// <summary>
+	/// 決定ボタンのアクション
+	/// </summary>
+	private Action DecidedAction_ = null;
+
+	/// <summary>
+	/// キャンセルボタンのアクション
+	/// </summary>
+	private Action CanceledAction_ = null;
+
+	/// <summary>
+	/// The animator stays inactive until StartPopUpAnimation runs, and all three textures load
+	/// under the same IconType key.
+	/// </summary>
+	public void Initialize(System.Action decidedAction = null, System.Action canceledAction = null)
+	{
+		this.DecidedAction_ = decidedAction;
+		this.CanceledAction_ = canceledAction;
+		popupAnimation_.gameObject.SetActive(false);
+
+		int keyNo = (int)IconType.GirlsEvolveFirst;
+
+		puchiGirlTexture_.LoadTexture(keyNo.ToString());
+		messageTexture_.LoadTexture(keyNo.ToString());
+		explanationTexture_.LoadTexture(keyNo.ToString());
+	}
+
+	public void StartPopUpAnimation() {
+		popupAnimation_.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// ハードバックボタンがタッチされた場合に呼び出されます
+	/// </summary>
+	public override void TouchBackButtonOnHard()
+	{
+		// The hardware back button counts as cancel.
+		OnCancelButton();
+	}
+
+	/// <summary>
+	/// ボタン DecisionButton_ClickDelegateの処理
+	/// 決定ボタン処理
+	/// </summary>
+	public void OnDecisionButton()
+	{
+		MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+
+		// Runs the decided action when the dialog closes.
+		this.CloseDialog(this.DecidedAction_, null);
+	}
+
+	/// <summary>
+	/// ボタン CancelButton_ClickDelegateの処理
+	/// キャンセルボタン処理
+	/// </summary>
+	public void OnCancelButton()
+	{
+		// Runs the cancel action when the dialog closes.
+		this.CloseDialog(this.CanceledAction_, null, true);
+	}
+}

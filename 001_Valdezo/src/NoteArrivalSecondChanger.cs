@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// ノーツ到達時間変更スクリプト
+/// </summary>
+public class NoteArrivalSecondChanger : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Reports that the story identified by StoryId has been seen.
+/// </summary>
+public class RequestStoryNoticestory : RequestUserBase
+{
+    public int StoryId;
+}

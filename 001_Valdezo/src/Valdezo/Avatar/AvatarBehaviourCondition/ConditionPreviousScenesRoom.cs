@@ -1,0 +1,20 @@
+using Valdezo.Scene;
+
+namespace Valdezo.Avatar.AvatarBehaviourCondition {
+	public class ConditionPreviousScenesRoom : ConditionBase<ConditionPreviousScenesRoom>
+	{
+		public ConditionPreviousScenesRoom() {}
+		public override void Initalize ()
+		{
+		}
+		protected override bool Judgment (int conditionOption)
+		{
+			// The option is ignored; the result depends only on the previous scene.
+			return GameManager.Instance_.IsPreviousSceneRoom();
+		}
+		protected override bool  Valid ( int conditionOption  )
+		{
+			return true;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Valdezo.Common
+{
+    /// <summary>
+    /// Marker only; it has no behaviour of its own.
+    /// </summary>
+    public class ReadOnlyAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+using Valdezo.Common;
+using Valdezo.Scene;
+using Valdezo.Scene.Component;
+
+namespace Valdezo.Dialog.Beginner
+{
+    /// <summary>
+    /// 楽曲目標機能追加ポップアップ
+    /// </summary>
+    public class BeginnerMusicTargetPopup : BaseDialog
+    {
+        /// <summary>
+        /// ポップアップID
+        /// </summary>
+        public readonly static int popupId_ = 2;
+
+        [SerializeField] public GameObject contents_ = null;        //! 内容表示するコンテンツ
+        [SerializeField] public UITextureCacher backTextureCacher_ = null;  //! バック画像指定
+        [SerializeField] public UITextureCacher petitTextureCacher_ = null;  //! プチ画像指定
+        [SerializeField] public UITextureCacher balloonTextureCacher_ = null;  //! 吹き出し画像指定
+
+        /// <summary>
+        /// 閉じた際のデリゲート
+        /// </summary>
+        private System.Action closeAction_;
+
+        /// <summary>
+        /// 開く
+        /// </summary>
+        /// <param name="closeAction">閉じた際に実行するデリゲート</param>
+        public void OpenDialog(System.Action closeAction = null)
+        {
+            // A null argument leaves any close action stored by an earlier open in place, so
+            // reopening without one still runs the earlier callback.
+            if (closeAction != null)
+            {
+                this.closeAction_ = closeAction;
+            }
+
+            // Texture loads start before the open animation, while the contents object is only
+            // switched on once the base open completes.
+            this.SetTexture();
+            base.OpenDialog(() =>
+            {
+                this.contents_.SetActive(true);
+            });
+        }
+
+        /// <summary>
+        /// ポップアップを閉じる
+        /// </summary>
+        public void OnCloseButton()
+        {
+            MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
+
+            // The close action runs before CloseDialog starts, so it sees the popup still open.
+            if (this.closeAction_ != null)
+            {
+                this.closeAction_();
+            }
+            CloseDialog();
+        }
+
+        /// <summary>
+        /// Hard端末の戻るボタンを押したときの処理
+        /// </summary>
+        public override void TouchBackButtonOnHard()
+        {
+            OnCloseButton();
+        }
+
+        /// <summary>
+        /// 貼り付けるテクスチャをセットする
+        /// </summary>
+        public void SetTexture()
+        {
+            // All three images share one key, the popup ID as a string, "2".
+            this.backTextureCacher_.LoadTexture(BeginnerMusicTargetPopup.popupId_.ToString());
+            this.petitTextureCacher_.LoadTexture(BeginnerMusicTargetPopup.popupId_.ToString());
+            this.balloonTextureCacher_.LoadTexture(BeginnerMusicTargetPopup.popupId_.ToString());
+        }
+    }
+}

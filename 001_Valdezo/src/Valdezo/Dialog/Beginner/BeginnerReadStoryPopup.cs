@@ -1,0 +1,102 @@
+using System;
+using UnityEngine;
+using Valdezo.Common;
+using Valdezo.Scene;
+using Valdezo.Scene.Component;
+
+namespace Valdezo.Dialog.Beginner
+{
+    /// <summary>
+    /// イベントストーリー以降開放のポップアップ
+    /// </summary>
+    public class BeginnerReadStoryPopup : BaseDialog
+    {
+        /// <summary>
+        /// ポップアップID
+        /// </summary>
+        public readonly static int popupId_ = 1;
+
+        [SerializeField] public GameObject contents_ = null;        //! 内容表示するコンテンツ
+        [SerializeField] public UITextureCacher backTextureCacher_ = null;  //! バック画像指定
+        [SerializeField] public UITextureCacher petitTextureCacher_ = null;  //! プチ画像指定
+        [SerializeField] public UITextureCacher balloonTextureCacher_ = null;  //! 吹き出し画像指定
+
+        public UITexture backTexture_ =  null;
+        public UITexture petitTexture_ = null;
+        public UITexture balloonTexture_ = null;
+
+        /// <summary>
+        /// 閉じた際のデリゲート
+        /// </summary>
+        private System.Action closeAction_;
+
+        /// <summary>
+        /// 開く
+        /// </summary>
+        /// <param name="closeAction">閉じた際に実行するデリゲート</param>
+        public void OpenDialog(System.Action closeAction = null)
+        {
+            // A null argument leaves any close action stored by an earlier open in place, so
+            // reopening without one still runs the earlier callback.
+            if (closeAction != null)
+            {
+                this.closeAction_ = closeAction;
+            }
+
+            // Texture loads start before the open animation, while the contents object is only
+            // switched on once the base open completes.
+            this.SetTexture();
+            base.OpenDialog(() =>
+            {
+                this.contents_.SetActive(true);
+            });
+        }
+
+        /// <summary>
+        /// ポップアップを閉じる
+        /// </summary>
+        public void OnCloseButton()
+        {
+            MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
+
+            // The close action runs before CloseDialog starts, so it sees the popup still open.
+            if (this.closeAction_ != null)
+            {
+                this.closeAction_();
+            }
+            CloseDialog();
+        }
+
+        /// <summary>
+        /// Hard端末の戻るボタンを押したときの処理
+        /// </summary>
+        public override void TouchBackButtonOnHard()
+        {
+            OnCloseButton();
+        }
+
+        /// <summary>
+        /// 読む
+        /// </summary>
+        public void OnReadStoryButton()
+        {
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+
+            // The theater list transition starts before the dialog closes, and the stored close
+            // action is skipped on this path.
+            GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.TheaterList, Color.black);
+            CloseDialog();
+        }
+
+        /// <summary>
+        /// 貼り付けるテクスチャをセットする
+        /// </summary>
+        public void SetTexture()
+        {
+            // All three images share one key, the popup ID as a string, "1".
+            this.backTextureCacher_.LoadTexture(BeginnerReadStoryPopup.popupId_.ToString());
+            this.petitTextureCacher_.LoadTexture(BeginnerReadStoryPopup.popupId_.ToString());
+            this.balloonTextureCacher_.LoadTexture(BeginnerReadStoryPopup.popupId_.ToString());
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Valdezo.Parts
+{
+	/// <summary>
+	/// An empty component with no fields or methods of its own.
+	/// </summary>
+	public class SpinnerContainer : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Valdezo.Scene.Home.Girls
+{
+    /// <summary>
+    /// The Girls scene manager adds no members of its own.
+    /// </summary>
+    public class GirlsDisplayManager : ValdezoSceneManagerBase
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Valdezo.Scene.Home.MyPage;
+using UnityEngine;
+
+namespace Valdezo.Scene.Home.MyPage
+{
+    /// <summary>
+    /// マイページ専用のシーンマネージャ
+    /// </summary>
+    public class MyPageDisplayManager : ValdezoSceneManagerBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Valdezo.Scene.InGame
+{
+	/// <summary>
+	/// Replay long note; all behaviour comes from NoteLong.
+	/// </summary>
+	public class NoteReplayLong : NoteLong
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Valdezo.Scene.InGame
+{
+	/// <summary>
+	/// Replay tap note; all behaviour comes from NoteNormal.
+	/// </summary>
+	public class NoteReplayNormal : NoteNormal
+	{
+	}
+}
