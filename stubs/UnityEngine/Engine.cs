@@ -1,0 +1,399 @@
+// Stand-in for the Unity engine: the engine's own bookkeeping (live objects, messages, coroutines, invokes, destroys, scene loads).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    internal static class Engine
+    {
+        internal static readonly List<GameObject> objects_ = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> behaviours_ = new List<MonoBehaviour>();
+        static readonly HashSet<GameObject> kept_ = new HashSet<GameObject>();
+        static readonly List<Coroutine> coroutines_ = new List<Coroutine>();
+        static readonly List<InvokeEntry> invokes_ = new List<InvokeEntry>();
+        static readonly List<KeyValuePair<Object, float>> destroys_ = new List<KeyValuePair<Object, float>>();
+        static readonly List<SceneLoad> loads_ = new List<SceneLoad>();
+        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods_ = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        internal static bool endOfFrame_;
+
+        class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float repeat; }
+        class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
+
+        #region Messages
+        internal static MethodInfo FindMethod(Type type, string name)
+        {
+            var key = new KeyValuePair<Type, string>(type, name);
+            MethodInfo m;
+            if (methods_.TryGetValue(key, out m)) return m;
+            for (var t = type; t != null && m == null; t = t.BaseType)
+                foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (c.Name == name && c.GetParameters().Length <= 1 && !c.ContainsGenericParameters) { m = c; if (c.GetParameters().Length == 0) break; }
+            methods_[key] = m;
+            return m;
+        }
+
+        /// <summary>Calls a message method found by name (any visibility) and returns what it returned; an exception is logged as Unity does.</summary>
+        internal static object Send(Object target, string name, object arg = null, bool hasArg = false)
+        {
+            var m = FindMethod(target.GetType(), name);
+            if (m == null) return null;
+            var ps = m.GetParameters();
+            try { return m.Invoke(target, ps.Length == 0 ? null : new[] { hasArg ? arg : (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            catch (Exception e) { Debug.LogException(e); }
+            return null;
+        }
+        #endregion
+
+        #region Activation
+        internal static void Added(Component c)
+        {
+            var mb = c as MonoBehaviour;
+            if (mb != null) behaviours_.Add(mb);
+            if (c.gameObject.activeInHierarchy) Activate(c);
+        }
+
+        static void Activate(Component c)
+        {
+            var b = c as Behaviour;
+            if (b == null || b.destroyed_) return;
+            if (!b.awoken_) { b.awoken_ = true; Send(b, "Awake"); }
+            if (b.enabled && !b.destroyed_ && b.gameObject.activeInHierarchy && !b.onEnabled_) { b.onEnabled_ = true; Send(b, "OnEnable"); }
+        }
+
+        internal static void Deactivate(Component c, bool stopCoroutines)
+        {
+            var b = c as Behaviour;
+            if (b == null) return;
+            if (b.onEnabled_) { b.onEnabled_ = false; Send(b, "OnDisable"); }
+            if (stopCoroutines && b is MonoBehaviour) StopCoroutines((MonoBehaviour)b, null);
+        }
+
+        internal static void EnabledChanged(Behaviour b)
+        {
+            if (!b.gameObject.activeInHierarchy) return;
+            if (b.enabled) Activate(b); else Deactivate(b, false);
+        }
+
+        /// <summary>Applies a change to an object (SetActive, SetParent) and sends Awake/OnEnable/OnDisable to what it switched on or off.</summary>
+        internal static void ChangeActive(GameObject root, Action change)
+        {
+            var before = new List<KeyValuePair<GameObject, bool>>();
+            Collect(root.transform, before);
+            change();
+            foreach (var p in before)
+            {
+                bool now = p.Key.activeInHierarchy;
+                if (now == p.Value || p.Key.destroyed_) continue;
+                foreach (var c in p.Key.components_.ToArray())
+                    if (now) Activate(c); else Deactivate(c, true);
+            }
+        }
+
+        static void Collect(Transform t, List<KeyValuePair<GameObject, bool>> list)
+        {
+            list.Add(new KeyValuePair<GameObject, bool>(t.gameObject, t.gameObject.activeInHierarchy));
+            foreach (var c in t.children_) Collect(c, list);
+        }
+        #endregion
+
+        #region Destroy
+        internal static void ScheduleDestroy(Object obj, float t)
+        {
+            destroys_.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed_) return;
+            var go = obj as GameObject;
+            var c = obj as Component;
+            if (go != null)
+            {
+                if (go.activeInHierarchy) ChangeActive(go, () => go.activeSelf_ = false);
+                foreach (var child in go.transform.children_.ToArray()) DestroyNow(child.gameObject);
+                foreach (var comp in go.components_.ToArray()) DestroyComponent(comp);
+                go.transform.Detach();
+                go.destroyed_ = true;
+                objects_.Remove(go);
+                kept_.Remove(go);
+            }
+            else if (c is Transform) DestroyNow(c.gameObject);
+            else if (c != null) { Deactivate(c, true); DestroyComponent(c); c.gameObject.components_.Remove(c); }
+            else obj.destroyed_ = true;
+        }
+
+        static void DestroyComponent(Component c)
+        {
+            var b = c as Behaviour;
+            if (b != null && b.awoken_) Send(b, "OnDestroy");
+            var mb = c as MonoBehaviour;
+            if (mb != null) { StopCoroutines(mb, null); invokes_.RemoveAll(i => i.owner == mb); behaviours_.Remove(mb); }
+            c.destroyed_ = true;
+        }
+
+        internal static void KeepOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) kept_.Add(go.transform.root.gameObject);
+        }
+        #endregion
+
+        #region Find
+        internal static IEnumerable<Object> FindObjects(Type type)
+        {
+            foreach (var go in objects_.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) yield return go;
+                foreach (var c in go.components_.ToArray())
+                    if (type.IsInstanceOfType(c)) yield return c;
+            }
+        }
+        #endregion
+
+        #region Instantiate
+        internal static Object Clone(Object original, Transform parent, Tuple<Vector3, Quaternion> place, bool worldStays)
+        {
+            if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+            var srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo == null)
+            {
+                var copy = original.CloneAsset();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>();
+            var root = CloneTree(srcGo.transform, map);
+            root.gameObject.name = srcGo.name + "(Clone)";
+            foreach (var p in map)
+                if (p.Key is Component) CopyFields(p.Key, p.Value, map);
+            ChangeActive(root.gameObject, () =>
+            {
+                if (parent != null) root.SetParent(parent, worldStays);
+                if (place != null) { root.position = place.Item1; root.rotation = place.Item2; }
+                root.gameObject.activeSelf_ = srcGo.activeSelf;
+            });
+            return map[original];
+        }
+
+        static Transform CloneTree(Transform src, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.gameObject.name, src.GetType());
+            go.activeSelf_ = false;
+            go.tag = src.gameObject.tag;
+            go.layer = src.gameObject.layer;
+            var t = go.transform;
+            t.localPosition = src.localPosition; t.localRotation = src.localRotation; t.localScale = src.localScale;
+            map[src.gameObject] = go;
+            map[src] = t;
+            foreach (var c in src.gameObject.components_)
+                if (!(c is Transform))
+                {
+                    var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                    copy.gameObject = go;
+                    go.components_.Add(copy);
+                    if (copy is MonoBehaviour) behaviours_.Add((MonoBehaviour)copy);
+                    map[c] = copy;
+                }
+            foreach (var child in src.children_)
+            {
+                var ct = CloneTree(child, map);
+                ct.gameObject.activeSelf_ = child.gameObject.activeSelf;
+                ct.parent_ = t;
+                t.children_.Add(ct);
+            }
+            return t;
+        }
+
+        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
+        {
+            if (src is Behaviour) ((Behaviour)dst).enabled_ = ((Behaviour)src).enabled_;
+            for (var type = src.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+            {
+                bool engine = type.Assembly == typeof(Engine).Assembly;
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (engine || IsSerialized(f))
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map, !engine));
+            }
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, bool deep)
+        {
+            if (v == null || v is string || v.GetType().IsValueType) return v;
+            var o = v as Object;
+            if (!ReferenceEquals(o, null)) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+            var a = v as Array;
+            if (a != null)
+            {
+                var na = (Array)a.Clone();
+                for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep), i);
+                return na;
+            }
+            var t = v.GetType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var l = (IList)Activator.CreateInstance(t);
+                foreach (var e in (IList)v) l.Add(CopyValue(e, map, deep));
+                return l;
+            }
+            if (!deep || !t.IsSerializable || typeof(Delegate).IsAssignableFrom(t)) return v;
+            var n = Activator.CreateInstance(t, true);
+            for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (IsSerialized(f)) f.SetValue(n, CopyValue(f.GetValue(v), map, deep));
+            return n;
+        }
+        #endregion
+
+        #region Coroutines and invokes
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        {
+            if (routine == null) return null;
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(owner, routine, name);
+            coroutines_.Add(co);
+            Advance(co);
+            return co;
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        {
+            foreach (var co in coroutines_.ToArray())
+                if (co.owner_ == owner && (which == null || which(co))) co.Finish();
+            coroutines_.RemoveAll(c => c.done_);
+        }
+
+        static void Advance(Coroutine co)
+        {
+            while (!co.done_)
+            {
+                var top = co.stack_.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); co.Finish(); return; }
+                if (co.done_) return;
+                if (!more)
+                {
+                    co.stack_.Pop();
+                    if (co.stack_.Count == 0) co.Finish();
+                    continue;
+                }
+                var y = top.Current;
+                var e2 = y as IEnumerator;
+                if (e2 != null) { co.stack_.Push(e2); continue; }
+                co.wait_ = y;
+                co.waitFrame_ = Time.frameCount;
+                co.wakeAt_ = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds_ : 0f;
+                return;
+            }
+        }
+
+        static bool Ready(Coroutine co)
+        {
+            var w = co.wait_;
+            if (w is WaitForEndOfFrame) return endOfFrame_;
+            if (endOfFrame_) return false;
+            if (w is WaitForSeconds) return Time.time >= co.wakeAt_;
+            if (w is Coroutine) return ((Coroutine)w).done_;
+            if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
+            return Time.frameCount > co.waitFrame_;
+        }
+
+        static void RunCoroutines()
+        {
+            foreach (var co in coroutines_.ToArray())
+                if (!co.done_ && Ready(co)) Advance(co);
+            coroutines_.RemoveAll(c => c.done_);
+        }
+
+        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        {
+            invokes_.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+        }
+
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes_.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+        }
+
+        static void RunInvokes()
+        {
+            foreach (var i in invokes_.ToArray())
+            {
+                if (Time.time < i.at || !invokes_.Contains(i)) continue;
+                if (i.repeat > 0f) i.at += i.repeat; else invokes_.Remove(i);
+                if (!i.owner.destroyed_) Send(i.owner, i.method);
+            }
+        }
+        #endregion
+
+        #region Scenes
+        internal static AsyncOperation LoadScene(string name, LoadSceneMode mode)
+        {
+            var load = new SceneLoad { name = name, mode = mode, op = new AsyncOperation() };
+            loads_.Add(load);
+            return load.op;
+        }
+
+        static void RunSceneLoads()
+        {
+            while (loads_.Count > 0)
+            {
+                var load = loads_[0];
+                if (!load.op.allowSceneActivation) { load.op.progress = 0.9f; return; }
+                loads_.RemoveAt(0);
+                if (load.mode == LoadSceneMode.Single)
+                    foreach (var go in objects_.ToArray())
+                        if (go.transform.parent_ == null && !kept_.Contains(go)) DestroyNow(go);
+                var scene = new Scene(load.name);
+                if (load.mode == LoadSceneMode.Single) SceneManager.active_ = scene;
+                EngineHost.BuildScene(load.name);
+                load.op.Complete();
+            }
+        }
+        #endregion
+
+        #region Frame
+        internal static void Frame()
+        {
+            RunSceneLoads();
+            foreach (var b in behaviours_.ToArray())
+                if (!b.started_ && !b.destroyed_ && b.isActiveAndEnabled)
+                {
+                    b.started_ = true;
+                    var r = Send(b, "Start") as IEnumerator;
+                    if (r != null) b.StartCoroutine(r);
+                }
+            foreach (var b in behaviours_.ToArray())
+                if (b.started_ && !b.destroyed_ && b.isActiveAndEnabled) Send(b, "Update");
+            RunInvokes();
+            RunCoroutines();
+            foreach (var b in behaviours_.ToArray())
+                if (b.started_ && !b.destroyed_ && b.isActiveAndEnabled) Send(b, "LateUpdate");
+            endOfFrame_ = true;
+            try { RunCoroutines(); } finally { endOfFrame_ = false; }
+            foreach (var d in destroys_.ToArray())
+                if (d.Value <= Time.time) { destroys_.Remove(d); if (!d.Key.destroyed_) DestroyNow(d.Key); }
+        }
+
+        internal static void SendAll(string message, object arg)
+        {
+            foreach (var b in behaviours_.ToArray())
+                if (!b.destroyed_ && b.isActiveAndEnabled) Send(b, message, arg, true);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for the Unity engine: the host side of the engine, which a console program uses to set the data folder, build scenes and step frames.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    /// <summary>What a host program calls to run the game on this engine stand-in.</summary>
+    public static class EngineHost
+    {
+        static string dataFolder_ = Path.Combine(Path.GetTempPath(), "unity-engine-data");
+
+        /// <summary>The folder of this machine that holds Application.dataPath (data/), persistentDataPath (persistent/) and temporaryCachePath (cache/).</summary>
+        public static string DataFolder { get { return dataFolder_; } set { dataFolder_ = Path.GetFullPath(value); } }
+
+        /// <summary>Called with a scene's name when SceneManager loads it; creates that scene's root objects.</summary>
+        public static Action<string> SceneBuilder { get; set; }
+
+        /// <summary>Called by Resources.Load(path, type) to make the asset; null or a null result gives a blank placeholder.</summary>
+        public static Func<string, Type, Object> ResourceLoader { get; set; }
+
+        /// <summary>Set by Application.Quit.</summary>
+        public static bool QuitRequested { get; set; }
+
+        /// <summary>Loads a scene as SceneManager.LoadScene does; it is built at the start of the next Step.</summary>
+        public static void LoadScene(string name) { SceneManagement.SceneManager.LoadScene(name); }
+
+        /// <summary>Runs one frame of seconds (scene loads, Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys).</summary>
+        public static void Step(float seconds)
+        {
+            Time.unscaledDeltaTime = seconds;
+            Time.deltaTime = seconds * Time.timeScale;
+            Time.unscaledTime += seconds;
+            Time.realtimeSinceStartup += seconds;
+            Time.time += Time.deltaTime;
+            Time.frameCount++;
+            Engine.Frame();
+        }
+
+        /// <summary>Sends OnApplicationPause(paused) to every active script.</summary>
+        public static void Pause(bool paused) { Engine.SendAll("OnApplicationPause", paused); }
+
+        /// <summary>A prefab-like GameObject outside the scene: it gets no messages until it is instantiated.</summary>
+        public static GameObject NewPrefab(string name) { return new GameObject(name, typeof(Transform), true); }
+
+        internal static string Folder(string sub)
+        {
+            var path = Path.Combine(dataFolder_, sub);
+            Directory.CreateDirectory(path);
+            return path.Replace('\\', '/');
+        }
+
+        internal static void BuildScene(string name)
+        {
+            if (SceneBuilder != null) SceneBuilder(name);
+            else Debug.LogWarning("EngineHost: no SceneBuilder for scene " + name);
+        }
+    }
+}
