@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass, plain Java references off Android (calls do nothing and return defaults).
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        protected IntPtr m_jobject;
+        protected IntPtr m_jclass;
+
+        public AndroidJavaObject(string className, params object[] args) { }
+
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T Get<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public struct jvalue { }
+
+    public static class AndroidJNI
+    {
+        public static void CallVoidMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { }
+    }
+
+    public static class AndroidJNIHelper
+    {
+        public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature, bool isStatic) { return IntPtr.Zero; }
+        public static jvalue[] CreateJNIArgArray(object[] args) { return new jvalue[args.Length]; }
+        public static void DeleteJNIArgArray(object[] args, jvalue[] jniArgs) { }
+    }
+}

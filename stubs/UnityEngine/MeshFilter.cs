@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: MeshFilter, a plain holder of a mesh.
+namespace UnityEngine
+{
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+    }
+}

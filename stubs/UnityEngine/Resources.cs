@@ -1,0 +1,62 @@
+// Stand-in for the Unity engine: Resources, loading an asset by path: what EngineHost.ResourceLoader gives, else a file under dataPath/Resources (text), else a blank placeholder of the asked type.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded_ = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var key = systemTypeInstance.FullName + ":" + path;
+            Object o;
+            if (loaded_.TryGetValue(key, out o) && o) return o;
+            o = Make(path, systemTypeInstance);
+            if (!ReferenceEquals(o, null)) loaded_[key] = o;
+            return o;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var r = new ResourceRequest { asset = Load(path, type) };
+            r.Complete();
+            return r;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+
+        static Object Make(string path, Type type)
+        {
+            var o = EngineHost.ResourceLoader?.Invoke(path, type);
+            if (!ReferenceEquals(o, null)) return o;
+            var dir = Path.GetDirectoryName(Path.Combine(Application.dataPath, "Resources", path));
+            var name = Path.GetFileName(path);
+            if (Directory.Exists(dir) && (type == typeof(Object) || type == typeof(TextAsset)))
+                foreach (var f in Directory.GetFiles(dir, name + ".*"))
+                    return new TextAsset(File.ReadAllText(f)) { name = name };
+            if (type == typeof(Object) || type == typeof(GameObject)) return EngineHost.NewPrefab(name);
+            if (typeof(Component).IsAssignableFrom(type)) return EngineHost.NewPrefab(name).AddComponent(type);
+            if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(2, 2) { name = name };
+            if (type == typeof(TextAsset)) return null;
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
+            if (type == typeof(Material)) return new Material((Shader)null) { name = name };
+            if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            var a = (Object)Activator.CreateInstance(type);
+            a.name = name;
+            return a;
+        }
+    }
+}
