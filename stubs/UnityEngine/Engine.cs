@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<SceneLoad> loads_ = new List<SceneLoad>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods_ = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         internal static bool endOfFrame_;
+        static List<Behaviour> deferred_;
 
         class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float repeat; }
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
@@ -60,6 +61,7 @@ namespace UnityEngine
         {
             var b = c as Behaviour;
             if (b == null || b.destroyed_) return;
+            if (deferred_ != null) { if (!deferred_.Contains(b)) deferred_.Add(b); return; }
             if (!b.awoken_) { b.awoken_ = true; Send(b, "Awake"); }
             if (b.enabled && !b.destroyed_ && b.gameObject.activeInHierarchy && !b.onEnabled_) { b.onEnabled_ = true; Send(b, "OnEnable"); }
         }
@@ -288,8 +290,11 @@ namespace UnityEngine
                 if (!more)
                 {
                     co.stack_.Pop();
-                    if (co.stack_.Count == 0) co.Finish();
-                    continue;
+                    if (co.stack_.Count > 0) continue;
+                    co.Finish();
+                    foreach (var waiting in coroutines_.ToArray())
+                        if (waiting.wait_ == co && !waiting.done_ && !endOfFrame_) Advance(waiting);
+                    return;
                 }
                 var y = top.Current;
                 var e2 = y as IEnumerator;
@@ -360,7 +365,14 @@ namespace UnityEngine
                         if (go.transform.parent_ == null && !kept_.Contains(go)) DestroyNow(go);
                 var scene = new Scene(load.name);
                 if (load.mode == LoadSceneMode.Single) SceneManager.active_ = scene;
-                EngineHost.BuildScene(load.name);
+                deferred_ = new List<Behaviour>();
+                try { EngineHost.BuildScene(load.name); }
+                finally
+                {
+                    var built = deferred_;
+                    deferred_ = null;
+                    foreach (var b in built) if (!b.destroyed_ && b.gameObject.activeInHierarchy) Activate(b);
+                }
                 load.op.Complete();
             }
         }

@@ -142,7 +142,7 @@ namespace UnityEngine
         {
             if (!activeInHierarchy) return null;
             if (!name.Contains("/") && this.name == name) return this;
-            var t = transform.Find(name);
+            var t = name.StartsWith(this.name + "/") ? transform.Find(name.Substring(this.name.Length + 1)) : transform.Find(name);
             if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             foreach (var c in transform.children_)
             {

@@ -38,7 +38,7 @@ namespace UnityEngine
             return op;
         }
 
-        static Object Make(string path, Type type)
+        internal static Object Make(string path, Type type)
         {
             var o = EngineHost.ResourceLoader?.Invoke(path, type);
             if (!ReferenceEquals(o, null)) return o;
