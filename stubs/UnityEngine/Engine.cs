@@ -172,7 +172,7 @@ namespace UnityEngine
             var root = CloneTree(srcGo.transform, map);
             root.gameObject.name = srcGo.name + "(Clone)";
             foreach (var p in map)
-                if (p.Key is Component) CopyFields(p.Key, p.Value, map);
+                if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
             ChangeActive(root.gameObject, () =>
             {
                 if (parent != null) root.SetParent(parent, worldStays);
@@ -211,15 +211,19 @@ namespace UnityEngine
             return t;
         }
 
-        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
+        /// <summary>Copies what Unity would serialize: public and [SerializeField] fields of the game's scripts, every field of a
+        /// stand-in component; references into the copied objects point at the copies, state that isn't serializable stays fresh.</summary>
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
         {
             if (src is Behaviour) ((Behaviour)dst).enabled_ = ((Behaviour)src).enabled_;
-            for (var type = src.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+            for (var type = src.GetType(); type != null && type != typeof(object) && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
             {
-                bool engine = type.Assembly == typeof(Engine).Assembly;
+                bool all = type.Assembly == typeof(Engine).Assembly;
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (engine || IsSerialized(f))
-                        f.SetValue(dst, CopyValue(f.GetValue(src), map, !engine));
+                {
+                    object copy;
+                    if ((all || IsSerialized(f)) && TryCopy(f.GetValue(src), map, depth, out copy)) f.SetValue(dst, copy);
+                }
             }
         }
 
@@ -228,31 +232,28 @@ namespace UnityEngine
             return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, bool deep)
+        static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
-            if (v == null || v is string || v.GetType().IsValueType) return v;
+            copy = v;
+            if (v == null || v is string || v.GetType().IsValueType) return true;
             var o = v as Object;
-            if (!ReferenceEquals(o, null)) { Object m; return map.TryGetValue(o, out m) ? m : o; }
-            var a = v as Array;
-            if (a != null)
-            {
-                var na = (Array)a.Clone();
-                for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep), i);
-                return na;
-            }
+            if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            var a = v as Array;
+            IList list = null;
+            if (a != null) list = (Array)a.Clone();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) list = (IList)Activator.CreateInstance(t, v);
+            if (list != null)
             {
-                var l = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) l.Add(CopyValue(e, map, deep));
-                return l;
+                for (int i = 0; i < list.Count; i++) { object e; if (TryCopy(list[i], map, depth, out e)) list[i] = e; }
+                copy = list;
+                return true;
             }
-            if (!deep || !t.IsSerializable || typeof(Delegate).IsAssignableFrom(t)) return v;
-            var n = Activator.CreateInstance(t, true);
-            for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f)) f.SetValue(n, CopyValue(f.GetValue(v), map, deep));
-            return n;
+            if (!t.IsSerializable || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
+                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+            copy = Activator.CreateInstance(t, true);
+            CopyFields(v, copy, map, depth + 1);
+            return true;
         }
         #endregion
 

@@ -5,6 +5,11 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
+        int mask_;
+
+        public static implicit operator int(LayerMask mask) { return mask.mask_; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { mask_ = intVal }; }
+
         static readonly List<string> names_ = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
         /// <summary>The layer of a name, or -1; a name not yet known is given the next free layer, as a project's layer list would.</summary>

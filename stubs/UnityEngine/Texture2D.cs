@@ -16,6 +16,8 @@ namespace UnityEngine
 
         void Resize(int w, int h) { base.width = w; base.height = h; pixels_ = new Color[w * h]; }
 
+        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { Resize(width, height); this.format = format; return true; }
+
         public Color GetPixel(int x, int y)
         {
             if (width == 0 || height == 0) return Color.clear;
