@@ -15,6 +15,7 @@ namespace UnityEngine
         public string[] GetAllAssetNames() { return new string[0]; }
         public Object[] LoadAllAssets() { return new Object[0]; }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type) { return Resources.Make(this.name + "/" + name, type); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
@@ -22,6 +23,5 @@ namespace UnityEngine
             r.Complete();
             return r;
         }
-        public void Unload(bool unloadAllLoadedObjects) { destroyed_ = true; }
     }
 }
