@@ -29,8 +29,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.unscaledTime += seconds;
-            Time.realtimeSinceStartup += seconds;
             Time.time += Time.deltaTime;
             Time.frameCount++;
             Engine.Frame();
