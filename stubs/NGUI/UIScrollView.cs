@@ -1,0 +1,123 @@
+// Stand-in for NGUI: UIScrollView, moves a clipping panel over its content; holds its position,
+// the bounds of its widgets and the scroll bars that show where it is.
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+
+    public Movement movement = Movement.Horizontal;
+    public bool disableDragIfFits;
+    public bool restrictWithinPanel = true;
+    public UIProgressBar horizontalScrollBar;
+    public UIProgressBar verticalScrollBar;
+    public Vector3 currentMomentum = Vector3.zero;
+
+    bool pressed_;
+    bool calculatedBounds_;
+    Bounds bounds_;
+
+    public bool isDragging { get; private set; }
+
+    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
+    /// <summary>The box around the corners of every active widget below, in this object's space.</summary>
+    public Bounds bounds
+    {
+        get
+        {
+            if (calculatedBounds_) return bounds_;
+            calculatedBounds_ = true;
+            bool any = false;
+            foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
+            {
+                if (w.gameObject == gameObject) continue;
+                foreach (Vector3 corner in w.worldCorners)
+                {
+                    Vector3 p = transform.InverseTransformPoint(corner);
+                    if (any) bounds_.Encapsulate(p);
+                    else bounds_ = new Bounds(p, Vector3.zero);
+                    any = true;
+                }
+            }
+            if (!any) bounds_ = new Bounds(Vector3.zero, Vector3.zero);
+            return bounds_;
+        }
+    }
+
+    public void InvalidateBounds() { calculatedBounds_ = false; }
+
+    /// <summary>Shows the content from the top-left.</summary>
+    public void ResetPosition()
+    {
+        InvalidateBounds();
+        SetDragAmount(0f, 0f, true);
+    }
+
+    /// <summary>Scrolls so that x (left to right) and y (top to bottom), each 0 to 1, of the content is shown.</summary>
+    public void SetDragAmount(float x, float y, bool updateScrollbars)
+    {
+        UIPanel p = panel;
+        if (p == null) return;
+        Bounds b = bounds;
+        Vector2 view = p.GetViewSize();
+        Vector4 clip = p.baseClipRegion;
+        Vector2 offset = p.clipOffset;
+        Vector2 want = offset;
+        if (movement != Movement.Vertical) want.x = b.min.x + x * Mathf.Max(0f, b.size.x - view.x) + view.x * 0.5f - clip.x;
+        if (movement != Movement.Horizontal) want.y = b.max.y - y * Mathf.Max(0f, b.size.y - view.y) - view.y * 0.5f - clip.y;
+        MoveRelative(new Vector3(offset.x - want.x, offset.y - want.y, 0f));
+        if (updateScrollbars) UpdateScrollbars(false);
+    }
+
+    /// <summary>Moves the content by delta while the clipped area stays where it is.</summary>
+    public void MoveRelative(Vector3 delta)
+    {
+        transform.localPosition += delta;
+        UIPanel p = panel;
+        if (p != null) p.clipOffset = new Vector2(p.clipOffset.x - delta.x, p.clipOffset.y - delta.y);
+    }
+
+    /// <summary>Sets the scroll bars to where the view is.</summary>
+    public void UpdateScrollbars(bool recalculateBounds = true)
+    {
+        UIPanel p = panel;
+        if (p == null) return;
+        if (recalculateBounds) InvalidateBounds();
+        Bounds b = bounds;
+        Vector2 view = p.GetViewSize();
+        float left = p.baseClipRegion.x + p.clipOffset.x - view.x * 0.5f;
+        float top = p.baseClipRegion.y + p.clipOffset.y + view.y * 0.5f;
+        if (horizontalScrollBar != null) horizontalScrollBar.value = b.size.x > view.x ? (left - b.min.x) / (b.size.x - view.x) : 0f;
+        if (verticalScrollBar != null) verticalScrollBar.value = b.size.y > view.y ? (b.max.y - top) / (b.size.y - view.y) : 0f;
+    }
+
+    /// <summary>Scrolls to where the scroll bars are.</summary>
+    public void UpdatePosition()
+    {
+        float x = horizontalScrollBar == null ? 0f : horizontalScrollBar.value;
+        float y = verticalScrollBar == null ? 0f : verticalScrollBar.value;
+        SetDragAmount(x, y, false);
+    }
+
+    /// <summary>A touch on the content: stops the momentum and a running spring.</summary>
+    public void Press(bool pressed)
+    {
+        pressed_ = pressed;
+        currentMomentum = Vector3.zero;
+        if (pressed)
+        {
+            SpringPanel spring = GetComponent<SpringPanel>();
+            if (spring != null) spring.enabled = false;
+        }
+        else
+        {
+            isDragging = false;
+        }
+    }
+
+    public void Drag()
+    {
+        if (pressed_) isDragging = true;
+    }
+}
