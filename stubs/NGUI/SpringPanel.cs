@@ -19,7 +19,7 @@ public class SpringPanel : MonoBehaviour
     protected void Update()
     {
         Vector3 before = transform.localPosition;
-        Vector3 after = Vector3.Lerp(before, target, 1f - Mathf.Exp(-strength * Time.deltaTime));
+        Vector3 after = Vector3.Lerp(before, target, 1f - (float)System.Math.Exp(-strength * Time.deltaTime));
         if ((after - target).sqrMagnitude < 0.01f)
         {
             after = target;

@@ -14,7 +14,10 @@ public class TweenColor : UITweener
         set { value_ = value; UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; }
     }
 
-    protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = new Color(Mathf.Lerp(from.r, to.r, factor), Mathf.Lerp(from.g, to.g, factor), Mathf.Lerp(from.b, to.b, factor), Mathf.Lerp(from.a, to.a, factor));
+    }
 
     /// <summary>Tweens go from its colour to color over duration (at once when 0).</summary>
     public static TweenColor Begin(GameObject go, float duration, Color color)

@@ -5,15 +5,19 @@ public abstract class UIRect : MonoBehaviour
 {
     public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
 
-    /// <summary>One edge anchor: held as set; nothing is laid out from it.</summary>
-    public class AnchorPoint
+    /// <summary>One edge anchor: held as set; nothing is laid out from it. A value, so a copied widget has its own.</summary>
+    public struct AnchorPoint
     {
         public Transform target;
         public float relative;
         public int absolute;
 
-        public AnchorPoint() { }
-        public AnchorPoint(float relative) { this.relative = relative; }
+        public AnchorPoint(float relative)
+        {
+            target = null;
+            this.relative = relative;
+            absolute = 0;
+        }
 
         public void SetHorizontal(Transform parent, float localPos)
         {
