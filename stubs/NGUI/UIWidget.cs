@@ -61,6 +61,15 @@ public class UIWidget : UIRect
         }
     }
 
+    public Vector3 localCenter
+    {
+        get
+        {
+            Vector2 po = pivotOffset;
+            return new Vector3((0.5f - po.x) * mWidth, (0.5f - po.y) * mHeight);
+        }
+    }
+
     public Vector3[] worldCorners
     {
         get
