@@ -95,7 +95,7 @@ public class EventDelegate
         }
         object[] args = new object[parameters_.Length];
         for (int i = 0; i < args.Length; ++i) args[i] = parameters_[i] == null ? null : parameters_[i].value;
-        method_.Invoke(target_, args);
+        method_.Invoke(target_, BindingFlags.DoNotWrapExceptions, null, args, null);
         return true;
     }
 
