@@ -29,18 +29,20 @@ public class UIScrollView : MonoBehaviour
             if (calculatedBounds_) return bounds_;
             calculatedBounds_ = true;
             bool any = false;
+            Vector3 min = Vector3.zero, max = Vector3.zero;
             foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
             {
                 if (w.gameObject == gameObject) continue;
                 foreach (Vector3 corner in w.worldCorners)
                 {
                     Vector3 p = transform.InverseTransformPoint(corner);
-                    if (any) bounds_.Encapsulate(p);
-                    else bounds_ = new Bounds(p, Vector3.zero);
+                    if (!any) min = max = p;
+                    min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+                    max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
                     any = true;
                 }
             }
-            if (!any) bounds_ = new Bounds(Vector3.zero, Vector3.zero);
+            bounds_ = new Bounds((min + max) * 0.5f, max - min);
             return bounds_;
         }
     }
