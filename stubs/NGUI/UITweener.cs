@@ -18,9 +18,6 @@ public abstract class UITweener : MonoBehaviour
     float direction_ = 1f;
     float waited_;
 
-    /// <summary>How far the tween is, 0 to 1.</summary>
-    public float tweenFactor { get { return factor_; } set { factor_ = Mathf.Clamp01(value); } }
-
     /// <summary>Creates or restarts the tween T on go, forward from the start.</summary>
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
