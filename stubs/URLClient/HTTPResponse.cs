@@ -27,7 +27,7 @@ namespace URLClient
 
         byte[] ContentToBytes();
 
-        string ContentToString(Encoding encoding);
+        string ContentToString(Encoding encoding = null);
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ namespace URLClient
             return handler_.GetBody();
         }
 
-        public string ContentToString(Encoding encoding)
+        public string ContentToString(Encoding encoding = null)
         {
             return (encoding ?? Encoding.UTF8).GetString(ContentToBytes());
         }

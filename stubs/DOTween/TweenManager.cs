@@ -1,0 +1,41 @@
+// Stand-in for DOTween's tween manager: the playing tweens, advanced once a frame.
+using System.Collections.Generic;
+
+namespace DG.Tweening
+{
+    internal static class TweenManager
+    {
+        private static readonly List<Tween> tweens_ = new List<Tween>();
+
+        internal static void Add(Tween tween)
+        {
+            tweens_.Add(tween);
+            DOTweenRunner.Ensure();
+        }
+
+        internal static void Remove(Tween tween)
+        {
+            tweens_.Remove(tween);
+        }
+
+        /// <summary>
+        /// The tweens (not in a sequence) that are still alive.
+        /// </summary>
+        internal static List<Tween> Alive
+        {
+            get { return tweens_; }
+        }
+
+        /// <summary>
+        /// Steps every playing tween; finished and killed ones leave the list.
+        /// </summary>
+        internal static void Update(float deltaTime)
+        {
+            foreach (Tween tween in tweens_.ToArray())
+            {
+                tween.Step(deltaTime);
+            }
+            tweens_.RemoveAll(t => !t.isActive_ || t.isComplete_);
+        }
+    }
+}
