@@ -15,6 +15,11 @@ public class CriAtomSource : MonoBehaviour
     public float volume = 1f;
     public bool loop;
 
+    /// <summary>
+    /// Milliseconds into the cue where the next Play starts.
+    /// </summary>
+    public long startTime;
+
     private Status status_ = Status.Stop;
     private bool paused_;
     private float elapsedMs_;
@@ -77,6 +82,11 @@ public class CriAtomSource : MonoBehaviour
         Begin(0, false);
     }
 
+    public bool IsPaused()
+    {
+        return paused_;
+    }
+
     public void Pause(bool sw)
     {
         paused_ = sw;
@@ -91,7 +101,7 @@ public class CriAtomSource : MonoBehaviour
     private void Begin(long lengthMs, bool found)
     {
         lengthMs_ = lengthMs;
-        elapsedMs_ = 0f;
+        elapsedMs_ = startTime;
         status_ = found ? Status.Playing : Status.PlayEnd;
     }
 

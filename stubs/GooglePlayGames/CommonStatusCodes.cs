@@ -3,6 +3,5 @@ namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        Success,
     }
 }
