@@ -139,7 +139,7 @@ namespace DG.Tweening
     public class Sequence : Tween
     {
         private readonly List<KeyValuePair<float, Tween>> children_ = new List<KeyValuePair<float, Tween>>();
-        private float lastStart_;
+        internal float lastStart_;
 
         internal Sequence Add(float at, Tween tween)
         {
@@ -164,11 +164,6 @@ namespace DG.Tweening
             {
                 duration_ = Math.Max(duration_, child.Key + child.Value.delay_ + child.Value.duration_);
             }
-        }
-
-        internal float LastStart
-        {
-            get { return lastStart_; }
         }
 
         internal override void Apply(float fraction)

@@ -66,6 +66,7 @@ namespace DG.Tweening
         {
             if (s != null)
             {
+                s.lastStart_ = s.duration_;
                 s.duration_ += interval;
             }
             return s;
@@ -73,7 +74,7 @@ namespace DG.Tweening
 
         public static Sequence Join(this Sequence s, Tween t)
         {
-            return s?.Add(s.LastStart, t);
+            return s?.Add(s.lastStart_, t);
         }
 
         public static Sequence Insert(this Sequence s, float atPosition, Tween t)
