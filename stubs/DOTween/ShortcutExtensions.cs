@@ -40,6 +40,11 @@ namespace DG.Tweening
             return On(target, DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration), false);
         }
 
+        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        {
+            return On(target, DOTween.ToAlpha(() => target.color, c => target.color = c, endValue, duration), false);
+        }
+
         /// <summary>
         /// Kills the tweens made on this object (completing them first if complete); returns how many.
         /// </summary>
