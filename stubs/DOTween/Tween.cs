@@ -78,6 +78,19 @@ namespace DG.Tweening
 
     public abstract class Tweener : Tween
     {
+        /// <summary>
+        /// Also callable where DG.Tweening isn't imported (the extension method does the work).
+        /// </summary>
+        public Tweener SetEase(Ease ease)
+        {
+            return TweenSettingsExtensions.SetEase(this, ease);
+        }
+
+        public Tweener SetDelay(float delay)
+        {
+            return TweenSettingsExtensions.SetDelay(this, delay);
+        }
+
         internal abstract void SetOptions(bool flag);
     }
 

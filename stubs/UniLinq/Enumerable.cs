@@ -43,5 +43,6 @@ namespace UniLinq
 
         public static T[] ToArray<T>(this IEnumerable<T> source) => L.ToArray(source);
         public static List<T> ToList<T>(this IEnumerable<T> source) => L.ToList(source);
+        public static Dictionary<K, V> ToDictionary<T, K, V>(this IEnumerable<T> source, Func<T, K> keySelector, Func<T, V> elementSelector) => L.ToDictionary(source, keySelector, elementSelector);
     }
 }
