@@ -1,4 +1,5 @@
 // Stand-in for DOTween's tween manager: the playing tweens, advanced once a frame.
+using System;
 using System.Collections.Generic;
 
 namespace DG.Tweening
@@ -27,13 +28,22 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Steps every playing tween; finished and killed ones leave the list.
+        /// Steps every playing tween; finished and killed ones leave the list. As in safe mode, a
+        /// tween whose getter, setter or callback throws (its target destroyed) is killed.
         /// </summary>
         internal static void Update(float deltaTime)
         {
             foreach (Tween tween in tweens_.ToArray())
             {
-                tween.Step(deltaTime);
+                try
+                {
+                    tween.Step(deltaTime);
+                }
+                catch (Exception e)
+                {
+                    tween.isActive_ = false;
+                    UnityEngine.Debug.LogWarning("DOTween: a tween was killed because it threw: " + e.Message);
+                }
             }
             tweens_.RemoveAll(t => !t.isActive_ || t.isComplete_);
         }
