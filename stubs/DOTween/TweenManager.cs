@@ -10,7 +10,10 @@ namespace DG.Tweening
 
         internal static void Add(Tween tween)
         {
-            tweens_.Add(tween);
+            if (!tweens_.Contains(tween))
+            {
+                tweens_.Add(tween);
+            }
             DOTweenRunner.Ensure();
         }
 
