@@ -3,11 +3,8 @@ using Valdezo.Utility;
 using Valdezo.Scene.InGame;
 using Valdezo.Data;
 using Valdezo.Scene.MusicSelect;
-using Valdezo.Batch;
 using Valdezo.Debug;
-using Valdezo.Serial.DateTime;
 using Valdezo.Dialog.EventScene;
-using Valdezo.Scene.EventTournament;
 
 /// <summary>
 /// Scene for the marathon event ranking; all behaviour comes from the base scene manager.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valdezo.Network;
-using Valdezo.Scene.Common.ListLoader;
 
 /// <summary>
 /// Scene entry for the event result screen; SetBackgroundId accepts an id but does nothing with it.

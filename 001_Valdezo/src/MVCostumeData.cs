@@ -1,5 +1,4 @@
 using Valdezo.Debug;
-using Valdezo.Json;
 using Valdezo.Utility;
 using System;
 using System.Collections.Generic;

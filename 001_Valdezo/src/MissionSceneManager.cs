@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valdezo.Timer;
-using Valdezo.Parts.SpecialButton;
 using Valdezo.Dialog;
 using Valdezo.Scene.Mission;
 using Valdezo.Scene.Mission.Top;

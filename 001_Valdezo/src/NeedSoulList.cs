@@ -1,4 +1,3 @@
-using Valdezo.Json;
 using Valdezo.Utility;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using System.Linq;
 using Valdezo.Network;
 using Valdezo.Data;
 using Valdezo.Scene;
-using Valdezo.Scene.AppEvent;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Parts;
 using Valdezo.Utility;

@@ -7,7 +7,6 @@ using Valdezo.Utility;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.EventScene;
-using Valdezo.Scene.DuetsScene;
 
 /// <summary>
 /// response parameter 処理

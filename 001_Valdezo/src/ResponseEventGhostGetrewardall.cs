@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valdezo.Utility;
-using  Valdezo.Api;
 
 /// <summary>
 /// イベントゴーストリワードALL取得 ResponseEvent_Ghost_GetRewardAll

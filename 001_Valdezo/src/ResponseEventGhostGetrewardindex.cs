@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valdezo.Utility;
-using  Valdezo.Api;
 
 /// <summary>
 /// イベントゴーストリワード初期表示情報取得 ResponseEvent_Ghost_GetRewardIndex

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valdezo.Utility;
-using  Valdezo.Api;
 
 /// <summary>
 /// イベントゴーストマッチング REP_EVENT_GHOST_MATCHING

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valdezo.Utility;
-using  Valdezo.Api;
 
 /// <summary>
 /// イベントゴーストリトライ REP_EVENT_GHOST_RETRY

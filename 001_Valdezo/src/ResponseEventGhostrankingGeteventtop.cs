@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Valdezo.Utility;
-using  Valdezo.Api;
 
 /// <summary>
 /// イベントゴーストトップランキング転送 ResponseEventGhostranking_GetEventTop

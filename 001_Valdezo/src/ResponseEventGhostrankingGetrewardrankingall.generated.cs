@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Valdezo.Api.Json;
 using Valdezo.Utility;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValraLix.Net.API;
 
 /// <summary>
 /// プロフィール参照時のレスポンスを扱います.

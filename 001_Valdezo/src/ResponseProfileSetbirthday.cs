@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValraLix.Net.API;
 
 /// <summary>
 /// プロフィール誕生日登録時のレスポンスを扱います.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValraLix.Net.API;
 
 /// <summary>
 /// 購入ユーザ情報受取り時のレスポンスを扱います.

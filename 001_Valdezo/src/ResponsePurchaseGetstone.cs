@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ValraLix.Net.API;
 
 /// <summary>
 /// 課金石データ受取り時のレスポンスを扱います.

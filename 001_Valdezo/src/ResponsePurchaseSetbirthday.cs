@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Core;
-using ValraLix.Net.API;
 
 /// <summary>
 /// 誕生日登録時のレスポンスを扱います.

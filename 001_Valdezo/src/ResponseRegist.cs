@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Core;
-using ValraLix.Net.API;
 
 /// <summary>
 /// 登録・引継完了時のレスポンスを扱います.

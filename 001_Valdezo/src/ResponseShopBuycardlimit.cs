@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Core;
-using ValraLix.Net.API;
 
 /// <summary>
 /// カードLIMIT追加購入時のレスポンスを扱います.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Core;
-using ValraLix.Net.API;
 
 /// <summary>
 /// 登録ボーナス購入時のレスポンスを扱います.

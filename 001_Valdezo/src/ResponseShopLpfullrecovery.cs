@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Core;
-using ValraLix.Net.API;
 
 /// <summary>
 /// LP2倍/回復/全回復使用時のレスポンスを扱います.

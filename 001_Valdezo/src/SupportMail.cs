@@ -1,14 +1,9 @@
 using UnityEngine;
 using TalsaRa.MonoBehaviours;
-using CWX.Global.Constant;
 using System;
 using TalsaRa;
-using CWX;
 using System.Text;
-using CWX.UI.Dialog;
 using System.Collections.Generic;
-using iMonkey;
-using iMonkey.sdk3;
 
 /// <summary>
 /// Opens the mail composer for a support request and reports the outcome through one of two

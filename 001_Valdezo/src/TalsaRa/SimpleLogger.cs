@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Linq;
 using UnityEngine;
-using Xft;
 
 namespace TalsaRa
 {

@@ -3,19 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using AssetBundles;
 using DG.Tweening;
-using Valdezo.Util;
-using Valdezo.Log;
 using Valdezo.Data;
-using Valdezo.UI;
+using Valdezo.Scene.Common.UI;
 using Valdezo.Utility;
-using Valdezo.Profile;
-using Valdezo.Agreement;
-using Valdezo.Version;
 using Valdezo.AvatarRenderTexture;
 using Valdezo.EventScript;
-using Valdezo.Serialize;
 using Valdezo.Scene;
 
 namespace Valdezo

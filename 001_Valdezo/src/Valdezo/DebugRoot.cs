@@ -4,19 +4,11 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Valdezo.Util;
-using Valdezo.Log;
 using Valdezo.Data;
-using Valdezo.UI;
+using Valdezo.Scene.Common.UI;
 using Valdezo.Utility;
-using Valdezo.Profile;
-using Valdezo.Agreement;
-using Valdezo.Version;
 using Valdezo.AvatarRenderTexture;
 using Valdezo.EventScript;
-using AssetBundles;
-using Valdezo.Encrypt;
-using Valdezo.Serialize;
 
 namespace Valdezo
 {

@@ -6,10 +6,8 @@ using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.EventScript;
 using Valdezo.Scene.EventScene.Base;
-using Valdezo.Scene.Home.Gacha;
 using Valdezo.Scene.Home.Girls.Top;
 using Valdezo.Utility;
-using BackGround;
 using UnityEngine;
 
 namespace Valdezo

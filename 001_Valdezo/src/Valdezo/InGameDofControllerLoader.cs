@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using Valdezo.Utility;
-using Valdezo.Models;
 
 namespace Valdezo
 {

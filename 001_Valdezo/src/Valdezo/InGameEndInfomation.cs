@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valdezo.Models;
 
 namespace Valdezo
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Valdezo.Utility;
-using Valdezo.Models;
 using System.Collections;
 
 namespace Valdezo

@@ -2,7 +2,6 @@ using System;
 using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Scene.Common.UI.LabelParts;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Utility;
 using UnityEngine;

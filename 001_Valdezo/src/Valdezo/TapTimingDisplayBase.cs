@@ -1,5 +1,4 @@
 using System;
-using Valdezo.Resource;
 using Valdezo.Utility;
 using Valdezo.Const;
 using Valdezo.Data;

@@ -5,8 +5,6 @@ using Valdezo.EventScript;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Avatar;
-using Valdezo.Scene.Gacha.Result;
-using Valdezo.Book;
 using Valdezo.Data;
 
 namespace Valdezo.Avatar

@@ -7,7 +7,6 @@ namespace Valdezo.Avatar
     using Valdezo.Common;
     using Valdezo.Scene.CommonUI;
     using Valdezo.AvatarRenderTexture;
-    using Valdezo.Data.Master;
     using Valdezo.Utility;
     using Valdezo.EventScript;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Valdezo.AssetDownload;
 using Valdezo.Data.AvatarIdCharacterModelInfomationData;
 using Valdezo.Data.CostumeModelInfomation;
 using Valdezo.Debug;

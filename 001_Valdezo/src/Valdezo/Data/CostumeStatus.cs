@@ -1,5 +1,4 @@
 using System;
-using SimpleDebugLogger;
 using UnityEngine;
 
 namespace Valdezo.Data

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Network;
-using Valdezo.Framework;
 using Valdezo.Utility;
 
 namespace Valdezo.Data

@@ -3,7 +3,6 @@ using Valdezo.Effect;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.SystemSetting;
 using Valdezo.AvatarRenderTexture;
 using Valdezo.EventScript;
 using Valdezo.Utility;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Valdezo.Scene;
 using Valdezo.Utility;
-using Valdezo.Scene.Playing;
 
 
 namespace Valdezo.Debug

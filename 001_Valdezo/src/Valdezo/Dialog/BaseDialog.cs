@@ -9,9 +9,6 @@ using DG.Tweening;
 using Common = Valdezo.Common;
 
 using Valdezo.Utility;
-using Valdezo.Resource;
-using Valdezo.Resource.Gap;
-using Valdezo.Resource.CDP;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Dialog

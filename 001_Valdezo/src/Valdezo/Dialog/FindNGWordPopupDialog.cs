@@ -1,4 +1,3 @@
-using Valdezo.Scene.SensitiveInput;
 using UnityEngine;
 
 namespace Valdezo.Dialog

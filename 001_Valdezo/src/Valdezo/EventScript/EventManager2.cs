@@ -7,16 +7,12 @@ namespace Valdezo.EventScript
   UnityEngine;
   using Valdezo.Avatar;
   using Valdezo.AvatarRenderTexture;
-  using Valdezo.Audio;
   using Valdezo.Data;
   using Valdezo.Debug;
   using Valdezo.Scene;
   using Valdezo.Scene.Avatar.Episode;
-  using Valdezo.Scene.Episode;
   using Valdezo.Scene.CommonUI;
-  using Valdezo.UIFramework;
   using Valdezo.Utility;
-  using Valdezo.Video;
 
   /// <summary>
   /// イベントマネージャー.

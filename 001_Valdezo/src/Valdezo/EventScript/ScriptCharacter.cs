@@ -5,7 +5,6 @@ using Valdezo.Data;
 using Valdezo.Utility;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion;
-using MadLevelManager;
 using Valdezo.Debug;
 using Valdezo.Scene;
 

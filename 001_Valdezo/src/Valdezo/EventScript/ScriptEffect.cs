@@ -10,7 +10,6 @@ namespace Valdezo.EventScript
 	using Valdezo.Character;
 	using Valdezo.ModelAssetBundleLoader;
 	using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
-	using Valdezo.SceneTheater;
 	using Valdezo.Utility;
 	using Debug = Valdezo.Debug.Log;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using Valdezo.Utility;
-using Model;
 using Valdezo.Debug;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;

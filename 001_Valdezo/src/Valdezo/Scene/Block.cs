@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valdezo.Resource;
 using Valdezo.Debug;
 using Valdezo.Utility;
 

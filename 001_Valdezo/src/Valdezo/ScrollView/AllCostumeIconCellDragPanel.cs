@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using Valdezo.Dialog.Sort;
 using Valdezo.Utility;
-using Valdezo.Home.Costumes.Info.Detail;
 
 namespace Valdezo.ScrollView
 {

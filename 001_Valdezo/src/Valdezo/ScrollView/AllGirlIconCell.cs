@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
-using NGUI_Libraries.UIScroll;
 using Valdezo.Utility;
 using Valdezo.Common;
-using Valdezo.Home.Cache.Girls;
 using Valdezo.Scene.Home.Girls;
 
 namespace Valdezo.ScrollView

@@ -1,7 +1,5 @@
 using Valdezo.Const;
 using Valdezo.Debug;
-using Valdezo.Json;
-using Valdezo.Storage;
 using Valdezo.Data;
 
 namespace Valdezo.Utility

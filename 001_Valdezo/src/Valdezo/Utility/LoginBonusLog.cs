@@ -1,6 +1,4 @@
 using System.Text;
-using Valdezo.Incentive.API;
-using Valdezo.Storage;
 
 namespace Valdezo.Utility
 {

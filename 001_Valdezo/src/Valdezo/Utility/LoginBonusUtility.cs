@@ -2,15 +2,12 @@ using System;
 using Valdezo;
 using Valdezo.Const;
 using Valdezo.CharacterInfo;
-using Valdezo.Incentive.API;
 using Valdezo.Data;
-using Valdezo.Data.Model;
 using Valdezo.Debug;
 using Valdezo.EventScript;
 using Valdezo.EventScript.Command;
-using Valdezo.LoginBonus;
+using Valdezo.Scene.LoginBonus;
 using Valdezo.Scene;
-using Valdezo.Storage;
 
 namespace Valdezo.Utility
 {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Valdezo.UI;
+using Valdezo.Scene.Common.UI;
 using Valdezo.Utility;
 
 namespace Valdezo.Utility

@@ -2,15 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UniLinq;
-using Valdezo.UI.Girl;
 using Valdezo.Data;
-using Valdezo.Scene.Service;
 using Valdezo.Scene.Home.Girls;
-using Valdezo.Scene.Live;
-using Valdezo.Scene.Stage.BattleCard;
-using Valdezo.Scene.Stage;
-using Valdezo.Scene.Stage.Battle;
-using System.Distribution.JsonData;
 
 namespace Valdezo.Utility
 {

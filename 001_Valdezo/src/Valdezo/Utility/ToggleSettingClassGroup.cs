@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Valdezo.Data.Master;
 
 namespace Valdezo.Utility
 {

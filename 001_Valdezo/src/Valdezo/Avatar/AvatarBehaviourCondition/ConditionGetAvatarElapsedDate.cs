@@ -1,7 +1,6 @@
 using System;
 using Valdezo.Utility;
 using Valdezo.Data;
-using Valdezo.Master;
 
 namespace Valdezo.Avatar.AvatarBehaviourCondition {
 	public class ConditionGetAvatarElapsedDate : ConditionBase<ConditionGetAvatarElapsedDate>

@@ -1,4 +1,3 @@
-using Valdezo.Master;
 using Valdezo.Data;
 
 namespace Valdezo.Avatar.AvatarBehaviourCondition {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Valdezo.Debug;
-using Valdezo.PartsScenePanel;
 using Valdezo.Common.StaticScripts;
 
 namespace Valdezo.Common.My2dCardView

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Valdezo.Scene.Common.UI.SlidePanel;
 using Valdezo.Common.StaticScripts;
-using Valdezo.PartsScenePanel;
 using Valdezo.Data;
 using Valdezo.Debug;
 

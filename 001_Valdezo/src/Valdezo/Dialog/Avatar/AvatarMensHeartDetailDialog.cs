@@ -7,8 +7,6 @@ using Valdezo.Scene.Avatar.MensHeart;
 using Valdezo.Scene.Avatar.ScrollView;
 using Valdezo.Scene.Common.UI.ProgressBar;
 using Valdezo.Utility;
-using Common;
-using Galapagos;
 using UnityEngine;
 
 namespace Valdezo.Dialog.Avatar

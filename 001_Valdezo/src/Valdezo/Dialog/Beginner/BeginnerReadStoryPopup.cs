@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Valdezo.Common;
 using Valdezo.Scene;
-using Valdezo.Scene.Component;
 
 namespace Valdezo.Dialog.Beginner
 {

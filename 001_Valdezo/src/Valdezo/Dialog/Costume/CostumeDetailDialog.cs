@@ -6,7 +6,6 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Scene.Avatar.Parts;
-using Valdezo.Costume;
 using Valdezo.Scene.Costume;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Common.UI.ProgressBar;

@@ -1,8 +1,6 @@
 using System;
 using Valdezo.Common;
-using Valdezo.Costume;
 using Valdezo.Scene;
-using Valdezo.Scene.Component;
 using Valdezo.Utility;
 using UnityEngine;
 using Object = UnityEngine.Object;

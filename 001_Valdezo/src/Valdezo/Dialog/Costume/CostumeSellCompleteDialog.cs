@@ -1,8 +1,6 @@
 using UnityEngine;
 using Valdezo.Common;
 using Valdezo.Scene.Avatar;
-using Valdezo.Scene.UI;
-using Valdezo.Data.Master;
 using Valdezo.Utility;
 
 namespace Valdezo.Dialog.Costume

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Extension;
 using Valdezo.Debug;
 using Valdezo.Data;
-using Valdezo.Serial.DateTime;
 using Valdezo.Dialog;
 using Valdezo.Scene.InGame;
 using Valdezo.Scene.DanceScene.StageObject;

@@ -2,7 +2,6 @@ namespace Valdezo.Dialog.Friend
 {
     using Valdezo.Common;
     using Valdezo.Debug;
-    using Valdezo.Formula.Effect;
     using Valdezo.Scene;
     using Valdezo.Scene.CommonUI;
     using Valdezo.Scene.Friend.ScrollView;

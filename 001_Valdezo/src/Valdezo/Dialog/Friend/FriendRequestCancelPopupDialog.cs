@@ -3,7 +3,6 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.CommonUI.PanelBath;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Utility;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.CommonUI.PanelBath;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Utility;
 using UnityEngine;

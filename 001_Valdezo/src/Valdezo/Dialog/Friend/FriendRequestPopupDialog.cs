@@ -4,7 +4,6 @@ using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.CommonUI.PanelBath;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Utility;
 using UnityEngine;

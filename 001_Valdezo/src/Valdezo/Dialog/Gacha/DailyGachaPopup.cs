@@ -1,13 +1,10 @@
-using Valdezo.AreaMap;
 using Valdezo.CharacterInfo;
 using Valdezo.Data;
 using Valdezo.NGUIExtendTools;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Gacha;
-using Valdezo.Scene.ScenarioMenu;
 using Valdezo.Scene.Title;
-using Valdezo.Sound;
 using UnityEngine;
 
 namespace Valdezo.Dialog.Gacha

@@ -1,12 +1,9 @@
-using Valdezo.AreaMap;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.NGUIExtendTools;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Gacha;
-using Valdezo.Scene.ScenarioMenu;
-using Valdezo.Sound;
 using UnityEngine;
 
 namespace Valdezo.Dialog.Gacha

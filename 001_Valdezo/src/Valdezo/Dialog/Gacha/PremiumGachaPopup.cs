@@ -1,5 +1,4 @@
 using System;
-using ChronicleDebate;
 using UnityEngine;
 
 using Valdezo.Common;

@@ -1,4 +1,3 @@
-using ChronicleDebate;
 using UnityEngine;
 
 using Valdezo.Common;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Valdezo.Scene.Shop;
 using Valdezo.Scene;
-using Valdezo.Scene.Common.Utility;
 using Valdezo.Data;
 
 namespace Valdezo.Dialog.Shop

@@ -2,7 +2,6 @@ using LantaNor.EventScript;
 using Valdezo.Scene.CommonUI;
 using System.Collections.Generic;
 using Valdezo.Scene.Avatar;
-using xLantaNor;
 using UnityEngine;
 
 namespace Valdezo.EventScript.Command

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Valdezo.Scene.Avatar;
 using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
-using Valdezo.Scene.GirlsFigure.Live;
-using Valdezo.Scene.GirlsFigure.Live.MV;
 
 namespace Valdezo.EventScript.Command
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LantaNor.EventScript;
 
-using xLantaNor;
 
 namespace Valdezo.EventScript.Command
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Valdezo.Scene.GirlsFigure.Live;
 using Valdezo.Scene.Avatar;
 using LantaNor.EventScript;
 
-using xLantaNor;
 using UnityEngine;
 using Valdezo.Scene.Home.MyPage;
 

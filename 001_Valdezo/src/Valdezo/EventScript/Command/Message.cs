@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LantaNor.EventScript;
 using Valdezo.Scene;
-using xLantaNor;
 using Valdezo.Scene.CommonUI;
 using UnityEngine;
 using Valdezo.Scene.Avatar.Episode;

@@ -3,7 +3,6 @@ using Valdezo.Scene.Avatar;
 using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
 
-using xLantaNor;
 using UnityEngine;
 
 namespace Valdezo.EventScript.Command

@@ -3,10 +3,7 @@ using Valdezo.Scene.Avatar;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Data;
 using LantaNor.EventScript;
-using Valdezo.Scene.GirlsFigure.Live;
-using Valdezo.Scene.GirlsFigure.Live.MV;
 
-using xLantaNor;
 
 namespace Valdezo.EventScript.Command
 {

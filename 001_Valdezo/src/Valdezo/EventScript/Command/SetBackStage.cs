@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using Valdezo.Scene.Avatar;
 using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
-using Valdezo.Scene.GirlsFigure.Live;
-using Valdezo.Scene.GirlsFigure.Live.MV;
 
-using xLantaNor;
 
 namespace Valdezo.EventScript.Command
 {

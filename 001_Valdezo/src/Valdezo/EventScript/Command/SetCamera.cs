@@ -3,7 +3,6 @@ using Valdezo.Scene.Avatar;
 using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
 
-using xLantaNor;
 
 namespace Valdezo.EventScript.Command
 {

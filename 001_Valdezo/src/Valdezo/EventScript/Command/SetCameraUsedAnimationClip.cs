@@ -3,7 +3,6 @@ using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
 using UnityEngine;
 
-using xLantaNor;
 using Valdezo.AvatarRenderTexture;
 
 namespace Valdezo.EventScript.Command

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valdezo.Json;
-using Valdezo.CharacterModelInfo;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.Data.AvatarIdCharacterModelInfomationData;
 

@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Scene.Utility.ObjectGenerator;
-using Valdezo.Net.GameServerProtocol;
 using UnityEngine;
-using Valdezo.Tween;
 
 namespace Valdezo.Scene.Avatar {
 	/// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Valdezo.Scene.Avatar.Episode;
-using Valdezo.Scene.Episode.Option;
 
 namespace Valdezo.Scene.CommonUI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Valdezo.Const;
 using Valdezo.Data;
-using Valdezo.Data.Master;
 using Valdezo.Debug;
 using Valdezo.Utility;
 using UnityEngine;

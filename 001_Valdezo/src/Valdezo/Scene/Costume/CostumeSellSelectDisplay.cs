@@ -1,7 +1,5 @@
-using Valdezo.Data.Response;
 using Valdezo.Data;
 using Valdezo.Dialog.Costume;
-using Valdezo.Dialog.General;
 using Valdezo.Dialog.Shop;
 using Valdezo.Scene.CommonUI;
 using Valdezo.ScrollView;

@@ -1,8 +1,6 @@
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Dialog.Beginner;
-using Valdezo.Dialog.Common;
-using Valdezo.Dialog.General;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Utility;
 using DG.Tweening;

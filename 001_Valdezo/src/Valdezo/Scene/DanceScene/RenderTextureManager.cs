@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valdezo.Level;
 
 namespace Valdezo.Scene.DanceScene
 {

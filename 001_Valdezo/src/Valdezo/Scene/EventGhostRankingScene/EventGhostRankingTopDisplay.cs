@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Net;
 using Valdezo.Scene.EventScene;
 using Valdezo.Utility;
 using UnityEngine;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Valdezo.Scene.Common;
 using Valdezo.Dialog;
-using GameDataEditor;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Common;
 using Valdezo.Scene.EventScene;

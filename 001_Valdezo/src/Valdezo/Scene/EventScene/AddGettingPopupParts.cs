@@ -1,12 +1,9 @@
 using UnityEngine;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Common;
-using Valdezo.ServerApi;
 using Valdezo.Data;
 using Valdezo.Utility;
-using Valdezo.ServerApi.Request;
 using Valdezo.Parts;
-using Valdezo.Localize;
 
 namespace Valdezo.Scene.EventScene
 {

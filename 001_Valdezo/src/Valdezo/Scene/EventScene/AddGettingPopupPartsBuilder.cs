@@ -2,7 +2,6 @@ using Valdezo.Common;
 using Valdezo.Utility;
 using Valdezo.Data;
 using Valdezo.Const;
-using Valdezo.Entity;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Extension;
-using Serial.BackStackManager;
 using Valdezo.Debug;
 using Valdezo.Dialog;
 

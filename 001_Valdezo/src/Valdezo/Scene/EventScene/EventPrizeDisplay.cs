@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Dialog;
-using Valdezo.Event;
 using Valdezo.Utility;
 using Valdezo.Common;
 using UnityEngine;

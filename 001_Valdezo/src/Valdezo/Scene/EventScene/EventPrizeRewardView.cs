@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Valdezo.Common;
 using Valdezo.Data;
-using Valdezo.Event;
 using UnityEngine;
 
 namespace Valdezo.Scene.EventScene

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Utility;
-using Valdezo.Scene.Common.ListLoader;
 using DG.Tweening;
 using Valdezo.Network;
 using Valdezo.Scene.CommonUI;

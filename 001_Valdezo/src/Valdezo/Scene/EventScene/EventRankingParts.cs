@@ -3,7 +3,6 @@ using Valdezo.Network;
 using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Utility;
-using Valdezo.Scene.Common.ListLoader;
 using Valdezo.Scene.Common.UI.ScrollView;
 
 namespace Valdezo.Scene.EventScene

@@ -4,7 +4,6 @@ using UnityEngine;
 using Valdezo;
 using Valdezo.Data;
 using Valdezo.Utility;
-using Valdezo.Sound;
 using Valdezo.Dialog;
 using Valdezo.Dialog.FormUnit;
 using Valdezo.Scene.FormUnit.ChangeOrder;

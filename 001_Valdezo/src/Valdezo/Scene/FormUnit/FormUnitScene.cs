@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valdezo.Dialog.Common;
 using Valdezo.ScrollView;
 using Valdezo.Utility;
 

@@ -4,11 +4,8 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Dialog;
-using Valdezo.Dialog.Common;
 using Valdezo.Dialog.FormUnit;
-using Valdezo.Scene.CommonUI.Footer.Anim;
 using Valdezo.Scene.FormUnit.Dialog;
-using Valdezo.Scene.Version3;
 using Valdezo.Utility;
 using UnityEngine;
 

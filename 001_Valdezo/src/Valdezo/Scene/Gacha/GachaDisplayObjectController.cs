@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valdezo.Common;
-using Valdezo.Scene.Invitation;
 using Valdezo.Utility;
 using Valdezo.Data;
 

@@ -1,6 +1,5 @@
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Param;
 using Valdezo.Utility;
 
 namespace Valdezo.Scene.InGame {

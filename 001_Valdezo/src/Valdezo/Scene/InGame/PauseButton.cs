@@ -1,6 +1,5 @@
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Debug.Extend;
 using Valdezo.Utility;
 using DG.Tweening;
 using UnityEngine;

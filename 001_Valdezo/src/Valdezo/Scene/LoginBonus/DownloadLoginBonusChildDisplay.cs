@@ -1,11 +1,7 @@
 using Valdezo.Common;
 using Valdezo.Debug;
-using Valdezo.LoginBonus;
-using Valdezo.Scene.ClubList;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.LoginBonus;
-using Valdezo.Scene.SceneTransition;
-using Valdezo.Scene.TwinkleStar;
 using Valdezo.Utility;
 using DG.Tweening;
 using DG.Tweening.Core;

@@ -6,7 +6,6 @@ using Valdezo.Utility;
 using Valdezo.Common;
 using Valdezo.AvatarRenderTexture;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.MyPageSite;
 
 namespace Valdezo.Scene.LoginBonus
 {

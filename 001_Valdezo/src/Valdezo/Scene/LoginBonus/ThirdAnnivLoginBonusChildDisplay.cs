@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Valdezo.Common;
 using Valdezo.EventScript;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.UserExperience;
 using Valdezo.Utility;
 using UnityEngine;
 

@@ -3,9 +3,6 @@ using Valdezo;
 using Valdezo.Data;
 using Valdezo.Utility;
 using Valdezo.Game.NoteData;
-using Valdezo.SaveData;
-using Valdezo.SaveData.DataDefine;
-using Valdezo.Data.Backup;
 
 namespace Valdezo.Scene.Menu
 {

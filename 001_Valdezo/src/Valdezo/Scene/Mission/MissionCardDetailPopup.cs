@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Valdezo.Dialog;
-using Valdezo.Parts.MaximumCard;
 using Valdezo.Scene.Home.Girls;
-using Valdezo.Scene.Shop.Tool;
 using Valdezo.Utility;
 using UnityEngine;
 

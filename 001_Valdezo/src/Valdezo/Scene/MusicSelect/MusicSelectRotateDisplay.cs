@@ -1,14 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Valdezo.Input;
-using Valdezo.Event;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
 using Valdezo.Scene.tutorial;
 using Valdezo.Data;
 using Valdezo.Utility;
-using DefineDailyProduct;
 
 namespace Valdezo.Scene.MusicSelect
 {

@@ -5,15 +5,12 @@ using Valdezo.Data;
 using TalsaRa;
 using Valdezo.Common;
 using Valdezo.Game.NoteData;
-using Valdezo.Game.NoteData.GameNotes;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Utility;
 using Valdezo.ModelAssetBundleLoader.InGame;
-using Valdezo.Scene.DanceScene.Camera;
 using Valdezo.Scene.DanceScene.StageObject;
 using Valdezo.Scene.InGame;
 using Valdezo.TapEffect;
-using Valdezo.Utility.Message;
 
 namespace Valdezo.Scene.MusicVideo {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Valdezo.Utility.InGame;
 
 namespace Valdezo.Scene.MusicVideo {
     /// <summary>

@@ -4,7 +4,6 @@ using Valdezo.Scene.PrepareInGame.SelectUnitDisplay;
 using Valdezo.Scene.Common;
 using Valdezo.Debug;
 using Valdezo.Dialog.SelectUnit;
-using Valdezo.Scene.PlayDataBalance;
 using Valdezo.Scene.EventScene;
 using Valdezo.Scene.EventScene.EventUtility;
 

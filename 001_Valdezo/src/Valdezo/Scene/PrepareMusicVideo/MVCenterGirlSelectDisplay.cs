@@ -1,12 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UniRx;
-using Valdezo.Data.Master;
 using UnityEngine;
 using UniLinq;
-using Valdezo.Scene.AppealEdit;
-using Valdezo.Scene.Gacha.GachaTop.Banner;
 using Valdezo.Utility;
 
 namespace Valdezo.Scene.PrepareMusicVideo

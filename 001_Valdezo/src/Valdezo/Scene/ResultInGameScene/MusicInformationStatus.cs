@@ -2,7 +2,6 @@ using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Scene.EventScene;
 using Valdezo.Utility;
-using Valdezo.Utility.Font;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

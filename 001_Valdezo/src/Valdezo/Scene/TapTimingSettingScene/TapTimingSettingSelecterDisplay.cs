@@ -4,7 +4,6 @@ using System.Collections;
 using Valdezo.Data;
 using Valdezo.Game.NoteData;
 using Valdezo.Scene.InGame;
-using Valdezo.Serialize;
 using Valdezo.Utility;
 using Valdezo.Debug;
 using Valdezo.Const;

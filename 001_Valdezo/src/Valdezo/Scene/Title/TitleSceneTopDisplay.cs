@@ -11,8 +11,6 @@ namespace Valdezo.Scene.Title
     using Valdezo.Dialog.Title.ClearUserData;
     using Valdezo.EventScript;
     using Valdezo.External.Fox;
-    using Valdezo.Jackpot;
-    using Valdezo.Localize;
     using Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion;
     using Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader;
     using Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect;
@@ -22,7 +20,6 @@ namespace Valdezo.Scene.Title
     using Valdezo.Scene.CommonUI;
     using Valdezo.Scene.IntroduceAnimation;
     using Valdezo.Scene.tutorial;
-    using Valdezo.Sse;
     using Valdezo.Utility;
     using Dialog.Title;
     using Effect.CSVLoader;

@@ -4,7 +4,6 @@ using Valdezo.Scene.CommonUI;
 using Valdezo.Scene;
 using Valdezo.Utility;
 using UnityEngine;
-using Valdezo.CommonUI;
 using Valdezo.AvatarRenderTexture;
 
 namespace Valdezo.Scene.TitleScene

@@ -1,9 +1,5 @@
 using UnityEngine;
-using Valdezo.Resource;
-using Valdezo.Resource.Avatar;
-using Valdezo.Resource.AvatarItem;
 using Valdezo.Debug;
-using Valdezo.Resource.Definitions;
 using Valdezo.Utility;
 
 namespace Valdezo.Dialog.Avatar.Profile

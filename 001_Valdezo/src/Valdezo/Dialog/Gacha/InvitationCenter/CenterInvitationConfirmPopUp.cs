@@ -9,7 +9,6 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Gacha;
 using Valdezo.Scene.Review;
-using Valdezo.Sound;
 using Valdezo.Utility;
 using UnityEngine;
 

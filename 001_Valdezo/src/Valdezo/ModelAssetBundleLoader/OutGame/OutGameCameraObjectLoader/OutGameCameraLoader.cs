@@ -6,7 +6,6 @@ using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 using Valdezo.Utility;
 using Valdezo.Debug;
-using Valdezo.Path;
 
 namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
 {

@@ -1,5 +1,4 @@
 using Valdezo.Common;
-using Valdezo.Component;
 using Valdezo.NGUIExtendTools;
 using System;
 using UnityEngine;

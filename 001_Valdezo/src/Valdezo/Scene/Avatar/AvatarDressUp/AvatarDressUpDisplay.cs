@@ -2,16 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Valdezo.Common;
-using Valdezo.Common.DataAccess;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Utility;
-using Valdezo.Enum;
 using Valdezo.Avatar;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Review;
 using Valdezo.Scene.Avatar.ScrollView;
-using Valdezo.Scene.Avatar.AvatarPostCard;
 using Valdezo.Scene.Avatar.AvatarDressUpAfter;
 
 namespace Valdezo.Scene.Avatar.AvatarDressUp

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.ScrollView;
 using Valdezo.Utility;
 using Valdezo.Data;
 

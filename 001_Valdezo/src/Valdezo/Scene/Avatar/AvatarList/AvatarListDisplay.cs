@@ -1,9 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using UI.ScrollView;
 using Valdezo.Scene.Avatar.ScrollView;
-using Valdezo.Net;
-using Valdezo.Net.GameServerProtocol;
 
 namespace Valdezo.Scene.Avatar.AvatarList {
     public sealed class AvatarListDisplay : AvatarDisplayBase {

@@ -1,8 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UI.ScrollView;
-using Valdezo.Net;
-using Valdezo.Net.GameServerProtocol;
 
 namespace Valdezo.Scene.Avatar.AvatarMakeover {
     public class AvatarMakeoverDisplay : AvatarDisplayBase {

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UI.ScrollView;
 using Valdezo.Data;
 using Valdezo.Utility;
-using Valdezo.Net.GameServerProtocol;
 using Valdezo.Scene.Avatar.ScrollView;
 
 namespace Valdezo.Scene.Avatar.DialogTest {

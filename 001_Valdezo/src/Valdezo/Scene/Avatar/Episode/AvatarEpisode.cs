@@ -1,10 +1,5 @@
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Net;
-using Valdezo.Net.GameServerProtocol;
-using MiniJSON;
-using BestHTTP;
-using UI.ScrollView;
 using UnityEngine;
 
 namespace Valdezo.Scene.Avatar.Episode {

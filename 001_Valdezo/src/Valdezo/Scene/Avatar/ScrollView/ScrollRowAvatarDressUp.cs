@@ -1,9 +1,6 @@
 using UnityEngine;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.API;
 using Valdezo.Scene.Common;
-using Valdezo.Scene.Avatar.Common;
-using Valdezo.Scene.Common.Data;
 using Valdezo.Common;
 using Valdezo.Scene.Avatar.AvatarDressUp;
 

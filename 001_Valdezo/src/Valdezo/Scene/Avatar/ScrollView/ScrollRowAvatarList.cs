@@ -1,11 +1,9 @@
 using UnityEngine;
-using Valdezo.FlashAnim;
 using Valdezo.Parts.UIButtonTween;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Common;
 using Valdezo.Scene.Common;
 using System;
-using Valdezo.Scene.Avatar.Common;
 using Valdezo.Utility;
 
 using Valdezo.NGUIExtendTools;

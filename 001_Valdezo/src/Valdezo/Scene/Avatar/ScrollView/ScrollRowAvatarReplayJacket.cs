@@ -2,10 +2,8 @@ using System;
 using Valdezo.Common;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.Scene.Common.UI.Template;
 using Valdezo.Utility;
 using DG.Tweening;
-using UIExtendToolsEnums;
 using UnityEngine;
 
 namespace Valdezo.Scene.Avatar.ScrollView

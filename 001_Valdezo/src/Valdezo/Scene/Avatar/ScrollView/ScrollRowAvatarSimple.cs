@@ -3,7 +3,6 @@ using Valdezo.Common;
 using Valdezo.NGUIExtendTools;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.Scene.Common.UI.Template;
 using DG.Tweening;
 using UnityEngine;
 

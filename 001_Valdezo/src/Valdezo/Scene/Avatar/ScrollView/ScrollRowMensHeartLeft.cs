@@ -3,9 +3,6 @@ using Valdezo.Scene.Avatar.MensHeart;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Utility;
 using Valdezo.Debug;
-using Valdezo.Message;
-using Valdezo.ModelAssetBundleLoader.OutGame.MensHeart;
-using Valdezo.Scene.Shop.Loot.ExchangeResult;
 using UnityEngine;
 
 namespace Valdezo.Scene.Avatar.ScrollView

@@ -1,10 +1,7 @@
 using Valdezo.Common;
 using Valdezo.Debug;
-using Valdezo.Message;
 using Valdezo.ModelAssetBundleLoader;
-using Valdezo.ModelAssetBundleLoader.Message;
 using Valdezo.NGUIExtendTools;
-using Valdezo.RefData;
 using Valdezo.Scene.Common.UI.ScrollView;
 using UnityEngine;
 

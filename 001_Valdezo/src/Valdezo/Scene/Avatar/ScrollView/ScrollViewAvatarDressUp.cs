@@ -1,19 +1,14 @@
 using Valdezo.Debug;
 using Valdezo.Dialog.Sort;
-using Valdezo.ModelCommonDefine;
-using Valdezo.RefData;
 using Valdezo.Scene.Avatar.AvatarDressUp;
 using Valdezo.Scene.Avatar.Parts;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.Scene.Final.UI;
 using Valdezo.Utility;
-using Valdezo.ModelSystemCommon;
 using System.Collections.Generic;
 using System;
 using System.Linq;
 using Valdezo.Common;
 using Valdezo.Data;
-using Valdezo.Main.MainUI.Card;
 using UnityEngine;
 
 namespace Valdezo.Scene.Avatar.ScrollView

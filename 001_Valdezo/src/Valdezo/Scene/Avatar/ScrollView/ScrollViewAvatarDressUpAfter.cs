@@ -1,9 +1,6 @@
 using Valdezo.Common;
-using Valdezo.Message;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter;
-using Valdezo.RefData.OutGame;
-using Valdezo.RefDataLocalizedTable;
 using System.Collections.Generic;
 using System;
 using Valdezo.ModelAssetBundleLoader.OutGame;

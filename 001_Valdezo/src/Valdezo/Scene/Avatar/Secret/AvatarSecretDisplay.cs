@@ -2,15 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Common;
-using Valdezo.Master;
 using Valdezo.Scene.Avatar.ScrollView;
 using Valdezo.Scene.Avatar.Parts;
 using Valdezo.NGUIExtendTools;
-using Valdezo.Sound;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.SceneDebugLog;
 using Valdezo.Scene.Avatar.VoiceLibrary;
-using Valdezo.Scene.MensHeartMusicSelect;//MensHeart情報。
 
 namespace Valdezo.Scene.Avatar.Secret
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Valdezo.Scene.Avatar.ScrollView;
 using Valdezo.NGUIExtendTools;
 using Valdezo.Scene.Avatar.Parts;
-using Valdezo.Scene.CommonUI.Dialog;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Scene.Avatar.SecretChallenge

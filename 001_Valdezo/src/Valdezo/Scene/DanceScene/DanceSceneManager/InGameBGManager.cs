@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.InGame;
 using Valdezo.ModelAssetBundleLoader.InGameStageEffect;
-using Valdezo.ModelAssetBundleLoader.TitleMini;
 using Valdezo.Utility;
 using UnityEngine;
 using InGameMusicInfomation = Valdezo.ModelAssetBundleLoader.InGame.InGameInfomationContiner.InGameMusicInfomation;

@@ -1,6 +1,4 @@
 using Valdezo.Debug;
-using Valdezo.Misc;
-using Valdezo.Misc.Extension;
 
 namespace Valdezo.Scene.DanceScene.StageObject
 {

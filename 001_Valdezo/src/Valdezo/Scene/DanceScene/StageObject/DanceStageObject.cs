@@ -1,13 +1,10 @@
 using Valdezo.Debug;
-using Valdezo.Misc.Extension;
 
 namespace Valdezo.Scene.DanceScene.StageObject
 {
     using System;
     using System.Collections.Generic;
     using Valdezo.Debug;
-    using Valdezo.Misc;
-    using Valdezo.Misc.Extension;
     using UnityEngine;
 
     /// <summary>

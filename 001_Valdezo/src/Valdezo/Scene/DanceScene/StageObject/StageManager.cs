@@ -9,7 +9,7 @@ using Valdezo.Scene.DanceScene.DanceSceneManager;
 using Valdezo.CSwing;
 using Valdezo.Debug;
 using Valdezo.Data;
-using Valdezo.InGame;
+using Valdezo.Scene.InGame;
 
 
 namespace Valdezo.Scene.DanceScene.StageObject

@@ -1,4 +1,3 @@
-using Valdezo.Resource;
 using System.Collections;
 using UnityEngine;
 

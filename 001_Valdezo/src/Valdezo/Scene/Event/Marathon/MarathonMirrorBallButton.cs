@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Valdezo.Resource;
 
 namespace Valdezo.Scene.Event.Marathon
 {

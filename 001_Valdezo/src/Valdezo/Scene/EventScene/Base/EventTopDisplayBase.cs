@@ -4,17 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Diagnostics.Scripts;
 using Valdezo.Scene;
-using Valdezo.Scene.Avatar.Control;
-using Valdezo.Scene.Avatar.Display;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
-using Valdezo.Scene.Input;
-using Valdezo.Scene.Subtitle.Control;
 using Valdezo.Utility;
-using Valdezo.Utility.EventKit;
-using Valdezo.Utility.EventKit.Avatar;
 using UnityEngine;
 
 namespace Valdezo.Scene.EventScene.Base

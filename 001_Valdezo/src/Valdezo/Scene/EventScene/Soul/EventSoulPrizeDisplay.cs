@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameDataUtility;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Debug;

@@ -1,7 +1,5 @@
-using Valdezo.Scene.Component;
 using Valdezo.Utility;
 using Valdezo.Data;
-using FullInspector;
 using System;
 using System.Collections;
 using System.Collections.Generic;

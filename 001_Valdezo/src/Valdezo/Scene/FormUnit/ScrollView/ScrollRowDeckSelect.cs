@@ -1,6 +1,5 @@
 using Valdezo.Common;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.Scene.Version3;
 using Valdezo.Utility;
 using UnityEngine;
 

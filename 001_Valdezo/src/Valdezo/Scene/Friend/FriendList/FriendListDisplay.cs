@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Valdezo.Data;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.SceneManagerBase.DisplayBase;
 using Valdezo.Scene.Friend.ScrollView;
-using Valdezo.Scene.Message;
-using Valdezo.Scene.Dialog;
 using Valdezo.Debug;
 
 namespace Valdezo.Scene.Friend.FriendList

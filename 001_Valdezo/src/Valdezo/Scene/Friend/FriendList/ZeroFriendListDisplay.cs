@@ -8,7 +8,7 @@ namespace Valdezo.Scene.Friend.FriendList
 	/// Shown when the friend list comes back empty; the count is always written as 0 over the
 	/// limit.
 	/// </summary>
-	public class ZeroFriendListDisplay : Valdezo.Scene.SceneManagerBase.DisplayBase.DisplayBase
+	public class ZeroFriendListDisplay : Valdezo.Scene.DisplayBase
 	{
 		[SerializeField]
 		private UILabel friendLabel_ = null;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Valdezo.Data;
-using Valdezo.Scene.Dialog;
-using Valdezo.Scene.SceneManagerBase.DisplayBase;
 using Valdezo.Debug;
 
 namespace Valdezo.Scene.Friend.Invite

@@ -1,12 +1,10 @@
 using UnityEngine;
 using Valdezo;
 using Valdezo.Common;
-using Valdezo.Manager;
 using Valdezo.Network;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Common.UI.ScrollView;
-using Valdezo.Scene.Common.Layer;
 
 
 namespace Valdezo.Scene.Friend.Message

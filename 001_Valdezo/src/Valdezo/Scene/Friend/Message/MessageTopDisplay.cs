@@ -4,7 +4,6 @@ namespace Valdezo.Scene.Friend.Message
     using Valdezo.Debug;
     using Valdezo.Dialog;
     using Valdezo.Dialog.Friend;
-    using Valdezo.HttpRequest;
     using Valdezo.Scene.Friend.FriendList;
     using Valdezo.Scene.Friend.ScrollView;
     using DG.Tweening;

@@ -3,7 +3,6 @@ namespace Valdezo.Scene.Friend.Request
     using Valdezo.Data;
     using Valdezo.Dialog;
     using Valdezo.Scene.Friend.ScrollView;
-    using Valdezo.View;
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;

@@ -3,7 +3,7 @@ using System.Collections;
 using UniLinq;
 
 using Valdezo.Common;
-using Valdezo.Common.UI;
+using Valdezo.Scene.Common.UI;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gacha;

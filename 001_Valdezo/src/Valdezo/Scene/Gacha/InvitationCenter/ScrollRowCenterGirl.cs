@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ChronicleDebate;
 using UnityEngine;
 
 using Valdezo.Common;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UniLinq;
 
 using Valdezo.Data;
-using Valdezo.Sound;
 using Valdezo.Utility;
 
 using DG.Tweening;

@@ -12,7 +12,6 @@ namespace Valdezo.Scene.Home.MyPage
     using Valdezo.Debug;
     using Valdezo.Dialog;
     using Valdezo.EventScript;
-    using Valdezo.Face;
     using Valdezo.Network;
     using Valdezo.Purchase;
     using Valdezo.Scene.CommonUI;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valdezo.Base;
 using Valdezo.Utility;
 namespace Valdezo.Scene.HomeDialog.OtherMenu
 {

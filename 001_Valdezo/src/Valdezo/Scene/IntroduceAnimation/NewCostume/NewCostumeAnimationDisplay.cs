@@ -5,10 +5,8 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.EventScript;
-using Valdezo.Input;
 using Valdezo.Scene.AvatarCustom;
 using Valdezo.Scene.CommonUI;
-using Valdezo.UIEffect;
 using Valdezo.Utility;
 namespace Valdezo.Scene.IntroduceAnimation.NewCostume
 {

@@ -4,7 +4,6 @@ using Valdezo.Scene.Common.UI.ScrollView;
 using System.Collections.Generic;
 using System;
 using Valdezo.Scene.Common.UI.ScrollView.SelectScroll;
-using Valdezo.Scene.PlayDataBalance;
 using UniLinq;
 using Valdezo.Common;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using Valdezo.Scene.PrepareInGame.ScrollView;
 using Valdezo.Scene.Common;
 using Valdezo.Common;
-using Valdezo.Scene.Utility;
 using Valdezo.Scene.Common.UI.ScrollView.SelectScroll;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Debug;

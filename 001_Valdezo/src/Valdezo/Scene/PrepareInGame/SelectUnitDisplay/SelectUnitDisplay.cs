@@ -6,7 +6,6 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
     using Valdezo.Data;
     using Valdezo.External.Fox;
     using Valdezo.Game.NoteData;
-    using Valdezo.Model;
     using Valdezo.ModelAssetBundleLoader.InGame.GameEndInfomation;
     using Valdezo.Scene;
     using Valdezo.Scene.CommonUI;

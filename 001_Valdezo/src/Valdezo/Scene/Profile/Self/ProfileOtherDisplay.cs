@@ -2,7 +2,6 @@ using System.Collections;
 using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
-using Valdezo.Def;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Friend;
 using Valdezo.EventScript;

@@ -4,7 +4,6 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Scene.Shop;
-using Valdezo.Scene.TitleAnimation;
 using System.Collections;
 using UnityEngine;
 using Valdezo.Scene.CommonUI.Notifier;

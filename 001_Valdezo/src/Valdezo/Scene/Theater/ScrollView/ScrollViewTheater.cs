@@ -4,7 +4,6 @@ using Valdezo.Debug;
 using Valdezo.Data;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Utility;
-using Valdezo.Sound;
 
 namespace Valdezo.Scene.Theater.ScrollView {
 	/// <summary>

@@ -6,7 +6,6 @@ using Valdezo.Scene.tutorial.Events;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.PrepareInGame.SelectUnitDisplay;
-using Valdezo.Scene.CharacterDetail;
 using TutorialData;
 using Valdezo.Dialog;
 using Valdezo.Dialog.tutorial;

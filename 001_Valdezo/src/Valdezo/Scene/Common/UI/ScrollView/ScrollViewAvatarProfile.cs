@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Valdezo.Utility;
-using Valdezo.Utility.ObjectPool;
 
 namespace Valdezo.Scene.Common.UI.ScrollView
 {

@@ -6,9 +6,7 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Singleton;
 using Valdezo.Utility;
-using Localizations;
 using UnityEngine;
 namespace Valdezo.Scene.Home.Girls.Advance
 {

@@ -1,4 +1,3 @@
-using SceneGirls.Card;
 using System;
 using UnityEngine;
 

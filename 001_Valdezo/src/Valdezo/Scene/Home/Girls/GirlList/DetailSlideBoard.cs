@@ -10,24 +10,8 @@ using Valdezo.Scene.Common;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Common.UI.SlidePanel;
 using Valdezo.Scene.Common.UI.ProgressBar;
-using Valdezo.Scene.Common.Effect;
-using Valdezo.Scene.Common.UI.Footer;
-using Valdezo.Scene.Common.Title;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.Constants;
-using Valdezo.Scene.Home.Gashapon;
-using Valdezo.Scene.Common.UI.ListView;
-using Valdezo.Scene.Home.MasterShop;
-using Valdezo.Scene.Home.Menu;
-using Valdezo.Scene.Home.Menu.OtherAppCenter;
-using Valdezo.Scene.Home.Screens;
-using Valdezo.Scene.Home.Store;
-using Valdezo.Scene.Home.Utility;
-using Valdezo.Scene.Home.Window;
-using Valdezo.Scene.Home.Window.SelectTheCardGirl;
-using Valdezo.Scene.Home.Window.SelectTheMapCharacter;
-using Valdezo.Scene.Home.Stage;
-using Valdezo.Scene.MyPage;
+using Valdezo.Scene.Home.MyPage;
 
 namespace Valdezo.Scene.Home.Girls.GirlList
 {

@@ -3,7 +3,6 @@ using Valdezo.Scene.CommonUI;
 using Valdezo.ScrollView;
 using Valdezo.Utility;
 using Valdezo.Data;
-using Valdezo.Serialization;
 using Valdezo.Effect;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Utility;
-using Valdezo.Api;
 using UnityEngine;
 
 namespace Valdezo.Scene.Home.Girls.Popup {

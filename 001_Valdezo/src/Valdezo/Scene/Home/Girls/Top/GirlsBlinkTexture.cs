@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 
 using Valdezo;
-using Valdezo.Api;
 using Valdezo.Data;
 using Valdezo.Common;
 using Valdezo.Utility;

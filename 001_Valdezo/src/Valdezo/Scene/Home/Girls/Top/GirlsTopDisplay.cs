@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Valdezo;
-using Valdezo.Api;
 using Valdezo.Card;
 using Valdezo.Character;
 using Valdezo.Common;
