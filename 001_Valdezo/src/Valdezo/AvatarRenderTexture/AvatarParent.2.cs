@@ -11,7 +11,7 @@ namespace Valdezo.AvatarRenderTexture
         /// Body and shoe always receive the same controller. A null avatar keeps each animator's
         /// current avatar.
         /// </summary>
-        public void SetAnimatorController(RuntimeAnimatorController controller, Avatar avatar)
+        public void SetAnimatorController(RuntimeAnimatorController controller, UnityEngine.Avatar avatar)
         {
             if (bodyAnimator_ != null)
             {

@@ -30,7 +30,7 @@ namespace Valdezo.Scene
         /// These read CommonUIManager.Instance_ on each access and cache nothing, so that instance
         /// must exist whenever they are used.
         /// </summary>
-        protected Menu Menu_
+        protected CommonUI.Menu Menu_
         {
             get { return CommonUI.CommonUIManager.Instance_.Menu_; }
         }

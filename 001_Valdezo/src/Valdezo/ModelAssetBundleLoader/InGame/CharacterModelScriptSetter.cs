@@ -65,7 +65,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 		/// <summary>
 		/// ダンスアニメーション用Avatar
 		/// </summary>
-		public Avatar danceAvatar_;
+		public UnityEngine.Avatar danceAvatar_;
 
 		/// <summary>
 		/// 表情アニメーションコントローラー
@@ -74,7 +74,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 		/// <summary>
 		/// 表情AnimationController用Avatar
 		/// </summary>
-		public Avatar facialAvatar_;
+		public UnityEngine.Avatar facialAvatar_;
 
 		#region パラメータ
 

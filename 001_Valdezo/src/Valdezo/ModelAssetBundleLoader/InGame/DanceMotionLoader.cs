@@ -23,7 +23,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 		public Animator resultAnimator_ { get; private set; }
 
-		public Avatar resultAvatar_{ get; private set;}
+		public UnityEngine.Avatar resultAvatar_{ get; private set;}
 
 		public AnimatorOverrideController resultAnimatorController_ { get; private set; }
 

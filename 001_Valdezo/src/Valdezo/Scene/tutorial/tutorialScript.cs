@@ -862,7 +862,7 @@ namespace Valdezo.Scene.tutorial
             obj01           = findDeep(uiManager, "Header",true);
             findDeep(obj01, "UserStatus",true).transform.GetComponent<UserStatusHeader>().Hide();
             findDeep(obj01, "Display",true).transform.GetComponent<DisplayHeader>().Hide();
-            findDeep(uiManager, "Menu",true).transform.GetComponent<Menu>().Hide();
+            findDeep(uiManager, "Menu",true).transform.GetComponent<CommonUI.Menu>().Hide();
 
             messagePlate_.IsClickNext = false;
         }
@@ -876,7 +876,7 @@ namespace Valdezo.Scene.tutorial
             obj01           = findDeep(uiManager, "Header",true);
             findDeep(obj01, "UserStatus",true).transform.GetComponent<UserStatusHeader>().Hide();
             findDeep(obj01, "Display",true).transform.GetComponent<DisplayHeader>().Hide();
-            findDeep(uiManager, "Menu",true).transform.GetComponent<Menu>().Hide();
+            findDeep(uiManager, "Menu",true).transform.GetComponent<CommonUI.Menu>().Hide();
             
         }
 

@@ -17,7 +17,7 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
         readonly string StoryAnimationControllerDirectoryName_ = "StoryController/";
         readonly string QuakeAttributeString_ = "_Quake";
         public RuntimeAnimatorController resultAnimatorController_ { get; private set; }
-        public static Avatar motionAvatar_ { get; private set; }
+        public static UnityEngine.Avatar motionAvatar_ { get; private set; }
         public bool isSuccess_ { get; private set; }
         /// <summary>
         /// Static, so it is shared by every instance, and destroying any one instance clears it for

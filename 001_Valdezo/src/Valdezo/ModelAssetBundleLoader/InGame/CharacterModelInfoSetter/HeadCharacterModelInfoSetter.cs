@@ -14,7 +14,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.CharacterModelInfoSetter
 		public InGameFacialLayerSetterStageObject danceFacialSetterStageObject_{ get; private set; }
 
 		public RuntimeAnimatorController facileController_;
-		public Avatar facileAvatar_;
+		public UnityEngine.Avatar facileAvatar_;
 
 		public Animator facialAnimator_;
 

@@ -45,7 +45,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.CharacterModelInfoSetter
 		/// <summary>
 		/// AnimationをセットするAvatar
 		/// </summary>
-		public Avatar targetAvatar_;
+		public UnityEngine.Avatar targetAvatar_;
 		/// <summary>
 		/// AnimationをセットするAnimator
 		/// </summary>

@@ -269,7 +269,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
 			}
 
 			GameObject cameraObj = assetBundleLoaderList_[listIndex][arrayIndex].assetBundleContainer_.GetAsset<GameObject>(infoObject.gameObjectAssetName_);
-			Avatar gachaCameraObjAvatar = assetBundleLoaderList_[listIndex][arrayIndex].assetBundleContainer_.GetAsset<Avatar>(infoObject.gameObjectAssetName_ + "Avatar");
+			UnityEngine.Avatar gachaCameraObjAvatar = assetBundleLoaderList_[listIndex][arrayIndex].assetBundleContainer_.GetAsset<UnityEngine.Avatar>(infoObject.gameObjectAssetName_ + "Avatar");
 
 			AnimationClip targetAnimationClip = null;
 
@@ -286,7 +286,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
 
 				if (gachaCameraObjAvatar == null)
 				{
-					gachaCameraObjAvatar = loadObject as Avatar;
+					gachaCameraObjAvatar = loadObject as UnityEngine.Avatar;
 				}
 
 
@@ -314,7 +314,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
 		/// <summary>
 		/// カメラオブジェクトにスクリプト等のセットを行う
 		/// </summary>
-		private void SetCameraObjectSettings(GameObject cameraObj, AnimationClip targetAnimationClip, Avatar gachaCameraObjAvatar, int listIndex, int arrayIndex)
+		private void SetCameraObjectSettings(GameObject cameraObj, AnimationClip targetAnimationClip, UnityEngine.Avatar gachaCameraObjAvatar, int listIndex, int arrayIndex)
 		{
 			// Swaps the shared CommonGachaMotion clip for this camera's clip, so every camera
 			// plays through the same controller states. A null targetAnimationClip throws at the

@@ -13,7 +13,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCharacterModelInfoSetter
 	{
 		public RuntimeAnimatorController facileController_;
 
-		public Avatar facileAvatar_;
+		public UnityEngine.Avatar facileAvatar_;
 
 		/// <summary>
 		/// 表情用のアニメーター

@@ -18,7 +18,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameSRMotion
     /// </summary>
     public class OutGameSRMotionLoader : AbstructAssetBundleLoaderBehavior
     {
-        public Avatar resultAvatar_ { get; private set; }
+        public UnityEngine.Avatar resultAvatar_ { get; private set; }
         public AnimationClip targetSR_MotionClip_ { get; set; }
         public RuntimeAnimatorController resultFacialController_ { get; private set; }
         public DanceStageObject faceObjectDanceStageObject_ { get; set; }

@@ -155,7 +155,7 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
             yield return null;
         }
         private void setCharacterModelScriptSetter(CharacterModelScriptSetter scriptSetter, GameObject headObject, GameObject bodyObject, GameObject shoseObject, List<GameObject> acceList,
-            List<Valdezo.ModelAssetBundleLoader.AccessoryBias.AccessoryBiasStruct> acceBiasList, AvatarIdCharacterModelInfomation avatarIdModelInfomation, Avatar avatar, RuntimeAnimatorController animatorController)
+            List<Valdezo.ModelAssetBundleLoader.AccessoryBias.AccessoryBiasStruct> acceBiasList, AvatarIdCharacterModelInfomation avatarIdModelInfomation, UnityEngine.Avatar avatar, RuntimeAnimatorController animatorController)
         {
             scriptSetter.headObject_ = headObject;
             scriptSetter.bodyObject_ = bodyObject;
