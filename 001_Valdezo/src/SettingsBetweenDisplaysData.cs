@@ -16,7 +16,7 @@ public class SettingsBetweenDisplaysData : BaseModel<SettingsBetweenDisplaysData
     /// </summary>
     [SerializeField]
     [ReadOnly]
-    private TapTimingSettingScene.TapTimingScenePopupType tapTimingScenePopupType_;
+    private Valdezo.Scene.TapTimingSettingScene.TapTimingScenePopupType tapTimingScenePopupType_;
     /// <summary>
     /// 前回開いていた設定シーン
     /// </summary>
@@ -62,7 +62,7 @@ public class SettingsBetweenDisplaysData : BaseModel<SettingsBetweenDisplaysData
         // These defaults stand for "no setting screen visited yet"; the tap timing popup starts at
         // SettingStartPopup rather than a none value.
         agoOpenSettingsDisplay_ = GameManager.Displays.None;
-        tapTimingScenePopupType_ = TapTimingSettingScene.TapTimingScenePopupType.SettingStartPopup;
+        tapTimingScenePopupType_ = Valdezo.Scene.TapTimingSettingScene.TapTimingScenePopupType.SettingStartPopup;
         agoOpenSettingsTabType_ = SettingsTopDisplay.CategoryTabType.None;
         agoBackgroundId_ = 0;
         agoBackgroundBlurEnabled_ = false;
@@ -91,7 +91,7 @@ public class SettingsBetweenDisplaysData : BaseModel<SettingsBetweenDisplaysData
     /// <summary>
     /// タップタイミング特有のポップアップの種類
     /// </summary>
-    public TapTimingSettingScene.TapTimingScenePopupType TapTimingScenePopupType_
+    public Valdezo.Scene.TapTimingSettingScene.TapTimingScenePopupType TapTimingScenePopupType_
     {
         get
         {

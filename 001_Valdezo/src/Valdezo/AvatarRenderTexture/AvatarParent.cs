@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.AvatarRenderTexture.Behaviour;
 using System;
+using AvatarIdCharacterModelInfomationData = Valdezo.Data.AvatarIdCharacterModelInfomationData;
 
 namespace Valdezo.AvatarRenderTexture
 {

@@ -158,7 +158,7 @@ public class SelectSpendNoteSoulPopup : BaseDialog
         int characterId = 28;
         // All three icons show the same note soul image for the current event; only the cost and
         // rate differ per button.
-        string noteSoulImageCode = EventScene.EventUtility.GetNoteSoulFileName(DataManager.PlayerData.EventInfo.AlterEventId);
+        string noteSoulImageCode = Valdezo.Scene.EventScene.EventUtility.GetNoteSoulFileName(DataManager.PlayerData.EventInfo.AlterEventId);
         SetSoulIcon(leftSoulIcon, characterId.ToString(), noteSoulImageCode);
         SetSoulIcon(centerSoulIcon, characterId.ToString(), noteSoulImageCode);
         SetSoulIcon(rightSoulIcon, characterId.ToString(), noteSoulImageCode);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Valdezo.Utility;
 using UnityEngine;
-using CsvUtility = Valdezo.Utility.CsvUtility;
 
 namespace Valdezo.ModelAssetBundleLoader
 {

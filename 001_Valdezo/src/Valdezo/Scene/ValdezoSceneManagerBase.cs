@@ -49,7 +49,7 @@ namespace Valdezo.Scene
             CommonUIManager.Instance_.UpdateAnchor();
             GameManager.CreateInstance();
             GameManager.Instance_.RegistSceneManagerRef(this);
-            Common.TextureCacher.AllClear();
+            Valdezo.Common.TextureCacher.AllClear();
 
             OnAwake();
         }

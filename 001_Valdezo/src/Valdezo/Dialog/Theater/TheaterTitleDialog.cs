@@ -71,7 +71,7 @@ namespace Valdezo.Dialog.Theater {
         /// masterStory must be non-null. It is kept so that the read button can start this story
         /// later.
         /// </summary>
-        public void SetUp(MasterStory masterStory, MasterStoryReward masterStoryReward, global::Valdezo.Scene.Theater.CharacterContainer.OnClickCharacterDelegate onClickCharacterDelegate) {
+        public void SetUp(MasterStory masterStory, MasterStoryReward masterStoryReward, global::Valdezo.Dialog.Theater.CharacterContainer.OnClickCharacterDelegate onClickCharacterDelegate) {
             myMasterStory = masterStory;
             SetBackground();
             titleContainer.SetTileLogo(masterStory.Tournament_id);
@@ -126,7 +126,7 @@ namespace Valdezo.Dialog.Theater {
         }
 
         public void NguiCallbackOnClickReadButton() {
-            MainSoundManager.Instance_.PlaySE(SoundPlay.SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             // The story is started with TheaterList as the return display, and then the game fades
             // to TheaterMain over black.
             EventScript.ScriptFile.StartStory(myMasterStory.Story_id, Scene.GameManager.Displays.TheaterList);

@@ -117,7 +117,7 @@ namespace Valdezo.Scene.FormUnit
 
 		public override IEnumerator OnActivateStart()
 		{
-			currentAvatarInfo_ = Singleton<Avatar.AvatarBehaviourManager>.Instance.GetPlayerAvatarInfoStandard();
+			currentAvatarInfo_ = Singleton<Valdezo.Avatar.AvatarBehaviourManager>.Instance.GetPlayerAvatarInfoStandard();
 			nowChangingAvatar_ = false;
 
 			CreateCostumeList();
@@ -414,7 +414,7 @@ namespace Valdezo.Scene.FormUnit
 			// This is set before the wait motion starts.
 			EventScript.ScriptExecute.setupStopVoiceIgnore_ = true;
 			// 待機演出を再生します
-			Scene.CommonUI.CommonUIManager.Instance_.AvatarManager_.WaitModeStart(Avatar.AvatarWaitMotionManager.WaitType.FormUnitChangeCostume);
+			Scene.CommonUI.CommonUIManager.Instance_.AvatarManager_.WaitModeStart(Valdezo.Avatar.AvatarWaitMotionManager.WaitType.FormUnitChangeCostume);
 
 			// The bonus and name are updated only after the avatar has loaded, because the bonus
 			// was hidden when the change began.

@@ -354,7 +354,7 @@ namespace Valdezo.Scene.FormUnit
         {
             // The first-time dialog is shown only while the browse history has no FirstPopup
             // entry.
-            if (BrowseUtility.IsNew((int)BrowseUtility.Browse.FirstPopup, Browse.FirstPopup))
+            if (BrowseUtility.IsNew((int)Browse.FirstPopup, Browse.FirstPopup))
             {
                 OpenFormUnitFirstDialog();
             }
@@ -364,7 +364,7 @@ namespace Valdezo.Scene.FormUnit
         {
             // The history is written before the dialog opens, so it will not appear again even if
             // it is closed early.
-            BrowseUtility.AddHistory((int)BrowseUtility.Browse.FirstPopup, Browse.FirstPopup);
+            BrowseUtility.AddHistory((int)Browse.FirstPopup, Browse.FirstPopup);
             dialog_ = DialogsManager.CreateDialog<FormUnitFirstDialog>(FormUnitFirstDialog.PREFAB_PATH,
                 dialogParentPanel.gameObject);
             dialog_.OpenDialog(

@@ -141,7 +141,7 @@ namespace Valdezo.Scene.LoginBonus
 		{
 			// Releases every texture loaded through this display's container key when the display
 			// is destroyed.
-			Common.TextureCacher.ClearByKey(TextureCacherContainerKey_);
+			Valdezo.Common.TextureCacher.ClearByKey(TextureCacherContainerKey_);
 		}
 		/// <summary>
 		/// 基本のデータを初期化する
@@ -184,11 +184,11 @@ namespace Valdezo.Scene.LoginBonus
 			// receive a stale image.
 			if (!string.IsNullOrEmpty(stopLoadQue))
 			{
-				Common.TextureCacher.Instance.GetContainer(TextureCacherContainerKey_).StopLoad(stopLoadQue);
+				Valdezo.Common.TextureCacher.Instance.GetContainer(TextureCacherContainerKey_).StopLoad(stopLoadQue);
 			}
 			// The handle passed by ref is replaced with the new load, so the caller must keep one
 			// handle per texture.
-			stopLoadQue = Common.TextureCacher.Instance.GetContainer(TextureCacherContainerKey_).LoadTexture(texture, Point.zero, complete, null, fomat, idsString);
+			stopLoadQue = Valdezo.Common.TextureCacher.Instance.GetContainer(TextureCacherContainerKey_).LoadTexture(texture, Point.zero, complete, null, fomat, idsString);
 		}
 		/// <summary>
 		/// オブジェクトの取得

@@ -13,7 +13,7 @@ namespace Valdezo.Scene.LoginBonus
         where CellData : class
         where ChildDisplay : LoginBonusChildDisplayBase
     {
-        [Common.ReadOnly]
+        [Valdezo.Common.ReadOnly]
         [SerializeField]
         CellState cellStateDraw_;
         [SerializeField]

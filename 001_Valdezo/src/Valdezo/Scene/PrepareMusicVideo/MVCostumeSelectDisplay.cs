@@ -567,7 +567,7 @@ namespace Valdezo.Scene.PrepareMusicVideo
             EventScript.ScriptCharacter.Instance.SetAvatarTextureHorizontalOffset(MVCostumeDisplayAvatarHorizontalOffset);
             EventScript.ScriptExecute.setupStopVoiceIgnore_ = true;     // victoryVoiceの再生が抑制されてしまうので一応防ぐ
 
-            CommonUI.CommonUIManager.Instance_.AvatarManager_.WaitModeStart(Avatar.AvatarWaitMotionManager.WaitType.FormUnitChangeCostume);
+            CommonUI.CommonUIManager.Instance_.AvatarManager_.WaitModeStart(Valdezo.Avatar.AvatarWaitMotionManager.WaitType.FormUnitChangeCostume);
         }
 
         /// <summary>

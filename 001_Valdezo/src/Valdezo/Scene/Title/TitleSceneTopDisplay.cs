@@ -369,7 +369,7 @@ namespace Valdezo.Scene.Title
                 });
 
             // コライダー情報初期化
-            AvatarIdCharacterModelInfomationData.ModelColiderInfomations.Instance.Initialize(
+            Valdezo.Data.AvatarIdCharacterModelInfomationData.ModelColiderInfomations.Instance.Initialize(
                 () =>     // コライダー読み込み終了
                 {
                     isEndColiderCSVLoading_ = true;
@@ -379,7 +379,7 @@ namespace Valdezo.Scene.Title
                 });
 
             // アバターID情報初期化
-            AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(
+            Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(
                 () =>
                 {
                     // アバター情報読み込み終了

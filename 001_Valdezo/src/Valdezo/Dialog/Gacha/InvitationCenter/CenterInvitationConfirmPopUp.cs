@@ -116,7 +116,7 @@ namespace Valdezo.Dialog.Gacha.InvitationCenter
                 character_dictionary.GetAvatarIDOnCharacterID(this.CharacterID),
                 () =>
                 {
-                    GameManager.Instance_.ScriptEngineCall(Avatar.AvatarBehaviourConst.Script_264, null);
+                    GameManager.Instance_.ScriptEngineCall(Valdezo.Avatar.AvatarBehaviourConst.Script_264, null);
                     // Set before the camera is re-enabled, which unlocks the close and invite
                     // buttons from this point on.
                     this.isAvatarStanbyOk = true;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Valdezo.Utility;
 using Valdezo.Data;
+using AvatarIdCharacterModelInfomationData = Valdezo.Data.AvatarIdCharacterModelInfomationData;
 
 namespace Valdezo.ModelAssetBundleLoader.InGame.InGameCameraLoader
 {

@@ -927,7 +927,7 @@ namespace Valdezo.Scene.Avatar.AvatarDressUpAfter
 
 		IEnumerator LoadCostumeSkillMotion(LoadModelIdTuple tuple)
 		{
-			AvatarIdCharacterModelInfomationData.AvatarIdCharacterModelInfomation avatarInfo = AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.GetCharacterModelInfomation(tuple.masterAvatarId_);
+			Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarIdCharacterModelInfomation avatarInfo = Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.GetCharacterModelInfomation(tuple.masterAvatarId_);
 
 			// A costume has a skill motion only if the master skill table has a row for its id.
 			// Each slot loads independently, and missing slots are skipped.

@@ -10,6 +10,7 @@ using Valdezo.Effect;
 using Valdezo.Effect.CSVLoader;
 using Valdezo.Utility;
 using Valdezo.Scene.DanceScene.StageObject;
+using AvatarIdCharacterModelInfomationData = Valdezo.Data.AvatarIdCharacterModelInfomationData;
 
 namespace Valdezo.Scene.DanceScene.DanceSceneManager
 {

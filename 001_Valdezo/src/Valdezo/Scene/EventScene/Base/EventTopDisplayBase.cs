@@ -261,7 +261,7 @@ namespace Valdezo.Scene.EventScene.Base
 		/// </summary>
 		private void OnDestroy()
 		{
-			Common.TextureCacher.ClearByKey(TextureContainerKey);
+			Valdezo.Common.TextureCacher.ClearByKey(TextureContainerKey);
 		}
 
 		protected virtual void OnSetUp()

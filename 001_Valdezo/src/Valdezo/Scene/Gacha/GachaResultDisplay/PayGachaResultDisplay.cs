@@ -402,8 +402,8 @@ namespace Valdezo.Scene.Gacha.GachaResultDisplay
         {
             // Cached card textures are dropped under both keys before the card objects are
             // destroyed.
-            Common.TextureCacher.ClearByKey("girl_card_key");
-            Common.TextureCacher.ClearByKey("costume_card_key");
+            Valdezo.Common.TextureCacher.ClearByKey("girl_card_key");
+            Valdezo.Common.TextureCacher.ClearByKey("costume_card_key");
 
             // Destroyed entries are set back to null, so a later pass skips them instead of
             // touching destroyed objects.
