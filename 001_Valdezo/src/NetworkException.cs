@@ -664,7 +664,7 @@ public static class NetworkException {
         CommonUIManager.Instance_.Spinner_.Deactive();
 
 		CommonUIManager.Instance_.PopUp_.Activate(
-			PopUp.Size.Address,
+			PopUp.Size.Full,
 			Valdezo.Data.DataManager.StatusServer.T,
 			Valdezo.Data.DataManager.StatusServer.B,
 			new System.Collections.Generic.List<ButtonData>() {

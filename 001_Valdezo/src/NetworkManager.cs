@@ -339,7 +339,7 @@ public class NetworkManager : Singleton<NetworkManager>
                 }
 
                 PopUpDefinition.PopUp popUp = CommonUIManager.Instance_.PopUp_;
-                popUp.Activate(PopUpDefinition.PopUp.Size.Small, Localization.Get("Error_ForceTitle_Title"), string.Format(Localization.Get("Error_ForceTitle_Body"), errorCode.ToString()),
+                popUp.Activate(PopUpDefinition.PopUp.Size.Normal, Localization.Get("Error_ForceTitle_Title"), string.Format(Localization.Get("Error_ForceTitle_Body"), errorCode.ToString()),
                                new List<PopUpDefinition.ButtonData>()
                 {
                     new PopUpDefinition.ButtonData(

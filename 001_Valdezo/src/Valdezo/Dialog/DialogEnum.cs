@@ -8,6 +8,7 @@ namespace Valdezo.Dialog
 		Hide,
 		Show,
 		BeingProcessed,
+		Ending = Hide,
 	}
 	public enum DialogAnimationType
 	{

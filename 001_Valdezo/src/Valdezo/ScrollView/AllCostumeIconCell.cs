@@ -16,7 +16,7 @@ namespace Valdezo.ScrollView
 		/// </summary>
 		public static readonly float LowerIconPosY = 160.0f;
 		public static readonly float DistanceX = 310.0f;
-		public enum IconMode { Normal, MusicVideo }
+		public enum IconMode { Normal, MusicVideo, MasterUnit }
 
 		/*-----fields-----*/
 

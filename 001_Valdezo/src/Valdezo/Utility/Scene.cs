@@ -12,7 +12,11 @@ namespace Valdezo.Utility
     public enum InGameType
     {
         Play = 0,
-        Debug
+        Debug,
+        Ghost,
+        Marathon,
+        Soul,
+        TestPlay
     }
 }
 

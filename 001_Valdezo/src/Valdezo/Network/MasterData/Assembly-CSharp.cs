@@ -823,6 +823,7 @@ namespace Valdezo.Scene.InGame {
 		ClearMotionStart,
 		ClearMotionEnd,
 		Finish,
+		None = Prepare,
 	}
 }
 namespace Valdezo.Scene.InGame {
@@ -915,6 +916,7 @@ namespace Valdezo.Scene.InGame {
 		GameOver,
 		GameClear,
 		GameRetire,
+		None = -1,
 	}
 }
 namespace Valdezo.Scene.InGame {
@@ -1264,6 +1266,10 @@ namespace Valdezo.Utility {
 		None,
 		TimeOut,
 		Other,
+		NoError = None,
+		Success = None,
+		Noting = None,
+		NONE = None,
 	}
 }
 namespace Valdezo.Utility {

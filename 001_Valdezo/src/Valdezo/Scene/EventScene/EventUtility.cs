@@ -275,7 +275,7 @@ namespace Valdezo.Scene.EventScene
 			// The single button runs the callback, so the screen change waits until the player
 			// closes the notice.
 			CommonUIManager.Instance_.PopUp_.Activate(
-				Valdezo.Scene.CommonUI.PopUpDefinition.PopUp.Size.SMALL,
+				Valdezo.Scene.CommonUI.PopUpDefinition.PopUp.Size.Normal,
 				"  " + Localization.Get("Soul_Event_UpdateDataPopup_Title"),
 				Localization.Get("Soul_Event_UpdateDataPopup_Detail"),
 				new List<ButtonData> { 

@@ -1094,7 +1094,7 @@ namespace Valdezo.Scene.InGame
             ButtonManager_.DecreaseRemainTermValue(BlowTermType.Combo, addCombo);
 
             //パーフェクトもしくはパーフェクトキープの場合
-            if (resultType >= NoteResultType.Kp_Perfect)
+            if (resultType >= NoteResultType.Perfect)
             {
                 ButtonManager_.DecreaseRemainTermValue(CardSkillTermType.Perfect, addCombo);
                 ButtonManager_.DecreaseRemainTermValue(BlowTermType.Perfect, addCombo);

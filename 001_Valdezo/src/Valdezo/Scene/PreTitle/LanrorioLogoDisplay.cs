@@ -130,7 +130,7 @@ namespace Valdezo.Scene.PreTitle
         {
              Valdezo.Scene.CommonUI.PopUpDefinition.PopUp pupUp = Valdezo.Scene.CommonUI.CommonUIManager.Instance_.PopUp_;
                 pupUp.Activate(
-                    Valdezo.Scene.CommonUI.PopUpDefinition.PopUp.Size.Small,
+                    Valdezo.Scene.CommonUI.PopUpDefinition.PopUp.Size.Normal,
                     Localization.Get("Error_Parrot_SDK_Init_Title"),
                     Localization.Get("Error_Parrot_SDK_Init_Body"),
                     new System.Collections.Generic.List<Valdezo.Scene.CommonUI.PopUpDefinition.ButtonData>

@@ -78,7 +78,7 @@ namespace Valdezo.Scene.ResultInGameScene
 
         private void OnUpdateViewMode(SoundButton soundButton, SoundButton.ViewMode viewMode)
         {
-            if (viewMode == SoundButton.ViewMode.Start)
+            if (viewMode == SoundButton.ViewMode.Play)
             {
                 foreach (List<MusicListParts> group in CellGroupList_)
                 {

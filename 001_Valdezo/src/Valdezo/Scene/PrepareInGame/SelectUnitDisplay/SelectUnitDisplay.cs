@@ -578,7 +578,7 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
         private void OpenForceMusicSelectPopup(EventDelegate.Callback buttonCallBack)
         {
             var popup = CommonUIManager.Instance_.PopUp_;
-            PopUp.Size popupSize = PopUp.Size.Large;
+            PopUp.Size popupSize = PopUp.Size.Full;
             // The leading spaces are part of the popup title string.
             string title = "  " + Localization.Get("Soul_Event_UpdateDataPopup_Title");
             string detail = Localization.Get("Soul_Event_UpdateDataPopup_Detail");
