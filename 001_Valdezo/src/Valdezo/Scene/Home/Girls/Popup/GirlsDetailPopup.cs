@@ -483,11 +483,11 @@ namespace Valdezo.Scene.Home.Girls.Popup
 
 			// 進化段階からメッセージの種類を取得
 			int messageType = 4;
-			if (card.MasterCard.Evolve_level == (int)CardEvolutionType.First)
+			if (card.MasterCard.Evolve_level == (int)EvolveLevel.First)
 			{
 				messageType = 5;
 			}
-			else if (card.MasterCard.Evolve_level == (int)CardEvolutionType.Second)
+			else if (card.MasterCard.Evolve_level == (int)EvolveLevel.Second)
 			{
 				messageType = 6;
 			}

@@ -1,0 +1,7 @@
+namespace TalsaRa
+{
+    public enum HashType
+    {
+        MD5,
+    }
+}

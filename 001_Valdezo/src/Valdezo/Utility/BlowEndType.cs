@@ -1,0 +1,7 @@
+namespace Valdezo.Utility
+{
+    public enum BlowEndType : int
+    {
+        Second,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Valdezo.Utility
+{
+    public enum BodyHabitusType : int
+    {
+        First = 0,
+        Second,
+        Third,
+        Fourth,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Valdezo.Utility
+{
+    public enum BodyHeightType : int
+    {
+        First = 0,
+        Second,
+        Third,
+        Fourth,
+        Fifth,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Valdezo.Utility
+{
+    public enum CardSkillType : int
+    {
+        None = 0,
+        Heal = 2,
+        ScoreUp = 3,
+        RecognizeUpSmall = 5,
+        RecognizeUpMiddle = 6,
+        RecognizeUpLarge = 7,
+    }
+}

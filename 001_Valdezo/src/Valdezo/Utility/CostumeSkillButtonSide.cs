@@ -1,0 +1,8 @@
+namespace Valdezo.Utility
+{
+    public enum CostumeSkillButtonSide : int
+    {
+        Left,
+        Right,
+    }
+}

@@ -1,0 +1,23 @@
+namespace Valdezo.Utility
+{
+    public enum FirstPopupPage : int
+    {
+        Appeal,
+        CenterGirlFriendly,
+        CostumeExceedLimit,
+        CostumeGet,
+        CostumeGot,
+        FormUnit,
+        GirlAdvance,
+        GirlAdvanceSecond,
+        GirlsSkill,
+        InviteAvatar,
+        Lesson,
+        LessonAndAdvance,
+        MiracleGacha,
+        MusicAchieve,
+        MusicVideo,
+        SecondCenterGirl,
+        Story,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Valdezo.Utility
+{
+    public enum InGameCameraType : int
+    {
+        MainCamera = 0,
+        StagePreview,
+        SR_Left,
+        SR_Right,
+        Clear,
+        FullClear,
+        StageClear,
+        GameOver,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Valdezo.Utility
+{
+    public enum LevelUpMaterialCategory : int
+    {
+        INVALID = -1,
+        PURPLE = 1,
+        ORANGE = 2,
+        YELLOW = 3,
+        GREEN = 4,
+        BLUE = 5,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Valdezo.Utility
+{
+    public enum LevelUpMaterialRarity : int
+    {
+        INVALID = 0,
+        NORMAL = 1,
+        RARE = 2,
+        SUPER_RARE = 3,
+    }
+}

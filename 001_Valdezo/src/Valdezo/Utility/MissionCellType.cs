@@ -1,0 +1,8 @@
+namespace Valdezo.Utility
+{
+    public enum MissionCellType : int
+    {
+        NormalCell = 0,
+        UniqueCell,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Valdezo.Utility
+{
+    public enum MissionStatusType : int
+    {
+        None = 0,
+        Display = 1,
+        Clear = 2,
+        RewardReceived = 3,
+        Hide = 4,
+        Activate = 5,
+        GetCompleted = 6,
+    }
+}

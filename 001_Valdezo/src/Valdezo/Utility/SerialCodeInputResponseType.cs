@@ -1,0 +1,7 @@
+namespace Valdezo.Utility
+{
+    public enum SerialCodeInputResponseType : int
+    {
+        None = 0,
+    }
+}

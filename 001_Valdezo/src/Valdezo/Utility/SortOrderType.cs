@@ -1,0 +1,14 @@
+namespace Valdezo.Utility
+{
+    public enum SortOrderType : int
+    {
+        Order = 0,
+        Newness,
+        Amount,
+        Height,
+        Propriety,
+        StrongPoint,
+        Unit,
+        ExclusiveUse,
+    }
+}
