@@ -939,7 +939,7 @@ public class NetworkManager : Singleton<NetworkManager>
                 activeSpinner();
                 Singleton<ValdezoHttpClientManager>.Instance.HttpStart();
 
-                if (AssetDownloadManager.GetDownloadStatus() != AssetDownloadManager.DownloadStatus.NONE)
+                if (AssetDownloadManager.GetDownloadStatus() != AssetDownloadStatus.Idle)
                 {
                     // AAUD移行
                     Singleton<AssetDownloadManager>.Instance.ApplicationPause();

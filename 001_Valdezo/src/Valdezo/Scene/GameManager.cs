@@ -599,7 +599,7 @@ namespace Valdezo.Scene
 
                 // ダウンロード中は戻るボタン無効
                 if (CommonUIManager.Instance_.Spinner_.IsActive() == false &&
-                    AssetDownloadManager.GetDownloadStatus() == AssetDownloadManager.AssetDownloadStatus.NONE)
+                    AssetDownloadManager.GetDownloadStatus() == AssetDownloadStatus.Idle)
                 {
                     if (CommonUIManager.Instance_.Menu_.MenuState_ == false)
                     {

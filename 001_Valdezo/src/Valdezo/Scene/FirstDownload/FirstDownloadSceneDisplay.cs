@@ -78,7 +78,7 @@ namespace Valdezo.Scene.FirstDownload
 
             // gotoTitleSceneFlag is set only when the movie ended while a download was running.
             // The title transition waits until the download manager is idle.
-            if (gotoTitleSceneFlag && AssetDownloadManager.GetDownloadStatus() == AssetDownloadManager.DownloadStatus.None)
+            if (gotoTitleSceneFlag && AssetDownloadManager.GetDownloadStatus() == AssetDownloadStatus.Idle)
             {
                 // The flag is cleared before GotoTitle, so a call that GotoTitle blocks because of
                 // an open popup is not repeated from here.
@@ -228,7 +228,7 @@ namespace Valdezo.Scene.FirstDownload
             Singleton<AssetDownloadManager>.Instance.FirstDownLoadSceneDisplay_ = null;
             openingMovie_ = null;
 
-            if (AssetDownloadManager.GetDownloadStatus() != AssetDownloadManager.DownloadStatus.None)
+            if (AssetDownloadManager.GetDownloadStatus() != AssetDownloadStatus.Idle)
             {
                 //初回のスタートボタンタップ後のダウンロード中にゲームを完全に終了させたい場合にタイトル画面に戻るメソッドを走らせる
                 openingMovieScript_ = null;
