@@ -31,7 +31,7 @@ public class UserPreferenceUtiliyuAsync :ValdezoThread
 		//SaveDate -> シリアライズ
 		var serializer = new MsgPack.ObjectPacker();
 		var data = serializer.Pack(SaveData);
-		var encyptData = CryptUtility.EncryptSaveData(data, "YOUR_SAVE_KEY_16", "YOUR_SAVE_IV__16");
+		var encyptData = CryptUtility.EncryptSaveData(data, UserPreferenceConst.CryptKey, UserPreferenceConst.CryptIv);
 		// Each file is deleted before it is written, so the main copy is finished before the
 		// backup is touched.
 		FileUtility.DeleteFile(mainFileName);
