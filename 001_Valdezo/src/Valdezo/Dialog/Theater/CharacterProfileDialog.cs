@@ -453,12 +453,12 @@ namespace Valdezo.Dialog.Theater {
         /// Returns to the profile page from the detail page, playing the selection sound first.
         /// </summary>
         public void NGUICallbackDetailBack() {
-            MainSoundManager.Instance_.PlaySE(Valdezo.SoundPlay.SeConst.Selection);
+            MainSoundManager.Instance_.PlaySE(SeConst.Selection);
             ChangeContainerType(ContainerMode.Profile);
         }
 
         public void NGUICallbackDetailGo() {
-            MainSoundManager.Instance_.PlaySE(Valdezo.SoundPlay.SeConst.Selection);
+            MainSoundManager.Instance_.PlaySE(SeConst.Selection);
             ChangeContainerType(ContainerMode.Detail);
         }
 

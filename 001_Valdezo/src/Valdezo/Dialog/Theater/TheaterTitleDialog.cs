@@ -126,7 +126,7 @@ namespace Valdezo.Dialog.Theater {
         }
 
         public void NguiCallbackOnClickReadButton() {
-            MainSoundManager.Instance_.PlaySE(SoundPlay.SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             // The story is started with TheaterList as the return display, and then the game fades
             // to TheaterMain over black.
             EventScript.ScriptFile.StartStory(myMasterStory.Story_id, Scene.GameManager.Displays.TheaterList);

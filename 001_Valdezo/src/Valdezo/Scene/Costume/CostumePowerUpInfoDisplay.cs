@@ -546,7 +546,7 @@ namespace Valdezo.Scene.Costume
 				// avatar use, anything already levelled or with exp, and skill-type costumes.
 				if (hadCostumeList[loopNum].CostumeInfo.PlayerCostumeId == CostumeScene.targetCostumeData.PowerUpData_.BaseCostume_.CostumeInfo.PlayerCostumeId ||
 					hadCostumeList[loopNum].CostumeInfo.ProtectFlg == 1 ||
-				    hadCostumeList[loopNum].MasterCostume.Rarity >= (int)Constant.Rarity.SSR ||
+				    hadCostumeList[loopNum].MasterCostume.Rarity >= (int)Rarity.SSR ||
 				    hadCostumeList[loopNum].UseDeck || hadCostumeList[loopNum].UseAvatar ||
 				    hadCostumeList[loopNum].CostumeInfo.Exp != 0 ||
 				    hadCostumeList[loopNum].CostumeInfo.Level != 1 ||

@@ -1,0 +1,18 @@
+/// <summary>
+/// Definitions the game checks against.
+/// </summary>
+public static class Define
+{
+	/// <summary> Master rarity values of costumes. </summary>
+	public static class COSTUME_RARELITY
+	{
+		public const int SR = (int)Valdezo.Utility.Rarity.SR;
+	}
+
+	/// <summary> Tutorial steps. </summary>
+	public static class TutorialState
+	{
+		/// <summary> The player's character has been chosen (center girl decided). </summary>
+		public const TutorialData.tutorialStatusType CharaEditComp = TutorialData.tutorialStatusType.CenterGirlInvitation;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Zlib
+{
+	public enum CompressionMode
+	{
+		Compress,
+		Decompress,
+	}
+}
