@@ -1,0 +1,6 @@
+namespace Valdezo.Common
+{
+    public struct Point
+    {
+    }
+}

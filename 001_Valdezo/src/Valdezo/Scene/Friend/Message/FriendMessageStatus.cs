@@ -1,0 +1,6 @@
+namespace Valdezo.Scene.Friend.Message
+{
+    public class FriendMessageStatus
+    {
+    }
+}

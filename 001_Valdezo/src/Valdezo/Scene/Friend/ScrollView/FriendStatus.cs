@@ -1,0 +1,6 @@
+namespace Valdezo.Scene.Friend.ScrollView
+{
+    public class FriendStatus
+    {
+    }
+}

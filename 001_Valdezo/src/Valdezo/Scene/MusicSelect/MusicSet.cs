@@ -1,0 +1,6 @@
+namespace Valdezo.Scene.MusicSelect
+{
+    public class MusicSet
+    {
+    }
+}
