@@ -12,7 +12,7 @@ using Valdezo.Scene.DuetsScene;
 /// <summary>
 /// response parameter 処理
 /// </summary>
-public class ParseResponseParameter {
+public partial class ParseResponseParameter {
 
 	/// <summary>
 	/// Server error codes grouped by the area named in each comment.

@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valdezo.Utility;
+using Valdezo.Data;
+using Valdezo.Scene.EventScene;
+
+/// <summary>
+/// response parameter 処理: the Info block of an API answer and what the game keeps from its
+/// Response* object.
+/// </summary>
+public partial class ParseResponseParameter {
+
+	/// <summary>
+	/// Reads the answer's Info block into DataManager.Info and the game clock. Returns true when the
+	/// caller may go on: no error, or a code of specialErrorLevel, which the caller reads from
+	/// DataManager.Info itself. Any other code is shown through NetworkException; retry resends
+	/// the request where the dialog offers it.
+	/// </summary>
+	public bool CheckInfo (Dictionary<object, object> info, EventDelegate retry) {
+		if (info == null) {
+			NetworkException.Dialog (null, retry, false);
+			return false;
+		}
+		DataManager.Info = new Info (info);
+		if (DataManager.Info.Time > 0) {
+			DataManager.GameTime = DataManager.Info.Time;
+		}
+		if (DataManager.Info.Status == 0 && DataManager.Info.Code == 0) {
+			return true;
+		}
+		if (specialErrorLevel.Contains (DataManager.Info.Code)) {
+			return true;
+		}
+		if (errorLevelAlert.Contains (DataManager.Info.Code)) {
+			NetworkException.Alert (DataManager.Info);
+		} else {
+			NetworkException.Dialog (DataManager.Info, retry, false);
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Copies into PlayerData what a response carries of the player's own state, by the names the
+	/// Response* classes share: whole lists replace the held ones, Add* lists and single changed
+	/// entries are merged in, Deleted* ids are removed.
+	/// </summary>
+	public void Apply (object response) {
+		var player = DataManager.PlayerData;
+
+		var playerInfo = get<PlayerInfo> (response, "PlayerInfo");
+		if (playerInfo != null) {
+			player.PlayerInfo = playerInfo;
+		}
+		var stoneInfo = get<StoneInfo> (response, "StoneInfo");
+		if (stoneInfo != null) {
+			player.StoneInfo = stoneInfo;
+		}
+
+		// カード
+		var cardList = get<List<CardInfo>> (response, "CardList");
+		if (cardList != null && (response is ResponseCardList || response is ResponseHomeLogin)) {
+			player.CardList = MasterDataUtility.GetCardList (cardList);
+		}
+		var cards = player.CardList;
+		merge (cards, get<List<CardInfo>> (response, "AddCardList") ?? cardList, MasterDataUtility.GetCard, c => c.CardInfo.PlayerCardId, c => c.PlayerCardId);
+		var card = get<CardInfo> (response, "PlayerCardInfo");
+		if (card != null) {
+			merge (cards, new List<CardInfo> { card }, MasterDataUtility.GetCard, c => c.CardInfo.PlayerCardId, c => c.PlayerCardId);
+		}
+		var deletedCards = get<List<string>> (response, "DeletedPlayerCardList") ?? new List<string> ();
+		var deletedCard = get<string> (response, "DeletedPlayerCardId");
+		if (!string.IsNullOrEmpty (deletedCard)) {
+			deletedCards.Add (deletedCard);
+		}
+		cards.RemoveAll (c => deletedCards.Contains (c.CardInfo.PlayerCardId));
+		var protectedCard = response as ResponseCardProtect;
+		if (protectedCard != null) {
+			cards.Where (c => c.CardInfo.PlayerCardId == protectedCard.PlayerCardId).ToList ().ForEach (c => c.CardInfo.ProtectFlg = protectedCard.ProtectFlg);
+		}
+		player.CardList = cards;
+
+		// コスチューム
+		var costumeList = get<List<CostumeInfo>> (response, "CostumeList");
+		if (costumeList != null) {
+			player.CostumeList = MasterDataUtility.GetCostumeList (costumeList);
+		}
+		var costumes = player.CostumeList;
+		merge (costumes, get<List<CostumeInfo>> (response, "AddCostumeList"), MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId);
+		var costume = get<CostumeInfo> (response, "PlayerCostumeInfo");
+		if (costume != null) {
+			merge (costumes, new List<CostumeInfo> { costume }, MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId);
+		}
+		var deletedCostumes = get<List<string>> (response, "DeletedPlayerCostumeList") ?? new List<string> ();
+		costumes.RemoveAll (c => deletedCostumes.Contains (c.CostumeInfo.PlayerCostumeId));
+		var protectedCostume = response as ResponseCostumeProtect;
+		if (protectedCostume != null) {
+			costumes.Where (c => c.CostumeInfo.PlayerCostumeId == protectedCostume.PlayerCostumeId).ToList ().ForEach (c => c.CostumeInfo.ProtectFlg = protectedCostume.ProtectFlg);
+		}
+		player.CostumeList = costumes;
+
+		// アバター
+		var avatarList = get<List<AvatarInfo>> (response, "AvatarList");
+		if (avatarList != null) {
+			player.AvatarList = MasterDataUtility.GetAvatarList (avatarList);
+		}
+		var avatars = player.AvatarList;
+		merge (avatars, get<List<AvatarInfo>> (response, "AddAvatarList"), MasterDataUtility.GetAvatar, a => a.AvatarInfo.PlayerAvatarId, a => a.PlayerAvatarId);
+		var avatar = get<AvatarInfo> (response, "AvatarInfo");
+		if (avatar != null) {
+			merge (avatars, new List<AvatarInfo> { avatar }, MasterDataUtility.GetAvatar, a => a.AvatarInfo.PlayerAvatarId, a => a.PlayerAvatarId);
+		}
+		player.AvatarList = avatars;
+
+		var deckList = get<List<DeckInfo>> (response, "DeckList");
+		if (deckList != null) {
+			player.DeckList = MasterDataUtility.GetDeckList (deckList);
+		}
+		var avatarMaterials = get<List<AvatarLevelupMaterialInfo>> (response, "AvatarLevelupMaterialList") ?? get<List<AvatarLevelupMaterialInfo>> (response, "UpdateAvatarLevelupMaterialList");
+		if (avatarMaterials != null) {
+			player.AvatarLevelupMaterialList = MasterDataUtility.GetAvatarLevelupMaterialList (avatarMaterials);
+		}
+		var costumeMaterials = get<List<CostumeLimitMaterialInfo>> (response, "CostumeLimitMaterialList") ?? get<List<CostumeLimitMaterialInfo>> (response, "UpdateCostumeLimitMaterialList");
+		if (costumeMaterials != null) {
+			player.CostumeLimitMaterialList = MasterDataUtility.GetCostumeLimitMaterialList (costumeMaterials);
+		}
+		var evolveItems = get<List<CardEvolveItemInfo>> (response, "CardEvolveItemList");
+		if (evolveItems != null) {
+			var held = player.CardEvolveItemList;
+			UpdateCardEvolveItemList (held, evolveItems);
+			player.CardEvolveItemList = held;
+		}
+
+		// ステージ
+		var stageList = get<List<StageInfo>> (response, "StageList");
+		if (stageList != null) {
+			player.StageList = MasterDataUtility.GetStageList (stageList);
+		}
+		var addStages = get<List<StageInfo>> (response, "AddStageList");
+		if (addStages != null && addStages.Count > 0) {
+			var added = MasterDataUtility.GetStageList (addStages);
+			LocalSaveLastReleaseMusicInfo (added);
+			var stages = player.StageList;
+			stages.AddRange (added);
+			player.StageList = stages;
+		}
+		var dailyMusicList = get<List<DailyMusicInfo>> (response, "DailyMusicList");
+		var dailySets = get<List<DailyMusicSet>> (response, "DailyMusicSetList");
+		if (dailyMusicList == null && dailySets != null && dailySets.Count > 0) {
+			var today = DataManager.Instance.GetGameTime ();
+			var set = dailySets.FirstOrDefault (s => s.Year == today.Year && s.Month == today.Month && s.Day == today.Day) ?? dailySets [0];
+			dailyMusicList = set.DailyMusicList;
+		}
+		if (dailyMusicList != null) {
+			player.DailyStageList = MasterDataUtility.GetDailyMusicList (dailyMusicList);
+		}
+		var soulMusicList = get<List<ValdezoEventMusicList>> (response, "ValdezoEventMusicList");
+		if (soulMusicList != null) {
+			player.SoulEventStageList = MasterDataUtility.GetSoulEventMusicList (soulMusicList);
+		}
+
+		// ミッション・ストーリー・ボイス
+		var missionList = get<List<MissionInfo>> (response, "MissionList");
+		if (missionList != null) {
+			player.PlayerMissionList = MasterDataUtility.GetMissionList (missionList);
+		}
+		var storyList = get<List<StoryInfo>> (response, "StoryList");
+		if (storyList != null) {
+			player.StoryList = MasterDataUtility.GetStoryList (storyList);
+		}
+		var episodeList = get<List<AvatarEpisodeInfo>> (response, "AvatarEpisodeList");
+		if (episodeList != null) {
+			player.PlayerEpisodeList = MasterDataUtility.GetEpisodeList (episodeList);
+		}
+		var addEpisodes = get<List<AvatarEpisodeInfo>> (response, "AddAvatarEpisodeList");
+		if (addEpisodes != null) {
+			var episodes = player.PlayerEpisodeList;
+			episodes.AddRange (MasterDataUtility.GetEpisodeList (addEpisodes));
+			player.PlayerEpisodeList = episodes;
+		}
+		var voiceList = get<List<AvatarVoiceInfo>> (response, "AvatarVoiceList");
+		if (voiceList != null) {
+			player.AvatarVoiceList = MasterDataUtility.GetAvatarVoiceList (voiceList);
+		}
+
+		var loginBonusList = get<List<LoginBonusInfo>> (response, "LoginBonusList");
+		if (loginBonusList != null) {
+			player.LoginBonusList = loginBonusList;
+		}
+		var ticketInfoList = get<List<TicketInfo>> (response, "TicketInfoList");
+		if (ticketInfoList != null) {
+			player.GachaTicketInfoList = ticketInfoList;
+		}
+
+		// ホーム・プロフィール
+		var homeLogin = response as ResponseHomeLogin;
+		if (homeLogin != null) {
+			player.TotalMusciScore = homeLogin.TotalMusicScore;
+		}
+		var home = response as ResponseHomeGethomeinfo;
+		if (home != null) {
+			player.GiftBox = home.GiftBoxCount;
+			player.FriendInvite = home.NewFriendApplyCount;
+			player.NewMessage = home.NewMessageCount;
+			player.FreeGacha = home.FreeGachaUsed;
+			player.NeedReLoginForSpecialMusic = home.NeedReLogin;
+			player.ReviewPopupStatus = home.ReviewPopupStatus;
+		}
+		var gachaLot = response as ResponseGachaLot;
+		if (gachaLot != null) {
+			player.FreeGacha = gachaLot.FreeChance;
+		}
+		var profile = response as ResponseProfileGet;
+		if (profile != null) {
+			player.LastName = profile.LastName;
+			player.FirstName = profile.FirstName;
+			player.NickName = profile.NickName;
+			player.Comment = profile.Comment;
+			player.PlayerAvatarId = profile.PlayerAvatarId;
+			player.AvatarId = profile.AvatarId;
+			player.HeadCostumeId = profile.HeadCostumeId;
+			player.BodyCostumeId = profile.BodyCostumeId;
+			player.FootCostumeId = profile.FootCostumeId;
+			player.SupportCardId = profile.SupportCardId;
+			player.ClearCountEasy = profile.ClearCountEasy;
+			player.ClearCountNormal = profile.ClearCountNormal;
+			player.ClearCountHard = profile.ClearCountHard;
+			player.ClearCountExpert = profile.ClearCountExpert;
+		}
+		var name = response as ResponseProfileSetname;
+		if (name != null) {
+			player.LastName = name.LastName;
+			player.FirstName = name.FirstName;
+			player.NickName = name.NickName;
+		}
+		var comment = response as ResponseProfileSetcomment;
+		if (comment != null) {
+			player.Comment = comment.Comment;
+		}
+		var favorite = response as ResponseHomeSetfavoriteavatar;
+		if (favorite != null) {
+			player.PlayerAvatarId = favorite.PlayerAvatarId;
+		}
+		var openEvent = response as ResponseEventGetopenevent;
+		if (openEvent != null && openEvent.ValdezoEvent != null) {
+			InitEventInfoData (openEvent.ValdezoEvent.Type);
+		}
+	}
+
+	/// <summary>
+	/// Adds the player entry built from each new info, or replaces the held entry with the same id.
+	/// </summary>
+	private static void merge<TPlayer, TInfo> (List<TPlayer> held, List<TInfo> update, Func<TInfo, TPlayer> make, Func<TPlayer, string> heldId, Func<TInfo, string> updateId) {
+		if (update == null) {
+			return;
+		}
+		foreach (var info in update) {
+			var index = held.FindIndex (p => heldId (p) == updateId (info));
+			if (index < 0) {
+				held.Add (make (info));
+			} else {
+				held [index] = make (info);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The value of a response property of that name and type, or null.
+	/// </summary>
+	private static T get<T> (object response, string name) where T : class {
+		var property = response.GetType ().GetProperty (name);
+		return property == null ? null : property.GetValue (response, null) as T;
+	}
+}
