@@ -221,6 +221,7 @@ public class ApiManager : Singleton<ApiManager>
     {
         send("home/login", tokens(), d => DataManager.ResponseHomeLogin = new ResponseHomeLogin(d), callback);
     }
+
     /// <summary>
     /// apiEnd and then bannerLoad run once the home info is kept.
     /// </summary>

@@ -2,7 +2,6 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using System;
 using UnityEngine;
-using Valdezo.App;
 using Valdezo.Scene.PreTitle;
 using Valdezo.Utility;
 
@@ -110,7 +109,7 @@ namespace Valdezo.Scene
         {
             // ActivatePreTitle runs as the callback once the token request finishes, reactivating
             // the pre-title display.
-            Singleton<Valdezo.App.ApiManager>.Instance.GetPlayerToken(ActivatePreTitle);
+            Singleton<ApiManager>.Instance.GetPlayerToken(ActivatePreTitle);
         }
 
 
@@ -131,7 +130,7 @@ namespace Valdezo.Scene
         private void mentenanceCheckOnScreenInvoke()
         {
             // No callback is passed, so any follow-up after this check must come from elsewhere.
-            Singleton<Valdezo.App.ApiManager>.Instance.GetPlayerToken(null);
+            Singleton<ApiManager>.Instance.GetPlayerToken(null);
         }
 
         public EventDelegate SendToDelegate()
