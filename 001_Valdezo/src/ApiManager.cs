@@ -27,10 +27,22 @@ public class ApiManager : Singleton<ApiManager>
     //---------------------------------------------------------------------------------------------------
     #region 起動・管理
     /// <summary>
-    /// Takes the device's platform credentials, then registers a new player (no ClientId yet) or
-    /// fetches the player token of the saved one. The game clock is set from the answer.
+    /// Registers the device with the platform when it has no user token yet, takes the device's
+    /// platform credentials, then registers a new player (no ClientId yet) or fetches the player
+    /// token of the saved one. The game clock is set from the answer.
     /// </summary>
     public void ConnectionOnBoot(Action callback)
+    {
+        NativePlatformManager platform = MonoBehaviourSingleton<NativePlatformManager>.Instance;
+        if (string.IsNullOrEmpty(platform.user_token))
+        {
+            NativePlatformApi.DeviceRegister(dto => connectPlayer(callback), platformError);
+            return;
+        }
+        connectPlayer(callback);
+    }
+
+    private void connectPlayer(Action callback)
     {
         NativePlatformManager platform = MonoBehaviourSingleton<NativePlatformManager>.Instance;
         DataManager.PlayerData.DeviceId = platform.device_id;
