@@ -498,6 +498,14 @@ public class ApiManager : Singleton<ApiManager>
         send("shop/list", token(), d => DataManager.ResponseShopList = new ResponseShopList(d), callback);
     }
 
+    /// <summary>
+    /// Registers the stones of a purchase the platform has as paid.
+    /// </summary>
+    public void ShopBuystoneregist(RequestShopBuystoneregist request, Action callback)
+    {
+        send("shop/buystoneregist", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseShopBuystoneregist = new ResponseShopBuystoneregist(d), callback);
+    }
+
     public void ShopLpfullrecovery(RequestShopLpfullrecovery request, Action callback)
     {
         send("shop/lpfullrecovery", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseShopLpfullrecovery = new ResponseShopLpfullrecovery(d), callback);

@@ -1,0 +1,118 @@
+using System;
+using UnityEngine;
+using TalsaRa;
+using Valdezo.Data;
+using Valdezo.Scene.CommonUI;
+
+namespace Valdezo.Purchase
+{
+    /// <summary>
+    /// Buys stones: the platform's purchase of the product through the store, and only once the
+    /// platform has it as paid, the stones' registration on the game server. Recovery finishes the
+    /// purchases the store left open. DataManager.UnderPurchasing holds while either runs.
+    /// </summary>
+    public class PurchaseSequencer : MonoBehaviour
+    {
+        /// <summary>
+        /// The panel the shop's dialogs open on.
+        /// </summary>
+        public UIPanel base_panel;
+
+        /// <summary>
+        /// Buys one product; onEnd runs after the stones are registered and the balance read again.
+        /// Without the store, or when the platform does not have the purchase as paid, nothing is
+        /// given.
+        /// </summary>
+        public void StartPurchase(ProductInfo product, Action onEnd)
+        {
+            if (DataManager.UnderPurchasing)
+            {
+                return;
+            }
+            if (PluginPurchase.instance == null)
+            {
+                NetworkException.Dialog("not_connect_parrot", null, false);
+                return;
+            }
+            DataManager.UnderPurchasing = true;
+            CommonUIManager.Instance_.Spinner_.Active();
+
+            NativePlatformApi.Purchase(product.ProductId, product.ProductId, purchase =>
+            {
+                register(product, purchase.tid, () => finish(onEnd));
+            }, fail);
+        }
+
+        /// <summary>
+        /// Registers the stones of every purchase the platform recovered as paid.
+        /// </summary>
+        public void PurchaseRecovery(Action onEnd)
+        {
+            DataManager.UnderPurchasing = true;
+            NativePlatformApi.Recovery(recovery =>
+            {
+                registerRecovered(0, onEnd);
+            }, error =>
+            {
+                fail(error);
+                if (onEnd != null)
+                {
+                    onEnd();
+                }
+            });
+        }
+
+        private void registerRecovered(int index, Action onEnd)
+        {
+            var recovered = NativePlatform.Recovery.recoveredList;
+            if (recovered == null || index >= recovered.Count)
+            {
+                finish(onEnd);
+                return;
+            }
+            ProductInfo product = null;
+            if (Valdezo.Scene.Shop.ShopParameter.Instance_.ShopInformation != null)
+            {
+                product = Valdezo.Scene.Shop.ShopParameter.Instance_.ShopInformation.ProductList.Find(p => p.ProductId == recovered[index].productId);
+            }
+            if (product == null)
+            {
+                registerRecovered(index + 1, onEnd);
+                return;
+            }
+            register(product, recovered[index].tid, () => registerRecovered(index + 1, onEnd));
+        }
+
+        /// <summary>
+        /// Registers the paid product's stones, reads the balance again and goes on with done.
+        /// </summary>
+        private void register(ProductInfo product, string transactionId, Action done)
+        {
+            var request = new RequestShopBuystoneregist();
+            request.StockId = product.StockId;
+            request.ProductId = product.ProductId;
+            request.PaidJpy = product.PriceJpy;
+            request.PaidAmount = product.PaidAmount;
+            request.EarnedAmount = product.EarnedAmount;
+            request.AdditionalAmount = product.AdditionalAmount;
+            request.TransactionId = transactionId;
+            ApiManager.Instance.ShopBuystoneregist(request, () => ApiManager.Instance.PurchaseGetstone(done));
+        }
+
+        private void finish(Action onEnd)
+        {
+            DataManager.UnderPurchasing = false;
+            CommonUIManager.Instance_.Spinner_.Deactive();
+            if (onEnd != null)
+            {
+                onEnd();
+            }
+        }
+
+        private void fail(ErrorDto error)
+        {
+            DataManager.UnderPurchasing = false;
+            NetworkException.Dialog(error, null, false);
+        }
+    }
+}

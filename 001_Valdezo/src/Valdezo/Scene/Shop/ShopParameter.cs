@@ -1,0 +1,52 @@
+using UnityEngine;
+using Valdezo.Scene.CommonUI;
+using Valdezo.Sound;
+
+namespace Valdezo.Scene.Shop
+{
+    /// <summary>
+    /// What the shop screens share: the last shop list and the birthday entered for the age check.
+    /// </summary>
+    public class ShopParameter
+    {
+        private static ShopParameter instance_;
+
+        public static ShopParameter Instance_
+        {
+            get
+            {
+                if (instance_ == null)
+                {
+                    instance_ = new ShopParameter();
+                }
+                return instance_;
+            }
+        }
+
+        public ResponseShopList ShopInformation { get; set; }
+
+        public int BirthdayYear { get; set; }
+        public int BirthdayMonth { get; set; }
+        public int BirthdayDay { get; set; }
+
+        /// <summary>
+        /// Shows the player's level, money and stones again after the shop changed them.
+        /// </summary>
+        public void RedrawDisplay()
+        {
+            CommonUIManager.Instance_.UserStatusHeader_.UpdateUserStatus();
+            CommonUIManager.Instance_.UserStatusHeader_.UpdateStone(null);
+        }
+
+        /// <summary>
+        /// The shop girl's line for a purchase: the text of textKey in the marquee and her voice.
+        /// </summary>
+        public void SetVoiceAndMarquee(string textKey, string voice)
+        {
+            var marquee = CommonUIManager.Instance_.Marquee_;
+            marquee.setMarqueeText(new string[] { Localization.Get(textKey) }, new Vector4(0, 969, 1920, 112), new Vector3(0.75f, 0.2f, 0.8f), 0, 1266, Marquee.textType.Text, Marquee.textAline.Center, Marquee.actionType.Non, 3, 0, 34);
+            marquee.setActivate(true);
+            MainSoundManager.Instance_.PlayVoice(voice);
+        }
+    }
+}
