@@ -3,11 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
-using Valdezo.ModelAssetBundleLoader.Model;
-using Valdezo.ModelAssetBundleLoader.Animation;
 using Valdezo.ModelAssetBundleLoader.InGame;
 using Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader;
-using Valdezo.Model;
 using Valdezo.Debug;
 using Valdezo.Data;
 using Valdezo.Utility;
@@ -26,7 +23,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 		public Animator resultAnimator_ { get; private set; }
 
-		public Avatar resultAvatar_{ get; private set;}
+		public UnityEngine.Avatar resultAvatar_{ get; private set;}
 
 		public AnimatorOverrideController resultAnimatorController_ { get; private set; }
 

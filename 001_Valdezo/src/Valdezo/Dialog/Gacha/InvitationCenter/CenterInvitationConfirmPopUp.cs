@@ -9,7 +9,6 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Gacha;
 using Valdezo.Scene.Review;
-using Valdezo.Sound;
 using Valdezo.Utility;
 using UnityEngine;
 
@@ -117,7 +116,7 @@ namespace Valdezo.Dialog.Gacha.InvitationCenter
                 character_dictionary.GetAvatarIDOnCharacterID(this.CharacterID),
                 () =>
                 {
-                    GameManager.Instance_.ScriptEngineCall(Avatar.AvatarBehaviourConst.Script_264, null);
+                    GameManager.Instance_.ScriptEngineCall(Valdezo.Avatar.AvatarBehaviourConst.Script_264, null);
                     // Set before the camera is re-enabled, which unlocks the close and invite
                     // buttons from this point on.
                     this.isAvatarStanbyOk = true;
