@@ -11,7 +11,7 @@ using Valdezo.Scene.EventScene;
 /// <summary>
 /// response parameter 処理
 /// </summary>
-public class ParseResponseParameter {
+public partial class ParseResponseParameter {
 
 	/// <summary>
 	/// Server error codes grouped by the area named in each comment.
