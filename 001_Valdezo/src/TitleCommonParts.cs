@@ -27,7 +27,7 @@ public class TitleCommonParts : MonoBehaviour
         // A new popup is created on every tap.
         var popup = DialogsManager.CreateDialog<TitleMenuPopup>("Prefab/Dialog/Dialogs/Title/TitleMenuPopup");
         popup.OpenDialog(null, null);
-        MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+        MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
     }
 
 }

@@ -223,7 +223,7 @@ namespace Valdezo.Scene.PreTitle
 			Singleton<NetworkManager>.Instance.ResetHttpClientDataForRetry();
 
             // PreTitleシーンに戻ったらSEを止める
-			MainSoundManager.Instance_.StopStaticSE (SoundConstData.SeConst.TitleBgm);
+			MainSoundManager.Instance_.StopStaticSE (SeConst.TitleBgm);
 
 
 
@@ -394,7 +394,7 @@ namespace Valdezo.Scene.PreTitle
             //紙吹雪
             gameStartEffect.SetActive(true);
 
-			MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.TitleBgm);
+			MainSoundManager.Instance_.PlayStaticSE (SeConst.TitleBgm);
 
 			modal_.enabled = false;
 
@@ -458,7 +458,7 @@ namespace Valdezo.Scene.PreTitle
 			if (!DataManager.UserPreference.AgreementFlag)
 			{
 				policyPopup_ = DialogsManager.CreateDialog<acceptableUsePolicyPopUp>("Prefab/Dialog/Dialogs/tutorial/acceptableUsePolicyPopUp", dialogYard_.cachedGameObject);
-				MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+				MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
         // Accepting the policy leads into the first asset download.
         policyPopup_.CloseEndApplyCallback = DownloadInitTimingFiles;
 
@@ -517,7 +517,7 @@ namespace Valdezo.Scene.PreTitle
                 () => { tutorialScript_.fingerEffect(tutorialScript.fingerSituationType.PUSH_PRESTART, gameObject_[(int)childGameObjectsType.GameStart].transform); }
             );
 
-            MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+            MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
             migrationSelectDialog.OpenDialog(null, null);
         }
 
@@ -528,7 +528,7 @@ namespace Valdezo.Scene.PreTitle
             {
 				dataTransfer1stPopUp_ = DialogsManager.CreateDialog<dataTransfer1stPopUp>("Prefab/Dialog/Dialogs/dataTransfer/dataTransfer1stPopup", dialogYard_.cachedGameObject);
             }
-			MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+			MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
 			// Both guards are cleared so the apply button works again each time the input popup
 			// reopens.
 			isApiCalling = false; //201/02/28
@@ -591,7 +591,7 @@ namespace Valdezo.Scene.PreTitle
 			UIInput inputID = inputCodeScene.transform.FindChild("inputID").GetComponent<UIInput>();
 			UIInput inputCode = inputCodeScene.transform.FindChild("inputCode").GetComponent<UIInput>();
 
-			MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Ok);
+			MainSoundManager.Instance_.PlayStaticSE (SeConst.Ok);
 
             if (NativePlatformManager.Instance != null)
             {
@@ -654,7 +654,7 @@ namespace Valdezo.Scene.PreTitle
 					}
 					else
 					{
-						MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+						MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
 						CompleteGCMigrationDialog anyWayMigrationPopup = DialogsManager.CreateDialog<CompleteGCMigrationDialog>(CompleteGCMigrationDialog.DIALOG_PREFAB_PATH);
 						anyWayMigrationPopup.SetUp(DownloadInitTimingFiles);
 						anyWayMigrationPopup.OpenDialog(null, null);
@@ -672,14 +672,14 @@ namespace Valdezo.Scene.PreTitle
 			if (dataTransfer2ndPopUp_ == null)
 			{
 				// The open sound plays only when the popup is first created.
-				MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.PopupOpen);
+				MainSoundManager.Instance_.PlayStaticSE (SeConst.PopupOpen);
 				dataTransfer2ndPopUp_ = DialogsManager.CreateDialog<dataTransfer2ndPopUp>("Prefab/Dialog/Dialogs/dataTransfer/dataTransfer2ndPopup", dialogYard_.cachedGameObject);
 		    }
 
 
 
 			if(_rt == requestType.InputOK){
-				MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Ok);
+				MainSoundManager.Instance_.PlayStaticSE (SeConst.Ok);
 				if (dataTransfer1stPopUp_ != null)
 				{
 					dataTransfer1stPopUp_.CloseDialog(null, null);
@@ -689,13 +689,13 @@ namespace Valdezo.Scene.PreTitle
 			}
 			else if (_rt == requestType.InputNG)
 			{
-				MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Cancel);
+				MainSoundManager.Instance_.PlayStaticSE (SeConst.Cancel);
 					dataTransfer2ndPopUp_.setPopupNotice (Localization.Get("Migration_Error"));
 					dataTransfer2ndPopUp_.SetCloseAction (MigrationFailedButtonDelegate);
 			}
             else if (_rt == requestType.Expired)
             {
-				MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Cancel);
+				MainSoundManager.Instance_.PlayStaticSE (SeConst.Cancel);
                 dataTransfer2ndPopUp_.setPopupNotice (Localization.Get("Migration_Expired"));
                 dataTransfer2ndPopUp_.SetCloseAction (MigrationFailedButtonDelegate);
             }
@@ -710,7 +710,7 @@ namespace Valdezo.Scene.PreTitle
 		//成功
 		public void MirgrationSucceededButtonDelegate()
 		{
-			MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Ok);
+			MainSoundManager.Instance_.PlayStaticSE (SeConst.Ok);
 			DownloadInitTimingFiles();
 		}
 
@@ -718,7 +718,7 @@ namespace Valdezo.Scene.PreTitle
 		public void MigrationFailedButtonDelegate()
 		{
 			isForceClose = false; //20170228
-			MainSoundManager.Instance_.PlayStaticSE (SoundConstData.SeConst.Cancel);
+			MainSoundManager.Instance_.PlayStaticSE (SeConst.Cancel);
 
 		}
 
@@ -749,7 +749,7 @@ namespace Valdezo.Scene.PreTitle
 					if (Data.DataManager.UserPreference.MigrationFlag || Data.DataManager.UserPreference.ReDownloadFlag)
 					{
 						//引継BGM止める
-						MainSoundManager.Instance_.StopStaticSE (SoundConstData.SeConst.TitleBgm);
+						MainSoundManager.Instance_.StopStaticSE (SeConst.TitleBgm);
 						// ダウンロード完了しているので、追加分のダウンロードを開始する
 						DownloadBeforeTutorialTimingFiles();
 					}
@@ -834,7 +834,7 @@ namespace Valdezo.Scene.PreTitle
 
             //TitleTopディスプレイに移動する前に通信終了と引継BGM止める
 			CommonUIManager.Instance_.Spinner_.Deactive();
-			MainSoundManager.Instance_.StopStaticSE(SoundConstData.SeConst.TitleBgm);
+			MainSoundManager.Instance_.StopStaticSE(SeConst.TitleBgm);
 
 			GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.TitleTop, Color.black, true);
 		}

@@ -135,7 +135,7 @@ namespace Valdezo.Scene.Home.Girls
             }
 
             // SE 再生.
-            MainSoundManager.Instance_.PlaySE(SoundDefine.SE_CMN_CANCEL);
+            MainSoundManager.Instance_.PlaySE(SeConst.Cancel);
 
             isAnimation = true;
             // Deactivating the object and clearing the flag wait for the shrink to finish, so a
