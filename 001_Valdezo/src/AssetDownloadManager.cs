@@ -256,7 +256,7 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
     #endregion
 
     #region Files
-    public void GetCSVFile(Action<byte[]> success, Action failure, CSVFormat format, string id, int position = 0)
+    public void GetCSVFile(Action<byte[]> success, Action failure, CSVFormat format, string id = "", int position = 0)
     {
         string path = FileUtility.GetCSV(format, id, position);
         byte[] data = loadFromCpk(path);
@@ -278,7 +278,7 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
         }
     }
 
-    public IEnumerator GetCSVFileAsync(Action<byte[]> success, Action failure, CSVFormat format, string id, int position = 0)
+    public IEnumerator GetCSVFileAsync(Action<byte[]> success, Action failure, CSVFormat format, string id = "", int position = 0)
     {
         GetCSVFile(success, failure, format, id, position);
         yield break;

@@ -10,6 +10,7 @@ namespace Valdezo.EventScript
 	using Valdezo.Character;
 	using Valdezo.ModelAssetBundleLoader;
 	using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
+	using AssetBundleLoader = Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 	using Valdezo.SceneTheater;
 	using Valdezo.Utility;
 	using Debug = Valdezo.Debug.Log;
