@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<SceneLoad> loads_ = new List<SceneLoad>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods_ = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         internal static bool endOfFrame_;
+        static List<Behaviour> deferred_;
 
         class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float repeat; }
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
@@ -60,6 +61,7 @@ namespace UnityEngine
         {
             var b = c as Behaviour;
             if (b == null || b.destroyed_) return;
+            if (deferred_ != null) { if (!deferred_.Contains(b)) deferred_.Add(b); return; }
             if (!b.awoken_) { b.awoken_ = true; Send(b, "Awake"); }
             if (b.enabled && !b.destroyed_ && b.gameObject.activeInHierarchy && !b.onEnabled_) { b.onEnabled_ = true; Send(b, "OnEnable"); }
         }
@@ -170,7 +172,7 @@ namespace UnityEngine
             var root = CloneTree(srcGo.transform, map);
             root.gameObject.name = srcGo.name + "(Clone)";
             foreach (var p in map)
-                if (p.Key is Component) CopyFields(p.Key, p.Value, map);
+                if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
             ChangeActive(root.gameObject, () =>
             {
                 if (parent != null) root.SetParent(parent, worldStays);
@@ -209,15 +211,19 @@ namespace UnityEngine
             return t;
         }
 
-        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
+        /// <summary>Copies what Unity would serialize: public and [SerializeField] fields of the game's scripts, every field of a
+        /// stand-in component; references into the copied objects point at the copies, state that isn't serializable stays fresh.</summary>
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
         {
             if (src is Behaviour) ((Behaviour)dst).enabled_ = ((Behaviour)src).enabled_;
-            for (var type = src.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
+            for (var type = src.GetType(); type != null && type != typeof(object) && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
             {
-                bool engine = type.Assembly == typeof(Engine).Assembly;
+                bool all = type.Assembly == typeof(Engine).Assembly;
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (engine || IsSerialized(f))
-                        f.SetValue(dst, CopyValue(f.GetValue(src), map, !engine));
+                {
+                    object copy;
+                    if ((all || IsSerialized(f)) && TryCopy(f.GetValue(src), map, depth, out copy)) f.SetValue(dst, copy);
+                }
             }
         }
 
@@ -226,31 +232,28 @@ namespace UnityEngine
             return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, bool deep)
+        static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
-            if (v == null || v is string || v.GetType().IsValueType) return v;
+            copy = v;
+            if (v == null || v is string || v.GetType().IsValueType) return true;
             var o = v as Object;
-            if (!ReferenceEquals(o, null)) { Object m; return map.TryGetValue(o, out m) ? m : o; }
-            var a = v as Array;
-            if (a != null)
-            {
-                var na = (Array)a.Clone();
-                for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep), i);
-                return na;
-            }
+            if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            var a = v as Array;
+            IList list = null;
+            if (a != null) list = (Array)a.Clone();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) list = (IList)Activator.CreateInstance(t, v);
+            if (list != null)
             {
-                var l = (IList)Activator.CreateInstance(t);
-                foreach (var e in (IList)v) l.Add(CopyValue(e, map, deep));
-                return l;
+                for (int i = 0; i < list.Count; i++) { object e; if (TryCopy(list[i], map, depth, out e)) list[i] = e; }
+                copy = list;
+                return true;
             }
-            if (!deep || !t.IsSerializable || typeof(Delegate).IsAssignableFrom(t)) return v;
-            var n = Activator.CreateInstance(t, true);
-            for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f)) f.SetValue(n, CopyValue(f.GetValue(v), map, deep));
-            return n;
+            if (!t.IsSerializable || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
+                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+            copy = Activator.CreateInstance(t, true);
+            CopyFields(v, copy, map, depth + 1);
+            return true;
         }
         #endregion
 
@@ -288,8 +291,11 @@ namespace UnityEngine
                 if (!more)
                 {
                     co.stack_.Pop();
-                    if (co.stack_.Count == 0) co.Finish();
-                    continue;
+                    if (co.stack_.Count > 0) continue;
+                    co.Finish();
+                    foreach (var waiting in coroutines_.ToArray())
+                        if (waiting.wait_ == co && !waiting.done_ && !endOfFrame_) Advance(waiting);
+                    return;
                 }
                 var y = top.Current;
                 var e2 = y as IEnumerator;
@@ -360,7 +366,14 @@ namespace UnityEngine
                         if (go.transform.parent_ == null && !kept_.Contains(go)) DestroyNow(go);
                 var scene = new Scene(load.name);
                 if (load.mode == LoadSceneMode.Single) SceneManager.active_ = scene;
-                EngineHost.BuildScene(load.name);
+                deferred_ = new List<Behaviour>();
+                try { EngineHost.BuildScene(load.name); }
+                finally
+                {
+                    var built = deferred_;
+                    deferred_ = null;
+                    foreach (var b in built) if (!b.destroyed_ && b.gameObject.activeInHierarchy) Activate(b);
+                }
                 load.op.Complete();
             }
         }
