@@ -34,7 +34,7 @@ namespace isotope
             {
                 return null;
             }
-            return AssetBundle.LoadAsset<T>(assetName);
+            return AssetBundle.LoadAsset(assetName, typeof(T)) as T;
         }
     }
 }
