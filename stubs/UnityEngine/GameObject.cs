@@ -111,6 +111,7 @@ namespace UnityEngine
         #endregion
 
         #region Messages
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
