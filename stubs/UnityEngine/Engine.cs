@@ -24,14 +24,15 @@ namespace UnityEngine
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
 
         #region Messages
-        internal static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The instance method of that name (any visibility, most derived first) with no parameter, or with one when hasArg.</summary>
+        internal static MethodInfo FindMethod(Type type, string name, bool hasArg = true)
         {
-            var key = new KeyValuePair<Type, string>(type, name);
+            var key = new KeyValuePair<Type, string>(type, hasArg ? name + "/1" : name);
             MethodInfo m;
             if (methods_.TryGetValue(key, out m)) return m;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 foreach (var c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (c.Name == name && c.GetParameters().Length <= 1 && !c.ContainsGenericParameters) { m = c; if (c.GetParameters().Length == 0) break; }
+                    if (c.Name == name && c.GetParameters().Length <= (hasArg ? 1 : 0) && !c.ContainsGenericParameters) { m = c; if (c.GetParameters().Length == 0) break; }
             methods_[key] = m;
             return m;
         }
@@ -39,7 +40,7 @@ namespace UnityEngine
         /// <summary>Calls a message method found by name (any visibility) and returns what it returned; an exception is logged as Unity does.</summary>
         internal static object Send(Object target, string name, object arg = null, bool hasArg = false)
         {
-            var m = FindMethod(target.GetType(), name);
+            var m = FindMethod(target.GetType(), name, hasArg);
             if (m == null) return null;
             var ps = m.GetParameters();
             try { return m.Invoke(target, ps.Length == 0 ? null : new[] { hasArg ? arg : (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) }); }
