@@ -16,7 +16,8 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
-        public void Dispose() { }
+        public void Dispose() { Dispose(true); }
+        protected virtual void Dispose(bool disposing) { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -11,7 +11,7 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public bool isPlaying { get { return Time.time < playedAt_ + duration + startLifetime; } }
 
-        public void Play() { playedAt_ = Time.time; }
+        public void Play(bool withChildren = true) { playedAt_ = Time.time; }
         public void Stop() { playedAt_ = float.NegativeInfinity; }
         public void Pause() { }
         public void Clear() { }
