@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources, loading an asset by path: what EngineHost.ResourceLoader gives, else a file under dataPath/Resources (text), else a blank placeholder of the asked type.
+// Stand-in for the Unity engine: Resources, loading an asset by path once: what EngineHost.ResourceLoader gives, else a file under dataPath/Resources (text), else a blank placeholder of the asked type (a prefab gets the components asked of it).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,17 +7,23 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Object> loaded_ = new Dictionary<string, Object>();
+        static readonly Dictionary<string, List<Object>> loaded_ = new Dictionary<string, List<Object>>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
-            var key = systemTypeInstance.FullName + ":" + path;
-            Object o;
-            if (loaded_.TryGetValue(key, out o) && o) return o;
-            o = Make(path, systemTypeInstance);
-            if (!ReferenceEquals(o, null)) loaded_[key] = o;
+            List<Object> assets;
+            if (!loaded_.TryGetValue(path, out assets)) loaded_[path] = assets = new List<Object>();
+            foreach (var a in assets)
+            {
+                if (!a) continue;
+                if (systemTypeInstance.IsInstanceOfType(a)) return a;
+                var go = a as GameObject;
+                if (go != null && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance) ?? go.AddComponent(systemTypeInstance);
+            }
+            var o = Make(path, systemTypeInstance);
+            if (!ReferenceEquals(o, null)) assets.Add(o is Component ? ((Component)o).gameObject : o);
             return o;
         }
 
