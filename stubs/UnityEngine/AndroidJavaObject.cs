@@ -25,7 +25,9 @@ namespace UnityEngine
         public AndroidJavaClass(string className) : base(className) { }
     }
 
+#pragma warning disable CS8981 // Unity's own name
     public struct jvalue { }
+#pragma warning restore CS8981
 
     public static class AndroidJNI
     {

@@ -230,7 +230,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
@@ -250,7 +250,7 @@ namespace UnityEngine
                 copy = list;
                 return true;
             }
-            if (!t.IsSerializable || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
+            if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
                 || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
