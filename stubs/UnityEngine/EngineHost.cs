@@ -21,9 +21,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; set; }
 
-        /// <summary>Loads a scene as SceneManager.LoadScene does; it is built at the start of the next Step.</summary>
-        public static void LoadScene(string name) { SceneManagement.SceneManager.LoadScene(name); }
-
         /// <summary>Runs one frame of seconds (scene loads, Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys).</summary>
         public static void Step(float seconds)
         {
