@@ -16,13 +16,15 @@ namespace UnityEngine
 
         void Resize(int w, int h) { base.width = w; base.height = h; pixels_ = new Color[w * h]; }
 
+        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { Resize(width, height); this.format = format; return true; }
+
         public Color GetPixel(int x, int y)
         {
             if (width == 0 || height == 0) return Color.clear;
             return pixels_[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels_[y * width + x] = color; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
         public void Apply() { }
         public byte[] EncodeToPNG() { return new byte[0]; }
 
