@@ -8,7 +8,7 @@ public class UICamera : MonoBehaviour
     public static BetterList<UICamera> list = new BetterList<UICamera>();
 
     public EventType eventType = EventType.UI_3D;
-    public LayerMask eventReceiverMask;
+    public LayerMask eventReceiverMask = -1;
     public float rangeDistance = -1f;
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
