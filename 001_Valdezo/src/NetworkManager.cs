@@ -12,6 +12,7 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Parts;
 using Valdezo.Utility;
+using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 
 #region http status codes
 // 200 OK

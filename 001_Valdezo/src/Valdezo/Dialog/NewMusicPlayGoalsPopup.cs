@@ -8,6 +8,7 @@ namespace Valdezo.Dialog
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;
+    using MusicSelect = Valdezo.Scene.MusicSelect;
 
     public class NewMusicPlayGoalsPopup : BaseDialog
     {

@@ -5,6 +5,7 @@ using Valdezo.Utility;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using OutGameCameraObjectLoader = Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader;
 
 namespace Valdezo.EventScript
 {

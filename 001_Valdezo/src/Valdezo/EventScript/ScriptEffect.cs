@@ -12,6 +12,7 @@ namespace Valdezo.EventScript
 	using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 	using Valdezo.Utility;
 	using Debug = Valdezo.Debug.Log;
+	using AssetBundleLoader = Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 
 	/// <summary>
 	/// 演出用シリアライズデータの中にあるIDから動画を再生する

@@ -30,7 +30,7 @@ namespace Valdezo.Scene
 
         private void openStoreUrl()
         {
-            Sound.MainSoundManager.Instance_.PlaySEOk();
+            MainSoundManager.Instance_.PlaySEOk();
 
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
         }
@@ -43,7 +43,7 @@ namespace Valdezo.Scene
 
         private void jumpToMigration()
         {
-            Sound.MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
 
             // Migration data is deleted before the caches are cleared and the pre-title display is
             // reloaded, so the restart begins without it.
@@ -73,7 +73,7 @@ namespace Valdezo.Scene
 
         private void retryPreTitle()
         {
-            Sound.MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             CommonUIManager.Instance_.Spinner_.Active();
 
             // Unity Invoke takes a method name; taking it from a delegate keeps the string in step
@@ -97,7 +97,7 @@ namespace Valdezo.Scene
 
         private void mentenanceCheck()
         {
-            Sound.MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             CommonUIManager.Instance_.Spinner_.Active();
 
             // Waits one second, with the spinner showing, before asking again for the player
@@ -121,7 +121,7 @@ namespace Valdezo.Scene
 
         private void mentenanceCheckOnScreen()
         {
-            Sound.MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             CommonUIManager.Instance_.Spinner_.Active();
 
             Invoke(new Action(mentenanceCheckOnScreenInvoke).Method.Name, 1.0f);
@@ -154,7 +154,7 @@ namespace Valdezo.Scene
         }
         private void playerLpNG()
         {
-            Sound.MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             // Goes back to the home page with a fade to black.
             GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.MyPageTop, Color.black, true, null);
         }

@@ -30,7 +30,7 @@ namespace Valdezo.Scene.InGame {
         protected MusicManager musicManager_;
 
         // ステージ管理マネージャ
-        protected StageObject.StageManager stageManager_;
+        protected DanceScene.StageObject.StageManager stageManager_;
 
         //==============================
         // 基底メソッド

@@ -20,6 +20,7 @@ using Valdezo.Dialog.Friend;
 using Valdezo.Dialog.ResultInGame;
 using Valdezo.Dialog.Beginner;
 using DG.Tweening;
+using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 
 namespace Valdezo.Scene.ResultInGameScene {
 public class ImpressionUp : DisplayBase {

@@ -390,7 +390,7 @@ namespace Valdezo.Scene.Title
                 });
 
             // ガチャカメラ、情報初期化
-            OutGameCameraObjectLoader.OutGameCameraInfomationContiner.Instance.LoadOutGameCameraInfomations(
+            Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader.OutGameCameraInfomationContiner.Instance.LoadOutGameCameraInfomations(
                 () =>
                 {
                     // ガチャカメラ初期化終了

@@ -97,7 +97,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameSRMotion
             while (!isEndCSVLoad_) yield return null;
 
             BaseAssetBundleStruct tempAssetBundleStruct = new BaseAssetBundleStruct();
-            string costumeSkillString = InGameFacialLoader.CostumeSkillAssetBundleInfomationLoader.Instance.GetCostumeSkillAssetNamePart(masterCostumeId);
+            string costumeSkillString = CostumeSkillAssetBundleInfomationLoader.Instance.GetCostumeSkillAssetNamePart(masterCostumeId);
             
             if (!String.IsNullOrEmpty(costumeSkillString))
             {

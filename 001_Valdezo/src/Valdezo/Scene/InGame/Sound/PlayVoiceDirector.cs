@@ -7,6 +7,7 @@ using Valdezo.Data;
 using Valdezo.ModelAssetBundleLoader.InGame;
 using Valdezo.Scene.InGame.Sound.PlayVoiceDirectorDataSetter;
 using Valdezo.Debug;
+using GameEndInfomation = Valdezo.ModelAssetBundleLoader.InGame.GameEndInfomation;
 
 namespace Valdezo.Scene.InGame.Sound
 {
