@@ -85,7 +85,7 @@ namespace Valdezo.Dialog
             {
                 // Zero vectors for both animation values make the dialog appear without visible
                 // open motion.
-                var animationParam = new DialogAnimationParam(Vector2.zero, Vector2.zero);
+                var animationParam = new DialogAnimationParam(Vector2.zero, Vector2.zero, 1.0f, 1.0f, 1.0f, 1.0f, 0.0f, 0.0f);
                 dialog = DialogsManager.CreateDialog<DialogType>(prefabPath, animationParam);
             }
 

@@ -1630,6 +1630,11 @@ namespace Valdezo.Scene
             callback();
         }
 
+        public void FadeTransitionDisplay(Displays targetDisplay)
+        {
+            FadeTransitionDisplay(targetDisplay, Color.black);
+        }
+
         /// <summary>
         /// シーン遷移処理
         /// </summary>

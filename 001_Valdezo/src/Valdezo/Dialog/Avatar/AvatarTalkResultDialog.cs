@@ -173,12 +173,12 @@ namespace Valdezo.Dialog.Avatar
             eventFowarder.EventTrigger = null;
 
             OverlayFadeOut(
-                callback: () =>
+                callBack: () =>
                 {
                     eventFowarder.EventTrigger = this;
                     base.OnClickClose();
                 },
-                onUpdate: (progress) =>
+                alphaCallback: (progress) =>
                 {
                     // The avatar scale moves linearly from 1 toward 1.12 as progress goes from 0
                     // to 1. For example, progress 0.5 gives 1.06.
@@ -231,13 +231,13 @@ namespace Valdezo.Dialog.Avatar
             this.CostumeBonusUpEffectFunc = costumeBonusUpEffectDelegate;
 
             OverlayFadeIn(
-                callback: () =>
+                callBack: () =>
                 {
                     // Taps are connected only after the fade-in completes, so the panel ignores
                     // input while the fade is running.
                     this.eventFowarder.EventTrigger = this;
                 },
-                onUpdate: (progress) =>
+                alphaCallback: (progress) =>
                 {
                     var tempScale = (avatarTargetScale - 1) * progress;
                     CommonUIManager.Instance_.Avatar_.SetScale(1 + tempScale);

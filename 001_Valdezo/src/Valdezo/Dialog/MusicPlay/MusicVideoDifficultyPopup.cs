@@ -171,7 +171,7 @@ namespace Valdezo.Dialog.MusicPlay
 			{
 				// The popup closes only when the preparation transition reports success, and
 				// without a second sound since the OK sound already played.
-				CloseDialog(successAction_, null, isPlayAudio: false);
+				CloseDialog(successAction_, null, isPlayCloseSe: false);
 			});
 		}
 
@@ -179,7 +179,7 @@ namespace Valdezo.Dialog.MusicPlay
 		{
 			TransitionPrepareMusicVideo(Difficulty.Expert, delegate
 			{
-				CloseDialog(successAction_, null, isPlayAudio: false);
+				CloseDialog(successAction_, null, isPlayCloseSe: false);
 			});
 		}
 	}

@@ -24,6 +24,12 @@ namespace Valdezo.EventScript.Command
             
         }
         
+        public AvatarMotion(string cmd, List<string> parameter)
+            : base(cmd, parameter)
+        {
+            isRenewal = true;
+        }
+
         // コマンド終了までExecuteを呼ぶ
         public override void Exec()
         {

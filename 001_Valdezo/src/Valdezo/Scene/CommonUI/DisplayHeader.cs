@@ -364,7 +364,7 @@ namespace Valdezo.Scene.CommonUI
 		public GameManager.TransitionType transitionType_;
 		public Color? color_;
 
-		public BackTransitionData(GameManager.Displays backDisplays, GameManager.TransitionType transitionType, Color? color)
+		public BackTransitionData(GameManager.Displays backDisplays, GameManager.TransitionType transitionType, Color? color = null)
 		{
 			backDisplays_ = backDisplays;
 			transitionType_ = transitionType;

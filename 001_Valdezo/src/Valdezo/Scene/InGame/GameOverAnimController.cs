@@ -143,7 +143,7 @@ namespace Valdezo.Scene.InGame
 			// value before the state returns to playing.
 			var milliSec = inGameManager_.GetSoundMilliSec();
 			musicManager_.PlayMusic(milliSec, true);
-			inGameManager_.SyncWithCRI(milliSec, informAuto: true);
+			inGameManager_.SyncWithCRI(milliSec, isSyncMotion: true);
 			MainSoundManager.Instance_.SetInGameVolume(0);
 			inGameManager_.ChangeGameState(GameState.GameContinueAnimEnd);
 			// The continue-end state is set first and the playing state last, so gameplay resumes

@@ -29,7 +29,7 @@ namespace Valdezo.Scene.LoginBonus
             get { return CachedColliderObject_.activeSelf; }
         }
 
-        public void Activate(System.Action action, float delay = 0f)
+        public void Activate(System.Action action = null, float delay = 0f)
         {
             SetAction(action, delay);
             CachedColliderObject_.SetActive(true);

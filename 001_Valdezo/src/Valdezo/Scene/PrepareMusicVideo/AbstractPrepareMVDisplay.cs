@@ -99,7 +99,7 @@ namespace Valdezo.Scene.PrepareMusicVideo
 		public sealed override IEnumerator OnActivateStart()
 		{
 			var isCompleteBg = false;
-			this.Background_.SetById(this.GetBackgroundId(), () => isCompleteBg = true, animationAllow: true);
+			this.Background_.SetById(this.GetBackgroundId(), () => isCompleteBg = true);
 			// SetById reports completion through its callback, so this loop polls it once per
 			// frame.
 			while (!isCompleteBg)

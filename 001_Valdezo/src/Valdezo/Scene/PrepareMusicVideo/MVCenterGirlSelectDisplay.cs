@@ -186,9 +186,8 @@ namespace Valdezo.Scene.PrepareMusicVideo
 		{
 			// The back button returns with a black fade to the display stored in BeforeDisplay_.
 			return new CommonUI.DisplayHeaderSetting(CommonUI.DisplayHeader.State.Show,
-			                                         titleText: "   センターガール選択",
-			                                         titleFrameId: 94,
-			                                         titleFrameEndWaitTime: -3,
+			                                         label_title_Name: "   センターガール選択",
+			                                         discriptionSpriteName: null,
 			                                         backTransitionData: new CommonUI.BackTransitionData(this.Manager_.PrepareMvData_.BeforeDisplay_,
 			                                                                                             GameManager.TransitionType.Fade, Color.black));
 		}

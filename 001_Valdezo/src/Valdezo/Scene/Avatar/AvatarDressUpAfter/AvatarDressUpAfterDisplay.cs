@@ -384,7 +384,7 @@ namespace Valdezo.Scene.Avatar.AvatarDressUpAfter
 				flipYButtonParent_.SetActive(false);
 			}
 			
-			bgLoader_.Initialize();
+			bgLoader_.Initialize(null);
 
 			InGameInfomationContiner.InGameMusicInfomation infoBg = default(InGameInfomationContiner.InGameMusicInfomation); 
 

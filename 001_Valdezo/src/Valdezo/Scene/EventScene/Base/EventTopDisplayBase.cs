@@ -239,7 +239,7 @@ namespace Valdezo.Scene.EventScene.Base
 			waitExecButton_ = true;
 			MainSoundManager.Instance_.StopVoice(true);
 			MainSoundManager.Instance_.ClearVoiceDelegate();
-			Marquee_.setActivate(act: false);
+			Marquee_.setActivate(_active: false);
 			if (waitVoice != null)
 			{
 				StopCoroutine(waitVoice);
@@ -533,7 +533,7 @@ namespace Valdezo.Scene.EventScene.Base
 				};
 				Marquee_.setMarqueeText(text2, new Vector4(0f, 728f, 1009f, 106f), new Vector3(0.75f, 0.25f, 0.75f), 191f, 629f, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.FadeIn, 0, 0, 34);
 				Marquee_.fadeInRequest(0.5f);
-				Marquee_.setActivate(act: true);
+				Marquee_.setActivate(_active: true);
 				Marquee_.setMarqueeScrollOutDelegate(delegate
 				{
 					isEndMarquee = true;
@@ -576,7 +576,7 @@ namespace Valdezo.Scene.EventScene.Base
 				else
 				{
 					arg = nextValdezoEventRewardAll.RewardId;
-					text = FindData.GetRewardName(nextValdezoEventRewardAll.RewardType, nextValdezoEventRewardAll.RewardId, nextValdezoEventRewardAll.RewardCount, isReplaceChar: true);
+					text = FindData.GetRewardName(nextValdezoEventRewardAll.RewardType, nextValdezoEventRewardAll.RewardId, nextValdezoEventRewardAll.RewardCount);
 				}
 				nextPrizeBalloon.SetUp(nextValdezoEventRewardAll.RewardType, arg);
 				prizeNameLabel_.text = text;
@@ -789,7 +789,7 @@ namespace Valdezo.Scene.EventScene.Base
 			// before complete runs.
 			IsResourceDownload_ = true;
 			GameObjectDownLoader gameObjectDownLoader = base.gameObject.AddComponent<GameObjectDownLoader>();
-			gameObjectDownLoader.Initialize(dlCardIdList, isContainAlterVoice: true, isContainVoice);
+			gameObjectDownLoader.Initialize(dlCardIdList, true, isContainVoice);
 			gameObjectDownLoader.Execute(delegate
 			{
 				IsResourceDownload_ = false;
@@ -904,7 +904,7 @@ namespace Valdezo.Scene.EventScene.Base
 			else
 			{
 				EventAggregatePopup eventAggregatePopup = Dialog.DialogsManager.CreateDialog<EventAggregatePopup>("Prefab/EventScene/EventAggregatePopup");
-				eventAggregatePopup.OpenDialog(null, null, isManualCancel: true);
+				eventAggregatePopup.OpenDialog(null, null);
 				EventAggregatePopup eventAggregatePopup2 = eventAggregatePopup;
 				eventAggregatePopup2.SetCloseAction(delegate
 				{
@@ -930,13 +930,13 @@ namespace Valdezo.Scene.EventScene.Base
 		protected void OnCostumeLimitOver()
 		{
 			Dialog.MusicPlay.MusicPlayCostumeLimitOverPopup musicPlayCostumeLimitOverPopup = Dialog.DialogsManager.CreateDialog<Dialog.MusicPlay.MusicPlayCostumeLimitOverPopup>(Dialog.MusicPlay.MusicPlayCostumeLimitOverPopup.PREFAB_PATH);
-			musicPlayCostumeLimitOverPopup.OpenDialog(null, null, isManualCancel: false);
+			musicPlayCostumeLimitOverPopup.OpenDialog(null, null);
 		}
 
 		protected void OnGirlsLimitOver()
 		{
 			Dialog.MusicPlay.MusicPlayGirlsLimitOverPopup musicPlayGirlsLimitOverPopup = Dialog.DialogsManager.CreateDialog<Dialog.MusicPlay.MusicPlayGirlsLimitOverPopup>(Dialog.MusicPlay.MusicPlayGirlsLimitOverPopup.PREFAB_PATH);
-			musicPlayGirlsLimitOverPopup.OpenDialog(null, null, isManualCancel: false);
+			musicPlayGirlsLimitOverPopup.OpenDialog(null, null);
 		}
 	}
 }

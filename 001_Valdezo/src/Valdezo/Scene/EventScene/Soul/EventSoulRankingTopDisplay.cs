@@ -822,11 +822,11 @@ namespace Valdezo.Scene.EventScene.Soul
                 // whether the page went above or below the current list.
                 if (isPrevious)
                 {
-                    scrollViewEventRanking_.PanelUpdate(cellList_.Count - 1, addNext: true);
+                    scrollViewEventRanking_.PanelUpdate(cellList_.Count - 1, isEndFit: true);
                 }
                 else
                 {
-                    scrollViewEventRanking_.PanelUpdate(-1, addNext: false);
+                    scrollViewEventRanking_.PanelUpdate(-1, isEndFit: false);
                 }
             }
             // Reset only after every row is processed, which allows the next page request.

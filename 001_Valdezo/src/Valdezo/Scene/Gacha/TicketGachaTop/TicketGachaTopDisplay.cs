@@ -389,7 +389,7 @@ namespace Valdezo.Scene.Gacha.TicketGachaTop
             int id = int.Parse(backgroundFileName);
 
             if (withFade) {
-                CommonUIManager.Instance_.Background_.SetByIdWithFade(id);
+                CommonUIManager.Instance_.Background_.SetByIdWithFade(id, null);
             } else {
                 CommonUIManager.Instance_.Background_.SetById(id);
             }

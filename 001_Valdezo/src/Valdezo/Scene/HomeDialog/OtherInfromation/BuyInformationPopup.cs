@@ -82,7 +82,7 @@ namespace Valdezo.Scene.HomeDialog.OtherInfromation
         public void ReturnButton()
         {
             MainSoundManager.Instance_.PlaySE(SeConst.Ok);
-            CloseDialog(closeComplete: () =>
+            CloseDialog(complete: () =>
             {
                 DialogsManager.CreateDialog<OtherInformationPopup>("Prefab/Dialog/Dialogs/HomeDialog/OtherInformationPopup").OpenDialog();
             });

@@ -91,7 +91,7 @@ namespace Valdezo.Scene.HomeDialog.OtherInfromation
         public void OnOwnLuckStoneButton()
         {
             // Closes first; the balance popup loads its own data when it opens.
-            CloseDialog(closeComplete: () =>
+            CloseDialog(complete: () =>
             {
                 DialogsManager.CreateDialog<BuyInformationPopup>("Prefab/Dialog/Dialogs/HomeDialog/BuyInformationPopup")
                         .OpenDialog(isPlayOpenSe: true);

@@ -410,7 +410,7 @@ namespace Valdezo.Scene.InGame.Sound
 		///<summary>
 		///dataの参照を作りたいがためにstaticではない
 		///</summary>
-		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index )
+		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index = 0 )
 		{
 			//va_71_300_1_0
 

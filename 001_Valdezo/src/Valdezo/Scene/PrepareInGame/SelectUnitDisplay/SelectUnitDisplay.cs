@@ -586,9 +586,8 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
             /// 通常モードに戻す
             buttonList.Add(new ButtonData(ButtonData.Type.Pink, Localization.Get("Soul_Event_UpdateDataPopup_Ok"), new EventDelegate(buttonCallBack)));
 
-            // The popup is shown in force-message mode with a single button that runs the given
-            // callback.
-            popup.Activate(popupSize, title, detail, buttonList, forceMessageMode: true);
+            // The popup is shown with a single button that runs the given callback.
+            popup.Activate(popupSize, title, detail, buttonList);
         }
 
         /// <summary>

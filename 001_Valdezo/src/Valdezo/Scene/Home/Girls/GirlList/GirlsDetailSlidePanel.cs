@@ -122,8 +122,8 @@ namespace Valdezo.Scene.Home.Girls.GirlList
             var MasterCardSkill = data.cardData.MasterCardSkill;
 
             board.MaterialGirlCard.SetCard(data.cardData, true, false,
-            tappedAction: OnGirlCardTap,
-            movedAction: OnGirlCardSwipe, isUseHeart: true);
+            tapAction: OnGirlCardTap,
+            swipeAction: OnGirlCardSwipe);
             board.CurrentLevelLabel_.text = CardInfo.Level.ToString();
             board.MaxLevelLabel_.text = "/" + MasterCard.Level_end.ToString();
 
