@@ -328,6 +328,30 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			return false;
 		}
 
+		/// <summary>
+		/// Sizes the cells from the prefab, then builds MaxCellGroup groups of MaxCellMember cells
+		/// under the cell parent, each hidden until ReloadCell fills it.
+		/// </summary>
+		protected override void CreateCell()
+		{
+			SetUpCellSize();
+			CalcMaxCellGroup();
+
+			for (int i = 0; i < MaxCellGroup; ++i)
+			{
+				var cellList = new List<CellType>();
+				for (int j = 0; j < MaxCellMember; ++j)
+				{
+					CellType cell = UnityEngine.Object.Instantiate(cellPrefab_) as CellType;
+					cell.CachedTransform_.parent = cellParentpanel_.cachedTransform;
+					cell.CachedTransform_.localPosition = Vector3.zero;
+					cell.IsFakeActive = false;
+					cellList.Add(cell);
+				}
+				CellGroupList_.AddLast(cellList);
+			}
+		}
+
 		protected abstract List<DataType> SortData(List<DataType> dataOriginalCopyList);
 
 		/// <summary>
