@@ -7,12 +7,12 @@ namespace Valdezo.Scene.IntroduceAnimation
     public class IntroduceJudgement : MonoBehaviour
     {
         /// <summary>
-        /// Returns 0 until the tutorial state reaches OpenMyPage, so no intro plays during the
+        /// Returns 0 until the tutorial state reaches TutorialMyPageTop, so no intro plays during the
         /// tutorial; after that it returns the server's count of unseen notices.
         /// </summary>
         public static int NewIntroduceJudgement()
         {
-            if(Data.DataManager.UserPreference.TutorialState < UserPreference.TutorialStateList.OpenMyPage)
+            if(Data.DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialMyPageTop)
                 return 0;
 
             return Data.DataManager.ResponseHomeLogin.NoticeNewItemCount;
