@@ -3,6 +3,7 @@ using System.Text;
 using System.Linq;
 using UnityEngine;
 using Xft;
+using Valdezo.Utility;
 
 namespace TalsaRa
 {

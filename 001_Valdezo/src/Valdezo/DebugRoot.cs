@@ -74,7 +74,7 @@ namespace Valdezo
             // Use this for initialization
             void Start()
             {
-                Log.Log.Debug(SceneManager.GetActiveScene().name);
+                Log.Debug(SceneManager.GetActiveScene().name);
                 for (int i = 0; i < debugMenuStringList.Count; i++)
                 {
                     Type m = GetTypeByClassName(debugMenuStringList[i]);
@@ -137,7 +137,7 @@ namespace Valdezo
             {
                 ApiManager.Instance.PlayerGetStatus(() =>
                     {
-                        Log.Log.Debug("download");
+                        Log.Debug("download");
                         AssetDownloadManager.Instance.Download(null, DownloadShow.Full, DownloadType.Asset, true, null, GetSecretTwentyVoiceFileNames());
                     });
             }

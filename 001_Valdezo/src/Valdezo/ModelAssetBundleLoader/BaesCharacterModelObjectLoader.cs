@@ -7,6 +7,7 @@ using Valdezo.Data.CostumeModelInfomation;
 using Valdezo.Data.AvatarIdCharacterModelInfomationData;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 using System.Collections.Generic;
+using Valdezo.Debug;
 
 namespace Valdezo.ModelAssetBundleLoader
 {

@@ -13,6 +13,7 @@ using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Game.NoteData;
 using Valdezo.Scene; // GameManager.Displays
+using Valdezo.Debug;
 
 namespace Valdezo.Scene.HomeDialog.Settings
 {
