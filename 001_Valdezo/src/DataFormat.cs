@@ -1,8 +1,9 @@
 /// <summary>
-/// The encoding of the API request bodies: MessagePack, or JSON.
+/// The form of the API request bodies: MessagePack encrypted with CryptUtility (the default),
+/// or plain JSON.
 /// </summary>
 public enum DataFormat
 {
-	MsgPack = 0,
+	CryptRijndael = 0,
 	Json = 1,
 }

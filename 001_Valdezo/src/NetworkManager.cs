@@ -124,7 +124,7 @@ public class NetworkManager : Singleton<NetworkManager>
         DataManager.PlayerData.Ngword = false;
 
         string base64EncryptData = string.Empty;
-        if (DataManager.PlayerData.DataFormat == DataManager.PlayerData.COMMUNICATION_FORMAT.DATA_FORMAT_CRYPT_RIJNDAEL)
+        if (DataManager.PlayerData.DataFormat == DataFormat.CryptRijndael)
         {
             if (requestParameter != null)
             {
