@@ -12,7 +12,10 @@ public static class Define
 	/// <summary> Tutorial steps. </summary>
 	public static class TutorialState
 	{
-		/// <summary> The player's character has been chosen (center girl decided). </summary>
-		public const TutorialData.tutorialStatusType CharaEditComp = TutorialData.tutorialStatusType.CenterGirlInvitation;
+		/// <summary>
+		/// The player's own costumes are used from here on: the tutorial has finished (before it,
+		/// the models wear the default costume).
+		/// </summary>
+		public const TutorialData.tutorialStatusType CharaEditComp = TutorialData.tutorialStatusType.TutorialFinished;
 	}
 }
