@@ -17,12 +17,6 @@ public static class SysLog
 		UnityEngine.Debug.Log(message);
 	}
 
-	public static void Warning(string message)
-	{
-		Add("W", message);
-		UnityEngine.Debug.LogWarning(message);
-	}
-
 	public static void Error(string message)
 	{
 		Add("E", message);

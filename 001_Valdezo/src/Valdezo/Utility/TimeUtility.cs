@@ -121,6 +121,12 @@ namespace Valdezo.Utility
 			return dateTime.ToOffset(JST_OFFSET).AddHours(-DAILY_BASE_HOUR);
 		}
 
+		/// <summary> The date (local time when unspecified) in Japan time. </summary>
+		public static DateTimeOffset ToDateTimeOffset(this DateTime dateTime)
+		{
+			return new DateTimeOffset(dateTime).ToOffset(JST_OFFSET);
+		}
+
 		public static bool EqualYMD(this DateTimeOffset dateTime, DateTimeOffset other)
 		{
 			return dateTime.Year == other.Year && dateTime.Month == other.Month && dateTime.Day == other.Day;
