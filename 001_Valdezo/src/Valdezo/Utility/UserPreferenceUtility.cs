@@ -32,7 +32,7 @@ namespace Valdezo.Utility
 		/// <summary> True when the connection has a saved preference. </summary>
 		public static bool IsSaveData(string connection)
 		{
-			string folder = savePath(connection);
+			string folder = SavePath(connection);
 			return FileUtility.IsFileExists(folder + UserPreferenceConst.FileName)
 				|| FileUtility.IsFileExists(folder + UserPreferenceConst.BackupFileName);
 		}
@@ -40,7 +40,7 @@ namespace Valdezo.Utility
 		/// <summary>
 		/// The save folder of a connection (null: the current one), ending with '/'.
 		/// </summary>
-		private static string savePath(string connection = null)
+		public static string SavePath(string connection = null)
 		{
 			if (connection == null)
 			{
@@ -61,7 +61,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		public static void Save(UserPreference preference)
 		{
-			string folder = savePath();
+			string folder = SavePath();
 			write(folder, UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName, new ObjectPacker().Pack(preference));
 		}
 
@@ -80,7 +80,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		public static UserPreference Load(string connection)
 		{
-			string folder = savePath(connection);
+			string folder = SavePath(connection);
 			UserPreference preference = read<UserPreference>(folder, UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName);
 			if (connection != null)
 			{
@@ -99,7 +99,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		public static byte[] GetUserData()
 		{
-			string folder = savePath();
+			string folder = SavePath();
 			foreach (string name in new[] { UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName })
 			{
 				if (FileUtility.IsFileExists(folder + name))
@@ -114,7 +114,7 @@ namespace Valdezo.Utility
 		#region download list
 		public static void DownloadListSave(DownloadList downloadList)
 		{
-			write(savePath(), UserPreferenceConst.DownloadListFileName, UserPreferenceConst.BackupDownloadListFileName, new ObjectPacker().Pack(downloadList));
+			write(SavePath(), UserPreferenceConst.DownloadListFileName, UserPreferenceConst.BackupDownloadListFileName, new ObjectPacker().Pack(downloadList));
 		}
 		#endregion
 
@@ -124,7 +124,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		public static void Delete()
 		{
-			deleteFiles(savePath(), UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName);
+			deleteFiles(SavePath(), UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName);
 			PlayerPrefs.DeleteKey(UserPreferenceConst.LastConnection);
 			PlayerPrefs.Save();
 		}
@@ -142,7 +142,7 @@ namespace Valdezo.Utility
 					FileUtility.DeleteDirectory(root + name, true);
 				}
 			}
-			deleteFiles(savePath(), UserPreferenceConst.DownloadListFileName, UserPreferenceConst.BackupDownloadListFileName);
+			deleteFiles(SavePath(), UserPreferenceConst.DownloadListFileName, UserPreferenceConst.BackupDownloadListFileName);
 			DataManager.DownloadList = new DownloadList();
 		}
 
@@ -180,7 +180,7 @@ namespace Valdezo.Utility
 		private static UserPreference resetKeepingServers()
 		{
 			UserPreference old = DataManager.UserPreference;
-			deleteFiles(savePath(), UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName);
+			deleteFiles(SavePath(), UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName);
 			UserPreference preference = new UserPreference();
 			preference.ApiServer = old.ApiServer;
 			preference.AssetsServer = old.AssetsServer;
