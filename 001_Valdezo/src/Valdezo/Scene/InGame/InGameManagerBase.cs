@@ -6,9 +6,7 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Game.NoteData;
-using Valdezo.Net;
 using Valdezo.ModelAssetBundleLoader.InGame;
-using Valdezo.Sound;
 using Valdezo.TapEffect;
 using Valdezo.Utility;
 using Valdezo.Scene.CommonUI;
@@ -1096,7 +1094,7 @@ namespace Valdezo.Scene.InGame
             ButtonManager_.DecreaseRemainTermValue(BlowTermType.Combo, addCombo);
 
             //パーフェクトもしくはパーフェクトキープの場合
-            if (resultType >= NoteResultType.Kp_Perfect)
+            if (resultType >= NoteResultType.Perfect)
             {
                 ButtonManager_.DecreaseRemainTermValue(CardSkillTermType.Perfect, addCombo);
                 ButtonManager_.DecreaseRemainTermValue(BlowTermType.Perfect, addCombo);

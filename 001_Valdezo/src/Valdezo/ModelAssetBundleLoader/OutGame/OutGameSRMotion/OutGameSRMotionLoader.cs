@@ -18,7 +18,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameSRMotion
     /// </summary>
     public class OutGameSRMotionLoader : AbstructAssetBundleLoaderBehavior
     {
-        public Avatar resultAvatar_ { get; private set; }
+        public UnityEngine.Avatar resultAvatar_ { get; private set; }
         public AnimationClip targetSR_MotionClip_ { get; set; }
         public RuntimeAnimatorController resultFacialController_ { get; private set; }
         public DanceStageObject faceObjectDanceStageObject_ { get; set; }
@@ -97,7 +97,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameSRMotion
             while (!isEndCSVLoad_) yield return null;
 
             BaseAssetBundleStruct tempAssetBundleStruct = new BaseAssetBundleStruct();
-            string costumeSkillString = InGameFacialLoader.CostumeSkillAssetBundleInfomationLoader.Instance.GetCostumeSkillAssetNamePart(masterCostumeId);
+            string costumeSkillString = CostumeSkillAssetBundleInfomationLoader.Instance.GetCostumeSkillAssetNamePart(masterCostumeId);
             
             if (!String.IsNullOrEmpty(costumeSkillString))
             {
