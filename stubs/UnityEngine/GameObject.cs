@@ -111,6 +111,7 @@ namespace UnityEngine
         #endregion
 
         #region Messages
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool found = false;
@@ -142,7 +143,7 @@ namespace UnityEngine
         {
             if (!activeInHierarchy) return null;
             if (!name.Contains("/") && this.name == name) return this;
-            var t = transform.Find(name);
+            var t = name.StartsWith(this.name + "/") ? transform.Find(name.Substring(this.name.Length + 1)) : transform.Find(name);
             if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             foreach (var c in transform.children_)
             {
