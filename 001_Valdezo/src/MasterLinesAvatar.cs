@@ -2,4 +2,5 @@ using System;
 
 [Serializable]
 public class MasterLinesAvatar {
+    public int Avatar_id;
 }

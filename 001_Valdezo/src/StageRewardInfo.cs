@@ -21,7 +21,7 @@ public class StageRewardInfo : BaseModel<StageRewardInfo>
     [SerializeField]
     private int stageFirstRewardCount;
     [SerializeField]
-    private List<RewardItem> stageFirstRewardList;
+    private List<StageFirstRewardItem> stageFirstRewardList;
     [SerializeField]
     private List<RewardItem> stageRewardList;
     [SerializeField]
@@ -62,10 +62,10 @@ public class StageRewardInfo : BaseModel<StageRewardInfo>
                 break;
                 case "StageFirstRewardList":
                 {
-                    var list = new List<RewardItem>();
+                    var list = new List<StageFirstRewardItem>();
                     foreach (var d in pair.Value as object[])
                     {
-                        list.Add(new RewardItem(d as Dictionary<object, object>));
+                        list.Add(new StageFirstRewardItem(d as Dictionary<object, object>));
                     }
                     SetProperty(key, list);
                 }
@@ -142,7 +142,7 @@ public class StageRewardInfo : BaseModel<StageRewardInfo>
         set { stageFirstRewardCount = value; }
         get { return stageFirstRewardCount; }
     }
-    public List<RewardItem> StageFirstRewardList
+    public List<StageFirstRewardItem> StageFirstRewardList
     {
         set { stageFirstRewardList = value; }
         get { return stageFirstRewardList; }

@@ -1,5 +1,0 @@
-using System;
-
-[Serializable]
-public class MasterCardType {
-}
