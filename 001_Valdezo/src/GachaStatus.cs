@@ -25,7 +25,7 @@ public class GachaStatus : BaseModel<GachaStatus>
     [SerializeField]
     private int dailyCost;
     [SerializeField]
-    private int dailyOpenFlag;
+    private bool dailyOpenFlag;
     [SerializeField]
     private int alterDisplay;
     [SerializeField]
@@ -134,7 +134,7 @@ public class GachaStatus : BaseModel<GachaStatus>
         set { dailyCost = value; }
         get { return dailyCost; }
     }
-    public int DailyOpenFlag
+    public bool DailyOpenFlag
     {
         set { dailyOpenFlag = value; }
         get { return dailyOpenFlag; }
