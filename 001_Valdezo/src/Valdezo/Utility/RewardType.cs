@@ -1,0 +1,10 @@
+namespace Valdezo.Utility
+{
+    /// <summary>
+    /// Event reward types the client tells apart, numbered as GiftItemType.
+    /// </summary>
+    public enum RewardType : int
+    {
+        AlterEventStory = 20,
+    }
+}
