@@ -133,7 +133,7 @@ public class NativePlatformManager : MonoBehaviourSingleton<NativePlatformManage
     public INetworkConnection Request<TRequest, TResponse, TDto>(TRequest request)
         where TRequest : NativePlatform.NativePlatformRequestBase<TResponse, TDto>
         where TResponse : NativePlatform.NativePlatformResponseBase<TDto>
-        where TDto : ResponseDtoBase, new()
+        where TDto : NativePlatform.ResponseDtoBase, new()
     {
         return new Connection<TRequest, TResponse, TDto>(this, request);
     }
@@ -153,7 +153,7 @@ public class NativePlatformManager : MonoBehaviourSingleton<NativePlatformManage
     private class Connection<TRequest, TResponse, TDto> : INetworkConnection
         where TRequest : NativePlatform.NativePlatformRequestBase<TResponse, TDto>
         where TResponse : NativePlatform.NativePlatformResponseBase<TDto>
-        where TDto : ResponseDtoBase, new()
+        where TDto : NativePlatform.ResponseDtoBase, new()
     {
         private readonly NativePlatformManager manager_;
         private readonly TRequest request_;

@@ -10,6 +10,7 @@ using Valdezo.Network;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
+using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 using Valdezo.Parts;
 using Valdezo.Utility;
 
@@ -123,7 +124,7 @@ public class NetworkManager : Singleton<NetworkManager>
         DataManager.PlayerData.Ngword = false;
 
         string base64EncryptData = string.Empty;
-        if (DataManager.PlayerData.DataFormat == DataManager.PlayerData.COMMUNICATION_FORMAT.DATA_FORMAT_CRYPT_RIJNDAEL)
+        if (DataManager.PlayerData.DataFormat == DataFormat.MsgPack)
         {
             if (requestParameter != null)
             {

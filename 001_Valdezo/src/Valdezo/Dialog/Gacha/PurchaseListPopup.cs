@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Valdezo.Scene.Shop;
 using Valdezo.Scene.Shop.ShopStoneList;
-using Valdezo.Sound;
 
 namespace Valdezo.Dialog.Gacha
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Sound;
 
 namespace Valdezo.Scene.Shop
 {

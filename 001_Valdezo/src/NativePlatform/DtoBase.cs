@@ -1,4 +1,4 @@
-namespace TalsaRa
+namespace NativePlatform
 {
     /// <summary>
     /// Parameters of a native platform request; sent as the "params" of its call.
