@@ -81,6 +81,7 @@ public class NativePlatformManager : MonoBehaviourSingleton<NativePlatformManage
     /// </summary>
     protected override void OnAwake()
     {
+        DontDestroyOnLoad(gameObject);
         SavedUser saved;
         if (localSaveSettings_.Load(Application.persistentDataPath + SaveFileName, out saved) && saved != null && !string.IsNullOrEmpty(saved.device_id))
         {

@@ -61,8 +61,10 @@ public partial class ParseResponseParameter {
 		var cardList = get<List<CardInfo>> (response, "CardList");
 		if (cardList != null && (response is ResponseCardList || response is ResponseHomeLogin)) {
 			player.CardList = MasterDataUtility.GetCardList (cardList);
+			cardList = null;
 		}
 		var cards = player.CardList;
+		// Any other response's CardList holds changed cards only.
 		merge (cards, get<List<CardInfo>> (response, "AddCardList") ?? cardList, MasterDataUtility.GetCard, c => c.CardInfo.PlayerCardId, c => c.PlayerCardId);
 		var card = get<CardInfo> (response, "PlayerCardInfo");
 		if (card != null) {
@@ -199,16 +201,9 @@ public partial class ParseResponseParameter {
 		}
 		var home = response as ResponseHomeGethomeinfo;
 		if (home != null) {
-			player.GiftBox = home.GiftBoxCount;
-			player.FriendInvite = home.NewFriendApplyCount;
-			player.NewMessage = home.NewMessageCount;
 			player.FreeGacha = home.FreeGachaUsed;
 			player.NeedReLoginForSpecialMusic = home.NeedReLogin;
 			player.ReviewPopupStatus = home.ReviewPopupStatus;
-		}
-		var gachaLot = response as ResponseGachaLot;
-		if (gachaLot != null) {
-			player.FreeGacha = gachaLot.FreeChance;
 		}
 		var profile = response as ResponseProfileGet;
 		if (profile != null) {
@@ -218,10 +213,6 @@ public partial class ParseResponseParameter {
 			player.Comment = profile.Comment;
 			player.PlayerAvatarId = profile.PlayerAvatarId;
 			player.AvatarId = profile.AvatarId;
-			player.HeadCostumeId = profile.HeadCostumeId;
-			player.BodyCostumeId = profile.BodyCostumeId;
-			player.FootCostumeId = profile.FootCostumeId;
-			player.SupportCardId = profile.SupportCardId;
 			player.ClearCountEasy = profile.ClearCountEasy;
 			player.ClearCountNormal = profile.ClearCountNormal;
 			player.ClearCountHard = profile.ClearCountHard;
