@@ -135,7 +135,7 @@ public class ApiManager : Singleton<ApiManager>
     }
 
     /// <summary>
-    /// Fetches the data saved on the old device and makes it this device's saved data.
+    /// Fetches the saved data the old device uploaded and makes it this device's saved data.
     /// </summary>
     public void MigrationDownload(Action callback)
     {
@@ -143,7 +143,12 @@ public class ApiManager : Singleton<ApiManager>
         {
             if (!string.IsNullOrEmpty(DataManager.ResponseMigrationDownload.Data))
             {
-                UserPreferenceUtility.SetUserData(Convert.FromBase64String(DataManager.ResponseMigrationDownload.Data));
+                string folder = UserPreferenceUtility.SavePath();
+                if (!FileUtility.IsFileExists(folder))
+                {
+                    FileUtility.CreateDirectory(folder);
+                }
+                FileUtility.WriteAllBytes(folder + UserPreferenceConst.FileName, Convert.FromBase64String(DataManager.ResponseMigrationDownload.Data));
                 DataManager.UserPreference = UserPreferenceUtility.Load();
             }
             invoke(callback);
