@@ -13,6 +13,7 @@ using Valdezo.Scene.CommonUI;
 using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 using Valdezo.Parts;
 using Valdezo.Utility;
+using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 
 #region http status codes
 // 200 OK
