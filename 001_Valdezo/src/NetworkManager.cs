@@ -10,7 +10,6 @@ using Valdezo.Network;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
-using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 using Valdezo.Parts;
 using Valdezo.Utility;
 using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
