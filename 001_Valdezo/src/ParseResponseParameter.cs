@@ -141,10 +141,10 @@ public partial class ParseResponseParameter {
 	}
 
 	private bool HasJustClearedMission () {
-		// This is true as soon as any mission's status equals ClearStatus.OK. An empty mission
+		// This is true as soon as any mission's status equals MissionStatusType.Clear. An empty mission
 		// list gives false.
 		foreach (var p in DataManager.PlayerData.PlayerMissionList) {
-			if (p.MissionInfo.Status == (int)Valdezo.Data.MissionInfo.ClearStatus.OK) {
+			if (p.MissionInfo.Status == (int)MissionStatusType.Clear) {
 				return true;
 			}
 		}
