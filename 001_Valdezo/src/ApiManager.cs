@@ -806,12 +806,13 @@ public class ApiManager : Singleton<ApiManager>
             Dictionary<object, object> answer = decode(httpData.Response);
             ParseResponseParameter parser = new ParseResponseParameter();
             EventDelegate retry = new EventDelegate(() => send(path, request, store, callback));
-            if (answer == null || !parser.CheckInfo(find(answer, "Info") as Dictionary<object, object>, retry))
+            if (answer == null)
             {
-                if (answer == null)
-                {
-                    NetworkException.Dialog(null, retry, false);
-                }
+                NetworkException.Dialog(null, retry, false);
+                return;
+            }
+            if (!parser.CheckInfo(find(answer, "Info") as Dictionary<object, object>, retry))
+            {
                 return;
             }
             if (store != null)
