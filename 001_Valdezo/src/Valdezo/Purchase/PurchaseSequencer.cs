@@ -8,7 +8,7 @@ namespace Valdezo.Purchase
 {
     /// <summary>
     /// Buys stones: the platform's purchase of the product through the store, and only once the
-    /// platform has it as paid, the stones' registration on the game server. Recovery finishes the
+    /// platform has the transaction as charged, the stones' registration on the game server. Recovery finishes the
     /// purchases the store left open. DataManager.UnderPurchasing holds while either runs.
     /// </summary>
     public class PurchaseSequencer : MonoBehaviour
@@ -84,9 +84,30 @@ namespace Valdezo.Purchase
         }
 
         /// <summary>
-        /// Registers the paid product's stones, reads the balance again and goes on with done.
+        /// Asks the platform for the transaction's state; only a charged one has its stones
+        /// registered and the balance read again before done. Anything else ends the purchase with
+        /// no stones.
         /// </summary>
         private void register(ProductInfo product, string transactionId, Action done)
+        {
+            NativePlatformManager platform = NativePlatformManager.Instance;
+            platform.tid = transactionId;
+            var state = new NativePlatform.PurchaseGetRequest(dto =>
+            {
+                if (dto.status == "charged")
+                {
+                    registerPaid(product, transactionId, done);
+                    return;
+                }
+                var unpaid = new ErrorDto();
+                unpaid.code = "purchase.unpaid";
+                unpaid.detail = dto.status;
+                fail(unpaid);
+            }, fail);
+            platform.Connect(platform.Request<NativePlatform.PurchaseGetRequest, NativePlatform.PurchaseGetResponse, NativePlatform.PurchaseGetResponse.Dto>(state));
+        }
+
+        private void registerPaid(ProductInfo product, string transactionId, Action done)
         {
             var request = new RequestShopBuystoneregist();
             request.StockId = product.StockId;
