@@ -39,7 +39,7 @@ namespace Valdezo.Purchase
 
             NativePlatformApi.Purchase(product.ProductId, product.ProductId, purchase =>
             {
-                register(product, purchase.tid, () => finish(onEnd));
+                register(product, purchase.tid, () => finish(onEnd), fail);
             }, fail);
         }
 
@@ -80,15 +80,16 @@ namespace Valdezo.Purchase
                 registerRecovered(index + 1, onEnd);
                 return;
             }
-            register(product, recovered[index].tid, () => registerRecovered(index + 1, onEnd));
+            Action next = () => registerRecovered(index + 1, onEnd);
+            register(product, recovered[index].tid, next, error => next());
         }
 
         /// <summary>
         /// Asks the platform for the transaction's state; only a charged one has its stones
-        /// registered and the balance read again before done. Anything else ends the purchase with
-        /// no stones.
+        /// registered and the balance read again before done; anything else goes to refused, with no
+        /// stones.
         /// </summary>
-        private void register(ProductInfo product, string transactionId, Action done)
+        private void register(ProductInfo product, string transactionId, Action done, Action<ErrorDto> refused)
         {
             NativePlatformManager platform = NativePlatformManager.Instance;
             platform.tid = transactionId;
@@ -102,8 +103,8 @@ namespace Valdezo.Purchase
                 var unpaid = new ErrorDto();
                 unpaid.code = "purchase.unpaid";
                 unpaid.detail = dto.status;
-                fail(unpaid);
-            }, fail);
+                refused(unpaid);
+            }, refused);
             platform.Connect(platform.Request<NativePlatform.PurchaseGetRequest, NativePlatform.PurchaseGetResponse, NativePlatform.PurchaseGetResponse.Dto>(state));
         }
 
