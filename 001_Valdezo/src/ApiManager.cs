@@ -135,7 +135,7 @@ public class ApiManager : Singleton<ApiManager>
     }
 
     /// <summary>
-    /// Fetches the data saved on the old device and makes it this device's saved data.
+    /// Fetches the saved data the old device uploaded and makes it this device's saved data.
     /// </summary>
     public void MigrationDownload(Action callback)
     {
@@ -143,7 +143,12 @@ public class ApiManager : Singleton<ApiManager>
         {
             if (!string.IsNullOrEmpty(DataManager.ResponseMigrationDownload.Data))
             {
-                UserPreferenceUtility.SetUserData(Convert.FromBase64String(DataManager.ResponseMigrationDownload.Data));
+                string folder = UserPreferenceUtility.SavePath();
+                if (!FileUtility.IsFileExists(folder))
+                {
+                    FileUtility.CreateDirectory(folder);
+                }
+                FileUtility.WriteAllBytes(folder + UserPreferenceConst.FileName, Convert.FromBase64String(DataManager.ResponseMigrationDownload.Data));
                 DataManager.UserPreference = UserPreferenceUtility.Load();
             }
             invoke(callback);
@@ -801,12 +806,13 @@ public class ApiManager : Singleton<ApiManager>
             Dictionary<object, object> answer = decode(httpData.Response);
             ParseResponseParameter parser = new ParseResponseParameter();
             EventDelegate retry = new EventDelegate(() => send(path, request, store, callback));
-            if (answer == null || !parser.CheckInfo(find(answer, "Info") as Dictionary<object, object>, retry))
+            if (answer == null)
             {
-                if (answer == null)
-                {
-                    NetworkException.Dialog(null, retry, false);
-                }
+                NetworkException.Dialog(null, retry, false);
+                return;
+            }
+            if (!parser.CheckInfo(find(answer, "Info") as Dictionary<object, object>, retry))
+            {
                 return;
             }
             if (store != null)
