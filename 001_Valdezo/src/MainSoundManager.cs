@@ -35,6 +35,7 @@ public class MainSoundManager : MonoBehaviour
 
     private string bgmCueName_;
     private int bgmCueId_;
+    private string bgmCueSheetName_;
     private bool isBgmOnId_;
 
     private CriAtomSource inGameSource_;
@@ -139,13 +140,16 @@ public class MainSoundManager : MonoBehaviour
         return result;
     }
 
-    public long PlayBGMByID(int cueId, float fadeInSpeed, string cueSheetName)
+    /// <summary>IDでBGM再生. Without a cue sheet, the sheet of the last BGM played by ID.</summary>
+    public long PlayBGMByID(int cueId, float fadeInSpeed, string cueSheetName = null)
     {
+        cueSheetName = cueSheetName ?? bgmCueSheetName_;
         bgm_.SetFadeInTime(fadeInSpeed);
         long result = bgm_.Play(cueId, cueSheetName);
         if (result != 0)
         {
             bgmCueId_ = cueId;
+            bgmCueSheetName_ = cueSheetName;
             bgmCueName_ = null;
             isBgmOnId_ = true;
         }

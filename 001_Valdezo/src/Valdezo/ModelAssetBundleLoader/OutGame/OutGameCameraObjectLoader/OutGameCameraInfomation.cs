@@ -9,5 +9,6 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
         public int cameraId_;
         public string urlAssetName_;
         public string gameObjectAssetName_;
+        public string controllerAssetName_;
     }
 }

@@ -7,7 +7,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
     /// <summary>
     /// アウトゲームカメラ情報の一覧.
     /// Read from GachaCameraInfomation/GachaCameraCSV.csv, one row a camera: id, asset bundle URL
-    /// part, game object asset name.
+    /// part, game object asset name, animator controller asset name.
     /// </summary>
     public class OutGameCameraInfomationContiner
     {
@@ -37,7 +37,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
                     foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
                     {
                         int cameraId;
-                        if (row.Length < 3 || !int.TryParse(row[0], out cameraId) || infomationDictionary_.ContainsKey(cameraId))
+                        if (row.Length < 4 || !int.TryParse(row[0], out cameraId) || infomationDictionary_.ContainsKey(cameraId))
                         {
                             Debug.Log.Warning("GachaCamera row skipped: " + string.Join(",", row));
                             continue;
@@ -46,6 +46,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
                         infomation.cameraId_ = cameraId;
                         infomation.urlAssetName_ = row[1];
                         infomation.gameObjectAssetName_ = row[2];
+                        infomation.controllerAssetName_ = row[3];
                         infomationDictionary_.Add(cameraId, infomation);
                     }
                     if (endAction != null)
