@@ -11,7 +11,6 @@ namespace Valdezo.EventScript
 	using Valdezo.ModelAssetBundleLoader;
 	using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 	using AssetBundleLoader = Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
-	using Valdezo.SceneTheater;
 	using Valdezo.Utility;
 	using Debug = Valdezo.Debug.Log;
 

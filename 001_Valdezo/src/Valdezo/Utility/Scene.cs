@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Valdezo.UI;
+using Valdezo.Scene.Common.UI;
 using Valdezo.Utility;
 
 namespace Valdezo.Utility
@@ -12,7 +12,11 @@ namespace Valdezo.Utility
     public enum InGameType
     {
         Play = 0,
-        Debug
+        Debug,
+        Ghost,
+        Marathon,
+        Soul,
+        TestPlay
     }
 }
 

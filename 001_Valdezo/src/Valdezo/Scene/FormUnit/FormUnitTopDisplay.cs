@@ -4,11 +4,8 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Dialog;
-using Valdezo.Dialog.Common;
 using Valdezo.Dialog.FormUnit;
-using Valdezo.Scene.CommonUI.Footer.Anim;
 using Valdezo.Scene.FormUnit.Dialog;
-using Valdezo.Scene.Version3;
 using Valdezo.Utility;
 using UnityEngine;
 
@@ -357,7 +354,7 @@ namespace Valdezo.Scene.FormUnit
         {
             // The first-time dialog is shown only while the browse history has no FirstPopup
             // entry.
-            if (BrowseUtility.IsNew((int)BrowseUtility.Browse.FirstPopup, Browse.FirstPopup))
+            if (BrowseUtility.IsNew((int)Browse.FirstPopup, Browse.FirstPopup))
             {
                 OpenFormUnitFirstDialog();
             }
@@ -367,7 +364,7 @@ namespace Valdezo.Scene.FormUnit
         {
             // The history is written before the dialog opens, so it will not appear again even if
             // it is closed early.
-            BrowseUtility.AddHistory((int)BrowseUtility.Browse.FirstPopup, Browse.FirstPopup);
+            BrowseUtility.AddHistory((int)Browse.FirstPopup, Browse.FirstPopup);
             dialog_ = DialogsManager.CreateDialog<FormUnitFirstDialog>(FormUnitFirstDialog.PREFAB_PATH,
                 dialogParentPanel.gameObject);
             dialog_.OpenDialog(
