@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Valdezo.ModelAssetBundleLoader;
 using Valdezo.ModelAssetBundleLoader.InGame;
-using Valdezo.ModelAssetBundleLoader.InGameStageEffect;
+using Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect;
 using Valdezo.Utility;
 using UnityEngine;
 using InGameMusicInfomation = Valdezo.ModelAssetBundleLoader.InGame.InGameInfomationContiner.InGameMusicInfomation;
