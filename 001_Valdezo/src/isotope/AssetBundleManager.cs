@@ -104,7 +104,6 @@ namespace isotope
             if (container.referenceCount_ <= 0)
             {
                 containerDictionary_.Remove(container.name);
-                container.AssetBundle.Unload(false);
                 container.AssetBundle = null;
             }
         }
