@@ -1,5 +1,6 @@
 using Valdezo.AvatarRenderTexture;
 using Valdezo.ModelAssetBundleLoader.OutGame;
+using OutGameCameraObjectLoader = Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader;
 using Valdezo.Scene;
 using Valdezo.Utility;
 using System.Collections;
