@@ -32,6 +32,7 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
     public Dictionary<string, ZipArchive> binderDictionary_ = new Dictionary<string, ZipArchive>();
 
     private StartDownLoadCustomeCoroutine current_;
+    private Coroutine currentCoroutine_;
     private Queue<StartDownLoadCustomeCoroutine> waitingQueue_ = new Queue<StartDownLoadCustomeCoroutine>();
     #endregion
 
@@ -85,20 +86,36 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
         {
             return;
         }
-        current_ = waitingQueue_.Dequeue();
-        StartCoroutine(current_.executeStartDownLoad());
+        startRequest(waitingQueue_.Dequeue());
+    }
+
+    private void startRequest(StartDownLoadCustomeCoroutine request)
+    {
+        current_ = request;
+        currentCoroutine_ = StartCoroutine(request.executeStartDownLoad());
+    }
+
+    private void stopCurrent()
+    {
+        if (currentCoroutine_ != null)
+        {
+            StopCoroutine(currentCoroutine_);
+            currentCoroutine_ = null;
+        }
     }
 
     /// <summary>ダウンロード完了通知.</summary>
     public void OnFinishDownload()
     {
         current_ = null;
+        currentCoroutine_ = null;
         startNext();
     }
 
     /// <summary>Restarts the current request from its hash lists.</summary>
     private void restartCurrent()
     {
+        stopCurrent();
         StartDownLoadCustomeCoroutine failed = current_;
         if (failed == null)
         {
@@ -107,12 +124,12 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
             return;
         }
         failed.DestroyPrefabs();
-        current_ = new StartDownLoadCustomeCoroutine(failed.finishAction_, failed.downloadType_, failed.downloadShow_, failed.downloadTiming_, targetDevice_, this);
-        current_.downloadGageExtra = failed.downloadGageExtra;
-        current_.firstDownloadDisplay_ = failed.firstDownloadDisplay_;
-        current_.needErrorRetry_ = true;
+        var retry = new StartDownLoadCustomeCoroutine(failed.finishAction_, failed.downloadType_, failed.downloadShow_, failed.downloadTiming_, targetDevice_, this);
+        retry.downloadGageExtra = failed.downloadGageExtra;
+        retry.firstDownloadDisplay_ = failed.firstDownloadDisplay_;
+        retry.needErrorRetry_ = true;
         assetDownloadStatus_ = AssetDownloadStatus.Idle;
-        StartCoroutine(current_.executeStartDownLoad());
+        startRequest(retry);
     }
 
     /// <summary>エラーダイアログのリトライ.</summary>
@@ -124,14 +141,13 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
     /// <summary>アプリ復帰時に中断したダウンロードをやり直す.</summary>
     public void ApplicationPause()
     {
-        StopAllCoroutines();
         restartCurrent();
     }
 
     /// <summary>実行中と待機中のダウンロードを止める.</summary>
     public void Stop()
     {
-        StopAllCoroutines();
+        stopCurrent();
         if (current_ != null)
         {
             current_.OnDestructor();
