@@ -243,6 +243,12 @@ public class MainSoundManager : MonoBehaviour
         }
     }
 
+    /// <summary>キューIDでSE再生 (the common SE cue sheet).</summary>
+    public void PlaySE(int cueId)
+    {
+        se_.Play(cueId);
+    }
+
     public void PlaySELoop(string cueName)
     {
         se_.Play(cueName, true);
