@@ -3,15 +3,14 @@ using Valdezo.Utility;
 
 /// <summary>
 /// 初回ダウンロード画面の進捗部分.
-/// Shows the progress while files download, plays the download BGM and switches the shown
-/// character.
+/// Shows the progress while files download, plays the title music bundled with the app (the
+/// downloaded sounds may not be there yet) and switches the shown character.
 /// </summary>
 public class FirstDownload : MonoBehaviour
 {
     [SerializeField] private UISlider gage_ = null;
     [SerializeField] private UILabel fileCountLabel_ = null;
     [SerializeField] private GameObject[] characters_ = null;
-    [SerializeField] private string downloadBgmCueName_ = SeConst.TitleBgm;
 
     private int characterIndex_;
     private string originalBgmCueName_;
@@ -45,18 +44,16 @@ public class FirstDownload : MonoBehaviour
     /// <summary>ダウンロード中のBGMに切り替える.</summary>
     public void SetBgm()
     {
-        string current = MainSoundManager.Instance_.GetTheBGMCueName();
-        if (current == downloadBgmCueName_)
-        {
-            return;
-        }
-        originalBgmCueName_ = current;
-        MainSoundManager.Instance_.PlayBGM(downloadBgmCueName_);
+        originalBgmCueName_ = MainSoundManager.Instance_.GetTheBGMCueName();
+        MainSoundManager.Instance_.StopBGM();
+        MainSoundManager.Instance_.StopStaticSE(SeConst.TitleBgm);
+        MainSoundManager.Instance_.PlayStaticSE(SeConst.TitleBgm);
     }
 
     /// <summary>ダウンロード前のBGMに戻す.</summary>
     public void PlayOriginalBgm()
     {
+        MainSoundManager.Instance_.StopStaticSE(SeConst.TitleBgm);
         if (!string.IsNullOrEmpty(originalBgmCueName_))
         {
             MainSoundManager.Instance_.PlayBGM(originalBgmCueName_);
