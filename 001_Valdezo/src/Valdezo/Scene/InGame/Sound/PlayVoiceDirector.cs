@@ -7,6 +7,7 @@ using Valdezo.Data;
 using Valdezo.ModelAssetBundleLoader.InGame;
 using Valdezo.Scene.InGame.Sound.PlayVoiceDirectorDataSetter;
 using Valdezo.Debug;
+using GameEndInfomation = Valdezo.ModelAssetBundleLoader.InGame.GameEndInfomation;
 
 namespace Valdezo.Scene.InGame.Sound
 {
@@ -409,7 +410,7 @@ namespace Valdezo.Scene.InGame.Sound
 		///<summary>
 		///dataの参照を作りたいがためにstaticではない
 		///</summary>
-		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index )
+		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index = 0 )
 		{
 			//va_71_300_1_0
 
