@@ -1,6 +1,5 @@
 using Valdezo.AvatarRenderTexture;
 using Valdezo.ModelAssetBundleLoader.OutGame;
-using OutGameCameraObjectLoader = Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader;
 using Valdezo.Scene;
 using Valdezo.Utility;
 using System.Collections;

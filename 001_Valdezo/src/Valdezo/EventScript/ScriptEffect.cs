@@ -10,7 +10,6 @@ namespace Valdezo.EventScript
 	using Valdezo.Character;
 	using Valdezo.ModelAssetBundleLoader;
 	using Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
-	using AssetBundleLoader = Valdezo.ModelAssetBundleLoader.AssetBundleLoader;
 	using Valdezo.Utility;
 	using Debug = Valdezo.Debug.Log;
 	using AssetBundleLoader = Valdezo.ModelAssetBundleLoader.AssetBundleLoader;

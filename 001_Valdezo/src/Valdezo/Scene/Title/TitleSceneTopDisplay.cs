@@ -15,7 +15,6 @@ namespace Valdezo.Scene.Title
     using Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader;
     using Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect;
     using Valdezo.ModelAssetBundleLoader.OutGame;
-    using OutGameCameraObjectLoader = Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader;
     using Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter;
     using Valdezo.Scene;
     using Valdezo.Scene.CommonUI;
