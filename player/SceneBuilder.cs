@@ -1,0 +1,121 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Valdezo.Scene.ScreenResize;
+
+namespace ValdezoPlayer
+{
+    /// <summary>
+    /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
+    /// nothing; any other scene is a UI root carrying the scene's manager (a ValdezoSceneManagerBase named after the
+    /// scene), its camera, and one object for each display that DisplayStatusConst maps to the scene (by
+    /// GameManager's scene names), each with its serialized references wired (see Wiring).
+    /// </summary>
+    static class SceneBuilder
+    {
+        /// <summary>The scene Unity loads first.</summary>
+        public const string Boot = "BootScene";
+
+        static Dictionary<int, Type> displayClasses_;
+
+        public static void Build(string name)
+        {
+            Console.WriteLine("player: scene " + name);
+            if (name == Boot)
+            {
+                new GameObject("ScreenResizeWait").AddComponent<ScreenResizeWait>();
+                return;
+            }
+            if (name == "Empty") return;
+
+            var manager = ManagerClass(name);
+            var displays = DisplayClasses(name);
+            if (manager == null && displays.Count == 0)
+            {
+                Console.WriteLine("player: scene " + name + " has no manager nor display in the build yet");
+                return;
+            }
+            var root = new GameObject(manager != null ? manager.Name : name);
+            root.AddComponent<UIRoot>();
+            root.AddComponent<UIPanel>();
+            var roots = new List<Component>();
+            var camera = new GameObject("Camera");
+            camera.transform.SetParent(root.transform, false);
+            roots.Add(camera.AddComponent<Camera>());
+            roots.Add(camera.AddComponent<UICamera>());
+            var wired = new List<Component>();
+            if (manager != null) wired.Add(root.AddComponent(manager));
+            foreach (var type in displays)
+            {
+                var go = new GameObject(type.Name);
+                go.transform.SetParent(root.transform, false);
+                wired.Add(go.AddComponent(type));
+            }
+            roots.AddRange(wired);
+            foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
+            Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
+        }
+
+        /// <summary>The scene's manager: the ValdezoSceneManagerBase class named as the scene, or as it with Manager, or its stem with SceneManager or DisplayManager.</summary>
+        static Type ManagerClass(string scene)
+        {
+            var stem = scene.EndsWith("Scene") ? scene.Substring(0, scene.Length - 5) : scene;
+            var names = new[] { scene, scene + "Manager", stem + "SceneManager", stem + "DisplayManager" };
+            var managers = GameTypes.Derived("Valdezo.Scene.ValdezoSceneManagerBase").ToList();
+            foreach (var n in names)
+            {
+                var t = managers.FirstOrDefault(m => m.Name == n);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        /// <summary>The display classes that DisplayStatusConst maps to the scene of that name.</summary>
+        static List<Type> DisplayClasses(string scene)
+        {
+            var result = new List<Type>();
+            var gameManager = GameTypes.Get("Valdezo.Scene.GameManager");
+            var statusConst = GameTypes.Get("Valdezo.Scene.DisplayStatusConst");
+            if (gameManager == null || statusConst == null) return result;
+            object sceneValue = null;
+            foreach (DictionaryEntry e in (IDictionary)Probe(gameManager, c => GameTypes.GetValue(c, "ScenesNameDic")))
+                if ((string)e.Value == scene) sceneValue = e.Key;
+            if (sceneValue == null) return result;
+            var classes = DisplayClassesByDisplay();
+            foreach (DictionaryEntry e in (IDictionary)GameTypes.GetValue(statusConst, "displayStatucDic_"))
+            {
+                Type t;
+                if (Equals(GameTypes.GetValue(e.Value, "scenes_"), sceneValue) && classes.TryGetValue(Convert.ToInt32(e.Key), out t) && !result.Contains(t))
+                    result.Add(t);
+            }
+            return result;
+        }
+
+        /// <summary>Each DisplayBase class by the GameManager.Displays value it answers as Displays_.</summary>
+        static Dictionary<int, Type> DisplayClassesByDisplay()
+        {
+            if (displayClasses_ != null) return displayClasses_;
+            displayClasses_ = new Dictionary<int, Type>();
+            foreach (var t in GameTypes.Derived("Valdezo.Scene.DisplayBase"))
+            {
+                try
+                {
+                    int display = Convert.ToInt32(Probe(t, c => GameTypes.GetValue(c, "Displays_")));
+                    if (!displayClasses_.ContainsKey(display)) displayClasses_[display] = t;
+                }
+                catch (Exception e) { Console.WriteLine("player: cannot read the display of " + t.FullName + ": " + e.Message); }
+            }
+            return displayClasses_;
+        }
+
+        /// <summary>Reads a value from a new component of that type on an object outside the scene (no Awake), then drops it.</summary>
+        static object Probe(Type type, Func<Component, object> read)
+        {
+            var holder = EngineHost.NewPrefab("probe");
+            try { return read(holder.AddComponent(type)); }
+            finally { UnityEngine.Object.DestroyImmediate(holder); }
+        }
+    }
+}
