@@ -308,11 +308,11 @@ namespace Valdezo.Scene.EventScene
 			string buttonStr = string.Empty;
 			// Only the first and third levels have texts; any other level leaves the button label
 			// empty.
-			switch ((GirlEvolveLevel)cardInfo.MasterCard.Evolve_level) {
-			case GirlEvolveLevel.First:
+			switch ((EvolveLevel)cardInfo.MasterCard.Evolve_level) {
+			case EvolveLevel.First:
 				buttonStr = Localization.Get ("Event_Prize_Card_ChangeEvolve_First");
 				break;
-			case GirlEvolveLevel.Third:
+			case EvolveLevel.Third:
 				buttonStr = Localization.Get ("Event_Prize_Card_ChangeEvolve_Third");
 				break;
 			}
