@@ -10,6 +10,6 @@ namespace Valdezo.Utility
         Hard = 3,
         Expert = 4,
         ADVANCED = Hard,
-        MASTER = 9,
+        MASTER = 5,
     }
 }
