@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The places a new-badge can show.
+    /// </summary>
     public enum BadgeCategory : int
     {
         PlayMusic,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// What triggers a blow skill (Term_id).
+    /// </summary>
     public enum BlowTermType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The effect of a blow skill (MasterBlowSkill.Type_id).
+    /// </summary>
     public enum BlowType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Body build classes of a character model.
+    /// </summary>
     public enum BodyHabitusType : int
     {
         First = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The things whose browsing history the game keeps.
+    /// </summary>
     public enum Browse : int
     {
         Girls,

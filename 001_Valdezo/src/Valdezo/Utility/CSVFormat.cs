@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The CSV files the game reads.
+    /// </summary>
     public enum CSVFormat : int
     {
         AccessaryBias,

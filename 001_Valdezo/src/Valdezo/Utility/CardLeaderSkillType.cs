@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The effect of a leader skill.
+    /// </summary>
     public enum CardLeaderSkillType : int
     {
         None = 0,

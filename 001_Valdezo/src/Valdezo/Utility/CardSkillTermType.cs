@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// What triggers a card skill (Term_id).
+    /// </summary>
     public enum CardSkillTermType : int
     {
         None = 0,

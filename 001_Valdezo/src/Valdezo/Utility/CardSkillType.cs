@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The effect of a card skill (MasterNormalSkill.Type_id), numbered as BlowType.
+    /// </summary>
     public enum CardSkillType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Where a costume is worn (MasterCostume.Position).
+    /// </summary>
     public enum CostumePosition : int
     {
         NONE = -1,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Stage difficulties, numbered as MasterStage.Difficulty.
+    /// </summary>
     public enum Difficulty : int
     {
         INVALID = -1,

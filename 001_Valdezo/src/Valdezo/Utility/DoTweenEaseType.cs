@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Tween eases, one for each DG.Tweening.Ease.
+    /// </summary>
     public enum DoTweenEaseType : int
     {
         Unset,

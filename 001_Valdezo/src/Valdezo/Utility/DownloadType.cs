@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// What a download fetches.
+    /// </summary>
     public enum DownloadType : int
     {
         All = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// How a stage play changed the soul event (EventSoulFlag).
+    /// </summary>
     public enum EventSoulFlagType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The first-time explanation pages.
+    /// </summary>
     public enum FirstPopupPage : int
     {
         Appeal,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The kinds of asset a path is built for.
+    /// </summary>
     public enum Format : int
     {
         AutoEventTop,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The kinds of generic campaign login bonus.
+    /// </summary>
     public enum GenericCampaignType : int
     {
         Generic = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The kinds of gift and reward item, numbered as the server sends them.
+    /// </summary>
     public enum GiftItemType : int
     {
         None = -1,

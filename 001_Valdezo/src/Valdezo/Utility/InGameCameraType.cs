@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The cameras of a play.
+    /// </summary>
     public enum InGameCameraType : int
     {
         MainCamera = 0,

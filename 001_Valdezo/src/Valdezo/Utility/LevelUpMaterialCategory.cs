@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Colour of a level-up material, numbered as ValdezoAttribute.
+    /// </summary>
     public enum LevelUpMaterialCategory : int
     {
         INVALID = -1,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Rarity of a level-up material.
+    /// </summary>
     public enum LevelUpMaterialRarity : int
     {
         INVALID = 0,

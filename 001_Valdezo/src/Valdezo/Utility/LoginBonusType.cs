@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The kinds of login bonus.
+    /// </summary>
     public enum LoginBonusType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The state of a mission (MissionInfo.Status).
+    /// </summary>
     public enum MissionStatusType : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The kinds of mission (MasterMission.Mission_type).
+    /// </summary>
     public enum MissionType : int
     {
         Normal = 1,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// How a music is played, numbered as MasterMusic.Type and the stage play type the server sends.
+    /// </summary>
     public enum PlayType : int
     {
         PLAY_TYPE_PLAYING = -1,

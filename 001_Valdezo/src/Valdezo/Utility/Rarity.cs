@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Card and costume rarities, numbered as the master rows hold them.
+    /// </summary>
     public enum Rarity : int
     {
         None = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// What a girl or costume list is sorted by.
+    /// </summary>
     public enum SortCondition : int
     {
         None = 0,

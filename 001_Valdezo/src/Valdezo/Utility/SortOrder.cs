@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Sort direction.
+    /// </summary>
     public enum SortOrder : int
     {
         Asc = 0,

@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// The sort keys of a sort dialog.
+    /// </summary>
     public enum SortOrderType : int
     {
         Order = 0,
