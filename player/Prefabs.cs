@@ -9,7 +9,7 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// Resources.Load of a prefab: a blank placeholder carrying the component the code asks of it, wired as the
-    /// prefab would be (see Wiring). Loaded as a GameObject, a prefab under Prefab/ carries the game's component of
+    /// prefab would be (see Wiring), on a root with a UIPanel as the game's UI prefabs have. Loaded as a GameObject, a prefab under Prefab/ carries the game's component of
     /// its file's name (acceptableUsePolicyPopUp, SimpleWebViewDialog...), or the one named in Named.
     /// Anything else is left to the engine stand-in (a text file, a blank object).
     /// </summary>
@@ -32,7 +32,8 @@ namespace ValdezoPlayer
             else if ((type == typeof(Object) || type == typeof(GameObject)) && path.StartsWith("Prefab/")) component = ComponentNamed(file);
             if (component == null || component.IsAbstract) return null;
             var prefab = EngineHost.NewPrefab(file);
-            var c = prefab.AddComponent(component);
+            prefab.AddComponent<UIPanel>();
+            var c = prefab.GetComponent(component) ?? prefab.AddComponent(component);
             Wiring.Fill(c, prefab.transform, new List<Component>());
             return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }

@@ -20,34 +20,71 @@ namespace ValdezoPlayer
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
-        /// <summary>Event lists that a prefab connects to a method of the owner: (owner class, field, event list of the field's object, method).</summary>
-        static readonly string[][] Links =
+        /// <summary>
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
+        /// method of the owner, an object held switched off until the code shows it (kept off a display's direct
+        /// children, which the display switches on), an array the code indexes past its first element, a field's object
+        /// placed inside another field's (element's) object, or, with no field, a button inside a field's object.
+        /// </summary>
+        class Spec
         {
-            new[] { "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", "logoTweenAlpha_", "onFinished", "OnFadIneCompleted" },
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "gameStartButton_", "onClick", "PressedGameStart" },
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "dataTransferButton_", "onClick", "PressedDataTransfer" },
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "repaymentButton", "onClick", "OnTapRepaymentButton" },
-            new[] { "Valdezo.Scene.Title.TitleSceneTopDisplay", "nextSceneButton_", "onClick", "PressedButton" },
-            new[] { "Valdezo.Scene.Title.TitleSceneTopDisplay", "repaymentButton", "onClick", "OnTapRepaymentButton" },
+            public string Owner, Field, Event, Method, Under, Button;
+            public int Count = 1, UnderIndex;
+            public bool Hidden;
+        }
+
+        const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay";
+
+        static readonly Spec[] Specs =
+        {
+            new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
+            new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
+            new Spec { Owner = PreTitle, Field = "dataTransferButton_", Event = "onClick", Method = "PressedDataTransfer", Under = "gameObject_", UnderIndex = 0 },
+            new Spec { Owner = PreTitle, Field = "gameStartButton_", Event = "onClick", Method = "PressedGameStart", Under = "gameObject_", UnderIndex = 1 },
+            new Spec { Owner = PreTitle, Field = "repaymentButton", Event = "onClick", Method = "OnTapRepaymentButton", Hidden = true },
+            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton" },
+            new Spec { Owner = Title, Field = "repaymentButton", Event = "onClick", Method = "OnTapRepaymentButton", Hidden = true },
+            new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
+            new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
+            new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
         };
 
-        /// <summary>Fields whose object the scene holds switched off until the code shows it: (owner class, field).</summary>
-        static readonly string[][] Inactive =
+        static Spec SpecOf(Type owner, string field)
         {
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "repaymentButton" },
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "gameObject_" },
-            new[] { "Valdezo.Scene.Title.TitleSceneTopDisplay", "repaymentButton" },
-        };
+            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field == field) ?? new Spec();
+        }
 
-        /// <summary>Arrays and lists the code indexes past the first element: (owner class, field, length).</summary>
-        static readonly string[][] Sizes =
+        /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
+        static void Arrange(object owner, Type type)
         {
-            new[] { "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", "gameObject_", "4" },
-        };
+            var behaviour = owner as MonoBehaviour;
+            if (behaviour == null) return;
+            foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
+            {
+                var value = spec.Field != null ? GameTypes.GetValue(owner, spec.Field) : null;
+                Transform under = null;
+                if (spec.Under != null)
+                {
+                    var holder = GameTypes.GetValue(owner, spec.Under);
+                    under = TransformOf(holder is IList ? ((IList)holder)[spec.UnderIndex] : holder);
+                }
+                if (spec.Button != null && under != null)
+                {
+                    var button = Child(spec.Button, under).AddComponent<UIButton>();
+                    EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
+                    continue;
+                }
+                if (value == null) continue;
+                if (under != null) TransformOf(value).SetParent(under, false);
+                if (spec.Event != null)
+                    EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
+                if (spec.Hidden) SetActive(value, false);
+            }
+        }
 
-        static string[] Spec(string[][] table, Type owner, string field)
+        static Transform TransformOf(object value)
         {
-            return table.FirstOrDefault(s => s[0] == owner.FullName && s[1] == field);
+            return value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
         }
         #endregion
 
@@ -55,18 +92,22 @@ namespace ValdezoPlayer
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0)
         {
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
+            {
                 foreach (var f in type.GetFields(Fields))
                 {
                     if (!IsSerialized(f) || !ReferenceEquals(f.GetValue(owner), null)) continue;
-                    var size = Spec(Sizes, type, f.Name);
-                    var value = Make(f.FieldType, ChildName(f.Name), parent, shared, depth, size == null ? 1 : int.Parse(size[2]));
-                    if (value == null) continue;
-                    f.SetValue(owner, value);
-                    if (Spec(Inactive, type, f.Name) != null) SetActive(value, false);
-                    var link = Spec(Links, type, f.Name);
-                    if (link != null && owner is MonoBehaviour)
-                        EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, link[2]), new EventDelegate((MonoBehaviour)owner, link[3]));
+                    var spec = SpecOf(type, f.Name);
+                    var value = Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                    if (value != null) f.SetValue(owner, value);
                 }
+                Arrange(owner, type);
+            }
+        }
+
+        /// <summary>The plain child "Group" of parent, which holds the objects kept switched off.</summary>
+        static Transform Group(Transform parent)
+        {
+            return parent.Find("Group") ?? Child("Group", parent).transform;
         }
 
         static bool IsSerialized(FieldInfo f)
@@ -149,9 +190,8 @@ namespace ValdezoPlayer
 
         static void SetActive(object value, bool active)
         {
-            var go = value as GameObject ?? (value as Component)?.gameObject;
-            if (go != null) go.SetActive(active);
-            else if (value is IEnumerable list) foreach (var item in list) SetActive(item, active);
+            if (value is IList list && !(value is Object)) { foreach (var item in list) SetActive(item, active); return; }
+            TransformOf(value).gameObject.SetActive(active);
         }
     }
 }
