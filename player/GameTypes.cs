@@ -13,6 +13,8 @@ namespace ValdezoPlayer
         static readonly Assembly game_ = typeof(Valdezo.Scene.ScreenResize.ScreenResizeWait).Assembly;
         static Type[] all_;
 
+        public static Assembly Game { get { return game_; } }
+
         /// <summary>Every class of the game.</summary>
         public static Type[] All
         {

@@ -13,10 +13,12 @@ namespace ValdezoPlayer
     /// each empty field marked [SerializeField] or public of an engine object type gets a fresh object of its type,
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
     /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object.
+    /// A dialog field stays empty: the game makes its dialogs from their prefabs when it opens them.
     /// </summary>
     static class Wiring
     {
         const int MaxDepth = 4;
+        static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
@@ -37,6 +39,7 @@ namespace ValdezoPlayer
 
         static readonly Spec[] Specs =
         {
+            new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Event = "onClick", Method = "PressedDataTransfer", Under = "gameObject_", UnderIndex = 0 },
@@ -88,20 +91,40 @@ namespace ValdezoPlayer
         }
         #endregion
 
-        /// <summary>Fills the empty serialized references of owner (a component or a serializable object below parent).</summary>
-        public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0)
+        /// <summary>
+        /// Fills the empty serialized references of owner (a component, or a serializable value below parent). The
+        /// components of a serializable value (a button's UIButton, widget...) share its own object, host, unless one
+        /// of a related type is there already.
+        /// </summary>
+        public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
                 foreach (var f in type.GetFields(Fields))
                 {
-                    if (!IsSerialized(f) || !ReferenceEquals(f.GetValue(owner), null)) continue;
+                    if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
-                    var value = Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                    var value = (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
+                        ?? Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
                 Arrange(owner, type);
             }
+        }
+
+        /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>
+        static bool Unwired(object current, Type type)
+        {
+            if (ReferenceEquals(current, null)) return true;
+            var list = current as ICollection;
+            return list != null && list.Count == 0 || HoldsComponents(type);
+        }
+
+        static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
+            if (host.GetComponents<Component>().Any(c => !(c is Transform) && (type.IsInstanceOfType(c) || c.GetType().IsAssignableFrom(type)))) return null;
+            return AddFilled(host, type, shared, depth);
         }
 
         /// <summary>The plain child "Group" of parent, which holds the objects kept switched off.</summary>
@@ -132,10 +155,10 @@ namespace ValdezoPlayer
             if (element != null)
             {
                 var items = new List<object>();
-                if (typeof(Object).IsAssignableFrom(element))
+                if (typeof(Object).IsAssignableFrom(element) || IsValue(element))
                     for (int i = 0; i < count; i++)
                     {
-                        var item = NewObject(element, i == 0 ? name : name + i, parent, shared, depth);
+                        var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
                         items.Add(item);
                     }
@@ -149,36 +172,58 @@ namespace ValdezoPlayer
                 foreach (var item in items) list.Add(item);
                 return list;
             }
-            // A serializable class of the game is never null in a loaded scene.
-            if (depth < MaxDepth && type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false)
-                && !type.FullName.StartsWith("System.") && !typeof(Delegate).IsAssignableFrom(type)
-                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
+            if (depth < MaxDepth && IsValue(type))
             {
                 var value = Activator.CreateInstance(type, true);
-                Fill(value, parent, shared, depth + 1);
+                var host = HoldsComponents(type) ? Child(name, parent) : null;
+                Fill(value, host != null ? host.transform : parent, shared, depth + 1, host);
                 return value;
             }
             return null;
         }
 
+        /// <summary>A class or struct of the game that Unity serializes field by field.</summary>
+        static bool IsValue(Type type)
+        {
+            return (type.IsClass || type.IsValueType && !type.IsPrimitive && !type.IsEnum) && !type.IsAbstract
+                && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == GameTypes.Game
+                && (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
+        }
+
+        static bool HoldsComponents(Type type)
+        {
+            return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
+        }
+
+        static Component Shared(Type type, IList<Component> shared)
+        {
+            return type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
+        }
+
+        /// <summary>False for a component type that a scene leaves empty: abstract, or a dialog (made from its prefab when opened).</summary>
+        static bool Makes(Type type) { return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type)); }
+
         static Object NewObject(Type type, string name, Transform parent, IList<Component> shared, int depth)
         {
-            var same = type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
+            var same = Shared(type, shared);
             if (same != null) return same;
             if (depth >= MaxDepth) return null;
             if (type == typeof(GameObject)) return Child(name, parent);
             if (type == typeof(Transform)) return Child(name, parent).transform;
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                if (type.IsAbstract) return null;
-                var go = Child(name, parent);
-                var c = go.GetComponent(type) ?? go.AddComponent(type);
-                Fill(c, go.transform, shared, depth + 1);
-                return c;
-            }
+            if (typeof(Component).IsAssignableFrom(type)) return Makes(type) ? AddFilled(Child(name, parent), type, shared, depth) : null;
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
             try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return null; }
+        }
+
+        /// <summary>Adds a wired component of that type; a game's UI script gets the UIPanel its object has in the game's prefabs.</summary>
+        static Component AddFilled(GameObject go, Type type, IList<Component> shared, int depth)
+        {
+            if (type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) && !go.GetComponents<Component>().Any(c => c is UIRect)) go.AddComponent<UIPanel>();
+            var c = go.GetComponent(type) ?? go.AddComponent(type);
+            Fill(c, go.transform, shared, depth + 1);
+            return c;
         }
 
         static GameObject Child(string name, Transform parent)
