@@ -41,6 +41,9 @@ namespace ValdezoPlayer
         {
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
+            new Spec { Owner = "OpeningMovie", Field = "skipButton", Event = "onClick", Method = "OnSkipButton" },
+            new Spec { Owner = "OpeningMovie", Field = "startButton", Event = "onClick", Method = "OnStartButton" },
+            new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Event = "onClick", Method = "PressedDataTransfer", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Event = "onClick", Method = "PressedGameStart", Under = "gameObject_", UnderIndex = 1 },

@@ -5,11 +5,13 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     /// <summary>An argument of a method called by name.</summary>
+    [Serializable]
     public class Parameter
     {
         public UnityEngine.Object obj;
