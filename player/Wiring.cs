@@ -41,15 +41,13 @@ namespace ValdezoPlayer
         {
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
-            new Spec { Owner = "OpeningMovie", Field = "skipButton", Event = "onClick", Method = "OnSkipButton" },
-            new Spec { Owner = "OpeningMovie", Field = "startButton", Event = "onClick", Method = "OnStartButton" },
             new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
-            new Spec { Owner = PreTitle, Field = "dataTransferButton_", Event = "onClick", Method = "PressedDataTransfer", Under = "gameObject_", UnderIndex = 0 },
-            new Spec { Owner = PreTitle, Field = "gameStartButton_", Event = "onClick", Method = "PressedGameStart", Under = "gameObject_", UnderIndex = 1 },
-            new Spec { Owner = PreTitle, Field = "repaymentButton", Event = "onClick", Method = "OnTapRepaymentButton", Hidden = true },
+            new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
+            new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
+            new Spec { Owner = PreTitle, Field = "repaymentButton", Hidden = true },
             new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton" },
-            new Spec { Owner = Title, Field = "repaymentButton", Event = "onClick", Method = "OnTapRepaymentButton", Hidden = true },
+            new Spec { Owner = Title, Field = "repaymentButton", Hidden = true },
             new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
@@ -65,6 +63,7 @@ namespace ValdezoPlayer
         {
             var behaviour = owner as MonoBehaviour;
             if (behaviour == null) return;
+            LinkButtons(behaviour, type);
             foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
             {
                 var value = spec.Field != null ? GameTypes.GetValue(owner, spec.Field) : null;
@@ -85,6 +84,25 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
+            }
+        }
+
+        /// <summary>
+        /// The prefabs' usual wiring of a button field: xxxButton_ calls the owner's public OnXxxButton, OnTapXxxButton,
+        /// OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx, when there is one and no spec names another.
+        /// </summary>
+        static void LinkButtons(MonoBehaviour owner, Type type)
+        {
+            foreach (var f in type.GetFields(Fields).Where(f => f.FieldType == typeof(UIButton) && IsSerialized(f)))
+            {
+                var button = f.GetValue(owner) as UIButton;
+                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == type.FullName && s.Field == f.Name && s.Event != null)) continue;
+                var stem = ChildName(f.Name);
+                var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
+                var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
+                    .Select(n => type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null))
+                    .FirstOrDefault(m => m != null && m.ReturnType == typeof(void));
+                if (method != null) EventDelegate.Add(button.onClick, new EventDelegate(owner, method.Name));
             }
         }
 
