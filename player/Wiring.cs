@@ -26,7 +26,7 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, or, with no field, a button inside a field's object.
+        /// placed inside another field's (element's) object, or, with no field, a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
@@ -35,13 +35,17 @@ namespace ValdezoPlayer
             public bool Hidden;
         }
 
-        const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay";
+        const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
+            Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp";
 
         static readonly Spec[] Specs =
         {
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
             new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/policyButton", Method = "pressedPolicyButton" },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
@@ -73,9 +77,11 @@ namespace ValdezoPlayer
                     var holder = GameTypes.GetValue(owner, spec.Under);
                     under = TransformOf(holder is IList ? ((IList)holder)[spec.UnderIndex] : holder);
                 }
-                if (spec.Button != null && under != null)
+                if (spec.Button != null)
                 {
-                    var button = Child(spec.Button, under).AddComponent<UIButton>();
+                    var at = under ?? behaviour.transform;
+                    foreach (var part in spec.Button.Split('/')) at = at.Find(part) ?? Child(part, at).transform;
+                    var button = at.gameObject.AddComponent<UIButton>();
                     EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
                     continue;
                 }
