@@ -3,7 +3,7 @@ using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.Shop;
 using Valdezo.Scene.CommonUI;
-using Valdezo.Scene.CommonUI.Notifier;
+using static Valdezo.Scene.CommonUI.Notifier;
 
 
 namespace Valdezo.Dialog.Shop

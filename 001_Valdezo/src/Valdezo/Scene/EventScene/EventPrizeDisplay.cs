@@ -156,7 +156,7 @@ namespace Valdezo.Scene.EventScene
             // With no master event the screen fades back to MyPageTop. Execution still continues
             // into the tab setup below, so RewardView receives a null master event.
             if (this.masterEvent_ == null) {
-				GameManager.Instance_.FadeTransitionDisplay (global::GameManager.Displays.MyPageTop, Color.black);
+				GameManager.Instance_.FadeTransitionDisplay (GameManager.Displays.MyPageTop, Color.black);
 			}
 
 

@@ -8,7 +8,6 @@ using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Costume;
 using Valdezo.Scene.Home.Girls;
 using Valdezo.Utility;
-using Localization = Valdezo.Scene.Common.Localization;
 
 namespace Valdezo.Scene.FormUnit
 {

@@ -152,7 +152,7 @@ namespace Valdezo.Scene.InGame
 			// A flag value of exactly 1 means a new high score; any other value does not.
 			var isHighScore = Data.DataManager.ResponseStageClose.UpdateHighScore == 1;
 			var display = InGameUtility.GetTargetDisplay(inGameType, StageResult.GameClear, isHighScore);
-			GameManager.Instance_.FadeTransitionDisplay(display, Color.black, isWait: true);
+			GameManager.Instance_.FadeTransitionDisplay(display, Color.black);
 		}
 
 		/// <summary>

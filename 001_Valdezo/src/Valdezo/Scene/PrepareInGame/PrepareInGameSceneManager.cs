@@ -5,7 +5,7 @@ using Valdezo.Scene.Common;
 using Valdezo.Debug;
 using Valdezo.Dialog.SelectUnit;
 using Valdezo.Scene.EventScene;
-using Valdezo.Scene.EventScene.EventUtility;
+using static Valdezo.Scene.EventScene.EventUtility;
 
 namespace Valdezo.Scene.PrepareInGame
 {

@@ -22,7 +22,7 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
     using Valdezo.EventScript;
     using Valdezo.ModelAssetBundleLoader;
     using Valdezo.ModelAssetBundleLoader.InGame;
-    using Valdezo.ModelAssetBundleLoader.InGame.InGameInfomationContiner;
+    using static Valdezo.ModelAssetBundleLoader.InGame.InGameInfomationContiner;
 
 	public sealed class AvatarDetailDisplay : AvatarDisplayBase, AvatarMenuImpl
 	{

@@ -265,7 +265,7 @@ namespace Valdezo.Scene.EventScene.Soul
             downloader.Execute(
             () =>
             {
-                GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventSoulPrize, fadeColor: Color.black);
+                GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventSoulPrize, color: Color.black);
             },
             DownloadShow.Full);
         }

@@ -5,10 +5,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Valdezo.Data;
 using Valdezo.Utility;
-using SoundManager = Valdezo.Audio.SoundManager;
-using SoundJingleKey = Valdezo.Audio.SoundKey.Jingle;
 using GameManager = Valdezo.Scene.GameManager;
-using DisplayArg = Valdezo.Scene.GameManager.DisplayArg;
 
 namespace Valdezo.Scene.InGame.Event
 {

@@ -6,7 +6,7 @@ using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Scene.Shop;
 using System.Collections;
 using UnityEngine;
-using Valdezo.Scene.CommonUI.Notifier;
+using static Valdezo.Scene.CommonUI.Notifier;
 using Valdezo.Purchase;
 using Valdezo.Data;
 

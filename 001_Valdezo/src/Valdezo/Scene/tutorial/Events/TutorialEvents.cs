@@ -6,7 +6,7 @@ using Valdezo.Scene.tutorial.Events;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.PrepareInGame.SelectUnitDisplay;
-using TutorialData;
+using static TutorialData;
 using Valdezo.Dialog;
 using Valdezo.Dialog.tutorial;
 
