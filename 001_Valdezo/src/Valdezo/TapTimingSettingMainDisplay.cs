@@ -26,7 +26,7 @@ namespace Valdezo
 
                 /// 閉じるボタン
                 [SerializeField]
-                private ButtonObject closeButton_ = null;
+                private ButtonObject closeButton_;
 
                 /// ノーツの基準位置( ara単位 : iPad 768 , 1024 || iPhone 480 , 320)
                 [SerializeField]

@@ -144,10 +144,10 @@ namespace Valdezo.Dialog
             Common.TextureCacher.ClearByKey(rewardContaionerName_ + idid.ToString());
         }
 
-        public void OnCloseButton()
+        public void OnCloseButton(System.Action complete = null)
         {
             MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
-            CloseDialog();
+            CloseDialog(complete);
         }
     }
 }

@@ -110,8 +110,8 @@ public class SimpleWebViewDialog : BaseDialog
 	/// <summary>
 	/// このダイアログを開く(URL指定可能バージョン)
 	/// </summary>
-	public void OpenDialog(string url, System.Action openComplete, System.Action closeButtonAction,
-	                                   System.Action closeCompleteAction, bool isPlaySe = false)
+	public void OpenDialog(string url, System.Action openComplete = null, System.Action closeButtonAction = null,
+	                                   System.Action closeCompleteAction = null, bool isPlayOpenSe = false)
 	{
 		OriginalDebug ("OpenDialog()");
 
@@ -145,7 +145,7 @@ public class SimpleWebViewDialog : BaseDialog
 			// Loading starts while the dialog is still opening, so the page can be ready by the
 			// time the tween ends.
 			ShowWebView(url);
-		}, isPlaySe);
+		}, isPlayOpenSe);
 	}
 	
 	/// <summary>

@@ -291,8 +291,8 @@ namespace Valdezo.Dialog.Theater {
                         Transform marqueeAnchorPointTransform = marqueeAnchorPoint.cachedTransform;
                         // The scroll width comes from the anchor widget's width, so resizing that
                         // widget in the prefab changes the marquee width.
-                        marquee.setMarqueeText(new string[] { masterLinesCharacter.Subtitle }, Vector4.zero, new Vector3(0.75f, 0, 1), 0f, marqueeAnchorPoint.width, Valdezo.Scene.CommonUI.Marquee.textType.Marquee, Valdezo.Scene.CommonUI.Marquee.textAline.Left, Valdezo.Scene.CommonUI.Marquee.actionType.Non);
-                        marquee.setAnchorParams(marqueeAnchorPointTransform, new float[] { 1.0f, 0.0f, 0, 1.0f });
+                        marquee.setMarqueeText(new string[] { masterLinesCharacter.Subtitle }, Vector4.zero, new Vector3(0.75f, 0, 1), 0f, marqueeAnchorPoint.width, Valdezo.Scene.CommonUI.Marquee.textType.Marquee, Valdezo.Scene.CommonUI.Marquee.textAline.Left, Valdezo.Scene.CommonUI.Marquee.actionType.Non, 1);
+                        marquee.setAnchorParams(marqueeAnchorPointTransform, new float[] { 1.0f, 0.0f, 0, 1.0f }, new int[] { 0, 0, 0, 0 });
                     }
                 }
             }

@@ -5,6 +5,7 @@ using LantaNor.EventScript;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Data;
+using Valdezo.Scene.Avatar;
 
 namespace Valdezo.EventScript.Command
 {

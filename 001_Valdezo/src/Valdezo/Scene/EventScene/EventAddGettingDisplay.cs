@@ -693,7 +693,7 @@ namespace Valdezo.Scene.EventScene
         {
             string[] marqueeStrings = new string[] { string.Empty };
 
-            Marquee_.setMarqueeText(marqueeStrings, new Vector4(0.0f, 798.0f, 490.0f, 106.0f), new Vector3(0.75f, 0.25f, 0.75f), 64.0f, 355.0f, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non);
+            Marquee_.setMarqueeText(marqueeStrings, new Vector4(0.0f, 798.0f, 490.0f, 106.0f), new Vector3(0.75f, 0.25f, 0.75f), 64.0f, 355.0f, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);
             Marquee_.setActivate(true);
         }
 

@@ -112,7 +112,7 @@ namespace Valdezo.Scene.LoginBonus
 
         public override void InitParentPanel(UIPanel parentPanel)
         {
-            parentPanel_.SetPanelAnchor(parentPanel);
+            parentPanel_.SetPanelAnchor(parentPanel, 0, 0, 0, 0);
         }
 
         /// <summary>

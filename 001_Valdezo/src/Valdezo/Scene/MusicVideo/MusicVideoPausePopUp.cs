@@ -4,6 +4,7 @@ using DG.Tweening;
 using System.Collections;
 using System.Text;
 using UnityEngine;
+using Valdezo.Data;
 
 namespace Valdezo.Scene.MusicVideo {
     public class MusicVideoPausePopUp : MonoBehaviour {

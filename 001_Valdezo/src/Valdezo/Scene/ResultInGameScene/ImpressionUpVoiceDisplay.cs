@@ -8,6 +8,7 @@ using Valdezo.Debug;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
 using UnityEngine;
+using Valdezo.Utility;
 
 namespace Valdezo.Scene.ResultInGameScene
 {

@@ -154,7 +154,7 @@ namespace Valdezo.Scene.Avatar.Secret
                 Marquee.textAline.Left,
                 Marquee.actionType.FadeInFadeOut,
                 panelDepth,
-                fontSize:34
+                _fontSize:34
             );
 
             // 動作結果を受け取る

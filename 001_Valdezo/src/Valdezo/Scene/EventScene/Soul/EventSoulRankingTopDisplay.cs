@@ -261,7 +261,7 @@ namespace Valdezo.Scene.EventScene.Soul
             );
 
             var downloader = gameObject.AddComponent<GameObjectDownLoader>();
-            downloader.Initialize(dlList);
+            downloader.Initialize(dlList, true, true);
             downloader.Execute(
             () =>
             {

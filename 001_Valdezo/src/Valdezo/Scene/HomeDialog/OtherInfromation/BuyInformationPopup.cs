@@ -2,6 +2,7 @@ using Valdezo.Data;
 using Valdezo.Scene.Title;
 using System;
 using UnityEngine;
+using Valdezo.Dialog;
 
 namespace Valdezo.Scene.HomeDialog.OtherInfromation
 {

@@ -8,6 +8,8 @@ using UnityEngine;
 using Valdezo.Dialog.DataTakeOver;
 using Valdezo.Dialog.InterChange;
 using Title = Valdezo.Scene.Title;
+using Valdezo.Dialog;
+using Valdezo.Utility;
 
 namespace Valdezo.Scene.HomeDialog.OtherMenu
 {

@@ -47,7 +47,7 @@ namespace Valdezo.Scene.Mission.Top {
 		[SerializeField] private ScrollViewMissionList					scrollViewMissionListSmall_			= null;
 		[SerializeField] private ScrollViewMissionList					scrollViewMissionListBig_			= null;
 		[SerializeField] private MissionDetailPopup						missionDetailPopup_					= null;
-		[SerializeField] private Utility.ButtonObject					getItemAllButton_					= null;
+		[SerializeField] private Utility.ButtonObject					getItemAllButton_;
 		[SerializeField] private UISprite								buttonEffect_						= null;
 		[SerializeField] private UILabel								noMissionLabel_						= null;
 		[SerializeField] private TotalRecodeObject						totalRecode_						= default(TotalRecodeObject);
