@@ -161,7 +161,7 @@ namespace Valdezo.Scene.EventScene
 
 
             // Only one of the two views is active at a time: setting one up deactivates the other.
-            if (changedTab == EventRewardTabSelector.EventRewardTab.SlideView) {
+            if (changedTab == EventRewardTabSelector.EventRewardTab.GirlAndCostume) {
 				this.slidePanel_.SetUp (DataManager.PlayerData.EventInfo.ValdezoEventRewardSort);
 				this.rewardView_.Deactivate ();
 			} else if (changedTab == EventRewardTabSelector.EventRewardTab.RewardView) {

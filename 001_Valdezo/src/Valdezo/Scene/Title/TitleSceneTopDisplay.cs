@@ -666,7 +666,7 @@ namespace Valdezo.Scene.Title
         {
             // Already shown campaign login animations are removed first, so only unseen ones
             // trigger the CampaignAct display.
-            Utility.Utility.ExecuteDeleteAlreadyShowCampaingLoginAnimation(DataManager.ResponseHomeLogin.LoginAnimationList);
+            Valdezo.Utility.Utility.ExecuteDeleteAlreadyShowCampaingLoginAnimation(DataManager.ResponseHomeLogin.LoginAnimationList);
 
             if (DataManager.ResponseHomeLogin.LoginAnimationList != null && DataManager.ResponseHomeLogin.LoginAnimationList.Count > 0)
             {

@@ -19,6 +19,7 @@ namespace Valdezo.Scene.Home.Girls
         /// ハートの状態(上昇後のハート数)
         /// </summary>
         private const int IncreaseHeartNumber_ = 2;
+        public enum HeartState { Up = IncreaseHeartNumber_ }
 
         /// <summary>
         /// ハートの数で判定する際の誤差

@@ -70,7 +70,7 @@ namespace Valdezo.Scene.Theater.ScrollView {
 		private void OnNormalTap(RivalSchoolRow cell)
 		{
 			// Only rows in the show state react to a tap; a tap with no callback set is ignored.
-			if( onClickSchool != null && cell.containerType == RivalSchoolRow.ContainerType.show )
+			if( onClickSchool != null && cell.containerType == RivalSchoolRow.ContainerType.School_Enable )
 			{
 				Data data = GetDataByCell(cell);
 				if (data != null)
