@@ -61,7 +61,7 @@ namespace Valdezo
 					
 					isStartLoadTexture = false;
 					musicArtworkImageObj.GetComponent<UITexture>().enabled = false;
-					bannerImageObj.GetComponent<Common.UITextureCacher>().enabled = false;
+					bannerImageObj.GetComponent<Valdezo.Common.UITextureCacher>().enabled = false;
 					musicTitleTextObj.GetComponent<UILabel>().enabled = false;
 					foreach(GameObject item in starIconObjs) {
 						item.GetComponent<UISprite>().enabled = false;
@@ -83,9 +83,9 @@ namespace Valdezo
 					TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).StopLoad(loadQue);
 					loadQue = TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).LoadTexture(musicArtworkImageObj.GetComponent<UITexture>(),Valdezo.Utility.Format.MusicJacket, String.Format("{0:000}",music_id),_musicArtworkTextureLoadComplete);
 					
-					bannerImageObj.GetComponent<Common.UITextureCacher>().enabled =false;
+					bannerImageObj.GetComponent<Valdezo.Common.UITextureCacher>().enabled =false;
 					TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).StopLoad(loadQue2);
-					loadQue2 = TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).LoadTexture(bannerImageObj.GetComponent<Common.UITextureCacher>(),Valdezo.Utility.Format.MusicLargeJacket, String.Format("{0:000}",music_id),_musicBannerTextureLoadComplete);
+					loadQue2 = TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).LoadTexture(bannerImageObj.GetComponent<Valdezo.Common.UITextureCacher>(),Valdezo.Utility.Format.MusicLargeJacket, String.Format("{0:000}",music_id),_musicBannerTextureLoadComplete);
 				}
 
 				private void _musicArtworkTextureLoadComplete(string idString)
@@ -98,7 +98,7 @@ namespace Valdezo
 				private void _musicBannerTextureLoadComplete(string idString)
 				{
 					Valdezo.Debug.Log.Debug("_musicBannerTextureLoadComplete:in.");
-					bannerImageObj.GetComponent<Common.UITextureCacher>().enabled = true;
+					bannerImageObj.GetComponent<Valdezo.Common.UITextureCacher>().enabled = true;
 				}
 				
 				/// <summary>

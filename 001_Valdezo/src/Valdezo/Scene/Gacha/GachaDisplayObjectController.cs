@@ -117,7 +117,7 @@ namespace Valdezo.Scene.Gacha
 		/// チケット画像
 		/// </summary>
 		[SerializeField]
-		private Common.UITextureCacher ticketTexture;
+		private Valdezo.Common.UITextureCacher ticketTexture;
 
 		#endregion
 

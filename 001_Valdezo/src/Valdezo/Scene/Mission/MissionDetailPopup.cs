@@ -38,7 +38,7 @@ namespace Valdezo.Scene.Mission
 		[SerializeField]
 		private UILabel innerLabel_;
 		[SerializeField]
-		private Common.UITextureCacher itemIcon_;
+		private Valdezo.Common.UITextureCacher itemIcon_;
 		[SerializeField]
 		private UILabel missionTitle_;
 		[SerializeField]

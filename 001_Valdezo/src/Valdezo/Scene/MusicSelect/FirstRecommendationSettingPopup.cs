@@ -11,11 +11,11 @@ namespace Valdezo.Scene.MusicSelect
         [SerializeField]
         private Animator popupAnimation_;
         [SerializeField]
-        private Common.UITextureCacher puchiGirlTexture_;
+        private Valdezo.Common.UITextureCacher puchiGirlTexture_;
         [SerializeField]
-        private Common.UITextureCacher messageTexture_;
+        private Valdezo.Common.UITextureCacher messageTexture_;
         [SerializeField]
-        private Common.UITextureCacher explanationTexture_;
+        private Valdezo.Common.UITextureCacher explanationTexture_;
         [SerializeField]
         private UILabel settingLabel_;
 

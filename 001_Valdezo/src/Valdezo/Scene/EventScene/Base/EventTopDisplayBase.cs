@@ -40,13 +40,13 @@ namespace Valdezo.Scene.EventScene.Base
 
 		[SerializeField]
 		[Header("メイン情報")]
-		private Common.UITextureCacher eventTitleTexture_;
+		private Valdezo.Common.UITextureCacher eventTitleTexture_;
 
 		[SerializeField]
-		private Common.UITextureCacher eventCaptionTexture_;
+		private Valdezo.Common.UITextureCacher eventCaptionTexture_;
 
 		[SerializeField]
-		private Common.UITextureCacher eventCharacterTexture_;
+		private Valdezo.Common.UITextureCacher eventCharacterTexture_;
 
 		[SerializeField]
 		private UILabel eventTermLabel_;

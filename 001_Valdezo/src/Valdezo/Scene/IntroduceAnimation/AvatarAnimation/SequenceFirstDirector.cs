@@ -19,7 +19,7 @@ namespace Valdezo.Scene.IntroduceAnimation.AvatarAnimation
         NewAvatarAnimationDisplay parentAvatarDisplay_;
 
         [SerializeField]
-        Common.UITextureCacher avatarsSprite_;
+        Valdezo.Common.UITextureCacher avatarsSprite_;
 
         [SerializeField]
         UITexture backgroundTexture_;

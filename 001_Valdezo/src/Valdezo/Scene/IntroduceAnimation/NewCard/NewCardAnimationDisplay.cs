@@ -111,15 +111,15 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
         public void NewCardDisplay()
         {
             CharacterInfo.CharacterInfoDictionary character_dic = new CharacterInfo.CharacterInfoDictionary();
-            Common.UITextureCacher title_logo_cacher = title_logo.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher title_logo_cacher = title_logo.GetComponent<Valdezo.Common.UITextureCacher>();
             // string.Empty + 01 gives "1", since the leading zero of the int literal is lost.
             string title_id = string.Empty + 01;
             title_logo_cacher.LoadTexture(title_id, null, null, null);
-            Common.UITextureCacher background_cacher = background01.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher background_cacher = background01.GetComponent<Valdezo.Common.UITextureCacher>();
             string background_id = "163";
             background_cacher.LoadTexture(background_id, SetBgAncher01, null, null);
 
-            Common.UITextureCacher background2_cacher = background02.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher background2_cacher = background02.GetComponent<Valdezo.Common.UITextureCacher>();
             string background2_id = "164";
             background2_cacher.LoadTexture(background2_id, SetBgAncher02, null, null);
 
@@ -155,10 +155,10 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
                 rerityFoo.spriteName = "ssrHeartIcon";
             }
 
-            Common.UITextureCacher hi_card_cacher = hi_card_image.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher hi_card_cacher = hi_card_image.GetComponent<Valdezo.Common.UITextureCacher>();
             string hi_card_id = string.Empty + new_item_info.EvolveCardId;
             hi_card_cacher.LoadTexture(hi_card_id, null, null, null);
-            Common.UITextureCacher low_card_cacher = low_card_image.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher low_card_cacher = low_card_image.GetComponent<Valdezo.Common.UITextureCacher>();
             string low_card_id = string.Empty + new_item_info.InitCardId;
             low_card_cacher.LoadTexture(low_card_id, null, null, null);
             Debug.Log.Debug(new_item_info.GachaStartDate + ":" + new_item_info.GachaEndDate);
@@ -203,7 +203,7 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
             {
                 return;
             }
-            Common.UITextureCacher texture = background01.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher texture = background01.GetComponent<Valdezo.Common.UITextureCacher>();
             texture.leftAnchor.target = sceneRoot_;
             texture.leftAnchor.absolute = 0;
             texture.leftAnchor.relative = 0f;
@@ -226,7 +226,7 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
             {
                 return;
             }
-            Common.UITextureCacher texture = background02.GetComponent<Common.UITextureCacher>();
+            Valdezo.Common.UITextureCacher texture = background02.GetComponent<Valdezo.Common.UITextureCacher>();
             texture.leftAnchor.target = sceneRoot_;
             texture.leftAnchor.absolute = 0;
             texture.leftAnchor.relative = 0f;
