@@ -83,8 +83,8 @@ namespace Valdezo.Dialog
             }
             else
             {
-                // Zero vectors for both animation values make the dialog appear without visible
-                // open motion.
+                // Zero positions, unchanged scale and alpha and no duration make the dialog appear
+                // without visible open motion.
                 var animationParam = new DialogAnimationParam(Vector2.zero, Vector2.zero, 1.0f, 1.0f, 1.0f, 1.0f, 0.0f, 0.0f);
                 dialog = DialogsManager.CreateDialog<DialogType>(prefabPath, animationParam);
             }
