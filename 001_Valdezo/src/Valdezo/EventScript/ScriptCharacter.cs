@@ -899,7 +899,7 @@ namespace Valdezo.EventScript
         }
 
 
-        public bool LoadMotion(int motionId,bool isSightControl,bool camera)
+        public bool LoadMotion(int motionId,bool isSightControl = true,bool camera = true)
         {
 			AvatarRenderTexture.AvatarParent avatar=AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarParentManager_.GetObject(GetCurrentIndex());
 

@@ -105,10 +105,10 @@ namespace Valdezo.Scene.CommonUI
             }
 
             // モーションを読み込み・終了を待つ
-            yield return StartCoroutine(Singleton<ScriptCharacter>.Instance.InitMotion(motions, null));
+            yield return StartCoroutine(Singleton<ScriptCharacter>.Instance.InitMotion(motions));
 
             // モデルを読み込み・終了を待つ
-            yield return StartCoroutine(Singleton<ScriptCharacter>.Instance.SetupModel(0, 0, 0, null));
+            yield return StartCoroutine(Singleton<ScriptCharacter>.Instance.SetupModel(0, 0, 0));
 
             // 読み込みが終了するまで待つ
             while (Singleton<ScriptCharacter>.Instance.IsEndSetupModel() == false)

@@ -30,16 +30,16 @@ namespace Valdezo.Scene.InGame
 			(
 				meshRender_,
 				Valdezo.Common.Point.zero,
-				doSuccess: (x) =>
+				loadEndCallback: (x) =>
 				{
 					isLoaded = true;
 				},
-				doFailure: () =>
+				loadFailedCallback: () =>
 				{
 					Debug.Log.Error("error");
 				},
-				path: Format.Background,
-				fileNames: new string[] { resourceId }
+				format: Format.Background,
+				idString: new string[] { resourceId }
 			);
 			// The failure callback does not set isLoaded, so a failed load keeps this loop waiting
 			// forever.

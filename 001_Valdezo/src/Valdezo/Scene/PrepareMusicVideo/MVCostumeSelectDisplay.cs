@@ -805,7 +805,7 @@ namespace Valdezo.Scene.PrepareMusicVideo
             }
 
             Manager_.InGamePrepareData_.Set(mvData.MusicId_, mvData.Difficulty_, mvData.PlayType_, mvData.DeckInfo_, null,
-                mvData.PlayerAvatarId_, null, null, false, Scene.InGame.GameType.NormalPlay, alterEventId, InGameType.Play);
+                mvData.PlayerAvatarId_, null, null, false, Scene.InGame.GameType.NormalPlay, alterEventId, InGameType.Play, 1, 0, 0, 0);
         }
         #endregion
         /// <summary>

@@ -74,7 +74,7 @@ namespace Valdezo.Scene.HomeDialog.OtherInfromation
             // response.
             Singleton<ApiManager>.Instance.PurchaseGetPurchaseMonth(() =>
             {
-                CloseDialog(closeComplete: () =>
+                CloseDialog(complete: () =>
                 {
                     DialogsManager.CreateDialog<PurchaseInformationPopup>("Prefab/Dialog/Dialogs/HomeDialog/PurchaseInformationPopup")
                         .OpenDialog(DataManager.ResponsePurchaseGetPurchaseMonth.PurchaseRegulation,

@@ -115,7 +115,7 @@ namespace Valdezo.Scene.HomeDialog.OtherInfromation
             request.UserToken = DataManager.PlayerData.UserToken;
             Singleton<ApiManager>.Instance.PurchaseGetInfo(request, () =>
             {
-                CloseDialog(closeComplete: () =>
+                CloseDialog(complete: () =>
                 {
                     RepaymentPopup popup = DialogsManager.CreateDialog<RepaymentPopup>("Prefab/Dialog/Dialogs/HomeDialog/RepaymentPopup");
                     popup.OpenPopup(() =>
