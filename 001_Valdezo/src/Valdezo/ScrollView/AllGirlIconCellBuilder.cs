@@ -356,7 +356,7 @@ namespace Valdezo.ScrollView {
     case SortCondition.BeGoodAtGreen:
     case SortCondition.BeGoodAtBlue:
      // One of the type-specific score.
-     int typePerformance = cell.PlayerCardInfo_.GetStandardAdjustedPerformance( sort.ConvertIntFromSortCondition() );
+     int typePerformance = cell.PlayerCardInfo_.GetStandardAdjustedPerformance( ValdezoSortConditionConverter.ConvertIntFromSortCondition(sort) );
      // With width 24 and 5 hearts, the row spans 120 and starts at x = -60. Full hearts sit at -60
      // and, with 2 full, empty ones at -60 + 48 = -12. The halving is integer maths, so an odd
      // total rounds toward zero.

@@ -150,7 +150,7 @@ namespace Valdezo.Utility
 		/// <summary>
 		/// 履歴の有無を判定し、履歴がない場合はtrueで返す
 		/// </summary>
-		public static bool IsNew(int checkNumber, Browse type)
+		public static bool IsNew(this int checkNumber, Browse type)
 		{
 			List<int> list = GetHistoryById(type);
 			// An id counts as new while it appears zero times in the history for this type.
@@ -165,7 +165,7 @@ namespace Valdezo.Utility
 		/// <summary>
 		/// 履歴の追加
 		/// </summary>
-		public static void AddHistory(int checkNumber, Browse type)
+		public static void AddHistory(this int checkNumber, Browse type)
 		{
 			// The returned list is the one held in the preferences, so Add changes the stored
 			// history before the deduplicated copy replaces it.

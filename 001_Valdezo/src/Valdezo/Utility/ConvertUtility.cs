@@ -37,7 +37,7 @@ namespace Valdezo.Utility
         /// <summary>
         /// Null input returns an empty string rather than throwing.
         /// </summary>
-        public static string ConvertByteToStringEncode(byte[] bytes) 
+        public static string ConvertByteToStringEncode(this byte[] bytes) 
         {
             if (bytes == null)
             {

@@ -7,19 +7,14 @@ namespace Valdezo.Utility
     /// <summary>
     /// ValdezoAttributeConverterクラス：ValdezoAttributeを変換するクラス
     /// </summary>
-    public class ValdezoAttributeConverter
+    public static class ValdezoAttributeConverter
     {
-        /// <summary>
-        /// An instance holds no state; all conversions are static.
-        /// </summary>
-        public ValdezoAttributeConverter () {}
-
         /// <summary>
         /// 整数値からAltoAttribute型に変換して返す
         /// </summary>
         /// <param name="number">整数値</param>
         /// <returns>ValdezoAttribute型</returns>
-        public static ValdezoAttribute ConvertValdezoAttributeFromInt(int number)
+        public static ValdezoAttribute ConvertValdezoAttributeFromInt(this int number)
         {
             // Any number not matching a known attribute, including zero and negatives, maps to
             // None without logging.
@@ -135,7 +130,7 @@ namespace Valdezo.Utility
         /// </summary>
         /// <param name="attribute">属性</param>
         /// <returns>属性に合わせた色</returns>
-        public static Color GetFaintColorByValdezoAttribute(int attribute)
+        public static Color GetFaintColorByValdezoAttribute(this int attribute)
         {
             // Unknown ints convert to None first, so they also end up gray.
             return GetFaintColorByValdezoAttribute(ValdezoAttributeConverter.ConvertValdezoAttributeFromInt(attribute));
@@ -146,7 +141,7 @@ namespace Valdezo.Utility
         /// </summary>
         /// <param name="attribute">属性</param>
         /// <returns>属性に合わせた色</returns>
-        public static Color GetFaintColorByValdezoAttribute(ValdezoAttribute attribute)
+        public static Color GetFaintColorByValdezoAttribute(this ValdezoAttribute attribute)
         {
             switch (attribute)
             {
@@ -300,16 +295,15 @@ namespace Valdezo.Utility
     /// <summary>
     /// DifficultyConverterクラス：難度を変換するクラス
     /// </summary>
-    public class DifficultyConverter
+    public static class DifficultyConverter
     {
-        public DifficultyConverter () {}
 
         /// <summary>
         /// 整数値からDifficulty型に変換して返す
         /// </summary>
         /// <param name="number">整数値</param>
         /// <returns>Difficulty型</returns>
-        public static Difficulty ConvertDifficultyFromInt(int number)
+        public static Difficulty ConvertDifficultyFromInt(this int number)
         {
             // Unknown numbers map to INVALID rather than a default difficulty.
             switch (number)
@@ -355,16 +349,15 @@ namespace Valdezo.Utility
     /// <summary>
     /// LevelUpMaterialクラス：LevelUpMaterial用のEnumを変換するクラス
     /// </summary>
-    public class LevelUpMaterialConverter
+    public static class LevelUpMaterialConverter
     {
-        public LevelUpMaterialConverter () {}
 
         /// <summary>
         /// 整数値からLevelUpMaterialCategory型に変換して返す
         /// </summary>
         /// <param name="categoryNumber">整数値</param>
         /// <returns>LevelUpMaterialCategory型</returns>
-        public static LevelUpMaterialCategory ConvertIntToLevelUpMaterialCategory(int categoryNumber)
+        public static LevelUpMaterialCategory ConvertIntToLevelUpMaterialCategory(this int categoryNumber)
         {
             // IsDefined accepts any value declared in the enum, so INVALID passes through as
             // itself if its int is given.
@@ -392,7 +385,7 @@ namespace Valdezo.Utility
         /// </summary>
         /// <param name="rarityNumber">レアリティのナンバー</param>
         /// <returns>LevelUpMaterialRarity型</returns>
-        public static LevelUpMaterialRarity ConvertIntToLevelUpMaterialRarity(int rarityNumber)
+        public static LevelUpMaterialRarity ConvertIntToLevelUpMaterialRarity(this int rarityNumber)
         {
             // Only the three listed rarities convert; everything else, including INVALID's own
             // value, becomes INVALID.

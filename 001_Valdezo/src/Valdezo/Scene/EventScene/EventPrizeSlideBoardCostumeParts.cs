@@ -263,7 +263,7 @@ namespace Valdezo.Scene.EventScene
         {
             this.elementIcon_.Attribute = costumeInfo.MasterCostume.Category.ConvertValdezoAttributeFromInt();
             this.costumeNameLabel_.text = costumeInfo.MasterCostume.Name + " | " +
-                costumeInfo.MasterCostume.Rarity.ConvertRarityToString();
+                RarityConverter.ConvertRarityToString(costumeInfo.MasterCostume.Rarity);
             this.eventNameLabel_.text = costumeInfo.MasterCostume.Series_name;
         }
 

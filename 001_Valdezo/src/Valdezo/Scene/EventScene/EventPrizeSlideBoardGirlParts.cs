@@ -287,7 +287,7 @@ namespace Valdezo.Scene.EventScene
 				return;
 			}
 
-			var leadSkill = cardInfo.MasterCardSkill.Leader_skill_id.GetMasterLeaderSkill ();
+			var leadSkill = FindData.GetMasterLeaderSkill (cardInfo.MasterCardSkill.Leader_skill_id);
 			// When the leader skill id has no master entry, the labels keep whatever the last
 			// stage wrote.
 			if (leadSkill != null) {
