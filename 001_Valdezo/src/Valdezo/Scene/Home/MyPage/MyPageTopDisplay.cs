@@ -263,7 +263,7 @@ namespace Valdezo.Scene.Home.MyPage
                 // Set just before the script call so voice stopping is skipped during this
                 // scripted sequence.
                 ScriptExecute.setupStopVoiceIgnore_ = true;
-                var cmd = GameManager.Instance_.ScriptEngineCall(AvatarBehaviourConst.Script_292,null);
+                GameManager.Instance_.ScriptEngineCall(AvatarBehaviourConst.Script_292,null);
                 
             }
 
