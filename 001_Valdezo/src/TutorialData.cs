@@ -176,6 +176,22 @@ public class TutorialData
         /// </summary>
         TutorialFinished = 11200,                   /// チュートリアル終了（チュートリアル非表示は更に後ろで良い）
         TutorialFinishedAfter = 11300,              /// 空白 本来インストカード付与周り
+
+        // Other names the screens use for the steps above.
+        tutorialFailed = OpeningMovieEnd,
+        tutorial = TutorialAfterDownload,
+        FirstGachaStart = CenterGirlChoise,
+        TutorialCenterGirlsStart = TutorialCenterGirl,
+        TutorialMovieScene = TutorialDemonstrationMovie,
+        TutorialLessonPart3 = PeformanceLessonDescriptionStart,
+        ResultTemporaryEnd = TutorialLessonClearTemporary,
+        TutorialEnd = TutorialCompleteScreen1,
+        TutorialClearScreen = TutorialCompleteScreen1,
+        MainTutorialFinishedBefore = TutorialCompleteScreen1,
+        TutorialHomeTop = TutorialPresentEvent,
+        TutorialGetRenne = TutorialPresentEvent,
+        CampaignActEvent = TutorialPresentEvent,
+        TutorialEventAttention = TutorialFinished,
     }
 
 }
