@@ -144,7 +144,7 @@ public class ParseResponseParameter {
 		// This is true as soon as any mission's status equals ClearStatus.OK. An empty mission
 		// list gives false.
 		foreach (var p in DataManager.PlayerData.PlayerMissionList) {
-			if (p.MissionInfo.Status == (int)MissionInfo.ClearStatus.OK) {
+			if (p.MissionInfo.Status == (int)Valdezo.Data.MissionInfo.ClearStatus.OK) {
 				return true;
 			}
 		}
