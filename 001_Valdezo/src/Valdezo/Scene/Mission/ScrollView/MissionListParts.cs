@@ -471,7 +471,7 @@ namespace Valdezo.Scene.Mission.ScrollView
 		/// <param name="data"></param>
 		private void SetUpNormalItemNum(PlayerMissionInfo data, GiftItemType giftType)
 		{
-			normalCell_.ItemNum_.text = data.GetRewardItemNumFromMaster();
+			normalCell_.ItemNum_.text = data.GetRewardItemNumFromMaster(true);
 		}
 
 		/// <summary>
