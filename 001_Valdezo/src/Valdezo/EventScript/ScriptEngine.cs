@@ -1,10 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Debug = Valdezo.Debug.Log;
 
 
 namespace Valdezo.EventScript {
+    using Debug = Valdezo.Debug.Log;
     //シナリオの実行
     internal class ScriptEngine : MonoBehaviour {
 

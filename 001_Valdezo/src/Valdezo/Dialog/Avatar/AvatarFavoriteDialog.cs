@@ -3,10 +3,10 @@ using System;
 using UnityEngine;
 
 using Valdezo.NGUIExtendTools;
-using Debug = Valdezo.Debug.Log;
 
 namespace Valdezo.Dialog.Avatar
 {
+    using Debug = Valdezo.Debug.Log;
     /// <summary>
     /// アバターのお気に入りを表示するためのダイアログ
     /// </summary>
