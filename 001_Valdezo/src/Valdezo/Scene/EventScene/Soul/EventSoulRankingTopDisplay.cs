@@ -261,11 +261,11 @@ namespace Valdezo.Scene.EventScene.Soul
             );
 
             var downloader = gameObject.AddComponent<GameObjectDownLoader>();
-            downloader.Initialize(dlList);
+            downloader.Initialize(dlList, true, true);
             downloader.Execute(
             () =>
             {
-                GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventSoulPrize, fadeColor: Color.black);
+                GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventSoulPrize, color: Color.black);
             },
             DownloadShow.Full);
         }
