@@ -1,0 +1,322 @@
+// A stand-in for the game's server: what each API path does to the player's state and answers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    using Map = Dictionary<string, object>;
+
+    public partial class Api
+    {
+        private readonly Random random_ = new Random();
+
+        /// <summary>One handler a path; the Schema fills every field a handler leaves out.</summary>
+        private void addHandlers()
+        {
+            var h = handlers_;
+            // 起動・管理
+            h["manage/regist"] = (p, r) => regist(newPlayer(r.Str("UserToken"), r.Str("DeviceId")));
+            h["manage/reregist"] = (p, r) => regist(FindByUserToken(r.Str("UserToken")) ?? newPlayer(r.Str("UserToken"), r.Str("DeviceId")));
+            h["manage/getplayertoken"] = (p, r) =>
+            {
+                Player player = players_.Find(x => x.ClientId == r.Str("ClientId"));
+                if (player == null)
+                {
+                    throw new Refusal(300, "unknown client id");
+                }
+                player.PlayerToken = Guid.NewGuid().ToString("N");
+                return new Map { { "PlayerToken", player.PlayerToken } };
+            };
+            h["manage/title"] = (p, r) => new Map();
+            h["manage/check"] = (p, r) => new Map();
+            h["migration/upload"] = (p, r) =>
+            {
+                p.MigrationData = r.Str("Data");
+                p.MigrationTime = Now();
+                return new Map { { "DataLen", p.MigrationData.Length }, { "Sha1", Valdezo.Utility.CryptUtility.GetSha1Hash(p.MigrationData) }, { "UploadTime", p.MigrationTime } };
+            };
+            h["migration/download"] = (p, r) => new Map { { "Result", 1 }, { "Data", p.MigrationData }, { "UploadTime", p.MigrationTime } };
+
+            // ホーム・プロフィール
+            h["home/login"] = (p, r) => login(p);
+            h["home/gethomeinfo"] = (p, r) => new Map {
+                { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
+                { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate },
+            };
+            h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));
+            h["home/setleadcard"] = (p, r) => set(p, "LeadPlayerCardId", "PlayerCardId", r.Str("PlayerCardId"));
+            h["home/webpagestart"] = (p, r) => new Map { { "WebPageButtonStatus", r.Int("WebPageButtonStatus") } };
+            h["home/webpageend"] = (p, r) => new Map { { "WebPageButtonStatus", r.Int("WebPageButtonStatus") } };
+            h["player/getstatus"] = (p, r) => new Map { { "PlayerInfo", p.Info } };
+            h["profile/get"] = (p, r) => profile(p);
+            h["profile/other"] = (p, r) => new Map { { "GuestProfile", guest(byCode(r.Str("PlayerCode")), p) } };
+            h["profile/setname"] = (p, r) =>
+            {
+                foreach (string key in new[] { "LastName", "FirstName", "NickName" })
+                {
+                    p.Profile[key] = r.Str(key);
+                }
+                return new Map(p.Profile);
+            };
+            h["profile/setcomment"] = (p, r) => new Map { { "Comment", p.Profile["Comment"] = r.Str("Comment") } };
+
+            // カード・コスチューム・アバター
+            h["card/list"] = (p, r) => new Map { { "CardCount", p.List("card").Count }, { "CardList", p.List("card") } };
+            h["card/protect"] = (p, r) => protect(p, "card", "PlayerCardId", r);
+            h["costume/protect"] = (p, r) => protect(p, "costume", "PlayerCostumeId", r);
+            h["card/sell"] = (p, r) => sell(p, "card", "PlayerCardId", r.Strs("SellPlayerCardList"), "DeletedPlayerCardList");
+            h["costume/sell"] = (p, r) => sell(p, "costume", "PlayerCostumeId", r.Strs("SellPlayerCostumeList"), "DeletedPlayerCostumeList");
+            h["card/evolve"] = (p, r) =>
+            {
+                Map card = held(p, "card", "PlayerCardId", r.Str("BasePlayerCardId"));
+                string material = r.Str("MaterialPlayerCardId");
+                p.List("card").RemoveAll(c => (string)c["PlayerCardId"] == material);
+                card["Level"] = 1;
+                return new Map { { "GalCount", p.Int("GalCount") }, { "PlayerCardInfo", card }, { "DeletedPlayerCardId", material } };
+            };
+            h["costume/upgrade"] = (p, r) =>
+            {
+                Map costume = held(p, "costume", "PlayerCostumeId", r.Str("BasePlayerCostumeId"));
+                List<string> materials = r.Strs("MaterialPlayerCostumeList");
+                p.List("costume").RemoveAll(c => materials.Contains((string)c["PlayerCostumeId"]));
+                costume["Level"] = Convert.ToInt32(costume["Level"]) + materials.Count;
+                return new Map {
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "RoseLevel", materials.Count } } },
+                    { "PlayerCostumeInfo", costume }, { "DeletedPlayerCostumeList", materials },
+                };
+            };
+            h["avatar/list"] = (p, r) => new Map { { "AvatarCount", p.List("avatar").Count }, { "AvatarList", p.List("avatar") }, { "PlayerInfo", p.Info } };
+            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", addAvatar(p, r.Int("AvatarId")) } };
+            h["avatar/levelup"] = (p, r) =>
+            {
+                Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));
+                avatar["Level"] = Convert.ToInt32(avatar["Level"]) + 1;
+                return new Map { { "GalCount", p.Int("GalCount") }, { "AvatarLevelupInfo", new Map { { "RoseLevel", 1 } } }, { "AvatarInfo", avatar } };
+            };
+            h["avatar/setcostume"] = (p, r) =>
+            {
+                Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));
+                foreach (string part in new[] { "Head", "Body", "Foot" })
+                {
+                    avatar["Equip" + part + "PlayerCostumeId"] = r.Str(part + "PlayerCostumeId");
+                }
+                return new Map { { "AvatarInfo", avatar } };
+            };
+
+            // ユニット
+            h["deck/list"] = (p, r) => decks(p);
+            h["deck/update"] = (p, r) =>
+            {
+                int index = r.Int("DeckIndex");
+                p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == index);
+                var deck = new Map { { "PlayerDeckId", p.NewId("D") }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
+                foreach (string key in new[] { "Name", "PlayerAvatarId", "HeadPlayerCostumeId", "BodyPlayerCostumeId", "FootPlayerCostumeId" })
+                {
+                    deck[key] = r.Str(key);
+                }
+                p.List("deck").Add(deck);
+                p.List("deck").Sort((a, b) => Convert.ToInt32(a["DeckIndex"]).CompareTo(Convert.ToInt32(b["DeckIndex"])));
+                return decks(p);
+            };
+            h["deck/delete"] = (p, r) =>
+            {
+                p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == r.Int("DeckIndex"));
+                return decks(p);
+            };
+
+            // ステージ
+            h["stage/dailylist"] = (p, r) => new Map();
+            h["stage/guestlist"] = (p, r) =>
+            {
+                List<Map> guests = players_.Where(x => x != p).Select(x => guest(x, p)).ToList();
+                return new Map { { "StageGuestCount", guests.Count }, { "StageGuestList", guests } };
+            };
+            h["stage/continue"] = (p, r) => new Map { { "StageEntryId", p.NewId("E") } };
+
+            // プレゼント
+            h["gift/alltab"] = (p, r) => gifts(p, r);
+            h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab")) } };
+            h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
+
+            addSocialHandlers();
+            addShopHandlers();
+            addEventHandlers();
+        }
+
+        private Player newPlayer(string userToken, string deviceId)
+        {
+            var player = new Player {
+                ClientId = Guid.NewGuid().ToString("N"), Hash = Guid.NewGuid().ToString("N"), UserToken = userToken, DeviceId = deviceId,
+                Code = (100000000 + players_.Count + 1).ToString(), ResistDate = Now(),
+            };
+            files_.Start(player, this);
+            players_.Add(player);
+            return player;
+        }
+
+        private static Map regist(Player player)
+        {
+            player.PlayerToken = Guid.NewGuid().ToString("N");
+            return new Map {
+                { "ClientId", player.ClientId }, { "PlayerToken", player.PlayerToken }, { "Hash", player.Hash }, { "InviteCode", player.Code },
+                { "TutorialState", player.TutorialState }, { "ResistDate", player.ResistDate },
+            };
+        }
+
+        private Map login(Player p)
+        {
+            var answer = new Map {
+                { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", 1 },
+                { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
+            };
+            foreach (var pair in new[] {
+                new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
+                new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
+                new[] { "story", "StoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+            {
+                answer[pair[1]] = p.List(pair[0]);
+                answer[pair[2]] = p.List(pair[0]).Count;
+            }
+            return answer;
+        }
+
+        private Map profile(Player p)
+        {
+            Map avatar = p.Find("avatar", "PlayerAvatarId", p.Info["FavoritePlayerAvatarId"]) ?? p.List("avatar").FirstOrDefault() ?? new Map();
+            Map card = p.Find("card", "PlayerCardId", p.Info["LeadPlayerCardId"]);
+            var answer = new Map(p.Profile) {
+                { "PlayerAvatarId", avatar.ContainsKey("PlayerAvatarId") ? avatar["PlayerAvatarId"] : string.Empty },
+                { "AvatarId", avatar.ContainsKey("AvatarId") ? avatar["AvatarId"] : 0 },
+                { "SupportCardId", card != null ? card["CardId"] : 0 },
+            };
+            return answer;
+        }
+
+        private static Map set(Player p, string infoKey, string answerKey, string value)
+        {
+            p.Info[infoKey] = value;
+            return new Map { { answerKey, value } };
+        }
+
+        private static Map held(Player p, string kind, string idKey, string id)
+        {
+            Map entry = p.Find(kind, idKey, id);
+            if (entry == null)
+            {
+                throw new Refusal(1000, kind + " " + id + " is not held");
+            }
+            return entry;
+        }
+
+        private static Map protect(Player p, string kind, string idKey, Request r)
+        {
+            Map entry = held(p, kind, idKey, r.Str(idKey));
+            entry["ProtectFlg"] = r.Int("ProtectFlg");
+            return new Map { { idKey, entry[idKey] }, { "ProtectFlg", entry["ProtectFlg"] } };
+        }
+
+        private static Map sell(Player p, string kind, string idKey, List<string> ids, string deletedKey)
+        {
+            int sold = p.List(kind).RemoveAll(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0);
+            p.Add("GalCount", sold * 100);
+            return new Map { { "RoseGalCount", sold * 100 }, { "PlayerInfo", p.Info }, { deletedKey, ids } };
+        }
+
+        private static Map decks(Player p)
+        {
+            return new Map { { "DeckList", p.List("deck") } };
+        }
+
+        /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
+        public Map AddCard(Player p, int cardId)
+        {
+            var card = new Map { { "PlayerCardId", p.NewId("C") }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            p.List("card").Add(schema_.Make("CardInfo", card));
+            return card;
+        }
+
+        public Map AddCostume(Player p, int costumeId)
+        {
+            var costume = new Map { { "PlayerCostumeId", p.NewId("W") }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
+            p.List("costume").Add(schema_.Make("CostumeInfo", costume));
+            return costume;
+        }
+
+        public Map addAvatar(Player p, int avatarId)
+        {
+            var avatar = new Map { { "PlayerAvatarId", p.NewId("A") }, { "AvatarId", avatarId }, { "Level", 1 }, { "GetTime", Now() } };
+            p.List("avatar").Add(schema_.Make("AvatarInfo", avatar));
+            return avatar;
+        }
+
+        // プレゼント: a gift is {PlayerGiftId, Type (GiftItemType), ItemId, Count, SendTime, ReceiptPeriod, Message}.
+        private Map gifts(Player p, Request r)
+        {
+            return new Map {
+                { "SortOrder", r.Int("SortOrder") }, { "Unit", r.Int("Unit") }, { "EveryTabInfo", giftTab(p, 0) }, { "CardTabInfo", giftTab(p, 1) },
+                { "CostumeTabInfo", giftTab(p, 2) }, { "OtherTabInfo", giftTab(p, 3) }, { "PlayerInfo", p.Info },
+            };
+        }
+
+        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest.</summary>
+        private static Map giftTab(Player p, int tab)
+        {
+            List<Map> list = p.List("gift").Where(g =>
+            {
+                int type = Convert.ToInt32(g["Type"]);
+                return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
+            }).ToList();
+            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { "GiftCount", list.Count }, { "GiftList", list } };
+        }
+
+        /// <summary>Receives the gifts asked for (all when none is named) into the player's holdings.</summary>
+        private Map receive(Player p, List<string> ids)
+        {
+            List<Map> taken = p.List("gift").Where(g => ids.Count == 0 || ids.Contains((string)g["PlayerGiftId"])).ToList();
+            var cards = new List<Map>();
+            var costumes = new List<Map>();
+            var avatars = new List<Map>();
+            var gained = new List<Map>();
+            bool stone = false;
+            foreach (Map gift in taken)
+            {
+                int type = Convert.ToInt32(gift["Type"]);
+                int item = Convert.ToInt32(gift["ItemId"]);
+                int count = Convert.ToInt32(gift["Count"]);
+                switch (type)
+                {
+                    case 1: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
+                    case 2: for (int i = 0; i < count; i++) costumes.Add(AddCostume(p, item)); break;
+                    case 10: avatars.Add(addAvatar(p, item)); break;
+                    case 3: p.Add("GalCount", count); break;
+                    case 12: p.Add("GachaPoint", count); break;
+                    case 11:
+                    case 27:
+                        p.Stone["StoneCount"] = Convert.ToInt32(p.Stone["StoneCount"]) + count;
+                        p.Stone["EarnedBalance"] = Convert.ToInt32(p.Stone["EarnedBalance"]) + count;
+                        stone = true;
+                        break;
+                }
+                gained.Add(new Map { { "Type", type }, { "ItemId", item }, { "Count", count } });
+                p.List("gift").Remove(gift);
+            }
+            return new Map {
+                { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t)).ToList() },
+                { "GainGiftCount", gained.Count }, { "GainGiftList", gained }, { "PlayerInfo", p.Info }, { "IsStoneUpdate", stone ? 1 : 0 },
+                { "AddCardCount", cards.Count }, { "AddCardList", cards }, { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },
+                { "AddAvatarCount", avatars.Count }, { "AddAvatarList", avatars },
+            };
+        }
+
+        public static Map Gift(Player p, int type, int itemId, int count, string message)
+        {
+            var gift = new Map {
+                { "PlayerGiftId", p.NewId("G") }, { "Type", type }, { "ItemId", itemId }, { "Count", count }, { "SendTime", Now() },
+                { "ReceiptPeriod", Now() + 30 * 24 * 3600 }, { "Message", message },
+            };
+            p.List("gift").Add(gift);
+            return gift;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// A stand-in for the game's server: one player's state, kept in memory while the server runs.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    /// <summary>
+    /// A registered player. Each held thing (card, costume, avatar, deck, stage, gift, ...) is
+    /// kept as the map the client reads (the fields of CardInfo, CostumeInfo, ...), so an answer
+    /// hands it out as it is.
+    /// </summary>
+    public class Player
+    {
+        public string ClientId;
+        public string Hash;
+        public string PlayerToken;
+        public string UserToken;
+        public string DeviceId;
+        public string Code;
+        public int ResistDate;
+        public int TutorialState;
+        public string MigrationData = string.Empty;
+        public int MigrationTime;
+        public int FreeGachaUsed;
+
+        /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
+        public Dictionary<string, object> Info = new Dictionary<string, object>();
+        public Dictionary<string, object> Stone = new Dictionary<string, object>();
+        public Dictionary<string, object> Profile = new Dictionary<string, object>();
+
+        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift).</summary>
+        public Dictionary<string, List<Dictionary<string, object>>> Lists = new Dictionary<string, List<Dictionary<string, object>>>();
+
+        /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>
+        public HashSet<string> Friends = new HashSet<string>();
+        public HashSet<string> Sent = new HashSet<string>();
+        public HashSet<string> Received = new HashSet<string>();
+        public Dictionary<string, List<Dictionary<string, object>>> Messages = new Dictionary<string, List<Dictionary<string, object>>>();
+
+        private int nextId_;
+
+        public List<Dictionary<string, object>> List(string kind)
+        {
+            List<Dictionary<string, object>> list;
+            if (!Lists.TryGetValue(kind, out list))
+            {
+                list = new List<Dictionary<string, object>>();
+                Lists[kind] = list;
+            }
+            return list;
+        }
+
+        /// <summary>The held entry of a kind whose idKey is id, or null.</summary>
+        public Dictionary<string, object> Find(string kind, string idKey, object id)
+        {
+            return List(kind).Find(e => e.ContainsKey(idKey) && e[idKey].ToString() == id.ToString());
+        }
+
+        public string NewId(string prefix)
+        {
+            return prefix + Code + "-" + (++nextId_);
+        }
+
+        public int Int(string key)
+        {
+            object value;
+            return Info.TryGetValue(key, out value) ? System.Convert.ToInt32(value) : 0;
+        }
+
+        public void Add(string key, int amount)
+        {
+            Info[key] = Int(key) + amount;
+        }
+    }
+}

@@ -1,0 +1,149 @@
+// A stand-in for the game's server: gacha, shop and purchases (a purchase is never paid here), and the tutorial.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    using Map = Dictionary<string, object>;
+
+    public partial class Api
+    {
+        private const int LpRecoveryStone = 10;
+        private const int LimitStone = 10;
+        private const int LimitUnit = 5;
+
+        private void addShopHandlers()
+        {
+            var h = handlers_;
+            h["gacha/getstatus"] = (p, r) =>
+            {
+                List<Map> list = files_.Lines("gacha.tsv").Where(c => c[0] == "gacha").Select(c => new Map {
+                    { "GachaId", int.Parse(c[1]) }, { "Type", int.Parse(c[2]) }, { "Cost1", int.Parse(c[3]) }, { "Cost11", int.Parse(c[4]) },
+                    { "DailyCost", 0 }, { "DailyOpenFlag", p.FreeGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
+                    { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 },
+                }).ToList();
+                return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 } };
+            };
+            h["gacha/lot"] = (p, r) =>
+            {
+                string[] gacha = files_.Lines("gacha.tsv").FirstOrDefault(c => c[0] == "gacha" && c[1] == r.Str("GachaId"));
+                if (gacha == null)
+                {
+                    throw new Refusal(1200, "no gacha " + r.Str("GachaId"));
+                }
+                int count = Math.Max(1, r.Int("LotCount"));
+                bool daily = r.Int("DailyFlag") == 1;
+                if (daily && p.FreeGachaUsed != 0)
+                {
+                    throw new Refusal(1201, "the free draw of today is used");
+                }
+                if (!daily)
+                {
+                    pay(p, count >= 11 ? int.Parse(gacha[4]) : int.Parse(gacha[3]) * count);
+                }
+                p.FreeGachaUsed = daily ? 1 : p.FreeGachaUsed;
+                Map answer = draw(p, gacha[1], count);
+                answer["PlayerInfo"] = p.Info;
+                answer["DailyFlag"] = daily;
+                answer["DailyOpenFlag"] = p.FreeGachaUsed == 0;
+                answer["ConnectionTime"] = Now();
+                return answer;
+            };
+            h["tutorial/gachalots"] = (p, r) => draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1);
+            h["tutorial/setstatus"] = (p, r) =>
+            {
+                p.TutorialState = r.Int("Status");
+                return new Map();
+            };
+            h["tutorial/close"] = (p, r) => new Map();
+
+            h["shop/list"] = (p, r) =>
+            {
+                List<Map> products = Products().Select(c => new Map {
+                    { "ProductId", c[0] }, { "ProductName", c[1] }, { "PriceJpy", int.Parse(c[2]) }, { "PaidAmount", int.Parse(c[3]) }, { "StockId", int.Parse(c[4]) },
+                }).ToList();
+                return new Map {
+                    { "PlayerInfo", p.Info }, { "IsBirthdayRegist", 1 }, { "LpFullRecoveryStone", LpRecoveryStone }, { "CardLimitUnit", LimitUnit },
+                    { "CardLimitStone", LimitStone }, { "CardLimitPurchaseRoof", 100 }, { "CostumeLimitUnit", LimitUnit }, { "CostumeLimitStone", LimitStone },
+                    { "CostumeLimitPurchaseRoof", 100 }, { "ProductCount", products.Count }, { "ProductList", products },
+                };
+            };
+            // The platform never has a purchase as charged, so no stones are registered.
+            h["shop/buystoneregist"] = (p, r) => { throw new Refusal(1100, "the purchase is not paid"); };
+            h["shop/lpfullrecovery"] = (p, r) =>
+            {
+                pay(p, LpRecoveryStone);
+                p.Info["Lp"] = p.Info["LpMax"];
+                return new Map { { "PlayerInfo", p.Info }, { "IsStoneUpdate", 1 } };
+            };
+            h["shop/buycardlimit"] = (p, r) => buyLimit(p, "CardLimit");
+            h["shop/buycostumelimit"] = (p, r) => buyLimit(p, "CostumeLimit");
+            h["purchase/getstone"] = (p, r) => new Map { { "StoneInfo", p.Stone } };
+            h["purchase/getinfo"] = (p, r) => new Map { { "RequestUserId", p.Code }, { "StoneCount", p.Stone["StoneCount"] } };
+            h["purchase/getpurchasemonth"] = (p, r) => new Map { { "Birthday", p.Profile.ContainsKey("Birthday") ? p.Profile["Birthday"] : string.Empty }, { "PurchaseTotal", "0" } };
+            h["purchase/checkalert"] = (p, r) => new Map();
+            h["purchase/setbirthday"] = (p, r) => new Map { { "BirthDay", p.Profile["Birthday"] = r.Str("BirthDay") } };
+        }
+
+        /// <summary>The store's products (id, name, price in yen, stones, stock id), from data/shop.tsv.</summary>
+        public List<string[]> Products()
+        {
+            return files_.Lines("shop.tsv");
+        }
+
+        /// <summary>Takes stones, the earned ones first; refuses when they don't reach.</summary>
+        private static void pay(Player p, int stones)
+        {
+            int earned = Convert.ToInt32(p.Stone["EarnedBalance"]);
+            int paid = Convert.ToInt32(p.Stone["PaidBalance"]);
+            if (earned + paid < stones)
+            {
+                throw new Refusal(1202, "not enough stones");
+            }
+            int fromEarned = Math.Min(earned, stones);
+            p.Stone["EarnedBalance"] = earned - fromEarned;
+            p.Stone["PaidBalance"] = paid - (stones - fromEarned);
+            p.Stone["StoneCount"] = earned + paid - stones;
+        }
+
+        private static Map buyLimit(Player p, string key)
+        {
+            pay(p, LimitStone);
+            p.Add(key, LimitUnit);
+            return new Map { { "PlayerInfo", p.Info }, { "IsStoneUpdate", 1 } };
+        }
+
+        /// <summary>Draws count lots of a gacha from master_gacha by lottery_value (category 1 card, 2 costume).</summary>
+        private Map draw(Player p, string gachaId, int count)
+        {
+            List<Dictionary<string, string>> lots = files_.Table("master_gacha").Where(c => c["gacha_id"] == gachaId).ToList();
+            int total = lots.Sum(c => int.Parse(c["lottery_value"]));
+            var results = new List<Map>();
+            var cards = new List<Map>();
+            var costumes = new List<Map>();
+            for (int i = 0; i < count && total > 0; i++)
+            {
+                int roll = random_.Next(total);
+                Dictionary<string, string> lot = lots.First(c => (roll -= int.Parse(c["lottery_value"])) < 0);
+                int category = int.Parse(lot["category"]);
+                int id = int.Parse(lot["master_id"]);
+                results.Add(new Map { { "Category", category }, { "MasterId", id } });
+                if (category == 1)
+                {
+                    cards.Add(AddCard(p, id));
+                }
+                else
+                {
+                    costumes.Add(AddCostume(p, id));
+                }
+            }
+            p.Info["CardCount"] = p.List("card").Count;
+            p.Info["CostumeCount"] = p.List("costume").Count;
+            return new Map {
+                { "GachaResultCount", results.Count }, { "GachaResultList", results }, { "AddCardCount", cards.Count }, { "AddCardList", cards },
+                { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },
+            };
+        }
+    }
+}

@@ -1,0 +1,176 @@
+// A stand-in for the game's server: friends, messages, invitations, missions, stories and rankings among the players it holds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    using Map = Dictionary<string, object>;
+
+    public partial class Api
+    {
+        private void addSocialHandlers()
+        {
+            var h = handlers_;
+            h["friend/list"] = (p, r) => guests(p, p.Friends, "FriendInfoCount", "FriendInfoList");
+            h["friend/recvapplylist"] = (p, r) => guests(p, p.Received, "GuestInfoCount", "GuestInfoList");
+            h["friend/sendapplylist"] = (p, r) => guests(p, p.Sent, "GuestInfoCount", "GuestInfoList");
+            h["friend/searchid"] = (p, r) =>
+            {
+                Player other = players_.Find(x => x.Code == r.Str("SearchPlayerCode") && x != p);
+                return new Map { { "PlayerCode", other != null ? other.Code : string.Empty }, { "Result", other != null ? 1 : 0 } };
+            };
+            h["friend/searchnickname"] = (p, r) => guests(p, players_.Where(x => x != p && name(x).Contains(r.Str("SearchNickname"))).Select(x => x.Code), "GuestInfoCount", "GuestInfoList");
+            h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); });
+            h["friend/cancelapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Remove(other.Code); other.Received.Remove(me.Code); });
+            h["friend/replyapply"] = (p, r) =>
+            {
+                Map answer = friend(p, r, (me, other) =>
+                {
+                    me.Received.Remove(other.Code);
+                    other.Sent.Remove(me.Code);
+                    if (r.Int("IsAccept") == 1)
+                    {
+                        me.Friends.Add(other.Code);
+                        other.Friends.Add(me.Code);
+                    }
+                });
+                answer["IsAccept"] = r.Int("IsAccept");
+                return answer;
+            };
+            h["friend/release"] = (p, r) => friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
+            h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.Code }, { "InviteCount", players_.Count(x => x.Lists.ContainsKey("invitedBy:" + p.Code)) } };
+            h["invite/sendcode"] = (p, r) =>
+            {
+                Player inviter = players_.Find(x => x.Code == r.Str("InviteCode") && x != p);
+                if (inviter != null)
+                {
+                    p.List("invitedBy:" + inviter.Code);
+                }
+                return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : 0 } };
+            };
+            h["message/getfriendmessage"] = (p, r) => messages(p, r.Str("PlayerCode"));
+            h["message/sendfriendmessage"] = (p, r) =>
+            {
+                Player other = byCode(r.Str("PlayerCode"));
+                var message = new Map { { "PlayerCode", p.Code }, { "MessageText", r.Str("MessageText") }, { "SendTime", Now() } };
+                thread(p, other.Code).Add(message);
+                thread(other, p.Code).Add(message);
+                return messages(p, other.Code);
+            };
+
+            // ミッション・ストーリー・ボイス・お知らせ
+            h["mission/progresslist"] = (p, r) => new Map();
+            h["mission/rewardlist"] = (p, r) => new Map { { "PlayerInfo", p.Info } };
+            h["mission/clear"] = (p, r) =>
+            {
+                Map mission = held(p, "mission", "MissionId", r.Str("MissionId"));
+                mission["Status"] = 2;
+                return new Map(mission);
+            };
+            h["story/noticestory"] = (p, r) =>
+            {
+                Map story = p.Find("story", "StoryId", r.Int("StoryId"));
+                if (story != null)
+                {
+                    story["Status"] = 2;
+                }
+                return new Map();
+            };
+            h["story/noticeepisode"] = (p, r) => new Map { { "EpisodeId", r.Int("EpisodeId") }, { "PlayerInfo", p.Info } };
+            h["voice/getcardlist"] = (p, r) => new Map();
+            h["voice/noticecardlist"] = (p, r) => new Map();
+            h["voice/noticeavatarlist"] = (p, r) => new Map();
+            h["notice/beginnerpopup"] = (p, r) => new Map();
+            h["notice/receipt"] = (p, r) => new Map();
+            h["notice/reviewpopup"] = (p, r) => new Map();
+
+            // ランキング: the players by total score.
+            foreach (string path in new[] { "ranking", "eventranking", "eventghostranking", "eventsoulranking" }.SelectMany(f => new[] { "gettop", "getrival", "getpart", "getfriend", "geteventtop", "geteventrival", "geteventpart", "geteventfriend" }.Select(n => f + "/" + n)).Where(schema_.Knows))
+            {
+                h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
+            }
+        }
+
+        private Player byCode(string code)
+        {
+            Player player = players_.Find(x => x.Code == code);
+            if (player == null)
+            {
+                throw new Refusal(12, "no player " + code);
+            }
+            return player;
+        }
+
+        private static string name(Player p)
+        {
+            object nick;
+            return p.Profile.TryGetValue("NickName", out nick) ? nick.ToString() : string.Empty;
+        }
+
+        /// <summary>Another player as FriendInfo/GuestInfo/GuestProfileInfo read them.</summary>
+        private Map guest(Player other, Player me)
+        {
+            Map card = other.Find("card", "PlayerCardId", other.Info["LeadPlayerCardId"]) ?? other.List("card").FirstOrDefault();
+            Map avatar = other.Find("avatar", "PlayerAvatarId", other.Info["FavoritePlayerAvatarId"]) ?? other.List("avatar").FirstOrDefault();
+            return new Map {
+                { "PlayerCode", other.Code }, { "Nickname", name(other) }, { "Level", other.Int("Level") }, { "Comment", other.Profile["Comment"] },
+                { "AvatarId", avatar != null ? avatar["AvatarId"] : 0 }, { "AvatarLevel", avatar != null ? avatar["Level"] : 0 },
+                { "SupportCardInfo", card ?? new Map() }, { "IsFriend", me.Friends.Contains(other.Code) ? 1 : 0 },
+                { "IsFriendApplyReady", me.Friends.Contains(other.Code) || me.Sent.Contains(other.Code) ? 0 : 1 },
+            };
+        }
+
+        private Map guests(Player p, IEnumerable<string> codes, string countKey, string listKey)
+        {
+            List<Map> list = codes.Select(c => players_.Find(x => x.Code == c)).Where(x => x != null).Select(x => guest(x, p)).ToList();
+            return new Map { { countKey, list.Count }, { listKey, list } };
+        }
+
+        private Map friend(Player p, Api.Request r, Action<Player, Player> change)
+        {
+            Player other = byCode(r.Str("PlayerCode"));
+            change(p, other);
+            return new Map { { "PlayerCode", other.Code }, { "Result", 1 } };
+        }
+
+        private static List<Map> thread(Player p, string code)
+        {
+            List<Map> list;
+            if (!p.Messages.TryGetValue(code, out list))
+            {
+                list = new List<Map>();
+                p.Messages[code] = list;
+            }
+            return list;
+        }
+
+        private static Map messages(Player p, string code)
+        {
+            List<Map> list = thread(p, code).Select(m => new Map(m) { ["IsMyself"] = (string)m["PlayerCode"] == p.Code ? 1 : 0 }).ToList();
+            return new Map {
+                { "PlayerCode", code }, { "FriendMessageCount", list.Count }, { "FriendMessageList", list }, { "Result", 1 },
+                { "IsSentMessage", list.Any(m => (int)m["IsMyself"] == 1) ? 1 : 0 },
+            };
+        }
+
+        private Map ranking(Player p, Api.Request r, bool friendsOnly)
+        {
+            List<Player> ranked = players_.Where(x => !friendsOnly || x == p || p.Friends.Contains(x.Code))
+                .OrderByDescending(x => x.Int("EventTotalPoint")).ToList();
+            var list = new List<Map>();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                Map card = ranked[i].List("card").FirstOrDefault();
+                list.Add(new Map {
+                    { "RankingIndex", i }, { "Rank", i + 1 }, { "PlayerCode", ranked[i].Code }, { "Nickname", name(ranked[i]) },
+                    { "Level", ranked[i].Int("Level") }, { "Score", ranked[i].Int("EventTotalPoint") }, { "SupportCardId", card != null ? card["CardId"] : 0 },
+                });
+            }
+            return new Map {
+                { "MusicId", r.Int("MusicId") }, { "TotalCount", list.Count }, { "MyIndex", ranked.IndexOf(p) }, { "RankingPlayerCount", list.Count },
+                { "RankingPlayerList", list }, { "EventId", r.Int("EventId") },
+            };
+        }
+    }
+}
