@@ -835,7 +835,7 @@ public class ApiManager : Singleton<ApiManager>
         }
         try
         {
-            return new MsgPack.BoxingPacker().Unpack(CryptUtility.Decrypt(response.ContentToString(), "")) as Dictionary<object, object>;
+            return new MsgPack.BoxingPacker().Unpack(CryptUtility.Decrypt(response.ContentToString())) as Dictionary<object, object>;
         }
         catch (Exception ex)
         {

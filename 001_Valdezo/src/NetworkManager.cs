@@ -198,7 +198,7 @@ public class NetworkManager : Singleton<NetworkManager>
             {
                 try
                 {
-                    var decryptedData = CryptUtility.Decrypt(response.ContentToString(), ""); // 第二引数不要
+                    var decryptedData = CryptUtility.Decrypt(response.ContentToString()); // 第二引数不要
                     MsgPack.BoxingPacker packer = new MsgPack.BoxingPacker();
                     data = packer.Unpack(decryptedData) as Dictionary<object, object>;
                 }

@@ -68,7 +68,7 @@ public partial class ParseResponseParameter {
 		if (dba) {
 			bytes = Singleton<AssetDownloadManager>.Instance.GetDbaFile (responseData.Response.ContentToBytes ());
 		} else {
-			bytes = CryptUtility.Decrypt (responseData.Response.ContentToString (), "ENCRYPT_KEY_PLACEHOLDER");
+			bytes = CryptUtility.Decrypt (responseData.Response.ContentToString ());
 		}
 		MsgPack.BoxingPacker unpack = new MsgPack.BoxingPacker ();
 		// Unpack must yield a map at the top level. If it yields anything else, the "as" cast

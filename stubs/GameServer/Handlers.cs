@@ -225,7 +225,7 @@ namespace GameServer
 
         private static Map decks(Player p)
         {
-            return new Map { { "DeckList", p.List("deck") } };
+            return new Map { { "DeckCount", p.List("deck").Count }, { "DeckList", p.List("deck") } };
         }
 
         /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
