@@ -17,7 +17,7 @@ namespace GameServer
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, everything else (acb, usm,
     /// scripts) is served as it is. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
-    /// encrypted under /dbin.
+    /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
     {
@@ -71,6 +71,12 @@ namespace GameServer
         public byte[] Get(string path)
         {
             byte[] content;
+            if (path.EndsWith("status.bin"))
+            {
+                return new MsgPack.ObjectPacker().Pack(new Dictionary<string, object> {
+                    { "D", Versions.ToList() }, { "Y", 0 }, { "S", 0 }, { "VA", string.Empty }, { "VI", string.Empty }, { "AA", string.Empty }, { "T", string.Empty }, { "B", string.Empty },
+                });
+            }
             if (path.EndsWith("master/hash"))
             {
                 var list = masterHashes_.Select(m => (object)new Dictionary<string, object> { { m.Key, m.Value } }).ToList();
