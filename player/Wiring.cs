@@ -17,7 +17,7 @@ namespace ValdezoPlayer
     /// </summary>
     static class Wiring
     {
-        const int MaxDepth = 4;
+        const int MaxDepth = 3;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
