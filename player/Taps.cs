@@ -25,7 +25,7 @@ namespace ValdezoPlayer
             foreach (var t in UnityEngine.Object.FindObjectsOfType<UIEventTrigger>())
                 if (t.enabled && (Listened(t.onClick) || Listened(t.onPress) || Listened(t.onRelease))) found.Add(t.gameObject);
             foreach (var l in UnityEngine.Object.FindObjectsOfType<UIEventListener>())
-                if (l.enabled && l.onPress != null) found.Add(l.gameObject);
+                if (l.enabled && typeof(UIEventListener).GetFields().Any(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(l) != null)) found.Add(l.gameObject);
             foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider>())
                 if (c.enabled && c.GetComponents<MonoBehaviour>().Any(m => m.enabled && Takes(m.GetType(), "OnClick"))) found.Add(c.gameObject);
             return found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
