@@ -9,7 +9,7 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
-    /// nothing; any other scene is a UI root carrying the scene's manager (a ValdezoSceneManagerBase named after the
+    /// nothing; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's manager (a ValdezoSceneManagerBase named after the
     /// scene), its camera, and one object for each display that DisplayStatusConst maps to the scene (by
     /// GameManager's scene names), each with its serialized references wired (see Wiring).
     /// </summary>
@@ -37,7 +37,7 @@ namespace ValdezoPlayer
                 Console.WriteLine("player: scene " + name + " has no manager nor display in the build yet");
                 return;
             }
-            var root = new GameObject(manager != null ? manager.Name : name);
+            var root = new GameObject(name + "_UI Root");
             root.AddComponent<UIRoot>();
             root.AddComponent<UIPanel>();
             var roots = new List<Component>();
