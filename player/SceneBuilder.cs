@@ -9,9 +9,10 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
-    /// nothing; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's manager (a ValdezoSceneManagerBase named after the
-    /// scene), its camera, and one object for each display that DisplayStatusConst maps to the scene (by
-    /// GameManager's scene names), each with its serialized references wired (see Wiring).
+    /// nothing; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's
+    /// manager (a ValdezoSceneManagerBase named after the scene), its camera, and one object for each display that
+    /// DisplayStatusConst maps to the scene (by GameManager's scene names), each with its serialized references
+    /// wired (see Wiring).
     /// </summary>
     static class SceneBuilder
     {
