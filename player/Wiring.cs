@@ -13,7 +13,7 @@ namespace ValdezoPlayer
     /// each empty field marked [SerializeField] or public of an engine object type gets a fresh object of its type,
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
     /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object.
-    /// A dialog field stays empty: the game makes its dialogs from their prefabs when it opens them.
+    /// A dialog or singleton field stays empty: the game makes those itself.
     /// </summary>
     static class Wiring
     {
@@ -228,8 +228,15 @@ namespace ValdezoPlayer
             return type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
         }
 
-        /// <summary>False for a component type that a scene leaves empty: abstract, or a dialog (made from its prefab when opened).</summary>
-        static bool Makes(Type type) { return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type)); }
+        /// <summary>
+        /// False for a component type that a scene leaves empty: abstract, a dialog (made from its prefab when opened), or
+        /// a singleton (a static Instance of its own type), which lives outside the scene.
+        /// </summary>
+        static bool Makes(Type type)
+        {
+            return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type))
+                && !type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).Any(p => p.PropertyType == type && p.Name.StartsWith("Instance"));
+        }
 
         static Object NewObject(Type type, string name, Transform parent, IList<Component> shared, int depth)
         {
