@@ -15,8 +15,10 @@ namespace ValdezoPlayer
     static class Taps
     {
         static string shown_ = "";
+        static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
+        static long shownCount_;
 
-        /// <summary>What can be tapped now, oldest first.</summary>
+        /// <summary>What can be tapped now, in the order it came up (a pop-up's button after the screen's).</summary>
         public static List<GameObject> Targets()
         {
             var found = new List<GameObject>();
@@ -28,7 +30,10 @@ namespace ValdezoPlayer
                 if (l.enabled && typeof(UIEventListener).GetFields().Any(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(l) != null)) found.Add(l.gameObject);
             foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider>())
                 if (c.enabled && c.GetComponents<MonoBehaviour>().Any(m => m.enabled && Takes(m.GetType(), "OnClick"))) found.Add(c.gameObject);
-            return found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
+            var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
+            foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
+            foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
+            return targets.OrderBy(g => shownSince_[g]).ToList();
         }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
