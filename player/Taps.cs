@@ -7,10 +7,10 @@ using UnityEngine;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled
-    /// UIButton or UIEventTrigger with a delegate in its lists, a UIEventListener with a handler, or an enabled
-    /// collider beside a script that takes OnClick. A tap sends it what NGUI's camera sends to a touched collider:
-    /// OnPress(true), OnPress(false), OnClick.
+    /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
+    /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
+    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
+    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
     /// </summary>
     static class Taps
     {
@@ -22,14 +22,13 @@ namespace ValdezoPlayer
         public static List<GameObject> Targets()
         {
             var found = new List<GameObject>();
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<UIButton>())
-                if (b.isEnabled && Listened(b.onClick)) found.Add(b.gameObject);
-            foreach (var t in UnityEngine.Object.FindObjectsOfType<UIEventTrigger>())
-                if (t.enabled && (Listened(t.onClick) || Listened(t.onPress) || Listened(t.onRelease))) found.Add(t.gameObject);
-            foreach (var l in UnityEngine.Object.FindObjectsOfType<UIEventListener>())
-                if (l.enabled && typeof(UIEventListener).GetFields().Any(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(l) != null)) found.Add(l.gameObject);
-            foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider>())
-                if (c.enabled && c.GetComponents<MonoBehaviour>().Any(m => m.enabled && Takes(m.GetType(), "OnClick"))) found.Add(c.gameObject);
+            foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                var type = m.GetType();
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
+                var collider = m.GetComponent<Collider>();
+                if (Listened(m) || collider != null && collider.enabled) found.Add(m.gameObject);
+            }
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
             foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
@@ -61,7 +60,16 @@ namespace ValdezoPlayer
             return true;
         }
 
-        static bool Listened(List<EventDelegate> list) { return list != null && list.Any(d => d != null && d.isValid); }
+        /// <summary>True when a public event list of m holds a delegate, or a public handler of m is set.</summary>
+        static bool Listened(MonoBehaviour m)
+        {
+            foreach (var f in m.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var value = f.GetValue(m);
+                if (value is List<EventDelegate> list ? list.Any(d => d != null && d.isValid) : value is Delegate) return true;
+            }
+            return false;
+        }
 
         static bool Takes(Type type, string message)
         {
