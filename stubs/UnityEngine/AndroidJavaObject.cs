@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass, plain Java references off Android (calls do nothing and return defaults).
+// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass, plain Java references off Android (calls do nothing and return defaults; a Java object result is another plain reference).
 using System;
 
 namespace UnityEngine
@@ -11,13 +11,15 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public T Call<T>(string methodName, params object[] args) { return Result<T>(); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(); }
+        public T Get<T>(string fieldName) { return Result<T>(); }
+        public T GetStatic<T>(string fieldName) { return Result<T>(); }
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
+
+        static T Result<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
