@@ -17,11 +17,15 @@ namespace ValdezoPlayer
     /// </summary>
     static class Prefabs
     {
-        /// <summary>Prefab files whose component is named otherwise: (file name, class name).</summary>
+        /// <summary>
+        /// Prefab files whose component is named otherwise: (file name, class on the root or "", classes of the children
+        /// that the code finds by their class's name).
+        /// </summary>
         static readonly string[][] Named =
         {
             new[] { "CommonUI_", "CommonUIManager" },
             new[] { "tutorialObject", "tutorialScript" },
+            new[] { "EventManager", "", "ScriptEngine", "ScriptExecute" },
         };
 
         static ILookup<string, Type> components_;
@@ -31,17 +35,42 @@ namespace ValdezoPlayer
         {
             var file = Path.GetFileName(path);
             Type component = null;
+            string[] named = null;
             if (typeof(Component).IsAssignableFrom(type)) component = type;
-            else if ((type == typeof(Object) || type == typeof(GameObject)) && path.StartsWith("Prefab/")) component = ComponentOf(path);
-            if (component == null || component.IsAbstract) return null;
+            else if ((type == typeof(Object) || type == typeof(GameObject)) && path.StartsWith("Prefab/"))
+            {
+                named = Named.FirstOrDefault(n => n[0] == file);
+                component = named != null ? Class(named[1]) : ComponentOf(path);
+            }
+            if ((component == null || component.IsAbstract) && named == null) return null;
             var prefab = EngineHost.NewPrefab(file);
             prefab.AddComponent<UIPanel>();
-            var c = prefab.GetComponent(component) ?? prefab.AddComponent(component);
-            Wiring.Fill(c, prefab.transform, new List<Component>());
+            var c = component == null ? null : Wiring.AddWired(prefab, component, new List<Component>());
+            foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
+            {
+                if (Class(child) == null) continue;
+                var go = new GameObject(child);
+                go.transform.SetParent(prefab.transform, false);
+                Wiring.AddWired(go, Class(child), new List<Component>());
+            }
             return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }
 
+        static Type Class(string name)
+        {
+            Index();
+            return name.Length == 0 ? null : components_[name.ToLowerInvariant()].FirstOrDefault();
+        }
+
         static Type ComponentOf(string path)
+        {
+            Index();
+            Type owner;
+            return pathOwners_.TryGetValue(path, out owner) ? owner : components_[Path.GetFileName(path).ToLowerInvariant()].FirstOrDefault();
+        }
+
+        /// <summary>The game's components by name and by the prefab path their public path field names.</summary>
+        static void Index()
         {
             if (components_ == null)
             {
@@ -58,11 +87,6 @@ namespace ValdezoPlayer
                             if (value != null && !pathOwners_.ContainsKey(value)) pathOwners_[value] = t;
                         }
             }
-            var file = Path.GetFileName(path);
-            var named = Named.FirstOrDefault(n => n[0] == file);
-            if (named != null) return components_[named[1].ToLowerInvariant()].FirstOrDefault();
-            Type owner;
-            return pathOwners_.TryGetValue(path, out owner) ? owner : components_[file.ToLowerInvariant()].FirstOrDefault();
         }
     }
 }

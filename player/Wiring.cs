@@ -17,7 +17,7 @@ namespace ValdezoPlayer
     /// </summary>
     static class Wiring
     {
-        const int MaxDepth = 3;
+        const int MaxDepth = 5;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -150,7 +150,11 @@ namespace ValdezoPlayer
         static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
         {
             if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
-            if (host.GetComponents<Component>().Any(c => !(c is Transform) && (type.IsInstanceOfType(c) || c.GetType().IsAssignableFrom(type)))) return null;
+            var parts = host.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
+            // The host's own sprite serves as the value's widget or background.
+            var widget = parts.FirstOrDefault(c => type.IsInstanceOfType(c));
+            if (widget != null && (type == typeof(UIWidget) || type == typeof(UISprite))) return widget;
+            if (parts.Any(c => type.IsInstanceOfType(c) || c.GetType().IsAssignableFrom(type) || c is UIWidget && typeof(UIWidget).IsAssignableFrom(type))) return null;
             return AddFilled(host, type, shared, depth);
         }
 
@@ -243,7 +247,7 @@ namespace ValdezoPlayer
             var same = Shared(type, shared);
             if (same != null) return same;
             if (depth >= MaxDepth) return null;
-            if (type == typeof(GameObject)) return Child(name, parent);
+            if (type == typeof(GameObject)) return NewGameObject(name, parent, shared, depth);
             if (type == typeof(Transform)) return Child(name, parent).transform;
             if (typeof(Component).IsAssignableFrom(type)) return Makes(type) ? AddFilled(Child(name, parent), type, shared, depth) : null;
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
@@ -251,13 +255,38 @@ namespace ValdezoPlayer
             catch (MissingMethodException) { return null; }
         }
 
-        /// <summary>Adds a wired component of that type; a game's UI script gets the UIPanel its object has in the game's prefabs.</summary>
+        /// <summary>Adds a wired component of that type to a blank object (see Blank).</summary>
+        public static Component AddWired(GameObject go, Type type, IList<Component> shared) { return AddFilled(go, type, shared, 0); }
+
         static Component AddFilled(GameObject go, Type type, IList<Component> shared, int depth)
         {
-            if (type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) && !go.GetComponents<Component>().Any(c => c is UIRect)) go.AddComponent<UIPanel>();
+            Blank(go, type);
             var c = go.GetComponent(type) ?? go.AddComponent(type);
             Fill(c, go.transform, shared, depth + 1);
             return c;
+        }
+
+        /// <summary>
+        /// Makes go a blank object of a UI prefab for a component of that type (null: for a GameObject field): a game's
+        /// script sits on a panel and a sprite, an NGUI part or a plain object on a sprite (a button's widget), unless
+        /// it has a panel or widget already.
+        /// </summary>
+        static void Blank(GameObject go, Type type)
+        {
+            if (type != null && typeof(UIRect).IsAssignableFrom(type) || go.GetComponents<Component>().Any(c => c is UIRect)) return;
+            bool script = type != null && type.Assembly == GameTypes.Game;
+            if (script) go.AddComponent<UIPanel>();
+            if (script || type == null || type.Namespace == null && type.Assembly == typeof(UIRect).Assembly) go.AddComponent<UISprite>();
+        }
+
+        /// <summary>A fresh object for a GameObject field: it carries the game's component of the field's name (effectLoader_: EffectLoader), if any.</summary>
+        static GameObject NewGameObject(string name, Transform parent, IList<Component> shared, int depth)
+        {
+            var go = Child(name, parent);
+            var named = GameTypes.All.FirstOrDefault(t => t.Name == name && typeof(MonoBehaviour).IsAssignableFrom(t) && Makes(t) && !t.ContainsGenericParameters);
+            if (named != null) AddFilled(go, named, shared, depth);
+            else Blank(go, null);
+            return go;
         }
 
         static GameObject Child(string name, Transform parent)

@@ -51,6 +51,18 @@ namespace UnityEngine
         #endregion
 
         #region Activation
+        /// <summary>A new component of that type; a script with no parameterless constructor is made without running its own, as Unity does (its base's runs).</summary>
+        internal static Component NewComponent(Type type)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null) return (Component)Activator.CreateInstance(type, true);
+            var c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            var t = type.BaseType;
+            while (t.GetConstructor(any, null, Type.EmptyTypes, null) == null) t = t.BaseType;
+            t.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
+            return (Component)c;
+        }
+
         internal static void Added(Component c)
         {
             var mb = c as MonoBehaviour;
@@ -196,7 +208,7 @@ namespace UnityEngine
             foreach (var c in src.gameObject.components_)
                 if (!(c is Transform))
                 {
-                    var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                    var copy = NewComponent(c.GetType());
                     copy.gameObject = go;
                     go.components_.Add(copy);
                     if (copy is MonoBehaviour) behaviours_.Add((MonoBehaviour)copy);

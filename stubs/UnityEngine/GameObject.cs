@@ -53,7 +53,7 @@ namespace UnityEngine
             foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
-            var c = (Component)Activator.CreateInstance(componentType, true);
+            var c = Engine.NewComponent(componentType);
             c.gameObject = this;
             components_.Add(c);
             Engine.Added(c);
