@@ -17,9 +17,10 @@ namespace ValdezoPlayer
     static class Program
     {
         const string Usage =
-            "usage: dotnet run --project player -- [--server URL] [--data DIR] [--fps N] [--frames N] [--seconds S]\n" +
+            "usage: dotnet run --project player -- [--server URL] [--data DIR] [--app-version V] [--fps N] [--frames N] [--seconds S]\n" +
             "  --server   the game server (default: $VALDEZO_SERVER, else http://127.0.0.1:8080)\n" +
             "  --data     the engine's data folder: PlayerPrefs, persistent data, cache (default: $VALDEZO_DATA, else unity-engine-data in the temp folder)\n" +
+            "  --app-version   the installed app's version, as the device's package info gives it (default 1.0.0)\n" +
             "  --fps      frames a second (default 30)\n" +
             "  --frames, --seconds   stop after that many frames or seconds of game time";
 
@@ -27,6 +28,7 @@ namespace ValdezoPlayer
         {
             string server = Environment.GetEnvironmentVariable("VALDEZO_SERVER") ?? "http://127.0.0.1:8080";
             string data = Environment.GetEnvironmentVariable("VALDEZO_DATA") ?? EngineHost.DataFolder;
+            string appVersion = "1.0.0";
             int fps = 30;
             long frameLimit = -1;
             double timeLimit = -1;
@@ -37,17 +39,19 @@ namespace ValdezoPlayer
                 {
                     case "--server": server = value; i++; break;
                     case "--data": data = value; i++; break;
+                    case "--app-version": appVersion = value; i++; break;
                     case "--fps": fps = int.Parse(value); i++; break;
                     case "--frames": frameLimit = long.Parse(value); i++; break;
                     case "--seconds": timeLimit = double.Parse(value, CultureInfo.InvariantCulture); i++; break;
                     default: Console.Error.WriteLine(Usage); return 2;
                 }
             }
-            if (server == null || data == null || fps <= 0) { Console.Error.WriteLine(Usage); return 2; }
+            if (server == null || data == null || appVersion == null || fps <= 0) { Console.Error.WriteLine(Usage); return 2; }
 
             EngineHost.DataFolder = data;
             EngineHost.SceneBuilder = SceneBuilder.Build;
             EngineHost.ResourceLoader = Prefabs.Load;
+            EngineHost.JavaValues["versionName"] = appVersion;
             ServerSettings.Apply(server);
             SceneManager.LoadScene(SceneBuilder.Boot);
 
@@ -69,7 +73,7 @@ namespace ValdezoPlayer
                 var targets = Taps.Targets();
                 Taps.Show(targets);
                 string typed;
-                if (targets.Count > 0 && lines.TryDequeue(out typed)) Taps.Tap(typed, targets);
+                if (Taps.Waiting && lines.TryDequeue(out typed)) Taps.Tap(typed, targets);
                 else if (!reader.IsAlive && lines.IsEmpty && !limited) break;
                 EngineHost.Step(step);
                 var ahead = TimeSpan.FromSeconds((frame + 1) * (double)step) - clock.Elapsed;

@@ -17,23 +17,32 @@ namespace ValdezoPlayer
         static string shown_ = "";
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
+        static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
 
-        /// <summary>What can be tapped now, in the order it came up (a pop-up's button after the screen's).</summary>
+        /// <summary>
+        /// What can be tapped now, in the order it came up (a pop-up's button after the screen's), the objects that only
+        /// have a collider before those the code listens to, so the last is the newest button.
+        /// </summary>
         public static List<GameObject> Targets()
         {
             var found = new List<GameObject>();
+            listened_.Clear();
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
                 if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
                 var collider = m.GetComponent<Collider>();
-                if (Listened(m) || collider != null && collider.enabled) found.Add(m.gameObject);
+                if (Listened(m)) listened_.Add(m.gameObject);
+                if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);
             }
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
             foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
-            return targets.OrderBy(g => shownSince_[g]).ToList();
+            return targets.OrderBy(g => listened_.Contains(g)).ThenBy(g => shownSince_[g]).ToList();
         }
+
+        /// <summary>True when the screen waits for a tap: something shown that the code listens to.</summary>
+        public static bool Waiting { get { return listened_.Count > 0; } }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
@@ -41,7 +50,7 @@ namespace ValdezoPlayer
             var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + PathOf(g)));
             if (text == shown_) return;
             shown_ = text;
-            if (targets.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
+            if (Waiting) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
         /// <summary>Taps the target that line names (its number, or a part of its name), else the newest one. False when nothing waits for a tap.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass, plain Java references off Android (calls do nothing and return defaults; a Java object result is another plain reference).
+// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass, plain Java references off Android (calls do nothing and return what EngineHost.JavaValues holds for the field or method name, else an empty string, or for a Java object another plain reference).
 using System;
 
 namespace UnityEngine
@@ -11,15 +11,21 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args) { }
 
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return Result<T>(); }
+        public T Call<T>(string methodName, params object[] args) { return Result<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(); }
-        public T Get<T>(string fieldName) { return Result<T>(); }
-        public T GetStatic<T>(string fieldName) { return Result<T>(); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(methodName); }
+        public T Get<T>(string fieldName) { return Result<T>(fieldName); }
+        public T GetStatic<T>(string fieldName) { return Result<T>(fieldName); }
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
 
-        static T Result<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T); }
+        static T Result<T>(string name)
+        {
+            object value;
+            if (EngineHost.JavaValues.TryGetValue(name, out value) && value is T) return (T)value;
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
+            return typeof(T) == typeof(string) ? (T)(object)string.Empty : default(T);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -253,6 +253,7 @@ namespace UnityEngine
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
             var a = v as Array;
+            if (a != null && a.Rank != 1) return false;
             IList list = null;
             if (a != null) list = (Array)a.Clone();
             else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) list = (IList)Activator.CreateInstance(t, v);

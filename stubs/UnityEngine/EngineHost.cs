@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the host side of the engine, which a console program uses to set the data folder, build scenes and step frames.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -17,6 +18,9 @@ namespace UnityEngine
 
         /// <summary>Called by Resources.Load(path, type) to make the asset; null or a null result gives a blank placeholder.</summary>
         public static Func<string, Type, Object> ResourceLoader { get; set; }
+
+        /// <summary>What a Java field or method of that name gives off Android (the device's package info, e.g. versionName).</summary>
+        public static Dictionary<string, object> JavaValues { get; } = new Dictionary<string, object>();
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; set; }
