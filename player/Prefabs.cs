@@ -10,10 +10,10 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// Resources.Load of a prefab: a blank placeholder carrying the component the code asks of it, wired as the
-    /// prefab would be (see Wiring), on a root with a UIPanel as the game's UI prefabs have. Loaded as a GameObject, a
-    /// prefab under Prefab/ carries the component that Named gives, else the game's component whose public path field
-    /// names it (a dialog's PREFAB_PATH), else the one of its file's name (acceptableUsePolicyPopUp...).
-    /// Anything else is left to the engine stand-in (a text file, a blank object).
+    /// prefab would be (see Wiring). Loaded as a GameObject, a prefab under Prefab/ carries the component that Named
+    /// gives, else the game's component whose public path field names it (a dialog's PREFAB_PATH), else the one of its
+    /// file's name (acceptableUsePolicyPopUp...), else it is a blank sprite (a dialog's overlay). Anything else is
+    /// left to the engine stand-in (a text file, a blank object).
     /// </summary>
     static class Prefabs
     {
@@ -42,10 +42,11 @@ namespace ValdezoPlayer
                 named = Named.FirstOrDefault(n => n[0] == file);
                 component = named != null ? Class(named[1]) : ComponentOf(path);
             }
-            if ((component == null || component.IsAbstract) && named == null) return null;
+            if (component != null && component.IsAbstract || component == null && !path.StartsWith("Prefab/")) return null;
             var prefab = EngineHost.NewPrefab(file);
-            prefab.AddComponent<UIPanel>();
-            var c = component == null ? null : Wiring.AddWired(prefab, component, new List<Component>());
+            Component c = null;
+            if (component != null) c = Wiring.AddWired(prefab, component, new List<Component>());
+            else Wiring.Blank(prefab, null);
             foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
             {
                 if (Class(child) == null) continue;
@@ -77,7 +78,8 @@ namespace ValdezoPlayer
                 var types = GameTypes.All.Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters).ToList();
                 components_ = types.ToLookup(t => t.Name.ToLowerInvariant());
                 pathOwners_ = new Dictionary<string, Type>();
-                foreach (var t in types)
+                // A base class (BaseDialog) names the prefabs it loads for others, not its own.
+                foreach (var t in types.Where(t => !types.Any(d => d.BaseType == t)))
                     foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
                         if (f.FieldType == typeof(string) && (f.IsLiteral || f.IsInitOnly) && f.Name.IndexOf("path", StringComparison.OrdinalIgnoreCase) >= 0)
                         {

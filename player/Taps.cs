@@ -14,7 +14,8 @@ namespace ValdezoPlayer
     /// </summary>
     static class Taps
     {
-        static string shown_ = "";
+        static string shown_ = "", tappedOn_;
+        static float tappedAt_;
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
@@ -41,8 +42,11 @@ namespace ValdezoPlayer
             return targets.OrderBy(g => listened_.Contains(g)).ThenBy(g => shownSince_[g]).ToList();
         }
 
-        /// <summary>True when the screen waits for a tap: something shown that the code listens to.</summary>
-        public static bool Waiting { get { return listened_.Count > 0; } }
+        /// <summary>
+        /// True when the screen waits for a tap: something shown that the code listens to, and after a tap, what is
+        /// shown has changed or a few seconds have passed (so typed-ahead lines tap the next screens, not this one again).
+        /// </summary>
+        public static bool Waiting { get { return listened_.Count > 0 && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
@@ -65,7 +69,8 @@ namespace ValdezoPlayer
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-            shown_ = "";
+            tappedOn_ = shown_;
+            tappedAt_ = Time.time;
             return true;
         }
 

@@ -271,7 +271,7 @@ namespace ValdezoPlayer
         /// script sits on a panel and a sprite, an NGUI part or a plain object on a sprite (a button's widget), unless
         /// it has a panel or widget already.
         /// </summary>
-        static void Blank(GameObject go, Type type)
+        public static void Blank(GameObject go, Type type)
         {
             if (type != null && typeof(UIRect).IsAssignableFrom(type) || go.GetComponents<Component>().Any(c => c is UIRect)) return;
             bool script = type != null && type.Assembly == GameTypes.Game;
