@@ -2,6 +2,7 @@
 // the bounds of its widgets and the scroll bars that show where it is.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
