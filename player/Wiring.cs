@@ -12,13 +12,15 @@ namespace ValdezoPlayer
     /// Fills the serialized references of a new component as a scene's or prefab's wiring does, with blank art:
     /// each empty field marked [SerializeField] or public of an engine object type gets a fresh object of its type,
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
-    /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object.
+    /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object, and so does
+    /// one of the type of a component it hangs under (a part's reference to its parent).
     /// A dialog or singleton field stays empty: the game makes those itself.
     /// </summary>
     static class Wiring
     {
         const int MaxDepth = 5;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
+        static readonly List<Component> chain_ = new List<Component>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
@@ -125,6 +127,13 @@ namespace ValdezoPlayer
         /// </summary>
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
+            if (owner is Component) chain_.Add((Component)owner);
+            try { FillFields(owner, parent, shared, depth, host); }
+            finally { if (owner is Component) chain_.RemoveAt(chain_.Count - 1); }
+        }
+
+        static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
+        {
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
                 foreach (var f in type.GetFields(Fields))
@@ -227,9 +236,11 @@ namespace ValdezoPlayer
             return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
         }
 
+        /// <summary>The scene's root object, or the component being wired or one it hangs under, of that type (a child's reference to its parent).</summary>
         static Component Shared(Type type, IList<Component> shared)
         {
-            return type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
+            if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
+            return shared.FirstOrDefault(c => type.IsInstanceOfType(c)) ?? chain_.LastOrDefault(c => type.IsInstanceOfType(c));
         }
 
         /// <summary>
