@@ -26,13 +26,13 @@ namespace ValdezoPlayer
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
-        /// method of the owner, an object held switched off until the code shows it (kept off a display's direct
+        /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, or, with no field, a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button;
+            public string Owner, Field, Event, Method, Under, Button, Name;
             public int Count = 1, UnderIndex;
             public bool Hidden;
         }
@@ -52,7 +52,8 @@ namespace ValdezoPlayer
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
             new Spec { Owner = PreTitle, Field = "repaymentButton", Hidden = true },
-            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton" },
+            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton", Name = "ButtonStart" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.DisplayHeader", Field = "displayTitleLabel_", Name = "Title" },
             new Spec { Owner = Title, Field = "repaymentButton", Hidden = true },
             new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
@@ -141,7 +142,7 @@ namespace ValdezoPlayer
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
                     var value = (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                        ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
                 Arrange(owner, type);
