@@ -18,14 +18,15 @@ namespace ValdezoPlayer
     static class Prefabs
     {
         /// <summary>
-        /// Prefab files whose component is named otherwise: (file name, class on the root or "", classes of the children
-        /// that the code finds by their class's name).
+        /// Prefab files whose component is named otherwise: (file name, class on the root or "", then the children that
+        /// the code finds by name, as "path:Class,Class" or a plain path).
         /// </summary>
         static readonly string[][] Named =
         {
             new[] { "CommonUI_", "CommonUIManager" },
-            new[] { "tutorialObject", "tutorialScript" },
-            new[] { "EventManager", "", "ScriptEngine", "ScriptExecute" },
+            new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
+            new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
+            new[] { "fingerAction", "", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
         };
 
         static ILookup<string, Type> components_;
@@ -47,12 +48,26 @@ namespace ValdezoPlayer
             Component c = null;
             if (component != null) c = Wiring.AddWired(prefab, component, new List<Component>());
             else Wiring.Blank(prefab, null);
+            if (prefab.GetComponent<UIPanel>() == null) prefab.AddComponent<UIPanel>();
             foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
             {
-                if (Class(child) == null) continue;
-                var go = new GameObject(child);
-                go.transform.SetParent(prefab.transform, false);
-                Wiring.AddWired(go, Class(child), new List<Component>());
+                var parts = child.Split(':');
+                var at = prefab.transform;
+                foreach (var step in parts[0].Split('/'))
+                {
+                    var next = at.Find(step);
+                    if (next == null)
+                    {
+                        next = new GameObject(step).transform;
+                        next.SetParent(at, false);
+                    }
+                    at = next;
+                }
+                foreach (var name in parts.Length > 1 ? parts[1].Split(',') : new string[0])
+                {
+                    var t = Class(name) ?? typeof(UIButton).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+                    if (t != null) Wiring.AddWired(at.gameObject, t, new List<Component>());
+                }
             }
             return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }
