@@ -15,7 +15,7 @@ namespace ValdezoPlayer
     static class Taps
     {
         static string shown_ = "", tappedOn_;
-        static float tappedAt_;
+        static float tappedAt_, changedAt_;
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
@@ -43,10 +43,11 @@ namespace ValdezoPlayer
         }
 
         /// <summary>
-        /// True when the screen waits for a tap: something shown that the code listens to, and after a tap, what is
-        /// shown has changed or a few seconds have passed (so typed-ahead lines tap the next screens, not this one again).
+        /// True when the screen waits for a tap: something shown that the code listens to, for a second (as a player
+        /// takes to react, and a pop-up to open), and after a tap, what is shown has changed or a few seconds have
+        /// passed (so typed-ahead lines tap the next screens, not this one again).
         /// </summary>
-        public static bool Waiting { get { return listened_.Count > 0 && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
+        public static bool Waiting { get { return listened_.Count > 0 && Time.time >= changedAt_ + 1f && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
@@ -54,7 +55,8 @@ namespace ValdezoPlayer
             var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + PathOf(g)));
             if (text == shown_) return;
             shown_ = text;
-            if (Waiting) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
+            changedAt_ = Time.time;
+            if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
         /// <summary>Taps the target that line names (its number, or a part of its name), else the newest one. False when nothing waits for a tap.</summary>
