@@ -173,7 +173,7 @@ namespace GameServer
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "StoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;

@@ -8,7 +8,8 @@ namespace GameServer
     /// <summary>
     /// The fields each API path's Response class and each nested type reads. Fill completes an
     /// answer with a blank value for every field it leaves out (0, "", false, an empty list, a
-    /// blank map), so the client finds every list and map it walks.
+    /// blank map), so the client finds every list and map it walks, and leaves out what the
+    /// class doesn't read.
     /// </summary>
     public class Schema
     {
@@ -71,10 +72,12 @@ namespace GameServer
 
         private void fill(string[] fields, Dictionary<string, object> map)
         {
+            var names = new HashSet<string>();
             foreach (string field in fields)
             {
                 int colon = field.IndexOf(':');
                 string name = field.Substring(0, colon);
+                names.Add(name);
                 char kind = field[colon + 1];
                 string type = field.Length > colon + 3 ? field.Substring(colon + 3) : null;
                 object value;
@@ -94,6 +97,16 @@ namespace GameServer
                         {
                             Make(type, (Dictionary<string, object>)item);
                         }
+                    }
+                }
+            }
+            if (names.Count > 0)
+            {
+                foreach (string key in new List<string>(map.Keys))
+                {
+                    if (!names.Contains(key))
+                    {
+                        map.Remove(key);
                     }
                 }
             }
