@@ -16,7 +16,7 @@ namespace GameServer
     /// with a row a map from column to value. data/files/{assets,story,Score}/ hold what the asset,
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, everything else (acb, usm,
-    /// scripts) is served as it is. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// scripts) is served as it is; each loses its leading "//" line. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
@@ -51,9 +51,9 @@ namespace GameServer
                 {
                     continue;
                 }
-                byte[] content = name.EndsWith(".cpk") ? zip(entry, null, e => File.ReadAllBytes(e))
-                    : name.EndsWith(".dsc") ? CryptUtility.EncryptSaveData(File.ReadAllBytes(entry), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES")
-                    : File.ReadAllBytes(entry);
+                byte[] content = name.EndsWith(".cpk") ? zip(entry, null, source)
+                    : name.EndsWith(".dsc") ? CryptUtility.EncryptSaveData(source(entry), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES")
+                    : source(entry);
                 string top = name.Substring(0, name.IndexOf('/'));
                 string listed = name.Substring(top.Length + 1);
                 files_[top + "/" + listed] = content;
@@ -171,6 +171,13 @@ namespace GameServer
                 return new MsgPack.ObjectPacker().Pack(new Dictionary<string, object> { { table, packed } });
             }, ".tsv");
             masterHashes_[name] = CryptUtility.GetMD5(Encoding.UTF8.GetBytes(hash.ToString()));
+        }
+
+        /// <summary>A data file as served: without its leading "//" line.</summary>
+        private static byte[] source(string file)
+        {
+            string text = File.ReadAllText(file);
+            return Encoding.UTF8.GetBytes(text.StartsWith("//") ? text.Substring(text.IndexOf('\n') + 1) : text);
         }
 
         /// <summary>A zip of a folder's files (entry: the path inside the folder, for a table its name), with a password when given.</summary>
