@@ -87,7 +87,7 @@ namespace GameServer
                 };
             };
             h["avatar/list"] = (p, r) => new Map { { "AvatarCount", p.List("avatar").Count }, { "AvatarList", p.List("avatar") }, { "PlayerInfo", p.Info } };
-            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", addAvatar(p, r.Int("AvatarId")) } };
+            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", AddAvatar(p, r.Int("AvatarId")) } };
             h["avatar/levelup"] = (p, r) =>
             {
                 Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));
@@ -243,7 +243,7 @@ namespace GameServer
             return costume;
         }
 
-        public Map addAvatar(Player p, int avatarId)
+        public Map AddAvatar(Player p, int avatarId)
         {
             var avatar = new Map { { "PlayerAvatarId", p.NewId("A") }, { "AvatarId", avatarId }, { "Level", 1 }, { "GetTime", Now() } };
             p.List("avatar").Add(schema_.Make("AvatarInfo", avatar));
@@ -288,7 +288,7 @@ namespace GameServer
                 {
                     case 1: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
                     case 2: for (int i = 0; i < count; i++) costumes.Add(AddCostume(p, item)); break;
-                    case 10: avatars.Add(addAvatar(p, item)); break;
+                    case 10: avatars.Add(AddAvatar(p, item)); break;
                     case 3: p.Add("GalCount", count); break;
                     case 12: p.Add("GachaPoint", count); break;
                     case 11:

@@ -13,7 +13,8 @@ namespace GameServer
     /// Answers {"jsonrpc", "id", "method", "params"} posted to ApiServer + "/platform/api" or
     /// "/platform/internal" with {"result": ...} or {"error": {code, message, detail}}, as
     /// NativePlatformManager reads them. Accounts are user tokens with a user id; a takeover
-    /// code moves an account's token to the new device; the store lists products and registers
+    /// code moves an account's token to the new device; one Game Center link (get: the caller's
+    /// own account, migration.userDiffer another's, migration.notFound none); the store lists products and registers
     /// transactions that stay unpaid.
     /// </summary>
     public class Platform
@@ -95,7 +96,7 @@ namespace GameServer
                     {
                         throw new Api.Refusal(0, "migration.notFound");
                     }
-                    if (linked.Token == token)
+                    if (linked.Token != token)
                     {
                         throw new Api.Refusal(0, "migration.userDiffer");
                     }
