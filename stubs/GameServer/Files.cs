@@ -103,7 +103,8 @@ namespace GameServer
                     return content;
                 }
             }
-            return null;
+            // A first download asks for the score files at the story URL (ScoreHashParser queues them as Story).
+            return path.Contains("/story/") && files_.TryGetValue("Score/" + name, out content) ? content : null;
         }
 
         /// <summary>The rows of a master table by column name.</summary>
