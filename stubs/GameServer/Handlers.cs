@@ -138,6 +138,10 @@ namespace GameServer
             h["gift/alltab"] = (p, r) => gifts(p, r);
             h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab")) } };
             h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
+            h["gift/allhistory"] = (p, r) => new Map {
+                { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history") }, { "HistoryCardTabInfo", giftTab(p, 1, "history") },
+                { "HistoryCostumeTabInfo", giftTab(p, 2, "history") }, { "HistoryOtherTabInfo", giftTab(p, 3, "history") },
+            };
 
             addSocialHandlers();
             addShopHandlers();
@@ -259,15 +263,16 @@ namespace GameServer
             };
         }
 
-        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest.</summary>
-        private static Map giftTab(Player p, int tab)
+        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received.</summary>
+        private static Map giftTab(Player p, int tab, string kind = "gift")
         {
-            List<Map> list = p.List("gift").Where(g =>
+            List<Map> list = p.List(kind).Where(g =>
             {
                 int type = Convert.ToInt32(g["Type"]);
                 return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
             }).ToList();
-            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { "GiftCount", list.Count }, { "GiftList", list } };
+            string prefix = kind == "gift" ? string.Empty : "History";
+            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { prefix + "GiftCount", list.Count }, { prefix + "GiftList", list } };
         }
 
         /// <summary>Receives the gifts asked for (all when none is named) into the player's holdings.</summary>
@@ -300,6 +305,7 @@ namespace GameServer
                 }
                 gained.Add(new Map { { "Type", type }, { "ItemId", item }, { "Count", count } });
                 p.List("gift").Remove(gift);
+                p.List("history").Add(new Map(gift) { ["ReceiptTime"] = Now() });
             }
             return new Map {
                 { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t)).ToList() },

@@ -21,6 +21,7 @@ namespace GameServer
         public string MigrationData = string.Empty;
         public int MigrationTime;
         public int FreeGachaUsed;
+        public string InvitedBy;
 
         /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
         public Dictionary<string, object> Info = new Dictionary<string, object>();

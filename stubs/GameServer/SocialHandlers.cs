@@ -12,6 +12,10 @@ namespace GameServer
         private void addSocialHandlers()
         {
             var h = handlers_;
+            h["friend/top"] = (p, r) => new Map {
+                { "FriendCount", p.Friends.Count }, { "RecvFriendApplyCount", p.Received.Count }, { "SendFriendApplyCount", p.Sent.Count },
+                { "FriendMessageCount", p.Messages.Values.Sum(m => m.Count) }, { "PlayerInfo", p.Info },
+            };
             h["friend/list"] = (p, r) => guests(p, p.Friends, "FriendInfoCount", "FriendInfoList");
             h["friend/recvapplylist"] = (p, r) => guests(p, p.Received, "GuestInfoCount", "GuestInfoList");
             h["friend/sendapplylist"] = (p, r) => guests(p, p.Sent, "GuestInfoCount", "GuestInfoList");
@@ -39,13 +43,13 @@ namespace GameServer
                 return answer;
             };
             h["friend/release"] = (p, r) => friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
-            h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.Code }, { "InviteCount", players_.Count(x => x.Lists.ContainsKey("invitedBy:" + p.Code)) } };
+            h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.Code }, { "InviteCount", players_.Count(x => x.InvitedBy == p.Code) }, { "IsRegistered", p.InvitedBy != null ? 1 : 0 } };
             h["invite/sendcode"] = (p, r) =>
             {
                 Player inviter = players_.Find(x => x.Code == r.Str("InviteCode") && x != p);
                 if (inviter != null)
                 {
-                    p.List("invitedBy:" + inviter.Code);
+                    p.InvitedBy = inviter.Code;
                 }
                 return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : 0 } };
             };
