@@ -93,7 +93,16 @@ namespace GameServer
                     {
                         throw new Refusal(100, "unknown player token");
                     }
-                    data = schema_.Fill(name, handler(player, request) ?? new Dictionary<string, object>());
+                    Dictionary<string, object> result = handler(player, request) ?? new Dictionary<string, object>();
+                    player = player ?? players_.Find(p => p.PlayerToken == (result.ContainsKey("PlayerToken") ? result["PlayerToken"] as string : null));
+                    if (player != null)
+                    {
+                        player.Info["CardCount"] = player.List("card").Count;
+                        player.Info["CostumeCount"] = player.List("costume").Count;
+                        player.Info["GiftCount"] = player.List("gift").Count;
+                        player.Info["FriendCount"] = player.Friends.Count;
+                    }
+                    data = schema_.Fill(name, result);
                 }
                 catch (Refusal refusal)
                 {

@@ -146,9 +146,6 @@ namespace GameServer
             p.Info["FavoritePlayerAvatarId"] = p.Info["ActivePlayerAvatarId"] = first != null ? first["PlayerAvatarId"] : string.Empty;
             var card = p.List("card").FirstOrDefault();
             p.Info["LeadPlayerCardId"] = card != null ? card["PlayerCardId"] : string.Empty;
-            p.Info["CardCount"] = p.List("card").Count;
-            p.Info["CostumeCount"] = p.List("costume").Count;
-            p.Info["GiftCount"] = p.List("gift").Count;
         }
 
         private void buildMaster(string folder)

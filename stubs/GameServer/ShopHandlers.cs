@@ -138,8 +138,6 @@ namespace GameServer
                     costumes.Add(AddCostume(p, id));
                 }
             }
-            p.Info["CardCount"] = p.List("card").Count;
-            p.Info["CostumeCount"] = p.List("costume").Count;
             return new Map {
                 { "GachaResultCount", results.Count }, { "GachaResultList", results }, { "AddCardCount", cards.Count }, { "AddCardList", cards },
                 { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },
