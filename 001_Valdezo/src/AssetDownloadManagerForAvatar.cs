@@ -48,7 +48,7 @@ public class AssetDownloadManagerForAvatar : Singleton<AssetDownloadManagerForAv
             }
 
             var downLoadOne = new DownLoadOneCustomeCoroutine(manager, category, nowHash, pastDictionary, null);
-            yield return downLoadOne.executeDownLoadOne();
+            yield return downLoadOne;
             if (!downLoadOne.isSuccess_)
             {
                 Dbg.Error("AssetDownloadManagerForAvatar download error: " + targetName);

@@ -16,6 +16,7 @@ namespace Valdezo.Network.AssetDownLoad
         #region Field
         public bool isDone_;
         private string suffix_;
+        private IEnumerator execute_;
         #endregion
 
         #region Constracter
@@ -59,9 +60,7 @@ namespace Valdezo.Network.AssetDownLoad
         {
             get
             {
-                // A new enumerator is made on every poll and advanced one step, so the request is
-                // restarted each frame rather than resumed.
-                return executeDownLoadDlList().MoveNext();
+                return (execute_ ?? (execute_ = executeDownLoadDlList())).MoveNext();
             }
         }
 

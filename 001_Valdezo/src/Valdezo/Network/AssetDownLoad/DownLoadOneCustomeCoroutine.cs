@@ -47,15 +47,13 @@ namespace Valdezo.Network.AssetDownLoad
             this.localMasterDlHashDictionary_ = localMasterDlHashDic;
         }
 
-        /// <summary>
-        /// Each poll advances a freshly created executeDownLoadOne enumerator, so every call
-        /// restarts the download from its first step rather than resuming.
-        /// </summary>
+        private IEnumerator execute_;
+
         public override bool keepWaiting
         {
             get
             {
-                return executeDownLoadOne().MoveNext();
+                return (execute_ ?? (execute_ = executeDownLoadOne())).MoveNext();
             }
         }
 

@@ -113,11 +113,7 @@ namespace Valdezo.Network.AssetDownLoad
 
 		public bool isDone_;
 
-		/// <summary>
-		/// keepWaiting returns isDone_ as it stands, so it is false while the queue runs and true
-		/// once ExecuteDownLoadOne has finished or failed.
-		/// </summary>
-		public override bool keepWaiting => this.isDone_;
+		public override bool keepWaiting => !this.isDone_;
 
 		public LoopDownLoadCustumeCoroutine(AssetDownloadManager assetDownloadManager, List<DlHash> downloadDlHashList, DownloadType downloadTypeValue, DownloadShow downloadShowValue, string[] downloadTiming, bool needErrorRetry, List<DownloadType> assetTypeList, Action finishAction, Dictionary<string, DlHash> localAssetHashDic, Dictionary<string, DlHash> localMusicHashDic, Dictionary<string, DlHash> localStoryHashDic, Dictionary<string, MasterDataHash> localMasterHashDic)
 		{

@@ -62,7 +62,7 @@ namespace Valdezo.Network.AssetDownLoad
 
 		public override bool keepWaiting
 		{
-			get { return this.isDone_; }
+			get { return !this.isDone_; }
 		}
 
 		private LoopDownLoadCustumeCoroutine currentLoopDLCoroutine_;
