@@ -1,15 +1,15 @@
 namespace Valdezo.Utility
 {
     /// <summary>
-    /// What a download fetches.
+    /// What a download fetches, numbered as AssetUrlStringFactory indexes its URL builders.
     /// </summary>
     public enum DownloadType : int
     {
-        All = 0,
-        Master,
-        Asset,
+        Master = 0,
         Music,
+        Asset,
         Story,
         Banner,
+        All,
     }
 }
