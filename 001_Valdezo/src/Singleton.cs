@@ -38,6 +38,13 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 	{
 	}
 
+	/// <summary>
+	/// Runs when the instance is destroyed.
+	/// </summary>
+	public virtual void OnFinalize()
+	{
+	}
+
 	protected virtual void Awake()
 	{
 		if (instance_ == null)
@@ -56,6 +63,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 	{
 		if (instance_ == this)
 		{
+			OnFinalize();
 			instance_ = null;
 		}
 	}
