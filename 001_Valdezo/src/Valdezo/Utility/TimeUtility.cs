@@ -131,6 +131,40 @@ namespace Valdezo.Utility
 		{
 			return dateTime.Year == other.Year && dateTime.Month == other.Month && dateTime.Day == other.Day;
 		}
+
+		/// <summary> The date in Japan time. </summary>
+		public static DateTimeOffset ToProjectTimeZone(this DateTimeOffset dateTime)
+		{
+			return dateTime.ToOffset(JST_OFFSET);
+		}
+
+		/// <summary> Midnight of the same day, in the same offset. </summary>
+		public static DateTimeOffset TruncationTime(this DateTimeOffset dateTime)
+		{
+			return new DateTimeOffset(dateTime.Date, dateTime.Offset);
+		}
+
+		/// <summary> True when other lies at least days days (of 24 hours) before dateTime. </summary>
+		public static bool IsOrMoreBeforeDay(this DateTimeOffset dateTime, DateTimeOffset other, int days)
+		{
+			return (dateTime - other).TotalDays >= days;
+		}
+
+		/// <summary> True when other's date, in dateTime's offset, is at least days calendar days before dateTime's. </summary>
+		public static bool IsOrMoreBeforeDayNowOffset(this DateTimeOffset dateTime, DateTimeOffset other, int days)
+		{
+			return (dateTime.Date - other.ToOffset(dateTime.Offset).Date).Days >= days;
+		}
+
+		public static bool IsBeginOfMonth(this DateTimeOffset dateTime)
+		{
+			return dateTime.Day == 1;
+		}
+
+		public static bool IsEndOfMonth(this DateTimeOffset dateTime)
+		{
+			return dateTime.Day == DateTime.DaysInMonth(dateTime.Year, dateTime.Month);
+		}
 		#endregion
 	}
 }
