@@ -52,10 +52,16 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 		initialize();
 	}
 
+	/// <summary> Runs when the instance is destroyed. </summary>
+	public virtual void OnFinalize()
+	{
+	}
+
 	protected virtual void OnDestroy()
 	{
 		if (instance_ == this)
 		{
+			OnFinalize();
 			instance_ = null;
 		}
 	}

@@ -96,7 +96,7 @@ namespace Valdezo.Utility
         /// <summary>
         /// ボーン名から装飾部位Enumを取得
         /// </summary>
-        public static AvatarBoxColiderPart GetAvatarBoxColiderPart(string value)
+        public static AvatarBoxColiderPart GetAvatarBoxColiderPart(this string value)
         {
             // Bone names match case-sensitively, so "Head" gives None; a null name throws from
             // ContainsKey.

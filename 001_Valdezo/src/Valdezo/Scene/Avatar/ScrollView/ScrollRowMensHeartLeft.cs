@@ -81,14 +81,14 @@ namespace Valdezo.Scene.Avatar.ScrollView
              && data.type != MensHeartIcon.IconType.MIRACLE_SENSE_ONLY_TEXTURE)
             {
                 haveCount_ = data.materialInfo.Count;
-                icon.Category = data.materialInfo.AvatarLevelupMaterialInfo.Category.ConvertIntToLevelUpMaterialCategory();
-                icon.Rarity = data.materialInfo.AvatarLevelupMaterialInfo.Rarity.ConvertIntToLevelUpMaterialRarity();
+                icon.Category = LevelUpMaterialConverter.ConvertIntToLevelUpMaterialCategory(data.materialInfo.AvatarLevelupMaterialInfo.Category);
+                icon.Rarity = LevelUpMaterialConverter.ConvertIntToLevelUpMaterialRarity(data.materialInfo.AvatarLevelupMaterialInfo.Rarity);
             }
             else
             {
                 haveCount_ = data.costumeMaterialInfo.Count;
-                icon.Category = data.costumeMaterialInfo.MasterCostumeLimitMaterial.Category.ConvertIntToLevelUpMaterialCategory();
-                icon.Rarity = data.costumeMaterialInfo.MasterCostumeLimitMaterial.Rarity.ConvertIntToLevelUpMaterialRarity();
+                icon.Category = LevelUpMaterialConverter.ConvertIntToLevelUpMaterialCategory(data.costumeMaterialInfo.MasterCostumeLimitMaterial.Category);
+                icon.Rarity = LevelUpMaterialConverter.ConvertIntToLevelUpMaterialRarity(data.costumeMaterialInfo.MasterCostumeLimitMaterial.Rarity);
             }
 
             // A negative stored count is shown as zero so the icon never displays a minus.

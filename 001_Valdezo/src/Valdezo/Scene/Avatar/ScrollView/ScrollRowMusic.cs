@@ -37,8 +37,8 @@ namespace Valdezo.Scene.Avatar.ScrollView
             // song's values otherwise.
             container.SetTitleLabelText(data.masterMusicProfile.Name);
             container.SetVocalNameLabel(data.masterMusicProfile.Vocal);
-            container.SetElementIcon(data.masterMusic.Category.ConvertValdezoAttributeFromInt());
-            container.SetDifficultyIconSprite(data.masterStageClearLots.Difficulty.ConvertDifficultyFromInt());
+            container.SetElementIcon(ValdezoAttributeConverter.ConvertValdezoAttributeFromInt(data.masterMusic.Category));
+            container.SetDifficultyIconSprite(DifficultyConverter.ConvertDifficultyFromInt(data.masterStageClearLots.Difficulty));
             container.SetLevelGage(data.masterStage.Difficulty_level);
             container.SetEnergyNumLabel(data.masterStage.Need_lp);
             container.SetJacketIcon(data.masterMusic.Music_recouce_id);

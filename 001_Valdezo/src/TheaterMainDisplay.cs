@@ -1,0 +1,61 @@
+using System.Collections;
+using PictureStory = Valdezo.Character.PictureStory;
+using UnityEngine;
+using Valdezo.Scene;
+using Valdezo.EventScript;
+
+/// <summary>
+/// The display a story script plays on: it holds the message plate, the episode plate, the skip
+/// button and the 2D picture story the script commands use, and starts the script once shown.
+/// </summary>
+public class TheaterMainDisplay : DisplayBase {
+    #region Class Override Property
+    protected override GameManager.Displays Displays_ {
+        get { return GameManager.Displays.TheaterMain; }
+    }
+    #endregion
+    #region Component Property
+    [SerializeField] private GameObject pictureStory_;
+    [SerializeField] private GameObject messagePlate_;
+    [SerializeField] private GameObject episodePlate_;
+    [SerializeField] private GameObject skipButton_;
+    #endregion
+    #region Class Method
+    public GameObject GetPictureStory() { return pictureStory_; }
+    public GameObject GetMessagePlate() { return messagePlate_; }
+    public GameObject GetEpisodePlate() { return episodePlate_; }
+    public GameObject GetSkipButton() { return skipButton_; }
+
+    public override IEnumerator OnDeactivateStart() {
+        yield break;
+    }
+
+    public override IEnumerator OnDeactivateComplete() {
+        yield break;
+    }
+
+    /// <summary>
+    /// Registers this display for the message command, binds the picture story to the 2D script
+    /// character and empties the message plate.
+    /// </summary>
+    public override IEnumerator OnActivateStart() {
+        GameObject self = gameObject;
+        GameManager.Instance_.gameObjectReference.Remove("TheaterMainDisplay");
+        GameManager.Instance_.gameObjectReference.Add("TheaterMainDisplay", ref self);
+
+        Singleton<ScriptCharacter2d>.Instance.Setup(pictureStory_.GetComponent<PictureStory>());
+        EventManager2.Instance.Setup();
+        yield break;
+    }
+
+    /// <summary> The script set by ScriptFile.StartEvent starts once the display is shown. </summary>
+    public override IEnumerator OnActivateComplete() {
+        EventManager2.Instance.EventStart();
+        yield break;
+    }
+
+    public void NguiCallbackOnClickSkipButton() {
+        EventManager2.Instance.Skip();
+    }
+    #endregion
+}
