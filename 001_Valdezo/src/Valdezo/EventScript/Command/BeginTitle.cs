@@ -15,6 +15,11 @@ namespace Valdezo.EventScript.Command
 	/// </summary>
 	public class BeginTitle : ScriptCommand
 	{
+		/// <summary> The avatar level at which a first episode opens. </summary>
+		public enum EpisodeReleaseLevel {
+			ONE = 1,
+		}
+
 		public BeginTitle()
 		{
 		

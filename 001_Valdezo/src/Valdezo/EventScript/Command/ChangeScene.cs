@@ -11,6 +11,12 @@ namespace Valdezo.EventScript.Command
 	/// </summary>
 	public class ChangeScene : ScriptCommand
 	{
+		/// <summary> The curtain the first parameter asks for. </summary>
+		public enum ChangeType {
+			FADEIN = 1,
+			FADEOUT = 2,
+		}
+
 		public ChangeScene()
 		{
 			

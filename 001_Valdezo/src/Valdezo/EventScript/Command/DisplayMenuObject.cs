@@ -13,6 +13,11 @@ namespace Valdezo.EventScript.Command
 	/// </summary>
 	public class DisplayMenuObject : ScriptCommand
 	{
+		/// <summary> The menu object the second parameter names. </summary>
+		public enum ObjectName {
+			CenterGirlBalloon = 1,
+		}
+
 		public DisplayMenuObject()
 		{
 		

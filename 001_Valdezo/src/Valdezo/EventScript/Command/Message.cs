@@ -5,6 +5,7 @@ using Valdezo.Scene.CommonUI;
 using UnityEngine;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Data;
+using static TutorialTable;
 
 namespace Valdezo.EventScript.Command
 {

@@ -4,6 +4,7 @@ using Valdezo.Scene.CommonUI;
 using LantaNor.EventScript;
 using System.Collections.Generic;
 using Valdezo.Data;
+using static TutorialTable;
 
 namespace Valdezo.EventScript.Command
 {

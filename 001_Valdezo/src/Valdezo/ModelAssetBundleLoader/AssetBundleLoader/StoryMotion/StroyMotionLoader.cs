@@ -1,0 +1,86 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+using Valdezo.Utility;
+
+namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
+{
+    /// <summary>
+    /// Loads the story motion clips of a script, one bundle a motion (found through
+    /// StoryMotionContiner), into resutlAnimationClipList in the order of the motion list.
+    /// </summary>
+    public class StroyMotionLoader : AbstructAssetBundleLoaderBehavior
+    {
+        /// <summary> The avatar the story motions are made for, from the first bundle carrying one. </summary>
+        public static UnityEngine.Avatar motionAvatar_ { get; private set; }
+
+        public List<AnimationClip> resutlAnimationClipList = new List<AnimationClip>();
+
+        private List<BaseAssetBundleLoader> motionAssetBundleLoaderList_ = new List<BaseAssetBundleLoader>();
+
+        public override void Initialize(Action<string, AssetBundleLoadError> errorAction, List<LoadResourceType> loadResourceTypeList = null)
+        {
+            base.Initialize(errorAction, loadResourceTypeList);
+            UnloadMotions();
+        }
+
+        public override void OnDestoryMonobehaviour()
+        {
+            UnloadMotions();
+            base.OnDestoryMonobehaviour();
+        }
+
+        /// <summary>
+        /// Loads the clip of each motion index; a motion that fails to load leaves a null in its
+        /// place, so the positions still match the list.
+        /// </summary>
+        public IEnumerator LoadStoryMotion(List<int> motions)
+        {
+            isReady_ = false;
+            UnloadMotions();
+
+            bool isDictionaryLoaded = false;
+            StoryMotionContiner.Instance.LoadStroyMotionDictionary(() => { isDictionaryLoaded = true; });
+            while (!isDictionaryLoaded) yield return null;
+
+            foreach (int motionIndex in motions)
+            {
+                var loader = new BaseAssetBundleLoader(errorAction_);
+                motionAssetBundleLoaderList_.Add(loader);
+                AnimationClip clip = null;
+                yield return StartCoroutine(loader.LoadAssetBundle(StoryMotionContiner.Instance.GetAssetBundleStruct(motionIndex)));
+                if (loader.loadError_ != AssetBundleLoadError.Success)
+                {
+                    Debug.Log.Error("story motion load error: " + motionIndex);
+                }
+                else
+                {
+                    foreach (UnityEngine.Object obj in loader.assetBundleContainer_.AssetBundle.LoadAllAssets())
+                    {
+                        if (clip == null && obj is AnimationClip)
+                        {
+                            clip = (AnimationClip)obj;
+                        }
+                        if (motionAvatar_ == null && obj is UnityEngine.Avatar)
+                        {
+                            motionAvatar_ = (UnityEngine.Avatar)obj;
+                        }
+                    }
+                }
+                resutlAnimationClipList.Add(clip);
+            }
+            isReady_ = true;
+        }
+
+        private void UnloadMotions()
+        {
+            foreach (var loader in motionAssetBundleLoaderList_)
+            {
+                loader.UnloadAssetBundleContiner();
+            }
+            motionAssetBundleLoaderList_.Clear();
+            resutlAnimationClipList.Clear();
+        }
+    }
+}
