@@ -1,5 +1,8 @@
 namespace Valdezo.Utility
 {
+    /// <summary>
+    /// Stage difficulties, numbered as MasterStage.Difficulty.
+    /// </summary>
     public enum Difficulty : int
     {
         INVALID = -1,
@@ -10,6 +13,6 @@ namespace Valdezo.Utility
         Hard = 3,
         Expert = 4,
         ADVANCED = Hard,
-        MASTER = 9,
+        MASTER = 5,
     }
 }
