@@ -39,7 +39,7 @@ namespace Valdezo.Scene.InGame {
         /// <summary>
         /// スコア目標(C)
         /// </summary>
-        protected int ScoreTargetC_ {
+        protected virtual int ScoreTargetC_ {
             // Every target getter reads the stage master on each access, so InitializeBase must
             // have run first or musicManager_ is null.
             get { return musicManager_.MasterStage_.scoreTargetC_;}
@@ -48,28 +48,28 @@ namespace Valdezo.Scene.InGame {
         /// <summary>
         /// スコア目標(B)
         /// </summary>
-        protected int ScoreTargetB_ {
+        protected virtual int ScoreTargetB_ {
             get { return musicManager_.MasterStage_.scoreTargetB_;}
         }
 
         /// <summary>
         /// スコア目標(A)
         /// </summary>
-        protected int ScoreTargetA_ {
+        protected virtual int ScoreTargetA_ {
             get { return musicManager_.MasterStage_.scoreTargetA_;}
         }
 
         /// <summary>
         /// スコア目標(S)
         /// </summary>
-        protected int ScoreTargetS_ {
+        protected virtual int ScoreTargetS_ {
             get { return musicManager_.MasterStage_.scoreTargetS_;} 
         }
 
         /// <summary>
         /// スコア目標(SS)
         /// </summary>
-        protected int ScoreTargetSS_ {
+        protected virtual int ScoreTargetSS_ {
             get { return musicManager_.MasterStage_.scoreTargetSS_;}
         }
 

@@ -1,0 +1,7 @@
+namespace Valdezo.Game.NoteData
+{
+    public class NoteDataFileManager : UnityEngine.MonoBehaviour
+    {
+        public static string SelectedString;
+    }
+}

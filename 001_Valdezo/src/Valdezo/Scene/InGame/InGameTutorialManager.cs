@@ -1,0 +1,6 @@
+namespace Valdezo.Scene.InGame
+{
+    public class InGameTutorialManager : InGamePlayManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Valdezo.Scene.InGame
+{
+    /// <summary>
+    /// チュートリアルのミラーボール
+    /// </summary>
+    public class MirrorBallTutorialButton : MirrorBallButtonBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Valdezo.Utility
+{
+    public enum ComboRank : int
+    {
+        None = -1,
+        C,
+        B,
+        A,
+        S,
+    }
+}
