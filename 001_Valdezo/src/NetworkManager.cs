@@ -12,6 +12,7 @@ using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Parts;
 using Valdezo.Utility;
+using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
 
 #region http status codes
 // 200 OK
@@ -123,7 +124,7 @@ public class NetworkManager : Singleton<NetworkManager>
         DataManager.PlayerData.Ngword = false;
 
         string base64EncryptData = string.Empty;
-        if (DataManager.PlayerData.DataFormat == DataManager.PlayerData.COMMUNICATION_FORMAT.DATA_FORMAT_CRYPT_RIJNDAEL)
+        if (DataManager.PlayerData.DataFormat == DataFormat.CryptRijndael)
         {
             if (requestParameter != null)
             {

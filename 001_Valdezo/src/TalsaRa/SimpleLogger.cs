@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Linq;
 using UnityEngine;
+using Valdezo.Utility;
 
 namespace TalsaRa
 {

@@ -8,7 +8,7 @@ namespace Valdezo.Purchase
 {
     /// <summary>
     /// Buys stones: the platform's purchase of the product through the store, and only once the
-    /// platform has it as paid, the stones' registration on the game server. Recovery finishes the
+    /// platform has the transaction as charged, the stones' registration on the game server. Recovery finishes the
     /// purchases the store left open. DataManager.UnderPurchasing holds while either runs.
     /// </summary>
     public class PurchaseSequencer : MonoBehaviour
@@ -39,7 +39,7 @@ namespace Valdezo.Purchase
 
             NativePlatformApi.Purchase(product.ProductId, product.ProductId, purchase =>
             {
-                register(product, purchase.tid, () => finish(onEnd));
+                register(product, purchase.tid, () => finish(onEnd), fail);
             }, fail);
         }
 
@@ -80,13 +80,35 @@ namespace Valdezo.Purchase
                 registerRecovered(index + 1, onEnd);
                 return;
             }
-            register(product, recovered[index].tid, () => registerRecovered(index + 1, onEnd));
+            Action next = () => registerRecovered(index + 1, onEnd);
+            register(product, recovered[index].tid, next, error => next());
         }
 
         /// <summary>
-        /// Registers the paid product's stones, reads the balance again and goes on with done.
+        /// Asks the platform for the transaction's state; only a charged one has its stones
+        /// registered and the balance read again before done; anything else goes to refused, with no
+        /// stones.
         /// </summary>
-        private void register(ProductInfo product, string transactionId, Action done)
+        private void register(ProductInfo product, string transactionId, Action done, Action<ErrorDto> refused)
+        {
+            NativePlatformManager platform = NativePlatformManager.Instance;
+            platform.tid = transactionId;
+            var state = new NativePlatform.PurchaseGetRequest(dto =>
+            {
+                if (dto.status == "charged")
+                {
+                    registerPaid(product, transactionId, done);
+                    return;
+                }
+                var unpaid = new ErrorDto();
+                unpaid.code = "purchase.unpaid";
+                unpaid.detail = dto.status;
+                refused(unpaid);
+            }, refused);
+            platform.Connect(platform.Request<NativePlatform.PurchaseGetRequest, NativePlatform.PurchaseGetResponse, NativePlatform.PurchaseGetResponse.Dto>(state));
+        }
+
+        private void registerPaid(ProductInfo product, string transactionId, Action done)
         {
             var request = new RequestShopBuystoneregist();
             request.StockId = product.StockId;

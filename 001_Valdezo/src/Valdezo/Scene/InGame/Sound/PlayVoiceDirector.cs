@@ -7,6 +7,7 @@ using Valdezo.Data;
 using Valdezo.ModelAssetBundleLoader.InGame;
 using Valdezo.Scene.InGame.Sound.PlayVoiceDirectorDataSetter;
 using Valdezo.Debug;
+using GameEndInfomation = Valdezo.ModelAssetBundleLoader.InGame.GameEndInfomation;
 
 namespace Valdezo.Scene.InGame.Sound
 {
@@ -145,7 +146,7 @@ namespace Valdezo.Scene.InGame.Sound
 			PlayerCostumeInfo leftPlayerCostumeInfo = FindData.GetPlayerCostumeInfo(Data.DataManager.InGamePrepareData.LeftPlayerCostumeId_);
 
 			//チュートリアル用のコスチュームの変更を行う
-			if(Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
+			if((int)Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
 			{
 				// While the tutorial is unfinished, the saved left costume is replaced by a fixed
 				// master costume at skill level 1.
@@ -189,7 +190,7 @@ namespace Valdezo.Scene.InGame.Sound
 			PlayerCostumeInfo rightPlayerCostumeInfo = FindData.GetPlayerCostumeInfo(Data.DataManager.InGamePrepareData.RightPlayerCostumeId_);
 
 			//チュートリアル用のコスチュームの変更を行う
-			if(Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
+			if((int)Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
 			{
 				// The right side gets its own fixed tutorial costume, also at skill level 1.
 				Int32 masterCostumeId = 200000102;
@@ -409,7 +410,7 @@ namespace Valdezo.Scene.InGame.Sound
 		///<summary>
 		///dataの参照を作りたいがためにstaticではない
 		///</summary>
-		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index )
+		public SoundObject CreateAvatarVoiceName(String voiceCodeStr, int categroy, int index = 0 )
 		{
 			//va_71_300_1_0
 
