@@ -29,7 +29,7 @@ namespace Valdezo.Scene.InGame
 			Singleton<cache>.Instance.GetContainer("Background").LoadTexture
 			(
 				meshRender_,
-				Common.Point.zero,
+				Valdezo.Common.Point.zero,
 				doSuccess: (x) =>
 				{
 					isLoaded = true;

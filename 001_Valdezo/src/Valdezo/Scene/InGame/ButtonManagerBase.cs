@@ -377,6 +377,11 @@ namespace Valdezo.Scene.InGame
             DecreaseRemainTermValue(termType, (float)count);
         }
 
+        public void DecreaseRemainTermValue(CardSkillTermType termType, int count)
+        {
+            DecreaseRemainTermValue(termType, (float)count);
+        }
+
         /// <summary>演奏スキルの発動条件を数え、使えるようになったらボタンを有効にする</summary>
         public void DecreaseRemainTermValue(BlowTermType termType, float count)
         {
@@ -404,6 +409,11 @@ namespace Valdezo.Scene.InGame
         }
 
         public void DecreaseRemainTermValue(BlowTermType termType, decimal count)
+        {
+            DecreaseRemainTermValue(termType, (float)count);
+        }
+
+        public void DecreaseRemainTermValue(BlowTermType termType, int count)
         {
             DecreaseRemainTermValue(termType, (float)count);
         }

@@ -4,7 +4,6 @@ namespace Valdezo.Scene.InGame
     using System.Collections.Generic;
     using DG.Tweening;
     using DG.Tweening.Core;
-    using DG.Tweening.Core.Enums;
     using Valdezo.Utility;
     
     using UnityEngine;

@@ -24,6 +24,7 @@ namespace Valdezo.Scene.InGame
         protected ParticleSystem particle_;
         protected MirrorBonusText bonusText_;
         private Vector3 playPos_;
+        private bool isParticlePaused_;
 
         public override Transform CachedTransform_
         {
@@ -91,10 +92,11 @@ namespace Valdezo.Scene.InGame
             {
                 particle_.Pause();
             }
-            else if (particle_.isPaused)
+            else if (isParticlePaused_)
             {
                 particle_.Play();
             }
+            isParticlePaused_ = isPause;
         }
 
         /// <summary>表示中に押されたらミラーボーナス開始</summary>

@@ -109,7 +109,7 @@ namespace Valdezo.Scene.InGame
         {
             Vector3 start = inGameManager_.NoteStartPos_;
             Vector3 end = TargetButton_.CachedTransform_.localPosition;
-            Vector3 pos = Vector3.LerpUnclamped(start, end, moveSecond / ArrivalSecond_);
+            Vector3 pos = start + (end - start) * (moveSecond / ArrivalSecond_);
             pos.z = InGameUtility.FlontNoteBasePosZ;
             return pos;
         }

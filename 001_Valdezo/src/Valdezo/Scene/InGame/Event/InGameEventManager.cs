@@ -5,10 +5,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Valdezo.Data;
 using Valdezo.Utility;
-using SoundManager = Valdezo.Audio.SoundManager;
-using SoundJingleKey = Valdezo.Audio.SoundKey.Jingle;
 using GameManager = Valdezo.Scene.GameManager;
-using DisplayArg = Valdezo.Scene.GameManager.DisplayArg;
 
 namespace Valdezo.Scene.InGame.Event
 {
@@ -34,6 +31,7 @@ namespace Valdezo.Scene.InGame.Event
 		/// </summary>
 		public List<MasterEventScore> MasterEventScore_ {get; private set;}
 		public List<MasterEventCombo> MasterEventCombo_ {get; private set;}
+		public MasterEventStage MasterEventStage_ {get; private set;}
 
 		/// <summary>
 		/// Initializes the data.
@@ -53,6 +51,7 @@ namespace Valdezo.Scene.InGame.Event
 
 			// マスターデータの取得
 			MasterEvent_ = FindData.GetMasterEvent (eventId);
+			MasterEventStage_ = FindData.GetMasterEventStage (DataManager.InGamePrepareData.MusicId_, eventId, DataManager.InGamePrepareData.Difficulty_);
 			var scoreList = new List<MasterEventScore> ();
 			FindData.AddMasterEventScore (eventId, ref scoreList);
 			MasterEventScore_ = scoreList;
