@@ -70,7 +70,7 @@ public class CSwingWork
 				{
 					if (parentDic.ContainsKey (parent))
 					{
-						Debug.LogError ("複数の子を持っているため親子関係が破綻しています: bone-" + work.transform.name);
+						UnityEngine.Debug.LogError ("複数の子を持っているため親子関係が破綻しています: bone-" + work.transform.name);
 					}
 				} 
 				else
