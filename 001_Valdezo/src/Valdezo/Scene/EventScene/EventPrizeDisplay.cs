@@ -156,12 +156,12 @@ namespace Valdezo.Scene.EventScene
             // With no master event the screen fades back to MyPageTop. Execution still continues
             // into the tab setup below, so RewardView receives a null master event.
             if (this.masterEvent_ == null) {
-				GameManager.Instance_.FadeTransitionDisplay (global::GameManager.Displays.MyPageTop, Color.black);
+				GameManager.Instance_.FadeTransitionDisplay (GameManager.Displays.MyPageTop, Color.black);
 			}
 
 
             // Only one of the two views is active at a time: setting one up deactivates the other.
-            if (changedTab == EventRewardTabSelector.EventRewardTab.SlideView) {
+            if (changedTab == EventRewardTabSelector.EventRewardTab.GirlAndCostume) {
 				this.slidePanel_.SetUp (DataManager.PlayerData.EventInfo.ValdezoEventRewardSort);
 				this.rewardView_.Deactivate ();
 			} else if (changedTab == EventRewardTabSelector.EventRewardTab.RewardView) {
