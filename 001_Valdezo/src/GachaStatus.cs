@@ -33,6 +33,12 @@ public class GachaStatus : BaseModel<GachaStatus>
     [SerializeField]
     private string description11;
     [SerializeField]
+    private string descriptionFirst;
+    [SerializeField]
+    private string descriptionUrl;
+    [SerializeField]
+    private int freeChance;
+    [SerializeField]
     private string backGroundFileName;
     [SerializeField]
     private int startDate;
@@ -153,6 +159,21 @@ public class GachaStatus : BaseModel<GachaStatus>
     {
         set { description11 = value; }
         get { return description11; }
+    }
+    public string DescriptionFirst
+    {
+        set { descriptionFirst = value; }
+        get { return descriptionFirst; }
+    }
+    public string DescriptionUrl
+    {
+        set { descriptionUrl = value; }
+        get { return descriptionUrl; }
+    }
+    public int FreeChance
+    {
+        set { freeChance = value; }
+        get { return freeChance; }
     }
     public string BackGroundFileName
     {

@@ -11,6 +11,14 @@ namespace Valdezo.Utility
 	public static class BrowseUtility
 	{
 		/// <summary>
+		/// Ids of one-time notices kept in the Browse.FirstPopup history.
+		/// </summary>
+		public static class Firsts
+		{
+			public const int SupportGirlSetting = 1;
+		}
+
+		/// <summary>
 		/// 履歴情報の取得
 		/// </summary>
 		public static List<int> GetHistoryById(Browse type)
@@ -150,7 +158,7 @@ namespace Valdezo.Utility
 		/// <summary>
 		/// 履歴の有無を判定し、履歴がない場合はtrueで返す
 		/// </summary>
-		public static bool IsNew(int checkNumber, Browse type)
+		public static bool IsNew(this int checkNumber, Browse type)
 		{
 			List<int> list = GetHistoryById(type);
 			// An id counts as new while it appears zero times in the history for this type.
@@ -165,7 +173,7 @@ namespace Valdezo.Utility
 		/// <summary>
 		/// 履歴の追加
 		/// </summary>
-		public static void AddHistory(int checkNumber, Browse type)
+		public static void AddHistory(this int checkNumber, Browse type)
 		{
 			// The returned list is the one held in the preferences, so Add changes the stored
 			// history before the deduplicated copy replaces it.

@@ -159,7 +159,7 @@ namespace Valdezo.Scene.Gacha
                     }
                     CharacterMasterIDList.Add(gardResult.MasterId);
                 }
-                gameObjectDownload.Initialize(CharacterMasterIDList, isTexture: true, isAnimationData: true);
+                gameObjectDownload.Initialize(CharacterMasterIDList, dlCard: true, dlVoice: true);
                 // The caller's callback runs only after the download finishes, not when the draw
                 // response arrives.
                 gameObjectDownload.Execute(callback, DownloadShow.Full);
