@@ -12,6 +12,10 @@ public class FriendMessageInfo : BaseModel<FriendMessageInfo>
     #region Variable
     [SerializeField]
     private int isMyself;
+    [SerializeField]
+    private string messageText;
+    [SerializeField]
+    private int sendDate;
     #endregion Variable
 
     public FriendMessageInfo(Dictionary<object, object> param = null)
@@ -28,6 +32,21 @@ public class FriendMessageInfo : BaseModel<FriendMessageInfo>
     {
         set { isMyself = value; }
         get { return isMyself; }
+    }
+
+    public string MessageText
+    {
+        set { messageText = value; }
+        get { return messageText; }
+    }
+
+    /// <summary>
+    /// When the message was sent, in unix time.
+    /// </summary>
+    public int SendDate
+    {
+        set { sendDate = value; }
+        get { return sendDate; }
     }
 
     /// <summary>

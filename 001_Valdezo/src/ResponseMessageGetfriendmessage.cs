@@ -129,4 +129,13 @@ public class ResponseMessageGetfriendmessage : BaseModel<ResponseMessageGetfrien
         get { return this.result; }
         set { this.result = value; }
     }
+
+    /// <summary>
+    /// Whether the player has sent this friend a message (IsSentMessage).
+    /// </summary>
+    public enum SentMessageCondition
+    {
+        IsNotSending = 0,
+        IsSending = 1,
+    }
 }

@@ -1,0 +1,16 @@
+using Valdezo.Scene.CommonUI;
+
+namespace Valdezo.Dialog.Friend
+{
+    /// <summary>
+    /// Tells that no player has the searched ID.
+    /// </summary>
+    public class FriendIdSearchFailPopup : BaseDialog
+    {
+        public void OnOKButton()
+        {
+            MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
+            CloseDialog();
+        }
+    }
+}
