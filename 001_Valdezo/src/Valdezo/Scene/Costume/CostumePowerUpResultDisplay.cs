@@ -18,7 +18,7 @@ namespace Valdezo.Scene.Costume
 		private const int AlreadyMaxResultSpaceSize = 25;
 		private const float AnimationOffset = 30f;
 
-		[SerializeField]private CostumeNameForResult costumeName_ = null;
+		[SerializeField]private Home.Girls.GirlsCharacterName costumeName_ = null;
 		[SerializeField]private Valdezo.Common.UITextureCacher cardTexture_ = null;
 		[SerializeField]private RollingLabelAnimation levelUpAnimation_ = null;
 		[SerializeField]private UILabel maxLevelLabel_ = null;
