@@ -1228,6 +1228,11 @@ namespace Valdezo.EventScript
         /// リップシンクを制御する
         /// </summary>
         /// <param name="flag">true:リップシンクを有効、false:リップシンクを無効</param>
+		public void SetLipSync(bool flag, bool isVoice = false)
+		{
+			// A voice's lip sync takes priority 1 over a message's 0.
+			SetLipSync(flag, isVoice ? 1 : 0);
+		}
 		public void SetLipSync(bool flag,int pri)
 		{
             if(!LipSyncEnable)
