@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Collections;
 using Valdezo.Common;
-using Valdezo.Common.StaticScripts;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
