@@ -5,6 +5,7 @@ using LantaNor.EventScript;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Data;
+using Valdezo.Scene.Avatar;
 
 namespace Valdezo.EventScript.Command
 {
@@ -14,6 +15,11 @@ namespace Valdezo.EventScript.Command
 	/// </summary>
 	public class BeginTitle : ScriptCommand
 	{
+		/// <summary> The avatar level at which a first episode opens. </summary>
+		public enum EpisodeReleaseLevel {
+			ONE = 1,
+		}
+
 		public BeginTitle()
 		{
 		

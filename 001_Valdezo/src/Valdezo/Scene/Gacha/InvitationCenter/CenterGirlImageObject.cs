@@ -1,47 +1,39 @@
-using System;
 using UnityEngine;
 using Valdezo.Common;
 
 namespace Valdezo.Scene.Gacha.InvitationCenter
 {
-	/// <summary>
-	/// The image of one center girl in the invitation list; tapping it runs Callback.
-	/// </summary>
-	public class CenterGirlImageObject : MonoBehaviour
-	{
-		/// <summary>
-		/// Run when the image is tapped.
-		/// </summary>
-		public Action Callback;
+    /// <summary>
+    /// A girl's picture in the center girl list; a tap chooses her and runs Callback.
+    /// </summary>
+    public class CenterGirlImageObject : MonoBehaviour
+    {
+        [SerializeField]
+        private UITextureCacher girlTexture_;
 
-		[SerializeField]
-		private UITextureCacher girlTexture_;
+        [SerializeField]
+        private UIButton button_;
 
-		[SerializeField]
-		private UIButton button_;
+        private int characterId_;
 
-		private void Awake()
-		{
-			if (button_ != null)
-			{
-				button_.onClick.Add(new EventDelegate(OnClickGirl));
-			}
-		}
+        /// <summary>Runs after a tap has made this girl the chosen one.</summary>
+        public System.Action Callback { get; set; }
 
-		/// <summary>
-		/// Shows the character's image (its id padded to three digits is the image key).
-		/// </summary>
-		public void DisplayGirlObject(int characterId)
-		{
-			girlTexture_.LoadTexture(string.Format("{0:000}", characterId));
-		}
+        public void DisplayGirlObject(int characterId)
+        {
+            characterId_ = characterId;
+            girlTexture_.ContainerKey_ = ScrollViewCenterGirl.KEY_OF_CACHE;
+            girlTexture_.LoadTexture(characterId.ToString());
+            EventDelegate.Set(button_.onClick, OnClick);
+        }
 
-		private void OnClickGirl()
-		{
-			if (Callback != null)
-			{
-				Callback();
-			}
-		}
-	}
+        private void OnClick()
+        {
+            Singleton<GachaParameter>.Instance.SelectCharacterID = characterId_;
+            if (Callback != null)
+            {
+                Callback();
+            }
+        }
+    }
 }
