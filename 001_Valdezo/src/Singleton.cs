@@ -38,13 +38,6 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 	{
 	}
 
-	/// <summary>
-	/// Runs when the instance is destroyed.
-	/// </summary>
-	public virtual void OnFinalize()
-	{
-	}
-
 	protected virtual void Awake()
 	{
 		if (instance_ == null)
