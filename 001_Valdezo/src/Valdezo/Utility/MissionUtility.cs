@@ -196,7 +196,7 @@ namespace Valdezo.Utility
 		/// <param name="originalList">Original list.</param>
 		/// <param name="tabMode">Tab mode.</param>
 		public static List<PlayerMissionInfo> GetSortMissionList(
-			List<PlayerMissionInfo> originalList,
+			this List<PlayerMissionInfo> originalList,
 			MissionTabMode tabMode)
 		{
 			List<PlayerMissionInfo> sortedList = new List<PlayerMissionInfo>();
@@ -500,7 +500,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		/// <returns>The cell size.</returns>
 		/// <param name="data">Data.</param>
-		public static Vector2 GetCellSize(PlayerMissionInfo data)
+		public static Vector2 GetCellSize(this PlayerMissionInfo data)
 		{
 			return GetCellSize(
 				ConvertCellTypeFromGiftType(
@@ -544,7 +544,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		/// <returns>The reward name string from master.</returns>
 		public static string GetRewardItemNameFromMaster(
-			PlayerMissionInfo missionInfo)
+			this PlayerMissionInfo missionInfo)
 		{
 			// "---" is returned when missionInfo is null and left in place when a costume, music
 			// or card lookup fails.
@@ -678,8 +678,8 @@ namespace Valdezo.Utility
 		/// </summary>
 		/// <returns>The reward item number from master.</returns>
 		public static string GetRewardItemNumFromMaster(
-			PlayerMissionInfo missionInfo,
-			bool addNumCaption)
+			this PlayerMissionInfo missionInfo,
+			bool addNumCaption = true)
 		{
 			string rewardCountString = "---";
 

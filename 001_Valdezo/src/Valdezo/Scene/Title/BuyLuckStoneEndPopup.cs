@@ -6,6 +6,8 @@ namespace Valdezo.Scene.Title
 {
     public class BuyLuckStoneEndPopup : Valdezo.Dialog.BaseDialog
     {
+        public static readonly string PREFAB_PATH = "Prefab/Dialog/Dialogs/BuyLuckStoneEndPopup";
+
         public BuyLuckStoneEndPopup()
         {
         }

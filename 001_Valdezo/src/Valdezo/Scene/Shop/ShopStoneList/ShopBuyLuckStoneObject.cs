@@ -244,6 +244,15 @@ namespace Valdezo.Scene.Shop.ShopStoneList
 
 
         /// <summary>
+        /// Shows the stone count and the yen price of the product.
+        /// </summary>
+        public void ItemRegist(int luckStoneNum, int priceJpy)
+        {
+            LuckStoneNumLabel.text = luckStoneNum.ToString();
+            PriceLabel.text = "￥" + priceJpy.ToString();
+        }
+
+        /// <summary>
         /// status_ must be set before this is called; it fills the labels and takes the product id
         /// and info from it.
         /// </summary>
