@@ -148,7 +148,7 @@ namespace Valdezo.Scene.Home.Girls.Advance
 			// UpdateBaseList is passed as the callback, so the list is rebuilt with the same
 			// filter after the panel changes.
 			dragPanel_.PanelActivate(130, baseCardList, NormalTapAction, LongTapAction, SortDisplay.GirlsAdvanceBaseSelect,
-				shouldDisplayScrollBar: ScrollViewConst.ScrollBarShowGirlIconMinNormal, showItemStatus: true, callback: UpdateBaseList);
+				scrollbarShowItemMin: ScrollViewConst.ScrollBarShowGirlIconMinNormal, isAdvanceBaseSelect: true, resetPanelAction: UpdateBaseList);
 			var messageArr = new string[] { Localization.Get("GirlsAdvanceBaseSelect_Message") };
 			Marquee_.setMarqueeText(messageArr, new Vector4(0, 969f, 1920f, 112f), new Vector3(0.75f, 0.2f, 0.8f), 0f, 1920f, Marquee.textType.Text, Marquee.textAline.Center, Marquee.actionType.Non, 1, 0, 34);
 			Marquee_.setActivate(true);

@@ -143,7 +143,7 @@ namespace Valdezo.Scene.Home.Girls.GirlList
                 showNextLevelImmediately = true;
             }
             board.PowerUpProgressBar_.Initialize(CardInfo.Exp, data.cardData.MasterCardLevel.Exp_max, beforeExp,
-                                                showNextLevelImmediately: showNextLevelImmediately);
+                                                isMaxLevel: showNextLevelImmediately);
 
             MasterNormalSkill maseterSkill = GirlsUtility.GetMasterNormalSkill(data.cardData);
 

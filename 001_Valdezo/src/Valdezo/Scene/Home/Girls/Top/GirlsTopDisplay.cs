@@ -33,7 +33,7 @@ public class GirlsTopDisplay : DisplayBase
   // Editor から設定するフィールド
   // ---------------------------------------------------------------
   [SerializeField]
-  private GirlsGirlImage girlImage = null;
+  private GirlsBlinkTexture girlImage = null;
 
   [SerializeField]
   private UIWidget lessonWidget_;
@@ -228,7 +228,8 @@ public class GirlsTopDisplay : DisplayBase
     }
     if (pickupCharaCardInfo != null) {
       // The card id is the texture key.
-      this.girlImage.LoadAndStartBlink(pickupCharaCardInfo.MasterCard.Card_id.ToString());
+      this.girlImage.SetTexture(pickupCharaCardInfo.MasterCard.Card_id.ToString());
+      this.girlImage.StartBlink();
     }
     return pickupCharaCardInfo;
   }
