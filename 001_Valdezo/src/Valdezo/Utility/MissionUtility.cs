@@ -679,7 +679,7 @@ namespace Valdezo.Utility
 		/// <returns>The reward item number from master.</returns>
 		public static string GetRewardItemNumFromMaster(
 			this PlayerMissionInfo missionInfo,
-			bool addNumCaption = true)
+			bool addNumCaption)
 		{
 			string rewardCountString = "---";
 

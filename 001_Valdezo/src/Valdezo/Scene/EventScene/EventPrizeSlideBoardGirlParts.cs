@@ -287,7 +287,7 @@ namespace Valdezo.Scene.EventScene
 				return;
 			}
 
-			var leadSkill = cardInfo.MasterCardSkill.Leader_skill_id.GetMasterLeaderSkill ();
+			var leadSkill = FindData.GetMasterLeaderSkill (cardInfo.MasterCardSkill.Leader_skill_id);
 			// When the leader skill id has no master entry, the labels keep whatever the last
 			// stage wrote.
 			if (leadSkill != null) {
@@ -307,11 +307,11 @@ namespace Valdezo.Scene.EventScene
 			string buttonStr = string.Empty;
 			// Only the first and third levels have texts; any other level leaves the button label
 			// empty.
-			switch ((GirlEvolveLevel)cardInfo.MasterCard.Evolve_level) {
-			case GirlEvolveLevel.First:
+			switch ((EvolveLevel)cardInfo.MasterCard.Evolve_level) {
+			case EvolveLevel.First:
 				buttonStr = Localization.Get ("Event_Prize_Card_ChangeEvolve_First");
 				break;
-			case GirlEvolveLevel.Third:
+			case EvolveLevel.Third:
 				buttonStr = Localization.Get ("Event_Prize_Card_ChangeEvolve_Third");
 				break;
 			}

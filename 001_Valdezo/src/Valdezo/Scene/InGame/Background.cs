@@ -29,17 +29,17 @@ namespace Valdezo.Scene.InGame
 			Singleton<cache>.Instance.GetContainer("Background").LoadTexture
 			(
 				meshRender_,
-				Common.Point.zero,
-				doSuccess: (x) =>
+				Valdezo.Common.Point.zero,
+				loadEndCallback: (x) =>
 				{
 					isLoaded = true;
 				},
-				doFailure: () =>
+				loadFailedCallback: () =>
 				{
 					Debug.Log.Error("error");
 				},
-				path: Format.Background,
-				fileNames: new string[] { resourceId }
+				format: Format.Background,
+				idString: new string[] { resourceId }
 			);
 			// The failure callback does not set isLoaded, so a failed load keeps this loop waiting
 			// forever.
