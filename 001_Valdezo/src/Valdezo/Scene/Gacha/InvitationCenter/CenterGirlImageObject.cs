@@ -1,39 +1,47 @@
+using System;
 using UnityEngine;
 using Valdezo.Common;
 
 namespace Valdezo.Scene.Gacha.InvitationCenter
 {
-    /// <summary>
-    /// A girl's picture in the center girl list; a tap chooses her and runs Callback.
-    /// </summary>
-    public class CenterGirlImageObject : MonoBehaviour
-    {
-        [SerializeField]
-        private UITextureCacher girlTexture_;
+	/// <summary>
+	/// The image of one center girl in the invitation list; tapping it runs Callback.
+	/// </summary>
+	public class CenterGirlImageObject : MonoBehaviour
+	{
+		/// <summary>
+		/// Run when the image is tapped.
+		/// </summary>
+		public Action Callback;
 
-        [SerializeField]
-        private UIButton button_;
+		[SerializeField]
+		private UITextureCacher girlTexture_;
 
-        private int characterId_;
+		[SerializeField]
+		private UIButton button_;
 
-        /// <summary>Runs after a tap has made this girl the chosen one.</summary>
-        public System.Action Callback { get; set; }
+		private void Awake()
+		{
+			if (button_ != null)
+			{
+				button_.onClick.Add(new EventDelegate(OnClickGirl));
+			}
+		}
 
-        public void DisplayGirlObject(int characterId)
-        {
-            characterId_ = characterId;
-            girlTexture_.ContainerKey_ = ScrollViewCenterGirl.KEY_OF_CACHE;
-            girlTexture_.LoadTexture(characterId.ToString());
-            EventDelegate.Set(button_.onClick, OnClick);
-        }
+		/// <summary>
+		/// Shows the character's image (its id padded to three digits is the image key).
+		/// </summary>
+		public void DisplayGirlObject(int characterId)
+		{
+			girlTexture_.LoadTexture(string.Format("{0:000}", characterId));
+		}
 
-        private void OnClick()
-        {
-            Singleton<GachaParameter>.Instance.SelectCharacterID = characterId_;
-            if (Callback != null)
-            {
-                Callback();
-            }
-        }
-    }
+		private void OnClickGirl()
+		{
+			if (Callback != null)
+			{
+				Callback();
+			}
+		}
+	}
 }
