@@ -159,11 +159,7 @@ namespace Valdezo.Scene.Gacha
                     }
                     CharacterMasterIDList.Add(gardResult.MasterId);
                 }
-<<<<<<< HEAD
-                gameObjectDownload.Initialize(CharacterMasterIDList, dlCard: true, dlVoice: true);
-=======
                 gameObjectDownload.Initialize(CharacterMasterIDList, true, true);
->>>>>>> main
                 // The caller's callback runs only after the download finishes, not when the draw
                 // response arrives.
                 gameObjectDownload.Execute(callback, DownloadShow.Full);

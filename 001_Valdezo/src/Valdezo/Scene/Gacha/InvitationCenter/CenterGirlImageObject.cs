@@ -20,6 +20,8 @@ namespace Valdezo.Scene.Gacha.InvitationCenter
 		[SerializeField]
 		private UIButton button_;
 
+		private int characterId_;
+
 		private void Awake()
 		{
 			if (button_ != null)
@@ -33,11 +35,14 @@ namespace Valdezo.Scene.Gacha.InvitationCenter
 		/// </summary>
 		public void DisplayGirlObject(int characterId)
 		{
+			characterId_ = characterId;
 			girlTexture_.LoadTexture(string.Format("{0:000}", characterId));
 		}
 
 		private void OnClickGirl()
 		{
+			// The invitation popup reads the chosen girl from here.
+			Singleton<GachaParameter>.Instance.SelectCharacterID = characterId_;
 			if (Callback != null)
 			{
 				Callback();

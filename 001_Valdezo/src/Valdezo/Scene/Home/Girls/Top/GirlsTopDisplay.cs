@@ -33,7 +33,7 @@ public class GirlsTopDisplay : DisplayBase
   // Editor から設定するフィールド
   // ---------------------------------------------------------------
   [SerializeField]
-  private GirlsBlinkTexture girlImage = null;
+  private GirlsGirlImage girlImage = null;
 
   [SerializeField]
   private UIWidget lessonWidget_;
@@ -228,8 +228,7 @@ public class GirlsTopDisplay : DisplayBase
     }
     if (pickupCharaCardInfo != null) {
       // The card id is the texture key.
-      this.girlImage.SetTexture(pickupCharaCardInfo.MasterCard.Card_id.ToString());
-      this.girlImage.StartBlink();
+      this.girlImage.LoadAndStartBlink(pickupCharaCardInfo.MasterCard.Card_id.ToString());
     }
     return pickupCharaCardInfo;
   }
