@@ -420,6 +420,11 @@ public class ApiManager : Singleton<ApiManager>
 
     //---------------------------------------------------------------------------------------------------
     #region フレンド
+    public void FriendTop(Action callback)
+    {
+        send("friend/top", token(), d => DataManager.ResponseFriendTop = new ResponseFriendTop(d), callback);
+    }
+
     public void FriendList(Action callback)
     {
         send("friend/list", token(), d => DataManager.ResponseFriendList = new ResponseFriendList(d), callback);
