@@ -17,5 +17,8 @@ public static class Define
 		/// the models wear the default costume).
 		/// </summary>
 		public const TutorialData.tutorialStatusType CharaEditComp = TutorialData.tutorialStatusType.TutorialFinished;
+
+		/// <summary> Step 11200: the tutorial has finished. </summary>
+		public const TutorialData.tutorialStatusType UI_11200 = TutorialData.tutorialStatusType.TutorialFinished;
 	}
 }

@@ -52,7 +52,7 @@ public class NewCostumeAnimationSequenser : MonoBehaviour
 		intoroduce_animator.SetInteger("isNext",1);
 		// Walks four parents up; that ancestor must contain AnimationSelectorDisplay with
 		// IntroduceAnimationDisplayTop, or this throws.
-		if(gameObject.transform.parent.parent.parent.parent.FindChild("AnimationSelectorDisplay").GetComponent<IntroduceAnimationDisplayTop>().noticeType_ != AnimationNoticeType.Limit)
+		if(gameObject.transform.parent.parent.parent.parent.FindChild("AnimationSelectorDisplay").GetComponent<IntroduceAnimationDisplayTop>().noticeType_ != (int)AnimationNoticeType.Limit)
 		{
 			isLimited_ = false;
 		}	

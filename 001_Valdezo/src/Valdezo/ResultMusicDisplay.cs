@@ -175,7 +175,7 @@ namespace Valdezo
 					difficultyIconObj.GetComponent<UISprite>().enabled = true;
 
 					// The song panel stays invisible until the tutorial has reached UI_11200.
-					if(DataManager.UserPreference.TutorialState < TutorialState.UI_11200) {
+					if(DataManager.UserPreference.TutorialState < Define.TutorialState.UI_11200) {
 						musicLayout.alpha = 0.0f;
 					} 
 					else {

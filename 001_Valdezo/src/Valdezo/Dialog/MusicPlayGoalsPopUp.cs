@@ -362,7 +362,7 @@ namespace Valdezo.Dialog
                 if (id.Music_id == targetMusicSet.music_id)
                 {
                     if (id.Difficulty == (int)MusicSet.Difficulty.DifficultyType.ALL
-                        && id.Type == Reward.EnumRewards.LuckStone)
+                        && id.Type == (int)Utility.GiftItemType.LuckStone)
                     {
                         if (id.Rank == 1)
                         {

@@ -85,6 +85,12 @@ namespace Valdezo.Utility
 			return dateTime.ToString("yyyyMMdd'T'HHmmss");
 		}
 
+		/// <summary> Date and time in a plain readable form, as debug logs print it. </summary>
+		public static string ToStringEasy(this DateTime dateTime)
+		{
+			return dateTime.ToString("yyyy/MM/dd HH:mm:ss");
+		}
+
 		/// <summary> An event's period as shown to the player: "start ～ end". </summary>
 		public static string CreateEventDurationStr(DateTime startDate, DateTime endDate)
 		{

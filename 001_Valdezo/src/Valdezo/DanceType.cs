@@ -1,0 +1,11 @@
+namespace Valdezo
+{
+    /// <summary>
+    /// How the characters move to a song (the dance type column of InGameMusicInfomation.csv).
+    /// </summary>
+    public enum DanceType
+    {
+        Dance,
+        Step,
+    }
+}
