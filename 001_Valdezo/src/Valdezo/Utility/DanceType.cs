@@ -1,4 +1,4 @@
-namespace Valdezo
+namespace Valdezo.Utility
 {
     /// <summary>
     /// How the characters move to a song (the dance type column of InGameMusicInfomation.csv).
