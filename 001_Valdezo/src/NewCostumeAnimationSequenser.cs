@@ -1,11 +1,13 @@
 using UnityEngine;
 using System.Collections;
 using Valdezo;
+using Valdezo.IO;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.AvatarCustom;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.IntroduceAnimation;
+using Valdezo.Synchronize;
 using Valdezo.Utility;
 
 /// <summary>
@@ -52,7 +54,7 @@ public class NewCostumeAnimationSequenser : MonoBehaviour
 		intoroduce_animator.SetInteger("isNext",1);
 		// Walks four parents up; that ancestor must contain AnimationSelectorDisplay with
 		// IntroduceAnimationDisplayTop, or this throws.
-		if(gameObject.transform.parent.parent.parent.parent.FindChild("AnimationSelectorDisplay").GetComponent<IntroduceAnimationDisplayTop>().noticeType_ != (int)AnimationNoticeType.Limit)
+		if(gameObject.transform.parent.parent.parent.parent.FindChild("AnimationSelectorDisplay").GetComponent<IntroduceAnimationDisplayTop>().noticeType_ != AnimationNoticeType.Limit)
 		{
 			isLimited_ = false;
 		}	
