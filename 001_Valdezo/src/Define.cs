@@ -9,6 +9,15 @@ public static class Define
 		public const int SR = (int)Valdezo.Utility.Rarity.SR;
 	}
 
+	/// <summary> The material a stage's clear lots (MasterStageClearLots.Type) give. </summary>
+	public static class STAGE_CATEGORY_TYPE
+	{
+		/// <summary> Men's hearts (avatar level-up materials). </summary>
+		public const int MENSHEART = 1;
+		/// <summary> Miracle senses (costume limit materials). </summary>
+		public const int MIRACLE = 2;
+	}
+
 	/// <summary> Tutorial steps. </summary>
 	public static class TutorialState
 	{

@@ -1,5 +1,4 @@
 using System.Collections;
-using UnityEngine.Assertions;
 using Valdezo.Scene.Avatar.ScrollView;
 using UnityEngine;
 using System.Collections.Generic;

@@ -328,7 +328,7 @@ namespace Valdezo.Scene.Avatar.ScrollView
 	            this.LimitLevelUpStar.spriteName = starIconFormat;
 
 	            // お気に入り衣装の場合
-				if(playerCostumeInfo.MasterCostume.Type == (int)Utility.Type.Favorite_Costume)
+				if(playerCostumeInfo.MasterCostume.Type == (int)Utility.CostumeType.School)
 				{
 	                // スプライトをアクティブにする
 	                this.LimitLevelUpStar.gameObject.SetActive(true);

@@ -10,6 +10,7 @@ using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.Avatar.ScrollView;
 using Valdezo.Dialog.Avatar;
+using static Define;
 using Valdezo.Common;
 using Valdezo.Scene.Avatar.Parts;
 

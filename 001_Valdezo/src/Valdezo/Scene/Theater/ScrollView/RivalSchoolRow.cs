@@ -204,7 +204,7 @@ namespace Valdezo.Scene.Theater.ScrollView
         private void OnValidate()
         {
             // Checks references only in the editor while not playing, and only for active rows.
-            if( !UnityEngine.Application.isPlaying && this.GetActive() )
+            if( !UnityEngine.Application.isPlaying && NGUITools.GetActive(this) )
             {
                 this.Valid();
             }

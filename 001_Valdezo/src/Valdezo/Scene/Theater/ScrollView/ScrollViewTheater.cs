@@ -189,7 +189,7 @@ namespace Valdezo.Scene.Theater.ScrollView {
 				// badge.
 				if (readableState && data.masterStoryRewardList.Count >= 0) {
 					foreach (var reward in data.masterStoryRewardList) {
-						if (reward.Type == (int)Reward.Theater) {
+						if (reward.Type == (int)GiftItemType.LuckStone) {
 							stoneActivate = true;
 							cell.badgeContainer.SetStoneLabel(reward.Count);
 						}
@@ -215,7 +215,7 @@ namespace Valdezo.Scene.Theater.ScrollView {
 				bool stoneActivate = false;
 				if (data.masterStoryRewardList.Count >= 0) {
 					foreach (var reward in data.masterStoryRewardList) {
-						if (reward.Type == (int)Reward.Theater) {
+						if (reward.Type == (int)GiftItemType.LuckStone) {
 							stoneActivate = true;
 							cell.badgeContainer.SetStoneLabel(reward.Count);
 						}
@@ -356,7 +356,7 @@ namespace Valdezo.Scene.Theater.ScrollView {
 						MasterStoryReward stoneReward = null;
 						foreach(MasterStoryReward reward in data.masterStoryRewardList)
 						{
-							if(reward.Type == (int)Reward.Theater)
+							if(reward.Type == (int)GiftItemType.LuckStone)
 							{
 								stoneReward = reward;
 							}
