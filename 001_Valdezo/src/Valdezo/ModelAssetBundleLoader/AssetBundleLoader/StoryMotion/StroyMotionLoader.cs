@@ -73,6 +73,12 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
             isReady_ = true;
         }
 
+        /// <summary> Loads the clip of one motion. </summary>
+        public IEnumerator LoadStoryMotion(int motionIndex)
+        {
+            yield return StartCoroutine(LoadStoryMotion(new List<int> { motionIndex }));
+        }
+
         private void UnloadMotions()
         {
             foreach (var loader in motionAssetBundleLoaderList_)

@@ -52,6 +52,12 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameSRMotion
             commonDanceControllerLoader_.Initialize(errorAction);
         }
 
+        /// <summary> Initializes again with the error action already set. </summary>
+        public void Initialize()
+        {
+            Initialize(errorAction_);
+        }
+
         public override void OnDestoryMonobehaviour()
         {
             base.OnDestoryMonobehaviour();

@@ -17,6 +17,15 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
 
         /// @brief お気に入り中の表示
         [SerializeField] private GameObject favoriteOnObject;
+
+        /// @brief プレートのパネル(親パネルの一つ上に描く)
+        [SerializeField] private UIPanel platePanel;
+
+        /// @brief 会話結果の演出(光る、レベルアップ、ランクアップ、衣装ボーナスアップ)
+        [SerializeField] private GameObject shineEffect;
+        [SerializeField] private GameObject levelUpEffect;
+        [SerializeField] private GameObject rankUpEffect;
+        [SerializeField] private GameObject costumeBonusUpEffect;
         #endregion
 
         public Action onClickFavorite;
@@ -34,6 +43,32 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
             favoriteOnObject.SetActive(targetAvatarData.targetPlayerAvatarInfo.IsFavorite);
         }
 
+        /// @brief 親パネルの深度に合わせる
+        public void SetPanelDepth(int parentDepth)
+        {
+            platePanel.depth = parentDepth + 1;
+        }
+
+        public void ShineEffectStart(Action callback)
+        {
+            PlayEffect(shineEffect, callback);
+        }
+
+        public void LevelUpEffect(Action callback)
+        {
+            PlayEffect(levelUpEffect, callback);
+        }
+
+        public void RankUpEffect(Action callback)
+        {
+            PlayEffect(rankUpEffect, callback);
+        }
+
+        public void CostumeBonusUpEffect(Action callback)
+        {
+            PlayEffect(costumeBonusUpEffect, callback);
+        }
+
         public void NGUICallbackOnClickFavorite()
         {
             if (onClickFavorite != null)
@@ -47,6 +82,19 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
             if (onClickProfile != null)
             {
                 onClickProfile();
+            }
+        }
+        #endregion
+
+        #region PrivateMethod
+        /// @brief 演出を出し直して終了を通知する
+        private void PlayEffect(GameObject effect, Action callback)
+        {
+            effect.SetActive(false);
+            effect.SetActive(true);
+            if (callback != null)
+            {
+                callback();
             }
         }
         #endregion
