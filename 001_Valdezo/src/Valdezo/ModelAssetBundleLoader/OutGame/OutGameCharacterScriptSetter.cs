@@ -132,7 +132,7 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame
             {
                 // Moves the shadow onto the character-shadow screen layer; no layer is set when no
                 // shadow object comes back.
-                NGUITools.SetLayer(shadowObj, (int)Valdezo.Utility.ScreenLayerUtility.ScreenLayer.CharacterShadow);
+                NGUITools.SetLayer(shadowObj, LayerMask.NameToLayer("CharacterShadow"));
             }
         }
 

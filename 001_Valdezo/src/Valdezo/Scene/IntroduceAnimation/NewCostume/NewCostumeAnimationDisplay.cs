@@ -5,7 +5,6 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.EventScript;
-using Valdezo.Scene.AvatarCustom;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Utility;
 namespace Valdezo.Scene.IntroduceAnimation.NewCostume
