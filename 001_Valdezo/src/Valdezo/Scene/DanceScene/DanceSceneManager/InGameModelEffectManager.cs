@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.ModelAssetBundleLoader;
-using Valdezo.ModelAssetBundleLoader.InGameStageEffect;
+using Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect;
 using Valdezo.Utility;
 
 namespace Valdezo.Scene.DanceScene.DanceSceneManager
