@@ -150,7 +150,7 @@ namespace Valdezo.Scene.DanceScene
             }
             catch (Exception e)
             {
-                Debug.LogException(e);
+                Debug.Log.Exception(e);
             }
 
             return default(InGameFacialElement);

@@ -145,7 +145,7 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
             // are part of that download.
             SoundDictionary.SoundResourceDictionary.Instance_.AddSoundDictionary(GetMusicResourcePath(musicResourceID));
             yield return StartCoroutine(modelLoader_.LoadModelObject(loadModelTuple, stageManager_.charaTrans_.gameObject));
-            if (modelLoader_.GetError() != ErrorDictionary.ErrorNeeded.None || !modelLoader_.isSuccess_)
+            if (modelLoader_.GetError() != AssetBundleLoadError.None || !modelLoader_.isSuccess_)
             {
                 isSuccess_ = false;
                 yield break;
