@@ -1,10 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Debug = Valdezo.Debug.Log;
 
 
 namespace Valdezo.EventScript {
+    using Debug = Valdezo.Debug.Log;
     //シナリオの実行
     internal class ScriptEngine : MonoBehaviour {
 
@@ -50,7 +50,7 @@ namespace Valdezo.EventScript {
 
         //スクリプトセット
         public IEnumerator SetGroup(string str, ScriptParse.ParseType type = ScriptParse.ParseType.ParseAll) {
-            Debug.Log.DebugIM(str);
+            Debug.DebugIM(str);
             //解析器からScriptGroupを取得する
             ScriptGroup group = parse_.GetScriptGroup(str, type);
             // When the group is missing, this returns without setting isSuccess, so callers see
@@ -60,7 +60,7 @@ namespace Valdezo.EventScript {
                 yield return StartCoroutine(execute_.Setup(group));
             }
             else {
-                Debug.Log.Error("Script not found : " + str);
+                Debug.Error("Script not found : " + str);
                 yield break; // 後の処理に進まないよう return
             }
 
@@ -78,7 +78,7 @@ namespace Valdezo.EventScript {
         /// <param name="type"></param>
         /// <returns></returns>
         public bool IsExistGroup(string str, ScriptParse.ParseType type = ScriptParse.ParseType.ParseAll) {
-            Debug.Log.DebugIM(str);
+            Debug.DebugIM(str);
             //解析器からScriptGroupを取得する
             ScriptGroup group = parse_.GetScriptGroup(str, type);
             if (group == null) {
@@ -101,7 +101,7 @@ namespace Valdezo.EventScript {
                 yield return StartCoroutine(execute_.DownloadGachaCostume(isNotCheackUpdate, group, flag));
             }
             else {
-                Debug.Log.Error("Script not found : " + str);
+                Debug.Error("Script not found : " + str);
                 yield break; // 後の処理に進まないよう return
             }
         }

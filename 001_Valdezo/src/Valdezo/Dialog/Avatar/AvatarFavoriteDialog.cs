@@ -3,10 +3,10 @@ using System;
 using UnityEngine;
 
 using Valdezo.NGUIExtendTools;
-using Debug = Valdezo.Debug.Log;
 
 namespace Valdezo.Dialog.Avatar
 {
+    using Debug = Valdezo.Debug.Log;
     /// <summary>
     /// アバターのお気に入りを表示するためのダイアログ
     /// </summary>
@@ -33,7 +33,7 @@ namespace Valdezo.Dialog.Avatar
         {
             if (!viewContainer.Valid())
             {
-                Debug.Log.Error("viewContainer is not valid.");
+                Debug.Error("viewContainer is not valid.");
                 return false;
             }
             return true;
@@ -64,7 +64,7 @@ namespace Valdezo.Dialog.Avatar
             // Logs the error and leaves the label unchanged.
             if (playerAvatarInfo == null)
             {
-                Debug.Log.Error("playerAvatarInfo is null.");
+                Debug.Error("playerAvatarInfo is null.");
                 return;
             }
             // MasterAvatar must be set; it is read without a null check.
@@ -86,7 +86,7 @@ namespace Valdezo.Dialog.Avatar
                 // Valid reports false when the name label is not assigned, and logs an error.
                 if (nameLable == null)
                 {
-                    Debug.Log.Error("nameLable is not set.");
+                    Debug.Error("nameLable is not set.");
                     return false;
                 }
                 return true;

@@ -150,7 +150,7 @@ namespace Valdezo.Scene.DanceScene
             }
             catch (Exception e)
             {
-                Debug.Log.Exception(e);
+                UnityEngine.Debug.LogException(e);
             }
 
             return default(InGameFacialElement);
