@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Collections;
 using Valdezo.Common;
+using Valdezo.Common.StaticScripts;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
