@@ -3,7 +3,6 @@ using System.Collections;
 using Valdezo;
 using Valdezo.Data;
 using Valdezo.Scene;
-using Valdezo.Scene.AvatarCustom;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.IntroduceAnimation;
 using Valdezo.Utility;
