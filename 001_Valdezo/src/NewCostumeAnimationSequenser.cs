@@ -4,7 +4,6 @@ using Valdezo;
 using Valdezo.IO;
 using Valdezo.Data;
 using Valdezo.Scene;
-using Valdezo.Scene.AvatarCustom;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.IntroduceAnimation;
 using Valdezo.Synchronize;

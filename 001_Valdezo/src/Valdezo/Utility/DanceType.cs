@@ -1,7 +1,8 @@
 namespace Valdezo.Utility
 {
     /// <summary>
-    /// How the characters move to a song (the dance type column of InGameMusicInfomation.csv).
+    /// How the girls move to a song (column 2 of the in-game music information CSV, by name): a
+    /// full dance or a step.
     /// </summary>
     public enum DanceType
     {
