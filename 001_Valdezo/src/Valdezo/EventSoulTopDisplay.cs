@@ -165,9 +165,9 @@ namespace Valdezo
                         specialPrizeTextures_[0].ContainerKey_ = TextureContainerKey;
                         specialPrizeTextures_[1].ContainerKey_ = TextureContainerKey;
                         specialPrizeTextures_[2].ContainerKey_ = TextureContainerKey;
-                        specialPrizeTextures_[0].LoadTexture(((int)SkinPrizeSave.SavedPrizeCategory.Avatar).ToString(), avatarID.ToString(), null, null);
-                        specialPrizeTextures_[1].LoadTexture(((int)SkinPrizeSave.SavedPrizeCategory.Avatar).ToString(), lucky1CostumeID.ToString(), null, null);
-                        specialPrizeTextures_[2].LoadTexture(((int)SkinPrizeSave.SavedPrizeCategory.Avatar).ToString(), lucky2CostumeID.ToString(), null, null);
+                        specialPrizeTextures_[0].LoadTexture(((int)GiftItemType.Avatar).ToString(), avatarID.ToString(), null, null);
+                        specialPrizeTextures_[1].LoadTexture(((int)GiftItemType.Avatar).ToString(), lucky1CostumeID.ToString(), null, null);
+                        specialPrizeTextures_[2].LoadTexture(((int)GiftItemType.Avatar).ToString(), lucky2CostumeID.ToString(), null, null);
                     }
 
 
@@ -190,7 +190,7 @@ namespace Valdezo
                     }
 
                     var folderName = EventUtility.GetNoteSoulFileName (noteSoulId);
-                    taskMusicParts_.soulIconTexture_.LoadTexture (((int)SaveCategory.EventSoul).ToString (), folderName, null, null);
+                    taskMusicParts_.soulIconTexture_.LoadTexture (((int)GiftItemType.NoteSoul).ToString (), folderName, null, null);
                     taskMusicParts_.soulNumLabel_.text = "x" + noteSoulStock;
 
                     SetUpEffectTaskMusic ();

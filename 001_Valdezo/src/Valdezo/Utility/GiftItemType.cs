@@ -29,5 +29,6 @@ namespace Valdezo.Utility
         Item = 25,
         LoveCrystal = 26,
         LuckStoneAdditional = 27,
+        NoteSoul = 28,
     }
 }

@@ -40,8 +40,8 @@ namespace Valdezo.Dialog.EventScene
             var partslist = new List<ScrollViewHowToGet.Data>();
             RegisterEventRewardList(partslist, rewardType, rewardId);
 
-            // Ranking rewards are skipped when AlterDisplay equals AlterType.Display.
-            if (DataManager.PlayerData.EventInfo.AlterDisplay != (int)AlterType.Display)
+            // Ranking rewards are skipped when AlterDisplay is 1.
+            if (DataManager.PlayerData.EventInfo.AlterDisplay != 1)
             {
                 RegisterRankingRewardList(partslist, rewardType, rewardId);
             }

@@ -2,7 +2,6 @@ using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Utility;
 using System;
-using Client;
 
 namespace Valdezo.Dialog.MusicPlay
 {
@@ -138,7 +137,7 @@ namespace Valdezo.Dialog.MusicPlay
 			//必要なラックストーンの数を表示する
 			foreach(var conf in DataManager.MasterData.MasterConfig)
 			{
-				if(conf.Config_id==(int)MasterConfigUtil.Config.MusicLpHealthStone)
+				if(conf.Config_id==ValdezoConfig.MasterConfigId_LpFullRecoveryCost)
 				{
 					needLuckStone_.text = conf.Param.ToString();
 					break;

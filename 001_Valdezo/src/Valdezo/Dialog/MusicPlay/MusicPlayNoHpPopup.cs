@@ -3,7 +3,6 @@ using Valdezo.Data;
 using Valdezo.Utility;
 using Valdezo.Scene.Common.UI.ProgressBar;
 using System;
-using Client;
 
 namespace Valdezo.Dialog.MusicPlay
 {
@@ -133,7 +132,7 @@ namespace Valdezo.Dialog.MusicPlay
 			//必要なラックストーンの数を表示する
 			foreach(var conf in DataManager.MasterData.MasterConfig)
 			{
-				if(conf.Config_id==(int)MasterConfigUtil.Config.MusicLpHealthStone)
+				if(conf.Config_id==ValdezoConfig.MasterConfigId_LpFullRecoveryCost)
 				{
 					needLuckStone_.text = conf.Param.ToString();
 					// Throws if Param is not an integer. Unlike the other stone popup, there is no

@@ -385,8 +385,8 @@ namespace Valdezo.Dialog.ResultInGame
 
         void SetGuestStatus()
         {
-            guestStatus_.UserCode_ = DataManager.ResponseStageClose.GuestInviteCode;	
-            guestStatus_.SupportCardId_ = DataManager.ResponseStageClose.GuestCardMasterId;
+            guestStatus_ = new FriendStatus(DataManager.ResponseStageClose.GuestInviteCode,
+                DataManager.ResponseStageClose.GuestCardMasterId);
         }
 
         /// <summary>Cランクボタンを押した時の処理</summary>

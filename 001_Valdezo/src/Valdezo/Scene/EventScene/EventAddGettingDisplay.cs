@@ -828,7 +828,7 @@ namespace Valdezo.Scene.EventScene
             }
 
             // ノートソウルのアイコン（リソースタイプ = NoteSoulList = 28）
-            soulPointParts_.soulIconTexture_.LoadTexture(((int)EventRewardResourceType.NoteSoulList).ToString(), fileName);
+            soulPointParts_.soulIconTexture_.LoadTexture(((int)GiftItemType.NoteSoul).ToString(), fileName);
             // 今回の獲得ソウルポイント
             soulPointParts_.addSoulPointLabel_.text = string.Format("(+{0})", api.EventSoulDataList.AddSoulPoint);
             // アニメーション終了時に表示する

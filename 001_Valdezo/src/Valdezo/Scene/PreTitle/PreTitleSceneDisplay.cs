@@ -9,7 +9,6 @@ using Valdezo.Dialog;
 using Valdezo.Dialog.Migration;
 using Valdezo.Dialog.Policy;
 using Valdezo.Dialog.dataTransferPopUp;
-using Valdezo.Networks;
 using Valdezo.Parts;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
@@ -19,7 +18,6 @@ using Valdezo.Scene.tutorial;
 using Valdezo.Utility;
 using UnityEngine;
 using SoundDictionary;
-using UnityEngine.Scripting;
 
 namespace Valdezo.Scene.PreTitle
 {

@@ -814,27 +814,27 @@ namespace Valdezo.Scene.Title
                                 titleTexture_.gameObject.SetActive(false);
 
                                 //フラグ初期化
-                                if (Utility.BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitleCheck))
+                                if (BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Browse.CampaignTitleCheck))
                                 {
-                                    Utility.BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitleCheck);
+                                    BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Browse.CampaignTitleCheck);
                                 }
 
                                 //過去に見たキャンペーンにIdがあったら
-                                if (Utility.BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitle))
+                                if (BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Browse.CampaignTitle))
                                 {
-                                    Utility.BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitle);
+                                    BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Browse.CampaignTitle);
                                 }
                                 return;
                             }, () =>
                             {
                                 //失敗 Or すでにバージョンナンバーが同じ
-                                if (Utility.BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitleCheck))
+                                if (BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Browse.CampaignTitleCheck))
                                 {
-                                    Utility.BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitleCheck);
+                                    BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Browse.CampaignTitleCheck);
                                 }
-                                else if (Utility.BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitle))
+                                else if (BrowseUtility.IsNew(campaignInTheSession.Campaign_top_id, Browse.CampaignTitle))
                                 {
-                                    Utility.BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Utility.Browse.CampaignTitle);
+                                    BrowseUtility.AddHistory(campaignInTheSession.Campaign_top_id, Browse.CampaignTitle);
                                 }
                                 return;
 
