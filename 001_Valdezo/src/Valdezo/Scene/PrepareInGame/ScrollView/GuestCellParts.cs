@@ -4,6 +4,7 @@ using Valdezo.Common;
 using Valdezo.Scene.Common.UI.ScrollView;
 using Valdezo.Debug;
 using Valdezo.Parts;
+using Valdezo.Utility;
 
 namespace Valdezo.Scene.PrepareInGame.ScrollView
 {

@@ -85,6 +85,12 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
 
 		private Tweener tweenIstance_;
 
+		static class Numbers
+		{
+			/// <summary>Seconds the panel takes to slide in or out.</summary>
+			public const float MOVE_AMOUNT_TIME = 0.3f;
+		}
+
 		/// <summary>
 		/// アピール選択ポップアップ.
 		/// </summary>
