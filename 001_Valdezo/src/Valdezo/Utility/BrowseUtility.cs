@@ -11,6 +11,14 @@ namespace Valdezo.Utility
 	public static class BrowseUtility
 	{
 		/// <summary>
+		/// Ids of one-time notices kept in the Browse.FirstPopup history.
+		/// </summary>
+		public static class Firsts
+		{
+			public const int SupportGirlSetting = 1;
+		}
+
+		/// <summary>
 		/// 履歴情報の取得
 		/// </summary>
 		public static List<int> GetHistoryById(Browse type)

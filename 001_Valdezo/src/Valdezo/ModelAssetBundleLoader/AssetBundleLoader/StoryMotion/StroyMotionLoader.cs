@@ -1,61 +1,86 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
 using Valdezo.Utility;
 
 namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
 {
     /// <summary>
-    /// ストーリーのモーションの読み込み: StoryMotionContiner のモーション番号ごとのアセットバンドルからアニメーションクリップを集める
+    /// Loads the story motion clips of a script, one bundle a motion (found through
+    /// StoryMotionContiner), into resutlAnimationClipList in the order of the motion list.
     /// </summary>
     public class StroyMotionLoader : AbstructAssetBundleLoaderBehavior
     {
-        /// <summary>モーションのアバター (最初に見つかったもの)</summary>
+        /// <summary> The avatar the story motions are made for, from the first bundle carrying one. </summary>
         public static UnityEngine.Avatar motionAvatar_ { get; private set; }
 
-        /// <summary>読み込んだアニメーションクリップ</summary>
         public List<AnimationClip> resutlAnimationClipList = new List<AnimationClip>();
 
-        public IEnumerator LoadStoryMotion(List<int> motionIndexList)
+        private List<BaseAssetBundleLoader> motionAssetBundleLoaderList_ = new List<BaseAssetBundleLoader>();
+
+        public override void Initialize(Action<string, AssetBundleLoadError> errorAction, List<LoadResourceType> loadResourceTypeList = null)
+        {
+            base.Initialize(errorAction, loadResourceTypeList);
+            UnloadMotions();
+        }
+
+        public override void OnDestoryMonobehaviour()
+        {
+            UnloadMotions();
+            base.OnDestoryMonobehaviour();
+        }
+
+        /// <summary>
+        /// Loads the clip of each motion index; a motion that fails to load leaves a null in its
+        /// place, so the positions still match the list.
+        /// </summary>
+        public IEnumerator LoadStoryMotion(List<int> motions)
         {
             isReady_ = false;
-            resutlAnimationClipList.Clear();
+            UnloadMotions();
 
-            bool isEndDictionaryLoad = false;
-            StoryMotionContiner.Instance.LoadStroyMotionDictionary(() => { isEndDictionaryLoad = true; });
-            while (!isEndDictionaryLoad)
-            {
-                yield return null;
-            }
+            bool isDictionaryLoaded = false;
+            StoryMotionContiner.Instance.LoadStroyMotionDictionary(() => { isDictionaryLoaded = true; });
+            while (!isDictionaryLoaded) yield return null;
 
-            foreach (int motionIndex in motionIndexList)
+            foreach (int motionIndex in motions)
             {
-                BaseAssetBundleStruct assetBundleStruct = StoryMotionContiner.Instance.GetAssetBundleStruct(motionIndex);
-                if (string.IsNullOrEmpty(assetBundleStruct.urlPart_))
+                var loader = new BaseAssetBundleLoader(errorAction_);
+                motionAssetBundleLoaderList_.Add(loader);
+                AnimationClip clip = null;
+                yield return StartCoroutine(loader.LoadAssetBundle(StoryMotionContiner.Instance.GetAssetBundleStruct(motionIndex)));
+                if (loader.loadError_ != AssetBundleLoadError.Success)
                 {
-                    continue;
+                    Debug.Log.Error("story motion load error: " + motionIndex);
                 }
-                yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(assetBundleStruct));
-                if (baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.Success)
+                else
                 {
-                    Debug.Log.Error("LoadStoryMotion is Error: " + assetBundleStruct.urlPart_);
-                    continue;
-                }
-                foreach (Object obj in baseAssetBundleLoader_.assetBundleContainer_.AssetBundle.LoadAllAssets())
-                {
-                    AnimationClip clip = obj as AnimationClip;
-                    if (clip != null)
+                    foreach (UnityEngine.Object obj in loader.assetBundleContainer_.AssetBundle.LoadAllAssets())
                     {
-                        resutlAnimationClipList.Add(clip);
-                    }
-                    UnityEngine.Avatar avatar = obj as UnityEngine.Avatar;
-                    if (avatar != null && motionAvatar_ == null)
-                    {
-                        motionAvatar_ = avatar;
+                        if (clip == null && obj is AnimationClip)
+                        {
+                            clip = (AnimationClip)obj;
+                        }
+                        if (motionAvatar_ == null && obj is UnityEngine.Avatar)
+                        {
+                            motionAvatar_ = (UnityEngine.Avatar)obj;
+                        }
                     }
                 }
+                resutlAnimationClipList.Add(clip);
             }
             isReady_ = true;
+        }
+
+        private void UnloadMotions()
+        {
+            foreach (var loader in motionAssetBundleLoaderList_)
+            {
+                loader.UnloadAssetBundleContiner();
+            }
+            motionAssetBundleLoaderList_.Clear();
+            resutlAnimationClipList.Clear();
         }
     }
 }
