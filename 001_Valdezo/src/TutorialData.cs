@@ -192,6 +192,10 @@ public class TutorialData
         TutorialGetRenne = TutorialPresentEvent,
         CampaignActEvent = TutorialPresentEvent,
         TutorialEventAttention = TutorialFinished,
+        CompleteTutorial = TutorialFinished,
+        CompleteDailyProductsPremessage = TutorialFinished,
+        UI_11200 = TutorialFinished,
+        PlayEvent_3 = TutorialFinished,
     }
 
 }

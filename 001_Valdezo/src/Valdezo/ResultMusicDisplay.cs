@@ -4,6 +4,7 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Utility;
+using TutorialState = TutorialData.tutorialStatusType;
 
 namespace Valdezo
 {

@@ -8,6 +8,7 @@ using Valdezo.Scene.CommonUI.PopUpDefinition;
 using Valdezo.Scene.EventScene;
 using Valdezo.Utility;
 using UniLinq;
+using TutorialStateType = TutorialData.tutorialStatusType;
 using UnityEngine;
 
 namespace Valdezo.Scene.EventScene

@@ -6,6 +6,7 @@ using Valdezo.Scene.EventScene;
 using Valdezo.Scene.tutorial;
 using Valdezo.Data;
 using Valdezo.Utility;
+using TutorialState = TutorialData.tutorialStatusType;
 
 namespace Valdezo.Scene.MusicSelect
 {

@@ -279,7 +279,7 @@ public class ImpressionUp : DisplayBase {
     tutorialFlag_ = false;
     // The tutorial flag is fixed when the screen opens, so the goal popup path stays the same even
     // if the tutorial state changes later.
-    if (DataManager.UserPreference.TutorialState < (int)TutorialData.tutorialStatusType.TutorialEnd) {
+    if (DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialEnd) {
       tutorialFlag_ = true;
     }
     popupOpened_ = false;
@@ -642,7 +642,7 @@ public class ImpressionUp : DisplayBase {
     if (tutorialFlag_) {
       // The tutorial path skips the goal popup. It shows the hidden header and menu objects but
       // leaves them hidden, saves the clear flag, and then starts the tutorial script event.
-      if (DataManager.UserPreference.TutorialState < (int)TutorialData.tutorialStatusType.TutorialEnd) {//チュートリアルクリア以前ならば画面遷移する
+      if (DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialEnd) {//チュートリアルクリア以前ならば画面遷移する
         Menu_.gameObject.SetActive (true);//チュートリアル階層でメニュー非表示なので強制表示
         Menu_.Hide ();
         DisplayHeader_.gameObject.SetActive (true);//チュートリアル階層でヘッダー非表示なので強制表示
