@@ -38,6 +38,23 @@ namespace Valdezo.Dialog.Friend
             base.OpenDialog(complete);
         }
 
+        /// <summary>
+        /// Opens the popup with OK sending the release itself; the server's answer goes to
+        /// apiSuccessAction once the popup has closed.
+        /// </summary>
+        public void OpenDialog(Action complete, FriendStatus data, Action<ResponseFriendRelease> apiSuccessAction)
+        {
+            EventDelegate.Set(OKButton_.onClick, () =>
+            {
+                MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+                RequestFriendRelease request = new RequestFriendRelease();
+                request.PlayerCode = data.UserCode_;
+                Singleton<ApiManager>.Instance.FriendRelease(request,
+                    () => CloseDialog(() => apiSuccessAction(Valdezo.Data.DataManager.ResponseFriendRelease)));
+            });
+            OpenDialog(complete, data);
+        }
+
         public void OnCancelButton()
         {
             MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);

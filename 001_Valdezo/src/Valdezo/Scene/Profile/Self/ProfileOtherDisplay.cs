@@ -84,9 +84,7 @@ namespace Valdezo.Scene.Profile.Self
             DialogsManager.CreateDialog<FriendMessagePlatePopup>(
                 "Prefab/Dialog/Dialogs/Friend/FriendMessagePlatePopup").OpenDialog(
                 null,
-                DataManager.ProfilePrepareData.OtherPlayerCode_,
-                commonProfileDisplay_.GuestCardId_,
-                false);
+                DataManager.ProfilePrepareData.OtherPlayerCode_);
         }
 
         /// <summary>
@@ -105,7 +103,7 @@ namespace Valdezo.Scene.Profile.Self
                 new FriendStatus(
                     DataManager.ResponseProfileOther.GuestProfile.PlayerCode,
                     DataManager.ResponseProfileOther.GuestProfile.SupportCardInfo.CardId),
-                FriendRequestApiComplete);
+                FriendRequestApiComplete, DataManager.ResponseProfileOther);
         }
 
         /// <summary>
