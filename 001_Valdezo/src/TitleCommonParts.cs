@@ -3,7 +3,6 @@ using UnityEngine;
 using Valdezo;
 using Valdezo.Scene;
 using Valdezo.Data;
-using Valdezo.Networks;
 using Valdezo.Utility;
 using Valdezo.Dialog;
 
