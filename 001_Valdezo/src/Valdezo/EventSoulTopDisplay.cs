@@ -190,7 +190,7 @@ namespace Valdezo
                     }
 
                     var folderName = EventUtility.GetNoteSoulFileName (noteSoulId);
-                    taskMusicParts_.soulIconTexture_.LoadTexture (((int)SaveCategory.EventSoul).ToString (), folderName, null, null);
+                    taskMusicParts_.soulIconTexture_.LoadTexture (((int)GiftItemType.NoteSoul).ToString (), folderName, null, null);
                     taskMusicParts_.soulNumLabel_.text = "x" + noteSoulStock;
 
                     SetUpEffectTaskMusic ();

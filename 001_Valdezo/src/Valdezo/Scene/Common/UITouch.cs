@@ -3,27 +3,38 @@ using UnityEngine;
 namespace Valdezo.Scene.Common
 {
     /// <summary>
-    /// A touchable object: a tap reaches it as NGUI's OnClick, and holding it for longTapTime_
-    /// sends it OnLongClick.
+    /// A widget that, besides NGUI's OnClick, sends itself OnLongClick when held still for
+    /// longTapTime_ seconds.
     /// </summary>
     public class UITouch : MonoBehaviour
     {
         [SerializeField]
-        private float longTapTime_ = 0.5f;
+        private float longTapTime_ = 1.0f;
 
-        // Time the press started, or a negative value while not pressed.
-        private float pressStartTime_ = -1f;
+        private float pressTime_;
+        private bool isDown_;
 
-        private void OnPress(bool isPressed)
+        protected virtual void OnPress(bool isPress)
         {
-            pressStartTime_ = isPressed ? Time.realtimeSinceStartup : -1f;
+            isDown_ = isPress;
+            pressTime_ = 0.0f;
         }
 
-        private void Update()
+        protected virtual void OnDrag(Vector2 delta)
         {
-            if (pressStartTime_ >= 0f && Time.realtimeSinceStartup - pressStartTime_ >= longTapTime_)
+            isDown_ = false;
+        }
+
+        protected virtual void Update()
+        {
+            if (!isDown_)
             {
-                pressStartTime_ = -1f;
+                return;
+            }
+            pressTime_ += Time.deltaTime;
+            if (pressTime_ > longTapTime_)
+            {
+                isDown_ = false;
                 SendMessage("OnLongClick", SendMessageOptions.DontRequireReceiver);
             }
         }
