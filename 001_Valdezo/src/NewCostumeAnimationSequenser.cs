@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using Valdezo;
-using Valdezo.IO;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.IntroduceAnimation;
-using Valdezo.Synchronize;
 using Valdezo.Utility;
 
 /// <summary>

@@ -52,6 +52,11 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 		initialize();
 	}
 
+	/// <summary> Runs when the instance is destroyed. </summary>
+	public virtual void OnFinalize()
+	{
+	}
+
 	protected virtual void OnDestroy()
 	{
 		if (instance_ == this)
