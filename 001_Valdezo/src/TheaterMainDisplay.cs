@@ -3,6 +3,7 @@ using PictureStory = Valdezo.Character.PictureStory;
 using UnityEngine;
 using Valdezo.Scene;
 using Valdezo.EventScript;
+using Valdezo.Scene.Avatar.Episode;
 
 /// <summary>
 /// The display a story script plays on: it holds the message plate, the episode plate, the skip
@@ -15,16 +16,20 @@ public class TheaterMainDisplay : DisplayBase {
     }
     #endregion
     #region Component Property
-    [SerializeField] private GameObject pictureStory_;
-    [SerializeField] private GameObject messagePlate_;
-    [SerializeField] private GameObject episodePlate_;
-    [SerializeField] private GameObject skipButton_;
+    [SerializeField] private PictureStory pictureStory_;
+    [SerializeField] private MessagePlate messagePlate_;
+    [SerializeField] private EpisodePlate episodePlate_;
+    [SerializeField] private UIButton skipButton_;
     #endregion
     #region Class Method
-    public GameObject GetPictureStory() { return pictureStory_; }
-    public GameObject GetMessagePlate() { return messagePlate_; }
-    public GameObject GetEpisodePlate() { return episodePlate_; }
-    public GameObject GetSkipButton() { return skipButton_; }
+    public GameObject GetPictureStory() { return pictureStory_.gameObject; }
+    public GameObject GetMessagePlate() { return messagePlate_.gameObject; }
+    public GameObject GetEpisodePlate() { return episodePlate_.gameObject; }
+    public GameObject GetSkipButton() { return skipButton_.gameObject; }
+
+    protected override void OnAwake() {
+        EventDelegate.Set(skipButton_.onClick, NguiCallbackOnClickSkipButton);
+    }
 
     public override IEnumerator OnDeactivateStart() {
         yield break;
@@ -43,7 +48,7 @@ public class TheaterMainDisplay : DisplayBase {
         GameManager.Instance_.gameObjectReference.Remove("TheaterMainDisplay");
         GameManager.Instance_.gameObjectReference.Add("TheaterMainDisplay", ref self);
 
-        Singleton<ScriptCharacter2d>.Instance.Setup(pictureStory_.GetComponent<PictureStory>());
+        Singleton<ScriptCharacter2d>.Instance.Setup(pictureStory_);
         EventManager2.Instance.Setup();
         yield break;
     }
