@@ -9,7 +9,6 @@ using AvatarRenderTexture.OverrideAnimatorControllerCreator;
 using System.Collections;
 using System.Collections.Generic;
 using Valdezo.ModelAssetBundleLoader;
-using Valdezo.AvatarRenderTexture.Behaviour;
 using System;
 using AvatarIdCharacterModelInfomationData = Valdezo.Data.AvatarIdCharacterModelInfomationData;
 
