@@ -31,6 +31,7 @@ namespace Valdezo.Scene.InGame.Event
 		/// </summary>
 		public List<MasterEventScore> MasterEventScore_ {get; private set;}
 		public List<MasterEventCombo> MasterEventCombo_ {get; private set;}
+		public MasterEventStage MasterEventStage_ {get; private set;}
 
 		/// <summary>
 		/// Initializes the data.
@@ -50,6 +51,7 @@ namespace Valdezo.Scene.InGame.Event
 
 			// マスターデータの取得
 			MasterEvent_ = FindData.GetMasterEvent (eventId);
+			MasterEventStage_ = FindData.GetMasterEventStage (DataManager.InGamePrepareData.MusicId_, eventId, DataManager.InGamePrepareData.Difficulty_);
 			var scoreList = new List<MasterEventScore> ();
 			FindData.AddMasterEventScore (eventId, ref scoreList);
 			MasterEventScore_ = scoreList;

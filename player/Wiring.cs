@@ -1,0 +1,269 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace ValdezoPlayer
+{
+    /// <summary>
+    /// Fills the serialized references of a new component as a scene's or prefab's wiring does, with blank art:
+    /// each empty field marked [SerializeField] or public of an engine object type gets a fresh object of its type,
+    /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
+    /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object.
+    /// A dialog field stays empty: the game makes its dialogs from their prefabs when it opens them.
+    /// </summary>
+    static class Wiring
+    {
+        const int MaxDepth = 4;
+        static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        #region what the scenes and prefabs wire that the code relies on
+        /// <summary>
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
+        /// method of the owner, an object held switched off until the code shows it (kept off a display's direct
+        /// children, which the display switches on), an array the code indexes past its first element, a field's object
+        /// placed inside another field's (element's) object, or, with no field, a button at a path inside a field's object or the owner.
+        /// </summary>
+        class Spec
+        {
+            public string Owner, Field, Event, Method, Under, Button;
+            public int Count = 1, UnderIndex;
+            public bool Hidden;
+        }
+
+        const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
+            Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp";
+
+        static readonly Spec[] Specs =
+        {
+            new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
+            new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/policyButton", Method = "pressedPolicyButton" },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
+            new Spec { Owner = Policy, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
+            new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
+            new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
+            new Spec { Owner = PreTitle, Field = "repaymentButton", Hidden = true },
+            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton" },
+            new Spec { Owner = Title, Field = "repaymentButton", Hidden = true },
+            new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
+            new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
+            new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
+        };
+
+        static Spec SpecOf(Type owner, string field)
+        {
+            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field == field) ?? new Spec();
+        }
+
+        /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
+        static void Arrange(object owner, Type type)
+        {
+            var behaviour = owner as MonoBehaviour;
+            if (behaviour == null) return;
+            LinkButtons(behaviour, type);
+            foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
+            {
+                var value = spec.Field != null ? GameTypes.GetValue(owner, spec.Field) : null;
+                Transform under = null;
+                if (spec.Under != null)
+                {
+                    var holder = GameTypes.GetValue(owner, spec.Under);
+                    under = TransformOf(holder is IList ? ((IList)holder)[spec.UnderIndex] : holder);
+                }
+                if (spec.Button != null)
+                {
+                    var at = under ?? behaviour.transform;
+                    foreach (var part in spec.Button.Split('/')) at = at.Find(part) ?? Child(part, at).transform;
+                    var button = at.gameObject.AddComponent<UIButton>();
+                    EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
+                    continue;
+                }
+                if (value == null) continue;
+                if (under != null) TransformOf(value).SetParent(under, false);
+                if (spec.Event != null)
+                    EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
+                if (spec.Hidden) SetActive(value, false);
+            }
+        }
+
+        /// <summary>
+        /// The prefabs' usual wiring of a button field: xxxButton_ calls the owner's public OnXxxButton, OnTapXxxButton,
+        /// OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx, when there is one and no spec names another.
+        /// </summary>
+        static void LinkButtons(MonoBehaviour owner, Type type)
+        {
+            foreach (var f in type.GetFields(Fields).Where(f => f.FieldType == typeof(UIButton) && IsSerialized(f)))
+            {
+                var button = f.GetValue(owner) as UIButton;
+                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == type.FullName && s.Field == f.Name && s.Event != null)) continue;
+                var stem = ChildName(f.Name);
+                var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
+                var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
+                    .Select(n => type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null))
+                    .FirstOrDefault(m => m != null && m.ReturnType == typeof(void));
+                if (method != null) EventDelegate.Add(button.onClick, new EventDelegate(owner, method.Name));
+            }
+        }
+
+        static Transform TransformOf(object value)
+        {
+            return value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
+        }
+        #endregion
+
+        /// <summary>
+        /// Fills the empty serialized references of owner (a component, or a serializable value below parent). The
+        /// components of a serializable value (a button's UIButton, widget...) share its own object, host, unless one
+        /// of a related type is there already.
+        /// </summary>
+        public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
+        {
+            for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
+            {
+                foreach (var f in type.GetFields(Fields))
+                {
+                    if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
+                    var spec = SpecOf(type, f.Name);
+                    var value = (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
+                        ?? Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                    if (value != null) f.SetValue(owner, value);
+                }
+                Arrange(owner, type);
+            }
+        }
+
+        /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>
+        static bool Unwired(object current, Type type)
+        {
+            if (ReferenceEquals(current, null)) return true;
+            var list = current as ICollection;
+            return list != null && list.Count == 0 || HoldsComponents(type);
+        }
+
+        static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
+            if (host.GetComponents<Component>().Any(c => !(c is Transform) && (type.IsInstanceOfType(c) || c.GetType().IsAssignableFrom(type)))) return null;
+            return AddFilled(host, type, shared, depth);
+        }
+
+        /// <summary>The plain child "Group" of parent, which holds the objects kept switched off.</summary>
+        static Transform Group(Transform parent)
+        {
+            return parent.Find("Group") ?? Child("Group", parent).transform;
+        }
+
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        static string ChildName(string field)
+        {
+            var name = field.StartsWith("m_") ? field.Substring(2) : field;
+            name = name.Trim('_');
+            return name.Length == 0 ? field : char.ToUpperInvariant(name[0]) + name.Substring(1);
+        }
+
+        /// <summary>A fresh value for a serialized field of that type, or null for what a scene leaves empty.</summary>
+        static object Make(Type type, string name, Transform parent, IList<Component> shared, int depth, int count)
+        {
+            if (typeof(Object).IsAssignableFrom(type)) return NewObject(type, name, parent, shared, depth);
+            Type element = type.IsArray ? type.GetElementType()
+                : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+            if (element != null)
+            {
+                var items = new List<object>();
+                if (typeof(Object).IsAssignableFrom(element) || IsValue(element))
+                    for (int i = 0; i < count; i++)
+                    {
+                        var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
+                        if (item == null) break;
+                        items.Add(item);
+                    }
+                if (type.IsArray)
+                {
+                    var a = Array.CreateInstance(element, items.Count);
+                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+                    return a;
+                }
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (var item in items) list.Add(item);
+                return list;
+            }
+            // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
+            if (depth < MaxDepth && IsValue(type))
+            {
+                var value = Activator.CreateInstance(type, true);
+                var host = HoldsComponents(type) ? Child(name, parent) : null;
+                Fill(value, host != null ? host.transform : parent, shared, depth + 1, host);
+                return value;
+            }
+            return null;
+        }
+
+        /// <summary>A class or struct of the game that Unity serializes field by field.</summary>
+        static bool IsValue(Type type)
+        {
+            return (type.IsClass || type.IsValueType && !type.IsPrimitive && !type.IsEnum) && !type.IsAbstract
+                && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == GameTypes.Game
+                && (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
+        }
+
+        static bool HoldsComponents(Type type)
+        {
+            return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
+        }
+
+        static Component Shared(Type type, IList<Component> shared)
+        {
+            return type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
+        }
+
+        /// <summary>False for a component type that a scene leaves empty: abstract, or a dialog (made from its prefab when opened).</summary>
+        static bool Makes(Type type) { return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type)); }
+
+        static Object NewObject(Type type, string name, Transform parent, IList<Component> shared, int depth)
+        {
+            var same = Shared(type, shared);
+            if (same != null) return same;
+            if (depth >= MaxDepth) return null;
+            if (type == typeof(GameObject)) return Child(name, parent);
+            if (type == typeof(Transform)) return Child(name, parent).transform;
+            if (typeof(Component).IsAssignableFrom(type)) return Makes(type) ? AddFilled(Child(name, parent), type, shared, depth) : null;
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
+            try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
+            catch (MissingMethodException) { return null; }
+        }
+
+        /// <summary>Adds a wired component of that type; a game's UI script gets the UIPanel its object has in the game's prefabs.</summary>
+        static Component AddFilled(GameObject go, Type type, IList<Component> shared, int depth)
+        {
+            if (type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) && !go.GetComponents<Component>().Any(c => c is UIRect)) go.AddComponent<UIPanel>();
+            var c = go.GetComponent(type) ?? go.AddComponent(type);
+            Fill(c, go.transform, shared, depth + 1);
+            return c;
+        }
+
+        static GameObject Child(string name, Transform parent)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        static void SetActive(object value, bool active)
+        {
+            if (value is IList list && !(value is Object)) { foreach (var item in list) SetActive(item, active); return; }
+            TransformOf(value).gameObject.SetActive(active);
+        }
+    }
+}
