@@ -74,7 +74,7 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// The next cold start keeps the preset song instead of the last one played.
+        /// The next cold start keeps the preset difficulty.
         /// </summary>
         public static void DisableKickStart()
         {
@@ -118,14 +118,16 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// Builds the song list of the current mode and shows the preset song, or the last one
-        /// played when nothing was preset.
+        /// Builds the song list of the play type of the preset song and shows that song (the
+        /// first one when it is not in the list).
         /// </summary>
         public void ColdStart()
         {
-            if (isKickStart_ && !isForceSelect_ && DataManager.InGamePrepareData.MusicId_ != 0)
+            // A plain start opens the song at its first difficulty; a preset from another screen
+            // keeps the one it chose.
+            if (isKickStart_ && !isForceSelect_)
             {
-                selectedMusicId_ = DataManager.InGamePrepareData.MusicId_;
+                selectedDifficulty_ = 0;
             }
             isKickStart_ = true;
             isForceSelect_ = false;
@@ -250,7 +252,8 @@ namespace Valdezo.Scene.MusicSelect
             {
                 return;
             }
-            if (!music.difficulty[Mathf.Clamp(selectedDifficulty_, 0, MusicSet.DIFFICULTY_NUM - 1)].isEnable)
+            selectedDifficulty_ = Mathf.Clamp(selectedDifficulty_, 0, MusicSet.DIFFICULTY_NUM - 1);
+            if (!music.difficulty[selectedDifficulty_].isEnable)
             {
                 selectedDifficulty_ = 0;
             }
