@@ -118,8 +118,8 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// Builds the song list of the play type of the preset song and shows that song (the
-        /// first one when it is not in the list).
+        /// Builds the song list of the preset song's kind and shows that song (the first one when
+        /// it is not in the list).
         /// </summary>
         public void ColdStart()
         {
@@ -132,11 +132,14 @@ namespace Valdezo.Scene.MusicSelect
             isKickStart_ = true;
             isForceSelect_ = false;
 
-            int masterType = (int)selectedPlayType_;
+            // The list holds the songs of the preset song's kind; a soul event play type stays on
+            // every song so the play is made for the event.
+            MasterMusic preset = DataManager.MasterData.MasterMusic.FirstOrDefault(m => m.Music_id == selectedMusicId_);
+            int masterType = preset != null ? preset.Type : (int)PlayType.Normal;
             musicList_ = DataManager.MasterData.MasterMusic
-                .Where(m => m.Type == masterType || (masterType == (int)PlayType.None && m.Type == (int)PlayType.Normal))
+                .Where(m => m.Type == masterType)
                 .OrderBy(m => m.Music_id)
-                .Select(m => MusicSet.CreateMusicSet(m.Music_id, (PlayType)m.Type))
+                .Select(m => MusicSet.CreateMusicSet(m.Music_id, musicPlayMode == PLAY_MODE.SOULEVENT ? selectedPlayType_ : (PlayType)m.Type))
                 .Where(m => m != null && m.isMusicEnable)
                 .ToList();
             musicIndex_ = Mathf.Max(0, musicList_.FindIndex(m => m.music_id == selectedMusicId_));
