@@ -1,5 +1,6 @@
 using System;
 using Valdezo.Common;
+using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Utility;
@@ -27,8 +28,15 @@ namespace Valdezo.Dialog.Friend
 
         [SerializeField] private UITexture girlTexture_;
 
-        public void OpenDialog(Action complete, FriendStatus data)
+        /// <summary>
+        /// With releaseComplete, OKButton_ removes the friend itself and hands the reply to it.
+        /// </summary>
+        public void OpenDialog(Action complete, FriendStatus data, Action<ResponseFriendRelease> releaseComplete = null)
         {
+            if (releaseComplete != null)
+            {
+                EventDelegate.Set(OKButton_.onClick, () => Release(data, releaseComplete));
+            }
             userNameLabel_.text = data.Name_;
             levelLabel_.text = "Lv:" + data.cardLevel_;
             supportSkillNameLabel_.text = data.SupportSkillName_;
@@ -36,6 +44,18 @@ namespace Valdezo.Dialog.Friend
             TextureCacher.Instance.GetContainer(TEXTURE_CONTAINER).LoadTexture(girlTexture_, Format.GirlsRoundIcon, data.SupportCardId_.ToString(), (Action<string>)null);
 
             base.OpenDialog(complete);
+        }
+
+        private void Release(FriendStatus data, Action<ResponseFriendRelease> releaseComplete)
+        {
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            var request = new RequestFriendRelease();
+            request.PlayerCode = data.UserCode_;
+            Singleton<ApiManager>.Instance.FriendRelease(request, () =>
+            {
+                CloseDialog();
+                releaseComplete(DataManager.ResponseFriendRelease);
+            });
         }
 
         public void OnCancelButton()

@@ -16,10 +16,10 @@ namespace Valdezo.Scene.Friend.ScrollView
         #endregion
 
         #region Property
-        public string UserCode_ { get; private set; }
+        public string UserCode_ { get; set; }
         public string Name_ { get; private set; }
         public int Level_ { get; private set; }
-        public int SupportCardId_ { get; private set; }
+        public int SupportCardId_ { get; set; }
         public string SupportSkillName_ { get; private set; }
         public string SupportSkillDetail_ { get; private set; }
 
