@@ -412,6 +412,11 @@ public class ApiManager : Singleton<ApiManager>
         send("gift/tabpage", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftTabpage = new ResponseGiftTabpage(d), callback);
     }
 
+    public void GiftAllhistory(RequestGiftAllhistory request, Action callback)
+    {
+        send("gift/allhistory", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftAllhistory = new ResponseGiftAllhistory(d), callback);
+    }
+
     public void GiftGettaball(RequestGiftGetlist request, Action callback)
     {
         send("gift/gettaball", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseGiftGetlist = new ResponseGiftGetlist(d), callback);
