@@ -18,6 +18,7 @@ namespace Valdezo.Utility
         CostumePowerUpBaseSelect = GameManager.Displays.CostumePowerUpBaseSelect,
         CostumePowerUpMaterialSelect = GameManager.Displays.CostumePowerUpMaterialSelect,
         CostumeSellSelect = GameManager.Displays.CostumeSellSelect,
+        CostumeCostumeList = GameManager.Displays.CostumeCostumeList,
         Avatar_DressUp = GameManager.Displays.Avatar_DressUp,
     }
 }
