@@ -335,6 +335,11 @@ public class ApiManager : Singleton<ApiManager>
         send("costume/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeUpgrade = new ResponseCostumeUpgrade(d), callback);
     }
 
+    public void CostumeLimitbreak(RequestCostumeLimitbreak request, Action callback)
+    {
+        send("costume/limitbreak", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeLimitbreak = new ResponseCostumeLimitbreak(d), callback);
+    }
+
     public void CostumeSell(RequestCostumeSell request, Action callback)
     {
         send("costume/sell", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeSell = new ResponseCostumeSell(d), callback);

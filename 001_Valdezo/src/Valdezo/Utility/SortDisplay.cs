@@ -19,6 +19,7 @@ namespace Valdezo.Utility
         CostumePowerUpMaterialSelect = GameManager.Displays.CostumePowerUpMaterialSelect,
         CostumeSellSelect = GameManager.Displays.CostumeSellSelect,
         CostumeCostumeList = GameManager.Displays.CostumeCostumeList,
+        CostumeExceedLimitBaseSelect = GameManager.Displays.CostumeExceedLimitBaseSelect,
         Avatar_DressUp = GameManager.Displays.Avatar_DressUp,
     }
 }
