@@ -312,6 +312,11 @@ public class ApiManager : Singleton<ApiManager>
         send("card/protect", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardProtect = new ResponseCardProtect(d), callback);
     }
 
+    public void CardUpgrade(RequestCardUpgrade request, Action callback)
+    {
+        send("card/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardUpgrade = new ResponseCardUpgrade(d), callback);
+    }
+
     public void CardEvolve(RequestCardEvolve request, Action callback)
     {
         send("card/evolve", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardEvolve = new ResponseCardEvolve(d), callback);
