@@ -1,9 +1,8 @@
 /// <summary>
-/// ResponseFriendRelease.Result: how removing a friend ended.
+/// ResponseFriendRelease.Result: how a friend release ended.
 /// </summary>
 public enum FriendReleaseResult
 {
-    Success = 1,
-    /// <summary>The two were no longer friends.</summary>
-    FailureAlreadyRelease = 2,
+    Success = 0,
+    FailureAlreadyRelease = 1,
 }

@@ -1,6 +1,5 @@
 using System;
 using Valdezo.Common;
-using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Friend.ScrollView;
 using Valdezo.Utility;
@@ -28,15 +27,8 @@ namespace Valdezo.Dialog.Friend
 
         [SerializeField] private UITexture girlTexture_;
 
-        /// <summary>
-        /// With releaseComplete, OKButton_ removes the friend itself and hands the reply to it.
-        /// </summary>
-        public void OpenDialog(Action complete, FriendStatus data, Action<ResponseFriendRelease> releaseComplete = null)
+        public void OpenDialog(Action complete, FriendStatus data)
         {
-            if (releaseComplete != null)
-            {
-                EventDelegate.Set(OKButton_.onClick, () => Release(data, releaseComplete));
-            }
             userNameLabel_.text = data.Name_;
             levelLabel_.text = "Lv:" + data.cardLevel_;
             supportSkillNameLabel_.text = data.SupportSkillName_;
@@ -46,16 +38,21 @@ namespace Valdezo.Dialog.Friend
             base.OpenDialog(complete);
         }
 
-        private void Release(FriendStatus data, Action<ResponseFriendRelease> releaseComplete)
+        /// <summary>
+        /// Opens the popup with OK sending the release itself; the server's answer goes to
+        /// apiSuccessAction once the popup has closed.
+        /// </summary>
+        public void OpenDialog(Action complete, FriendStatus data, Action<ResponseFriendRelease> apiSuccessAction)
         {
-            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
-            var request = new RequestFriendRelease();
-            request.PlayerCode = data.UserCode_;
-            Singleton<ApiManager>.Instance.FriendRelease(request, () =>
+            EventDelegate.Set(OKButton_.onClick, () =>
             {
-                CloseDialog();
-                releaseComplete(DataManager.ResponseFriendRelease);
+                MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+                RequestFriendRelease request = new RequestFriendRelease();
+                request.PlayerCode = data.UserCode_;
+                Singleton<ApiManager>.Instance.FriendRelease(request,
+                    () => CloseDialog(() => apiSuccessAction(Valdezo.Data.DataManager.ResponseFriendRelease)));
             });
+            OpenDialog(complete, data);
         }
 
         public void OnCancelButton()
