@@ -1,12 +1,11 @@
 using System;
-using Valdezo.Common;
 using Valdezo.Data;
 using UnityEngine;
 
 namespace Valdezo.Dialog.Friend
 {
     /// <summary>
-    /// Writes and sends a message to one friend, whose support girl is shown beside it.
+    /// Writes and sends a message to one friend.
     /// </summary>
     public class FriendMessagePlatePopup : BaseDialog
     {
@@ -14,20 +13,14 @@ namespace Valdezo.Dialog.Friend
 
         [SerializeField] private UIButton sendButton_;
 
-        [SerializeField] private UITextureCacher supportGirlTexture_;
-
         private string playerCode_;
 
-        public void OpenDialog(Action complete, string code, int supportCardId = 0, bool isPlayOpenSe = false)
+        public void OpenDialog(Action complete, string code)
         {
             playerCode_ = code;
             messageInput_.value = string.Empty;
-            if (supportCardId != 0)
-            {
-                supportGirlTexture_.LoadTexture(supportCardId.ToString());
-            }
             EventDelegate.Set(sendButton_.onClick, OnSendButton);
-            base.OpenDialog(complete, null, isPlayOpenSe);
+            base.OpenDialog(complete);
         }
 
         private void OnSendButton()

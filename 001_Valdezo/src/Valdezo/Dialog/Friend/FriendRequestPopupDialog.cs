@@ -77,7 +77,7 @@ namespace Valdezo.Dialog.Friend
             });
         }
 
-        public void OpenDialog(Action complete, FriendStatus data,Action<ResponseFriendSendapply> apiSuccessAction, ResponseProfileOther responseProfileOther = null)
+        public void OpenDialog(Action complete, FriendStatus data,Action<ResponseFriendSendapply> apiSuccessAction, ResponseProfileOther responseProfileOther)
         {
             // The success action has to be stored before the shared overload runs, because
             // OnRequestButton reads it later.
