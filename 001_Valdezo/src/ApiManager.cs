@@ -312,6 +312,11 @@ public class ApiManager : Singleton<ApiManager>
         send("card/protect", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardProtect = new ResponseCardProtect(d), callback);
     }
 
+    public void CardUpgrade(RequestCardUpgrade request, Action callback)
+    {
+        send("card/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardUpgrade = new ResponseCardUpgrade(d), callback);
+    }
+
     public void CardEvolve(RequestCardEvolve request, Action callback)
     {
         send("card/evolve", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardEvolve = new ResponseCardEvolve(d), callback);
@@ -333,6 +338,11 @@ public class ApiManager : Singleton<ApiManager>
     public void CostumeUpgrade(RequestCostumeUpgrade request, Action callback)
     {
         send("costume/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeUpgrade = new ResponseCostumeUpgrade(d), callback);
+    }
+
+    public void CostumeLimitbreak(RequestCostumeLimitbreak request, Action callback)
+    {
+        send("costume/limitbreak", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeLimitbreak = new ResponseCostumeLimitbreak(d), callback);
     }
 
     public void CostumeSell(RequestCostumeSell request, Action callback)
@@ -410,6 +420,11 @@ public class ApiManager : Singleton<ApiManager>
     public void GiftTabpage(RequestGiftTabpage request, Action callback)
     {
         send("gift/tabpage", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftTabpage = new ResponseGiftTabpage(d), callback);
+    }
+
+    public void GiftAllhistory(RequestGiftAllhistory request, Action callback)
+    {
+        send("gift/allhistory", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftAllhistory = new ResponseGiftAllhistory(d), callback);
     }
 
     public void GiftGettaball(RequestGiftGetlist request, Action callback)

@@ -74,7 +74,7 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// The next cold start keeps the preset song instead of the last one played.
+        /// The next cold start keeps the preset difficulty.
         /// </summary>
         public static void DisableKickStart()
         {
@@ -118,23 +118,28 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// Builds the song list of the current mode and shows the preset song, or the last one
-        /// played when nothing was preset.
+        /// Builds the song list of the preset song's kind and shows that song (the first one when
+        /// it is not in the list).
         /// </summary>
         public void ColdStart()
         {
-            if (isKickStart_ && !isForceSelect_ && DataManager.InGamePrepareData.MusicId_ != 0)
+            // A plain start opens the song at its first difficulty; a preset from another screen
+            // keeps the one it chose.
+            if (isKickStart_ && !isForceSelect_)
             {
-                selectedMusicId_ = DataManager.InGamePrepareData.MusicId_;
+                selectedDifficulty_ = 0;
             }
             isKickStart_ = true;
             isForceSelect_ = false;
 
-            int masterType = (int)selectedPlayType_;
+            // The list holds the songs of the preset song's kind; a soul event play type stays on
+            // every song so the play is made for the event.
+            MasterMusic preset = DataManager.MasterData.MasterMusic.FirstOrDefault(m => m.Music_id == selectedMusicId_);
+            int masterType = preset != null ? preset.Type : (int)PlayType.Normal;
             musicList_ = DataManager.MasterData.MasterMusic
-                .Where(m => m.Type == masterType || (masterType == (int)PlayType.None && m.Type == (int)PlayType.Normal))
+                .Where(m => m.Type == masterType)
                 .OrderBy(m => m.Music_id)
-                .Select(m => MusicSet.CreateMusicSet(m.Music_id, (PlayType)m.Type))
+                .Select(m => MusicSet.CreateMusicSet(m.Music_id, musicPlayMode == PLAY_MODE.SOULEVENT ? selectedPlayType_ : (PlayType)m.Type))
                 .Where(m => m != null && m.isMusicEnable)
                 .ToList();
             musicIndex_ = Mathf.Max(0, musicList_.FindIndex(m => m.music_id == selectedMusicId_));
@@ -250,7 +255,8 @@ namespace Valdezo.Scene.MusicSelect
             {
                 return;
             }
-            if (!music.difficulty[Mathf.Clamp(selectedDifficulty_, 0, MusicSet.DIFFICULTY_NUM - 1)].isEnable)
+            selectedDifficulty_ = Mathf.Clamp(selectedDifficulty_, 0, MusicSet.DIFFICULTY_NUM - 1);
+            if (!music.difficulty[selectedDifficulty_].isEnable)
             {
                 selectedDifficulty_ = 0;
             }
