@@ -44,6 +44,7 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
         protected void SetData(List<DataType> data, Valdezo.Common.Point targetPoint = null)
         {
             dataList = data;
+            InitLayout();
 
             if (targetPoint == null)
             {
@@ -68,6 +69,31 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
 
             //再表示
             ReRender(targetPoint,true);
+        }
+
+        /// <summary>
+        /// The containers as placed in the scene give the layout: how many columns and rows show,
+        /// which of them is the centre, and the distance from one to the next.
+        /// </summary>
+        private void InitLayout()
+        {
+            if (showAreaLength.x > 0 || containerList.Count == 0)
+            {
+                return;
+            }
+            List<float> xs = new List<float>();
+            List<float> ys = new List<float>();
+            foreach (var container in containerList)
+            {
+                Vector3 position = container.CachedTransform.localPosition;
+                if (!xs.Contains(position.x)) xs.Add(position.x);
+                if (!ys.Contains(position.y)) ys.Add(position.y);
+            }
+            xs.Sort();
+            ys.Sort((a, b) => b.CompareTo(a));
+            showAreaLength = new Valdezo.Common.Point(xs.Count, ys.Count);
+            showAreaCenter = new Valdezo.Common.Point((xs.Count - 1) / 2, (ys.Count - 1) / 2);
+            containerBaseVecter = new Vector2(xs.Count > 1 ? xs[1] - xs[0] : 0f, ys.Count > 1 ? ys[1] - ys[0] : 0f);
         }
 
         /// <summary>
