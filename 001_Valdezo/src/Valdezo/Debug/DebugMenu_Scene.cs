@@ -246,8 +246,8 @@ namespace Valdezo.Debug
 
             // とりあえずレイヤーと制服で固定。
             ScriptCharacter2d.Instance.SetDisplayOnSC(
-                (int)ScriptCharacter2d.LayerType._AT,
-                (int)ScriptCharacter2d.CostumeType.BodyCostumeA);
+                0, // centre
+                0, -1); // uniform, default face
         }
     }
 
@@ -312,7 +312,7 @@ namespace Valdezo.Debug
 
         public override void OnSetup(GameObject parent)
         {
-            // The position in this list is passed as the costume index on the _AT layer, so
+            // The position in this list is passed as the costume index at the centre, so
             // entries must stay in the order the 2D character expects.
             string[] strList0 = new string[] {
                 "制服",
@@ -347,7 +347,7 @@ namespace Valdezo.Debug
         public override void OnClick()
         {
             SetLabel();
-            ScriptCharacter2d.Instance.SetDisplayOnSC((int)ScriptCharacter2d.LayerType._AT, selectedIndex);
+            ScriptCharacter2d.Instance.SetDisplayOnSC(0, selectedIndex, -1);
         }
     }
 
