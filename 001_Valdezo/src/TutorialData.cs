@@ -194,7 +194,6 @@ public class TutorialData
         TutorialEventAttention = TutorialFinished,
         CompleteTutorial = TutorialFinished,
         CompleteDailyProductsPremessage = TutorialFinished,
-        UI_11200 = TutorialFinished,
         PlayEvent_3 = TutorialFinished,
     }
 

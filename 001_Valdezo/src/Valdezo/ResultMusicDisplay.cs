@@ -4,7 +4,6 @@ using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Utility;
-using TutorialState = TutorialData.tutorialStatusType;
 
 namespace Valdezo
 {
