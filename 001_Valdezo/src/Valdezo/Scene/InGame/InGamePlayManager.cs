@@ -200,20 +200,17 @@ namespace Valdezo.Scene.InGame
             List<GirlButton> girlList = ButtonManager_.GetGirlButtonList();
             foreach (GirlButton girl in girlList)
             {
-                if (girl.InGameCardData_ == null || girl.CardInfo_ == null || girl.MasterCard_ == null)
+                // 空いている枠 (カードのない既定のデータ) は数えない
+                if (girl.InGameCardData_ == null || girl.MasterCardSkill_ == null)
                 {
                     continue;
                 }
                 decimal attack = girl.CardInfo_.Attack;
                 girlBase += attack;
-                PlayerCardInfo playerCardInfo = MasterDataUtility.GetCard(girl.CardInfo_);
-                if (playerCardInfo != null && playerCardInfo.MasterCard != null)
+                int heartNum = MasterDataUtility.GetCard(girl.CardInfo_).GetCurrentFriendlyHeartNum();
+                if (heartNum > 0)
                 {
-                    int heartNum = playerCardInfo.GetCurrentFriendlyHeartNum();
-                    if (heartNum > 0)
-                    {
-                        girlFriendly += attack * InGameUtility.GetFriendlyCorrectionRate(heartNum);
-                    }
+                    girlFriendly += attack * InGameUtility.GetFriendlyCorrectionRate(heartNum);
                 }
                 if (girl.MasterCard_.Category == musicCategory)
                 {
@@ -243,7 +240,7 @@ namespace Valdezo.Scene.InGame
             decimal score = 0m;
             foreach (GirlButton girl in girlList)
             {
-                if (girl.InGameCardData_ == null || girl.CardInfo_ == null || girl.MasterCard_ == null)
+                if (girl.InGameCardData_ == null || girl.MasterCardSkill_ == null)
                 {
                     continue;
                 }

@@ -44,7 +44,9 @@ namespace Valdezo.Scene.InGame
         /// <summary>スクリーン座標の入力をボタンへ渡す</summary>
         public void ExecTouch(int fingerId, TouchPhase phase, Vector2 screenPos)
         {
-            Vector2 pos = inGameManager_.GameCamera_.ScreenToWorldPoint(screenPos);
+            // ボタンの面 (z = 0) の上の位置にする
+            Camera camera = inGameManager_.GameCamera_;
+            Vector2 pos = camera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, -camera.transform.position.z));
             ButtonBase button;
             switch (phase)
             {
