@@ -30,6 +30,8 @@ namespace Valdezo.Scene.InGame
         private List<GirlButton> girlButtonList_ = new List<GirlButton>();
         private List<SkillButtonBase> skillButtonList_ = new List<SkillButtonBase>();
         private Dictionary<ComboBorder, Texture> comboBorderTexDic_ = new Dictionary<ComboBorder, Texture>();
+        /// <summary>ボタンの種類ごとの表示状態 (ノーツが近づくと表示)</summary>
+        private List<GirlButton.FadeState> fadeStateList_ = new List<GirlButton.FadeState>();
 
         public ButtonManagerBase()
         {
@@ -289,22 +291,20 @@ namespace Valdezo.Scene.InGame
 
         #region 更新
 
+        /// <summary>近づくノーツや画面上のノーツのある女の子だけ表示する</summary>
         public void ExecUpdate(float deltaTime)
         {
+            while (fadeStateList_.Count < InGameUtility.MaxGirlLine)
+            {
+                fadeStateList_.Add(GirlButton.FadeState.Hide);
+            }
+            InGameManager_.NoteManager_.CreateFadeList(fadeStateList_);
             foreach (GirlButton girl in girlButtonList_)
             {
+                girl.FadeState_ = fadeStateList_[(int)girl.ButtonType_];
                 girl.ExecFade(deltaTime);
             }
             OnExecUpdate(deltaTime);
-        }
-
-        /// <summary>フェード状態をノーツから作り直す</summary>
-        public void UpdateGirlButtonFadeState(List<GirlButton.FadeState> fadeStateList)
-        {
-            foreach (GirlButton girl in girlButtonList_)
-            {
-                girl.FadeState_ = fadeStateList[(int)girl.ButtonType_];
-            }
         }
 
         public void UpdateGirlButtonAlpha(float alpha)
@@ -398,7 +398,6 @@ namespace Valdezo.Scene.InGame
                 }
                 if (costume.DecreaseRemainTermValue(count) == InGameCostumeData.TermState.Enabled)
                 {
-                    skill.ChangeUsable(true);
                     OnBlowStart(skill);
                     if (DataManager.InGamePrepareData.IsAutoBlow_)
                     {
@@ -513,7 +512,6 @@ namespace Valdezo.Scene.InGame
                     girl.ChangeRecognizeUpTexture(girl.GetCurrentRecognizeUpType());
                 }
             }
-            skill.ChangeUsable(false);
             InGameManager_.RegisterOneFrameDirectionData(skill.ButtonType_);
         }
 

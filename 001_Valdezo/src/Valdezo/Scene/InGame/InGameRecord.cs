@@ -10,8 +10,6 @@ namespace Valdezo.Scene.InGame
     {
         #region MemberVariables
 
-        private InGameManagerBase inGameManager_;
-
         /// <summary>スコア</summary>
         public int score_;
         /// <summary>現在のコンボ</summary>
@@ -47,7 +45,6 @@ namespace Valdezo.Scene.InGame
 
         public InGameRecord(InGameManagerBase inGameManager)
         {
-            inGameManager_ = inGameManager;
         }
 
         /// <summary>スコア加算</summary>

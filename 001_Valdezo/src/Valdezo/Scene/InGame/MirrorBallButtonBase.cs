@@ -15,7 +15,7 @@ namespace Valdezo.Scene.InGame
         }
 
         /// <summary>表示中か</summary>
-        public bool IsShow_ { get; protected set; }
+        protected bool IsShow_ { get; set; }
 
         /// <summary>前回隠れてからのコンボ数</summary>
         protected int comboCount_;

@@ -18,7 +18,7 @@ namespace Valdezo.Scene.InGame
         public float ArrivalSecond_ { get; protected set; }
 
         /// <summary>同時押しノーツか</summary>
-        public bool IsSynchronized_ { get; protected set; }
+        protected bool IsSynchronized_ { get; set; }
 
         /// <summary>発射からの経過時間</summary>
         protected float moveSecond_;

@@ -11,9 +11,6 @@ namespace Valdezo.Scene.InGame
         /// <summary>衣装情報</summary>
         public InGameCostumeData InGameCostumeData_ { get; set; }
 
-        /// <summary>押せる状態か</summary>
-        public bool IsUsable_ { get; private set; }
-
         private SpriteRenderer sprite_;
 
         public override Transform CachedTransform_
@@ -45,11 +42,6 @@ namespace Valdezo.Scene.InGame
             }
             ButtonManager_.StartBlow(this);
             OnExecBlow();
-        }
-
-        public void ChangeUsable(bool isUsable)
-        {
-            IsUsable_ = isUsable;
         }
 
         public void ChangeSpriteEnabled(bool isEnabled)
