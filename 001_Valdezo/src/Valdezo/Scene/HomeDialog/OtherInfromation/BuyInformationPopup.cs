@@ -2,6 +2,7 @@ using Valdezo.Data;
 using Valdezo.Scene.Title;
 using System;
 using UnityEngine;
+using Valdezo.Dialog;
 
 namespace Valdezo.Scene.HomeDialog.OtherInfromation
 {
@@ -98,7 +99,7 @@ namespace Valdezo.Scene.HomeDialog.OtherInfromation
             request.UserToken = DataManager.PlayerData.UserToken;
             Singleton<ApiManager>.Instance.PurchaseGetInfo(request, () =>
             {
-                CloseDialog(closeComplete: () =>
+                CloseDialog(complete: () =>
                 {
                     RepaymentPopup popup = DialogsManager.CreateDialog<RepaymentPopup>("Prefab/Dialog/Dialogs/HomeDialog/RepaymentPopup");
                     popup.OpenPopup(() =>
