@@ -16,6 +16,11 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
         /// <summary>読み込んだアニメーションクリップ</summary>
         public List<AnimationClip> resutlAnimationClipList = new List<AnimationClip>();
 
+        public IEnumerator LoadStoryMotion(int motionIndex)
+        {
+            return LoadStoryMotion(new List<int> { motionIndex });
+        }
+
         public IEnumerator LoadStoryMotion(List<int> motionIndexList)
         {
             isReady_ = false;
