@@ -408,6 +408,11 @@ public class ApiManager : Singleton<ApiManager>
     {
         send("stage/continue", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseStageContinue = new ResponseStageContinue(d), callback);
     }
+
+    public void StageClose(RequestStageClose request, Action callback = null)
+    {
+        send("stage/close", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseStageClose = new ResponseStageClose(d), callback);
+    }
     #endregion
 
     //---------------------------------------------------------------------------------------------------

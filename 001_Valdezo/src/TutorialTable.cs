@@ -20,5 +20,11 @@ public static class TutorialTable
 		/// its own marquee and voices instead of the scripts'.
 		/// </summary>
 		public const TutorialData.tutorialStatusType STAGE_2_TOP = TutorialData.tutorialStatusType.TutorialMyPageTop;
+
+		/// <summary> Before the real lesson's practice the dance uses the tutorial's fixed costumes. </summary>
+		public const TutorialData.tutorialStatusType WAIT_CLEAR_PLAY = TutorialData.tutorialStatusType.PeformanceLessonPractice;
+
+		/// <summary> The in-game costume built from master data serves the tutorial up to its closing screen. </summary>
+		public const TutorialData.tutorialStatusType EndTutorialTitle = TutorialData.tutorialStatusType.TutorialCompleteScreen1;
 	}
 }

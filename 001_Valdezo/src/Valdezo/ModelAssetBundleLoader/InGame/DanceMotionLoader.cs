@@ -9,6 +9,7 @@ using Valdezo.Debug;
 using Valdezo.Data;
 using Valdezo.Utility;
 using Valdezo.Data.AvatarIdCharacterModelInfomationData;
+using static TutorialTable;
 
 namespace Valdezo.ModelAssetBundleLoader.InGame
 {

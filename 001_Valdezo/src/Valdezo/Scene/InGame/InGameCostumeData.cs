@@ -4,6 +4,7 @@ using Valdezo.Data;
 using Valdezo.Debug;
 using Valdezo.Utility;
 using Debug = UnityEngine.Debug;
+using TutorialScene = TutorialTable;
 
 namespace Valdezo.Scene.InGame {
 	/// <summary>

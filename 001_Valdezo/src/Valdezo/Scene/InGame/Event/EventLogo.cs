@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Assertions;
 using Valdezo.Common;
 
 namespace Valdezo.Scene.InGame.Event
