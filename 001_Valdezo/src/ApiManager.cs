@@ -312,6 +312,11 @@ public class ApiManager : Singleton<ApiManager>
         send("card/protect", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardProtect = new ResponseCardProtect(d), callback);
     }
 
+    public void CardUpgrade(RequestCardUpgrade request, Action callback)
+    {
+        send("card/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardUpgrade = new ResponseCardUpgrade(d), callback);
+    }
+
     public void CardEvolve(RequestCardEvolve request, Action callback)
     {
         send("card/evolve", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCardEvolve = new ResponseCardEvolve(d), callback);
@@ -333,6 +338,11 @@ public class ApiManager : Singleton<ApiManager>
     public void CostumeUpgrade(RequestCostumeUpgrade request, Action callback)
     {
         send("costume/upgrade", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeUpgrade = new ResponseCostumeUpgrade(d), callback);
+    }
+
+    public void CostumeLimitbreak(RequestCostumeLimitbreak request, Action callback)
+    {
+        send("costume/limitbreak", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseCostumeLimitbreak = new ResponseCostumeLimitbreak(d), callback);
     }
 
     public void CostumeSell(RequestCostumeSell request, Action callback)
@@ -398,6 +408,11 @@ public class ApiManager : Singleton<ApiManager>
     {
         send("stage/continue", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseStageContinue = new ResponseStageContinue(d), callback);
     }
+
+    public void StageClose(RequestStageClose request, Action callback = null)
+    {
+        send("stage/close", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseStageClose = new ResponseStageClose(d), callback);
+    }
     #endregion
 
     //---------------------------------------------------------------------------------------------------
@@ -412,6 +427,11 @@ public class ApiManager : Singleton<ApiManager>
         send("gift/tabpage", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftTabpage = new ResponseGiftTabpage(d), callback);
     }
 
+    public void GiftAllhistory(RequestGiftAllhistory request, Action callback)
+    {
+        send("gift/allhistory", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseGiftAllhistory = new ResponseGiftAllhistory(d), callback);
+    }
+
     public void GiftGettaball(RequestGiftGetlist request, Action callback)
     {
         send("gift/gettaball", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseGiftGetlist = new ResponseGiftGetlist(d), callback);
@@ -420,6 +440,11 @@ public class ApiManager : Singleton<ApiManager>
 
     //---------------------------------------------------------------------------------------------------
     #region フレンド
+    public void FriendTop(Action callback)
+    {
+        send("friend/top", token(), d => DataManager.ResponseFriendTop = new ResponseFriendTop(d), callback);
+    }
+
     public void FriendList(Action callback)
     {
         send("friend/list", token(), d => DataManager.ResponseFriendList = new ResponseFriendList(d), callback);

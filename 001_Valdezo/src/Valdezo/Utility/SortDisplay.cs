@@ -18,6 +18,8 @@ namespace Valdezo.Utility
         CostumePowerUpBaseSelect = GameManager.Displays.CostumePowerUpBaseSelect,
         CostumePowerUpMaterialSelect = GameManager.Displays.CostumePowerUpMaterialSelect,
         CostumeSellSelect = GameManager.Displays.CostumeSellSelect,
+        CostumeCostumeList = GameManager.Displays.CostumeCostumeList,
+        CostumeExceedLimitBaseSelect = GameManager.Displays.CostumeExceedLimitBaseSelect,
         Avatar_DressUp = GameManager.Displays.Avatar_DressUp,
     }
 }

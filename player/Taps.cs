@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace ValdezoPlayer
+{
+    /// <summary>
+    /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
+    /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
+    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
+    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
+    /// </summary>
+    static class Taps
+    {
+        static string shown_ = "";
+        static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
+        static long shownCount_;
+
+        /// <summary>What can be tapped now, in the order it came up (a pop-up's button after the screen's).</summary>
+        public static List<GameObject> Targets()
+        {
+            var found = new List<GameObject>();
+            foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                var type = m.GetType();
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
+                var collider = m.GetComponent<Collider>();
+                if (Listened(m) || collider != null && collider.enabled) found.Add(m.gameObject);
+            }
+            var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
+            foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
+            foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
+            return targets.OrderBy(g => shownSince_[g]).ToList();
+        }
+
+        /// <summary>Prints what the screen waits for when that changes.</summary>
+        public static void Show(List<GameObject> targets)
+        {
+            var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + PathOf(g)));
+            if (text == shown_) return;
+            shown_ = text;
+            if (targets.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
+        }
+
+        /// <summary>Taps the target that line names (its number, or a part of its name), else the newest one. False when nothing waits for a tap.</summary>
+        public static bool Tap(string line, List<GameObject> targets)
+        {
+            if (targets.Count == 0) return false;
+            line = line.Trim();
+            int n;
+            var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
+                : targets.LastOrDefault(g => line.Length > 0 && PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) ?? targets.Last();
+            Console.WriteLine("player: tap " + PathOf(target));
+            target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            shown_ = "";
+            return true;
+        }
+
+        /// <summary>True when a public event list of m holds a delegate, or a public handler of m is set.</summary>
+        static bool Listened(MonoBehaviour m)
+        {
+            foreach (var f in m.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var value = f.GetValue(m);
+                if (value is List<EventDelegate> list ? list.Any(d => d != null && d.isValid) : value is Delegate) return true;
+            }
+            return false;
+        }
+
+        static bool Takes(Type type, string message)
+        {
+            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+                if (type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == message)) return true;
+            return false;
+        }
+
+        static string PathOf(GameObject go)
+        {
+            var path = go.name;
+            for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+    }
+}
