@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Valdezo.Data;
+
+namespace Valdezo.Tests
+{
+    /// <summary>
+    /// Runs the game for a test: the game server stand-in in this process on a free loopback port,
+    /// a fresh engine data folder, the game's servers pointed at it through its own settings, and
+    /// the frame loop stepped until a condition holds.
+    /// </summary>
+    public static partial class Game
+    {
+        private static string server_;
+
+        public static string Server
+        {
+            get {
+                if (server_ == null) {
+                    var listener = new TcpListener(IPAddress.Loopback, 0);
+                    listener.Start();
+                    int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                    listener.Stop();
+                    new Thread(() => GameServer.Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
+                    for (int i = 0; i < 100; i++) {
+                        try {
+                            using (new TcpClient("127.0.0.1", port)) { break; }
+                        } catch (SocketException) {
+                            Thread.Sleep(50);
+                        }
+                    }
+                    server_ = "http://127.0.0.1:" + port;
+                }
+                return server_;
+            }
+        }
+
+        /// <summary>A fresh data folder and the game's servers set to the stand-in.</summary>
+        public static void Start()
+        {
+            EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "valdezo-tests", Guid.NewGuid().ToString("N"));
+            EngineHost.SceneBuilder = ValdezoPlayer.SceneBuilder.Build;
+            EngineHost.ResourceLoader = ValdezoPlayer.Prefabs.Load;
+            var preference = DataManager.UserPreference;
+            preference.ApiServer = Server + "/api";
+            preference.AssetsServer = Server;
+            preference.MasterDataServer = Server + "/master";
+            preference.StatusServer = Server + "/status/status.bin";
+        }
+
+        /// <summary>Steps frames until done holds; fails after the given seconds of real time.</summary>
+        public static void RunUntil(Func<bool> done, float seconds = 20)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done()) {
+                if (clock.Elapsed.TotalSeconds > seconds) {
+                    throw new TimeoutException("the game did not get there in " + seconds + " s");
+                }
+                EngineHost.Step(1.0f / 30);
+                Thread.Sleep(5);
+            }
+        }
+    }
+}
