@@ -1,3 +1,4 @@
+// Stand-in for the device's native mail composer (no composer here: no mail can be sent).
 using System;
 
 namespace TalsaRa.MonoBehaviours
