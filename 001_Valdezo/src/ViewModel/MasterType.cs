@@ -10,6 +10,8 @@ namespace ViewModel
         {
             NO = 0,
             YES = 1,
+            /// <summary>The name the result screen's heart lines use for YES.</summary>
+            ExistAndUnlock = YES,
         }
 
         /// <summary>MasterLinesCard.Book_repeat: whether the line can be replayed from the voice library.</summary>

@@ -21,6 +21,7 @@ using Valdezo.Dialog.ResultInGame;
 using Valdezo.Dialog.Beginner;
 using DG.Tweening;
 using PopUpDefinition = Valdezo.Scene.CommonUI.PopUpDefinition;
+using HasVoice = ViewModel.MasterType.HasVoice;
 
 namespace Valdezo.Scene.ResultInGameScene {
 public class ImpressionUp : DisplayBase {
