@@ -22,19 +22,9 @@ namespace NativePlatform
 
         public override RequestDtoBase GenerateDataParameter()
         {
-            Dto dto = new Dto();
+            UserCheckRequest.Dto dto = new UserCheckRequest.Dto();
             dto.user.token = NativePlatformManager.Instance.user_token;
             return dto;
-        }
-
-        public class Dto : RequestDtoBase
-        {
-            public _user user = new _user();
-
-            public class _user
-            {
-                public string token;
-            }
         }
     }
 
@@ -64,19 +54,9 @@ namespace NativePlatform
 
         public override RequestDtoBase GenerateDataParameter()
         {
-            Dto dto = new Dto();
+            UserCheckRequest.Dto dto = new UserCheckRequest.Dto();
             dto.user.token = NativePlatformManager.Instance.user_token;
             return dto;
-        }
-
-        public class Dto : RequestDtoBase
-        {
-            public _user user = new _user();
-
-            public class _user
-            {
-                public string token;
-            }
         }
     }
 
@@ -112,19 +92,9 @@ namespace NativePlatform
 
         public override RequestDtoBase GenerateDataParameter()
         {
-            Dto dto = new Dto();
+            UserCheckRequest.Dto dto = new UserCheckRequest.Dto();
             dto.user.token = NativePlatformManager.Instance.user_token;
             return dto;
-        }
-
-        public class Dto : RequestDtoBase
-        {
-            public _user user = new _user();
-
-            public class _user
-            {
-                public string token;
-            }
         }
     }
 
