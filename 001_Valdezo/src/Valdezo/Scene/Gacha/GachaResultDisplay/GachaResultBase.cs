@@ -108,15 +108,23 @@ namespace Valdezo.Scene.Gacha.GachaResultDisplay
         /// </summary>
         protected bool CheckGirlNumAndCostumeNum()
         {
+            return CheckGirlNumAndCostumeNum(popupBasePanel.cachedGameObject);
+        }
+
+        /// <summary>
+        /// The same check for any gacha screen, with the popup opened under popupBase.
+        /// </summary>
+        public static bool CheckGirlNumAndCostumeNum(GameObject popupBase)
+        {
             PlayerInfo playerInfo = DataManager.PlayerData.PlayerInfo;
             if (playerInfo.CostumeLimit <= playerInfo.CostumeCount)
             {
-                DialogsManager.CreateDialog<GachaCostumeNumOverPopup>(GachaCostumeNumOverPopup.PREFAB_PATH, popupBasePanel.cachedGameObject).OpenDialog();
+                DialogsManager.CreateDialog<GachaCostumeNumOverPopup>(GachaCostumeNumOverPopup.PREFAB_PATH, popupBase).OpenDialog();
                 return false;
             }
             if (playerInfo.CardLimit <= playerInfo.CardCount)
             {
-                DialogsManager.CreateDialog<GachaGirlsNumOverPopup>(GachaGirlsNumOverPopup.PREFAB_PATH, popupBasePanel.cachedGameObject).OpenDialog();
+                DialogsManager.CreateDialog<GachaGirlsNumOverPopup>(GachaGirlsNumOverPopup.PREFAB_PATH, popupBase).OpenDialog();
                 return false;
             }
             return true;

@@ -304,18 +304,7 @@ namespace Valdezo.Scene.Gacha.PayGachaTop
 
         private bool CheckGirlNumAndCostumeNum()
         {
-            PlayerInfo playerInfo = DataManager.PlayerData.PlayerInfo;
-            if (playerInfo.CostumeLimit <= playerInfo.CostumeCount)
-            {
-                DialogsManager.CreateDialog<GachaCostumeNumOverPopup>(GachaCostumeNumOverPopup.PREFAB_PATH, popupBasePanel.cachedGameObject).OpenDialog();
-                return false;
-            }
-            if (playerInfo.CardLimit <= playerInfo.CardCount)
-            {
-                DialogsManager.CreateDialog<GachaGirlsNumOverPopup>(GachaGirlsNumOverPopup.PREFAB_PATH, popupBasePanel.cachedGameObject).OpenDialog();
-                return false;
-            }
-            return true;
+            return GachaResultDisplay.GachaResultBase.CheckGirlNumAndCostumeNum(popupBasePanel.cachedGameObject);
         }
 
         private void OnDetailButton(string descriptionUrl)
