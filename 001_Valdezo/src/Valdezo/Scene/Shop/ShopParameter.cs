@@ -1,4 +1,6 @@
+using System.Collections;
 using UnityEngine;
+using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Scene.Shop
@@ -27,6 +29,23 @@ namespace Valdezo.Scene.Shop
         public int BirthdayYear { get; set; }
         public int BirthdayMonth { get; set; }
         public int BirthdayDay { get; set; }
+
+        /// <summary>
+        /// Asks the server for the shop list and waits until ShopInformation holds it.
+        /// </summary>
+        public IEnumerator LoadShopList()
+        {
+            bool isConnecting = true;
+            ApiManager.Instance.ShopList(() =>
+            {
+                ShopInformation = DataManager.ResponseShopList;
+                isConnecting = false;
+            });
+            while (isConnecting)
+            {
+                yield return null;
+            }
+        }
 
         /// <summary>
         /// Shows the player's level, money and stones again after the shop changed them.

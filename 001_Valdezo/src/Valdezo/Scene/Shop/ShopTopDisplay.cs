@@ -31,16 +31,7 @@ namespace Valdezo.Scene.Shop
 
         public override IEnumerator OnActivateStart()
         {
-            bool isConnecting = true;
-            ApiManager.Instance.ShopList(() =>
-            {
-                ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
-                isConnecting = false;
-            });
-            while (isConnecting)
-            {
-                yield return null;
-            }
+            yield return StartCoroutine(ShopParameter.Instance_.LoadShopList());
         }
 
         public override IEnumerator OnActivateComplete()

@@ -28,16 +28,7 @@ namespace Valdezo.Scene.Shop.ShopStoneList
 
         public override IEnumerator OnActivateStart()
         {
-            bool isConnecting = true;
-            ApiManager.Instance.ShopList(() =>
-            {
-                ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
-                isConnecting = false;
-            });
-            while (isConnecting)
-            {
-                yield return null;
-            }
+            yield return StartCoroutine(ShopParameter.Instance_.LoadShopList());
 
             StoneInfo stoneInfo = DataManager.PlayerData.StoneInfo;
             paidBalanceLabel_.text = (stoneInfo.PaidBalance + stoneInfo.AdditionalBalance).ToString();
