@@ -294,6 +294,21 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
         }
     }
 
+    /// <summary>
+    /// GetCSVFile read as CSV rows into setRows; endAction runs after it, and also when the file is missing.
+    /// </summary>
+    public void GetCSVRows(Action<List<string[]>> setRows, Action endAction, CSVFormat format, string id = "")
+    {
+        GetCSVFile(x =>
+        {
+            setRows(CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)));
+            if (endAction != null)
+            {
+                endAction();
+            }
+        }, endAction, format, id);
+    }
+
     public IEnumerator GetCSVFileAsync(Action<byte[]> success, Action failure, CSVFormat format, string id = "", int position = 0)
     {
         GetCSVFile(success, failure, format, id, position);

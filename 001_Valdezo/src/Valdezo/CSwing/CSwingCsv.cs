@@ -20,23 +20,7 @@ namespace Valdezo.CSwing
         /// <summary>endAction runs on success and on failure.</summary>
         public static void LoadSwingBoneList(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
-                {
-                    SwingBoneList = CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x));
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
-                CSVFormat.SwingBoneList);
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(x => SwingBoneList = x, endAction, CSVFormat.SwingBoneList);
         }
     }
 }

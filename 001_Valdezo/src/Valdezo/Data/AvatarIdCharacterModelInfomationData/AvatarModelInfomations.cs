@@ -28,27 +28,17 @@ namespace Valdezo.Data.AvatarIdCharacterModelInfomationData
         /// <summary>endAction runs on success and on failure.</summary>
         public void LoadAvatarIdModelInfomationList(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
                     infomationDictionary_.Clear();
-                    foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
+                    foreach (string[] row in rows)
                     {
                         AvatarIdCharacterModelInfomation infomation = AvatarIdCharacterModelInfomation.CreateFromCSVColumn(row);
                         infomationDictionary_[infomation.avatarId_] = infomation;
                     }
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
                 },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
+                endAction,
                 CSVFormat.CharacterModelInfomationList);
         }
 

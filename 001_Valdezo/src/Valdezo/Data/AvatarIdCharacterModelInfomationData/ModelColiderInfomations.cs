@@ -39,23 +39,7 @@ namespace Valdezo.Data.AvatarIdCharacterModelInfomationData
 
         private static void load(CSVFormat format, Action<List<string[]>> setList, Action nextAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
-                {
-                    setList(CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)));
-                    if (nextAction != null)
-                    {
-                        nextAction();
-                    }
-                },
-                () =>
-                {
-                    if (nextAction != null)
-                    {
-                        nextAction();
-                    }
-                },
-                format, "1");
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(setList, nextAction, format, "1");
         }
     }
 }

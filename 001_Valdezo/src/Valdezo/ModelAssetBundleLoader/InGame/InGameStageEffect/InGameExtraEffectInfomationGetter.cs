@@ -29,29 +29,19 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
         /// <summary>endAction runs on success and on failure.</summary>
         public void LoadExtraEffectInfo(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
                     effectDictionary_.Clear();
-                    foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
+                    foreach (string[] row in rows)
                     {
                         if (row.Length >= 2)
                         {
                             effectDictionary_[row[0]] = row[1];
                         }
                     }
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
                 },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
+                endAction,
                 CSVFormat.ExtraEffectInfomation);
         }
 

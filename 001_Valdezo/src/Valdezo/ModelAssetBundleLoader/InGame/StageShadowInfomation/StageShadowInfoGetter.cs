@@ -55,15 +55,13 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.StageShadowInfomation
         {
             bool isEnd = false;
             resultShadowStruct_ = new StageShadowStruct();
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
-                    List<string[]> rows = CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x));
                     if (rows.Count > 0)
                     {
                         resultShadowStruct_ = parse(rows[0]);
                     }
-                    isEnd = true;
                 },
                 () => { isEnd = true; },
                 CSVFormat.StageShadow, stageName);

@@ -45,11 +45,11 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter
         /// <summary>endAction runs on success and on failure.</summary>
         public void LoadDressUpAfterStageInfo(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
                     stageList_.Clear();
-                    foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
+                    foreach (string[] row in rows)
                     {
                         if (row.Length < 13)
                         {
@@ -66,18 +66,8 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter
                         info.eulerAngle_ = new Vector3(float.Parse(row[10]), float.Parse(row[11]), float.Parse(row[12]));
                         stageList_.Add(info);
                     }
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
                 },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
+                endAction,
                 CSVFormat.DressUpAfterStageInfo);
         }
 

@@ -54,11 +54,11 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter
         /// <summary>endAction runs on success and on failure.</summary>
         public void LoadDressUpAfterAngleLimit(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
                     limitDictionary_.Clear();
-                    foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
+                    foreach (string[] row in rows)
                     {
                         if (row.Length < 21)
                         {
@@ -95,18 +95,8 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter
                         };
                         limitDictionary_[row[0]] = info;
                     }
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
                 },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
+                endAction,
                 CSVFormat.LimitAngleInfomation);
         }
 

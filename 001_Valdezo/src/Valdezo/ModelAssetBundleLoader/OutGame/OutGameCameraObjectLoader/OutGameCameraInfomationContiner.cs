@@ -30,11 +30,11 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
         /// <summary>endAction runs on success and on failure.</summary>
         public void LoadOutGameCameraInfomations(Action endAction)
         {
-            Singleton<AssetDownloadManager>.Instance.GetCSVFile(
-                x =>
+            Singleton<AssetDownloadManager>.Instance.GetCSVRows(
+                rows =>
                 {
                     infomationDictionary_.Clear();
-                    foreach (string[] row in CsvUtility.CsvToList(ConvertUtility.ConvertByteToStringEncode(x)))
+                    foreach (string[] row in rows)
                     {
                         int cameraId;
                         if (row.Length < 4 || !int.TryParse(row[0], out cameraId) || infomationDictionary_.ContainsKey(cameraId))
@@ -49,18 +49,8 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
                         infomation.controllerAssetName_ = row[3];
                         infomationDictionary_.Add(cameraId, infomation);
                     }
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
                 },
-                () =>
-                {
-                    if (endAction != null)
-                    {
-                        endAction();
-                    }
-                },
+                endAction,
                 CSVFormat.GachaCamera);
         }
 
