@@ -9,12 +9,11 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
     /// <summary>
     /// クリア時のステージエフェクトの読み込み (LoadResourceType.GameClearEffects)
     /// </summary>
-    public class InGameClearEffectLoader : AbstructAssetBundleLoaderBehavior
+    public class InGameClearEffectLoader : InGameStageEffectLoaderBase
     {
         private const string EffectFolder = "InGameEffect/";
         private const string EffectName = "GameClearEffect";
 
-        private string urlPart_ = string.Empty;
 
         public GameObject resultGameObject_ { get; private set; }
         public ParticleSystem[] resultParticleSystems_ { get; private set; }
@@ -24,40 +23,18 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
             urlPart_ = EffectFolder + EffectName;
         }
 
-        public override List<string> GetPathList()
+        protected override LoadResourceType ResourceType_
         {
-            List<string> pathList = new List<string>();
-            if (!string.IsNullOrEmpty(urlPart_) && isContainLoadReousrce(LoadResourceType.GameClearEffects))
-            {
-                pathList.Add(urlPart_);
-            }
-            return pathList;
+            get { return LoadResourceType.GameClearEffects; }
         }
 
         public IEnumerator LoadStageClearEffect()
         {
-            isReady_ = false;
-            if (string.IsNullOrEmpty(urlPart_) || !isContainLoadReousrce(LoadResourceType.GameClearEffects))
+            return LoadEffect(EffectName, x =>
             {
-                isReady_ = true;
-                yield break;
-            }
-            BaseAssetBundleStruct assetBundleStruct = new BaseAssetBundleStruct();
-            assetBundleStruct.urlPart_ = urlPart_;
-            yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(assetBundleStruct));
-            if (baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.None)
-            {
-                yield break;
-            }
-            GameObject effect = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<GameObject>(EffectName);
-            if (effect == null)
-            {
-                Debug.Log.Error("ClearEffect is not Found: " + EffectName);
-                yield break;
-            }
-            resultGameObject_ = Instantiate(effect);
-            resultParticleSystems_ = resultGameObject_.GetComponentsInChildren<ParticleSystem>();
-            isReady_ = true;
+                resultGameObject_ = x;
+                resultParticleSystems_ = x.GetComponentsInChildren<ParticleSystem>();
+            });
         }
     }
 }

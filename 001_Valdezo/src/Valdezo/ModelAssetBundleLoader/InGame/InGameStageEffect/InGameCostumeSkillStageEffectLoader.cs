@@ -12,13 +12,12 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
     /// 衣装スキル(右の衣装)のステージエフェクトの読み込み (LoadResourceType.SREffects)。
     /// アセット名は衣装スキルのアセット名 + "_StageEffect"
     /// </summary>
-    public class InGameCostumeSkillStageEffectLoader : AbstructAssetBundleLoaderBehavior
+    public class InGameCostumeSkillStageEffectLoader : InGameStageEffectLoaderBase
     {
         private const string EffectFolder = "InGameEffect/";
         private const string EffectSuffix = "_StageEffect";
 
         private string effectName_ = string.Empty;
-        private string urlPart_ = string.Empty;
 
         /// <summary>スキルエフェクトの親</summary>
         public GameObject resultSkillParticleParent_ { get; private set; }
@@ -33,40 +32,18 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
             urlPart_ = string.IsNullOrEmpty(effectName_) ? string.Empty : EffectFolder + effectName_;
         }
 
-        public override List<string> GetPathList()
+        protected override LoadResourceType ResourceType_
         {
-            List<string> pathList = new List<string>();
-            if (!string.IsNullOrEmpty(urlPart_) && isContainLoadReousrce(LoadResourceType.SREffects))
-            {
-                pathList.Add(urlPart_);
-            }
-            return pathList;
+            get { return LoadResourceType.SREffects; }
         }
 
         public IEnumerator LoadCostumeSKillStageEffect(InGamePrepareData prepareData)
         {
-            isReady_ = false;
-            if (string.IsNullOrEmpty(urlPart_) || !isContainLoadReousrce(LoadResourceType.SREffects))
+            return LoadEffect(effectName_, x =>
             {
-                isReady_ = true;
-                yield break;
-            }
-            BaseAssetBundleStruct assetBundleStruct = new BaseAssetBundleStruct();
-            assetBundleStruct.urlPart_ = urlPart_;
-            yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(assetBundleStruct));
-            if (baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.None)
-            {
-                yield break;
-            }
-            GameObject effect = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<GameObject>(effectName_);
-            if (effect == null)
-            {
-                Debug.Log.Error("CostumeSkillStageEffect is not Found: " + effectName_);
-                yield break;
-            }
-            resultSkillParticleParent_ = Instantiate(effect);
-            skillParentParticleSystem_ = resultSkillParticleParent_.GetComponent<ParticleSystem>();
-            isReady_ = true;
+                resultSkillParticleParent_ = x;
+                skillParentParticleSystem_ = x.GetComponent<ParticleSystem>();
+            });
         }
     }
 }

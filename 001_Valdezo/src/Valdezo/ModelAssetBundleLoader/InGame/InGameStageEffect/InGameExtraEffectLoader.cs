@@ -11,11 +11,10 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
     /// Loads the extra effect that InGameExtraEffectInfomationGetter lists for the stage, if any,
     /// and plays or pauses its particles with the stage.
     /// </summary>
-    public class InGameExtraEffectLoader : AbstructAssetBundleLoaderBehavior
+    public class InGameExtraEffectLoader : InGameStageEffectLoaderBase
     {
         /// <summary>エフェクトのアセット名 (none: empty).</summary>
         private string effectName_ = string.Empty;
-        private string urlPart_ = string.Empty;
 
         public GameObject resultGameObject_;
 
@@ -27,46 +26,19 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameStageEffect
             urlPart_ = string.IsNullOrEmpty(effectName_) ? string.Empty : folder + effectName_;
         }
 
-        public override List<string> GetPathList()
+        protected override LoadResourceType ResourceType_
         {
-            List<string> pathList = new List<string>();
-            if (!string.IsNullOrEmpty(urlPart_) && isContainLoadReousrce(LoadResourceType.Stage))
-            {
-                pathList.Add(urlPart_);
-            }
-            return pathList;
+            get { return LoadResourceType.Stage; }
         }
 
         public IEnumerator LoadExtraStageEffect()
         {
-            isReady_ = false;
             if (resultGameObject_ != null)
             {
                 Destroy(resultGameObject_);
                 resultGameObject_ = null;
             }
-            if (string.IsNullOrEmpty(urlPart_) || !isContainLoadReousrce(LoadResourceType.Stage))
-            {
-                isReady_ = true;
-                yield break;
-            }
-
-            BaseAssetBundleStruct assetBundleStruct = new BaseAssetBundleStruct();
-            assetBundleStruct.urlPart_ = urlPart_;
-            yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(assetBundleStruct));
-            if (baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.None)
-            {
-                yield break;
-            }
-
-            GameObject effect = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<GameObject>(effectName_);
-            if (effect == null)
-            {
-                Debug.Log.Error("ExtraEffect is not Found: " + effectName_);
-                yield break;
-            }
-            resultGameObject_ = Instantiate(effect);
-            isReady_ = true;
+            return LoadEffect(effectName_, x => resultGameObject_ = x);
         }
 
         public void Play()
