@@ -11,8 +11,6 @@ namespace Valdezo.Scene.Costume
     /// </summary>
     public class CostumeCostumeListDisplay : CostumeListDisplayBase
     {
-        private CostumeDetailDialog dialog_ = null;
-
         protected override GameManager.Displays Displays_
         {
             get { return GameManager.Displays.CostumeCostumeList; }
@@ -41,7 +39,7 @@ namespace Valdezo.Scene.Costume
 
         protected override void CostumeCellNormalTapAction(AllCostumeIconCell cell)
         {
-            if (!cell.CachedGameObject_.activeSelf || dialog_ != null)
+            if (!cell.CachedGameObject_.activeSelf || detailDialog_ != null)
             {
                 return;
             }
@@ -49,31 +47,6 @@ namespace Valdezo.Scene.Costume
             var list = dragPanel_.CostumeSortedList_;
             CostumeScene.targetCostumeData.DetailData_.SetData(list, list.IndexOf(cell.PlayerCostumeInfo_));
             GameManager.Instance_.SlideTransitionDisplay(GameManager.Displays.CostumeDetailList, null);
-        }
-
-        protected override void CostumeCellLongTapAction(AllCostumeIconCell cell)
-        {
-            if (!cell.CachedGameObject_.activeSelf)
-            {
-                return;
-            }
-            dialog_ = OpenDialog<CostumeDetailDialog>(CostumeDetailDialog.PREFAB_PATH, OnDialogCloseEnd, true);
-            dialog_.SetUp(cell.PlayerCostumeInfo_, true);
-            dragPanel_.OnPress(false);
-        }
-
-        protected override void CostumeCellUpdatedAction(AllCostumeIconCell cell)
-        {
-        }
-
-        protected override void CostumePanelUpdatedAction()
-        {
-        }
-
-        private void OnDialogCloseEnd()
-        {
-            dialog_ = null;
-            dragPanel_.UpdatePanel();
         }
     }
 }

@@ -13,8 +13,6 @@ namespace Valdezo.Scene.Costume
     {
         private readonly CostumeUtility util_ = new CostumeUtility();
 
-        private CostumeDetailDialog dialog_ = null;
-
         protected override GameManager.Displays Displays_
         {
             get { return GameManager.Displays.CostumeExceedLimitBaseSelect; }
@@ -52,38 +50,13 @@ namespace Valdezo.Scene.Costume
 
         protected override void CostumeCellNormalTapAction(AllCostumeIconCell cell)
         {
-            if (!cell.CachedGameObject_.activeSelf || dialog_ != null)
+            if (!cell.CachedGameObject_.activeSelf || detailDialog_ != null)
             {
                 return;
             }
             MainSoundManager.Instance_.PlaySE(SeConst.Ok);
             CostumeScene.targetCostumeData.ExceedLimitData.BaseCostume = cell.PlayerCostumeInfo_;
             GameManager.Instance_.SlideTransitionDisplay(GameManager.Displays.CostumeExceedLimitInfo, null);
-        }
-
-        protected override void CostumeCellLongTapAction(AllCostumeIconCell cell)
-        {
-            if (!cell.CachedGameObject_.activeSelf)
-            {
-                return;
-            }
-            dialog_ = OpenDialog<CostumeDetailDialog>(CostumeDetailDialog.PREFAB_PATH, OnDialogCloseEnd, true);
-            dialog_.SetUp(cell.PlayerCostumeInfo_, true);
-            dragPanel_.OnPress(false);
-        }
-
-        protected override void CostumeCellUpdatedAction(AllCostumeIconCell cell)
-        {
-        }
-
-        protected override void CostumePanelUpdatedAction()
-        {
-        }
-
-        private void OnDialogCloseEnd()
-        {
-            dialog_ = null;
-            dragPanel_.UpdatePanel();
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Debug;
 using Valdezo.Data;
+using Valdezo.Dialog.Costume;
 using Valdezo.Scene.FormUnit;
 using Valdezo.ScrollView;
 using Valdezo.Utility;
@@ -38,6 +39,9 @@ namespace Valdezo.Scene.Costume
         protected bool isExclusiveUse_;
 
         protected Vector4 panelClipRegion_;
+
+        /// <summary>The detail dialog a long tap opened, while it is open.</summary>
+        protected CostumeDetailDialog detailDialog_;
 
         protected List<PlayerCostumeInfo> allCostumeList_ = new List<PlayerCostumeInfo>();
         protected List<PlayerCostumeInfo> headCostumeList_ = new List<PlayerCostumeInfo>();
@@ -117,11 +121,32 @@ namespace Valdezo.Scene.Costume
 
         protected abstract void CostumeCellNormalTapAction(AllCostumeIconCell cell);
 
-        protected abstract void CostumeCellLongTapAction(AllCostumeIconCell cell);
+        /// <summary>
+        /// Opens the costume's detail dialog; detailDialog_ holds it until it closes, then the list
+        /// is redrawn.
+        /// </summary>
+        protected virtual void CostumeCellLongTapAction(AllCostumeIconCell cell)
+        {
+            if (!cell.CachedGameObject_.activeSelf)
+            {
+                return;
+            }
+            detailDialog_ = OpenDialog<CostumeDetailDialog>(CostumeDetailDialog.PREFAB_PATH, () =>
+            {
+                detailDialog_ = null;
+                dragPanel_.UpdatePanel();
+            }, true);
+            detailDialog_.SetUp(cell.PlayerCostumeInfo_, true);
+            dragPanel_.OnPress(false);
+        }
 
-        protected abstract void CostumeCellUpdatedAction(AllCostumeIconCell cell);
+        protected virtual void CostumeCellUpdatedAction(AllCostumeIconCell cell)
+        {
+        }
 
-        protected abstract void CostumePanelUpdatedAction();
+        protected virtual void CostumePanelUpdatedAction()
+        {
+        }
 
         /// <summary>
         /// Fills the lists from every owned costume.
