@@ -119,6 +119,8 @@ namespace GameServer
                     answerHeaders[UpdateHeaders[i]] = files_.Versions[i].ToString();
                 }
             }
+            // No app version is under review: a version no client has.
+            answerHeaders["x-review-app-version"] = "0.0.0";
             var answer = new Dictionary<string, object> { { "Info", info }, { "Data", data } };
             return CryptUtility.Encrypt(new MsgPack.ObjectPacker().Pack(answer));
         }

@@ -45,6 +45,7 @@ namespace Valdezo.Tests
             EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "valdezo-tests", Guid.NewGuid().ToString("N"));
             EngineHost.SceneBuilder = ValdezoPlayer.SceneBuilder.Build;
             EngineHost.ResourceLoader = ValdezoPlayer.Prefabs.Load;
+            EngineHost.JavaValues["versionName"] = "1.0.0";
             var preference = DataManager.UserPreference;
             preference.ApiServer = Server + "/api";
             preference.AssetsServer = Server;

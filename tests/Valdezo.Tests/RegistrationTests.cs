@@ -1,0 +1,21 @@
+using Valdezo.Data;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 2: registration on the first boot, after the title check as the title screen calls them.</summary>
+    public class RegistrationTests
+    {
+        [Fact]
+        public void FirstBootRegistersThePlayerAndKeepsItsIdentity()
+        {
+            Game.Start();
+            bool done = false;
+            ApiManager.Instance.ManageTitle(() => ApiManager.Instance.ConnectionOnBoot(() => done = true));
+            Game.RunUntil(() => done);
+
+            Assert.False(string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
+            Assert.False(string.IsNullOrEmpty(DataManager.PlayerToken));
+        }
+    }
+}
