@@ -53,6 +53,23 @@ namespace Valdezo.Tests
             preference.StatusServer = Server + "/status/status.bin";
         }
 
+        /// <summary>Makes a server call through the game's ApiManager and steps frames until its callback runs.</summary>
+        public static void Call(Action<Action> call, float seconds = 20)
+        {
+            bool done = false;
+            call(() => done = true);
+            RunUntil(() => done, seconds);
+        }
+
+        /// <summary>A new player signed in as the title screen does it: title check, boot connection (registration), login.</summary>
+        public static void SignIn()
+        {
+            Start();
+            Call(done => ApiManager.Instance.ManageTitle(done));
+            Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Call(done => ApiManager.Instance.HomeLogin(done));
+        }
+
         /// <summary>Steps frames until done holds; fails after the given seconds of real time.</summary>
         public static void RunUntil(Func<bool> done, float seconds = 20)
         {

@@ -10,9 +10,8 @@ namespace Valdezo.Tests
         public void FirstBootRegistersThePlayerAndKeepsItsIdentity()
         {
             Game.Start();
-            bool done = false;
-            ApiManager.Instance.ManageTitle(() => ApiManager.Instance.ConnectionOnBoot(() => done = true));
-            Game.RunUntil(() => done);
+            Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
 
             Assert.False(string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
             Assert.False(string.IsNullOrEmpty(DataManager.PlayerToken));
