@@ -92,12 +92,16 @@ public class ApiManager : Singleton<ApiManager>
     }
 
     /// <summary>
-    /// Registers again under the caller's user token; the caller takes the new identity from
-    /// DataManager.ResponseRegist.
+    /// Registers again under the caller's user token and takes its player token, which the
+    /// following calls send; the caller takes the rest of the identity from DataManager.ResponseRegist.
     /// </summary>
     public void Reregist(RequestRegist request, Action callback)
     {
-        send("manage/reregist", MakeRequestParameter.ReRegist(request), d => DataManager.ResponseRegist = new ResponseRegist(d), callback);
+        send("manage/reregist", MakeRequestParameter.ReRegist(request), d => DataManager.ResponseRegist = new ResponseRegist(d), () =>
+        {
+            DataManager.PlayerToken = DataManager.ResponseRegist.PlayerToken;
+            invoke(callback);
+        });
     }
 
     /// <summary>
