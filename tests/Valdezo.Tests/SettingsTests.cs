@@ -1,0 +1,54 @@
+using System.IO;
+using Valdezo.Const;
+using Valdezo.Data;
+using Valdezo.Utility;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 20: settings kept in UserPreference, saved, and read back by the next start.</summary>
+    public class SettingsTests
+    {
+        [Theory]
+        [InlineData(SettingPerformanceType.MostLight, SettingToggleType.Deactive, SettingToggleType.Deactive, SettingEffectType.Small)]
+        [InlineData(SettingPerformanceType.HighProduction, SettingToggleType.Activate, SettingToggleType.Activate, SettingEffectType.Large)]
+        public void PresetIsSavedAndReadBackByTheNextStart(SettingPerformanceType mode, SettingToggleType cutIn, SettingToggleType performance, SettingEffectType effect)
+        {
+            Device.Fresh();
+            SettingUtility.ChangeSettingData(SettingPair.Set(SettingType.ModeSelect, (int)mode));
+
+            UserPreference next = UserPreferenceUtility.Load();
+            Assert.Equal((int)mode, next.OptionModeSelect);
+            Assert.Equal((int)cutIn, next.OptionSkillCutinFlag);
+            Assert.Equal((int)performance, next.OptionPerformanceFlag);
+            Assert.Equal((int)effect, next.OptionEffectSize);
+        }
+
+        [Fact]
+        public void CorruptedSaveIsReadFromItsBackup()
+        {
+            Device.Fresh();
+            DataManager.UserPreference.OptionTextSpeed = 3;
+            UserPreferenceUtility.Save(DataManager.UserPreference);
+            File.WriteAllBytes(UserPreferenceUtility.SavePath() + UserPreferenceConst.FileName, new byte[] { 1, 2, 3 });
+
+            Assert.Equal(3, UserPreferenceUtility.Load().OptionTextSpeed);
+        }
+
+        [Theory]
+        [InlineData(null, -9999, 60)]
+        [InlineData(null, 47, 45)]
+        [InlineData((ushort)33, 47, 30)]
+        [InlineData((ushort)250, 47, 100)]
+        public void NoteSpeedTakesTheSongsThenTheAllSongsThenTheDefaultStepped(ushort? song, int allSongs, int expected)
+        {
+            Device.Fresh();
+            DataManager.UserPreference.OptionAllNoteSpeed = allSongs;
+            if (song.HasValue) {
+                SettingUtility.GetNoteSpeedChildDicFromUserPref(7, true)[Difficulty.Hard] = song.Value;
+            }
+
+            Assert.Equal(expected, SettingUtility.GetNoteSpeedFromUserPrefs(7, Difficulty.Hard));
+        }
+    }
+}

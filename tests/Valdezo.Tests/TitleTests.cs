@@ -1,0 +1,31 @@
+using Valdezo.Data;
+using Valdezo.Utility;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 1: the title's login on a later start, in the order TitleSceneTopDisplay calls it, lands in PlayerData.</summary>
+    public class TitleTests
+    {
+        [Fact]
+        public void LaterStartSignsTheSavedPlayerInAndLoadsItsHome()
+        {
+            Device.NewPlayer();
+            string clientId = DataManager.UserPreference.ClientId, firstToken = DataManager.PlayerToken;
+            DataManager.UserPreference = UserPreferenceUtility.Load();
+            DataManager.PlayerToken = null;
+            DataManager.PlayerData.CardList.Clear();
+            DataManager.PlayerData.NickName = null;
+
+            Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Game.Call(done => ApiManager.Instance.ProfileGet(done));
+
+            Assert.Equal(clientId, DataManager.UserPreference.ClientId);
+            Assert.NotEqual(firstToken, DataManager.PlayerToken);
+            Assert.Equal(2, DataManager.PlayerData.CardList.Count);
+            Assert.Equal("Player", DataManager.PlayerData.NickName);
+        }
+    }
+}
