@@ -3,12 +3,14 @@ using Valdezo.Data;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 1, 2 and 20: a device the game has never run on.</summary>
+    /// <summary>Jobs 1, 2, 3 and 20: a device the game has never run on.</summary>
     internal static class Device
     {
-        /// <summary>A fresh data folder, no saved preference, no player token and no platform account.</summary>
+        /// <summary>A fresh data folder, no data held nor saved, no player token and no platform account.</summary>
         public static void Fresh()
         {
+            DataManager.Instance.OnInitialize();
+            DataManager.DownloadList = new DownloadList();
             DataManager.UserPreference = new UserPreference();
             DataManager.PlayerToken = null;
             Game.Start();
