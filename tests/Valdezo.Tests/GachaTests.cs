@@ -19,7 +19,7 @@ namespace Valdezo.Tests
         [Fact]
         public void PaidDrawFromItsPopupLandsTheCardAndCostsItsStones()
         {
-            Game.SignIn();
+            PopupHelpers.SignIn();
             int held = Held;
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
@@ -35,15 +35,18 @@ namespace Valdezo.Tests
         [Fact]
         public void ElevenDrawsWithTooFewStonesAreRefusedWithAnErrorPopup()
         {
-            Game.SignIn();
+            PopupHelpers.SignIn();
             int held = Held;
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
             bool drawn = false;
             GachaParameter.Instance.GetPayGachaCard(GachaParameter.Instance.GetPayGachaStatus(0).GachaId, 11, false, () => drawn = true);
-            Game.RunUntil(() => CommonUIManager.Instance_.PopUp_.IsShow());
+            Game.RunUntil(() => PopupHelpers.Shown);
+            Game.Call(done => GachaParameter.Instance.GetLackStone(done));
 
             Assert.False(drawn);
             Assert.Equal(held, Held);
+            Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
         [Theory]
@@ -53,7 +56,7 @@ namespace Valdezo.Tests
         [InlineData(49, 50, 49, 50, true)]
         public void ADrawIsAllowedOnlyWhileCardsAndCostumesAreBelowTheirLimits(int cards, int cardLimit, int costumes, int costumeLimit, bool allowed)
         {
-            Game.SignIn();
+            PopupHelpers.SignIn();
             var info = DataManager.PlayerData.PlayerInfo;
             info.CardCount = cards;
             info.CardLimit = cardLimit;

@@ -15,7 +15,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AnUnpaidStonePurchaseGivesNoStones()
         {
-            Game.SignIn();
+            PopupHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
