@@ -1,0 +1,54 @@
+using UnityEngine;
+using Valdezo.Data;
+using Valdezo.Dialog.Profile;
+using Valdezo.Scene.Profile;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile.</summary>
+    public class ProfileTests
+    {
+        [Fact]
+        public void ANewNickNameIsKeptByTheServerAndShownOnTheProfile()
+        {
+            Game.SignIn();
+            var popup = Screen.Dialog<NameChangePopUp>();
+            bool changed = false;
+            popup.OpenDialog(() => changed = true);
+            Screen.Part<UIInput>(popup, "ChangeLastNameTextBox").value = "Sato";
+            Screen.Part<UIInput>(popup, "ChangeFirstNameTextBox").value = "Mio";
+            Screen.Part<UIInput>(popup, "ChangeNickNameTextBox").value = "Mimi";
+            Screen.Tap(Screen.Part<UIButton>(popup, "ChangeButton"));
+            Game.RunUntil(() => changed);
+
+            var profile = Screen.Dialog<CommonProfileDisplay>();
+            profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
+            var name = Screen.Part<UILabel>(profile, "UserNameLabel");
+            Game.RunUntil(() => name.text == "Mimi", 5);
+        }
+
+        [Theory]
+        [InlineData("Sato", "Mio", "Mimi", true)]
+        [InlineData("Satoum", "Mioabc", "Mimimimimi", true)]
+        [InlineData("Satoumi", "Mio", "Mimi", false)]
+        [InlineData("Sato", "Mioabcd", "Mimi", false)]
+        [InlineData("Sato", "Mio", "Mimimimimim", false)]
+        [InlineData(" ", "Mio", "Mimi", false)]
+        [InlineData("Sato", "Mio", "", false)]
+        public void TheNameChangeButtonTakesOnlyNamesWithinTheirLimits(string last, string first, string nick, bool enabled)
+        {
+            Game.SignIn();
+            var popup = Screen.Dialog<NameChangePopUp>();
+            popup.OpenDialog(() => { });
+            Game.RunUntil(() => popup.State_ == Valdezo.Dialog.DialogState.Show);
+            var button = Screen.Part<UIButton>(popup, "ChangeButton");
+            Assert.False(button.isEnabled);
+
+            Screen.Part<UIInput>(popup, "ChangeLastNameTextBox").value = last;
+            Screen.Part<UIInput>(popup, "ChangeFirstNameTextBox").value = first;
+            Screen.Part<UIInput>(popup, "ChangeNickNameTextBox").value = nick;
+            Assert.Equal(enabled, button.isEnabled);
+        }
+    }
+}
