@@ -1,0 +1,74 @@
+using System.Linq;
+using Valdezo.Data;
+using Valdezo.Dialog.FormUnit;
+using Valdezo.Scene.FormUnit;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, and the unit's working copy.</summary>
+    public class FormUnitTests
+    {
+        /// <summary>A signed-in player with one unit of five slots (the first card in the first), and the unit screens' working copy of it.</summary>
+        private static string[] signInWithUnit()
+        {
+            Game.SignIn();
+            var cards = new[] { DataManager.PlayerData.CardList[0].CardInfo.PlayerCardId, DataManager.PlayerData.CardList[1].CardInfo.PlayerCardId };
+            var unit = new RequestDeckUpdate { DeckIndex = 1, Name = "Unit 1", PlayerCardIdList = new[] { cards[0], "", "", "", "" } };
+            Game.Call(done => ApiManager.Instance.DeckUpdate(unit, done));
+            Game.Call(done => ApiManager.Instance.DeckList(done));
+            FormUnitScene.tempDeckData.SetUp();
+            return cards;
+        }
+
+        [Fact]
+        public void ARenamedUnitIsStoredByTheServerAndReadBack()
+        {
+            signInWithUnit();
+            var dialog = Screen.Dialog<FormUnitEditNameDialog>();
+            dialog.SetUp();
+            bool closed = false;
+            dialog.OnCloseEndAction = () => closed = true;
+            dialog.OpenDialog();
+            Screen.Part<UILabel>(dialog, "DeckNameLabel").text = "Stars";
+            dialog.OnChangeInput();
+            dialog.OnClickDecision();
+            Game.RunUntil(() => closed, 5);
+
+            DataManager.PlayerData.DeckList.Clear();
+            Game.Call(done => ApiManager.Instance.DeckList(done));
+            var unit = DataManager.PlayerData.DeckList.Single().DeckInfo;
+            Assert.Equal("Stars", unit.Name);
+            Assert.Equal(5, unit.PlayerCardIdList.Count);
+        }
+
+        [Theory]
+        [InlineData("Unit 1", false)]
+        [InlineData("", false)]
+        [InlineData("Unit 2", true)]
+        public void TheRenameIsDecidedOnlyForANewNonEmptyName(string name, bool enabled)
+        {
+            signInWithUnit();
+            var dialog = Screen.Dialog<FormUnitEditNameDialog>();
+            dialog.SetUp();
+            dialog.OpenDialog();
+            Screen.Part<UILabel>(dialog, "DeckNameLabel").text = name;
+            dialog.OnChangeInput();
+            Assert.Equal(enabled, Screen.Part<UIButton>(dialog, "DecideButton").isEnabled);
+        }
+
+        [Fact]
+        public void ChoosingTheCardAlreadyInASlotEmptiesTheSlot()
+        {
+            var cards = signInWithUnit();
+            var unit = FormUnitScene.tempDeckData;
+            unit.TargetGirlIndex_ = 1;
+            unit.SetTargetGirlId(cards[1]);
+            Assert.Equal(cards[1], unit.GetTargetGirlId());
+            Assert.True(unit.TargetEdited_);
+
+            unit.SetTargetGirlId(cards[1]);
+            Assert.Equal(string.Empty, unit.GetTargetGirlId());
+        }
+    }
+}
