@@ -222,9 +222,10 @@ namespace GameServer
 
         private static Map sell(Player p, string kind, string idKey, List<string> ids, string deletedKey)
         {
-            int sold = p.List(kind).RemoveAll(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0);
-            p.Add("GalCount", sold * 100);
-            return new Map { { "RoseGalCount", sold * 100 }, { "PlayerInfo", p.Info }, { deletedKey, ids } };
+            List<string> sold = p.List(kind).Where(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0).Select(e => (string)e[idKey]).ToList();
+            p.List(kind).RemoveAll(e => sold.Contains((string)e[idKey]));
+            p.Add("GalCount", sold.Count * 100);
+            return new Map { { "RoseGalCount", sold.Count * 100 }, { "PlayerInfo", p.Info }, { deletedKey, sold } };
         }
 
         private static Map decks(Player p)

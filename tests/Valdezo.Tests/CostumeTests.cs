@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Valdezo.Data;
+using Valdezo.Dialog.Costume;
+using Valdezo.Scene.Common.UI;
+using Valdezo.Scene.Costume;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 14: costumes; one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for gal.</summary>
+    public class CostumeTests
+    {
+        private static PlayerCostumeInfo held(string id)
+        {
+            return DataManager.PlayerData.CostumeList.FirstOrDefault(c => c.CostumeInfo.PlayerCostumeId == id);
+        }
+
+        [Fact]
+        public void AProtectedCostumeCantBeSoldAndASoldOneGoesForGal()
+        {
+            Game.SignIn();
+            var kept = DataManager.PlayerData.CostumeList[0].CostumeInfo.PlayerCostumeId;
+            var sold = DataManager.PlayerData.CostumeList[1].CostumeInfo.PlayerCostumeId;
+            var detail = Screen.Dialog<CostumeDetailDialog>();
+            detail.SetUp(held(kept));
+            Screen.Part<ProtectionSwitch>(detail, "ProtectionSwitch").OnClick();
+            Game.RunUntil(() => held(kept).CostumeInfo.ProtectFlg == 1, 5);
+            Assert.False(new CostumeUtility().IsSellable(held(kept)));
+
+            int gal = DataManager.PlayerData.PlayerInfo.GalCount;
+            var sale = Screen.Dialog<CostumeSellConfirmDialog>();
+            bool closed = false;
+            sale.OnCloseEndAction = () => closed = true;
+            sale.SetUp(new List<PlayerCostumeInfo> { held(sold) }, 100);
+            sale.OpenDialog();
+            sale.OnClickClose();
+            Game.RunUntil(() => closed, 5);
+
+            Assert.NotNull(held(kept));
+            Assert.Null(held(sold));
+            Assert.Equal(gal + 100, DataManager.PlayerData.PlayerInfo.GalCount);
+        }
+
+        [Theory]
+        [InlineData(false, false, 0, true)]
+        [InlineData(true, false, 0, false)]
+        [InlineData(false, true, 0, false)]
+        [InlineData(false, false, 1, false)]
+        public void OnlyACostumeNotWornNotInAUnitAndNotProtectedIsSellable(bool worn, bool inUnit, int protect, bool sellable)
+        {
+            Game.SignIn();
+            var costume = DataManager.PlayerData.CostumeList[0];
+            costume.UseAvatar = worn;
+            costume.UseDeck = inUnit;
+            costume.CostumeInfo.ProtectFlg = protect;
+            Assert.Equal(sellable, new CostumeUtility().IsSellable(costume));
+        }
+    }
+}
