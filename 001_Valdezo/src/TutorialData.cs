@@ -192,6 +192,9 @@ public class TutorialData
         TutorialGetRenne = TutorialPresentEvent,
         CampaignActEvent = TutorialPresentEvent,
         TutorialEventAttention = TutorialFinished,
+        CompleteTutorial = TutorialFinished,
+        CompleteDailyProductsPremessage = TutorialFinished,
+        PlayEvent_3 = TutorialFinished,
     }
 
 }

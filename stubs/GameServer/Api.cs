@@ -93,7 +93,16 @@ namespace GameServer
                     {
                         throw new Refusal(100, "unknown player token");
                     }
-                    data = schema_.Fill(name, handler(player, request) ?? new Dictionary<string, object>());
+                    Dictionary<string, object> result = handler(player, request) ?? new Dictionary<string, object>();
+                    player = player ?? players_.Find(p => p.PlayerToken == (result.ContainsKey("PlayerToken") ? result["PlayerToken"] as string : null));
+                    if (player != null)
+                    {
+                        player.Info["CardCount"] = player.List("card").Count;
+                        player.Info["CostumeCount"] = player.List("costume").Count;
+                        player.Info["GiftCount"] = player.List("gift").Count;
+                        player.Info["FriendCount"] = player.Friends.Count;
+                    }
+                    data = schema_.Fill(name, result);
                 }
                 catch (Refusal refusal)
                 {
@@ -110,6 +119,8 @@ namespace GameServer
                     answerHeaders[UpdateHeaders[i]] = files_.Versions[i].ToString();
                 }
             }
+            // No app version is under review: a version no client has.
+            answerHeaders["x-review-app-version"] = "0.0.0";
             var answer = new Dictionary<string, object> { { "Info", info }, { "Data", data } };
             return CryptUtility.Encrypt(new MsgPack.ObjectPacker().Pack(answer));
         }

@@ -16,7 +16,7 @@ namespace GameServer
     /// with a row a map from column to value. data/files/{assets,story,Score}/ hold what the asset,
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, everything else (acb, usm,
-    /// scripts) is served as it is. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// scripts) is served as it is; each loses its leading "//" line. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
@@ -51,9 +51,9 @@ namespace GameServer
                 {
                     continue;
                 }
-                byte[] content = name.EndsWith(".cpk") ? zip(entry, null, e => File.ReadAllBytes(e))
-                    : name.EndsWith(".dsc") ? CryptUtility.EncryptSaveData(File.ReadAllBytes(entry), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES")
-                    : File.ReadAllBytes(entry);
+                byte[] content = name.EndsWith(".cpk") ? zip(entry, null, source)
+                    : name.EndsWith(".dsc") ? CryptUtility.EncryptSaveData(source(entry), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES")
+                    : source(entry);
                 string top = name.Substring(0, name.IndexOf('/'));
                 string listed = name.Substring(top.Length + 1);
                 files_[top + "/" + listed] = content;
@@ -103,7 +103,8 @@ namespace GameServer
                     return content;
                 }
             }
-            return null;
+            // A first download asks for the score files at the story URL (ScoreHashParser queues them as Story).
+            return path.Contains("/story/") && files_.TryGetValue("Score/" + name, out content) ? content : null;
         }
 
         /// <summary>The rows of a master table by column name.</summary>
@@ -134,7 +135,7 @@ namespace GameServer
                     case "profile": p.Profile[c[1]] = c[2]; break;
                     case "card": api.AddCard(p, int.Parse(c[1])); break;
                     case "costume": api.AddCostume(p, int.Parse(c[1])); break;
-                    case "avatar": api.addAvatar(p, int.Parse(c[1])); break;
+                    case "avatar": api.AddAvatar(p, int.Parse(c[1])); break;
                     case "gift": Api.Gift(p, int.Parse(c[1]), int.Parse(c[2]), int.Parse(c[3]), c[4]); break;
                     case "stage": p.List("stage").Add(api.Schema.Make("StageInfo", new Dictionary<string, object> { { "MusicId", int.Parse(c[1]) }, { "Difficulty", int.Parse(c[2]) } })); break;
                     case "mission": p.List("mission").Add(api.Schema.Make("MissionInfo", new Dictionary<string, object> { { "MissionId", int.Parse(c[1]) }, { "Status", 1 } })); break;
@@ -145,9 +146,6 @@ namespace GameServer
             p.Info["FavoritePlayerAvatarId"] = p.Info["ActivePlayerAvatarId"] = first != null ? first["PlayerAvatarId"] : string.Empty;
             var card = p.List("card").FirstOrDefault();
             p.Info["LeadPlayerCardId"] = card != null ? card["PlayerCardId"] : string.Empty;
-            p.Info["CardCount"] = p.List("card").Count;
-            p.Info["CostumeCount"] = p.List("costume").Count;
-            p.Info["GiftCount"] = p.List("gift").Count;
         }
 
         private void buildMaster(string folder)
@@ -171,6 +169,13 @@ namespace GameServer
                 return new MsgPack.ObjectPacker().Pack(new Dictionary<string, object> { { table, packed } });
             }, ".tsv");
             masterHashes_[name] = CryptUtility.GetMD5(Encoding.UTF8.GetBytes(hash.ToString()));
+        }
+
+        /// <summary>A data file as served: without its leading "//" line.</summary>
+        private static byte[] source(string file)
+        {
+            string text = File.ReadAllText(file);
+            return Encoding.UTF8.GetBytes(text.StartsWith("//") ? text.Substring(text.IndexOf('\n') + 1) : text);
         }
 
         /// <summary>A zip of a folder's files (entry: the path inside the folder, for a table its name), with a password when given.</summary>

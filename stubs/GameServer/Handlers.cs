@@ -87,7 +87,7 @@ namespace GameServer
                 };
             };
             h["avatar/list"] = (p, r) => new Map { { "AvatarCount", p.List("avatar").Count }, { "AvatarList", p.List("avatar") }, { "PlayerInfo", p.Info } };
-            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", addAvatar(p, r.Int("AvatarId")) } };
+            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", AddAvatar(p, r.Int("AvatarId")) } };
             h["avatar/levelup"] = (p, r) =>
             {
                 Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));
@@ -138,6 +138,10 @@ namespace GameServer
             h["gift/alltab"] = (p, r) => gifts(p, r);
             h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab")) } };
             h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
+            h["gift/allhistory"] = (p, r) => new Map {
+                { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history") }, { "HistoryCardTabInfo", giftTab(p, 1, "history") },
+                { "HistoryCostumeTabInfo", giftTab(p, 2, "history") }, { "HistoryOtherTabInfo", giftTab(p, 3, "history") },
+            };
 
             addSocialHandlers();
             addShopHandlers();
@@ -173,7 +177,7 @@ namespace GameServer
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "StoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;
@@ -218,9 +222,10 @@ namespace GameServer
 
         private static Map sell(Player p, string kind, string idKey, List<string> ids, string deletedKey)
         {
-            int sold = p.List(kind).RemoveAll(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0);
-            p.Add("GalCount", sold * 100);
-            return new Map { { "RoseGalCount", sold * 100 }, { "PlayerInfo", p.Info }, { deletedKey, ids } };
+            List<string> sold = p.List(kind).Where(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0).Select(e => (string)e[idKey]).ToList();
+            p.List(kind).RemoveAll(e => sold.Contains((string)e[idKey]));
+            p.Add("GalCount", sold.Count * 100);
+            return new Map { { "RoseGalCount", sold.Count * 100 }, { "PlayerInfo", p.Info }, { deletedKey, sold } };
         }
 
         private static Map decks(Player p)
@@ -243,7 +248,7 @@ namespace GameServer
             return costume;
         }
 
-        public Map addAvatar(Player p, int avatarId)
+        public Map AddAvatar(Player p, int avatarId)
         {
             var avatar = new Map { { "PlayerAvatarId", p.NewId("A") }, { "AvatarId", avatarId }, { "Level", 1 }, { "GetTime", Now() } };
             p.List("avatar").Add(schema_.Make("AvatarInfo", avatar));
@@ -259,15 +264,16 @@ namespace GameServer
             };
         }
 
-        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest.</summary>
-        private static Map giftTab(Player p, int tab)
+        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received.</summary>
+        private static Map giftTab(Player p, int tab, string kind = "gift")
         {
-            List<Map> list = p.List("gift").Where(g =>
+            List<Map> list = p.List(kind).Where(g =>
             {
                 int type = Convert.ToInt32(g["Type"]);
                 return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
             }).ToList();
-            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { "GiftCount", list.Count }, { "GiftList", list } };
+            string prefix = kind == "gift" ? string.Empty : "History";
+            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { prefix + "GiftCount", list.Count }, { prefix + "GiftList", list } };
         }
 
         /// <summary>Receives the gifts asked for (all when none is named) into the player's holdings.</summary>
@@ -288,7 +294,7 @@ namespace GameServer
                 {
                     case 1: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
                     case 2: for (int i = 0; i < count; i++) costumes.Add(AddCostume(p, item)); break;
-                    case 10: avatars.Add(addAvatar(p, item)); break;
+                    case 10: avatars.Add(AddAvatar(p, item)); break;
                     case 3: p.Add("GalCount", count); break;
                     case 12: p.Add("GachaPoint", count); break;
                     case 11:
@@ -300,6 +306,7 @@ namespace GameServer
                 }
                 gained.Add(new Map { { "Type", type }, { "ItemId", item }, { "Count", count } });
                 p.List("gift").Remove(gift);
+                p.List("history").Add(new Map(gift) { ["ReceiptTime"] = Now() });
             }
             return new Map {
                 { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t)).ToList() },
