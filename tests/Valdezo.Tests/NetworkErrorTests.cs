@@ -1,0 +1,55 @@
+using System.Linq;
+using UnityEngine;
+using Valdezo.Data;
+using Valdezo.Scene.CommonUI;
+using Valdezo.Utility;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Jobs 1 and 4: the rules every server call and the title's update check rest on.</summary>
+    public class NetworkErrorTests
+    {
+        [Theory]
+        [InlineData("home/login with a player token the server does not know", 100, "Error_10000_Title")]
+        [InlineData("profile/other of a player code nobody has", 12, "Error_12_Title")]
+        public void ServerErrorCodeShowsItsPopupAndTheCallGoesNoFurther(string call, int code, string title)
+        {
+            Device.NewPlayer();
+            bool called = false;
+            if (call.StartsWith("home/login")) {
+                DataManager.PlayerToken = "unknown";
+                ApiManager.Instance.HomeLogin(() => called = true);
+            } else {
+                ApiManager.Instance.ProfileOther(new RequestProfileOther { PlayerCode = "nobody" }, () => called = true);
+            }
+            Game.RunUntil(NetworkException.IsShowDialog);
+
+            var popUp = CommonUIManager.Instance_.PopUp_;
+            Assert.Equal(code, DataManager.Info.Code);
+            Assert.Equal(title, popUp.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "TitleLabel").text);
+            Assert.False(called);
+            popUp.Deactivate();
+        }
+
+        [Theory]
+        [InlineData("1.0.0", "1.0.1", true)]
+        [InlineData("1.2.0", "1.10.0", true)]
+        [InlineData("1.9.9", "2.0.0", true)]
+        [InlineData("1.0.0", "1.0.0", false)]
+        [InlineData("2.0.0", "1.9.9", false)]
+        [InlineData("1.0.0.1", "1.0.0.2", false)]
+        public void AppUpdateIsAskedOnlyWhenTheServersVersionIsNewer(string installed, string latest, bool update)
+        {
+            string held = DataManager.StatusServer.VA;
+            EngineHost.JavaValues["versionName"] = installed;
+            DataManager.StatusServer.VA = latest;
+            try {
+                Assert.Equal(update, DeviceUtility.IsUpdateApp());
+            } finally {
+                EngineHost.JavaValues["versionName"] = "1.0.0";
+                DataManager.StatusServer.VA = held;
+            }
+        }
+    }
+}
