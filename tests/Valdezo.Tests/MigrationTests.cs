@@ -23,5 +23,28 @@ namespace Valdezo.Tests
             Assert.Equal(clientId, DataManager.ResponseRegist.ClientId);
             Assert.Equal(clientId, DataManager.UserPreference.ClientId);
         }
+
+        [Fact]
+        public void WrongTakeoverCodeReportsThePlatformsErrorAndKeepsTheAccount()
+        {
+            Device.NewPlayer();
+            Game.Call(done => ApiManager.Instance.MigrationUpload(null, done));
+            string id = DataManager.PlayerData.MigrationUserId, code = DataManager.PlayerData.MigrationToken;
+            Device.NewPlayer();
+            string userToken = DataManager.PlayerData.UserToken;
+
+            Assert.Equal("migration.notFound", takeover(id, code + "0"));
+            Assert.Equal(userToken, DataManager.PlayerData.UserToken);
+            Assert.Null(takeover(id, code));
+            Assert.NotEqual(userToken, DataManager.PlayerData.UserToken);
+        }
+
+        /// <summary>The transfer popup's apply: null when taken over, else the platform's error code.</summary>
+        private static string takeover(string id, string code)
+        {
+            string error = null;
+            Game.Call(done => ApiManager.Instance.ParrotMigrationSetting(id, code, done, e => { error = e.code; done(); }));
+            return error;
+        }
     }
 }
