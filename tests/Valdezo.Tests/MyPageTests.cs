@@ -24,7 +24,7 @@ namespace Valdezo.Tests
 
         private static string label(string name, string parent)
         {
-            return Object.FindObjectsOfType<UILabel>().Single(l => l.name == name && l.transform.parent.name == parent).text;
+            return CommonUIManager.Instance_.GetComponentsInChildren<UILabel>(true).Single(l => l.name == name && l.transform.parent.name == parent).text;
         }
     }
 }
