@@ -6,7 +6,7 @@ using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 16: the open event, a ghost challenge's points and ranking, and when an event counts as running.</summary>
+    /// <summary>Job 16: the open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
     public class EventTests
     {
         [Fact]
@@ -19,10 +19,14 @@ namespace Valdezo.Tests
 
             Game.Call(done => ApiManager.Instance.EventGhostResult(new RequestEventGhostResult { EventId = open.ValdezoEvent.Id }, done));
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.EventGhostrankingGeteventtop(new RequestEventGhostrankingGeteventtop { Count = 50, EventId = open.ValdezoEvent.Id }, done));
 
             Assert.Equal(100, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
-            Assert.Equal(1, DataManager.ResponseEventGhostResult.ValdezoEventRanking);
             Assert.Equal(100, DataManager.ResponseEventGetopenevent.ValdezoEvent.EventTotalPoint);
+            var ranking = DataManager.ResponseEventGhostrankingGeteventtop;
+            var mine = ranking.RankingPlayerList[ranking.MyIndex];
+            Assert.Equal(100, mine.Score);
+            Assert.Equal(DataManager.ResponseEventGhostResult.ValdezoEventRanking, mine.Rank);
         }
 
         [Theory]
