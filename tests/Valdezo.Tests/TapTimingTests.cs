@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Data;
-using Valdezo.Scene;
 using Valdezo.Scene.TapTimingSettingScene;
 using Valdezo.Scene.TapTimingSettingScene.Popups;
 using Valdezo.Utility;
@@ -17,9 +16,8 @@ namespace Valdezo.Tests
         public void MeasuredTapsBecomeTheSavedTapTimingInFrames()
         {
             Game.SignIn();
-            // a scene manager's Awake starts the game manager, whose first scene loads would drop this scene: let them pass first
-            var game = GameManager.Instance_;
-            Game.RunUntil(() => !game.IsTransition_ && game.CurrentDisplay_ != GameManager.Displays.FirstDownload && game.CurrentDisplay_ != GameManager.Displays.LanrorioLogoDisplay);
+            var game = ScreenHelpers.SettledGameManager();   // else the scene manager's Awake starts it, and its first scene load drops this scene
+            DataManager.SettingsBetweenDisplaysData.AgoOpenSettingsDisplay_ = game.CurrentDisplay_;   // the screen that opened the setting
             // the scene as its file holds it: the manager with its four popups, and the display that opens them
             var root = new GameObject("TapTimingSettingScene_UI Root");
             root.SetActive(false);

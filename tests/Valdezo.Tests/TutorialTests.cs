@@ -13,6 +13,7 @@ namespace Valdezo.Tests
         public void ReachedStepIsSentAndSaved()
         {
             Game.SignIn();
+            DataManager.UserPreference.TutorialState = Step.TutorialInit;   // a fresh install's (the settings object outlives a test)
 
             Game.Call(done => tutorialScript.Logger4TutorialEvent(Step.CenterGirlChoise, done));
 
@@ -24,6 +25,7 @@ namespace Valdezo.Tests
         public void EarlierStepSendsNothingAndLastStepClosesTheTutorial()
         {
             Game.SignIn();
+            DataManager.UserPreference.TutorialState = Step.TutorialInit;
             Game.Call(done => tutorialScript.Logger4TutorialEvent(Step.GirlsGachaStart, done));
 
             bool called = false;
