@@ -22,7 +22,8 @@ namespace GameServer
             h["friend/searchid"] = (p, r) =>
             {
                 Player other = players_.Find(x => x.Code == r.Str("SearchPlayerCode") && x != p);
-                return new Map { { "PlayerCode", other != null ? other.Code : string.Empty }, { "Result", other != null ? 1 : 0 } };
+                // Result 0: found.
+                return new Map { { "PlayerCode", other != null ? other.Code : string.Empty }, { "Result", other != null ? 0 : 1 } };
             };
             h["friend/searchnickname"] = (p, r) => guests(p, players_.Where(x => x != p && name(x).Contains(r.Str("SearchNickname"))).Select(x => x.Code), "GuestInfoCount", "GuestInfoList");
             h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); });
@@ -40,9 +41,15 @@ namespace GameServer
                     }
                 });
                 answer["IsAccept"] = r.Int("IsAccept");
+                answer["Result"] = 0;
                 return answer;
             };
-            h["friend/release"] = (p, r) => friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
+            h["friend/release"] = (p, r) =>
+            {
+                Map answer = friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
+                answer["Result"] = 0;
+                return answer;
+            };
             h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.Code }, { "InviteCount", players_.Count(x => x.InvitedBy == p.Code) }, { "IsRegistered", p.InvitedBy != null ? 1 : 0 } };
             h["invite/sendcode"] = (p, r) =>
             {
@@ -51,7 +58,8 @@ namespace GameServer
                 {
                     p.InvitedBy = inviter.Code;
                 }
-                return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : 0 } };
+                // Result 2: no such code, 4: the player's own code.
+                return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : r.Str("InviteCode") == p.Code ? 4 : 2 } };
             };
             h["message/getfriendmessage"] = (p, r) => messages(p, r.Str("PlayerCode"));
             h["message/sendfriendmessage"] = (p, r) =>

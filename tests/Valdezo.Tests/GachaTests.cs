@@ -19,7 +19,7 @@ namespace Valdezo.Tests
         [Fact]
         public void PaidDrawFromItsPopupLandsTheCardAndCostsItsStones()
         {
-            PopupHelpers.SignIn();
+            PlayerHelpers.SignIn();
             int held = Held;
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
@@ -35,13 +35,13 @@ namespace Valdezo.Tests
         [Fact]
         public void ElevenDrawsWithTooFewStonesAreRefusedWithAnErrorPopup()
         {
-            PopupHelpers.SignIn();
+            PlayerHelpers.SignIn();
             int held = Held;
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
             bool drawn = false;
             GachaParameter.Instance.GetPayGachaCard(GachaParameter.Instance.GetPayGachaStatus(0).GachaId, 11, false, () => drawn = true);
-            Game.RunUntil(() => PopupHelpers.Shown);
+            Game.RunUntil(() => PlayerHelpers.PopupShown);
             Game.Call(done => GachaParameter.Instance.GetLackStone(done));
 
             Assert.False(drawn);
@@ -56,7 +56,7 @@ namespace Valdezo.Tests
         [InlineData(49, 50, 49, 50, true)]
         public void ADrawIsAllowedOnlyWhileCardsAndCostumesAreBelowTheirLimits(int cards, int cardLimit, int costumes, int costumeLimit, bool allowed)
         {
-            PopupHelpers.SignIn();
+            PlayerHelpers.SignIn();
             var info = DataManager.PlayerData.PlayerInfo;
             info.CardCount = cards;
             info.CardLimit = cardLimit;

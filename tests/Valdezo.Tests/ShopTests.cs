@@ -15,7 +15,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AnUnpaidStonePurchaseGivesNoStones()
         {
-            PopupHelpers.SignIn();
+            PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
@@ -29,10 +29,10 @@ namespace Valdezo.Tests
             Game.RunUntil(() => StorePayment() != null);
             // The device's store answers that nothing was paid.
             PluginManager.instance.SendMessage("ResultPlugin", "{\"requestId\":\"" + StorePayment().requestId + "\",\"result\":\"{\\\"error\\\":{\\\"code\\\":\\\"purchase.unpaid\\\"}}\"}");
-            Game.RunUntil(() => PopupHelpers.Shown);
+            Game.RunUntil(() => PlayerHelpers.PopupShown);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
-            Assert.Equal("Error_Parrot_Title", PopupHelpers.Title);
+            Assert.Equal("Error_Parrot_Title", PlayerHelpers.PopupTitle);
             Assert.False(ended);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);

@@ -1,24 +1,26 @@
 using System.Linq;
+using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Tests
 {
-    /// <summary>What the shared pop-up shows (its title label; a text is its localisation key while none is loaded).</summary>
-    public static class PopupHelpers
+    /// <summary>Players signed in for a test, and what the shared pop-up shows (a text is its localisation key while none is loaded).</summary>
+    public static class PlayerHelpers
     {
         /// <summary>A new player signed in (Game.SignIn) with no pop-up left open by an earlier test.</summary>
         public static void SignIn()
         {
+            DataManager.UserPreference.ClientId = string.Empty;
             Game.SignIn();
             CommonUIManager.Instance_.PopUp_.Deactivate();
         }
 
-        public static bool Shown
+        public static bool PopupShown
         {
             get { return CommonUIManager.Instance_.PopUp_.IsShow(); }
         }
 
-        public static string Title
+        public static string PopupTitle
         {
             get { return CommonUIManager.Instance_.PopUp_.GetComponentsInChildren<UILabel>(true).First(l => l.name == "TitleLabel").text; }
         }

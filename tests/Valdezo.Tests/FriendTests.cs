@@ -1,0 +1,41 @@
+using System.Linq;
+using UnityEngine;
+using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Friend;
+using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.Friend.ScrollView;
+using Valdezo.Scene.Friend.Search;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 8: friends between two players: a request from the request popup, its approval, the search screen.</summary>
+    public class FriendTests
+    {
+        [Fact]
+        public void ARequestFromThePopupApprovedByTheOtherPlayerMakesThemFriends()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            string second = DataManager.PlayerData.InviteCode;
+
+            Game.Call(done => ApiManager.Instance.ProfileOther(new RequestProfileOther { PlayerCode = first }, done));
+            var popup = DialogsManager.CreateDialog<FriendRequestPopupDialog>("Prefab/Dialog/Dialogs/FriendRequestPopupDialog", CommonUIManager.Instance_.gameObject);
+            bool sent = false;
+            popup.OpenDialog(null, new FriendStatus(first, 0), response => sent = true, DataManager.ResponseProfileOther);
+            Game.RunUntil(() => popup.State_ == DialogState.Show);
+            popup.OnRequestButton();
+            Game.RunUntil(() => sent);
+
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendRecvapplylist(done));
+            Assert.Equal(new[] { second }, DataManager.ResponseFriendRecvapplylist.GuestInfoList.Select(g => g.PlayerCode));
+            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            Game.Call(done => ApiManager.Instance.FriendList(done));
+            Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+    }
+}
