@@ -1,16 +1,14 @@
 using System.Linq;
-using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Friend;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Friend.ScrollView;
-using Valdezo.Scene.Friend.Search;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup, its approval, the search screen.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval.</summary>
     public class FriendTests
     {
         [Fact]
