@@ -1,0 +1,28 @@
+using System.Linq;
+using Valdezo.Data;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 9: gifts listed and received as the gift screen's all-tab button does it.</summary>
+    public class GiftTests
+    {
+        [Fact]
+        public void ReceivingEveryGiftAddsTheCardAndTheStones()
+        {
+            PlayerHelpers.SignIn();
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList;
+            GiftInfo card = gifts.Single(g => g.Type == 1);
+            GiftInfo stone = gifts.Single(g => g.Type == 11);
+
+            var request = new RequestGiftGetlist { PlayerGiftIdList = gifts.Select(g => g.PlayerGiftId).ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 };
+            Game.Call(done => ApiManager.Instance.GiftGettaball(request, () => ApiManager.Instance.PurchaseGetstone(done)));
+
+            Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == card.ItemId);
+            Assert.Equal(stones + stone.Count, DataManager.PlayerData.StoneInfo.StoneCount);
+            Assert.Equal(2, DataManager.ResponseGiftGetlist.GainGiftCount);
+        }
+    }
+}
