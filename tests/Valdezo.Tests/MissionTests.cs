@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valdezo.Data;
+using Valdezo.Scene.Mission.Top;
+using Valdezo.Utility;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
+    public class MissionTests
+    {
+        [Fact]
+        public void AClearedMissionComesBackClearedAtTheNextLogin()
+        {
+            PlayerHelpers.SignIn();
+            int id = MissionUtility.GetPlayerMissionList()[0].MissionInfo.MissionId;
+            Game.Call(done => ApiManager.Instance.MissionClear(new RequestMissionClear { MissionId = id }, done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+
+            Assert.Equal((int)MissionStatusType.Clear, MissionUtility.GetPlayerMissionList().Single(m => m.MissionInfo.MissionId == id).MissionInfo.Status);
+        }
+
+        [Theory]
+        [InlineData(MissionStatusType.Display, MissionType.Daily, MissionTabMode.Normal)]
+        [InlineData(MissionStatusType.Clear, MissionType.Normal, MissionTabMode.Normal)]
+        [InlineData(MissionStatusType.Clear, MissionType.TotalRecord, MissionTabMode.TotalRecode)]
+        [InlineData(MissionStatusType.RewardReceived, MissionType.TotalRecord, MissionTabMode.AllGotItem)]
+        [InlineData(MissionStatusType.Hide, MissionType.Normal, null)]
+        public void AMissionIsShownInTheTabOfItsStatusAndType(MissionStatusType status, MissionType type, MissionTabMode? tab)
+        {
+            Assert.Equal(tab, MissionUtility.GetTabModeFromMissionType(Mission(1, status, type)));
+        }
+
+        [Theory]
+        [InlineData(MissionType.Normal, 0, 0, MissionStatusType.Display, true)]
+        [InlineData(MissionType.Daily, -60, 60, MissionStatusType.Display, true)]
+        [InlineData(MissionType.Daily, 60, 120, MissionStatusType.Display, false)]
+        [InlineData(MissionType.Daily, -120, -60, MissionStatusType.Clear, false)]
+        [InlineData(MissionType.Daily, -120, -60, MissionStatusType.Display, true)]
+        [InlineData(MissionType.Weekly, 0, 60, MissionStatusType.Display, false)]
+        public void ARepeatingMissionIsOpenFromItsOpenTimeUntilItsEndUnlessItIsStillShown(MissionType type, int openIn, int endIn, MissionStatusType status, bool open)
+        {
+            Game.Start();
+            PlayerMissionInfo mission = Mission(1, status, type);
+            DataManager.GameTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            mission.MissionInfo.OpenTime = openIn == 0 ? 0 : DataManager.GameTime + openIn;
+            mission.MissionInfo.LimitedEndTime = DataManager.GameTime + endIn;
+
+            Assert.Equal(open, MissionUtility.IsMissionOpenTime(mission));
+        }
+
+        [Fact]
+        public void TheNormalTabListsClearedMissionsFirstThenLimitedDailyWeeklyAndPlainOnes()
+        {
+            Game.Start();
+            var list = new List<PlayerMissionInfo> {
+                Mission(1, MissionStatusType.Display, MissionType.Normal), Mission(2, MissionStatusType.Display, MissionType.Weekly),
+                Mission(3, MissionStatusType.Clear, MissionType.Normal), Mission(4, MissionStatusType.Display, MissionType.LimitedTimeOnly),
+            };
+            foreach (var mission in list) {
+                DataManager.UserPreference.MissionReuseBrowseHistory[mission.MissionInfo.MissionId] = mission.MissionInfo.OpenTime;
+            }
+            1.AddHistory(Browse.Mission);
+            3.AddHistory(Browse.Mission);
+
+            Assert.Equal(new[] { 3, 4, 2, 1 }, list.GetSortMissionList(MissionTabMode.Normal).Select(m => m.MissionInfo.MissionId));
+        }
+
+        private static PlayerMissionInfo Mission(int id, MissionStatusType status, MissionType type)
+        {
+            return new PlayerMissionInfo {
+                MissionInfo = new MissionInfo { MissionId = id, Status = (int)status },
+                MasterMission = new MasterMission { Mission_id = id, Mission_type = (int)type, Sort_value = 1, Open_date = DateTime.Now.AddDays(-1) },
+            };
+        }
+    }
+}
