@@ -170,8 +170,17 @@ namespace GameServer
 
         private Map login(Player p)
         {
+            // ログインボーナス: the attendance bonus (LoginBonusType 8) on the day's first login, its day as CaseParam.
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            bool newDay = p.LastLoginDay != today;
+            if (newDay)
+            {
+                p.LastLoginDay = today;
+                p.LoginDays++;
+            }
+            var bonuses = newDay ? new List<Map> { new Map { { "LoginBonusType", 8 }, { "CaseId", 1 }, { "CaseParam", p.LoginDays } } } : new List<Map>();
             var answer = new Map {
-                { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", 1 },
+                { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", newDay ? 1 : 0 }, { "LoginBonusCount", bonuses.Count }, { "LoginBonusList", bonuses },
                 { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
             };
             foreach (var pair in new[] {

@@ -22,6 +22,8 @@ namespace GameServer
         public int MigrationTime;
         public int FreeGachaUsed;
         public string InvitedBy;
+        public string LastLoginDay;
+        public int LoginDays;
 
         /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
         public Dictionary<string, object> Info = new Dictionary<string, object>();
