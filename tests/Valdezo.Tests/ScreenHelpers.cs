@@ -8,6 +8,14 @@ namespace Valdezo.Tests
     /// <summary>Screens as the player builds them: a scene loaded, its parts found by the names the scene's wiring gives them, a button tapped.</summary>
     public static class Screen
     {
+        /// <summary>A new player signed in with the master data downloaded (as the first download does it), its holdings read again against it.</summary>
+        public static void SignInWithMasterData()
+        {
+            Game.SignIn();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+        }
+
         /// <summary>Loads a scene (replacing the one before) and steps a frame so that its objects wake.</summary>
         public static T Load<T>(string scene) where T : Component
         {

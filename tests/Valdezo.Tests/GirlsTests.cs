@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using Valdezo.Data;
+using Valdezo.Scene.Common.UI;
+using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.Home.Girls.Popup;
+using Valdezo.Utility;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 13: girls (cards); one locked from her detail pop-up stays locked on the server, and the girl list's sort orders.</summary>
+    public class GirlsTests
+    {
+        private static PlayerCardInfo held(int cardId)
+        {
+            return DataManager.PlayerData.CardList.First(c => c.CardInfo.CardId == cardId);
+        }
+
+        [Fact]
+        public void AGirlLockedFromHerDetailStaysLockedOnTheServer()
+        {
+            Screen.SignInWithMasterData();
+            var popup = Screen.Dialog<GirlsDetailPopup>();
+            // The marquee prefab's own parts, which it finds by name.
+            var background = new UnityEngine.GameObject("MarqueeBG");
+            background.transform.SetParent(popup.GetComponentInChildren<Marquee>(true).transform, false);
+            background.AddComponent<UIPanel>();
+            var text = new UnityEngine.GameObject("marqueeWBG");
+            text.transform.SetParent(background.transform, false);
+            text.AddComponent<UITexture>().material = new UnityEngine.Material(UnityEngine.Shader.Find("Marquee"));
+            popup.ShowDetailPopup(held(1001));
+            Screen.Part<ProtectionSwitch>(popup, "ProtectionSwitch").OnClick();
+            Game.RunUntil(() => held(1001).CardInfo.ProtectFlg == 1, 5);
+
+            DataManager.PlayerData.CardList.Clear();
+            Game.Call(done => ApiManager.Instance.CardList(done));
+            Assert.Equal(1, held(1001).CardInfo.ProtectFlg);
+            Assert.Equal(0, held(1002).CardInfo.ProtectFlg);
+        }
+
+        /// <summary>Cards 1001 and 1002 (rarity 1) and 1003 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>
+        [Theory]
+        [InlineData(SortCondition.Rarity, SortOrder.Desc, new[] { 1003, 1001, 1002 })]
+        [InlineData(SortCondition.Rarity, SortOrder.Asc, new[] { 1002, 1001, 1003 })]
+        [InlineData(SortCondition.Level, SortOrder.Desc, new[] { 1002, 1003, 1001 })]
+        [InlineData(SortCondition.Level, SortOrder.Asc, new[] { 1001, 1003, 1002 })]
+        [InlineData(SortCondition.HitPoint, SortOrder.Desc, new[] { 1002, 1003, 1001 })]
+        [InlineData(SortCondition.Performance, SortOrder.Desc, new[] { 1001, 1002, 1003 })]
+        [InlineData(SortCondition.Performance, SortOrder.Asc, new[] { 1003, 1002, 1001 })]
+        public void TheGirlListSortsByTheChosenConditionAndOrder(SortCondition condition, SortOrder order, int[] expected)
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = new string[0] }, done));
+            var values = new Dictionary<int, int[]> { { 1001, new[] { 300, 1, 10 } }, { 1002, new[] { 200, 5, 30 } }, { 1003, new[] { 100, 3, 20 } } };
+            foreach (var pair in values) {
+                held(pair.Key).CardInfo.Attack = pair.Value[0];
+                held(pair.Key).CardInfo.Level = pair.Value[1];
+                held(pair.Key).CardInfo.StageLp = pair.Value[2];
+            }
+            var sorted = SortUtility.GetSortGirls(SortDisplay.GirlsGirlList, values.Keys.Select(held).ToList(), new List<ValdezoAttribute> { ValdezoAttribute.All }, condition, order);
+            Assert.Equal(expected, sorted.Select(c => c.CardInfo.CardId));
+        }
+    }
+}
