@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Valdezo.EventScript;
+using Valdezo.EventScript.Command;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 17: story and event scripts; a packed script file in the downloaded story folder read and run by the script engine.</summary>
+    public class ScriptTests
+    {
+        /// <summary>A packed block as LantaNor.Binary.Unpacking reads it: signature, then each entry with its length.</summary>
+        private static byte[] pack(string signature, IEnumerable<byte[]> entries)
+        {
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            var list = entries.ToList();
+            writer.Write(signature.Length);
+            writer.Write(Encoding.ASCII.GetBytes(signature));
+            writer.Write(list.Count);
+            foreach (var entry in list) {
+                writer.Write(entry.Length);
+                writer.Write(entry);
+            }
+            return stream.ToArray();
+        }
+
+        /// <summary>A command: its name (cmd_Kind_line), enable flag and delay, then its parameters.</summary>
+        private static byte[] command(params string[] fields)
+        {
+            return pack("cmd", fields.Select(Encoding.UTF8.GetBytes));
+        }
+
+        /// <summary>Writes debug script 1 (one group of those commands) where the downloads put it, and runs it as the script screen does; the frames it took.</summary>
+        private static int run(params byte[][] commands)
+        {
+            string file = Path.Combine(Application.persistentDataPath, "str/Debug/ScriptDebug_001.fast.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllBytes(file, pack("ScriptDebug", new[] { pack("ScriptDebug_001", commands) }));
+
+            var manager = (GameObject)Object.Instantiate(Resources.Load("Prefab/EventManager"));
+            var script = manager.AddComponent<ScriptFile>();
+            script.Initialize();
+            ScriptFile.StartDebug(1);
+            bool ended = false;
+            ScriptFile.SetEndAction(() => ended = true);
+            script.StartCoroutine(script.Setup());
+            int frames = 0;
+            Game.RunUntil(() => { script.Exec(); frames++; return ended; }, 5);
+            Object.Destroy(manager);
+            return frames;
+        }
+
+        [Fact]
+        public void AScriptFileIsReadAndRunToItsEnd()
+        {
+            Screen.SignInWithMasterData();
+            MessageName.messageName_ = string.Empty;
+            int frames = run(command("cmd_MessageName_1", "1", "0", "Aoi"), command("cmd_WaitFrame_2", "1", "0", "0.5"), command("cmd_ScriptEnd_3", "1", "0"));
+            Assert.Equal("Aoi", MessageName.messageName_);
+            Assert.InRange(frames, 15, 30);
+        }
+    
+        [Theory]
+        [InlineData(false, "Aoi")]
+        [InlineData(true, "")]
+        public void CommandsBetweenSkipMarksDoNotRun(bool marked, string name)
+        {
+            Screen.SignInWithMasterData();
+            MessageName.messageName_ = string.Empty;
+            var commands = new List<byte[]> { command("cmd_MessageName_2", "1", "0", "Aoi"), command("cmd_ScriptEnd_4", "1", "0") };
+            if (marked) {
+                commands.Insert(0, command("cmd_SkipStart_1", "1", "0"));
+                commands.Insert(2, command("cmd_SkipEnd_3", "1", "0"));
+            }
+            run(commands.ToArray());
+            Assert.Equal(name, MessageName.messageName_);
+        }
+    }
+}
