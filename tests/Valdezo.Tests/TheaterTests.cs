@@ -1,11 +1,13 @@
 using System.Linq;
 using Valdezo.Data;
 using Valdezo.Dialog.Theater;
+using Valdezo.Utility;
+using Valdezo.Utility.MusicVideo;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 18: the theater; a story's title dialog shows its number, title and stone reward from the master data.</summary>
+    /// <summary>Job 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
     public class TheaterTests
     {
         private static TheaterTitleDialog open(MasterStoryReward reward)
@@ -34,6 +36,21 @@ namespace Valdezo.Tests
             var dialog = open(type == 0 ? null : new MasterStoryReward { Story_id = 1, Type = type, Count = count });
             Assert.False(Screen.Part<UILabel>(dialog, "GetRackStornLabel").gameObject.activeSelf);
             Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
+        }
+    
+        /// <summary>The music video of a play's first-clear answer: released only by a first clear on hard or expert, shown once replay and open are both set.</summary>
+        [Theory]
+        [InlineData(1, Difficulty.Hard, 1, 1, MusicVideoUtility.ReleaseState.Release)]
+        [InlineData(1, Difficulty.Expert, 1, 0, MusicVideoUtility.ReleaseState.Unreleased)]
+        [InlineData(0, Difficulty.Hard, 1, 1, MusicVideoUtility.ReleaseState.None)]
+        [InlineData(1, Difficulty.Normal, 1, 1, MusicVideoUtility.ReleaseState.None)]
+        public void AMusicVideoIsReleasedByAFirstClearOnHardOrExpert(int firstClear, Difficulty difficulty, int replay, int open, MusicVideoUtility.ReleaseState state)
+        {
+            var held = DataManager.PlayerData.MusicVideoInfo.ReleaseInfoList;
+            held.RemoveAll(m => m.MusicRecouceId == 901);
+            var answer = new MusicVideoInfo { MusicRecouceId = 901, FirstClearFlag = firstClear, ReplayPermit = replay, OpenFlag = open };
+            MusicVideoUtility.UpdateMusicVideoReleaseInfoList(held, answer, difficulty);
+            Assert.Equal(state, MusicVideoUtility.GetReleaseStateFromMusicInfo(901, difficulty));
         }
     }
 }
