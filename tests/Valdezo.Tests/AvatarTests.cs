@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valdezo.Avatar.AvatarBehaviourCondition;
+using Valdezo.Data;
+using Valdezo.Dialog.Avatar;
+using Valdezo.Scene.Avatar;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server, the talk's gal cost (the own gal shown red when short), and her behaviour conditions.</summary>
+    public class AvatarTests
+    {
+        private static PlayerAvatarInfo girl()
+        {
+            return DataManager.PlayerData.AvatarList.Single(a => a.AvatarInfo.PlayerAvatarId == DataManager.PlayerData.PlayerInfo.FavoritePlayerAvatarId);
+        }
+
+        /// <summary>The talk dialog of the favourite girl, as her detail screen opens it.</summary>
+        private static AvatarTalkToGirlDialog talk(AvatarTalkToGirlDialog.ApiSuccessCallback talked)
+        {
+            AvatarSceneManager.RefreshTargetAvatarData(string.Empty);
+            var dialog = Screen.Dialog<AvatarTalkToGirlDialog>();
+            dialog.SetUp(talked);
+            return dialog;
+        }
+
+        [Fact]
+        public void TalkingToTheGirlRaisesHerLevelOnTheServer()
+        {
+            Screen.SignInWithMasterData();
+            bool talked = false;
+            var dialog = talk(d => talked = true);
+            dialog.OnClickBefriendButton();
+            Game.RunUntil(() => talked, 5);
+
+            DataManager.PlayerData.AvatarList.Clear();
+            Game.Call(done => ApiManager.Instance.GetAvatarList(done));
+            Assert.Equal(2, girl().AvatarInfo.Level);
+        }
+
+        [Theory]
+        [InlineData(100, true)]
+        [InlineData(99, false)]
+        public void TheTalkIsOfferedOnlyWhenTheGalCoversItsCost(int gal, bool offered)
+        {
+            Screen.SignInWithMasterData();
+            DataManager.PlayerData.PlayerInfo.GalCount = gal;
+            var dialog = talk(d => { });
+            Assert.Equal(offered, Screen.Part<UILabel>(dialog, "HaveGalText").gameObject.activeSelf);
+            Assert.Equal(!offered, Screen.Part<UILabel>(dialog, "HaveRedGalText").gameObject.activeSelf);
+            Assert.Equal(gal.ToString(), Screen.Part<UILabel>(dialog, "HaveRedGalText").text);
+        }
+
+        /// <summary>A new player is at level 1 with 30 life points.</summary>
+        [Theory]
+        [InlineData("LevelOrMore", 1, true)]
+        [InlineData("LevelOrMore", 2, false)]
+        [InlineData("LevelOrMore", 0, false)]
+        [InlineData("LevelOrLess", 1, true)]
+        [InlineData("LifeLessThan", 30, true)]
+        [InlineData("LifeLessThan", 29, false)]
+        [InlineData("TimeZone", 5, false)]
+        public void ABehaviourConditionJudgesThePlayersState(string condition, int option, bool fires)
+        {
+            Game.SignIn();
+            var judges = new Dictionary<string, Func<int, bool>> {
+                { "LevelOrMore", ConditionUserLevelOrMore.Instance.Judge }, { "LevelOrLess", ConditionUserLevelOrLess.Instance.Judge },
+                { "LifeLessThan", ConditionLifePointLessThan.Instance.Judge }, { "TimeZone", ConditionTimeZone.Instance.Judge },
+            };
+            Assert.Equal(fires, judges[condition](option));
+        }
+    }
+}
