@@ -1,0 +1,56 @@
+using System.Linq;
+using Valdezo.Data;
+using Valdezo.Dialog.Theater;
+using Valdezo.Utility;
+using Valdezo.Utility.MusicVideo;
+using Xunit;
+
+namespace Valdezo.Tests
+{
+    /// <summary>Job 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
+    public class TheaterTests
+    {
+        private static TheaterTitleDialog open(MasterStoryReward reward)
+        {
+            Screen.SignInWithMasterData();
+            var dialog = Screen.Dialog<TheaterTitleDialog>();
+            dialog.SetUp(DataManager.MasterData.MasterStory.Single(s => s.Story_id == 1), reward, null);
+            return dialog;
+        }
+
+        [Fact]
+        public void AStoryTitleDialogShowsTheStoryFromTheMasterData()
+        {
+            var dialog = open(new MasterStoryReward { Story_id = 1, Type = 11, Count = 5 });
+            Assert.Equal("1", Screen.Part<UILabel>(dialog, "StageNumberLabel").text);
+            Assert.Equal("「First day」", Screen.Part<UILabel>(dialog, "TitleLabel").text);
+            Assert.True(Screen.Part<UILabel>(dialog, "GetRackStornLabel").gameObject.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(11, 0)]
+        [InlineData(3, 5)]
+        [InlineData(0, 0)]
+        public void OnlyAStoneRewardOfSomeStonesIsShown(int type, int count)
+        {
+            var dialog = open(type == 0 ? null : new MasterStoryReward { Story_id = 1, Type = type, Count = count });
+            Assert.False(Screen.Part<UILabel>(dialog, "GetRackStornLabel").gameObject.activeSelf);
+            Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
+        }
+    
+        /// <summary>The music video of a play's first-clear answer: released only by a first clear on hard or expert, shown once replay and open are both set.</summary>
+        [Theory]
+        [InlineData(1, Difficulty.Hard, 1, 1, MusicVideoUtility.ReleaseState.Release)]
+        [InlineData(1, Difficulty.Expert, 1, 0, MusicVideoUtility.ReleaseState.Unreleased)]
+        [InlineData(0, Difficulty.Hard, 1, 1, MusicVideoUtility.ReleaseState.None)]
+        [InlineData(1, Difficulty.Normal, 1, 1, MusicVideoUtility.ReleaseState.None)]
+        public void AMusicVideoIsReleasedByAFirstClearOnHardOrExpert(int firstClear, Difficulty difficulty, int replay, int open, MusicVideoUtility.ReleaseState state)
+        {
+            var held = DataManager.PlayerData.MusicVideoInfo.ReleaseInfoList;
+            held.RemoveAll(m => m.MusicRecouceId == 901);
+            var answer = new MusicVideoInfo { MusicRecouceId = 901, FirstClearFlag = firstClear, ReplayPermit = replay, OpenFlag = open };
+            MusicVideoUtility.UpdateMusicVideoReleaseInfoList(held, answer, difficulty);
+            Assert.Equal(state, MusicVideoUtility.GetReleaseStateFromMusicInfo(901, difficulty));
+        }
+    }
+}
