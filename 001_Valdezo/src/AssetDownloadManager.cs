@@ -92,7 +92,33 @@ public class AssetDownloadManager : Singleton<AssetDownloadManager>
     private void startRequest(StartDownLoadCustomeCoroutine request)
     {
         current_ = request;
-        currentCoroutine_ = StartCoroutine(request.executeStartDownLoad());
+        currentCoroutine_ = StartCoroutine(startWithStatus(request));
+    }
+
+    /// <summary>
+    /// The download URLs carry the server's data update times (StatusServer.D); before the first
+    /// download, when no API answer has given them yet, they are read from the status file.
+    /// </summary>
+    private IEnumerator startWithStatus(StartDownLoadCustomeCoroutine request)
+    {
+        if (DataManager.StatusServer.D.Count == 0)
+        {
+            URLClient.HTTPRequest statusRequest = new URLClient.HTTPRequest();
+            statusRequest.SetURL(DataManager.UserPreference.StatusServer).Get();
+            using (URLClient.HTTPClient client = new URLClient.HTTPClient(statusRequest, null))
+            {
+                client.Start();
+                while (client.IsDone == false)
+                {
+                    yield return null;
+                }
+                if (client.Error == null && client.Response.StatusCode < 400)
+                {
+                    DataManager.StatusServer = new StatusServer(new MsgPack.BoxingPacker().Unpack(client.Response.ContentToBytes()) as Dictionary<object, object>);
+                }
+            }
+        }
+        yield return request.executeStartDownLoad();
     }
 
     private void stopCurrent()
