@@ -1,9 +1,12 @@
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Title.ClearUserData;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 2: data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it.</summary>
+    /// <summary>Job 2: data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it; clearing the user data.</summary>
     public class MigrationTests
     {
         [Fact]
@@ -37,6 +40,28 @@ namespace Valdezo.Tests
             Assert.Equal(userToken, DataManager.PlayerData.UserToken);
             Assert.Null(takeover(id, code));
             Assert.NotEqual(userToken, DataManager.PlayerData.UserToken);
+        }
+
+        [Fact]
+        public void ClearingUserDataMakesTheNextStartRegisterANewPlayer()
+        {
+            Device.NewPlayer();
+            string clientId = DataManager.UserPreference.ClientId;
+            GameObject title = Device.Scene();
+            var confirmation = DialogsManager.CreateDialog<ClearUserDataConfirmation>(ClearUserDataConfirmation.PREFAB_PATH);
+            confirmation.OpenDialog(null, null, true);
+            confirmation.OnClickCheackConfirmation();
+            confirmation.OnClickYes();
+            Game.RunUntil(() => Object.FindObjectOfType<ClearUserDataRealySure>() != null);
+            var sure = Object.FindObjectOfType<ClearUserDataRealySure>();
+            sure.OnClickCheackConfirmation();
+            sure.OnClickYes();
+            Game.RunUntil(() => string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
+            Object.Destroy(title);
+
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Assert.False(string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
+            Assert.NotEqual(clientId, DataManager.UserPreference.ClientId);
         }
 
         /// <summary>The transfer popup's apply: null when taken over, else the platform's error code.</summary>

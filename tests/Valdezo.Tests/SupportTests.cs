@@ -2,7 +2,6 @@ using System.IO;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
-using Valdezo.Scene.Home;
 using Valdezo.Scene.Review;
 using Xunit;
 
@@ -15,9 +14,7 @@ namespace Valdezo.Tests
         public void SupportMailWithoutAMailAccountAttachesTheUserDataAndReportsFailure()
         {
             Device.NewPlayer();
-            var home = new GameObject("HomeScene_UI Root");
-            home.AddComponent<UIPanel>();
-            home.AddComponent<HomeSceneManager>();
+            GameObject home = Device.Scene();
             bool sent = false, failed = false;
             new SupportMail().Show(() => sent = true, () => failed = true, new SupportMailSettings());
 
