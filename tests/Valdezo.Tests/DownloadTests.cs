@@ -30,6 +30,19 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void FileMissingOnTheDeviceIsFetchedAgainThoughItsHashIsUnchanged()
+        {
+            Device.NewPlayer();
+            download("3");
+            download("1");
+            string file = Application.persistentDataPath + "/ast/Android/bgm.acb";
+            File.Delete(file);
+
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.Asset, false, null, "bgm.acb"));
+            Assert.True(File.Exists(file));
+        }
+
+        [Fact]
         public void FailedDownloadShowsTheErrorDialogAndItsRetryFinishesIt()
         {
             Device.NewPlayer();
