@@ -51,5 +51,23 @@ namespace Valdezo.Tests
                 DataManager.StatusServer.VA = held;
             }
         }
+
+        [Theory]
+        [InlineData("1.0.0", "1.0.0", true)]
+        [InlineData("1.0.0", "1.0.0\r\n", true)]
+        [InlineData("1.0.0", "1.0.1", false)]
+        [InlineData("1.0.1", "1.0.0", false)]
+        public void AppIsUnderReviewOnlyWhenItsVersionIsTheReviewedOne(string installed, string reviewed, bool underReview)
+        {
+            string held = DataManager.StatusServer.AA;
+            EngineHost.JavaValues["versionName"] = installed;
+            DataManager.StatusServer.AA = reviewed;
+            try {
+                Assert.Equal(underReview, DeviceUtility.IsNextUpdateApp());
+            } finally {
+                EngineHost.JavaValues["versionName"] = "1.0.0";
+                DataManager.StatusServer.AA = held;
+            }
+        }
     }
 }

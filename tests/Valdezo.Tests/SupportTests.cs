@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 24: support mail and the review prompt's route check, on a device with no mail account.</summary>
+    /// <summary>Job 24: support mail on a device with no mail account, the review prompt's route check, the web view dialog.</summary>
     public class SupportTests
     {
         [Fact]
@@ -41,6 +41,23 @@ namespace Valdezo.Tests
             }
 
             Assert.Equal(asked, checker.CheckCompletedRoute(401));
+        }
+
+        [Theory]
+        [InlineData("http://help.example/faq", "http://help.example/faq?d=60")]
+        [InlineData("http://help.example/faq?tab=2", "http://help.example/faq?tab=2&d=60")]
+        public void WebViewLoadsThePageWithTheGameMinuteAgainstStaleCaches(string page, string loaded)
+        {
+            Device.NewPlayer();
+            GameObject home = Device.Scene();
+            DataManager.GameTime = 3600;
+            var dialog = DialogsManager.CreateDialog<SimpleWebViewDialog>(SimpleWebViewDialog.DialogPath);
+            dialog.OpenDialog(page);
+            UniWebView view = dialog.GetComponentInChildren<UniWebView>(true);
+            Game.RunUntil(() => !string.IsNullOrEmpty(view.url));
+
+            Assert.Equal(loaded, view.url);
+            Object.Destroy(home);
         }
     }
 }
