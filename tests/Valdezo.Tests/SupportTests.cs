@@ -2,22 +2,19 @@ using System.IO;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
-using Valdezo.Scene.Home;
 using Valdezo.Scene.Review;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 24: support mail and the review prompt's route check, on a device with no mail account.</summary>
+    /// <summary>Job 24: support mail on a device with no mail account, the review prompt's route check, the web view dialog.</summary>
     public class SupportTests
     {
         [Fact]
         public void SupportMailWithoutAMailAccountAttachesTheUserDataAndReportsFailure()
         {
             Device.NewPlayer();
-            var home = new GameObject("HomeScene_UI Root");
-            home.AddComponent<UIPanel>();
-            home.AddComponent<HomeSceneManager>();
+            GameObject home = Device.Scene();
             bool sent = false, failed = false;
             new SupportMail().Show(() => sent = true, () => failed = true, new SupportMailSettings());
 
@@ -44,6 +41,23 @@ namespace Valdezo.Tests
             }
 
             Assert.Equal(asked, checker.CheckCompletedRoute(401));
+        }
+
+        [Theory]
+        [InlineData("http://help.example/faq", "http://help.example/faq?d=60")]
+        [InlineData("http://help.example/faq?tab=2", "http://help.example/faq?tab=2&d=60")]
+        public void WebViewLoadsThePageWithTheGameMinuteAgainstStaleCaches(string page, string loaded)
+        {
+            Device.NewPlayer();
+            GameObject home = Device.Scene();
+            DataManager.GameTime = 3600;
+            var dialog = DialogsManager.CreateDialog<SimpleWebViewDialog>(SimpleWebViewDialog.DialogPath);
+            dialog.OpenDialog(page);
+            UniWebView view = dialog.GetComponentInChildren<UniWebView>(true);
+            Game.RunUntil(() => !string.IsNullOrEmpty(view.url));
+
+            Assert.Equal(loaded, view.url);
+            Object.Destroy(home);
         }
     }
 }
