@@ -526,7 +526,6 @@ public class MainSoundManager : MonoBehaviour
     public void ClearPlayingStatus()
     {
         inGameFadeInTarget_ = 0f;
-        inGameMusicName_ = null;
     }
 
     /// <summary>楽曲の後片付け.</summary>

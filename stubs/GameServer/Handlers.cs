@@ -133,6 +133,27 @@ namespace GameServer
                 return new Map { { "StageGuestCount", guests.Count }, { "StageGuestList", guests } };
             };
             h["stage/continue"] = (p, r) => new Map { { "StageEntryId", p.NewId("E") } };
+            h["stage/close"] = (p, r) =>
+            {
+                // The live's result: a clear counts, a higher score or combo is kept on the player's stage.
+                Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
+                if (stage == null)
+                {
+                    stage = schema_.Make("StageInfo", new Map { { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") } });
+                    p.List("stage").Add(stage);
+                }
+                int lastScore = Convert.ToInt32(stage["HighScore"]), lastCombo = Convert.ToInt32(stage["HighCombo"]);
+                bool clear = r.Int("StageResult") == 2;
+                stage["PlayCount"] = Convert.ToInt32(stage["PlayCount"]) + 1;
+                stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
+                stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
+                stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                return new Map {
+                    { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
+                    { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
+                    { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
+                };
+            };
 
             // プレゼント
             h["gift/alltab"] = (p, r) => gifts(p, r);

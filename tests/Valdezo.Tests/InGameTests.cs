@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
@@ -13,6 +14,25 @@ namespace Valdezo.Tests
     /// <summary>Job 5: the live's chart, judgement, score, combo, power and where the result goes.</summary>
     public class InGameTests
     {
+        [Fact]
+        public void PlayedLiveIsJudgedScoredAndKeptAsTheStagesHighScore()
+        {
+            // taps on time, on time, 0.08 s late; the note at 1.5 s and the leader's at 3 s not tapped
+            var manager = InGameHelpers.Play(Chart,
+                (0.0f, ButtonType.Girl1, TouchPhase.Began), (0.5f, ButtonType.Girl1, TouchPhase.Began), (1.08f, ButtonType.Girl1, TouchPhase.Began),
+                (2.0f, ButtonType.Girl2, TouchPhase.Began));
+
+            var record = manager.InGameRecord_;
+            Assert.Equal(new[] { 3, 1, 2, 3 }, new[] { record.perfectCount_, record.greatCount_, record.missCount_, record.maxCombo_ });
+            Assert.True(record.score_ > 0);
+            Assert.Equal(record.score_, DataManager.ResponseStageClose.PlayScore);
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            var stage = DataManager.ResponseHomeLogin.StageList.Find(s => s.MusicId == 1001);
+            Assert.Equal(record.score_, stage.HighScore);
+        }
+
+        const string Chart = "#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
+
         [Fact]
         public void ChartGivesEachNoteItsLaneAndLaunchTime()
         {
