@@ -17,7 +17,6 @@ namespace Valdezo.Tests
     /// </summary>
     public static class InGameHelpers
     {
-        /// <summary>Plays the chart (BMS lines) with the taps (chart second, button, phase) until the result is sent; gives the manager.</summary>
         /// <summary>The play manager with the player's taps, put in as the touches of the frame they fall in, after the frame's notes are cleared.</summary>
         public class TappedPlayManager : InGamePlayManager
         {
@@ -35,7 +34,10 @@ namespace Valdezo.Tests
             }
         }
 
-        public static InGamePlayManager Play(string chart, params (float sec, ButtonType button, TouchPhase phase)[] taps)
+        /// <summary>Plays the chart (BMS lines) with the taps (chart second, button, phase) until the result is sent, or until the state given; gives the manager.</summary>
+        public static InGamePlayManager Play(string chart, params (float sec, ButtonType button, TouchPhase phase)[] taps) { return Play(chart, GameState.Finish, taps); }
+
+        public static InGamePlayManager Play(string chart, GameState until, params (float sec, ButtonType button, TouchPhase phase)[] taps)
         {
             Game.SignIn();
             ScreenHelpers.SettledGameManager();
@@ -45,7 +47,7 @@ namespace Valdezo.Tests
             var manager = BuildScene();
             var start = manager.GetComponentInChildren<StartAnimController>();
             manager.Taps.AddRange(taps);
-            for (int frame = 0; manager.GameStateCurrent_ != GameState.Finish && frame < 60 * 30; frame++)
+            for (int frame = 0; manager.GameStateCurrent_ != until && frame < 60 * 30; frame++)
             {
                 var state = manager.GameStateCurrent_;
                 EngineHost.Step(1f / 60);
@@ -58,7 +60,7 @@ namespace Valdezo.Tests
                 }
                 if (state == GameState.GameClearAnimStart && frame % 30 == 0) manager.StartCoroutine(manager.OnGameEnd(StageResult.GameClear));
             }
-            Game.RunUntil(() => DataManager.ResponseStageClose != null);   // the result sent
+            if (until == GameState.Finish) Game.RunUntil(() => DataManager.ResponseStageClose != null);   // the result sent
             return manager;
         }
 
@@ -190,7 +192,7 @@ namespace Valdezo.Tests
             ball.GetComponent<MirrorBallPlayButton>().ResetButtonProperty(ButtonType.MirrorBall, 1.3f);
             Make(t, "GameStart", typeof(StartAnimController));
             foreach (ClearAnimationMode mode in Enum.GetValues(typeof(ClearAnimationMode))) Make(t, InGameUtility.GetClearAnimationKey(mode), typeof(ClearAnimController));
-            Make(t, "GameOver", typeof(GameOverAnimController));
+            Make(t, "GameOver", typeof(Animator), typeof(GameOverAnimController));
             inGame.SetActive(true);
             inGame.AddComponent<InGameDirector>();
             foreach (var key in new[] { "Heart_launcher_wave1", "Heart_launcher_wave2" })

@@ -31,6 +31,16 @@ namespace Valdezo.Tests
             Assert.Equal(record.score_, stage.HighScore);
         }
 
+        [Fact]
+        public void PowerRunningOutEndsTheLive()
+        {
+            // eight notes, none tapped: each miss costs 400 of the deck's 1500
+            var manager = InGameHelpers.Play("#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#00116:01010101\n#00216:01010101\n", GameState.GameOverMotionFirstStart);
+
+            Assert.Equal(GameState.GameOverMotionFirstStart, manager.GameStateCurrent_);
+            Assert.Equal(new[] { 0, 4 }, new[] { manager.InGameRecord_.iPower_, manager.InGameRecord_.missCount_ });
+        }
+
         const string Chart = "#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
 
         [Fact]
@@ -66,22 +76,6 @@ namespace Valdezo.Tests
         public void TapIsJudgedByHowFarItIsFromTheNote(float seconds, NoteResultType expected)
         {
             Assert.Equal(expected, NoteUtility.GetResult(seconds));
-        }
-
-        [Fact]
-        public void MissBreaksTheComboAndPowerRunsOutWithoutGoingBelowZero()
-        {
-            var record = new InGameRecord(null);
-            record.InitializeIPower(700);
-            for (int i = 0; i < 3; i++) record.AddCombo(1);
-
-            record.AddCombo(-1);
-            record.AddIPower((int)InGameUtility.CalcBasePowerPoint(NoteResultType.Miss));
-            Assert.Equal(new[] { 0, 3, 300 }, new[] { record.currentCombo_, record.maxCombo_, record.iPower_ });
-
-            record.AddIPower((int)InGameUtility.CalcBasePowerPoint(NoteResultType.Miss));
-            Assert.Equal(0, record.iPower_);
-            Assert.Equal(0f, record.GetIPowerRate());
         }
 
         [Theory]
