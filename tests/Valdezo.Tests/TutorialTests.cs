@@ -22,15 +22,19 @@ namespace Valdezo.Tests
         }
 
         [Fact]
-        public void EarlierStepSendsNothingAndLastStepClosesTheTutorial()
+        public void EarlierOrSameStepSendsNothingAndLastStepClosesTheTutorial()
         {
             Game.SignIn();
             DataManager.UserPreference.TutorialState = Step.TutorialInit;
             Game.Call(done => tutorialScript.Logger4TutorialEvent(Step.GirlsGachaStart, done));
 
-            bool called = false;
-            tutorialScript.Logger4TutorialEvent(Step.CenterGirlChoise, () => called = true);
-            Assert.True(called);
+            // an earlier step, or the same again, goes on at once without a request
+            foreach (var step in new[] { Step.CenterGirlChoise, Step.GirlsGachaStart })
+            {
+                bool called = false;
+                tutorialScript.Logger4TutorialEvent(step, () => called = true);
+                Assert.True(called);
+            }
             Assert.Equal(Step.GirlsGachaStart, DataManager.UserPreference.TutorialState);
 
             Game.Call(done => tutorialScript.Logger4TutorialEvent(Step.TutorialFinished, done));
