@@ -3,13 +3,16 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Shop;
 using Valdezo.Purchase;
+using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Shop;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 7: the shop's products and a stone purchase, which the store never has as paid.</summary>
+    /// <summary>Job 7: the shop: a stone purchase, which the store never has as paid, and a limit extension bought with stones.</summary>
     public class ShopTests
     {
         [Fact]
@@ -36,6 +39,25 @@ namespace Valdezo.Tests
             Assert.False(ended);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
+        }
+
+        [Fact]
+        public void ACardLimitExtensionFromItsDialogRaisesTheLimitByItsUnitForItsStones()
+        {
+            PlayerHelpers.SignIn();
+            int limit = DataManager.PlayerData.PlayerInfo.CardLimit;
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => ApiManager.Instance.ShopList(done));
+            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            var dialog = DialogsManager.CreateDialog<ShopDialogGirlsFrameExtention>(ShopDialogGirlsFrameExtention.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            dialog.OpenDialog();
+            Game.RunUntil(() => dialog.State_ == DialogState.Show);
+            dialog.OnExecGirlsFrameExtention();
+            Game.RunUntil(() => DataManager.PlayerData.PlayerInfo.CardLimit != limit);
+            Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
+
+            Assert.Equal(limit + DataManager.ResponseShopList.CardLimitUnit, DataManager.PlayerData.PlayerInfo.CardLimit);
+            Assert.Equal(stones - DataManager.ResponseShopList.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
         /// <summary>The payment the store has been asked for and not yet answered (PluginManager's pending request of the purchase plugin).</summary>
