@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a request cancelled from its popup.</summary>
     public class FriendTests
     {
         [Fact]
@@ -34,6 +34,27 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
             Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+
+        [Fact]
+        public void ARequestCancelledFromItsPopupIsGoneForBothPlayers()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+
+            var popup = DialogsManager.CreateDialog<FriendRequestCancelPopupDialog>("Prefab/Dialog/Dialogs/FriendRequestCancelPopupDialog", CommonUIManager.Instance_.gameObject);
+            popup.OpenDialog(null, new FriendStatus(first, 0));
+            Game.RunUntil(() => popup.State_ == DialogState.Show);
+            popup.OnRequestCancelButton();
+            Game.Call(done => ApiManager.Instance.FriendSendapplylist(done));
+            Assert.Empty(DataManager.ResponseFriendSendapplylist.GuestInfoList);
+
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendRecvapplylist(done));
+            Assert.Empty(DataManager.ResponseFriendRecvapplylist.GuestInfoList);
         }
     }
 }
