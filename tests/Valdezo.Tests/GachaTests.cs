@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gacha;
@@ -64,6 +65,21 @@ namespace Valdezo.Tests
             info.CostumeLimit = costumeLimit;
 
             Assert.Equal(allowed, GachaResultBase.CheckGirlNumAndCostumeNum(CommonUIManager.Instance_.gameObject));
+        }
+    
+        [Theory]
+        [InlineData(3, 3, true)]
+        [InlineData(4, 3, true)]
+        [InlineData(2, 3, false)]
+        [InlineData(0, 1, false)]
+        public void TheTicketGachaIsOpenOnlyWhileTheHeldTicketsCoverADraw(int held, int cost, bool open)
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            GachaParameter.Instance.TicketGachaStatusList.Add(new GachaStatus { Type = 3, TicketItemId = 5, Cost1 = cost });
+            DataManager.PlayerData.GachaTicketInfoList = held == 0 ? new List<TicketInfo>() : new List<TicketInfo> { new TicketInfo { TicketItemId = 5, TicketCount = held } };
+
+            Assert.Equal(open, GachaParameter.Instance.HasAnyAvailableTicket());
         }
     }
 }
