@@ -34,6 +34,26 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void TheDailyDrawFromItsPopupIsTakenOnceADayAtTheDailyCost()
+        {
+            PlayerHelpers.SignIn();
+            int held = Held;
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            GachaStatus gacha = GachaParameter.Instance.GetPayGachaStatus(0);
+            Assert.True(gacha.DailyOpenFlag);
+            var popup = DialogsManager.CreateDialog<DailyGachaPopup>(DailyGachaPopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            popup.SetGachaStatus(gacha, DataManager.GameTime);
+            Game.Call(done => { popup.setCallback(done); popup.PlayPayGachaElevenTimes(); });
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            Game.Call(done => GachaParameter.Instance.GetLackStone(done));
+
+            Assert.Equal(held + 1, Held);
+            Assert.Equal(stones - gacha.DailyCost, DataManager.PlayerData.StoneInfo.StoneCount);
+            Assert.False(GachaParameter.Instance.GetPayGachaStatus(0).DailyOpenFlag);
+        }
+
+        [Fact]
         public void ElevenDrawsWithTooFewStonesAreRefusedWithAnErrorPopup()
         {
             PlayerHelpers.SignIn();
