@@ -1,5 +1,4 @@
 using System.Linq;
-using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Tests
@@ -7,11 +6,10 @@ namespace Valdezo.Tests
     /// <summary>Players signed in for a test, and what the shared pop-up shows (a text is its localisation key while none is loaded).</summary>
     public static class PlayerHelpers
     {
-        /// <summary>A new player signed in (Game.SignIn) with no pop-up left open by an earlier test.</summary>
+        /// <summary>A new player on a fresh device (Device.NewPlayer) with no pop-up left open by an earlier test.</summary>
         public static void SignIn()
         {
-            DataManager.UserPreference.ClientId = string.Empty;
-            Game.SignIn();
+            Device.NewPlayer();
             CommonUIManager.Instance_.PopUp_.Deactivate();
         }
 
