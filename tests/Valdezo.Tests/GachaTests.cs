@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gacha;
@@ -33,6 +34,26 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void TheDailyDrawFromItsPopupIsTakenOnceADayAtTheDailyCost()
+        {
+            PlayerHelpers.SignIn();
+            int held = Held;
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            GachaStatus gacha = GachaParameter.Instance.GetPayGachaStatus(0);
+            Assert.True(gacha.DailyOpenFlag);
+            var popup = DialogsManager.CreateDialog<DailyGachaPopup>(DailyGachaPopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            popup.SetGachaStatus(gacha, DataManager.GameTime);
+            Game.Call(done => { popup.setCallback(done); popup.PlayPayGachaElevenTimes(); });
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            Game.Call(done => GachaParameter.Instance.GetLackStone(done));
+
+            Assert.Equal(held + 1, Held);
+            Assert.Equal(stones - gacha.DailyCost, DataManager.PlayerData.StoneInfo.StoneCount);
+            Assert.False(GachaParameter.Instance.GetPayGachaStatus(0).DailyOpenFlag);
+        }
+
+        [Fact]
         public void ElevenDrawsWithTooFewStonesAreRefusedWithAnErrorPopup()
         {
             PlayerHelpers.SignIn();
@@ -64,6 +85,21 @@ namespace Valdezo.Tests
             info.CostumeLimit = costumeLimit;
 
             Assert.Equal(allowed, GachaResultBase.CheckGirlNumAndCostumeNum(CommonUIManager.Instance_.gameObject));
+        }
+    
+        [Theory]
+        [InlineData(3, 3, true)]
+        [InlineData(4, 3, true)]
+        [InlineData(2, 3, false)]
+        [InlineData(0, 1, false)]
+        public void TheTicketGachaIsOpenOnlyWhileTheHeldTicketsCoverADraw(int held, int cost, bool open)
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            GachaParameter.Instance.TicketGachaStatusList.Add(new GachaStatus { Type = 3, TicketItemId = 5, Cost1 = cost });
+            DataManager.PlayerData.GachaTicketInfoList = held == 0 ? new List<TicketInfo>() : new List<TicketInfo> { new TicketInfo { TicketItemId = 5, TicketCount = held } };
+
+            Assert.Equal(open, GachaParameter.Instance.HasAnyAvailableTicket());
         }
     }
 }
