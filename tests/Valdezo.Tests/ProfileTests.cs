@@ -19,7 +19,7 @@ namespace Valdezo.Tests
             Screen.Part<UIInput>(popup, "ChangeLastNameTextBox").value = "Sato";
             Screen.Part<UIInput>(popup, "ChangeFirstNameTextBox").value = "Mio";
             Screen.Part<UIInput>(popup, "ChangeNickNameTextBox").value = "Mimi";
-            Screen.Tap(Screen.Part<UIButton>(popup, "ChangeButton"));
+            EventDelegate.Execute(Screen.Part<UIButton>(popup, "ChangeButton").onClick);
             Game.RunUntil(() => changed);
 
             var profile = Screen.Dialog<CommonProfileDisplay>();

@@ -1,27 +1,23 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Screens as the player builds them: a scene loaded, its parts found by the names the scene's wiring gives them, a button tapped.</summary>
+    /// <summary>Dialogs and screen parts as their prefabs give them, found by the names their wiring gives them, and a player with master data.</summary>
     public static class Screen
     {
-        /// <summary>A new player signed in with the master data downloaded (as the first download does it), its holdings read again against it.</summary>
+        /// <summary>
+        /// A new player signed in with the master data: downloaded once a run as the first download does it (the
+        /// engine keeps it in DataManager), the player's holdings read against it.
+        /// </summary>
         public static void SignInWithMasterData()
         {
             Game.SignIn();
-            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
-            Game.Call(done => ApiManager.Instance.HomeLogin(done));
-        }
-
-        /// <summary>Loads a scene (replacing the one before) and steps a frame so that its objects wake.</summary>
-        public static T Load<T>(string scene) where T : Component
-        {
-            SceneManager.LoadScene(scene);
-            EngineHost.Step(1.0f / 30);
-            return Object.FindObjectOfType<T>();
+            if (Valdezo.Data.DataManager.MasterData.MasterCard.Count == 0) {
+                Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
+                Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            }
         }
 
         /// <summary>The component of that type on the object of that name under root (a field's wired object: userNameLabel_ is "UserNameLabel").</summary>
@@ -45,12 +41,6 @@ namespace Valdezo.Tests
                 dialog.Initialize(new GameObject(typeof(T).Name + "Parent"));
             }
             return part;
-        }
-
-        /// <summary>Taps a button: runs its onClick.</summary>
-        public static void Tap(UIButton button)
-        {
-            EventDelegate.Execute(button.onClick);
         }
     }
 }
