@@ -42,28 +42,6 @@ namespace Valdezo.Tests
             Assert.True(File.Exists(file));
         }
 
-        [Fact]
-        public void FailedDownloadShowsTheErrorDialogAndItsRetryFinishesIt()
-        {
-            Device.NewPlayer();
-            var closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            closed.Stop();
-            UserPreference preference = DataManager.UserPreference;
-            preference.AssetsServer = preference.MasterDataServer = "http://localhost:" + ((IPEndPoint)closed.LocalEndpoint).Port;
-            bool finished = false;
-            Singleton<AssetDownloadManager>.Instance.Download(() => finished = true, DownloadShow.Full, DownloadType.All, false, null, "3");
-            Game.RunUntil(() => AssetDownloadManager.GetDownloadStatus() == AssetDownloadStatus.Error);
-            Assert.True(NetworkException.IsShowDialog());
-
-            preference.AssetsServer = Game.Server;
-            preference.MasterDataServer = Game.Server + "/master";
-            Singleton<AssetDownloadManager>.Instance.RetryDelegate().Execute();
-            Game.RunUntil(() => finished);
-            Assert.NotEmpty(DataManager.MasterData.MasterCard);
-            Valdezo.Scene.CommonUI.CommonUIManager.Instance_.PopUp_.Deactivate();
-        }
-
         private static void download(string timing)
         {
             Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, timing));

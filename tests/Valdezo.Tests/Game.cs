@@ -21,6 +21,8 @@ namespace Valdezo.Tests
         {
             get {
                 if (server_ == null) {
+                    // The server and the client's transfers wait on pool threads while the test thread steps frames.
+                    ThreadPool.SetMinThreads(64, 64);
                     var listener = new TcpListener(IPAddress.Loopback, 0);
                     listener.Start();
                     int port = ((IPEndPoint)listener.LocalEndpoint).Port;

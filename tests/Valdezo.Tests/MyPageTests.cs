@@ -17,7 +17,7 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeGethomeinfo(null, done));
 
             CommonUIManager.Instance_.UserStatusHeader_.UpdateUserStatus();
-            Assert.True(Object.FindObjectOfType<MenuPanelController>().SetGiftBadge());
+            Assert.True(CommonUIManager.Instance_.Menu_.GetComponentInChildren<MenuPanelController>(true).SetGiftBadge());
             Assert.Equal("2", label("CountLabel", "GiftCountBadge"));
             Assert.Equal("10,000", label("GalLabel", "UserStatusHeader"));
         }

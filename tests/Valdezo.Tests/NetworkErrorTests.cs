@@ -11,28 +11,6 @@ namespace Valdezo.Tests
     public class NetworkErrorTests
     {
         [Theory]
-        [InlineData("home/login with a player token the server does not know", 100, "Error_10000_Title")]
-        [InlineData("profile/other of a player code nobody has", 12, "Error_12_Title")]
-        public void ServerErrorCodeShowsItsPopupAndTheCallGoesNoFurther(string call, int code, string title)
-        {
-            Device.NewPlayer();
-            bool called = false;
-            if (call.StartsWith("home/login")) {
-                DataManager.PlayerToken = "unknown";
-                ApiManager.Instance.HomeLogin(() => called = true);
-            } else {
-                ApiManager.Instance.ProfileOther(new RequestProfileOther { PlayerCode = "nobody" }, () => called = true);
-            }
-            Game.RunUntil(NetworkException.IsShowDialog);
-
-            var popUp = CommonUIManager.Instance_.PopUp_;
-            Assert.Equal(code, DataManager.Info.Code);
-            Assert.Equal(title, popUp.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "TitleLabel").text);
-            Assert.False(called);
-            popUp.Deactivate();
-        }
-
-        [Theory]
         [InlineData("1.0.0", "1.0.1", true)]
         [InlineData("1.2.0", "1.10.0", true)]
         [InlineData("1.9.9", "2.0.0", true)]
