@@ -47,7 +47,7 @@ namespace Valdezo.Tests
         {
             Device.NewPlayer();
             string clientId = DataManager.UserPreference.ClientId;
-            GameObject title = Device.Scene();
+            Device.Scene();
             var confirmation = DialogsManager.CreateDialog<ClearUserDataConfirmation>(ClearUserDataConfirmation.PREFAB_PATH);
             confirmation.OpenDialog(null, null, true);
             confirmation.OnClickCheackConfirmation();
@@ -57,7 +57,7 @@ namespace Valdezo.Tests
             sure.OnClickCheackConfirmation();
             sure.OnClickYes();
             Game.RunUntil(() => string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
-            Object.Destroy(title);
+            Device.LeaveScene();
 
             Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
             Assert.False(string.IsNullOrEmpty(DataManager.UserPreference.ClientId));

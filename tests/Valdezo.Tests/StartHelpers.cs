@@ -1,5 +1,6 @@
 using TalsaRa;
 using UnityEngine;
+using Valdezo.Scene;
 using Valdezo.Scene.Home;
 using Valdezo.Data;
 
@@ -29,14 +30,33 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
         }
 
-        /// <summary>A home scene's root, whose panel holds the dialogs the game opens, kept over the scenes the game loads meanwhile; destroy it when done.</summary>
-        public static GameObject Scene()
+        private static GameObject scene_;
+        private static GameManager manager_;
+
+        /// <summary>
+        /// A home scene's root, whose panel holds the dialogs the game opens, kept over scene loads. A game manager made
+        /// for it stays switched off, so the title flow does not start behind the test. LeaveScene removes both.
+        /// </summary>
+        public static void Scene()
         {
-            var root = new GameObject("HomeScene_UI Root");
-            root.AddComponent<UIPanel>();
-            Object.DontDestroyOnLoad(root);
-            root.AddComponent<HomeSceneManager>();
-            return root;
+            if (Object.FindObjectOfType<GameManager>() == null) {
+                GameManager.CreateInstance();
+                manager_ = GameManager.Instance_;
+                manager_.enabled = false;
+            }
+            scene_ = new GameObject("HomeScene_UI Root");
+            Object.DontDestroyOnLoad(scene_);
+            scene_.AddComponent<UIPanel>();
+            scene_.AddComponent<HomeSceneManager>();
+        }
+
+        public static void LeaveScene()
+        {
+            Object.Destroy(scene_);
+            if (manager_ != null) {
+                Object.Destroy(manager_.gameObject);
+                manager_ = null;
+            }
         }
     }
 }

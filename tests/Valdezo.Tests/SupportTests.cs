@@ -14,7 +14,7 @@ namespace Valdezo.Tests
         public void SupportMailWithoutAMailAccountAttachesTheUserDataAndReportsFailure()
         {
             Device.NewPlayer();
-            GameObject home = Device.Scene();
+            Device.Scene();
             bool sent = false, failed = false;
             new SupportMail().Show(() => sent = true, () => failed = true, new SupportMailSettings());
 
@@ -22,7 +22,7 @@ namespace Valdezo.Tests
             Assert.False(sent);
             Assert.Single(Directory.GetFiles(Application.temporaryCachePath, "userData*.dat"));
             Assert.NotNull(Object.FindObjectOfType<MailSettingErrorPopup>());
-            Object.Destroy(home);
+            Device.LeaveScene();
         }
 
         [Theory]
@@ -49,7 +49,7 @@ namespace Valdezo.Tests
         public void WebViewLoadsThePageWithTheGameMinuteAgainstStaleCaches(string page, string loaded)
         {
             Device.NewPlayer();
-            GameObject home = Device.Scene();
+            Device.Scene();
             DataManager.GameTime = 3600;
             var dialog = DialogsManager.CreateDialog<SimpleWebViewDialog>(SimpleWebViewDialog.DialogPath);
             dialog.OpenDialog(page);
@@ -57,7 +57,7 @@ namespace Valdezo.Tests
             Game.RunUntil(() => !string.IsNullOrEmpty(view.url));
 
             Assert.Equal(loaded, view.url);
-            Object.Destroy(home);
+            Device.LeaveScene();
         }
     }
 }
