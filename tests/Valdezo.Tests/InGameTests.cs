@@ -50,15 +50,15 @@ namespace Valdezo.Tests
             if (FindData.GetMasterMusic(1001) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1001, Music_recouce_id = 901 });
             string path = MusicScoreUtility.GetMusicScoreFilePath(1001, 1);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string bms = "#TITLE demo\n#BPM 120\n#ArrivalSecond 1.0\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
+            string bms = "#TITLE demo\n#BPM 120\n#ArrivalSecond 1.5\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
             File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
 
             var batches = NoteBatchInfomationListFactory.Instance_.CreateNoteBatchInfomationList(path);
 
-            // one bar is 2 s at BPM 120; each note is launched its arrival second (1 s) before it reaches its button
+            // one bar is 2 s at BPM 120; each note is launched its arrival second (1.5 s) before it reaches its button
             var notes = batches.SelectMany(b => b.infomationList_.Select(n => b.GetFloatStartTime().ToString("0.00") + " " + n.buttonType_));
-            Assert.Equal(new[] { "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl1", "1.00 Girl2", "2.00 GirlLeader" }, notes);
-            Assert.Equal(1.0f, NoteBatchInfomationListFactory.Instance_.GetArrivalSecond());
+            Assert.Equal(new[] { "-1.50 Girl1", "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl2", "1.50 GirlLeader" }, notes);
+            Assert.Equal(1.5f, NoteBatchInfomationListFactory.Instance_.GetArrivalSecond());
         }
 
         [Theory]
