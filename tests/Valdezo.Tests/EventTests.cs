@@ -1,5 +1,6 @@
 using System;
 using Valdezo.Data;
+using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
 using Xunit;
 using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
@@ -27,6 +28,28 @@ namespace Valdezo.Tests
             var mine = ranking.RankingPlayerList[ranking.MyIndex];
             Assert.Equal(100, mine.Score);
             Assert.Equal(DataManager.ResponseEventGhostResult.ValdezoEventRanking, mine.Rank);
+        }
+
+        [Theory]
+        [InlineData(0, false)]
+        [InlineData(1, false)]
+        [InlineData(2, true)]
+        [InlineData(3, true)]
+        [InlineData(7, false)]
+        public void SoulEventStartOrEndAtTheLivesCloseShowsTheNoticeFirst(int soulFlag, bool notice)
+        {
+            Game.SignIn();
+            var popUp = CommonUIManager.Instance_.PopUp_;
+            popUp.Deactivate();
+            bool straightOn = false;
+
+            EventUtility.UpdateSoulEventDataOnClose(new ResponseStageClose { EventSoulFlag = soulFlag }, () => straightOn = true, () => { });
+            Game.RunUntil(() => straightOn || popUp.IsShow());
+
+            Assert.Equal(!notice, straightOn);
+            Assert.Equal(notice, popUp.IsShow());
+            if (notice) Assert.Equal("  Soul_Event_UpdateDataPopup_Title", ((UILabel)ValdezoPlayer.GameTypes.GetValue(popUp, "titleLabel_")).text);
+            popUp.Deactivate();
         }
 
         [Theory]
