@@ -6,6 +6,7 @@ using UnityEngine;
 using SoundDictionary;
 using Valdezo.Data;
 using Valdezo.Game.NoteData;
+using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.InGame;
 using Valdezo.Utility;
 
@@ -61,6 +62,10 @@ namespace Valdezo.Tests
                 if (state == GameState.GameClearAnimStart && frame % 30 == 0) manager.StartCoroutine(manager.OnGameEnd(StageResult.GameClear));
             }
             if (until == GameState.Finish) Game.RunUntil(() => DataManager.ResponseStageClose != null);   // the result sent
+            // leaving the scene, as the next screen's load does: the live is dropped and the common UI it hid comes back
+            UnityEngine.Object.Destroy(manager.gameObject);
+            CommonUIManager.Instance_.gameObject.SetActive(true);
+            EngineHost.Step(1f / 60);
             return manager;
         }
 

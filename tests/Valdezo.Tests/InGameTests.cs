@@ -24,7 +24,7 @@ namespace Valdezo.Tests
 
             var record = manager.InGameRecord_;
             Assert.Equal(new[] { 3, 1, 2, 3 }, new[] { record.perfectCount_, record.greatCount_, record.missCount_, record.maxCombo_ });
-            Assert.True(record.score_ > 0);
+            Assert.Equal(128, record.score_);   // three perfect taps and a great one (0.88) of the deck's tap value, 33
             Assert.Equal(record.score_, DataManager.ResponseStageClose.PlayScore);
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             var stage = DataManager.ResponseHomeLogin.StageList.Find(s => s.MusicId == 1001);

@@ -6,12 +6,15 @@ namespace Valdezo.Tests
     public static class ScreenHelpers
     {
         /// <summary>
-        /// The game manager, past its first scene loads (which would drop a scene made before them), resting on a screen.
+        /// The game manager, resting or stalled. One not yet started is kept from its boot (the first scene loads, which would drop
+        /// a scene made by the test, and the title's calls going on in the background): only the test's screens run.
         /// </summary>
         public static GameManager SettledGameManager()
         {
             var game = GameManager.Instance_;
-            Game.RunUntil(() => !game.IsTransition_ && game.CurrentDisplay_ != GameManager.Displays.FirstDownload && game.CurrentDisplay_ != GameManager.Displays.LanrorioLogoDisplay);
+            if (game.CurrentDisplay_ == GameManager.Displays.FirstDownload && !game.IsTransition_) game.enabled = false;
+            // a boot begun earlier is let finish its scene loads (or left where it stalls, loading nothing more)
+            for (int i = 0; i < 90 && game.IsTransition_; i++) UnityEngine.EngineHost.Step(1f / 30);
             return game;
         }
     }
