@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for gal.</summary>
+    /// <summary>Job 14: costumes; one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for gal; what is sellable and the power-up exp.</summary>
     public class CostumeTests
     {
         private static PlayerCostumeInfo held(string id)
@@ -55,6 +55,22 @@ namespace Valdezo.Tests
             costume.UseDeck = inUnit;
             costume.CostumeInfo.ProtectFlg = protect;
             Assert.Equal(sellable, new CostumeUtility().IsSellable(costume));
+        }
+    
+        private static PlayerCostumeInfo costume(int category, int exp)
+        {
+            return new PlayerCostumeInfo { MasterCostume = new MasterCostume { Category = category, Material_exp = exp } };
+        }
+
+        /// <summary>Power-up: each material gives its exp, a fifth more (rounded down) when its category is the base's.</summary>
+        [Theory]
+        [InlineData(new[] { 1 }, new[] { 55 }, 66)]
+        [InlineData(new[] { 2 }, new[] { 55 }, 55)]
+        [InlineData(new[] { 1, 2, 1 }, new[] { 20, 20, 7 }, 24 + 20 + 8)]
+        public void APowerUpMaterialOfTheBasesCategoryGivesAFifthMoreExp(int[] categories, int[] exps, int total)
+        {
+            var materials = categories.Select((c, i) => costume(c, exps[i])).ToList();
+            Assert.Equal(total, new CostumeUtility().GetTotalExp(costume(1, 0), materials));
         }
     }
 }
