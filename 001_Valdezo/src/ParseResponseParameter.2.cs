@@ -228,6 +228,10 @@ public partial class ParseResponseParameter {
 		if (comment != null) {
 			player.Comment = comment.Comment;
 		}
+		var lead = response as ResponseHomeSetleadcard;
+		if (lead != null) {
+			player.PlayerInfo.LeadPlayerCardId = lead.PlayerCardId;
+		}
 		var favorite = response as ResponseHomeSetfavoriteavatar;
 		if (favorite != null) {
 			player.PlayerAvatarId = favorite.PlayerAvatarId;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 13: girls (cards); one locked from her detail pop-up stays locked on the server, and the girl list's sort orders.</summary>
+    /// <summary>Job 13: girls (cards); one locked from her detail pop-up stays locked on the server, the lead girl, and the girl list's sort orders.</summary>
     public class GirlsTests
     {
         private static PlayerCardInfo held(int cardId)
@@ -17,18 +17,24 @@ namespace Valdezo.Tests
             return DataManager.PlayerData.CardList.First(c => c.CardInfo.CardId == cardId);
         }
 
-        [Fact]
-        public void AGirlLockedFromHerDetailStaysLockedOnTheServer()
+        /// <summary>A signed-in player's detail pop-up, with the marquee prefab's own parts that it finds by name.</summary>
+        private static GirlsDetailPopup detail()
         {
             Screen.SignInWithMasterData();
             var popup = Screen.Dialog<GirlsDetailPopup>();
-            // The marquee prefab's own parts, which it finds by name.
             var background = new UnityEngine.GameObject("MarqueeBG");
             background.transform.SetParent(popup.GetComponentInChildren<Marquee>(true).transform, false);
             background.AddComponent<UIPanel>();
             var text = new UnityEngine.GameObject("marqueeWBG");
             text.transform.SetParent(background.transform, false);
             text.AddComponent<UITexture>().material = new UnityEngine.Material(UnityEngine.Shader.Find("Marquee"));
+            return popup;
+        }
+
+        [Fact]
+        public void AGirlLockedFromHerDetailStaysLockedOnTheServer()
+        {
+            var popup = detail();
             popup.ShowDetailPopup(held(1001));
             Screen.Part<ProtectionSwitch>(popup, "ProtectionSwitch").OnClick();
             Game.RunUntil(() => held(1001).CardInfo.ProtectFlg == 1, 5);
@@ -37,6 +43,22 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.CardList(done));
             Assert.Equal(1, held(1001).CardInfo.ProtectFlg);
             Assert.Equal(0, held(1002).CardInfo.ProtectFlg);
+        }
+
+        [Fact]
+        public void ANewLeadGirlCanNoLongerBeMadeLeadFromHerDetail()
+        {
+            var popup = detail();
+            var support = Screen.Part<UIButton>(popup, "SupportButton");
+            popup.ShowDetailPopup(held(1002));
+            Assert.True(support.isEnabled);
+
+            var lead = new RequestHomeSetleadcard { PlayerCardId = held(1002).CardInfo.PlayerCardId };
+            Game.Call(done => ApiManager.Instance.HomeSetleadcard(lead, done));
+            popup.ShowDetailPopup(held(1002));
+            Assert.False(support.isEnabled);
+            popup.ShowDetailPopup(held(1001));
+            Assert.True(support.isEnabled);
         }
 
         /// <summary>Cards 1001 and 1002 (rarity 1) and 1003 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>
