@@ -235,6 +235,8 @@ public partial class ParseResponseParameter {
 		var favorite = response as ResponseHomeSetfavoriteavatar;
 		if (favorite != null) {
 			player.PlayerAvatarId = favorite.PlayerAvatarId;
+			player.PlayerInfo.FavoritePlayerAvatarId = favorite.PlayerAvatarId;
+			player.AvatarList.ForEach (a => a.IsFavorite = a.AvatarInfo.PlayerAvatarId == favorite.PlayerAvatarId);
 		}
 		var openEvent = response as ResponseEventGetopenevent;
 		if (openEvent != null && openEvent.ValdezoEvent != null) {

@@ -40,6 +40,21 @@ namespace Valdezo.Tests
             Assert.Equal(2, girl().AvatarInfo.Level);
         }
 
+        [Fact]
+        public void AGirlMadeFavouriteFromHerDetailShowsTheFavouriteMark()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.AvatarInvite(new RequestAvatarInvite { AvatarId = 2 }, done));
+            var invited = DataManager.PlayerData.AvatarList.Single(a => a.AvatarInfo.AvatarId == 2).AvatarInfo.PlayerAvatarId;
+            AvatarSceneManager.RefreshTargetAvatarData(invited);
+            var detail = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay>();
+            var mark = Screen.Part<UnityEngine.Transform>(detail, "FavoriteOnObject").gameObject;
+            detail.OnClickFavorite();
+            Game.RunUntil(() => DataManager.ResponseHomeSetfavoriteavatar.PlayerAvatarId == invited, 5);
+            Assert.True(mark.activeSelf);
+            Assert.Equal(invited, girl().AvatarInfo.PlayerAvatarId);
+        }
+
         [Theory]
         [InlineData(100, true)]
         [InlineData(99, false)]
