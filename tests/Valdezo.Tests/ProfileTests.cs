@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile.</summary>
+    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, and the name and comment limits.</summary>
     public class ProfileTests
     {
         [Fact]
@@ -49,6 +49,21 @@ namespace Valdezo.Tests
             Screen.Part<UIInput>(popup, "ChangeFirstNameTextBox").value = first;
             Screen.Part<UIInput>(popup, "ChangeNickNameTextBox").value = nick;
             Assert.Equal(enabled, button.isEnabled);
+        }
+    
+        [Theory]
+        [InlineData(40, "a", true)]
+        [InlineData(41, "a", false)]
+        [InlineData(3, " ", false)]
+        public void TheCommentIsTakenWhenSubmittedWithinFortyCharacters(int length, string letter, bool enabled)
+        {
+            Game.SignIn();
+            var popup = Screen.Dialog<ChangeSelfintroductionPopUp>();
+            popup.OpenDialog(() => { });
+            var input = Screen.Part<UIInput>(popup, "TextBox");
+            input.value = string.Concat(System.Linq.Enumerable.Repeat(letter, length));
+            input.Submit();
+            Assert.Equal(enabled, Screen.Part<UIButton>(popup, "ChangeButton").isEnabled);
         }
     }
 }
