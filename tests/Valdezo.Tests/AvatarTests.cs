@@ -79,7 +79,7 @@ namespace Valdezo.Tests
         [InlineData("TimeZone", 5, false)]
         public void ABehaviourConditionJudgesThePlayersState(string condition, int option, bool fires)
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var judges = new Dictionary<string, Func<int, bool>> {
                 { "LevelOrMore", ConditionUserLevelOrMore.Instance.Judge }, { "LevelOrLess", ConditionUserLevelOrLess.Instance.Judge },
                 { "LifeLessThan", ConditionLifePointLessThan.Instance.Judge }, { "TimeZone", ConditionTimeZone.Instance.Judge },

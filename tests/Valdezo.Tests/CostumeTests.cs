@@ -19,7 +19,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AProtectedCostumeCantBeSoldAndASoldOneGoesForGal()
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var kept = DataManager.PlayerData.CostumeList[0].CostumeInfo.PlayerCostumeId;
             var sold = DataManager.PlayerData.CostumeList[1].CostumeInfo.PlayerCostumeId;
             var detail = Screen.Dialog<CostumeDetailDialog>();
@@ -49,7 +49,7 @@ namespace Valdezo.Tests
         [InlineData(false, false, 1, false)]
         public void OnlyACostumeNotWornNotInAUnitAndNotProtectedIsSellable(bool worn, bool inUnit, int protect, bool sellable)
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var costume = DataManager.PlayerData.CostumeList[0];
             costume.UseAvatar = worn;
             costume.UseDeck = inUnit;

@@ -12,7 +12,7 @@ namespace Valdezo.Tests
         /// <summary>A signed-in player with one unit of five slots (the first card in the first), and the unit screens' working copy of it.</summary>
         private static string[] signInWithUnit()
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var cards = new[] { DataManager.PlayerData.CardList[0].CardInfo.PlayerCardId, DataManager.PlayerData.CardList[1].CardInfo.PlayerCardId };
             var unit = new RequestDeckUpdate { DeckIndex = 1, Name = "Unit 1", PlayerCardIdList = new[] { cards[0], "", "", "", "" } };
             Game.Call(done => ApiManager.Instance.DeckUpdate(unit, done));
@@ -69,6 +69,31 @@ namespace Valdezo.Tests
 
             unit.SetTargetGirlId(cards[1]);
             Assert.Equal(string.Empty, unit.GetTargetGirlId());
+        }
+    
+        /// <summary>Paging through three units wraps around at both ends.</summary>
+        [Theory]
+        [InlineData("R", 1)]
+        [InlineData("L", 2)]
+        [InlineData("RRR", 0)]
+        [InlineData("LLR", 2)]
+        public void PagingThroughTheUnitsWrapsAround(string moves, int index)
+        {
+            Screen.NewPlayer();
+            for (int i = 1; i <= 3; i++) {
+                var unit = new RequestDeckUpdate { DeckIndex = i, Name = "Unit " + i, PlayerCardIdList = new[] { "", "", "", "", "" } };
+                Game.Call(done => ApiManager.Instance.DeckUpdate(unit, done));
+            }
+            Game.Call(done => ApiManager.Instance.DeckList(done));
+            FormUnitScene.tempDeckData.SetUp();
+            foreach (char move in moves) {
+                if (move == 'R') {
+                    FormUnitScene.tempDeckData.MoveRight();
+                } else {
+                    FormUnitScene.tempDeckData.MoveLeft();
+                }
+            }
+            Assert.Equal("Unit " + (index + 1), FormUnitScene.tempDeckData.GetTargetDeckData().DeckInfo.Name);
         }
     }
 }

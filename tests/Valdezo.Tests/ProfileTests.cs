@@ -12,7 +12,7 @@ namespace Valdezo.Tests
         [Fact]
         public void ANewNickNameIsKeptByTheServerAndShownOnTheProfile()
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var popup = Screen.Dialog<NameChangePopUp>();
             bool changed = false;
             popup.OpenDialog(() => changed = true);
@@ -38,7 +38,7 @@ namespace Valdezo.Tests
         [InlineData("Sato", "Mio", "", false)]
         public void TheNameChangeButtonTakesOnlyNamesWithinTheirLimits(string last, string first, string nick, bool enabled)
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var popup = Screen.Dialog<NameChangePopUp>();
             popup.OpenDialog(() => { });
             Game.RunUntil(() => popup.State_ == Valdezo.Dialog.DialogState.Show);
@@ -57,7 +57,7 @@ namespace Valdezo.Tests
         [InlineData(3, " ", false)]
         public void TheCommentIsTakenWhenSubmittedWithinFortyCharacters(int length, string letter, bool enabled)
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var popup = Screen.Dialog<ChangeSelfintroductionPopUp>();
             popup.OpenDialog(() => { });
             var input = Screen.Part<UIInput>(popup, "TextBox");

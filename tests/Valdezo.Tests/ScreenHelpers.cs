@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using TalsaRa;
 using UnityEngine;
+using Valdezo.Data;
 
 namespace Valdezo.Tests
 {
@@ -8,13 +10,29 @@ namespace Valdezo.Tests
     public static class Screen
     {
         /// <summary>
-        /// A new player signed in with the master data: downloaded once a run as the first download does it (the
-        /// engine keeps it in DataManager), the player's holdings read against it.
+        /// A player new to the server on a fresh device (no held data, settings, token nor keychain; the master data
+        /// stays), signed in as the title screen does it.
+        /// </summary>
+        public static void NewPlayer()
+        {
+            DataManager.PlayerData = new PlayerData();
+            DataManager.UserPreference = new UserPreference();
+            DataManager.PlayerToken = null;
+            Game.Start();
+            MonoBehaviourSingleton<NativePlatformManager>.Instance.DbgDeleteKeychainData();
+            Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+        }
+
+        /// <summary>
+        /// A new player with the master data: downloaded once a run as the first download does it (the engine keeps
+        /// it in DataManager), the player's holdings read against it.
         /// </summary>
         public static void SignInWithMasterData()
         {
-            Game.SignIn();
-            if (Valdezo.Data.DataManager.MasterData.MasterCard.Count == 0) {
+            NewPlayer();
+            if (DataManager.MasterData.MasterCard.Count == 0) {
                 Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
                 Game.Call(done => ApiManager.Instance.HomeLogin(done));
             }
