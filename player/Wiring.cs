@@ -12,25 +12,27 @@ namespace ValdezoPlayer
     /// Fills the serialized references of a new component as a scene's or prefab's wiring does, with blank art:
     /// each empty field marked [SerializeField] or public of an engine object type gets a fresh object of its type,
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
-    /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object.
+    /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object, and so does
+    /// one of the type of a component it hangs under (a part's reference to its parent).
     /// A dialog or singleton field stays empty: the game makes those itself.
     /// </summary>
     static class Wiring
     {
         const int MaxDepth = 5;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
+        static readonly List<Component> chain_ = new List<Component>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
-        /// method of the owner, an object held switched off until the code shows it (kept off a display's direct
+        /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, or, with no field, a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button;
+            public string Owner, Field, Event, Method, Under, Button, Name;
             public int Count = 1, UnderIndex;
             public bool Hidden;
         }
@@ -50,7 +52,8 @@ namespace ValdezoPlayer
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
             new Spec { Owner = PreTitle, Field = "repaymentButton", Hidden = true },
-            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton" },
+            new Spec { Owner = Title, Field = "nextSceneButton_", Event = "onClick", Method = "PressedButton", Name = "ButtonStart" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.DisplayHeader", Field = "displayTitleLabel_", Name = "Title" },
             new Spec { Owner = Title, Field = "repaymentButton", Hidden = true },
             new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
@@ -125,6 +128,13 @@ namespace ValdezoPlayer
         /// </summary>
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
+            if (owner is Component) chain_.Add((Component)owner);
+            try { FillFields(owner, parent, shared, depth, host); }
+            finally { if (owner is Component) chain_.RemoveAt(chain_.Count - 1); }
+        }
+
+        static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
+        {
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
                 foreach (var f in type.GetFields(Fields))
@@ -132,7 +142,7 @@ namespace ValdezoPlayer
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
                     var value = (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                        ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
                 Arrange(owner, type);
@@ -227,9 +237,11 @@ namespace ValdezoPlayer
             return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
         }
 
+        /// <summary>The scene's root object, or the component being wired or one it hangs under, of that type (a child's reference to its parent).</summary>
         static Component Shared(Type type, IList<Component> shared)
         {
-            return type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour) ? null : shared.FirstOrDefault(c => type.IsInstanceOfType(c));
+            if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
+            return shared.FirstOrDefault(c => type.IsInstanceOfType(c)) ?? chain_.LastOrDefault(c => type.IsInstanceOfType(c));
         }
 
         /// <summary>
