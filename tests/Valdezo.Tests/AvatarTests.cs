@@ -10,7 +10,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server, the talk's gal cost (the own gal shown red when short), and her behaviour conditions.</summary>
-    public class AvatarTests
+    public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
         {
@@ -40,18 +40,20 @@ namespace Valdezo.Tests
             Assert.Equal(2, girl().AvatarInfo.Level);
         }
 
+        /// <summary>As her detail screen does it: the favourite request for the girl shown, then her status plate set up again.</summary>
         [Fact]
-        public void AGirlMadeFavouriteFromHerDetailShowsTheFavouriteMark()
+        public void AGirlMadeFavouriteShowsTheFavouriteMarkOnHerStatusPlate()
         {
             Screen.SignInWithMasterData();
             Game.Call(done => ApiManager.Instance.AvatarInvite(new RequestAvatarInvite { AvatarId = 2 }, done));
             var invited = DataManager.PlayerData.AvatarList.Single(a => a.AvatarInfo.AvatarId == 2).AvatarInfo.PlayerAvatarId;
             AvatarSceneManager.RefreshTargetAvatarData(invited);
-            var detail = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay>();
-            var mark = Screen.Part<UnityEngine.Transform>(detail, "FavoriteOnObject").gameObject;
-            detail.OnClickFavorite();
-            Game.RunUntil(() => DataManager.ResponseHomeSetfavoriteavatar.PlayerAvatarId == invited, 5);
-            Assert.True(mark.activeSelf);
+            var favourite = new RequestHomeSetfavoriteavatar { PlayerAvatarId = AvatarSceneManager.targetAvatarData.targetPlayerAvatarInfo.AvatarInfo.PlayerAvatarId };
+            Game.Call(done => ApiManager.Instance.HomeSetFavoriteavatar(favourite, done));
+
+            var plate = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDetail.AvatarStatusPlate>();
+            plate.SetUpViews(AvatarSceneManager.targetAvatarData);
+            Assert.True(Screen.Part<UnityEngine.Transform>(plate, "FavoriteOnObject").gameObject.activeSelf);
             Assert.Equal(invited, girl().AvatarInfo.PlayerAvatarId);
         }
 

@@ -9,7 +9,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 14: costumes; one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for gal; what is sellable and the power-up exp.</summary>
-    public class CostumeTests
+    public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
         {

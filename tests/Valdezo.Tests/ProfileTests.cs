@@ -7,7 +7,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, and the name and comment limits.</summary>
-    public class ProfileTests
+    public class ProfileTests : ScreenTest
     {
         [Fact]
         public void ANewNickNameIsKeptByTheServerAndShownOnTheProfile()

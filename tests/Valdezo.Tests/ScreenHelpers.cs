@@ -9,6 +9,8 @@ namespace Valdezo.Tests
     /// <summary>Dialogs and screen parts as their prefabs give them, found by the names their wiring gives them, and a player with master data.</summary>
     public static class Screen
     {
+        private static readonly List<GameObject> made_ = new List<GameObject>();
+
         /// <summary>
         /// A player new to the server on a fresh device (no held data, settings, token nor keychain; the master data
         /// stays), signed in as the title screen does it.
@@ -51,14 +53,32 @@ namespace Valdezo.Tests
         public static T Dialog<T>() where T : Component
         {
             var go = new GameObject(typeof(T).Name);
+            made_.Add(go);
             go.SetActive(false);
             var part = (T)ValdezoPlayer.Wiring.AddWired(go, typeof(T), new List<Component>());
             go.SetActive(true);
             var dialog = part as Valdezo.Dialog.BaseDialog;
             if (dialog != null) {
-                dialog.Initialize(new GameObject(typeof(T).Name + "Parent"));
+                made_.Add(new GameObject(typeof(T).Name + "Parent"));
+                dialog.Initialize(made_[made_.Count - 1]);
             }
             return part;
+        }
+
+        /// <summary>Destroys the dialogs and parts made for a test, so that none is left open or updating for the next.</summary>
+        public static void Clear()
+        {
+            made_.ForEach(Object.DestroyImmediate);
+            made_.Clear();
+        }
+    }
+
+    /// <summary>A test of dialogs and screen parts, which are destroyed after it.</summary>
+    public abstract class ScreenTest : System.IDisposable
+    {
+        public void Dispose()
+        {
+            Screen.Clear();
         }
     }
 }

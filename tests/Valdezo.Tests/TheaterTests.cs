@@ -8,7 +8,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
-    public class TheaterTests
+    public class TheaterTests : ScreenTest
     {
         private static TheaterTitleDialog open(MasterStoryReward reward)
         {
