@@ -228,9 +228,15 @@ public partial class ParseResponseParameter {
 		if (comment != null) {
 			player.Comment = comment.Comment;
 		}
+		var lead = response as ResponseHomeSetleadcard;
+		if (lead != null) {
+			player.PlayerInfo.LeadPlayerCardId = lead.PlayerCardId;
+		}
 		var favorite = response as ResponseHomeSetfavoriteavatar;
 		if (favorite != null) {
 			player.PlayerAvatarId = favorite.PlayerAvatarId;
+			player.PlayerInfo.FavoritePlayerAvatarId = favorite.PlayerAvatarId;
+			player.AvatarList.ForEach (a => a.IsFavorite = a.AvatarInfo.PlayerAvatarId == favorite.PlayerAvatarId);
 		}
 		var openEvent = response as ResponseEventGetopenevent;
 		if (openEvent != null && openEvent.ValdezoEvent != null) {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server, the talk's gal cost (the own gal shown red when short), and her behaviour conditions.</summary>
-    public class AvatarTests
+    public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
         {
@@ -40,6 +40,23 @@ namespace Valdezo.Tests
             Assert.Equal(2, girl().AvatarInfo.Level);
         }
 
+        /// <summary>As her detail screen does it: the favourite request for the girl shown, then her status plate set up again.</summary>
+        [Fact]
+        public void AGirlMadeFavouriteShowsTheFavouriteMarkOnHerStatusPlate()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.AvatarInvite(new RequestAvatarInvite { AvatarId = 2 }, done));
+            var invited = DataManager.PlayerData.AvatarList.Single(a => a.AvatarInfo.AvatarId == 2).AvatarInfo.PlayerAvatarId;
+            AvatarSceneManager.RefreshTargetAvatarData(invited);
+            var favourite = new RequestHomeSetfavoriteavatar { PlayerAvatarId = AvatarSceneManager.targetAvatarData.targetPlayerAvatarInfo.AvatarInfo.PlayerAvatarId };
+            Game.Call(done => ApiManager.Instance.HomeSetFavoriteavatar(favourite, done));
+
+            var plate = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDetail.AvatarStatusPlate>();
+            plate.SetUpViews(AvatarSceneManager.targetAvatarData);
+            Assert.True(Screen.Part<UnityEngine.Transform>(plate, "FavoriteOnObject").gameObject.activeSelf);
+            Assert.Equal(invited, girl().AvatarInfo.PlayerAvatarId);
+        }
+
         [Theory]
         [InlineData(100, true)]
         [InlineData(99, false)]
@@ -64,7 +81,7 @@ namespace Valdezo.Tests
         [InlineData("TimeZone", 5, false)]
         public void ABehaviourConditionJudgesThePlayersState(string condition, int option, bool fires)
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             var judges = new Dictionary<string, Func<int, bool>> {
                 { "LevelOrMore", ConditionUserLevelOrMore.Instance.Judge }, { "LevelOrLess", ConditionUserLevelOrLess.Instance.Judge },
                 { "LifeLessThan", ConditionLifePointLessThan.Instance.Judge }, { "TimeZone", ConditionTimeZone.Instance.Judge },

@@ -1,20 +1,40 @@
 using System.Collections.Generic;
 using System.Linq;
+using TalsaRa;
 using UnityEngine;
+using Valdezo.Data;
 
 namespace Valdezo.Tests
 {
     /// <summary>Dialogs and screen parts as their prefabs give them, found by the names their wiring gives them, and a player with master data.</summary>
     public static class Screen
     {
+        private static readonly List<GameObject> made_ = new List<GameObject>();
+
         /// <summary>
-        /// A new player signed in with the master data: downloaded once a run as the first download does it (the
-        /// engine keeps it in DataManager), the player's holdings read against it.
+        /// A player new to the server on a fresh device (no held data, settings, token nor keychain; the master data
+        /// stays), signed in as the title screen does it.
+        /// </summary>
+        public static void NewPlayer()
+        {
+            DataManager.PlayerData = new PlayerData();
+            DataManager.UserPreference = new UserPreference();
+            DataManager.PlayerToken = null;
+            Game.Start();
+            MonoBehaviourSingleton<NativePlatformManager>.Instance.DbgDeleteKeychainData();
+            Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+        }
+
+        /// <summary>
+        /// A new player with the master data: downloaded once a run as the first download does it (the engine keeps
+        /// it in DataManager), the player's holdings read against it.
         /// </summary>
         public static void SignInWithMasterData()
         {
-            Game.SignIn();
-            if (Valdezo.Data.DataManager.MasterData.MasterCard.Count == 0) {
+            NewPlayer();
+            if (DataManager.MasterData.MasterCard.Count == 0) {
                 Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
                 Game.Call(done => ApiManager.Instance.HomeLogin(done));
             }
@@ -33,14 +53,32 @@ namespace Valdezo.Tests
         public static T Dialog<T>() where T : Component
         {
             var go = new GameObject(typeof(T).Name);
+            made_.Add(go);
             go.SetActive(false);
             var part = (T)ValdezoPlayer.Wiring.AddWired(go, typeof(T), new List<Component>());
             go.SetActive(true);
             var dialog = part as Valdezo.Dialog.BaseDialog;
             if (dialog != null) {
-                dialog.Initialize(new GameObject(typeof(T).Name + "Parent"));
+                made_.Add(new GameObject(typeof(T).Name + "Parent"));
+                dialog.Initialize(made_[made_.Count - 1]);
             }
             return part;
+        }
+
+        /// <summary>Destroys the dialogs and parts made for a test, so that none is left open or updating for the next.</summary>
+        public static void Clear()
+        {
+            made_.ForEach(Object.DestroyImmediate);
+            made_.Clear();
+        }
+    }
+
+    /// <summary>A test of dialogs and screen parts, which are destroyed after it.</summary>
+    public abstract class ScreenTest : System.IDisposable
+    {
+        public void Dispose()
+        {
+            Screen.Clear();
         }
     }
 }
