@@ -16,7 +16,7 @@ namespace GameServer
     /// with a row a map from column to value. data/files/{assets,story,Score}/ hold what the asset,
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, everything else (acb, usm,
-    /// scripts) is served as it is; each loses its leading "//" line. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// scripts) is served as it is; each loses its leading "//" line; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
@@ -44,6 +44,7 @@ namespace GameServer
             var score = new List<object>();
             var script = new List<object>();
             string files = Path.Combine(root, "files");
+            var timing = Lines("timing.tsv").ToDictionary(c => c[0], c => c[1]);
             foreach (string entry in Directory.GetFileSystemEntries(files, "*", SearchOption.AllDirectories).OrderBy(f => f))
             {
                 string name = Path.GetRelativePath(files, entry).Replace('\\', '/');
@@ -58,7 +59,7 @@ namespace GameServer
                 string listed = name.Substring(top.Length + 1);
                 files_[top + "/" + listed] = content;
                 (top == "Score" ? score : top == "story" ? script : asset).Add(new Dictionary<string, object> {
-                    { "FileName", listed }, { "Hash", CryptUtility.GetMD5(content) }, { "Number", files_.Count }, { "Size", content.Length }, { "Timing", "1" },
+                    { "FileName", listed }, { "Hash", CryptUtility.GetMD5(content) }, { "Number", files_.Count }, { "Size", content.Length }, { "Timing", timing.GetValueOrDefault(name, "1") },
                 });
             }
             lists_["MusicHash"] = new Dictionary<string, object> { { "ScoreList", score } };
