@@ -23,16 +23,32 @@ namespace Valdezo.Tests
                 if (server_ == null) {
                     // The server and the client's transfers wait on pool threads while the test thread steps frames.
                     ThreadPool.SetMinThreads(64, 64);
-                    var listener = new TcpListener(IPAddress.Loopback, 0);
-                    listener.Start();
-                    int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                    listener.Stop();
-                    new Thread(() => GameServer.Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
-                    for (int i = 0; i < 100; i++) {
-                        try {
-                            using (new TcpClient("127.0.0.1", port)) { break; }
-                        } catch (SocketException) {
-                            Thread.Sleep(50);
+                    int port = 0;
+                    int attempts = 0;
+                    // A listener that fails to start is tried again on another free port.
+                    for (bool listening = false; !listening; ) {
+                        if (++attempts > 5) {
+                            throw new InvalidOperationException("the game server stand-in does not start");
+                        }
+                        var listener = new TcpListener(IPAddress.Loopback, 0);
+                        listener.Start();
+                        port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                        listener.Stop();
+                        bool failed = false;
+                        string[] args = { "--port", port.ToString() };
+                        new Thread(() => {
+                            try {
+                                GameServer.Program.Main(args);
+                            } catch (Exception) {
+                                failed = true;
+                            }
+                        }) { IsBackground = true }.Start();
+                        while (!listening && !failed) {
+                            try {
+                                using (new TcpClient("127.0.0.1", port)) { listening = true; }
+                            } catch (SocketException) {
+                                Thread.Sleep(50);
+                            }
                         }
                     }
                     server_ = "http://127.0.0.1:" + port;
