@@ -64,6 +64,8 @@ namespace Valdezo.Tests
             EngineHost.SceneBuilder = ValdezoPlayer.SceneBuilder.Build;
             EngineHost.ResourceLoader = ValdezoPlayer.Prefabs.Load;
             EngineHost.JavaValues["versionName"] = "1.0.0";
+            EngineHost.JavaValues["getAvailableBlocks"] = 262144;
+            EngineHost.JavaValues["getBlockSize"] = 4096;
             var preference = DataManager.UserPreference;
             preference.ApiServer = Server + "/api";
             preference.AssetsServer = Server;
