@@ -28,16 +28,14 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
-        /// A new player with the master data: downloaded once a run as the first download does it (the engine keeps
-        /// it in DataManager), the player's holdings read against it.
+        /// A new player with the master data downloaded as the first download does it, the player's holdings read
+        /// against it.
         /// </summary>
         public static void SignInWithMasterData()
         {
             NewPlayer();
-            if (DataManager.MasterData.MasterCard.Count == 0) {
-                Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
-                Game.Call(done => ApiManager.Instance.HomeLogin(done));
-            }
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "3"));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
         }
 
         /// <summary>The component of that type on the object of that name under root (a field's wired object: userNameLabel_ is "UserNameLabel").</summary>
