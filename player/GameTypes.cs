@@ -45,10 +45,13 @@ namespace ValdezoPlayer
         {
             var type = target as Type ?? target.GetType();
             var owner = target is Type ? null : target;
-            var p = type.GetProperty(name, Any);
-            if (p != null) return p.GetValue(owner);
-            var f = type.GetField(name, Any);
-            if (f != null) return f.GetValue(owner);
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var p = t.GetProperty(name, Any);
+                if (p != null) return p.GetValue(owner);
+                var f = t.GetField(name, Any);
+                if (f != null) return f.GetValue(owner);
+            }
             throw new MissingMemberException(type.FullName, name);
         }
 

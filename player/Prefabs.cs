@@ -24,6 +24,7 @@ namespace ValdezoPlayer
         static readonly string[][] Named =
         {
             new[] { "CommonUI_", "CommonUIManager" },
+            new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },

@@ -19,6 +19,9 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
+        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as.</summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" } };
+
         static Dictionary<int, Type> displayClasses_;
 
         public static void Build(string name)
@@ -54,8 +57,16 @@ namespace ValdezoPlayer
                 go.transform.SetParent(root.transform, false);
                 wired.Add(go.AddComponent(type));
             }
+            // A display's RequireComponent parts are on its object too, wired as it is.
+            wired.AddRange(wired.ToList().SelectMany(c => c.GetComponents<MonoBehaviour>().Where(m => m != c && m.GetType().Assembly == GameTypes.Game)));
             roots.AddRange(wired);
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
+            foreach (var path in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
+            {
+                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+                go.name = path.Substring(path.LastIndexOf('/') + 1);
+                go.transform.SetParent(root.transform, false);
+            }
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
         }
 

@@ -28,13 +28,14 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, or, with no field, a button at a path inside a field's object or the owner.
+        /// placed inside another field's (element's) object, a script the field's object carries as well (With), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
+        /// a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name;
+            public string Owner, Field, Event, Method, Under, Button, Name, With;
             public int Count = 1, UnderIndex;
-            public bool Hidden;
+            public bool Hidden, Asset;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
@@ -58,6 +59,13 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Field = "cacheClearGO_", Hidden = true },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture1_", With = "Valdezo.Common.UIResizer" },
+            new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
+            new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
         };
 
         static Spec SpecOf(Type owner, string field)
@@ -93,6 +101,7 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
+                if (spec.With != null) AddWired(TransformOf(value).gameObject, GameTypes.Get(spec.With), new List<Component>());
             }
         }
 
@@ -141,7 +150,7 @@ namespace ValdezoPlayer
                 {
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
-                    var value = (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
+                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
                         ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }

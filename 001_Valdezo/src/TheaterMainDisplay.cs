@@ -56,7 +56,23 @@ public class TheaterMainDisplay : DisplayBase {
     /// <summary> The script set by ScriptFile.StartEvent starts once the display is shown. </summary>
     public override IEnumerator OnActivateComplete() {
         EventManager2.Instance.EventStart();
+        StartCoroutine(WaitScriptEnd());
         yield break;
+    }
+
+    /// <summary>
+    /// Once the script has played to its end, goes on to the display it was started for, or with
+    /// none back to the display it was started from.
+    /// </summary>
+    private IEnumerator WaitScriptEnd() {
+        while (!EventManager2.Instance.IsPlaying()) {
+            yield return null;
+        }
+        while (!EventManager2.Instance.IsEnd()) {
+            yield return null;
+        }
+        GameManager.Displays next = EventManager2.Instance.GetNextDisplay();
+        GameManager.Instance_.FadeTransitionDisplay(next != GameManager.Displays.None ? next : GameManager.Instance_.OneAgoDisplay_, Color.black);
     }
 
     public void NguiCallbackOnClickSkipButton() {

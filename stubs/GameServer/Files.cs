@@ -15,8 +15,9 @@ namespace GameServer
     /// password MasterDataUtility passes, of one entry a table, each the MsgPack map {table: rows}
     /// with a row a map from column to value. data/files/{assets,story,Score}/ hold what the asset,
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
-    /// encrypted as NoteBatchInfomationListFactory reads them, everything else (acb, usm,
-    /// scripts) is served as it is; each loses its leading "//" line; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// encrypted as NoteBatchInfomationListFactory reads them, scripts (a command a line: name,
+    /// enable flag, delay, parameters, at tabs) packed as LantaNor.Binary.Unpacking reads them,
+    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
@@ -54,6 +55,7 @@ namespace GameServer
                 }
                 byte[] content = name.EndsWith(".cpk") ? zip(entry, null, source)
                     : name.EndsWith(".dsc") ? CryptUtility.EncryptSaveData(source(entry), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES")
+                    : name.StartsWith("story/") ? packScript(entry)
                     : source(entry);
                 string top = name.Substring(0, name.IndexOf('/'));
                 string listed = name.Substring(top.Length + 1);
@@ -177,6 +179,32 @@ namespace GameServer
         {
             string text = File.ReadAllText(file);
             return Encoding.UTF8.GetBytes(text.StartsWith("//") ? text.Substring(text.IndexOf('\n') + 1) : text);
+        }
+
+        /// <summary>A script file as ScriptParse reads it: the block "Script{folder}" of one group named as the file, whose entries are the "cmd" blocks of its lines.</summary>
+        private static byte[] packScript(string file)
+        {
+            string group = Path.GetFileName(file).Split('.')[0];
+            var commands = Encoding.UTF8.GetString(source(file)).Split('\n').Where(l => l.Trim().Length > 0)
+                .Select(l => block("cmd", l.TrimEnd('\r').Split('\t').Select(Encoding.UTF8.GetBytes)));
+            return block(group.Substring(0, group.IndexOf('_')), new[] { block(group, commands) });
+        }
+
+        /// <summary>A packed block: the signature and the entries, each after its length.</summary>
+        private static byte[] block(string signature, IEnumerable<byte[]> entries)
+        {
+            var memory = new MemoryStream();
+            var writer = new BinaryWriter(memory);
+            var list = entries.ToList();
+            writer.Write(signature.Length);
+            writer.Write(Encoding.ASCII.GetBytes(signature));
+            writer.Write(list.Count);
+            foreach (byte[] entry in list)
+            {
+                writer.Write(entry.Length);
+                writer.Write(entry);
+            }
+            return memory.ToArray();
         }
 
         /// <summary>A zip of a folder's files (entry: the path inside the folder, for a table its name), with a password when given.</summary>

@@ -3,7 +3,10 @@ using UnityEngine;
 
 public class UITexture : UIWidget
 {
-    public Texture mainTexture { get; set; }
+    private Texture texture_;
+
+    /// <summary>The texture set, else the material's.</summary>
+    public Texture mainTexture { get { return texture_ != null ? texture_ : material != null ? material.mainTexture : null; } set { texture_ = value; } }
     public Material material { get; set; }
     public Shader shader { get; set; }
     public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);

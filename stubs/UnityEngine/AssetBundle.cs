@@ -9,11 +9,14 @@ namespace UnityEngine
         /// <summary>A bundle for an existing file, or null as Unity gives for a missing one.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null;
+            return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path), text_ = File.ReadAllText(path) } : null;
         }
 
+        private string text_;
+
         public string[] GetAllAssetNames() { return new string[0]; }
-        public Object[] LoadAllAssets() { return new Object[0]; }
+        /// <summary>A blank texture for the bundle's art, then the file's text as a text asset (a texture bundle's size, "width,height") when it has any.</summary>
+        public Object[] LoadAllAssets() { return text_.Length > 0 ? new Object[] { new Texture2D(1, 1), new TextAsset(text_) } : new Object[] { new Texture2D(1, 1) }; }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type) { return Resources.Make(this.name + "/" + name, type); }

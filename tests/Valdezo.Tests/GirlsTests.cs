@@ -35,14 +35,14 @@ namespace Valdezo.Tests
         public void AGirlLockedFromHerDetailStaysLockedOnTheServer()
         {
             var popup = detail();
-            popup.ShowDetailPopup(held(1001));
+            popup.ShowDetailPopup(held(1001001));
             Screen.Part<ProtectionSwitch>(popup, "ProtectionSwitch").OnClick();
-            Game.RunUntil(() => held(1001).CardInfo.ProtectFlg == 1, 5);
+            Game.RunUntil(() => held(1001001).CardInfo.ProtectFlg == 1, 5);
 
             DataManager.PlayerData.CardList.Clear();
             Game.Call(done => ApiManager.Instance.CardList(done));
-            Assert.Equal(1, held(1001).CardInfo.ProtectFlg);
-            Assert.Equal(0, held(1002).CardInfo.ProtectFlg);
+            Assert.Equal(1, held(1001001).CardInfo.ProtectFlg);
+            Assert.Equal(0, held(1002001).CardInfo.ProtectFlg);
         }
 
         [Fact]
@@ -50,31 +50,31 @@ namespace Valdezo.Tests
         {
             var popup = detail();
             var support = Screen.Part<UIButton>(popup, "SupportButton");
-            popup.ShowDetailPopup(held(1002));
+            popup.ShowDetailPopup(held(1002001));
             Assert.True(support.isEnabled);
 
-            var lead = new RequestHomeSetleadcard { PlayerCardId = held(1002).CardInfo.PlayerCardId };
+            var lead = new RequestHomeSetleadcard { PlayerCardId = held(1002001).CardInfo.PlayerCardId };
             Game.Call(done => ApiManager.Instance.HomeSetleadcard(lead, done));
-            popup.ShowDetailPopup(held(1002));
+            popup.ShowDetailPopup(held(1002001));
             Assert.False(support.isEnabled);
-            popup.ShowDetailPopup(held(1001));
+            popup.ShowDetailPopup(held(1001001));
             Assert.True(support.isEnabled);
         }
 
-        /// <summary>Cards 1001 and 1002 (rarity 1) and 1003 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>
+        /// <summary>Cards 1001001 and 1002001 (rarity 1) and 1003001 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>
         [Theory]
-        [InlineData(SortCondition.Rarity, SortOrder.Desc, new[] { 1003, 1001, 1002 })]
-        [InlineData(SortCondition.Rarity, SortOrder.Asc, new[] { 1002, 1001, 1003 })]
-        [InlineData(SortCondition.Level, SortOrder.Desc, new[] { 1002, 1003, 1001 })]
-        [InlineData(SortCondition.Level, SortOrder.Asc, new[] { 1001, 1003, 1002 })]
-        [InlineData(SortCondition.HitPoint, SortOrder.Desc, new[] { 1002, 1003, 1001 })]
-        [InlineData(SortCondition.Performance, SortOrder.Desc, new[] { 1001, 1002, 1003 })]
-        [InlineData(SortCondition.Performance, SortOrder.Asc, new[] { 1003, 1002, 1001 })]
+        [InlineData(SortCondition.Rarity, SortOrder.Desc, new[] { 1003001, 1001001, 1002001 })]
+        [InlineData(SortCondition.Rarity, SortOrder.Asc, new[] { 1002001, 1001001, 1003001 })]
+        [InlineData(SortCondition.Level, SortOrder.Desc, new[] { 1002001, 1003001, 1001001 })]
+        [InlineData(SortCondition.Level, SortOrder.Asc, new[] { 1001001, 1003001, 1002001 })]
+        [InlineData(SortCondition.HitPoint, SortOrder.Desc, new[] { 1002001, 1003001, 1001001 })]
+        [InlineData(SortCondition.Performance, SortOrder.Desc, new[] { 1001001, 1002001, 1003001 })]
+        [InlineData(SortCondition.Performance, SortOrder.Asc, new[] { 1003001, 1002001, 1001001 })]
         public void TheGirlListSortsByTheChosenConditionAndOrder(SortCondition condition, SortOrder order, int[] expected)
         {
             Screen.SignInWithMasterData();
             Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = new string[0] }, done));
-            var values = new Dictionary<int, int[]> { { 1001, new[] { 300, 1, 10 } }, { 1002, new[] { 200, 5, 30 } }, { 1003, new[] { 100, 3, 20 } } };
+            var values = new Dictionary<int, int[]> { { 1001001, new[] { 300, 1, 10 } }, { 1002001, new[] { 200, 5, 30 } }, { 1003001, new[] { 100, 3, 20 } } };
             foreach (var pair in values) {
                 held(pair.Key).CardInfo.Attack = pair.Value[0];
                 held(pair.Key).CardInfo.Level = pair.Value[1];
