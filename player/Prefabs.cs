@@ -25,6 +25,7 @@ namespace ValdezoPlayer
         {
             new[] { "CommonUI_", "CommonUIManager" },
             new[] { "ResultsCardImage", "GachaResultImageBase" },
+            new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },

@@ -60,6 +60,10 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture1_", With = "Valdezo.Common.UIResizer" },
@@ -310,9 +314,12 @@ namespace ValdezoPlayer
             return go;
         }
 
+        /// <summary>A new child of that name; a path's first parts are plain objects it hangs under (made when missing).</summary>
         static GameObject Child(string name, Transform parent)
         {
-            var go = new GameObject(name);
+            var parts = name.Split('/');
+            for (int i = 0; i < parts.Length - 1; i++) parent = parent.Find(parts[i]) ?? Child(parts[i], parent).transform;
+            var go = new GameObject(parts[parts.Length - 1]);
             go.transform.SetParent(parent, false);
             return go;
         }
