@@ -1,6 +1,12 @@
+using System.Collections.Generic;
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.EventScript;
+using Valdezo.Scene;
+using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Scene.tutorial;
 using Valdezo.Utility;
+using ValdezoPlayer;
 using Xunit;
 using Step = TutorialData.tutorialStatusType;
 
@@ -39,6 +45,44 @@ namespace Valdezo.Tests
 
             Game.Call(done => tutorialScript.Logger4TutorialEvent(Step.TutorialFinished, done));
             Assert.True(UserPreferenceUtility.Load().TutorialClearFlag);
+        }
+    
+        /// <summary>
+        /// The tutorial's first script as the server serves it and the download before the tutorial keeps it, played in the
+        /// theater as the title starts it: its lines are tapped through, and it records the step of the centre girl's choice.
+        /// </summary>
+        [Fact]
+        public void FirstScriptIsDownloadedAndPlayedInTheTheater()
+        {
+            Screen.NewPlayer();
+            DataManager.UserPreference.TutorialState = Step.TutorialAfterDownload;
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "2"));
+            Device.Scene();
+            var root = new GameObject("TheaterScene_UI Root");
+            var tutorial = (GameObject)Object.Instantiate(Resources.Load("Prefab/tutorial/tutorialObject"));
+            tutorial.name = "tutorialObject";
+            tutorial.transform.SetParent(root.transform, false);
+            var go = new GameObject("TheaterMainDisplay");
+            go.transform.SetParent(root.transform, false);
+            var theater = (TheaterMainDisplay)Wiring.AddWired(go, typeof(TheaterMainDisplay), new List<Component>());
+            var plate = theater.GetMessagePlate().GetComponent<MessagePlate>();
+            try {
+                ScriptFile.StartEvent(ScriptFile.EventType.Tutorial, 1, -1, -1, null, GameManager.Displays.None);
+                Valdezo.EventScript.Command.Message.MessType = Valdezo.EventScript.Command.Message.MessageType.MessagePlate;
+                theater.StartCoroutine(theater.OnActivateStart());
+                theater.StartCoroutine(theater.OnActivateComplete());
+
+                int taps = 0;
+                Game.RunUntil(() => {
+                    if (plate.gameObject.activeInHierarchy) { plate.OnClickNext(); taps++; }
+                    return taps > 0 && EventManager2.Instance.IsEnd() && DataManager.UserPreference.TutorialState == Step.CenterGirlChoise;
+                }, 20);
+                Assert.Equal(Step.CenterGirlChoise, UserPreferenceUtility.Load().TutorialState);
+            }
+            finally {
+                Object.Destroy(root);
+                Device.LeaveScene();
+            }
         }
     }
 }
