@@ -13,7 +13,8 @@ namespace ValdezoPlayer
     /// prefab would be (see Wiring). Loaded as a GameObject, a prefab under Prefab/ carries the component that Named
     /// gives, else the game's component whose public path field names it (a dialog's PREFAB_PATH), else the one of its
     /// file's name (acceptableUsePolicyPopUp...), else it is a blank sprite (a dialog's overlay). Anything else is
-    /// left to the engine stand-in (a text file, a blank object).
+    /// left to the engine stand-in (a text file, a blank object), but a bundle's model named in Named, which carries
+    /// the bones the code finds by name.
     /// </summary>
     static class Prefabs
     {
@@ -28,7 +29,10 @@ namespace ValdezoPlayer
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
-            new[] { "fingerAction", "", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
+            new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
+            new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head" },
+            new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00/BODY_SCALE_GP/spine2/head" },
+            new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00/BODY_SCALE_GP" },
         };
 
         static ILookup<string, Type> components_;
@@ -40,17 +44,17 @@ namespace ValdezoPlayer
             Type component = null;
             string[] named = null;
             if (typeof(Component).IsAssignableFrom(type)) component = type;
-            else if ((type == typeof(Object) || type == typeof(GameObject)) && path.StartsWith("Prefab/"))
+            else if ((type == typeof(Object) || type == typeof(GameObject)) && (path.StartsWith("Prefab/") || path.Contains(".unity3d/")))
             {
                 named = Named.FirstOrDefault(n => n[0] == file);
-                component = named != null ? Class(named[1]) : ComponentOf(path);
+                component = named != null ? Class(named[1]) : path.StartsWith("Prefab/") ? ComponentOf(path) : null;
             }
-            if (component != null && component.IsAbstract || component == null && !path.StartsWith("Prefab/")) return null;
+            if (component != null && component.IsAbstract || component == null && named == null && !path.StartsWith("Prefab/")) return null;
             var prefab = EngineHost.NewPrefab(file);
             Component c = null;
             if (component != null) c = Wiring.AddWired(prefab, component, new List<Component>());
-            else Wiring.Blank(prefab, null);
-            if (prefab.GetComponent<UIPanel>() == null) prefab.AddComponent<UIPanel>();
+            else if (path.StartsWith("Prefab/")) Wiring.Blank(prefab, null);
+            if (prefab.GetComponent<UIPanel>() == null && path.StartsWith("Prefab/")) prefab.AddComponent<UIPanel>();
             foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
             {
                 var parts = child.Split(':');
