@@ -31,8 +31,8 @@ namespace ValdezoPlayer
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head" },
-            new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00/BODY_SCALE_GP/spine2/head" },
-            new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00/BODY_SCALE_GP" },
+            new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
+            new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
         };
 
         static ILookup<string, Type> components_;
