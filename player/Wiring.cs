@@ -63,6 +63,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
+            new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
