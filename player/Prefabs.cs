@@ -30,6 +30,7 @@ namespace ValdezoPlayer
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
+            new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
             new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
             new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },

@@ -19,8 +19,11 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
-        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as.</summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" } };
+        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none).</summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
+
+        /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
+        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" } };
 
         static Dictionary<int, Type> displayClasses_;
 
@@ -41,7 +44,7 @@ namespace ValdezoPlayer
                 Console.WriteLine("player: scene " + name + " has no manager nor display in the build yet");
                 return;
             }
-            var root = new GameObject(name + "_UI Root");
+            var root = new GameObject(RootNames.GetValueOrDefault(name, name + "_UI Root"));
             root.AddComponent<UIRoot>();
             root.AddComponent<UIPanel>();
             var roots = new List<Component>();
