@@ -64,8 +64,6 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
-            new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
-            new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "marqueeWBG", Under = "bgPanel_" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
