@@ -17,18 +17,11 @@ namespace Valdezo.Tests
             return DataManager.PlayerData.CardList.First(c => c.CardInfo.CardId == cardId);
         }
 
-        /// <summary>A signed-in player's detail pop-up, with the marquee prefab's own parts that it finds by name.</summary>
+        /// <summary>A signed-in player's detail pop-up.</summary>
         private static GirlsDetailPopup detail()
         {
             Screen.SignInWithMasterData();
-            var popup = Screen.Dialog<GirlsDetailPopup>();
-            var background = new UnityEngine.GameObject("MarqueeBG");
-            background.transform.SetParent(popup.GetComponentInChildren<Marquee>(true).transform, false);
-            background.AddComponent<UIPanel>();
-            var text = new UnityEngine.GameObject("marqueeWBG");
-            text.transform.SetParent(background.transform, false);
-            text.AddComponent<UITexture>().material = new UnityEngine.Material(UnityEngine.Shader.Find("Marquee"));
-            return popup;
+            return Screen.Dialog<GirlsDetailPopup>();
         }
 
         [Fact]
