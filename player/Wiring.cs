@@ -28,12 +28,13 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script or NGUI part the field's object carries as well (With; a texture with its material), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
+        /// placed inside another field's (element's) object, a script or NGUI part the field's object carries as well (With; a texture with its material), plain
+        /// children the code finds by name in the field's object (Children, at commas), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
         /// a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children;
             public int Count = 1, UnderIndex;
             public bool Hidden, Asset;
         }
@@ -66,6 +67,10 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
@@ -108,6 +113,7 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
+                foreach (var child in spec.Children?.Split(',') ?? new string[0]) Child(child, TransformOf(value));
                 if (spec.With != null)
                 {
                     var with = AddWired(TransformOf(value).gameObject, GameTypes.Get(spec.With) ?? typeof(UIRect).Assembly.GetType(spec.With), new List<Component>());

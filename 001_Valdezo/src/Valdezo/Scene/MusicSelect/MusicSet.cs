@@ -125,7 +125,7 @@ namespace Valdezo.Scene.MusicSelect
             result.firstReward = DataManager.MasterData.MasterStageFirstReward.Where(r => r.Music_id == musicId && r.Difficulty == difficultyValue).ToList();
 
             // A stage the player holds is one the player has released.
-            StageInfo info = DataManager.PlayerData.AllStageList.FirstOrDefault(s => s.MusicId == musicId && s.Difficulty == difficultyValue);
+            StageInfo info = DataManager.PlayerData.StageList.Select(s => s.StageInfo).FirstOrDefault(s => s.MusicId == musicId && s.Difficulty == difficultyValue);
             if (info != null)
             {
                 result.isEnable = true;
