@@ -6,6 +6,7 @@ using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
 using Valdezo.Scene.InGame;
+using Valdezo.Scene.MusicSelect;
 using Valdezo.Utility;
 using Xunit;
 
@@ -29,6 +30,16 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             var stage = DataManager.ResponseHomeLogin.StageList.Find(s => s.MusicId == 1001);
             Assert.Equal(record.score_, stage.HighScore);
+        }
+
+        /// <summary>The music select opens a song's difficulties of the stages the player holds, as the login gives them (song 1: the first two).</summary>
+        [Fact]
+        public void MusicSelectOpensTheDifficultiesOfTheHeldStages()
+        {
+            Screen.SignInWithMasterData();
+            var song = MusicSet.CreateMusicSet(1, PlayType.Normal);
+            Assert.Equal(new[] { true, true, false }, song.difficulty.Take(3).Select(d => d.isEnable));
+            Assert.True(song.isMusicEnable);
         }
 
         [Fact]
