@@ -45,6 +45,8 @@ namespace ValdezoPlayer
                 return;
             }
             var root = new GameObject(RootNames.GetValueOrDefault(name, name + "_UI Root"));
+            // As a scene file's objects, they wake once their references are in place.
+            root.SetActive(false);
             root.AddComponent<UIRoot>();
             root.AddComponent<UIPanel>();
             var roots = new List<Component>();
@@ -70,6 +72,7 @@ namespace ValdezoPlayer
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
             }
+            root.SetActive(true);
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
         }
 
