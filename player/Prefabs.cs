@@ -27,7 +27,7 @@ namespace ValdezoPlayer
             new[] { "CommonUI_", "CommonUIManager" },
             new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
-            new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton" },
+            new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton", "stealthButton:UIButton", "stealthButton3:UIButton", "blackFade:UIPanel" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },

@@ -23,7 +23,10 @@ namespace ValdezoPlayer
         static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
-        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" } };
+        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
+
+        /// <summary>Scenes whose displays the code finds each under a holder of its name (Root/SelectUnitDisplay/SelectUnitDisplay).</summary>
+        static readonly string[] HeldDisplays = { "PrepareInGameScene" };
 
         static Dictionary<int, Type> displayClasses_;
 
@@ -59,7 +62,13 @@ namespace ValdezoPlayer
             foreach (var type in displays)
             {
                 var go = new GameObject(type.Name);
-                go.transform.SetParent(root.transform, false);
+                var at = root.transform;
+                if (HeldDisplays.Contains(name))
+                {
+                    at = new GameObject(type.Name).transform;
+                    at.SetParent(root.transform, false);
+                }
+                go.transform.SetParent(at, false);
                 wired.Add(go.AddComponent(type));
             }
             // A display's RequireComponent parts are on its object too, wired as it is.
