@@ -71,6 +71,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.PrepareInGameSceneManager", Field = "appealSelectPopup_", Name = "AppealSelectPopup", Asset = true },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
