@@ -44,18 +44,19 @@ namespace ValdezoPlayer
             var file = Path.GetFileName(path);
             Type component = null;
             string[] named = null;
+            bool underPrefab = path.StartsWith("Prefab/");
             if (typeof(Component).IsAssignableFrom(type)) component = type;
-            else if ((type == typeof(Object) || type == typeof(GameObject)) && (path.StartsWith("Prefab/") || path.Contains(".unity3d/")))
+            else if ((type == typeof(Object) || type == typeof(GameObject)) && (underPrefab || path.Contains(".unity3d/")))
             {
                 named = Named.FirstOrDefault(n => n[0] == file);
-                component = named != null ? Class(named[1]) : path.StartsWith("Prefab/") ? ComponentOf(path) : null;
+                component = named != null ? Class(named[1]) : underPrefab ? ComponentOf(path) : null;
             }
-            if (component != null && component.IsAbstract || component == null && named == null && !path.StartsWith("Prefab/")) return null;
+            if (component != null && component.IsAbstract || component == null && named == null && !underPrefab) return null;
             var prefab = EngineHost.NewPrefab(file);
             Component c = null;
             if (component != null) c = Wiring.AddWired(prefab, component, new List<Component>());
-            else if (path.StartsWith("Prefab/")) Wiring.Blank(prefab, null);
-            if (prefab.GetComponent<UIPanel>() == null && path.StartsWith("Prefab/")) prefab.AddComponent<UIPanel>();
+            else if (underPrefab) Wiring.Blank(prefab, null);
+            if (prefab.GetComponent<UIPanel>() == null && underPrefab) prefab.AddComponent<UIPanel>();
             foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
             {
                 var parts = child.Split(':');

@@ -190,12 +190,12 @@ namespace GameServer
         {
             string group = Path.GetFileName(file).Split('.')[0];
             var commands = Encoding.UTF8.GetString(source(file)).Split('\n').Where(l => l.Trim().Length > 0)
-                .Select(l => block("cmd", l.TrimEnd('\r').Split('\t').Select(Encoding.UTF8.GetBytes)));
-            return block(group.Substring(0, group.IndexOf('_')), new[] { block(group, commands) });
+                .Select(l => Block("cmd", l.TrimEnd('\r').Split('\t').Select(Encoding.UTF8.GetBytes)));
+            return Block(group.Substring(0, group.IndexOf('_')), new[] { Block(group, commands) });
         }
 
         /// <summary>A packed block: the signature and the entries, each after its length.</summary>
-        private static byte[] block(string signature, IEnumerable<byte[]> entries)
+        public static byte[] Block(string signature, IEnumerable<byte[]> entries)
         {
             var memory = new MemoryStream();
             var writer = new BinaryWriter(memory);

@@ -12,26 +12,10 @@ namespace Valdezo.Tests
     /// <summary>Job 17: story and event scripts; a packed script file in the downloaded story folder read and run by the script engine.</summary>
     public class ScriptTests
     {
-        /// <summary>A packed block as LantaNor.Binary.Unpacking reads it: signature, then each entry with its length.</summary>
-        private static byte[] pack(string signature, IEnumerable<byte[]> entries)
-        {
-            var stream = new MemoryStream();
-            var writer = new BinaryWriter(stream);
-            var list = entries.ToList();
-            writer.Write(signature.Length);
-            writer.Write(Encoding.ASCII.GetBytes(signature));
-            writer.Write(list.Count);
-            foreach (var entry in list) {
-                writer.Write(entry.Length);
-                writer.Write(entry);
-            }
-            return stream.ToArray();
-        }
-
         /// <summary>A command: its name (cmd_Kind_line), enable flag and delay, then its parameters.</summary>
         private static byte[] command(params string[] fields)
         {
-            return pack("cmd", fields.Select(Encoding.UTF8.GetBytes));
+            return GameServer.Files.Block("cmd", fields.Select(Encoding.UTF8.GetBytes));
         }
 
         /// <summary>Writes debug script 1 (one group of those commands) where the downloads put it, and runs it as the script screen does; the frames it took.</summary>
@@ -39,7 +23,7 @@ namespace Valdezo.Tests
         {
             string file = Path.Combine(Application.persistentDataPath, "str/Debug/ScriptDebug_001.fast.bin");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllBytes(file, pack("ScriptDebug", new[] { pack("ScriptDebug_001", commands) }));
+            File.WriteAllBytes(file, GameServer.Files.Block("ScriptDebug", new[] { GameServer.Files.Block("ScriptDebug_001", commands) }));
 
             var manager = (GameObject)Object.Instantiate(Resources.Load("Prefab/EventManager"));
             var script = manager.AddComponent<ScriptFile>();
