@@ -24,7 +24,7 @@ namespace Valdezo.Tests
 
             Assert.Equal(clientId, DataManager.UserPreference.ClientId);
             Assert.NotEqual(firstToken, DataManager.PlayerToken);
-            Assert.Equal(2, DataManager.PlayerData.CardList.Count);
+            Assert.Equal(7, DataManager.PlayerData.CardList.Count);
             Assert.Equal("Player", DataManager.PlayerData.NickName);
         }
     }
