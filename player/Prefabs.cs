@@ -31,6 +31,7 @@ namespace ValdezoPlayer
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
+            new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
             new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
             new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
@@ -57,10 +58,17 @@ namespace ValdezoPlayer
             if (component != null) c = Wiring.AddWired(prefab, component, new List<Component>());
             else if (underPrefab) Wiring.Blank(prefab, null);
             if (prefab.GetComponent<UIPanel>() == null && underPrefab) prefab.AddComponent<UIPanel>();
-            foreach (var child in named?.Skip(2) ?? Enumerable.Empty<string>())
+            AddChildren(prefab.transform, named?.Skip(2) ?? Enumerable.Empty<string>());
+            return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
+        }
+
+        /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing).</summary>
+        public static void AddChildren(Transform root, IEnumerable<string> children)
+        {
+            foreach (var child in children)
             {
                 var parts = child.Split(':');
-                var at = prefab.transform;
+                var at = root;
                 foreach (var step in parts[0].Split('/'))
                 {
                     var next = at.Find(step);
@@ -77,7 +85,6 @@ namespace ValdezoPlayer
                     if (t != null) Wiring.AddWired(at.gameObject, t, new List<Component>());
                 }
             }
-            return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }
 
         static Type Class(string name)

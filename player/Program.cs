@@ -76,7 +76,7 @@ namespace ValdezoPlayer
                 var targets = Taps.Targets();
                 Taps.Show(targets);
                 string typed;
-                if (Taps.Waiting && lines.TryDequeue(out typed)) Taps.Tap(typed, targets);
+                if (Taps.Waiting && lines.TryPeek(out typed)) { if (Taps.Tap(typed, targets)) lines.TryDequeue(out typed); }
                 else if (!reader.IsAlive && lines.IsEmpty && !limited) break;
                 EngineHost.Step(step);
                 var ahead = TimeSpan.FromSeconds((frame + 1) * (double)step) - clock.Elapsed;

@@ -59,14 +59,15 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), else the newest one. False when nothing waits for a tap.</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line. False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             if (targets.Count == 0) return false;
             line = line.Trim();
             int n;
             var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : targets.LastOrDefault(g => line.Length > 0 && PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) ?? targets.Last();
+                : line.Length > 0 ? targets.LastOrDefault(g => PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+            if (target == null) return false;
             Console.WriteLine("player: tap " + PathOf(target));
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

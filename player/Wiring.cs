@@ -28,8 +28,8 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script or NGUI part the field's object carries as well (With; a texture with its material), plain
-        /// children the code finds by name in the field's object (Children, at commas), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
+        /// placed inside another field's (element's) object, a script or NGUI part the field's object carries as well (With; a texture with its material), 
+        /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
         /// a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
@@ -40,7 +40,8 @@ namespace ValdezoPlayer
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
-            Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp";
+            Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
+            TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp";
 
         static readonly Spec[] Specs =
         {
@@ -67,10 +68,10 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
-            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
-            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
-            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
-            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On,Btn_Off,Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.PrepareInGameSceneManager", Field = "appealSelectPopup_", Name = "AppealSelectPopup", Asset = true },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
@@ -80,6 +81,12 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
+            new Spec { Owner = TutorialMovie, Field = "naviCharacter_", Children = "CharacterAnim/CharacterImage:UITextureCacher" },
+            new Spec { Owner = TutorialMovie, Field = "subject_", Name = "suject", Children = "StoryBegining/TitlePanel/TitleLabel:UILabel;StoryBegining/StoryContainer/DialogNumText:UILabel;StoryBegining/Center_Begining:UIPanel" },
+            new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
+            new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
+            new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
         };
 
         static Spec SpecOf(Type owner, string field)
@@ -115,7 +122,7 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
-                foreach (var child in spec.Children?.Split(',') ?? new string[0]) Child(child, TransformOf(value));
+                if (spec.Children != null) Prefabs.AddChildren(TransformOf(value), spec.Children.Split(';'));
                 if (spec.With != null)
                 {
                     var with = AddWired(TransformOf(value).gameObject, GameTypes.Get(spec.With) ?? typeof(UIRect).Assembly.GetType(spec.With), new List<Component>());
