@@ -3,13 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Valdezo.Scene.InGame;
 using Valdezo.Scene.ScreenResize;
 
 namespace ValdezoPlayer
 {
     /// <summary>
     /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
-    /// nothing; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's
+    /// nothing, the live's InGameScene is built by InGameScene; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's
     /// manager (a ValdezoSceneManagerBase named after the scene), its camera, and one object for each display that
     /// DisplayStatusConst maps to the scene (by GameManager's scene names), each with its serialized references
     /// wired (see Wiring).
@@ -39,6 +40,11 @@ namespace ValdezoPlayer
                 return;
             }
             if (name == "Empty") return;
+            if (name == "InGameScene")
+            {
+                InGameScene.Build(typeof(InGamePlayManager), typeof(NotePlayManager));
+                return;
+            }
 
             var manager = ManagerClass(name);
             var displays = DisplayClasses(name);

@@ -81,6 +81,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
+            new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
             new Spec { Owner = TutorialMovie, Field = "naviCharacter_", Children = "CharacterAnim/CharacterImage:UITextureCacher" },
             new Spec { Owner = TutorialMovie, Field = "subject_", Name = "suject", Children = "StoryBegining/TitlePanel/TitleLabel:UILabel;StoryBegining/StoryContainer/DialogNumText:UILabel;StoryBegining/Center_Begining:UIPanel" },

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played.
+// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played; a state's clip plays a second and sends its end event (EngineHost.ClipEndEvents).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,7 +24,12 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight) { }
         public string GetLayerName(int layerIndex) { return "Base Layer"; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { Play(StringToHash(stateName), layer, normalizedTime); }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            Play(StringToHash(stateName), layer, normalizedTime);
+            string message;
+            if (stateName != null && EngineHost.ClipEndEvents.TryGetValue(stateName, out message)) Engine.AnimationEvent(this, message, 1f);
+        }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
         {
             states_[layer < 0 ? 0 : layer] = new AnimatorStateInfo(stateNameHash, normalizedTime);

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static bool endOfFrame_;
         static List<Behaviour> deferred_;
 
-        class InvokeEntry { public MonoBehaviour owner; public string method; public float at; public float repeat; }
+        class InvokeEntry { public Behaviour owner; public string method; public float at; public float repeat; public bool toObject; }
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
 
         #region Messages
@@ -344,6 +344,12 @@ namespace UnityEngine
             invokes_.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
         }
 
+        /// <summary>An animation clip's event: the method sent to the animator's object after time, if it still plays then.</summary>
+        internal static void AnimationEvent(Animator animator, string method, float time)
+        {
+            invokes_.Add(new InvokeEntry { owner = animator, method = method, at = Time.time + time, toObject = true });
+        }
+
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes_.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
@@ -355,7 +361,9 @@ namespace UnityEngine
             {
                 if (Time.time < i.at || !invokes_.Contains(i)) continue;
                 if (i.repeat > 0f) i.at += i.repeat; else invokes_.Remove(i);
-                if (!i.owner.destroyed_) Send(i.owner, i.method);
+                if (i.owner.destroyed_) continue;
+                if (!i.toObject) Send(i.owner, i.method);
+                else if (i.owner.isActiveAndEnabled) i.owner.gameObject.SendMessage(i.method, SendMessageOptions.DontRequireReceiver);
             }
         }
         #endregion

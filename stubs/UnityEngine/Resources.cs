@@ -27,7 +27,11 @@ namespace UnityEngine
             return o;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var all = EngineHost.AllResourcesLoader?.Invoke(path, typeof(T)) ?? new Object[0];
+            return Array.ConvertAll(Array.FindAll(all, o => o is T), o => (T)o);
+        }
 
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync(string path, Type type)

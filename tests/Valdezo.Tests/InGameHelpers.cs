@@ -46,21 +46,8 @@ namespace Valdezo.Tests
             var prefabs = EngineHost.ResourceLoader;
             EngineHost.ResourceLoader = (path, type) => NotePrefab(path) ?? prefabs(path, type);
             var manager = BuildScene();
-            var start = manager.GetComponentInChildren<StartAnimController>();
             manager.Taps.AddRange(taps);
-            for (int frame = 0; manager.GameStateCurrent_ != until && frame < 60 * 30; frame++)
-            {
-                var state = manager.GameStateCurrent_;
-                EngineHost.Step(1f / 60);
-                // the animation events at the ends of the opening's clips and of the clear animation
-                if (state == GameState.OPFirstAnimStart && start != null)
-                {
-                    start.CallBackSequence1();
-                    start.CallBackSequence2();
-                    start.CallBackSequence3();
-                }
-                if (state == GameState.GameClearAnimStart && frame % 30 == 0) manager.StartCoroutine(manager.OnGameEnd(StageResult.GameClear));
-            }
+            for (int frame = 0; manager.GameStateCurrent_ != until && frame < 60 * 30; frame++) EngineHost.Step(1f / 60);
             if (until == GameState.Finish) Game.RunUntil(() => DataManager.ResponseStageClose != null);   // the result sent
             // leaving the scene, as the next screen's load does: the live is dropped and the common UI it hid comes back
             UnityEngine.Object.Destroy(manager.gameObject);
@@ -136,73 +123,9 @@ namespace Valdezo.Tests
             return prefab;
         }
 
-        static GameObject Make(Transform parent, string name, params Type[] components)
-        {
-            var go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
-            // the game's scripts get their serialized references wired as a scene would
-            foreach (var t in components) if (t.Assembly == typeof(InGameManagerBase).Assembly) ValdezoPlayer.Wiring.Fill(go.AddComponent(t), go.transform, new List<Component>()); else go.AddComponent(t);
-            return go;
-        }
-
         static TappedPlayManager BuildScene()
         {
-            var inGame = Make(null, "InGame");
-            inGame.SetActive(false);
-            var manager = inGame.AddComponent<TappedPlayManager>();
-            inGame.AddComponent<NoteTestPlayManager>();   // notes at the chart's own speed
-            inGame.AddComponent<ButtonPlayManager>();
-            inGame.AddComponent<MusicPlayManager>();
-            var t = inGame.transform;
-            Make(t, "GameCamera", typeof(Camera)).transform.localPosition = new Vector3(0f, 0f, -10f);
-            Make(t, "UICamera", typeof(Camera));
-            Make(t, "UI_Root", typeof(UIRoot)).GetComponent<UIRoot>().manualHeight = 720;
-            Make(t, "FillScreen", typeof(Animator), typeof(Valdezo.Scene.DanceScene.DanceSceneRenderTextureColorChanger));
-            Make(t, "Curtain(Panel)", typeof(UIPanel));
-            Make(t, "DirectionManager", typeof(DirectionManager));
-            Make(t, "Fever", typeof(FeverManager), typeof(Animator));
-            var play = Make(t, "InGamePlay", typeof(UIWidget), typeof(InGamePlayDisplay)).transform;
-            var result = Make(play, "Result", typeof(Animator), typeof(Result)).transform;
-            Make(result, "other", typeof(UISprite));
-            Make(result, "PERFECT_plus", typeof(UISprite));
-            var combo = Make(play, "Combo", typeof(Combo)).transform;
-            var number = Make(combo, "combo_number", typeof(ComboNumber)).transform;
-            foreach (var n in new[] { "Normal", "Great", "Label" }) Make(number, n, typeof(UILabel));
-            Make(number, "combo_scale", typeof(Animator));
-            Make(Make(number, "combo_unit", typeof(UISprite)).transform, "Background", typeof(UISprite));
-            var comboRank = Make(combo, "combo_rank", typeof(Animator), typeof(ComboRankTarget)).transform;
-            Make(comboRank, "comborank_1", typeof(UISprite));
-            Make(comboRank, "comborank_2", typeof(UISprite));
-            var score = Make(play, "Score", typeof(Score)).transform;
-            Make(score, "Background", typeof(UISprite)).GetComponent<UISprite>().SetDimensions(1000, 20);
-            Make(score, "ScoreNumber", typeof(UILabel));
-            var add = Make(score, "AddScore", typeof(Animator), typeof(AddScore)).transform;
-            foreach (var n in new[] { "Normal", "ScoreUp", "MirrorBonus" }) Make(add, n, typeof(UILabel));
-            foreach (var r in new[] { "RankC", "RankB", "RankA", "RankS", "RankSS" })
-                Make(Make(score, r, typeof(ScoreRankObject)).transform, "Score_rank_arrival", typeof(UIWidget), typeof(Animator), typeof(InGameAnimator));
-            Make(Make(play, "IPower", typeof(UISlider), typeof(Animator), typeof(InGameAnimator), typeof(IPower)).transform, "FlontGauge", typeof(UISprite));
-            Make(Make(t, "Launcher", typeof(HeartLancher)).transform, "Heart", typeof(SpriteRenderer));
-            foreach (var (type, x) in new[] { (ButtonType.Girl1, -4f), (ButtonType.Girl2, -2.5f), (ButtonType.GirlLeader, 2.5f), (ButtonType.GirlGuest, 4f) })
-            {
-                var girl = Make(t, type.ToString(), typeof(Animator), typeof(InGameAnimator), typeof(GirlButton));
-                girl.transform.localPosition = new Vector3(x, -3f, 0f);
-                girl.GetComponent<GirlButton>().ResetButtonProperty(type, 0.8f);
-                Make(girl.transform, "button", typeof(SpriteRenderer));
-                Make(girl.transform, "recognize_up_icon", typeof(SpriteRenderer));
-                foreach (var p in new[] { "effect_perfect_root", "effect_great_root", "effect_good_root", "effect_tap_judge", "effect_tap_bishi", "effect_longnote", "attribute", "effect_heart", "effect_redstar", "effect_note" })
-                    Make(girl.transform, p, typeof(ParticleSystem), typeof(MeshRenderer));
-            }
-            var ball = Make(t, "MirrorBall", typeof(SpriteRenderer), typeof(MirrorBallPlayButton));
-            ball.transform.localPosition = new Vector3(0f, 3f, 0f);
-            ball.GetComponent<MirrorBallPlayButton>().ResetButtonProperty(ButtonType.MirrorBall, 1.3f);
-            Make(t, "GameStart", typeof(StartAnimController));
-            foreach (ClearAnimationMode mode in Enum.GetValues(typeof(ClearAnimationMode))) Make(t, InGameUtility.GetClearAnimationKey(mode), typeof(ClearAnimController));
-            Make(t, "GameOver", typeof(Animator), typeof(GameOverAnimController));
-            inGame.SetActive(true);
-            inGame.AddComponent<InGameDirector>();
-            foreach (var key in new[] { "Heart_launcher_wave1", "Heart_launcher_wave2" })
-                manager.SpriteAtlasDic_[key] = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
-            return manager;
+            return (TappedPlayManager)ValdezoPlayer.InGameScene.Build(typeof(TappedPlayManager), typeof(NoteTestPlayManager));   // notes at the chart's own speed
         }
     }
 }
