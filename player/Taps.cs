@@ -47,7 +47,7 @@ namespace ValdezoPlayer
         /// takes to react, and a pop-up to open), and after a tap, what is shown has changed or a few seconds have
         /// passed (so typed-ahead lines tap the next screens, not this one again).
         /// </summary>
-        public static bool Waiting { get { return listened_.Count > 0 && Time.time >= changedAt_ + 1f && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
+        public static bool Waiting { get { return (listened_.Count > 0 || EngineHost.ScreenPolled) && Time.time >= changedAt_ + 1f && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
@@ -59,11 +59,20 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line. False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
-            if (targets.Count == 0) return false;
             line = line.Trim();
+            if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
+            {
+                // a press of the screen itself, where a script asks for one (a result's count-up and its end)
+                Console.WriteLine("player: tap " + ScreenName());
+                EngineHost.PressScreen();
+                tappedOn_ = shown_;
+                tappedAt_ = Time.time;
+                return true;
+            }
+            if (targets.Count == 0) return false;
             int n;
             var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
                 : line.Length > 0 ? targets.LastOrDefault(g => PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
@@ -94,6 +103,8 @@ namespace ValdezoPlayer
                 if (type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == message)) return true;
             return false;
         }
+
+        static string ScreenName() { return "screen:" + Valdezo.Scene.GameManager.Instance_.CurrentDisplay_; }
 
         static string PathOf(GameObject go)
         {

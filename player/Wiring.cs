@@ -28,7 +28,7 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script or NGUI part the field's object carries as well (With; a texture with its material), 
+        /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
         /// a button at a path inside a field's object or the owner.
         /// </summary>
@@ -84,6 +84,16 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "leaderGirl_,girlTopLeft_,girlTopCenter_,girlTopRight_,girlBottomLeft_,girlBottomCenter_,girlBottomRight_", Children = "NowFavorability:UILabel;MaxFavorability:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "maxIconList_", Count = 7 },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "bonusExpNumObj,expNumObj,getFriendPtNumObj,getGalNumObj,levelNumObj,playClearNumObj,playComboNumObj,playScoreNumObj,playerFriendPtNumObj,playerGalNumObj,specialBonusExpNumObj", With = "UILabel" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "expBonusNumObj,getGalFriendPtObj,levelUpObj,scoreBoxObj", With = "Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "playScoreNumObj,perfectNumObj,greatNumObj,goodNumObj,badNumObj,missNumObj,playComboNumObj,mirrorComboRateNumObj,mirrorComboRatePercentObj", With = "UILabel" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "latestBestScoreNumObj,latestBestComboNumObj", With = "UILabel,Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "newRecordIconObj,fullComboIconObj,fullMirrorComboIconObj", With = "Animator", Children = "TextImage:UISprite" },
             new Spec { Owner = TutorialMovie, Field = "naviCharacter_", Children = "CharacterAnim/CharacterImage:UITextureCacher" },
             new Spec { Owner = TutorialMovie, Field = "subject_", Name = "suject", Children = "StoryBegining/TitlePanel/TitleLabel:UILabel;StoryBegining/StoryContainer/DialogNumText:UILabel;StoryBegining/Center_Begining:UIPanel" },
             new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
@@ -93,7 +103,7 @@ namespace ValdezoPlayer
 
         static Spec SpecOf(Type owner, string field)
         {
-            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field == field) ?? new Spec();
+            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
         }
 
         /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
@@ -103,8 +113,9 @@ namespace ValdezoPlayer
             if (behaviour == null) return;
             LinkButtons(behaviour, type);
             foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
+            foreach (var field in spec.Field?.Split(',') ?? new string[] { null })
             {
-                var value = spec.Field != null ? GameTypes.GetValue(owner, spec.Field) : null;
+                var value = field != null ? GameTypes.GetValue(owner, field) : null;
                 Transform under = null;
                 if (spec.Under != null)
                 {
@@ -124,10 +135,12 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
-                if (spec.Children != null) Prefabs.AddChildren(TransformOf(value), spec.Children.Split(';'));
-                if (spec.With != null)
+                if (spec.Children != null)
+                    foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value }) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                foreach (var part in spec.With?.Split(',') ?? new string[0])
+                foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
                 {
-                    var with = AddWired(TransformOf(value).gameObject, GameTypes.Get(spec.With) ?? typeof(UIRect).Assembly.GetType(spec.With), new List<Component>());
+                    var with = AddWired(TransformOf(item).gameObject, GameTypes.Get(part) ?? typeof(UIRect).Assembly.GetType(part) ?? typeof(Animator).Assembly.GetType("UnityEngine." + part), new List<Component>());
                     if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                 }
             }

@@ -110,7 +110,7 @@ namespace GameServer
             {
                 int index = r.Int("DeckIndex");
                 p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == index);
-                var deck = new Map { { "PlayerDeckId", p.NewId("D") }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
+                var deck = new Map { { "PlayerDeckId", p.NewId() }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
                 foreach (string key in new[] { "Name", "PlayerAvatarId", "HeadPlayerCostumeId", "BodyPlayerCostumeId", "FootPlayerCostumeId" })
                 {
                     deck[key] = r.Str(key);
@@ -132,10 +132,10 @@ namespace GameServer
                 List<Map> guests = players_.Where(x => x != p).Select(x => guest(x, p)).ToList();
                 return new Map { { "StageGuestCount", guests.Count }, { "StageGuestList", guests } };
             };
-            h["stage/continue"] = (p, r) => new Map { { "StageEntryId", p.NewId("E") } };
+            h["stage/continue"] = (p, r) => new Map { { "StageEntryId", p.NewId() } };
             h["stage/close"] = (p, r) =>
             {
-                // The live's result: a clear counts, a higher score or combo is kept on the player's stage.
+                // The live's result: a clear counts, a higher score or combo is kept on the player's stage; the deck's cards as they are now.
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
                 {
@@ -148,10 +148,14 @@ namespace GameServer
                 stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
                 stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                List<string> deck = r.Strs("PlayerCardIdList");
+                List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
                 return new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
+                    { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
+                    { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
             };
 
@@ -266,21 +270,21 @@ namespace GameServer
         /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
         public Map AddCard(Player p, int cardId)
         {
-            var card = new Map { { "PlayerCardId", p.NewId("C") }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
         }
 
         public Map AddCostume(Player p, int costumeId)
         {
-            var costume = new Map { { "PlayerCostumeId", p.NewId("W") }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
+            var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
             return costume;
         }
 
         public Map AddAvatar(Player p, int avatarId)
         {
-            var avatar = new Map { { "PlayerAvatarId", p.NewId("A") }, { "AvatarId", avatarId }, { "Level", 1 }, { "GetTime", Now() } };
+            var avatar = new Map { { "PlayerAvatarId", p.NewId() }, { "AvatarId", avatarId }, { "Level", 1 }, { "GetTime", Now() } };
             p.List("avatar").Add(schema_.Make("AvatarInfo", avatar));
             return avatar;
         }
@@ -349,7 +353,7 @@ namespace GameServer
         public static Map Gift(Player p, int type, int itemId, int count, string message)
         {
             var gift = new Map {
-                { "PlayerGiftId", p.NewId("G") }, { "Type", type }, { "ItemId", itemId }, { "Count", count }, { "SendTime", Now() },
+                { "PlayerGiftId", p.NewId() }, { "Type", type }, { "ItemId", itemId }, { "Count", count }, { "SendTime", Now() },
                 { "ReceiptPeriod", Now() + 30 * 24 * 3600 }, { "Message", message },
             };
             p.List("gift").Add(gift);

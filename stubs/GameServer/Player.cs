@@ -58,9 +58,10 @@ namespace GameServer
             return List(kind).Find(e => e.ContainsKey(idKey) && e[idKey].ToString() == id.ToString());
         }
 
-        public string NewId(string prefix)
+        /// <summary>A new id of a held thing: a number, as the game reads a player avatar's id.</summary>
+        public string NewId()
         {
-            return prefix + Code + "-" + (++nextId_);
+            return (++nextId_).ToString();
         }
 
         public int Int(string key)

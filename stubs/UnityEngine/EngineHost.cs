@@ -41,6 +41,12 @@ namespace UnityEngine
             Engine.Frame();
         }
 
+        /// <summary>True when a script asked for a press of the screen (Input.GetMouseButtonDown) in the last frame.</summary>
+        public static bool ScreenPolled { get { return Input.polledFrame_ >= Time.frameCount; } }
+
+        /// <summary>Presses the screen in the next frame (the mouse button is down then, and up in the one after).</summary>
+        public static void PressScreen() { Input.pressedFrame_ = Time.frameCount + 1; }
+
         /// <summary>Sends OnApplicationPause(paused) to every active script.</summary>
         public static void Pause(bool paused) { Engine.SendAll("OnApplicationPause", paused); }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, a plain input with no touch screen, no keys or buttons held, and a mouse position the host may set.
+// Stand-in for the Unity engine: Input, a plain input with no touch screen and no keys held: a mouse position the host may set, and a press of the screen the host gives (EngineHost.PressScreen).
 namespace UnityEngine
 {
     public static class Input
@@ -9,8 +9,15 @@ namespace UnityEngine
         public static Touch[] touches { get { return new Touch[0]; } }
 
         public static Touch GetTouch(int index) { throw new UnityException("Index out of bounds."); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        internal static int pressedFrame_ = -1, polledFrame_ = -1;
+
+        /// <summary>True in the frame of a press of the screen the host gives (EngineHost.PressScreen); the asking is noted.</summary>
+        public static bool GetMouseButtonDown(int button)
+        {
+            polledFrame_ = Time.frameCount;
+            return button == 0 && Time.frameCount == pressedFrame_;
+        }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == pressedFrame_ + 1; }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
