@@ -83,10 +83,16 @@ namespace ValdezoPlayer
                 }
                 foreach (var name in parts.Length > 1 ? parts[1].Split(',') : new string[0])
                 {
-                    var t = Class(name) ?? typeof(UIButton).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+                    var t = PartType(name);
                     if (t != null) Wiring.AddWired(at.gameObject, t, new List<Component>());
                 }
             }
+        }
+
+        /// <summary>The component a part names: the game's by its name or full name, else the engine's or NGUI's by its name.</summary>
+        public static Type PartType(string name)
+        {
+            return Class(name) ?? GameTypes.Get(name) ?? typeof(UIButton).Assembly.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
         }
 
         static Type Class(string name)

@@ -135,13 +135,15 @@ namespace ValdezoPlayer
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
                 if (spec.Hidden) SetActive(value, false);
-                if (spec.Children != null)
-                    foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value }) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
-                foreach (var part in spec.With?.Split(',') ?? new string[0])
+                // an array's or list's elements each get the children and parts
                 foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
                 {
-                    var with = AddWired(TransformOf(item).gameObject, GameTypes.Get(part) ?? typeof(UIRect).Assembly.GetType(part) ?? typeof(Animator).Assembly.GetType("UnityEngine." + part), new List<Component>());
-                    if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
+                    if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                    foreach (var part in spec.With?.Split(',') ?? new string[0])
+                    {
+                        var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), new List<Component>());
+                        if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
+                    }
                 }
             }
         }
