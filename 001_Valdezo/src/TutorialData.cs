@@ -185,7 +185,7 @@ public class TutorialData
         TutorialMovieScene = TutorialDemonstrationMovie,
         TutorialLessonPart3 = PeformanceLessonDescriptionStart,
         ResultTemporaryEnd = TutorialLessonClearTemporary,
-        TutorialEnd = TutorialCompleteScreen1,
+        TutorialEnd = TutorialFinished,
         TutorialClearScreen = TutorialCompleteScreen1,
         MainTutorialFinishedBefore = TutorialCompleteScreen1,
         TutorialHomeTop = TutorialPresentEvent,

@@ -56,7 +56,11 @@ namespace GameServer
                 p.TutorialState = r.Int("Status");
                 return new Map();
             };
-            h["tutorial/close"] = (p, r) => new Map();
+            h["tutorial/close"] = (p, r) =>
+            {
+                p.TutorialState = (int)TutorialData.tutorialStatusType.TutorialFinished;
+                return new Map();
+            };
 
             h["shop/list"] = (p, r) =>
             {

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.EventScript;
 using Valdezo.Scene;
 using Valdezo.Scene.Avatar.Episode;
+using Valdezo.Scene.ResultInGameScene;
 using Valdezo.Scene.tutorial;
 using Valdezo.Utility;
 using ValdezoPlayer;
@@ -13,7 +15,7 @@ using Step = TutorialData.tutorialStatusType;
 namespace Valdezo.Tests
 {
     /// <summary>Job 22: the tutorial's steps as the screens record them on the server and in the saved settings.</summary>
-    public class TutorialTests
+    public class TutorialTests : ScreenTest
     {
         [Fact]
         public void ReachedStepIsSentAndSaved()
@@ -83,6 +85,28 @@ namespace Valdezo.Tests
                 Object.Destroy(root);
                 Device.LeaveScene();
             }
+        }
+
+        /// <summary>
+        /// The practice's affection screen, its step recorded as it opens: a tap ends the
+        /// tutorial's lessons, saved, and starts the tutorial's last script.
+        /// </summary>
+        [Fact]
+        public void AffectionScreenOfThePracticeEndsTheLessons()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            var close = new RequestStageClose { MusicId = 10001, Difficulty = 1, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            DataManager.UserPreference.TutorialState = Step.TutorialCompleteScreen1;
+            DataManager.UserPreference.TutorialClearFlag = false;
+
+            var screen = Screen.Dialog<ImpressionUp>();
+            screen.StartCoroutine(screen.OnActivateComplete());
+            // a tap skips the count-up while it runs; the fade to the theater throws, as the test's game manager rests at its boot
+            Record.Exception(() => { screen.OnButton(); screen.OnButton(); });
+            Assert.True(UserPreferenceUtility.Load().TutorialClearFlag);
+            Assert.Equal((ScriptFile.EventType.Tutorial, (int)Step.CampaignActEvent, GameManager.Displays.CampaignAct), (ScriptFile.GetEventType(), ScriptFile.AvatarIndex, ScriptFile.NextDisplay));
         }
     }
 }
