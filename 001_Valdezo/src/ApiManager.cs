@@ -63,6 +63,7 @@ public class ApiManager : Singleton<ApiManager>
             preference.ResistDate = TimeUtility.GetUnixTimeToDateTime(regist.ResistDate);
             DataManager.PlayerData.InviteCode = regist.InviteCode;
             DataManager.PlayerToken = regist.PlayerToken;
+            DataManager.GameTime = DataManager.Info.Time;
             UserPreferenceUtility.Save(preference);
             invoke(callback);
         });
@@ -73,6 +74,7 @@ public class ApiManager : Singleton<ApiManager>
         send("manage/getplayertoken", MakeRequestParameter.GetPlayerToken(), d => DataManager.ResponseGetPlayerToken = new ResponseGetPlayerToken(d), () =>
         {
             DataManager.PlayerToken = DataManager.ResponseGetPlayerToken.PlayerToken;
+            DataManager.GameTime = DataManager.Info.Time;
             invoke(callback);
         });
     }

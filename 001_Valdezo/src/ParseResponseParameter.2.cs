@@ -23,7 +23,8 @@ public partial class ParseResponseParameter {
 			return false;
 		}
 		DataManager.Info = new Info (info);
-		if (DataManager.Info.Time > 0) {
+		// GameTime stays 0 until the boot connection (ApiManager.ConnectionOnBoot) has run, as the title reads it.
+		if (DataManager.Info.Time > 0 && DataManager.GameTime != 0) {
 			DataManager.GameTime = DataManager.Info.Time;
 		}
 		if (DataManager.Info.Status == 0 && DataManager.Info.Code == 0) {

@@ -16,9 +16,13 @@ namespace Valdezo.Tests
             DataManager.PlayerToken = null;
             DataManager.PlayerData.CardList.Clear();
             DataManager.PlayerData.NickName = null;
+            DataManager.GameTime = 0;
 
             Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            // The title makes the boot connection, which asks for the player token, only while no game time is set (TitleSceneTopDisplay.ApiCallConnectionOnBoot).
+            Assert.Equal(0, DataManager.GameTime);
             Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Assert.NotEqual(0, DataManager.GameTime);
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Game.Call(done => ApiManager.Instance.ProfileGet(done));
 
