@@ -52,10 +52,8 @@ namespace ValdezoPlayer
             EngineHost.SceneBuilder = SceneBuilder.Build;
             EngineHost.ResourceLoader = Prefabs.Load;
             EngineHost.JavaValues["versionName"] = appVersion;
-            // The device's free storage as StatFs reports it: 1 GiB in 4 KiB blocks.
-            EngineHost.JavaValues["getAvailableBlocks"] = 262144;
-            EngineHost.JavaValues["getBlockSize"] = 4096;
             ServerSettings.Apply(server);
+            EngineHost.BootScene = SceneBuilder.Boot;
             SceneManager.LoadScene(SceneBuilder.Boot);
 
             var lines = new ConcurrentQueue<string>();

@@ -9,7 +9,7 @@ using Valdezo.Scene.ScreenResize;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
+    /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait and the PluginManager, "Empty" holds
     /// nothing, the live's InGameScene is built by InGameScene; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's
     /// manager (a ValdezoSceneManagerBase named after the scene), its camera, and one object for each display that
     /// DisplayStatusConst maps to the scene (by GameManager's scene names), each with its serialized references
@@ -37,6 +37,7 @@ namespace ValdezoPlayer
             if (name == Boot)
             {
                 new GameObject("ScreenResizeWait").AddComponent<ScreenResizeWait>();
+                new GameObject("PluginManager").AddComponent<PluginManager>();
                 return;
             }
             if (name == "Empty") return;

@@ -185,7 +185,7 @@ public class ApiManager : Singleton<ApiManager>
     /// </summary>
     public void GameCenterLogin(Action success, Action error)
     {
-        PluginGameKit plugin = PluginGameKit.instance ?? PluginGameKit.CreatePlugin();
+        PluginGameKit plugin = PluginGameKit.instance != null ? PluginGameKit.instance : PluginGameKit.CreatePlugin();
         invoke(plugin != null ? success : error);
     }
 

@@ -17,8 +17,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroys_ = new List<KeyValuePair<Object, float>>();
         static readonly List<SceneLoad> loads_ = new List<SceneLoad>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods_ = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static readonly List<Action> deviceCalls_ = new List<Action>();
         internal static bool endOfFrame_;
         static List<Behaviour> deferred_;
+        static bool restart_;
 
         class InvokeEntry { public Behaviour owner; public string method; public float at; public float repeat; public bool toObject; }
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
@@ -401,10 +403,34 @@ namespace UnityEngine
         }
         #endregion
 
+        #region Device
+        /// <summary>A call of the device into the game (UnitySendMessage), run at the start of the next frame.</summary>
+        internal static void PostFromDevice(Action call) { deviceCalls_.Add(call); }
+
+        /// <summary>The device restarts the app: at the next frame the old process is gone (its objects, DontDestroyOnLoad ones too,
+        /// with no message, its coroutines, invokes, loads and unsaved PlayerPrefs) and the new one opens the boot scene.</summary>
+        internal static void Restart() { restart_ = true; }
+
+        static void RunRestart()
+        {
+            restart_ = false;
+            foreach (var go in objects_)
+            {
+                go.destroyed_ = true;
+                foreach (var c in go.components_) c.destroyed_ = true;
+            }
+            objects_.Clear(); behaviours_.Clear(); kept_.Clear(); coroutines_.Clear(); invokes_.Clear(); destroys_.Clear(); loads_.Clear(); deviceCalls_.Clear();
+            PlayerPrefs.Reload();
+            LoadScene(EngineHost.BootScene, LoadSceneMode.Single);
+        }
+        #endregion
+
         #region Frame
         internal static void Frame()
         {
+            if (restart_) RunRestart();
             RunSceneLoads();
+            foreach (var call in deviceCalls_.ToArray()) { deviceCalls_.Remove(call); call(); }
             foreach (var b in behaviours_.ToArray())
                 if (!b.started_ && !b.destroyed_ && b.isActiveAndEnabled)
                 {

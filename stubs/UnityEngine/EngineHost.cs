@@ -13,6 +13,9 @@ namespace UnityEngine
         /// <summary>The folder of this machine that holds Application.dataPath (data/), persistentDataPath (persistent/) and temporaryCachePath (cache/).</summary>
         public static string DataFolder { get { return dataFolder_; } set { dataFolder_ = Path.GetFullPath(value); } }
 
+        /// <summary>The scene the app opens with (the build's first); the device's restart of the app (AndroidDevice) loads it again.</summary>
+        public static string BootScene { get; set; }
+
         /// <summary>Called with a scene's name when SceneManager loads it; creates that scene's root objects. Awake and OnEnable of what it adds wait until it returns, so it can fill serialized fields first, as a loaded scene has them.</summary>
         public static Action<string> SceneBuilder { get; set; }
 

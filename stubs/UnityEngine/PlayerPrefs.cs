@@ -37,6 +37,9 @@ namespace UnityEngine
 
         public static void DeleteKey(string key) { Values.Remove(key); }
 
+        /// <summary>Drops the values held, so that they are read from the file again (a new process of the app).</summary>
+        internal static void Reload() { values_ = null; }
+
         /// <summary>Writes the values to the file.</summary>
         public static void Save()
         {

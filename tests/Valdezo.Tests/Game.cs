@@ -61,11 +61,16 @@ namespace Valdezo.Tests
         public static void Start()
         {
             EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "valdezo-tests", Guid.NewGuid().ToString("N"));
+            Launch();
+        }
+
+        /// <summary>The host's part at the app's start (again after a restart): the player's scenes and prefabs, the device's package info, the game's servers set to the stand-in.</summary>
+        public static void Launch()
+        {
             EngineHost.SceneBuilder = ValdezoPlayer.SceneBuilder.Build;
+            EngineHost.BootScene = ValdezoPlayer.SceneBuilder.Boot;
             EngineHost.ResourceLoader = ValdezoPlayer.Prefabs.Load;
             EngineHost.JavaValues["versionName"] = "1.0.0";
-            EngineHost.JavaValues["getAvailableBlocks"] = 262144;
-            EngineHost.JavaValues["getBlockSize"] = 4096;
             var preference = DataManager.UserPreference;
             preference.ApiServer = Server + "/api";
             preference.AssetsServer = Server;

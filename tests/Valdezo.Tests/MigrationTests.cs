@@ -57,7 +57,8 @@ namespace Valdezo.Tests
             sure.OnClickCheackConfirmation();
             sure.OnClickYes();
             Game.RunUntil(() => string.IsNullOrEmpty(DataManager.UserPreference.ClientId));
-            Device.LeaveScene();
+            Assert.Equal(new[] { "BootScene" }, Device.RunUntilRestart());
+            Game.Launch();
 
             Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
             Assert.False(string.IsNullOrEmpty(DataManager.UserPreference.ClientId));

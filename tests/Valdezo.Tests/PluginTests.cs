@@ -1,16 +1,25 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Title;
+using Valdezo.Scene.Friend.Invite;
+using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 26: the native side's answer reaches the plugin request it belongs to, once.</summary>
+    /// <summary>Job 26: the native side's answer reaches the plugin request it belongs to, once; the clipboard plugin gives back
+    /// the text copied; the Android restart starts the app again from its boot scene.</summary>
     public class PluginTests
     {
         [Fact]
         public void PluginAnswerReachesItsRequestOnce()
         {
-            PluginManager manager = PluginManager.instance ?? new GameObject("PluginManager").AddComponent<PluginManager>();
+            if (PluginManager.instance == null) {
+                new GameObject("PluginManager").AddComponent<PluginManager>();
+            }
+            PluginManager manager = PluginManager.instance;
             var answers = new List<string>();
             int plugin = manager.LoadPlugin("PluginEarly", null);
             PluginManager.RequestInfo other = manager.CreateRequest(plugin, answers.Add);
@@ -22,6 +31,45 @@ namespace Valdezo.Tests
 
             Assert.Equal(new[] { "mine done" }, answers);
             Assert.NotEqual(other.requestId, request.requestId);
+        }
+
+        [Fact]
+        public void TheInviteCodesCopyButtonPutsTheCodeOnTheClipboard()
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.InviteGetstatus(done));
+
+            Device.Scene();
+            var display = new GameObject("FriendInviteDisplay");
+            try {
+                display.AddComponent<FriendInviteDisplay>().OnCopyButton();
+            } finally {
+                Object.Destroy(display);
+                Device.LeaveScene();
+            }
+
+            Assert.False(string.IsNullOrEmpty(ClipboardUtility.GetClipboardText()));
+            Assert.Equal(DataManager.ResponseInviteGetstatus.InviteCode, ClipboardUtility.GetClipboardText());
+        }
+
+        [Fact]
+        public void ClearingTheCacheRestartsTheAppFromItsBootSceneWithNoneOfItsObjectsLeft()
+        {
+            PlayerHelpers.SignIn();
+            Device.Scene();
+            ApiManager api = ApiManager.Instance;
+            var kept = new GameObject("Kept");
+            Object.DontDestroyOnLoad(kept);
+            var dialog = DialogsManager.CreateDialog<ClearCacheConfirmation>(ClearCacheConfirmation.PREFAB_PATH);
+            dialog.OpenDialog(null, null, true);
+            Game.RunUntil(() => dialog.State_ == DialogState.Show);
+
+            dialog.OnClickYes();
+
+            Assert.Equal(new[] { "BootScene" }, Device.RunUntilRestart());
+            Assert.Empty(Object.FindObjectsOfType<GameObject>());
+            Assert.True(kept == null);
+            Assert.NotSame(api, ApiManager.Instance);
         }
     }
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
@@ -12,11 +9,11 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 7: the shop: a stone purchase, which the store never has as paid, and a limit extension bought with stones.</summary>
+    /// <summary>Job 7: the shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
     public class ShopTests
     {
         [Fact]
-        public void AnUnpaidStonePurchaseGivesNoStones()
+        public void AnUnpaidStonePurchaseGivesNoStonesAndLeavesNothingToRecover()
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
@@ -28,15 +25,18 @@ namespace Valdezo.Tests
             PluginPurchase.CreatePlugin();
             EngineHost.Step(1.0f / 30);
             bool ended = false;
-            new GameObject("Purchase").AddComponent<PurchaseSequencer>().StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
-            Game.RunUntil(() => StorePayment() != null);
+            var purchase = new GameObject("Purchase").AddComponent<PurchaseSequencer>();
             // The device's store answers that nothing was paid.
-            PluginManager.instance.SendMessage("ResultPlugin", "{\"requestId\":\"" + StorePayment().requestId + "\",\"result\":\"{\\\"error\\\":{\\\"code\\\":\\\"purchase.unpaid\\\"}}\"}");
+            purchase.StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
             Game.RunUntil(() => PlayerHelpers.PopupShown);
+            bool recovered = false;
+            purchase.PurchaseRecovery(() => recovered = true);
+            Game.RunUntil(() => recovered);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
             Assert.Equal("Error_Parrot_Title", PlayerHelpers.PopupTitle);
             Assert.False(ended);
+            Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
         }
@@ -58,13 +58,6 @@ namespace Valdezo.Tests
 
             Assert.Equal(limit + DataManager.ResponseShopList.CardLimitUnit, DataManager.PlayerData.PlayerInfo.CardLimit);
             Assert.Equal(stones - DataManager.ResponseShopList.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
-        }
-
-        /// <summary>The payment the store has been asked for and not yet answered (PluginManager's pending request of the purchase plugin).</summary>
-        private static PluginManager.RequestInfo StorePayment()
-        {
-            var pending = (List<PluginManager.RequestInfo>)typeof(PluginManager).GetField("_requestInfoList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PluginManager.instance);
-            return pending.FirstOrDefault(r => r.action != null && r.action.Target is NativePlatform.PaymentRequest);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TalsaRa;
 using UnityEngine;
 using Valdezo.Scene;
@@ -6,7 +7,7 @@ using Valdezo.Data;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 1, 2, 3, 20 and 24: a device the game has never run on, and a scene for the game's dialogs.</summary>
+    /// <summary>Jobs 1, 2, 3, 20 and 24: a device the game has never run on, a scene for the game's dialogs, the app's restart.</summary>
     internal static class Device
     {
         /// <summary>A fresh data folder, no data held nor saved, no download running, no player token and no platform account.</summary>
@@ -48,6 +49,22 @@ namespace Valdezo.Tests
             Object.DontDestroyOnLoad(scene_);
             scene_.AddComponent<UIPanel>();
             scene_.AddComponent<HomeSceneManager>();
+        }
+
+        /// <summary>
+        /// Steps frames until the device restarts the app, and gives the scenes the new start loaded (its boot scene). They are not
+        /// built, so the new start does not run behind the test.
+        /// </summary>
+        public static List<string> RunUntilRestart()
+        {
+            var loaded = new List<string>();
+            EngineHost.SceneBuilder = loaded.Add;
+            try {
+                Game.RunUntil(() => loaded.Count > 0);
+            } finally {
+                EngineHost.SceneBuilder = ValdezoPlayer.SceneBuilder.Build;
+            }
+            return loaded;
         }
 
         public static void LeaveScene()
