@@ -20,11 +20,11 @@ namespace ValdezoPlayer
     {
         /// <summary>
         /// Prefab files whose component is named otherwise: (file name, class on the root or "", then the children that
-        /// the code finds by name, as "path:Class,Class" or a plain path).
+        /// the code finds by name or that no field holds (the menu's entry list), as "path:Class,Class" or a plain path).
         /// </summary>
         static readonly string[][] Named =
         {
-            new[] { "CommonUI_", "CommonUIManager" },
+            new[] { "CommonUI_", "CommonUIManager", "Menu/MenuPanelController/MenuPanel/MenuDragPanel:Valdezo.Scene.ScrollView.MenuDragPanel" },
             new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton", "stealthButton:UIButton", "stealthButton3:UIButton", "blackFade:UIPanel" },

@@ -56,12 +56,16 @@ namespace ValdezoPlayer
             var root = new GameObject(RootNames.GetValueOrDefault(name, name + "_UI Root"));
             // As a scene file's objects, they wake once their references are in place.
             root.SetActive(false);
-            root.AddComponent<UIRoot>();
+            var uiRoot = root.AddComponent<UIRoot>();
             root.AddComponent<UIPanel>();
             var roots = new List<Component>();
             var camera = new GameObject("Camera");
             camera.transform.SetParent(root.transform, false);
-            roots.Add(camera.AddComponent<Camera>());
+            // NGUI's camera: orthographic over the root's height (the root keeps its scale here), so a screen point is a place on the UI.
+            var uiCamera = camera.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = uiRoot.activeHeight * 0.5f;
+            roots.Add(uiCamera);
             roots.Add(camera.AddComponent<UICamera>());
             var wired = new List<Component>();
             if (manager != null) wired.Add(root.AddComponent(manager));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -9,8 +10,11 @@ namespace ValdezoPlayer
     /// <summary>
     /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
     /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
-    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
-    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
+    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider, and each shown row or cell of a list
+    /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
+    /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
+    /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
+    /// (text:input=value) is set on the shown input as typing sets it.
     /// </summary>
     static class Taps
     {
@@ -19,6 +23,7 @@ namespace ValdezoPlayer
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
+        static readonly Dictionary<GameObject, MonoBehaviour> rows_ = new Dictionary<GameObject, MonoBehaviour>();
 
         /// <summary>
         /// What can be tapped now, in the order it came up (a pop-up's button after the screen's), the objects that only
@@ -28,6 +33,7 @@ namespace ValdezoPlayer
         {
             var found = new List<GameObject>();
             listened_.Clear();
+            rows_.Clear();
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
@@ -35,6 +41,13 @@ namespace ValdezoPlayer
                 var collider = m.GetComponent<Collider>();
                 if (Listened(m)) listened_.Add(m.gameObject);
                 if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);
+                if (collider == null || !collider.enabled) continue;
+                foreach (var row in Rows(m))
+                {
+                    rows_[row] = m;
+                    listened_.Add(row);
+                    found.Add(row);
+                }
             }
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
@@ -52,17 +65,30 @@ namespace ValdezoPlayer
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
         {
-            var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + PathOf(g)));
+            var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + NameOf(g)));
             if (text == shown_) return;
             shown_ = text;
             changedAt_ = Time.time;
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
+            if (line.StartsWith("text:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
+            {
+                // the newest shown input whose path holds the name gets the value as typing gives it (its onChange runs)
+                var name = line.Substring(5, line.IndexOf('=') - 5);
+                var input = UnityEngine.Object.FindObjectsOfType<UIInput>().Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
+                    .OrderBy(i => i.GetInstanceID()).LastOrDefault();
+                if (input == null) return false;
+                input.value = line.Substring(line.IndexOf('=') + 1);
+                Console.WriteLine("player: text " + PathOf(input.gameObject) + " = \"" + input.value + "\"");
+                tappedOn_ = shown_;
+                tappedAt_ = Time.time;
+                return true;
+            }
             if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 // a press of the screen itself, where a script asks for one (a result's count-up and its end)
@@ -75,9 +101,16 @@ namespace ValdezoPlayer
             if (targets.Count == 0) return false;
             int n;
             var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : line.Length > 0 ? targets.LastOrDefault(g => PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
             if (target == null) return false;
-            Console.WriteLine("player: tap " + PathOf(target));
+            Console.WriteLine("player: tap " + NameOf(target));
+            MonoBehaviour list;
+            if (rows_.TryGetValue(target, out list))
+            {
+                var at = ((Camera)GameTypes.GetValue(list, "CachedCamera_")).WorldToScreenPoint(target.transform.position);
+                Input.mousePosition = new Vector3(at.x, at.y, 0f);
+                target = list.gameObject;
+            }
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
@@ -97,6 +130,15 @@ namespace ValdezoPlayer
             return false;
         }
 
+        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
+        static IEnumerable<GameObject> Rows(MonoBehaviour list)
+        {
+            var groups = list.GetType().GetProperty("CellGroupList_", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(list) as IEnumerable;
+            return groups == null ? Enumerable.Empty<GameObject>() : groups.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>())
+                .Where(c => c != null && c.gameObject.activeInHierarchy && c.transform.lossyScale != Vector3.zero && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
+                .Select(c => c.gameObject);
+        }
+
         static bool Takes(Type type, string message)
         {
             for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
@@ -105,6 +147,13 @@ namespace ValdezoPlayer
         }
 
         static string ScreenName() { return "screen:" + Valdezo.Scene.GameManager.Instance_.CurrentDisplay_; }
+
+        /// <summary>A target's path, a row's with its place in its list (#2).</summary>
+        static string NameOf(GameObject go)
+        {
+            MonoBehaviour list;
+            return rows_.TryGetValue(go, out list) ? PathOf(go) + "#" + (Rows(list).ToList().IndexOf(go) + 1) : PathOf(go);
+        }
 
         static string PathOf(GameObject go)
         {

@@ -25,23 +25,27 @@ namespace ValdezoPlayer
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
-        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
-        /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
+        /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
+        /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
+        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
+        /// a part referring to the field's own component (an input showing the field's label),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
-        /// a button at a path inside a field's object or the owner.
+        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries.
         /// </summary>
         class Spec
         {
             public string Owner, Field, Event, Method, Under, Button, Name, With, Children;
             public int Count = 1, UnderIndex;
+            public float Row;
             public bool Hidden, Asset;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
-            TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp";
+            TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
 
         static readonly Spec[] Specs =
         {
@@ -73,6 +77,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "playGaulButton", Event = "onClick", Method = "OnStartButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.PrepareInGameSceneManager", Field = "appealSelectPopup_", Name = "AppealSelectPopup", Asset = true },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
@@ -102,23 +107,30 @@ namespace ValdezoPlayer
             new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = DragPanel, With = "BoxCollider" },
+            new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
+            new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
+            new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "EditDeckNameButton", Method = "onEditDeckNameButton" },
+            new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
+            new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
         };
 
         static Spec SpecOf(Type owner, string field)
         {
-            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
+            return Specs.FirstOrDefault(s => s.Owner == NameOf(owner) && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
         }
 
-        /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
+        /// <summary>Places and adds what the specs of the owner's class ask for, once all its fields are filled.</summary>
         static void Arrange(object owner, Type type)
         {
             var behaviour = owner as MonoBehaviour;
             if (behaviour == null) return;
             LinkButtons(behaviour, type);
-            foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
+            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type)))
             foreach (var field in spec.Field?.Split(',') ?? new string[] { null })
             {
-                var value = field != null ? GameTypes.GetValue(owner, field) : null;
+                var value = field != null ? GameTypes.GetValue(owner, field) : behaviour;
                 Transform under = null;
                 if (spec.Under != null)
                 {
@@ -135,8 +147,7 @@ namespace ValdezoPlayer
                 }
                 if (value == null) continue;
                 if (under != null) TransformOf(value).SetParent(under, false);
-                if (spec.Event != null)
-                    EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
+                if (spec.Row > 0) TransformOf(value).localPosition = new Vector3(0f, -spec.Row * Array.IndexOf(spec.Field.Split(','), field), 0f);
                 if (spec.Hidden) SetActive(value, false);
                 // an array's or list's elements each get the children and parts
                 foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
@@ -144,11 +155,33 @@ namespace ValdezoPlayer
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
-                        var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), new List<Component>());
+                        var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                     }
                 }
+                if (spec.Event != null)
+                    EventDelegate.Add(EventList(value, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
             }
+        }
+
+        /// <summary>The event list of that name on the field's value, or on a part its object carries (an input's onChange on its label).</summary>
+        static List<EventDelegate> EventList(object value, string name)
+        {
+            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0);
+            return (List<EventDelegate>)GameTypes.GetValue(owner, name);
+        }
+
+        /// <summary>The owner when it has the method, else the nearest component being wired that it hangs under and that has it.</summary>
+        static MonoBehaviour Receiver(MonoBehaviour owner, string method)
+        {
+            Func<Component, bool> has = c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public) != null;
+            return has(owner) ? owner : (MonoBehaviour)chain_.Last(has);
+        }
+
+        /// <summary>The name a spec gives its owner by: the full name, a generic class's without its arguments (AbstractValdezoDragPanel`1).</summary>
+        static string NameOf(Type type)
+        {
+            return type.IsGenericType ? type.GetGenericTypeDefinition().FullName : type.FullName;
         }
 
         /// <summary>
@@ -160,7 +193,7 @@ namespace ValdezoPlayer
             foreach (var f in type.GetFields(Fields).Where(f => f.FieldType == typeof(UIButton) && IsSerialized(f)))
             {
                 var button = f.GetValue(owner) as UIButton;
-                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == type.FullName && s.Field == f.Name && s.Event != null)) continue;
+                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == NameOf(type) && s.Field == f.Name && s.Event != null)) continue;
                 var stem = ChildName(f.Name);
                 var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
                 var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
@@ -190,8 +223,10 @@ namespace ValdezoPlayer
 
         static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
         {
+            var levels = new List<Type>();
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
+                levels.Add(type);
                 foreach (var f in type.GetFields(Fields))
                 {
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
@@ -200,8 +235,9 @@ namespace ValdezoPlayer
                         ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
-                Arrange(owner, type);
             }
+            // a derived class's specs may place its fields in its base class's
+            foreach (var type in levels) Arrange(owner, type);
         }
 
         /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>

@@ -50,10 +50,15 @@ public static class NGUITools
         for (int i = 0; i < t.childCount; ++i) SetLayer(t.GetChild(i).gameObject, layer);
     }
 
-    /// <summary>The first camera that draws layer.</summary>
+    /// <summary>The first camera that draws layer, a UI event camera (UICamera) before the others.</summary>
     public static Camera FindCameraForLayer(int layer)
     {
         int mask = 1 << layer;
+        for (int i = 0; i < UICamera.list.size; ++i)
+        {
+            Camera cam = UICamera.list.buffer[i].cachedCamera;
+            if (cam != null && cam.enabled && (cam.cullingMask & mask) != 0) return cam;
+        }
         foreach (Camera cam in Camera.allCameras)
         {
             if ((cam.cullingMask & mask) != 0) return cam;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Camera, a plain perspective camera that keeps its settings and maps screen and world points (Screen-sized viewport).
+// Stand-in for the Unity engine: Camera, a plain perspective or orthographic camera that keeps its settings and maps screen and world points (Screen-sized viewport).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,6 +6,8 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float aspect { get { return pixelRect.height == 0f ? 1f : pixelRect.width / pixelRect.height; } }
@@ -32,17 +34,17 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 p) { var r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
         public Vector3 ViewportToScreenPoint(Vector3 p) { var r = pixelRect; return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z); }
 
-        /// <summary>A viewport point (z = distance along the view) to the world, through a perspective view of fieldOfView.</summary>
+        /// <summary>A viewport point (z = distance along the view) to the world, through a perspective view of fieldOfView or an orthographic one of orthographicSize.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 p)
         {
-            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
+            float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
             var local = new Vector3((p.x * 2f - 1f) * h * aspect, (p.y * 2f - 1f) * h, p.z);
             return transform.TransformPoint(local);
         }
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             var local = transform.InverseTransformPoint(p);
-            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
             if (h == 0f) return new Vector3(0.5f, 0.5f, local.z);
             return new Vector3(local.x / (h * aspect) * 0.5f + 0.5f, local.y / h * 0.5f + 0.5f, local.z);
         }

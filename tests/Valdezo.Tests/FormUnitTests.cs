@@ -52,8 +52,8 @@ namespace Valdezo.Tests
             var dialog = Screen.Dialog<FormUnitEditNameDialog>();
             dialog.SetUp();
             dialog.OpenDialog();
-            Screen.Part<UILabel>(dialog, "DeckNameLabel").text = name;
-            dialog.OnChangeInput();
+            // typed into the name's input as the player types a text line
+            Assert.True(ValdezoPlayer.Taps.Tap("text:DeckNameLabel=" + name, ValdezoPlayer.Taps.Targets()));
             Assert.Equal(enabled, Screen.Part<UIButton>(dialog, "DecideButton").isEnabled);
         }
 

@@ -7,6 +7,8 @@ using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
 using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
+using Valdezo.Scene.PrepareInGame.ScrollView;
+using Valdezo.Scene.PrepareInGame.SelectGuestDisplay;
 using Valdezo.Utility;
 using Xunit;
 
@@ -109,6 +111,27 @@ namespace Valdezo.Tests
         public void LongComboRaisesTheScoreOfATap(int combo, double rate)
         {
             Assert.Equal((decimal)rate, InGameUtility.GetComboCorrectionRate(combo));
+        }
+
+        /// <summary>The prepare screen's guest list, wired as its prefab is, under its scene's camera, takes a typed row tap as a touch: it picks the row under the pointer.</summary>
+        [Fact]
+        public void ATypedRowTapPicksThatGuest()
+        {
+            Screen.SignInWithMasterData();
+            ValdezoPlayer.SceneBuilder.Build("PrepareInGameScene");
+            var root = GameObject.Find("PrepareInGameScene_UIRoot");
+            try {
+                var list = Screen.Dialog<ScrollViewSelectGuestList>();
+                var guests = new TutorialDummyGuestListFactory().CreateDummyGuestList();
+                GuestCellParts tapped = null;
+                list.InitData(cell => tapped = cell, cell => { });
+                list.PanelActivate(guests);
+                Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#2", ValdezoPlayer.Taps.Targets()));
+                Assert.Same(guests[1], tapped.StageGuestInfo_);
+            } finally {
+                Object.DestroyImmediate(root);
+                Screen.Clear();
+            }
         }
     }
 }
