@@ -67,7 +67,8 @@ namespace ValdezoPlayer
             if (manager != null) wired.Add(root.AddComponent(manager));
             foreach (var type in displays)
             {
-                var go = new GameObject(type.Name);
+                // Tagged with its class's name, as the parts that find their display by tag look for it (GiftListParts).
+                var go = new GameObject(type.Name) { tag = type.Name };
                 var at = root.transform;
                 if (HeldDisplays.Contains(name))
                 {

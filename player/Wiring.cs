@@ -29,12 +29,12 @@ namespace ValdezoPlayer
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
-        /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
-        /// a button at a path inside a field's object or the owner.
+        /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
+        /// the code finds the field's object (or, with no field, the owner's) by, or, with no field, a button at a path inside a field's object or the owner.
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag;
             public int Count = 1, UnderIndex;
             public bool Hidden, Asset;
         }
@@ -48,9 +48,11 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
             new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
+            new Spec { Owner = "OpeningMovie", Field = "criManaPlayer", Tag = "ManaPlayer" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/policyButton", Method = "pressedPolicyButton" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = PreTitle, Tag = "PreTitleScene" },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
@@ -102,6 +104,7 @@ namespace ValdezoPlayer
             new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
         };
 
         static Spec SpecOf(Type owner, string field)
@@ -133,7 +136,9 @@ namespace ValdezoPlayer
                     EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
                     continue;
                 }
+                if (spec.Tag != null && field == null) behaviour.tag = spec.Tag;
                 if (value == null) continue;
+                if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
                 if (under != null) TransformOf(value).SetParent(under, false);
                 if (spec.Event != null)
                     EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
@@ -194,22 +199,35 @@ namespace ValdezoPlayer
             {
                 foreach (var f in type.GetFields(Fields))
                 {
-                    if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
+                    var current = f.GetValue(owner);
+                    if (!IsSerialized(f) || !Unwired(current, f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
+                    var name = spec.Name ?? ChildName(f.Name);
+                    // An array the code makes with a size holds as many objects in the scene.
+                    var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                        ?? Make(f.FieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
                 Arrange(owner, type);
             }
         }
 
-        /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>
+        /// <summary>True for what the scene's data would replace: nothing, an empty list or one with empty places, a value holding components.</summary>
         static bool Unwired(object current, Type type)
         {
             if (ReferenceEquals(current, null)) return true;
-            var list = current as ICollection;
-            return list != null && list.Count == 0 || HoldsComponents(type);
+            var list = current as IList;
+            return list != null && (list.Count == 0 || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && list.Contains(null)) || HoldsComponents(type);
+        }
+
+        /// <summary>
+        /// True for a row's or effect's template (cellPrefab_, rowPrefab_, TapEffectPrefab_...), which the code copies
+        /// with Instantiate: a prefab, outside the scene, so it neither wakes nor shows itself.
+        /// </summary>
+        static bool IsTemplate(FieldInfo f)
+        {
+            return f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 && typeof(Object).IsAssignableFrom(f.FieldType);
         }
 
         static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
@@ -268,6 +286,8 @@ namespace ValdezoPlayer
                 foreach (var item in items) list.Add(item);
                 return list;
             }
+            // NGUI's event is never null in a loaded scene (empty where the scene connects none).
+            if (type == typeof(EventDelegate)) return new EventDelegate();
             // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
             if (depth < MaxDepth && IsValue(type))
             {

@@ -1,5 +1,7 @@
 using System.Linq;
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Scene.Gift;
 using Xunit;
 
 namespace Valdezo.Tests
@@ -23,6 +25,26 @@ namespace Valdezo.Tests
             Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == card.ItemId);
             Assert.Equal(stones + stone.Count, DataManager.PlayerData.StoneInfo.StoneCount);
             Assert.Equal(2, DataManager.ResponseGiftGetlist.GainGiftCount);
+        }
+
+        [Fact]
+        public void GiftRowsFindTheScreenByItsTagAndTheirTemplateStaysOff()
+        {
+            Game.SignIn();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+            var template = (GiftListParts)ValdezoPlayer.GameTypes.GetValue(top.scrollViewGiftList_, "cellPrefab_");
+            top.gameObject.SetActive(true);   // as the screen and its list are when the list makes its rows
+            top.scrollViewGiftList_.gameObject.SetActive(true);
+
+            var row = Object.Instantiate(template);
+
+            Assert.False(template.gameObject.activeInHierarchy);
+            Assert.Same(top.gameObject, row.giftTop_);
+            Object.Destroy(root);
+            Object.Destroy(row.gameObject);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Valdezo.Data;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.CommonUI;
@@ -52,6 +53,14 @@ namespace Valdezo.Tests
             Assert.False(support.isEnabled);
             popup.ShowDetailPopup(held(1001001));
             Assert.True(support.isEnabled);
+        }
+
+        /// <summary>A lesson's material icon as its prefab gives it: with no long press connected, its frames run.</summary>
+        [Fact]
+        public void AMaterialIconWithNoLongPressConnectedRunsItsFrames()
+        {
+            var icon = Screen.Dialog<Valdezo.Scene.Home.Girls.MaterialGirlIcon>();
+            typeof(UiTouchForSwipe).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(icon, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
         /// <summary>Cards 1001001 and 1002001 (rarity 1) and 1003001 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>

@@ -42,6 +42,18 @@ namespace Valdezo.Tests
             Assert.True(song.isMusicEnable);
         }
 
+        /// <summary>The music select's song panel hides all ten of its stars until a song is shown.</summary>
+        [Fact]
+        public void SongPanelHidesItsTenStarsUntilASongIsShown()
+        {
+            var panel = Screen.Dialog<Valdezo.Scene.Common.MusicInfoBottomParts>();
+            var stars = (UISprite[])ValdezoPlayer.GameTypes.GetValue(panel, "starIconArray_");
+            Screen.Clear();
+
+            Assert.Equal(10, stars.Length);
+            Assert.All(stars, s => Assert.False(s.enabled));
+        }
+
         [Fact]
         public void PowerRunningOutEndsTheLive()
         {
