@@ -32,6 +32,8 @@ namespace ValdezoPlayer
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
             new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
+            new[] { "NormalLoginBonus", "AttendLoginBonusChildDisplay", "BackGround:UISprite" },
+            new[] { "CampaignLoginBonus", "CampaignLoginBonusChildDisplay", ":Animator" },
             new[] { "Wave_Front", "WaveFlont" },
             new[] { "Wave_Back", "WaveBack" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
@@ -64,14 +66,14 @@ namespace ValdezoPlayer
             return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }
 
-        /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing).</summary>
+        /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing; an empty path is root itself).</summary>
         public static void AddChildren(Transform root, IEnumerable<string> children)
         {
             foreach (var child in children)
             {
                 var parts = child.Split(':');
                 var at = root;
-                foreach (var step in parts[0].Split('/'))
+                foreach (var step in parts[0].Split('/', StringSplitOptions.RemoveEmptyEntries))
                 {
                     var next = at.Find(step);
                     if (next == null)

@@ -28,7 +28,7 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
         /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
+        /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
         /// a button at a path inside a field's object or the owner.
         /// </summary>
@@ -102,11 +102,20 @@ namespace ValdezoPlayer
             new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
         };
 
-        static Spec SpecOf(Type owner, string field)
+        /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
+        static Spec SpecOf(Type owner, Type type, string field)
         {
-            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
+            for (var t = owner; t != type.BaseType; t = t.BaseType)
+            {
+                var spec = Specs.FirstOrDefault(s => s.Owner == t.FullName && s.Field != null && s.Field.Split(',').Contains(field));
+                if (spec != null) return spec;
+            }
+            return new Spec();
         }
 
         /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
@@ -190,18 +199,23 @@ namespace ValdezoPlayer
 
         static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
         {
+            var types = new List<Type>();
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
                 foreach (var f in type.GetFields(Fields))
                 {
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
-                    var spec = SpecOf(type, f.Name);
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                    var spec = SpecOf(owner.GetType(), type, f.Name);
+                    // a field of an abstract part holds the part its spec's With names first
+                    var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
+                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null ? OnHost(fieldType, host, shared, depth) : null)
+                        ?? Make(fieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
-                Arrange(owner, type);
+                types.Add(type);
             }
+            // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
+            foreach (var type in types) Arrange(owner, type);
         }
 
         /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>
