@@ -195,17 +195,39 @@ namespace GameServer
 
         private Map login(Player p)
         {
-            // ログインボーナス: the attendance bonus (LoginBonusType 8) on the day's first login, its day as CaseParam.
+            // ログインボーナス: on the day's first login once the tutorial is closed (the game shows none during it), the
+            // attendance bonus (LoginBonusType 8) and each open campaign's (10) of its master with a row of the bonus's next
+            // day, that day as CaseParam; the day's reward goes to the gift box.
             string today = DateTime.Now.ToString("yyyy-MM-dd");
-            bool newDay = p.LastLoginDay != today;
+            bool newDay = p.LastLoginDay != today && p.TutorialState >= (int)TutorialData.tutorialStatusType.TutorialFinished;
+            var bonuses = new List<Map>();
             if (newDay)
             {
                 p.LastLoginDay = today;
-                p.LoginDays++;
+                p.Add("LoginAccumCount", 1);
+                foreach (var kind in new[] { new[] { "8", "master_loginbonus_attend", "loginbonus_attend_id" }, new[] { "10", "master_loginbonus_cp", "campaign_id" } })
+                {
+                    foreach (Dictionary<string, string> manage in files_.Table(kind[1] + "_manage").Where(m => open(m["start_date"], m["end_date"])))
+                    {
+                        string key = kind[0] + "/" + manage[kind[2]];
+                        int day = p.BonusDays[key] = p.BonusDays.GetValueOrDefault(key) + 1;
+                        Dictionary<string, string> row = files_.Table(kind[1]).FirstOrDefault(c => c[kind[2]] == manage[kind[2]] && int.Parse(c["day"]) == day);
+                        if (row != null)
+                        {
+                            Gift(p, int.Parse(row["type"]), int.Parse(row["id"]), int.Parse(row["count"]), "Login bonus, day " + day);
+                            bonuses.Add(new Map { { "LoginBonusType", int.Parse(kind[0]) }, { "CaseId", int.Parse(manage[kind[2]]) }, { "CaseParam", day } });
+                        }
+                    }
+                }
             }
-            var bonuses = newDay ? new List<Map> { new Map { { "LoginBonusType", 8 }, { "CaseId", 1 }, { "CaseParam", p.LoginDays } } } : new List<Map>();
+            // The open campaigns' login scenes (the game leaves out those it has shown).
+            List<Map> animations = files_.Lines("campaign.tsv").Where(c => open(c[7], c[8])).Select(c => new Map {
+                { "LoginAnimationId", int.Parse(c[0]) }, { "CampaignId", int.Parse(c[1]) }, { "ScriptId", int.Parse(c[2]) }, { "AvatarId", int.Parse(c[3]) },
+                { "Background", c[4] }, { "CameraResourceName", c[5] }, { "SortOrder", c[6] }, { "StartDate", c[7] }, { "EndDate", c[8] },
+            }).ToList();
             var answer = new Map {
                 { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", newDay ? 1 : 0 }, { "LoginBonusCount", bonuses.Count }, { "LoginBonusList", bonuses },
+                { "LoginAnimationList", animations },
                 { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
             };
             foreach (var pair in new[] {
@@ -217,6 +239,13 @@ namespace GameServer
                 answer[pair[2]] = p.List(pair[0]).Count;
             }
             return answer;
+        }
+
+        /// <summary>True when now falls in a period of the data (its start included, its end not).</summary>
+        private static bool open(string start, string end)
+        {
+            DateTime now = DateTime.Now;
+            return DateTime.Parse(start) <= now && now < DateTime.Parse(end);
         }
 
         private Map profile(Player p)

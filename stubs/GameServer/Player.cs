@@ -23,7 +23,9 @@ namespace GameServer
         public int FreeGachaUsed;
         public string InvitedBy;
         public string LastLoginDay;
-        public int LoginDays;
+
+        /// <summary>The days each login bonus ("type/case id") has been given.</summary>
+        public Dictionary<string, int> BonusDays = new Dictionary<string, int>();
 
         /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
         public Dictionary<string, object> Info = new Dictionary<string, object>();

@@ -1,18 +1,26 @@
+using System.Linq;
 using Valdezo.Data;
 using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 11: the login bonus that the login brings and the bonus screen it picks (LoginBonusUtility).</summary>
+    /// <summary>Job 11: the login bonuses that the login brings and the bonus screen each picks (LoginBonusUtility).</summary>
     public class LoginBonusTests
     {
         [Fact]
-        public void TheDaysFirstLoginBringsTheAttendanceBonusAndALaterLoginNone()
+        public void TheDaysFirstLoginAfterTheTutorialBringsTheAttendanceAndTheCampaignsBonusesWithTheirRewardsAndALaterLoginNone()
         {
             PlayerHelpers.SignIn();
-            LoginBonusInfo bonus = Assert.Single(DataManager.PlayerData.LoginBonusList);
-            Assert.Equal("Prefab/LoginBonus/ChildDisplay/NormalLoginBonus", LoginBonusUtility.GetPrefabPath(bonus));
+            Assert.Empty(DataManager.PlayerData.LoginBonusList);
+
+            Game.Call(done => ApiManager.Instance.TutorialClose(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Assert.Equal(new[] { "Prefab/LoginBonus/ChildDisplay/NormalLoginBonus", "Prefab/LoginBonus/ChildDisplay/CampaignLoginBonus" },
+                DataManager.PlayerData.LoginBonusList.Select(LoginBonusUtility.GetPrefabPath));
+            Assert.Equal(DataManager.ResponseHomeLogin.LoginAnimationList.Single().CampaignId, DataManager.PlayerData.LoginBonusList[1].CaseId);
+            Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            Assert.Equal(2, DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList.Count(g => g.Message.StartsWith("Login bonus")));
 
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Assert.Empty(DataManager.PlayerData.LoginBonusList);
