@@ -29,7 +29,7 @@ namespace ValdezoPlayer
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
-        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
+        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
@@ -118,11 +118,20 @@ namespace ValdezoPlayer
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
         };
 
-        static Spec SpecOf(Type owner, string field)
+        /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
+        static Spec SpecOf(Type owner, Type type, string field)
         {
-            return Specs.FirstOrDefault(s => s.Owner == NameOf(owner) && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
+            for (var t = owner; t != type.BaseType; t = t.BaseType)
+            {
+                var spec = Specs.FirstOrDefault(s => s.Owner == NameOf(t) && s.Field != null && s.Field.Split(',').Contains(field));
+                if (spec != null) return spec;
+            }
+            return new Spec();
         }
 
         /// <summary>Places and adds what the specs of the owner's class ask for, once all its fields are filled.</summary>
@@ -236,16 +245,18 @@ namespace ValdezoPlayer
                 {
                     var current = f.GetValue(owner);
                     if (!IsSerialized(f) || !Unwired(current, f.FieldType)) continue;
-                    var spec = SpecOf(type, f.Name);
+                    var spec = SpecOf(owner.GetType(), type, f.Name);
                     var name = spec.Name ?? ChildName(f.Name);
                     // An array the code makes with a size holds as many objects in the scene.
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
+                    // a field of an abstract part holds the part its spec's With names first
+                    var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
+                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null ? OnHost(fieldType, host, shared, depth) : null)
+                        ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
             }
-            // a derived class's specs may place its fields in its base class's
+            // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
             foreach (var type in levels) Arrange(owner, type);
         }
 
