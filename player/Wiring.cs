@@ -14,12 +14,14 @@ namespace ValdezoPlayer
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
     /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object, and so does
     /// one of the type of a component it hangs under (a part's reference to its parent).
-    /// A dialog or singleton field stays empty: the game makes those itself.
+    /// A singleton field, or one of a dialog the game makes from its prefab, stays empty: the game makes those itself.
+    /// Any other dialog is the scene's own, one object whichever fields of the scene hold it.
     /// </summary>
     static class Wiring
     {
         const int MaxDepth = 5;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
+        static HashSet<Type> loadedDialogs_;
         static readonly List<Component> chain_ = new List<Component>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -74,7 +76,6 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
-            new Spec { Owner = "Valdezo.Scene.PrepareInGame.PrepareInGameSceneManager", Field = "appealSelectPopup_", Name = "AppealSelectPopup", Asset = true },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
@@ -300,13 +301,39 @@ namespace ValdezoPlayer
         }
 
         /// <summary>
-        /// False for a component type that a scene leaves empty: abstract, a dialog (made from its prefab when opened), or
-        /// a singleton (a static Instance of its own type), which lives outside the scene.
+        /// False for a component type that a scene leaves empty: abstract, a dialog the game makes from its prefab when
+        /// opened, or a singleton (a static Instance of its own type), which lives outside the scene.
         /// </summary>
         static bool Makes(Type type)
         {
-            return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type))
+            return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type) || !LoadedDialogs().Contains(type))
                 && !type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).Any(p => p.PropertyType == type && p.Name.StartsWith("Instance"));
+        }
+
+        /// <summary>
+        /// The dialogs the game makes from their prefab: the type arguments of the generic calls of its code that take a
+        /// path (CreateDialog&lt;T&gt;(path), GetDialog&lt;T&gt;(path)).
+        /// </summary>
+        static HashSet<Type> LoadedDialogs()
+        {
+            if (loadedDialogs_ != null) return loadedDialogs_;
+            loadedDialogs_ = new HashSet<Type>();
+            foreach (var t in GameTypes.All)
+            foreach (var m in t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>().Concat(t.GetConstructors(Fields | BindingFlags.Static)))
+            {
+                var il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+                // a call or callvirt of a generic method's instance (a MethodSpec token, 0x2B......)
+                for (int i = 0; i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x28 && il[i] != 0x6F || il[i + 4] != 0x2B) continue;
+                    MethodBase callee;
+                    try { callee = t.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), t.GetGenericArguments(), m.IsGenericMethod ? m.GetGenericArguments() : null); }
+                    catch (ArgumentException) { continue; }
+                    if (callee.GetParameters().Any(p => p.ParameterType == typeof(string)))
+                        loadedDialogs_.UnionWith(callee.GetGenericArguments().Where(Dialog.IsAssignableFrom));
+                }
+            }
+            return loadedDialogs_;
         }
 
         static Object NewObject(Type type, string name, Transform parent, IList<Component> shared, int depth)
@@ -316,7 +343,14 @@ namespace ValdezoPlayer
             if (depth >= MaxDepth) return null;
             if (type == typeof(GameObject)) return NewGameObject(name, parent, shared, depth);
             if (type == typeof(Transform)) return Child(name, parent).transform;
-            if (typeof(Component).IsAssignableFrom(type)) return Makes(type) ? AddFilled(Child(name, parent), type, shared, depth) : null;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (!Makes(type)) return null;
+                var c = AddFilled(Child(name, parent), type, shared, depth);
+                // the scene's dialog serves each field of its type
+                if (Dialog != null && Dialog.IsAssignableFrom(type)) shared.Add(c);
+                return c;
+            }
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
             try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return null; }

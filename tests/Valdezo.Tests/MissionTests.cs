@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Scene.Mission;
 using Valdezo.Scene.Mission.Top;
 using Valdezo.Utility;
 using Xunit;
@@ -20,6 +23,21 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
 
             Assert.Equal((int)MissionStatusType.Clear, MissionUtility.GetPlayerMissionList().Single(m => m.MissionInfo.MissionId == id).MissionInfo.Status);
+        }
+
+        [Fact]
+        public void AMissionsDetailOpensInThePopUpTheMissionSceneHolds()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("MissionScene");
+            var root = GameObject.Find("MissionScene_UI Root");
+            var popup = (MissionDetailPopup)ValdezoPlayer.GameTypes.GetValue(root.GetComponentInChildren<MissionTopDisplay>(), "missionDetailPopup_");
+            Assert.Same(popup, ValdezoPlayer.GameTypes.GetValue(root.GetComponent<MissionSceneManager>(), "missionDetailPopup_"));   // one pop-up, readied by the scene's manager
+
+            popup.OpenDialog(MissionUtility.GetPlayerMissionList()[0], (ids, done, failed) => { });
+            Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
+            UnityEngine.Object.Destroy(root);
         }
 
         [Theory]
