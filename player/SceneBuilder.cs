@@ -20,11 +20,20 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
-        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none).</summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
+        /// <summary>
+        /// Objects a scene holds beside its displays that the code finds by name or waits for: the scene, the prefab each is
+        /// made as (a blank object when none), or "name:Class" for an object carrying the game's component, wired.
+        /// </summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" }, new[] { "GirlsScene", "GirlsCharacterRender:GirlsCharacterRender" } };
+
+        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
+        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
-        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
+        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" }, { "GachaScene", "GachaScene_UIRoot" } };
+
+        /// <summary>Displays whose object the code finds by another name than its class's: the class, the object's name.</summary>
+        static readonly Dictionary<string, string> DisplayNames = new Dictionary<string, string> { { "IntroduceAnimationDisplayTop", "AnimationSelectorDisplay" } };
 
         /// <summary>Scenes whose displays the code finds each under a holder of its name (Root/SelectUnitDisplay/SelectUnitDisplay).</summary>
         static readonly string[] HeldDisplays = { "PrepareInGameScene" };
@@ -67,7 +76,7 @@ namespace ValdezoPlayer
             if (manager != null) wired.Add(root.AddComponent(manager));
             foreach (var type in displays)
             {
-                var go = new GameObject(type.Name);
+                var go = new GameObject(DisplayNames.GetValueOrDefault(type.Name, type.Name));
                 var at = root.transform;
                 if (HeldDisplays.Contains(name))
                 {
@@ -83,6 +92,11 @@ namespace ValdezoPlayer
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
             foreach (var path in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
             {
+                if (path.Contains(':'))
+                {
+                    Prefabs.AddChildren(root.transform, new[] { path });
+                    continue;
+                }
                 var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
@@ -91,11 +105,11 @@ namespace ValdezoPlayer
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
         }
 
-        /// <summary>The scene's manager: the ValdezoSceneManagerBase class named as the scene, or as it with Manager, or its stem with SceneManager or DisplayManager.</summary>
+        /// <summary>The scene's manager: the ValdezoSceneManagerBase class Managers names, or named as the scene, or as it with Manager, or its stem with SceneManager or DisplayManager.</summary>
         static Type ManagerClass(string scene)
         {
             var stem = scene.EndsWith("Scene") ? scene.Substring(0, scene.Length - 5) : scene;
-            var names = new[] { scene, scene + "Manager", stem + "SceneManager", stem + "DisplayManager" };
+            var names = new[] { Managers.GetValueOrDefault(scene), scene, scene + "Manager", stem + "SceneManager", stem + "DisplayManager" };
             var managers = GameTypes.Derived("Valdezo.Scene.ValdezoSceneManagerBase").ToList();
             foreach (var n in names)
             {
