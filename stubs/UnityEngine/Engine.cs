@@ -129,6 +129,8 @@ namespace UnityEngine
             if (go != null)
             {
                 if (go.activeInHierarchy) ChangeActive(go, () => go.activeSelf_ = false);
+                // The hierarchy's scripts hear OnDestroy, a parent's before its children's, while all of it is still there.
+                foreach (var t in go.GetComponentsInChildren<Transform>(true)) foreach (var comp in t.gameObject.components_.ToArray()) SendDestroy(comp);
                 foreach (var child in go.transform.children_.ToArray()) DestroyNow(child.gameObject);
                 foreach (var comp in go.components_.ToArray()) DestroyComponent(comp);
                 go.transform.Detach();
@@ -143,11 +145,18 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            var b = c as Behaviour;
-            if (b != null && b.awoken_) Send(b, "OnDestroy");
+            SendDestroy(c);
             var mb = c as MonoBehaviour;
             if (mb != null) { StopCoroutines(mb, null); invokes_.RemoveAll(i => i.owner == mb); behaviours_.Remove(mb); }
             c.destroyed_ = true;
+        }
+
+        static void SendDestroy(Component c)
+        {
+            var b = c as Behaviour;
+            if (b == null || !b.awoken_) return;
+            b.awoken_ = false;
+            Send(b, "OnDestroy");
         }
 
         internal static void KeepOnLoad(Object target)
