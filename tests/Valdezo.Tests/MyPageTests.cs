@@ -1,13 +1,15 @@
 using System.Linq;
 using UnityEngine;
+using Valdezo.Common.My2dCardView;
 using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.Home.MyPage;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 4: the home info the my page fetches shows in the common header and the menu's gift badge.</summary>
-    public class MyPageTests
+    /// <summary>Job 4: the home info the my page fetches shows in the common header and the menu's gift badge; the card view and the banner panel.</summary>
+    public class MyPageTests : ScreenTest
     {
         [Fact]
         public void HomeInfoShowsInTheHeaderAndTheGiftBadge()
@@ -20,6 +22,25 @@ namespace Valdezo.Tests
             Assert.True(CommonUIManager.Instance_.Menu_.GetComponentInChildren<MenuPanelController>(true).SetGiftBadge());
             Assert.Equal("2", label("CountLabel", "GiftCountBadge"));
             Assert.Equal("10,000", label("GalLabel", "UserStatus"));
+        }
+
+        /// <summary>The home's card view shows the unit chosen last: the first (0 as saved) is the server's unit 1.</summary>
+        [Fact]
+        public void TheCardViewShowsTheCardsOfTheUnitChosenLast()
+        {
+            Screen.NewPlayer();
+            DataManager.UserPreference.LastSelectedDeckIndex = 0;
+            var unit = DataManager.PlayerData.DeckList.Single(d => d.DeckInfo.DeckIndex == 1).DeckInfo;
+            Assert.Equal(unit.PlayerCardIdList, My2dCardViewObj.GetTargetCardList().Select(c => c.PlayerCardId));
+        }
+
+        /// <summary>Home left before its banners were set up (as in the first steps) puts its banner panel back on the first.</summary>
+        [Fact]
+        public void TheBannerPanelGoesBackToTheFirstBannerBeforeAnyIsSetUp()
+        {
+            var panel = Screen.Dialog<MyPageBannerSlidePanel>();
+            panel.SetDefaultPosition();
+            Assert.Equal(0, panel.currentPoint.x);
         }
 
         private static string label(string name, string parent)

@@ -26,7 +26,8 @@ namespace Valdezo.Common.My2dCardView
 				return cardList;
 			}
 
-			int deckIndex = DataManager.UserPreference.LastSelectedDeckIndex;
+			// The server counts decks from 1, the saved choice from 0 (as the unit screen sends it).
+			int deckIndex = DataManager.UserPreference.LastSelectedDeckIndex + 1;
 			PlayerDeckInfo deck = playerData.DeckList.Find(d => d.DeckInfo != null && d.DeckInfo.DeckIndex == deckIndex);
 			if (deck == null || deck.DeckInfo.PlayerCardIdList == null)
 			{

@@ -44,7 +44,6 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
         protected void SetData(List<DataType> data, Valdezo.Common.Point targetPoint = null)
         {
             dataList = data;
-            InitLayout();
 
             if (targetPoint == null)
             {
@@ -190,6 +189,9 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
         /// <param name="isAllRender">全件リレンダーを強制するか(初回時使用)</param>
         private void ReRender(Valdezo.Common.Point targetPoint, bool isAllRender = false)
         {
+            // A point may be set before any data (a screen left before its panel was set up).
+            InitLayout();
+
             //表示をするべきポイント情報
             var renderPoint = GetRenderAreaPoint(targetPoint);
 
