@@ -32,6 +32,7 @@ namespace ValdezoPlayer
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
             new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
+            new[] { "SettingsDisplay", "SettingsDisplayManager", "SettingsTopDisplay:SettingsTopDisplay" },
             new[] { "Wave_Front", "WaveFlont" },
             new[] { "Wave_Back", "WaveBack" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
+    /// The player's taps. What the screen waits for is every shown object (its widget not see-through) that the code listens to: an enabled script
     /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
     /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
     /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
@@ -31,7 +31,7 @@ namespace ValdezoPlayer
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
-                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled || Unseen(m)) continue;
                 var collider = m.GetComponent<Collider>();
                 if (Listened(m)) listened_.Add(m.gameObject);
                 if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);
@@ -95,6 +95,13 @@ namespace ValdezoPlayer
                 if (value is List<EventDelegate> list ? list.Any(d => d != null && d.isValid) : value is Delegate) return true;
             }
             return false;
+        }
+
+        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu).</summary>
+        static bool Unseen(Component m)
+        {
+            var rect = NGUITools.FindInParents<UIRect>(m.gameObject);
+            return rect != null && rect.finalAlpha < 0.001f;
         }
 
         static bool Takes(Type type, string message)

@@ -64,10 +64,22 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MenuButton", Method = "OnMenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/SettingButton", Method = "OnSettingButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/GiftButton", Method = "OnGiftTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MessageButton", Method = "OnMessageTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Button = "SmallHomeButton", Method = "OnMyPageTransitionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Under = "bannerSlidePanel_", Button = "ContainerList", Method = "OnBannerClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "transitionButton", Name = "Container/TransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container2d", Field = "changeButton", Name = "Container/ChangeButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
@@ -179,7 +191,7 @@ namespace ValdezoPlayer
         /// <summary>
         /// Fills the empty serialized references of owner (a component, or a serializable value below parent). The
         /// components of a serializable value (a button's UIButton, widget...) share its own object, host, unless one
-        /// of a related type is there already.
+        /// of a related type is there already or a spec names the object.
         /// </summary>
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
@@ -196,7 +208,7 @@ namespace ValdezoPlayer
                 {
                     if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
                     var spec = SpecOf(type, f.Name);
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
+                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null && spec.Name == null ? OnHost(f.FieldType, host, shared, depth) : null)
                         ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
                     if (value != null) f.SetValue(owner, value);
                 }
@@ -214,7 +226,8 @@ namespace ValdezoPlayer
 
         static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
+            // A script of the game held in the value (a balloon, an icon), but a widget, is an object of its own.
+            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) || Shared(type, shared) != null || !Makes(type)) return null;
             var parts = host.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
             // The host's own sprite serves as the value's widget or background.
             var widget = parts.FirstOrDefault(c => type.IsInstanceOfType(c));

@@ -43,6 +43,7 @@ namespace GameServer
             h["home/gethomeinfo"] = (p, r) => new Map {
                 { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
                 { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate },
+                { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
             };
             h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));
             h["home/setleadcard"] = (p, r) => set(p, "LeadPlayerCardId", "PlayerCardId", r.Str("PlayerCardId"));
