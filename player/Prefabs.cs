@@ -34,6 +34,7 @@ namespace ValdezoPlayer
             new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
             new[] { "NormalLoginBonus", "AttendLoginBonusChildDisplay", "BackGround:UISprite" },
             new[] { "CampaignLoginBonus", "CampaignLoginBonusChildDisplay", ":Animator" },
+            new[] { "SettingsDisplay", "SettingsDisplayManager", "SettingsTopDisplay:SettingsTopDisplay" },
             new[] { "Wave_Front", "WaveFlont" },
             new[] { "Wave_Back", "WaveBack" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
