@@ -139,11 +139,11 @@ namespace ValdezoPlayer
                 .Select(c => c.gameObject);
         }
 
-        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu).</summary>
+        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu), or it is shrunk to nothing (a list's unused row).</summary>
         static bool Unseen(Component m)
         {
             var rect = NGUITools.FindInParents<UIRect>(m.gameObject);
-            return rect != null && rect.finalAlpha < 0.001f;
+            return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero;
         }
 
         static bool Takes(Type type, string message)

@@ -131,6 +131,8 @@ namespace ValdezoPlayer
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
+            new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
