@@ -21,6 +21,7 @@ namespace GameServer
         public string MigrationData = string.Empty;
         public int MigrationTime;
         public int FreeGachaUsed;
+        public int DailyGachaUsed;
         public string InvitedBy;
         public string LastLoginDay;
         public int LoginDays;

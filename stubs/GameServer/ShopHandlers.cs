@@ -12,6 +12,8 @@ namespace GameServer
         private const int LpRecoveryStone = 10;
         private const int LimitStone = 10;
         private const int LimitUnit = 5;
+        /// <summary>The type of the free gacha in data/gacha.tsv, drawn with friend points.</summary>
+        private const string FreeType = "2";
 
         private void addShopHandlers()
         {
@@ -20,8 +22,8 @@ namespace GameServer
             {
                 List<Map> list = files_.Lines("gacha.tsv").Where(c => c[0] == "gacha").Select(c => new Map {
                     { "GachaId", int.Parse(c[1]) }, { "Type", int.Parse(c[2]) }, { "Cost1", int.Parse(c[3]) }, { "Cost11", int.Parse(c[4]) },
-                    { "DailyCost", 0 }, { "DailyOpenFlag", p.FreeGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
-                    { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 },
+                    { "DailyCost", 0 }, { "DailyOpenFlag", p.DailyGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
+                    { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 }, { "FreeChance", c[2] == FreeType && p.FreeGachaUsed == 0 ? 1 : 0 },
                 }).ToList();
                 return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 } };
             };
@@ -34,19 +36,27 @@ namespace GameServer
                 }
                 int count = Math.Max(1, r.Int("LotCount"));
                 bool daily = r.Int("DailyFlag") == 1;
-                if (daily && p.FreeGachaUsed != 0)
+                if (daily && p.DailyGachaUsed != 0)
                 {
                     throw new Refusal(1201, "the free draw of today is used");
                 }
-                if (!daily)
+                // The free gacha's first draw of the day is free, the others cost friend points.
+                bool free = gacha[2] == FreeType;
+                bool freeChance = free && count == 1 && p.FreeGachaUsed == 0;
+                if (free && !freeChance)
+                {
+                    payPoints(p, int.Parse(gacha[3]) * count);
+                }
+                else if (!free && !daily)
                 {
                     pay(p, count >= 11 ? int.Parse(gacha[4]) : int.Parse(gacha[3]) * count);
                 }
-                p.FreeGachaUsed = daily ? 1 : p.FreeGachaUsed;
+                p.DailyGachaUsed = daily ? 1 : p.DailyGachaUsed;
+                p.FreeGachaUsed = freeChance ? 1 : p.FreeGachaUsed;
                 Map answer = draw(p, gacha[1], count);
                 answer["PlayerInfo"] = p.Info;
                 answer["DailyFlag"] = daily;
-                answer["DailyOpenFlag"] = p.FreeGachaUsed == 0;
+                answer["DailyOpenFlag"] = p.DailyGachaUsed == 0;
                 answer["ConnectionTime"] = Now();
                 return answer;
             };
@@ -109,6 +119,16 @@ namespace GameServer
             p.Stone["EarnedBalance"] = earned - fromEarned;
             p.Stone["PaidBalance"] = paid - (stones - fromEarned);
             p.Stone["StoneCount"] = earned + paid - stones;
+        }
+
+        /// <summary>Takes friend points; refuses when they don't reach.</summary>
+        private static void payPoints(Player p, int points)
+        {
+            if (p.Int("GachaPoint") < points)
+            {
+                throw new Refusal(1203, "not enough friend points");
+            }
+            p.Add("GachaPoint", -points);
         }
 
         private static Map buyLimit(Player p, string key)

@@ -70,6 +70,27 @@ namespace Valdezo.Tests
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
+        [Fact]
+        public void TheFreeGachasFreeChanceDrawsOnceThenADrawWantsFriendPoints()
+        {
+            PlayerHelpers.SignIn();
+            int held = Held;
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            Assert.Equal(1, GachaParameter.Instance.FreeGachaStatus.FreeChance);
+            Game.Call(done => GachaParameter.Instance.GetFreeGachaCard(1, done));
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            Assert.Equal(0, GachaParameter.Instance.FreeGachaStatus.FreeChance);
+            bool drawn = false;
+            GachaParameter.Instance.GetFreeGachaCard(1, () => drawn = true);
+            Game.RunUntil(() => PlayerHelpers.PopupShown);
+            Game.Call(done => GachaParameter.Instance.GetLackStone(done));
+
+            Assert.False(drawn);
+            Assert.Equal(held + 1, Held);
+            Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
+        }
+
         [Theory]
         [InlineData(10, 50, 10, 50, true)]
         [InlineData(50, 50, 10, 50, false)]
