@@ -24,7 +24,8 @@ namespace ValdezoPlayer
         static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
-        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
+        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" },
+            { "GachaScene", "GachaScene_UIRoot" } };
 
         /// <summary>Scenes whose displays the code finds each under a holder of its name (Root/SelectUnitDisplay/SelectUnitDisplay).</summary>
         static readonly string[] HeldDisplays = { "PrepareInGameScene" };

@@ -33,11 +33,12 @@ namespace ValdezoPlayer
         /// a part referring to the field's own component (an input showing the field's label),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
-        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries.
+        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it).
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of;
             public int Count = 1, UnderIndex;
             public float Row;
             public bool Hidden, Asset;
@@ -47,6 +48,11 @@ namespace ValdezoPlayer
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
             DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
+        const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
+            FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
+            D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
+            PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
+            FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
 
         static readonly Spec[] Specs =
         {
@@ -89,7 +95,50 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture1_", With = "Valdezo.Common.UIResizer" },
             new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
-            new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, With = "Animator" },
+            new Spec { Owner = Sequencer, Field = "GachaCard", Name = "Card/GachaCard", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "GachaCostume", Name = "Card/GachaCard_Costume", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "PayGachaBGObject,FreeGachaBGObject", With = "UITextureCacher" },
+            new Spec { Owner = FreeTop, Field = "AnimationBase", Of = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay" },
+            new Spec { Owner = FreeTop, Field = "GachaDisplayObject", With = "Valdezo.Scene.Gacha.GachaDisplayObjectController" },
+            new Spec { Owner = FreeTop, Field = "FriendPointLabel,LuckStoneLabel,use_one_button_obj,UsePointLabel,PlayNumberLabel", With = "UILabel" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeFirstButton", Method = "TouchFreeOnFreeGacha" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeOnceButton", Method = "TouchFreeGachaOne" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "Free11TimesButton", Method = "TouchFreeGachaTenTimes" },
+            new Spec { Owner = "Valdezo.Scene.Gacha.GachaResultDisplay.GachaResultBase", Field = "OneMoreButtonObj,ManyMoreButtonObj", Hidden = true },
+            new Spec { Owner = FreeResult, Field = "FriendPointLabel,UsePointLabel,NumOfTimeLabel,use_one_button_obj", With = "UILabel" },
+            new Spec { Owner = FreeResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaOnAny" },
+            new Spec { Owner = FreeResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaTen" },
+            new Spec { Owner = PayResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaOnOnce" },
+            new Spec { Owner = PayResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaEleven" },
+            new Spec { Owner = GachaPopup, Field = "backButton_", With = "UIButton", Event = "onClick", Method = "OnCloseButton" },
+            new Spec { Owner = PayOnePopup, Field = "use_text_one_play_num_label,use_one_play_label", With = "UILabel" },
+            new Spec { Owner = PayOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaOneTime" },
+            new Spec { Owner = PayOnePopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayFirstPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayFirstPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaFirstTime" },
+            new Spec { Owner = PayFirstPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayElevenPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayElevenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PayElevenPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = DailyPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = DailyPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = PremiumPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PremiumPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = FreeOnePopup, Field = "FreeOneGachaTextLabel,HaveFriendPointLabel,ButtonPointLabel,NotEnoughTextLabel,NotEnoughFriendPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "TouchFreeGachaOneTime" },
+            new Spec { Owner = FreeTenPopup, Field = "p_PlayTextLabel,p_FrendPointTextLabel,p_PlayButtonTextLabel,s_PlayTextLabel,s_FrendPointTextLabel,FriendNonPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeTenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayFreeGachaTenTime" },
+            new Spec { Owner = GirlsOverPopup, Field = "GirlsNumLimitLabel,GirlsNumLabel", With = "UILabel" },
+            new Spec { Owner = GirlsOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = GirlsOverPopup, Button = "LessonButton", Method = "OnPressGotoGirlsLesson" },
+            new Spec { Owner = GirlsOverPopup, Button = "GraduationButton", Method = "OnPressGotoGirlsGraduation" },
+            new Spec { Owner = CostumeOverPopup, Field = "CostumeNumLimitLabel,CostumeNumLabel", With = "UILabel" },
+            new Spec { Owner = CostumeOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = CostumeOverPopup, Button = "SellButton", Method = "PressToCosutumeSell" },
+            new Spec { Owner = CostumeOverPopup, Button = "PowerUpButton", Method = "PressToCostumePowerUp" },
+            new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
@@ -240,7 +289,7 @@ namespace ValdezoPlayer
                     var name = spec.Name ?? ChildName(f.Name);
                     // An array the code makes with a size holds as many objects in the scene.
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
+                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
                         ?? Make(f.FieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
