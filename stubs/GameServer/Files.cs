@@ -143,7 +143,7 @@ namespace GameServer
                     case "stage": p.List("stage").Add(api.Schema.Make("StageInfo", new Dictionary<string, object> { { "MusicId", int.Parse(c[1]) }, { "Difficulty", int.Parse(c[2]) } })); break;
                     case "mission": p.List("mission").Add(api.Schema.Make("MissionInfo", new Dictionary<string, object> { { "MissionId", int.Parse(c[1]) }, { "Status", 1 } })); break;
                     case "deck": p.List("deck").Add(new Dictionary<string, object> {
-                        { "PlayerDeckId", p.NewId() }, { "DeckIndex", int.Parse(c[1]) }, { "PlayerCardIdList", p.List("card").Select(x => x["PlayerCardId"]).ToList() }, { "Name", string.Empty },
+                        { "PlayerDeckId", p.NewId() }, { "DeckIndex", int.Parse(c[1]) }, { "PlayerCardIdList", p.List("card").Select(x => c.Length > 2 ? string.Empty : x["PlayerCardId"]).ToList() }, { "Name", string.Empty },
                         { "PlayerAvatarId", p.List("avatar").Select(x => x["PlayerAvatarId"]).FirstOrDefault() ?? string.Empty }, { "HeadPlayerCostumeId", string.Empty }, { "BodyPlayerCostumeId", string.Empty }, { "FootPlayerCostumeId", string.Empty },
                     }); break;
                     case "story": p.List("story").Add(api.Schema.Make("StoryInfo", new Dictionary<string, object> { { "StoryId", int.Parse(c[1]) }, { "Status", 1 } })); break;

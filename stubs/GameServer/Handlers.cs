@@ -109,8 +109,10 @@ namespace GameServer
             h["deck/update"] = (p, r) =>
             {
                 int index = r.Int("DeckIndex");
+                // the deck of that index keeps its id
+                var old = p.List("deck").FirstOrDefault(d => Convert.ToInt32(d["DeckIndex"]) == index);
                 p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == index);
-                var deck = new Map { { "PlayerDeckId", p.NewId() }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
+                var deck = new Map { { "PlayerDeckId", old != null ? old["PlayerDeckId"] : p.NewId() }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
                 foreach (string key in new[] { "Name", "PlayerAvatarId", "HeadPlayerCostumeId", "BodyPlayerCostumeId", "FootPlayerCostumeId" })
                 {
                     deck[key] = r.Str(key);

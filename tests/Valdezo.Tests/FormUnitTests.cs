@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog.FormUnit;
 using Valdezo.Scene.FormUnit;
@@ -37,7 +38,7 @@ namespace Valdezo.Tests
 
             DataManager.PlayerData.DeckList.Clear();
             Game.Call(done => ApiManager.Instance.DeckList(done));
-            var unit = DataManager.PlayerData.DeckList.Single().DeckInfo;
+            var unit = DataManager.PlayerData.DeckList.First().DeckInfo;
             Assert.Equal("Stars", unit.Name);
             Assert.Equal(5, unit.PlayerCardIdList.Count);
         }
@@ -71,6 +72,38 @@ namespace Valdezo.Tests
             Assert.Equal(string.Empty, unit.GetTargetGirlId());
         }
     
+        /// <summary>
+        /// The unit screen as its scene gives it: the first unit's seven girls on the board, the arrow to the new
+        /// player's second unit, its leader slot's tap and a row of the girl list put that girl in the slot.
+        /// </summary>
+        [Fact]
+        public void ASlotOfTheSecondUnitTakesTheGirlTappedInTheList()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
+            var root = GameObject.Find("FormUnitScene_UI Root");
+            try {
+                var top = root.GetComponentInChildren<FormUnitTopDisplay>(true);
+                var list = root.GetComponentInChildren<FormUnitSelectGirlDisplay>(true);
+                top.SetActive(true);
+                list.SetActive(true);
+                EngineHost.Step(1f / 30);   // their Start
+                top.StartCoroutine(top.OnActivateStart());
+                Assert.True(ValdezoPlayer.Taps.Tap("RightArrowButton", ValdezoPlayer.Taps.Targets()));
+                // the slides to the girl list and back throw, as the test's game manager rests at its boot
+                Assert.True(ValdezoPlayer.Taps.Tap("ContainerList/LeaderGirlIcon", ValdezoPlayer.Taps.Targets()));
+                list.StartCoroutine(list.OnActivateStart());
+                Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#1", ValdezoPlayer.Taps.Targets()));
+
+                var unit = FormUnitScene.tempDeckData;
+                Assert.Equal((2, 0), (unit.GetTargetDeckData().DeckInfo.DeckIndex, unit.TargetGirlIndex_));
+                Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.PlayerCardId == unit.GetTargetGirlId());
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
         /// <summary>Paging through three units wraps around at both ends.</summary>
         [Theory]
         [InlineData("R", 1)]
