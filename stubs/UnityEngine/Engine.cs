@@ -250,7 +250,8 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            // a value is copied as it is, but a serializable struct of the game's (a pop-up's button parts), whose references are copied as a class's
+            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().Assembly == typeof(Engine).Assembly || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
@@ -266,7 +267,7 @@ namespace UnityEngine
                 return true;
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
-                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+                || !t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
             return true;
