@@ -20,8 +20,8 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
-        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none).</summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
+        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none), or a plain object with the parts it carries ("name:Class,Class").</summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" }, new[] { "ShopScene", "DialogBase:UIPanel" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
         static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
@@ -89,6 +89,7 @@ namespace ValdezoPlayer
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
             foreach (var path in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
             {
+                if (path.Contains(':')) { Prefabs.AddChildren(root.transform, new[] { path }); continue; }
                 var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);

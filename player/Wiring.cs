@@ -118,6 +118,15 @@ namespace ValdezoPlayer
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "ExecButton", Method = "OnExecHealing" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "ExecButton", Method = "OnExecGirlsFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "ExecButton", Method = "OnExecCostumeFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
         };
 
         static Spec SpecOf(Type owner, string field)

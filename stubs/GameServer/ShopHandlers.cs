@@ -78,7 +78,8 @@ namespace GameServer
             h["shop/lpfullrecovery"] = (p, r) =>
             {
                 pay(p, LpRecoveryStone);
-                p.Info["Lp"] = p.Info["LpMax"];
+                // The full recovery adds LpMax to the LP below the full (PlayerStatusBar.GetLpWhenRecovered).
+                p.Info["Lp"] = Math.Min(p.Int("Lp"), p.Int("LpMax") - 1) + p.Int("LpMax");
                 return new Map { { "PlayerInfo", p.Info }, { "IsStoneUpdate", 1 } };
             };
             h["shop/buycardlimit"] = (p, r) => buyLimit(p, "CardLimit");

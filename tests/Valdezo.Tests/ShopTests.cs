@@ -1,8 +1,10 @@
+using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Shop;
 using Valdezo.Purchase;
+using Valdezo.Scene.Common.UI.ProgressBar;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Shop;
 using Xunit;
@@ -10,7 +12,7 @@ using Xunit;
 namespace Valdezo.Tests
 {
     /// <summary>Job 7: the shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
-    public class ShopTests
+    public class ShopTests : ScreenTest
     {
         [Fact]
         public void AnUnpaidStonePurchaseGivesNoStonesAndLeavesNothingToRecover()
@@ -35,6 +37,8 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
             Assert.Equal("Error_Parrot_Title", PlayerHelpers.PopupTitle);
+            // The message's shown buttons carry its actions.
+            Assert.All(CommonUIManager.Instance_.PopUp_.GetComponentsInChildren<UIButton>().Where(b => b.name.StartsWith("Buttons")), b => Assert.NotEmpty(b.onClick));
             Assert.False(ended);
             Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);
@@ -58,6 +62,27 @@ namespace Valdezo.Tests
 
             Assert.Equal(limit + DataManager.ResponseShopList.CardLimitUnit, DataManager.PlayerData.PlayerInfo.CardLimit);
             Assert.Equal(stones - DataManager.ResponseShopList.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
+        }
+
+        [Fact]
+        public void AnLpRecoveryFromTheShopTopsDialogAddsTheMaxLpForItsStones()
+        {
+            PlayerHelpers.SignIn();
+            ScreenHelpers.SettledGameManager();
+            int recovered = PlayerStatusBar.GetLpWhenRecovered();
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => ApiManager.Instance.ShopList(done));
+            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            var top = Screen.Dialog<ShopTopDisplay>();
+            top.OnActivateComplete().MoveNext();
+            EventDelegate.Execute(Screen.Part<UIButton>(top, "LpRecoveryButton").onClick);
+            var dialog = top.GetComponentInChildren<ShopDialogPhysicalHealing>(true);
+            Game.RunUntil(() => dialog.State_ == DialogState.Show);
+            dialog.OnExecHealing();
+            Game.RunUntil(() => DataManager.PlayerData.PlayerInfo.Lp == recovered);
+            Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
+
+            Assert.Equal(stones - DataManager.ResponseShopList.LpFullRecoveryStone, DataManager.PlayerData.StoneInfo.StoneCount);
         }
     }
 }

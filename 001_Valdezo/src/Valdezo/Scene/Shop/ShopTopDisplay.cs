@@ -39,7 +39,7 @@ namespace Valdezo.Scene.Shop
             EventDelegate.Set(buyStoneButton_.onClick, OnBuyStoneButton);
             EventDelegate.Set(lpRecoveryButton_.onClick, () =>
                 OpenItemDialog<ShopDialogPhysicalHealing, ShopDialogPhysicalHealOnStone>(ShopDialogPhysicalHealing.PREFAB_PATH, ShopDialogPhysicalHealOnStone.PREFAB_PATH,
-                    ShopParameter.Instance_.ShopInformation.LpFullRecoveryStone));
+                    ShopParameter.Instance_.ShopInformation.LpFullRecoveryStone).setCallback(ExecHealing));
             EventDelegate.Set(girlsFrameButton_.onClick, () =>
                 OpenItemDialog<ShopDialogGirlsFrameExtention, ShopDialogGirlsFrameOnStone>(ShopDialogGirlsFrameExtention.PREFAB_PATH, ShopDialogGirlsFrameOnStone.PREFAB_PATH,
                     ShopParameter.Instance_.ShopInformation.CardLimitStone));
@@ -75,9 +75,9 @@ namespace Valdezo.Scene.Shop
 
         /// <summary>
         /// Opens the item's dialog when the stones cover its cost, its stone-lacking dialog
-        /// otherwise.
+        /// otherwise, and gives it back.
         /// </summary>
-        private void OpenItemDialog<TEnough, TLack>(string enoughPath, string lackPath, int cost)
+        private ShopDialogBase OpenItemDialog<TEnough, TLack>(string enoughPath, string lackPath, int cost)
             where TEnough : ShopDialogBase where TLack : ShopDialogBase
         {
             MainSoundManager.Instance_.PlaySE("se_012_popupopen");
@@ -91,6 +91,22 @@ namespace Valdezo.Scene.Shop
                 dialog = DialogsManager.CreateDialog<TLack>(lackPath, dialogBase_.cachedGameObject);
             }
             dialog.OpenDialog();
+            return dialog;
+        }
+
+        /// <summary>
+        /// The LP recovery dialog's confirm: recovers the LP in full for stones, then shows the LP
+        /// after it.
+        /// </summary>
+        private void ExecHealing()
+        {
+            var request = new RequestShopLpfullrecovery();
+            request.PaidStone = ShopParameter.Instance_.ShopInformation.LpFullRecoveryStone;
+            ApiManager.Instance.ShopLpfullrecovery(request, () =>
+            {
+                ShopParameter.Instance_.RedrawDisplay();
+                DialogsManager.CreateDialog<ShopDialogPhysicalHealing>(ShopDialogPhysicalHealing.PREFAB_PATH_END_DIALOG, dialogBase_.cachedGameObject).OpenDialog();
+            });
         }
     }
 }
