@@ -188,6 +188,15 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "ExecButton", Method = "OnExecHealing" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "ExecButton", Method = "OnExecGirlsFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "ExecButton", Method = "OnExecCostumeFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
