@@ -62,6 +62,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
@@ -102,6 +104,7 @@ namespace ValdezoPlayer
             new Spec { Owner = TutorialMovie, Field = "balloon_", Name = "balloon" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
         };
 
         static Spec SpecOf(Type owner, string field)

@@ -41,7 +41,7 @@ public class TheaterMainDisplay : DisplayBase {
 
     /// <summary>
     /// Registers this display for the message command, binds the picture story to the 2D script
-    /// character and empties the message plate.
+    /// character, hands the background to the background commands and empties the message plate.
     /// </summary>
     public override IEnumerator OnActivateStart() {
         GameObject self = gameObject;
@@ -49,6 +49,7 @@ public class TheaterMainDisplay : DisplayBase {
         GameManager.Instance_.gameObjectReference.Add("TheaterMainDisplay", ref self);
 
         Singleton<ScriptCharacter2d>.Instance.Setup(pictureStory_);
+        Valdezo.EventScript.Command.SetBackStage.Background_ = Background_;
         EventManager2.Instance.Setup();
         yield break;
     }
