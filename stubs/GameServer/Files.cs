@@ -146,7 +146,7 @@ namespace GameServer
                         { "PlayerDeckId", p.NewId() }, { "DeckIndex", int.Parse(c[1]) }, { "PlayerCardIdList", p.List("card").Select(x => x["PlayerCardId"]).ToList() }, { "Name", string.Empty },
                         { "PlayerAvatarId", p.List("avatar").Select(x => x["PlayerAvatarId"]).FirstOrDefault() ?? string.Empty }, { "HeadPlayerCostumeId", string.Empty }, { "BodyPlayerCostumeId", string.Empty }, { "FootPlayerCostumeId", string.Empty },
                     }); break;
-                    case "story": p.List("story").Add(api.Schema.Make("StoryInfo", new Dictionary<string, object> { { "StoryId", int.Parse(c[1]) }, { "Status", 1 } })); break;
+                    case "story": p.List("story").Add(api.Schema.Make("StoryInfo", new Dictionary<string, object> { { "StoryId", int.Parse(c[1]) }, { "Status", 0 } })); break;
                 }
             }
             var first = p.List("avatar").FirstOrDefault();

@@ -85,7 +85,7 @@ namespace GameServer
                 Map story = p.Find("story", "StoryId", r.Int("StoryId"));
                 if (story != null)
                 {
-                    story["Status"] = 2;
+                    story["Status"] = 1;
                 }
                 return new Map();
             };
