@@ -10,7 +10,8 @@ namespace ValdezoPlayer
     /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
     /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
     /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
-    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
+    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick. An object shrunk to nothing (a list's spare
+    /// row, which the list hides by its scale) can't be touched.
     /// </summary>
     static class Taps
     {
@@ -31,7 +32,7 @@ namespace ValdezoPlayer
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
-                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled || m.transform.lossyScale.x == 0f) continue;
                 var collider = m.GetComponent<Collider>();
                 if (Listened(m)) listened_.Add(m.gameObject);
                 if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Valdezo.Utility;
+using Valdezo.Utility.MusicVideo;
 using Valdezo.Data;
 using Valdezo.Scene.EventScene;
 
@@ -138,6 +139,7 @@ public partial class ParseResponseParameter {
 		var stageList = get<List<StageInfo>> (response, "StageList");
 		if (stageList != null) {
 			player.StageList = MasterDataUtility.GetStageList (stageList);
+			player.MusicVideoInfo.ReleaseInfoList = MusicVideoUtility.CreateMusicVideoReleaseInfoList (DataManager.MasterData.MasterMusic, stageList);
 		}
 		var addStages = get<List<StageInfo>> (response, "AddStageList");
 		if (addStages != null && addStages.Count > 0) {

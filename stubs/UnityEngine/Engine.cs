@@ -248,7 +248,8 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            // A plain value is copied as it is; a serializable struct (a button and its parts) is copied field by field, as a class is.
+            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().IsPrimitive || v.GetType().IsEnum || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
@@ -264,7 +265,7 @@ namespace UnityEngine
                 return true;
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
-                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+                || !t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
             return true;

@@ -45,8 +45,8 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
-        /// A dialog or part built in place as its prefab would be (wired, blank art; not a clone, since a clone keeps
-        /// the original's references inside struct fields), woken, and initialised in a parent of its own when it is a dialog.
+        /// A dialog or part built in place as its prefab would be (wired, blank art), woken, and initialised in a parent of
+        /// its own when it is a dialog.
         /// </summary>
         public static T Dialog<T>() where T : Component
         {

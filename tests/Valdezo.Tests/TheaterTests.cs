@@ -38,6 +38,18 @@ namespace Valdezo.Tests
             Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
         }
     
+        /// <summary>The released music videos come with the player's stages at login: a song cleared on hard is released, one played only on easy stays locked.</summary>
+        [Fact]
+        public void AHardClearReleasesTheSongsVideoAtTheNextLogin()
+        {
+            Screen.SignInWithMasterData();
+            var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
+            Assert.Equal(MusicVideoUtility.ReleaseState.Unreleased, MusicVideoUtility.GetReleaseStateFromMusicInfo(2, Difficulty.Hard));
+        }
+
         /// <summary>The music video of a play's first-clear answer: released only by a first clear on hard or expert, shown once replay and open are both set.</summary>
         [Theory]
         [InlineData(1, Difficulty.Hard, 1, 1, MusicVideoUtility.ReleaseState.Release)]
