@@ -20,8 +20,8 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
-        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none), then at semicolons the children the code finds in it (as Prefabs.Named gives them).</summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
+        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none; one named as a game's script carries it, wired: the music video's controller), then at semicolons the children the code finds in it (as Prefabs.Named gives them).</summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" }, new[] { "MusicVideoScene", "MusicVideoController" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
         static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
@@ -84,7 +84,8 @@ namespace ValdezoPlayer
             foreach (var entry in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
             {
                 var path = entry.Split(';')[0];
-                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+                var script = GameTypes.All.FirstOrDefault(t => t.Name == path && typeof(MonoBehaviour).IsAssignableFrom(t));
+                var go = script != null ? Wiring.AddWired(new GameObject(path), script, roots).gameObject : (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
                 Prefabs.AddChildren(go.transform, entry.Split(';').Skip(1));
