@@ -77,6 +77,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
@@ -197,6 +199,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
