@@ -11,7 +11,7 @@ namespace ValdezoPlayer
     /// The player's taps. What the screen waits for is every shown object (its widget not see-through) that the code listens to: an enabled script
     /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
     /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider, and each shown row or cell of a list
-    /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
+    /// that takes the touches for its rows (a drag panel: its CellGroupList_; an animated list: its CellList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it.
@@ -130,11 +130,13 @@ namespace ValdezoPlayer
             return false;
         }
 
-        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
+        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_, or an animated list's CellList_), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
         static IEnumerable<GameObject> Rows(MonoBehaviour list)
         {
-            var groups = list.GetType().GetProperty("CellGroupList_", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(list) as IEnumerable;
-            return groups == null ? Enumerable.Empty<GameObject>() : groups.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>())
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var groups = list.GetType().GetProperty("CellGroupList_", any)?.GetValue(list) as IEnumerable;
+            var cells = groups?.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>()) ?? (list.GetType().GetProperty("CellList_", any)?.GetValue(list) as IEnumerable)?.Cast<Component>();
+            return cells == null ? Enumerable.Empty<GameObject>() : cells
                 .Where(c => c != null && c.gameObject.activeInHierarchy && c.transform.lossyScale != Vector3.zero && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
                 .Select(c => c.gameObject);
         }

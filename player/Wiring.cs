@@ -31,25 +31,27 @@ namespace ValdezoPlayer
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
-        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
+        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
-        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it).
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a
+        /// field the prefab leaves empty (Empty).
         /// </summary>
         class Spec
         {
             public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of;
             public int Count = 1, UnderIndex;
             public float Row;
-            public bool Hidden, Asset;
+            public bool Hidden, Asset, Empty;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
-            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
             FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
@@ -79,6 +81,20 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
             new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollRowAvatarList", With = "Valdezo.Parts.UIButtonTween.UIButtonTween,Animator" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarTalk", Button = "TalkButton", Method = "NGUICallbackOnClickTalk" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay", Button = "DressUpButton", Method = "OnCickDressUp" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Under = "episodeButtonPanel", Button = "EpisodeButton", Method = "NGUICallbackOnClickEpisode" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Button = "MemoriesButton", Method = "NGUICallbackOnClickMemories" },
+            new Spec { Owner = TalkDialog, Button = "Container/TalkEnableButton", Method = "OnClickBefriendButton" },
+            new Spec { Owner = TalkDialog, Button = "Container/TalkDisableButton", Method = "OnClickBefriendButton" },
+            new Spec { Owner = TalkDialog, Button = "CloseButton", Method = "OnClickClose" },
+            new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "mainContentsParent_", Empty = true },
+            new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "allEffectPrefab", With = "Animator" },
+            new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "eventFowarder", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate", Field = "dressChangeButton", Event = "onClick", Method = "OnClickDressChange" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Field = "deviceCameraObject_", With = "DeviceCameraRender" },
+            new Spec { Owner = "Valdezo.Scene.Common.UI.ScrollView.AnimationScrollRow", With = "Animation" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
@@ -250,6 +266,7 @@ namespace ValdezoPlayer
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
+                        if (with is Animation) ((Animation)with).clip = new AnimationClip { name = with.name, length = 1f };
                     }
                 }
                 if (spec.Event != null)
@@ -325,12 +342,13 @@ namespace ValdezoPlayer
                     var current = f.GetValue(owner);
                     if (!IsSerialized(f) || !Unwired(current, f.FieldType)) continue;
                     var spec = SpecOf(owner.GetType(), type, f.Name);
+                    if (spec.Empty) continue;
                     var name = spec.Name ?? ChildName(f.Name);
                     // An array the code makes with a size holds as many objects in the scene.
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
-                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(fieldType, host, shared, depth) : null)
+                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
@@ -356,14 +374,15 @@ namespace ValdezoPlayer
             return f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 && typeof(Object).IsAssignableFrom(f.FieldType);
         }
 
-        static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
+        static Component OnHost(object owner, Type type, GameObject host, IList<Component> shared, int depth)
         {
             // A script of the game held in the value (a balloon, an icon), but a widget, is an object of its own.
             if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) || Shared(type, shared) != null || !Makes(type)) return null;
             var parts = host.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
-            // The host's own sprite serves as the value's widget or background.
+            // The host's own sprite serves as the value's widget or background, for one field (another is an object of its own).
             var widget = parts.FirstOrDefault(c => type.IsInstanceOfType(c));
-            if (widget != null && (type == typeof(UIWidget) || type == typeof(UISprite))) return widget;
+            if (widget != null && (type == typeof(UIWidget) || type == typeof(UISprite)))
+                return owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.GetValue(owner) == widget) ? null : widget;
             if (parts.Any(c => type.IsInstanceOfType(c) || c.GetType().IsAssignableFrom(type) || c is UIWidget && typeof(UIWidget).IsAssignableFrom(type))) return null;
             return AddFilled(host, type, shared, depth);
         }

@@ -58,6 +58,11 @@ public partial class ParseResponseParameter {
 		if (stoneInfo != null) {
 			player.StoneInfo = stoneInfo;
 		}
+		// The gal left after a paid level-up or upgrade (the GalCount of ResponseAvatarLevelup, ResponseCardEvolve...).
+		var galCount = response.GetType ().GetProperty ("GalCount");
+		if (galCount != null && playerInfo == null) {
+			player.PlayerInfo.GalCount = (int)galCount.GetValue (response, null);
+		}
 
 		// カード
 		var cardList = get<List<CardInfo>> (response, "CardList");

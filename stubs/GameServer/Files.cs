@@ -191,13 +191,27 @@ namespace GameServer
             return Encoding.UTF8.GetBytes(text.StartsWith("//") ? text.Substring(text.IndexOf('\n') + 1) : text);
         }
 
-        /// <summary>A script file as ScriptParse reads it: the block "Script{folder}" of one group named as the file, whose entries are the "cmd" blocks of its lines.</summary>
+        /// <summary>
+        /// A script file as ScriptParse reads it: the block "Script{folder}" of its groups, whose entries are the "cmd"
+        /// blocks of their lines; a group is named as the file, or by a line of its name alone (an avatar's file holds
+        /// one group a script of hers).
+        /// </summary>
         private static byte[] packScript(string file)
         {
-            string group = Path.GetFileName(file).Split('.')[0];
-            var commands = Encoding.UTF8.GetString(source(file)).Split('\n').Where(l => l.Trim().Length > 0)
-                .Select(l => Block("cmd", l.TrimEnd('\r').Split('\t').Select(Encoding.UTF8.GetBytes)));
-            return Block(group.Substring(0, group.IndexOf('_')), new[] { Block(group, commands) });
+            string name = Path.GetFileName(file).Split('.')[0];
+            var groups = new List<KeyValuePair<string, List<byte[]>>>();
+            foreach (string[] cells in Encoding.UTF8.GetString(source(file)).Split('\n').Where(l => l.Trim().Length > 0).Select(l => l.TrimEnd('\r').Split('\t')))
+            {
+                if (cells.Length == 1 || groups.Count == 0)
+                {
+                    groups.Add(new KeyValuePair<string, List<byte[]>>(cells.Length == 1 ? cells[0] : name, new List<byte[]>()));
+                }
+                if (cells.Length > 1)
+                {
+                    groups[groups.Count - 1].Value.Add(Block("cmd", cells.Select(Encoding.UTF8.GetBytes)));
+                }
+            }
+            return Block(name.Substring(0, name.IndexOf('_')), groups.Select(g => Block(g.Key, g.Value)));
         }
 
         /// <summary>A packed block: the signature and the entries, each after its length.</summary>

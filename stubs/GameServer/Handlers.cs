@@ -92,8 +92,19 @@ namespace GameServer
             h["avatar/levelup"] = (p, r) =>
             {
                 Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));
+                // the talk costs the levelup_money of her level; the episodes of the level reached open
+                Dictionary<string, string> level = files_.Table("master_avatar_level").FirstOrDefault(l => l["avatar_level"] == avatar["Level"].ToString());
+                int cost = level != null ? int.Parse(level["levelup_money"]) : int.MaxValue;
+                if (cost > p.Int("GalCount"))
+                {
+                    throw new Refusal(1001, "not enough gal");
+                }
+                p.Add("GalCount", -cost);
                 avatar["Level"] = Convert.ToInt32(avatar["Level"]) + 1;
-                return new Map { { "GalCount", p.Int("GalCount") }, { "AvatarLevelupInfo", new Map { { "RoseLevel", 1 } } }, { "AvatarInfo", avatar } };
+                List<Map> episodes = files_.Table("master_episode").Where(e => e["avatar_id"] == avatar["AvatarId"].ToString() && e["avatar_level"] == avatar["Level"].ToString())
+                    .Select(e => new Map { { "EpisodeId", int.Parse(e["episode_id"]) }, { "Status", 0 } }).ToList();
+                p.List("episode").AddRange(episodes);
+                return new Map { { "GalCount", p.Int("GalCount") }, { "AvatarLevelupInfo", new Map { { "RoseLevel", 1 } } }, { "AvatarInfo", avatar }, { "AddAvatarEpisodeList", episodes } };
             };
             h["avatar/setcostume"] = (p, r) =>
             {
@@ -236,7 +247,7 @@ namespace GameServer
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" }, new[] { "voice", "AvatarVoiceList", "AvatarVoiceCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;

@@ -89,10 +89,34 @@ namespace GameServer
                 }
                 return new Map();
             };
-            h["story/noticeepisode"] = (p, r) => new Map { { "EpisodeId", r.Int("EpisodeId") }, { "PlayerInfo", p.Info } };
+            h["story/noticeepisode"] = (p, r) =>
+            {
+                Map episode = p.Find("episode", "EpisodeId", r.Int("EpisodeId"));
+                if (episode == null)
+                {
+                    p.List("episode").Add(episode = new Map { { "EpisodeId", r.Int("EpisodeId") } });
+                }
+                episode["Status"] = 1;
+                return new Map { { "EpisodeId", r.Int("EpisodeId") }, { "PlayerInfo", p.Info } };
+            };
             h["voice/getcardlist"] = (p, r) => new Map();
             h["voice/noticecardlist"] = (p, r) => new Map();
-            h["voice/noticeavatarlist"] = (p, r) => new Map();
+            // the voices heard, by avatar: the library's entries
+            h["voice/noticeavatarlist"] = (p, r) =>
+            {
+                foreach (Map notice in ((IEnumerable<object>)r.Map.GetValueOrDefault("AvatarVoiceNoticeList") ?? new object[0]).Cast<Map>())
+                {
+                    Map voice = p.Find("voice", "AvatarId", notice["AvatarId"]);
+                    if (voice == null)
+                    {
+                        p.List("voice").Add(voice = new Map { { "AvatarId", Convert.ToInt32(notice["AvatarId"]) }, { "VoiceNoList", new List<int>() } });
+                    }
+                    var numbers = (List<int>)voice["VoiceNoList"];
+                    numbers.AddRange(((IEnumerable<object>)notice["VoiceNoList"]).Select(Convert.ToInt32).Except(numbers).ToList());
+                    voice["VoiceNoCount"] = numbers.Count;
+                }
+                return new Map { { "AvatarVoiceList", p.List("voice") } };
+            };
             h["notice/beginnerpopup"] = (p, r) => new Map();
             h["notice/receipt"] = (p, r) => new Map();
             h["notice/reviewpopup"] = (p, r) => new Map();

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server, the talk's gal cost (the own gal shown red when short), and her behaviour conditions.</summary>
+    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her episode's ending plate, and her behaviour conditions.</summary>
     public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
@@ -26,14 +26,17 @@ namespace Valdezo.Tests
             return dialog;
         }
 
+        /// <summary>The talk takes her level's gal (100 at level 1), which the player holds at once.</summary>
         [Fact]
         public void TalkingToTheGirlRaisesHerLevelOnTheServer()
         {
             Screen.SignInWithMasterData();
+            int gal = DataManager.PlayerData.PlayerInfo.GalCount;
             bool talked = false;
             var dialog = talk(d => talked = true);
             dialog.OnClickBefriendButton();
             Game.RunUntil(() => talked, 5);
+            Assert.Equal(gal - 100, DataManager.PlayerData.PlayerInfo.GalCount);
 
             DataManager.PlayerData.AvatarList.Clear();
             Game.Call(done => ApiManager.Instance.GetAvatarList(done));
@@ -55,6 +58,26 @@ namespace Valdezo.Tests
             plate.SetUpViews(AvatarSceneManager.targetAvatarData);
             Assert.True(Screen.Part<UnityEngine.Transform>(plate, "FavoriteOnObject").gameObject.activeSelf);
             Assert.Equal(invited, girl().AvatarInfo.PlayerAvatarId);
+        }
+
+        /// <summary>A voice she says goes to her voice library at once: the notice's answer gives the voices held.</summary>
+        [Fact]
+        public void AVoiceNoticedIsHeardInTheLibrary()
+        {
+            Screen.SignInWithMasterData();
+            AvatarSceneManager.RefreshTargetAvatarData(string.Empty);
+            var voices = new UnityEngine.GameObject().AddComponent<Valdezo.Scene.AvatarVoiceLibraryManager>();
+            Game.Call(done => voices.CheckAndSaveVoiceLibrary(264, 1, girl().AvatarInfo.PlayerAvatarId, done));
+            Assert.True(new Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarVoiceLibrary.Data(DataManager.MasterData.MasterAvatarLibrary.Single(v => v.Script_id == 264)).IsReaded);
+        }
+
+        /// <summary>Job 17: an episode's ending plate (no tournament) offers its close, which ends the script.</summary>
+        [Fact]
+        public void AnEpisodesEndingPlateOffersItsClose()
+        {
+            var plate = Screen.Dialog<Valdezo.Scene.Avatar.Episode.EpisodePlate>();
+            plate.SetUp(Valdezo.Scene.Avatar.Episode.EpisodePlate.Mode.END, new Valdezo.Scene.Avatar.Episode.EpisodePlateData(), mode => { });
+            Assert.True(Screen.Part<UIButton>(plate, "CloseButton").gameObject.activeInHierarchy);
         }
 
         [Theory]
