@@ -82,6 +82,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
+            new Spec { Owner = "Valdezo.Parts.ButtonSwitch.ButtonSwitch", Field = "switchObjectList_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
@@ -335,6 +336,8 @@ namespace ValdezoPlayer
                     {
                         var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
+                        // a list of keyed pairs (a switch's tabs) holds its keys in order
+                        if (element.GetField("Key")?.FieldType == typeof(int)) element.GetField("Key").SetValue(item, i);
                         items.Add(item);
                     }
                 if (type.IsArray)

@@ -259,10 +259,11 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            var t = v?.GetType();
+            // a struct of the game's (a row's parts) is copied field by field, so its references point at the copies too
+            if (v == null || v is string || t.IsValueType && (t.IsPrimitive || t.IsEnum || t.Assembly == typeof(Engine).Assembly || t.Assembly == typeof(object).Assembly)) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
-            var t = v.GetType();
             var a = v as Array;
             if (a != null && a.Rank != 1) return false;
             IList list = null;
@@ -275,7 +276,7 @@ namespace UnityEngine
                 return true;
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
-                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+                || !t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
             return true;
