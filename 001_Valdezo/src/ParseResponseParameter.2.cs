@@ -167,6 +167,10 @@ public partial class ParseResponseParameter {
 		if (missionList != null) {
 			player.PlayerMissionList = MasterDataUtility.GetMissionList (missionList);
 		}
+		var missionRewards = get<List<MissionRewardInfo>> (response, "MissionRewardList");
+		if (missionRewards != null) {
+			missionRewards.ForEach (r => player.PlayerMissionList.Where (m => m.MissionInfo.MissionId == r.MissionId).ToList ().ForEach (m => MissionInfo.OverwriteData (m.MissionInfo, new MissionInfo { Status = r.Status, OpenTime = r.OpenTime, LimitedEndTime = r.LimitedEndTime })));
+		}
 		var storyList = get<List<StoryInfo>> (response, "StoryList");
 		if (storyList != null) {
 			player.StoryList = MasterDataUtility.GetStoryList (storyList);

@@ -149,6 +149,7 @@ namespace GameServer
                 stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
                 stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                clearMissions(p);
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
                 return new Map {
@@ -228,7 +229,7 @@ namespace GameServer
             }).ToList();
             var answer = new Map {
                 { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", newDay ? 1 : 0 }, { "LoginBonusCount", bonuses.Count }, { "LoginBonusList", bonuses },
-                { "LoginAnimationList", animations },
+                { "LoginAnimationList", animations }, { "TotalMusicScore", p.List("stage").Sum(s => Convert.ToInt32(s["HighScore"])) },
                 { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
             };
             foreach (var pair in new[] {

@@ -72,8 +72,22 @@ namespace GameServer
             };
 
             // ミッション・ストーリー・ボイス・お知らせ
-            h["mission/progresslist"] = (p, r) => new Map();
-            h["mission/rewardlist"] = (p, r) => new Map { { "PlayerInfo", p.Info } };
+            h["mission/progresslist"] = (p, r) => new Map {
+                { "MissionProgressList", p.List("mission").Select(m => parameter(m)).Where(c => c != null).Select(c => new Map { { "MissionId", int.Parse(c["mission_id"]) }, { "MaxProgress", int.Parse(c["clear_param1"]) }, { "Progress", progress(p, c) } }).ToList() },
+            };
+            h["mission/rewardlist"] = (p, r) =>
+            {
+                // The cleared missions asked for are received: each master row's reward goes to the gift box.
+                var received = new List<Map>();
+                foreach (Map mission in p.List("mission").Where(m => r.Strs("MissionIdList").Contains(m["MissionId"].ToString()) && Convert.ToInt32(m["Status"]) == 2))
+                {
+                    Dictionary<string, string> master = files_.Table("master_mission").First(c => c["mission_id"] == mission["MissionId"].ToString());
+                    Map gift = Gift(p, int.Parse(master["type"]), int.Parse(master["id"]), int.Parse(master["count"]), master["name"]);
+                    mission["Status"] = 3;
+                    received.Add(new Map(mission) { ["GainItemCount"] = 1, ["GainItemList"] = new List<Map> { new Map { { "Type", gift["Type"] }, { "ItemId", gift["ItemId"] }, { "Count", gift["Count"] } } } });
+                }
+                return new Map { { "PlayerInfo", p.Info }, { "MissionRewardCount", received.Count }, { "GainItemCount", received.Count }, { "MissionRewardList", received } };
+            };
             h["mission/clear"] = (p, r) =>
             {
                 Map mission = held(p, "mission", "MissionId", r.Str("MissionId"));
@@ -102,6 +116,27 @@ namespace GameServer
             {
                 h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
             }
+        }
+
+        /// <summary>Clears the shown missions whose count has reached their goal.</summary>
+        private void clearMissions(Player p)
+        {
+            foreach (Map mission in p.List("mission").Where(m => Convert.ToInt32(m["Status"]) == 1 && parameter(m) != null && progress(p, parameter(m)) >= int.Parse(parameter(m)["clear_param1"])))
+            {
+                mission["Status"] = 2;
+            }
+        }
+
+        /// <summary>A held mission's master_mission_parameter row, or null.</summary>
+        private Dictionary<string, string> parameter(Map mission)
+        {
+            return files_.Table("master_mission_parameter").FirstOrDefault(c => c["mission_id"] == mission["MissionId"].ToString());
+        }
+
+        /// <summary>What a mission's clear_type counts: 37 the total record (the stages' high scores added up), any other (1) the songs cleared.</summary>
+        private static int progress(Player p, Dictionary<string, string> parameter)
+        {
+            return p.List("stage").Sum(s => Convert.ToInt32(s[parameter["clear_type"] == "37" ? "HighScore" : "ClearCount"]));
         }
 
         private Player byCode(string code)

@@ -11,11 +11,11 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
+    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, its reward received into the player's list, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
     public class MissionTests
     {
         [Fact]
-        public void AClearedMissionComesBackClearedAtTheNextLogin()
+        public void AClearedMissionComesBackClearedAtTheNextLoginAndItsRewardIsReceivedAtOnce()
         {
             PlayerHelpers.SignIn();
             int id = MissionUtility.GetPlayerMissionList()[0].MissionInfo.MissionId;
@@ -23,6 +23,10 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
 
             Assert.Equal((int)MissionStatusType.Clear, MissionUtility.GetPlayerMissionList().Single(m => m.MissionInfo.MissionId == id).MissionInfo.Status);
+
+            // the mission screen reads the player's list again after the reward, with no new login
+            Game.Call(done => ApiManager.Instance.MissionRewardList(new RequestMissionRewardList { MissionIdList = new[] { id } }, done));
+            Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(id).MissionInfo.Status);
         }
 
         [Fact]
