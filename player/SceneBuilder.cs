@@ -24,7 +24,7 @@ namespace ValdezoPlayer
         /// Objects a scene holds beside its displays that the code finds by name or waits for: the scene, the prefab each is
         /// made as (a blank object when none), or "name:Class" for an object carrying the game's component, wired.
         /// </summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" }, new[] { "GirlsScene", "GirlsCharacterRender:GirlsCharacterRender" } };
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar" }, new[] { "GirlsScene", "GirlsCharacterRender:GirlsCharacterRender" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
         static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };
