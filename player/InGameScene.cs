@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Valdezo.Scene.InGame;
 
@@ -94,6 +95,32 @@ namespace ValdezoPlayer
             inGame.AddComponent<InGameDirector>();
             inGame.SetActive(true);
             return manager;
+        }
+
+        /// <summary>The girls' buttons of the live shown now, which the live reads touches of by their place.</summary>
+        public static IEnumerable<GirlButton> Buttons()
+        {
+            return UnityEngine.Object.FindObjectsOfType<GirlButton>().Where(b => b.gameObject.activeInHierarchy);
+        }
+
+        /// <summary>
+        /// True when a note flying to the button is on it, as the player sees it: it has come as far from the launcher as
+        /// the button is and has not left the button's radius.
+        /// </summary>
+        public static bool NoteOn(GirlButton button)
+        {
+            var launcher = UnityEngine.Object.FindObjectOfType<HeartLancher>().transform.position;
+            var at = button.transform.position;
+            return UnityEngine.Object.FindObjectsOfType<NoteFlontBase>().Any(n => n.gameObject.activeInHierarchy && n.TargetButton_ == button
+                && InGameUtility.CalcDistanceSquared(n.transform.position, launcher) >= InGameUtility.CalcDistanceSquared(at, launcher)
+                && InGameUtility.CalcDistanceSquared(n.transform.position, at) <= button.Radius_ * button.Radius_);
+        }
+
+        /// <summary>Presses the screen on the button, through the live's camera.</summary>
+        public static void Press(GirlButton button)
+        {
+            Input.mousePosition = UnityEngine.Object.FindObjectOfType<InGameManagerBase>().GameCamera_.WorldToScreenPoint(button.transform.position);
+            EngineHost.PressScreen();
         }
 
         static Sprite Blank(string name)

@@ -14,7 +14,9 @@ namespace ValdezoPlayer
     /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
-    /// (text:input=value) is set on the shown input as typing sets it.
+    /// (text:input=value) is set on the shown input as typing sets it. In a live, the girls' buttons are shown too,
+    /// which the live reads touches of by their place: a line naming one (InGame/Girl: any) presses the screen on it
+    /// once a note is on it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
@@ -49,6 +51,7 @@ namespace ValdezoPlayer
                     found.Add(row);
                 }
             }
+            found.AddRange(InGameScene.Buttons().Select(b => b.gameObject));
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
             foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
@@ -96,6 +99,17 @@ namespace ValdezoPlayer
                 EngineHost.PressScreen();
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
+                return true;
+            }
+            // a girl's button in a live: the screen is pressed on it once a note is on it (the line waits till then); the next
+            // such line waits for the next note
+            var girls = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            if (girls.Count > 0)
+            {
+                var girl = girls.FirstOrDefault(InGameScene.NoteOn);
+                if (girl == null) return false;
+                Console.WriteLine("player: tap " + PathOf(girl.gameObject) + " (a note on it)");
+                InGameScene.Press(girl);
                 return true;
             }
             if (targets.Count == 0) return false;

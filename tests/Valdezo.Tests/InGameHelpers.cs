@@ -38,7 +38,10 @@ namespace Valdezo.Tests
         /// <summary>Plays the chart (BMS lines) with the taps (chart second, button, phase) until the result is sent, or until the state given; gives the manager.</summary>
         public static InGamePlayManager Play(string chart, params (float sec, ButtonType button, TouchPhase phase)[] taps) { return Play(chart, GameState.Finish, taps); }
 
-        public static InGamePlayManager Play(string chart, GameState until, params (float sec, ButtonType button, TouchPhase phase)[] taps)
+        public static InGamePlayManager Play(string chart, GameState until, params (float sec, ButtonType button, TouchPhase phase)[] taps) { return Play(chart, until, null, taps); }
+
+        /// <summary>The same, with what the player does before each frame (its typed lines).</summary>
+        public static InGamePlayManager Play(string chart, GameState until, Action eachFrame, params (float sec, ButtonType button, TouchPhase phase)[] taps)
         {
             Game.SignIn();
             ScreenHelpers.SettledGameManager();
@@ -47,7 +50,11 @@ namespace Valdezo.Tests
             EngineHost.ResourceLoader = (path, type) => NotePrefab(path) ?? prefabs(path, type);
             var manager = BuildScene();
             manager.Taps.AddRange(taps);
-            for (int frame = 0; manager.GameStateCurrent_ != until && frame < 60 * 30; frame++) EngineHost.Step(1f / 60);
+            for (int frame = 0; manager.GameStateCurrent_ != until && frame < 60 * 30; frame++)
+            {
+                eachFrame?.Invoke();
+                EngineHost.Step(1f / 60);
+            }
             if (until == GameState.Finish) Game.RunUntil(() => DataManager.ResponseStageClose != null);   // the result sent
             // leaving the scene, as the next screen's load does: the live is dropped and the common UI it hid comes back
             UnityEngine.Object.Destroy(manager.gameObject);

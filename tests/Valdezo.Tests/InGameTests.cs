@@ -34,6 +34,17 @@ namespace Valdezo.Tests
             Assert.Equal(record.score_, stage.HighScore);
         }
 
+        /// <summary>The player's typed lines naming the girls' buttons (InGame/Girl: whichever a note is on) tap the notes as they reach a button.</summary>
+        [Fact]
+        public void TypedTapsHitTheNotesAsTheyReachTheGirlsButtons()
+        {
+            int typed = 0;
+            var manager = InGameHelpers.Play(Chart, GameState.Finish, () => { if (typed < 2 && ValdezoPlayer.Taps.Tap("InGame/Girl", ValdezoPlayer.Taps.Targets())) typed++; });
+
+            Assert.Equal(2, typed);
+            Assert.Equal(2, manager.InGameRecord_.perfectCount_ + manager.InGameRecord_.greatCount_);
+        }
+
         /// <summary>The music select opens a song's difficulties of the stages the player holds, as the login gives them (song 1: the first two).</summary>
         [Fact]
         public void MusicSelectOpensTheDifficultiesOfTheHeldStages()
@@ -72,8 +83,8 @@ namespace Valdezo.Tests
         public void ChartGivesEachNoteItsLaneAndLaunchTime()
         {
             Game.Start();
-            if (FindData.GetMasterMusic(1001) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1001, Music_recouce_id = 901 });
-            string path = MusicScoreUtility.GetMusicScoreFilePath(1001, 1);
+            if (FindData.GetMasterMusic(1002) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1002, Music_recouce_id = 902 });
+            string path = MusicScoreUtility.GetMusicScoreFilePath(1002, 1);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             string bms = "#TITLE demo\n#BPM 120\n#ArrivalSecond 1.5\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
             File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
