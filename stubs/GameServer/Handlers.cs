@@ -155,6 +155,7 @@ namespace GameServer
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
+                    { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
             };
@@ -300,6 +301,13 @@ namespace GameServer
         public Map AddCard(Player p, int cardId)
         {
             var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            // its strength and its share of the live's power are its master's at the first level
+            Dictionary<string, string> master = files_.Table("master_card").FirstOrDefault(c => c["card_id"] == cardId.ToString());
+            if (master != null)
+            {
+                card["Attack"] = int.Parse(master["attack_start"]);
+                card["StageLp"] = int.Parse(master["stage_lp_start"]);
+            }
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
         }
