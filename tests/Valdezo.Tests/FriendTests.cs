@@ -2,13 +2,15 @@ using System.Linq;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Friend;
+using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.Friend.FriendList;
 using Valdezo.Scene.Friend.ScrollView;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a request cancelled from its popup.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a request cancelled from its popup; a player with none sees the empty list.</summary>
     public class FriendTests
     {
         [Fact]
@@ -34,6 +36,31 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
             Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+
+        [Fact]
+        public void WithNoFriendsTheListGoesToTheEmptyScreenOnceTheSlideIntoItHasEnded()
+        {
+            Game.SignIn();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            ValdezoPlayer.SceneBuilder.Build("FriendScene");
+            var root = UnityEngine.GameObject.Find("FriendScene_UI Root");
+            var list = root.GetComponentInChildren<FriendListDisplay>();
+            var count = (UILabel)ValdezoPlayer.GameTypes.GetValue(list, "friendsLabel_");
+            var transition = typeof(GameManager).GetProperty("IsTransition_");
+            // the list asks for its friends as the slide into it opens it, and the answer (the count shown) comes before that slide ends
+            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.FriendList);
+            transition.SetValue(game, true);
+            count.text = string.Empty;
+            list.CreateFriendListParts();
+            Game.RunUntil(() => count.text.Length > 0);
+            UnityEngine.EngineHost.Step(1f / 30);
+            transition.SetValue(game, false);
+
+            Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.ZeroFriendList, 5);
+            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+            UnityEngine.Object.Destroy(root);
         }
 
         [Fact]

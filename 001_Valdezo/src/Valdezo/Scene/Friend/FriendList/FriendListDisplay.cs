@@ -136,10 +136,24 @@ namespace Valdezo.Scene.Friend.FriendList
 
 						// With zero friends the display switches to a separate empty screen
 						// instead of showing an empty scroll view.
-						GameManager.Instance_.SlideTransitionDisplay(GameManager.Displays.ZeroFriendList);
+						StartCoroutine(SlideToZeroFriendList());
 					}
 				}
 			);
+		}
+
+		/// <summary>
+		/// The reply can arrive while the slide into this display still runs, and a slide asked
+		/// for then is dropped, so the one to the empty screen waits for it to end.
+		/// </summary>
+		private IEnumerator SlideToZeroFriendList()
+		{
+			//遷移中だったら、遷移が終わるまで待つ
+			while (GameManager.Instance_.IsTransition_)
+			{
+				yield return null;
+			}
+			GameManager.Instance_.SlideTransitionDisplay(GameManager.Displays.ZeroFriendList);
 		}
 	}
 }
