@@ -42,6 +42,11 @@ namespace GameServer
         public HashSet<string> Received = new HashSet<string>();
         public Dictionary<string, List<Dictionary<string, object>>> Messages = new Dictionary<string, List<Dictionary<string, object>>>();
 
+        /// <summary>What the player has not looked at yet: new friends (until the friend list), received applications (until their list), messages by friend code (until that thread).</summary>
+        public HashSet<string> UncheckedFriends = new HashSet<string>();
+        public HashSet<string> UncheckedReceived = new HashSet<string>();
+        public Dictionary<string, int> UncheckedMessages = new Dictionary<string, int>();
+
         private int nextId_;
 
         public List<Dictionary<string, object>> List(string kind)

@@ -15,9 +15,12 @@ namespace GameServer
             h["friend/top"] = (p, r) => new Map {
                 { "FriendCount", p.Friends.Count }, { "RecvFriendApplyCount", p.Received.Count }, { "SendFriendApplyCount", p.Sent.Count },
                 { "FriendMessageCount", p.Messages.Values.Sum(m => m.Count) }, { "PlayerInfo", p.Info },
+                { "UncheckFriendCount", p.UncheckedFriends.Count }, { "UncheckRecvFriendApplyCount", p.UncheckedReceived.Count },
+                { "UncheckFriendMessageCount", p.UncheckedMessages.Values.Sum() },
             };
-            h["friend/list"] = (p, r) => guests(p, p.Friends, "FriendInfoCount", "FriendInfoList");
-            h["friend/recvapplylist"] = (p, r) => guests(p, p.Received, "GuestInfoCount", "GuestInfoList");
+            // The new friends first, as the friend top lists the first UncheckFriendCount of them; the list has been seen then.
+            h["friend/list"] = (p, r) => seen(p.UncheckedFriends, guests(p, p.Friends.OrderBy(c => !p.UncheckedFriends.Contains(c)), "FriendInfoCount", "FriendInfoList"));
+            h["friend/recvapplylist"] = (p, r) => seen(p.UncheckedReceived, guests(p, p.Received, "GuestInfoCount", "GuestInfoList"));
             h["friend/sendapplylist"] = (p, r) => guests(p, p.Sent, "GuestInfoCount", "GuestInfoList");
             h["friend/searchid"] = (p, r) =>
             {
@@ -26,18 +29,21 @@ namespace GameServer
                 return new Map { { "PlayerCode", other != null ? other.Code : string.Empty }, { "Result", other != null ? 0 : 1 } };
             };
             h["friend/searchnickname"] = (p, r) => guests(p, players_.Where(x => x != p && name(x).Contains(r.Str("SearchNickname"))).Select(x => x.Code), "GuestInfoCount", "GuestInfoList");
-            h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); });
-            h["friend/cancelapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Remove(other.Code); other.Received.Remove(me.Code); });
+            h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); other.UncheckedReceived.Add(me.Code); });
+            h["friend/cancelapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Remove(other.Code); other.Received.Remove(me.Code); other.UncheckedReceived.Remove(me.Code); });
             h["friend/replyapply"] = (p, r) =>
             {
                 Map answer = friend(p, r, (me, other) =>
                 {
                     me.Received.Remove(other.Code);
+                    me.UncheckedReceived.Remove(other.Code);
                     other.Sent.Remove(me.Code);
                     if (r.Int("IsAccept") == 1)
                     {
                         me.Friends.Add(other.Code);
                         other.Friends.Add(me.Code);
+                        // the applicant learns of it at its next friend top
+                        other.UncheckedFriends.Add(me.Code);
                     }
                 });
                 answer["IsAccept"] = r.Int("IsAccept");
@@ -46,7 +52,7 @@ namespace GameServer
             };
             h["friend/release"] = (p, r) =>
             {
-                Map answer = friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
+                Map answer = friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); other.UncheckedFriends.Remove(me.Code); });
                 answer["Result"] = 0;
                 return answer;
             };
@@ -61,13 +67,18 @@ namespace GameServer
                 // Result 2: no such code, 4: the player's own code.
                 return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : r.Str("InviteCode") == p.Code ? 4 : 2 } };
             };
-            h["message/getfriendmessage"] = (p, r) => messages(p, r.Str("PlayerCode"));
+            h["message/getfriendmessage"] = (p, r) =>
+            {
+                p.UncheckedMessages.Remove(r.Str("PlayerCode"));
+                return messages(p, r.Str("PlayerCode"));
+            };
             h["message/sendfriendmessage"] = (p, r) =>
             {
                 Player other = byCode(r.Str("PlayerCode"));
                 var message = new Map { { "PlayerCode", p.Code }, { "MessageText", r.Str("MessageText") }, { "SendTime", Now() } };
                 thread(p, other.Code).Add(message);
                 thread(other, p.Code).Add(message);
+                other.UncheckedMessages[p.Code] = other.UncheckedMessages.TryGetValue(p.Code, out int unread) ? unread + 1 : 1;
                 return messages(p, other.Code);
             };
 
@@ -137,6 +148,13 @@ namespace GameServer
         {
             List<Map> list = codes.Select(c => players_.Find(x => x.Code == c)).Where(x => x != null).Select(x => guest(x, p)).ToList();
             return new Map { { countKey, list.Count }, { listKey, list } };
+        }
+
+        /// <summary>The answer of a list, whose entries are now seen.</summary>
+        private static Map seen(HashSet<string> unseen, Map answer)
+        {
+            unseen.Clear();
+            return answer;
         }
 
         private Map friend(Player p, Api.Request r, Action<Player, Player> change)
