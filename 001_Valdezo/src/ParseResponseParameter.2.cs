@@ -229,6 +229,11 @@ public partial class ParseResponseParameter {
 		if (comment != null) {
 			player.Comment = comment.Comment;
 		}
+		// フレンド: the friend list as the message screen lists it
+		var friends = response as ResponseFriendList;
+		if (friends != null && friends.FriendInfoList != null) {
+			player.FriendData = friends.FriendInfoList.ConvertAll (f => new PlayerFriendInfo { FriendInfo = f });
+		}
 		var lead = response as ResponseHomeSetleadcard;
 		if (lead != null) {
 			player.PlayerInfo.LeadPlayerCardId = lead.PlayerCardId;

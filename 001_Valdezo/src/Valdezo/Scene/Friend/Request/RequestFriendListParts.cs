@@ -39,6 +39,8 @@ namespace Valdezo.Scene.Friend.Request
         {
             MainSoundManager.Instance_.PlaySE(SeConst.PopupOpen);
             var dialog = DialogsManager.CreateDialog<FriendRequestCancelPopupDialog>("Prefab/Dialog/Dialogs/FriendRequestCancelPopupDialog");
+            // The list is asked for again after the cancel, which the calls' queue sends first.
+            EventDelegate.Add(dialog.RequestCancelButton_.onClick, GetComponentInParent<RequestFriendListDisplay>().CreateRequestFriendListParts);
             dialog.OpenDialog(null, FriendStatus_);
         }
 

@@ -70,7 +70,8 @@ namespace Valdezo.Scene.Friend.Top
             EventDelegate.Set(approvalButton_.onClick, () => Transition(GameManager.Displays.WaitOfApprovalList));
             EventDelegate.Set(requestButton_.onClick, () => Transition(GameManager.Displays.FriendRequestList));
             EventDelegate.Set(searchButton_.onClick, () => Transition(GameManager.Displays.FriendSearchTop));
-            EventDelegate.Set(messageButton_.onClick, () => Transition(DataManager.ResponseFriendTop.FriendMessageCount > 0
+            // the message screen lists the friends; with none, the empty one shows the count
+            EventDelegate.Set(messageButton_.onClick, () => Transition(DataManager.ResponseFriendTop.FriendCount > 0
                 ? GameManager.Displays.MessageTop : GameManager.Displays.ZeroFriendMessage));
             EventDelegate.Set(inviteButton_.onClick, () => Transition(GameManager.Displays.FriendInvite));
             yield break;
@@ -95,16 +96,12 @@ namespace Valdezo.Scene.Friend.Top
         }
 
         /// <summary>
-        /// The friend list holds the newest friends first; the unseen ones are listed.
+        /// The friend list (kept for the message screen) holds the unseen friends first; they are listed.
         /// </summary>
         private void SetNewFriendList(int uncheckFriendCount)
         {
             newFriendList_.Clear();
             scrollViewNewFriendList_.gameObject.SetActive(uncheckFriendCount > 0);
-            if (uncheckFriendCount <= 0)
-            {
-                return;
-            }
             Singleton<ApiManager>.Instance.FriendList(() =>
             {
                 List<FriendInfo> friendList = DataManager.ResponseFriendList.FriendInfoList;
@@ -112,7 +109,10 @@ namespace Valdezo.Scene.Friend.Top
                 {
                     newFriendList_.Add(new FriendStatus(friendList[i]));
                 }
-                scrollViewNewFriendList_.PanelActivate(newFriendList_, 0);
+                if (uncheckFriendCount > 0)
+                {
+                    scrollViewNewFriendList_.PanelActivate(newFriendList_, 0);
+                }
             });
         }
 
