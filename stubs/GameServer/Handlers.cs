@@ -237,7 +237,8 @@ namespace GameServer
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" },
+                new[] { "notice", "NoticeNewItemList", "NoticeNewItemCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;
@@ -303,6 +304,11 @@ namespace GameServer
         /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
         public Map AddCard(Player p, int cardId)
         {
+            if (p.Find("card", "CardId", cardId) == null)
+            {
+                Dictionary<string, string> master = files_.Table("master_card").First(c => c["card_id"] == cardId.ToString());
+                notice(p, new Map { { "NoticeType", 3 }, { "InitCardId", cardId }, { "EvolveCardId", cardId }, { "CharacterId", int.Parse(master["character_id"]) } });
+            }
             var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
@@ -310,9 +316,30 @@ namespace GameServer
 
         public Map AddCostume(Player p, int costumeId)
         {
+            if (p.Find("costume", "CostumeId", costumeId) == null)
+            {
+                // the new costume's series, its head, body and foot (master_costume's position 1 to 3)
+                string series = files_.Table("master_costume").First(c => c["costume_id"] == costumeId.ToString())["series_name"];
+                Func<string, int> part = position => int.Parse(files_.Table("master_costume").FirstOrDefault(c => c["series_name"] == series && c["position"] == position)?["costume_id"] ?? "0");
+                notice(p, new Map { { "NoticeType", 2 }, { "HeadCostumeId", part("1") }, { "BodyCostumeId", part("2") }, { "FootCostumeId", part("3") }, { "CostumeSeriesName", series } });
+            }
             var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
             return costume;
+        }
+
+        /// <summary>
+        /// Keeps a notice of a new card (NoticeType 3) or costume (2) that the game introduces at the next login, once the
+        /// tutorial is closed (the game introduces none during it); notice/receipt drops it.
+        /// </summary>
+        private void notice(Player p, Map item)
+        {
+            if (p.TutorialState < (int)TutorialData.tutorialStatusType.TutorialFinished)
+            {
+                return;
+            }
+            item["NoticeNewItemId"] = int.Parse(p.NewId());
+            p.List("notice").Add(schema_.Make("NoticeNewItemInfo", item));
         }
 
         public Map AddAvatar(Player p, int avatarId)

@@ -108,7 +108,12 @@ namespace GameServer
             h["voice/noticecardlist"] = (p, r) => new Map();
             h["voice/noticeavatarlist"] = (p, r) => new Map();
             h["notice/beginnerpopup"] = (p, r) => new Map();
-            h["notice/receipt"] = (p, r) => new Map();
+            h["notice/receipt"] = (p, r) =>
+            {
+                List<string> seen = r.Strs("ParamList");
+                p.List("notice").RemoveAll(n => seen.Contains(n["NoticeNewItemId"].ToString()));
+                return new Map { { "Type", r.Int("Type") }, { "ParamCount", seen.Count }, { "ParamList", seen.Select(int.Parse).ToList() } };
+            };
             h["notice/reviewpopup"] = (p, r) => new Map();
 
             // ランキング: the players by total score.

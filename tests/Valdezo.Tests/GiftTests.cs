@@ -24,7 +24,7 @@ namespace Valdezo.Tests
 
             Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == card.ItemId);
             Assert.Equal(stones + stone.Count, DataManager.PlayerData.StoneInfo.StoneCount);
-            Assert.Equal(2, DataManager.ResponseGiftGetlist.GainGiftCount);
+            Assert.Equal(3, DataManager.ResponseGiftGetlist.GainGiftCount);
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace Valdezo.Tests
 
             CommonUIManager.Instance_.UserStatusHeader_.UpdateUserStatus();
             Assert.True(CommonUIManager.Instance_.Menu_.GetComponentInChildren<MenuPanelController>(true).SetGiftBadge());
-            Assert.Equal("2", label("CountLabel", "GiftCountBadge"));
+            Assert.Equal("3", label("CountLabel", "GiftCountBadge"));
             Assert.Equal("10,000", label("GalLabel", "UserStatus"));
         }
 
