@@ -14,7 +14,7 @@ namespace ValdezoPlayer
     /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
-    /// (text:input=value) is set on the shown input as typing sets it.
+    /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does.
     /// </summary>
     static class Taps
     {
@@ -78,12 +78,14 @@ namespace ValdezoPlayer
             line = line.Trim();
             if (line.StartsWith("text:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
             {
-                // the newest shown input whose path holds the name gets the value as typing gives it (its onChange runs)
+                // the newest shown input whose path holds the name gets the value as typing gives it (its onChange runs), and the
+                // keyboard's Done confirms it (its onSubmit runs)
                 var name = line.Substring(5, line.IndexOf('=') - 5);
                 var input = UnityEngine.Object.FindObjectsOfType<UIInput>().Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
                     .OrderBy(i => i.GetInstanceID()).LastOrDefault();
                 if (input == null) return false;
                 input.value = line.Substring(line.IndexOf('=') + 1);
+                input.Submit();
                 Console.WriteLine("player: text " + PathOf(input.gameObject) + " = \"" + input.value + "\"");
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
