@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, and the name and comment limits.</summary>
+    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, and the name and comment limits.</summary>
     public class ProfileTests : ScreenTest
     {
         [Fact]
@@ -26,6 +26,19 @@ namespace Valdezo.Tests
             profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
             var name = Screen.Part<UILabel>(profile, "UserNameLabel");
             Game.RunUntil(() => name.text == "Mimi", 5);
+        }
+
+        [Fact]
+        public void TheProfileShowsTheSupportSkillOfTheLeadCardFromTheServedMaster()
+        {
+            Screen.SignInWithMasterData();
+            var lead = Valdezo.Utility.FindData.GetPlayerCardInfo(DataManager.PlayerData.PlayerInfo.LeadPlayerCardId);
+            var served = Valdezo.Utility.FindData.GetMasterCardSkill(lead.CardInfo.CardId);
+
+            var profile = Screen.Dialog<CommonProfileDisplay>();
+            profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
+            var skill = Screen.Part<UILabel>(profile, "SupportSkillsNameLabel");
+            Game.RunUntil(() => skill.text == served.Leader_name, 5);
         }
 
         [Theory]
