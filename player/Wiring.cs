@@ -49,7 +49,8 @@ namespace ValdezoPlayer
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
-            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            F = "Valdezo.Scene.Friend.", FriendSearch = F + "Search.FriendSearchTopDisplay", FriendDialog = "Valdezo.Dialog.Friend.";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
             FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
@@ -77,6 +78,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
@@ -88,6 +91,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
+            new Spec { Owner = "Valdezo.Parts.ButtonSwitch.ButtonSwitch", Field = "switchObjectList_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
@@ -101,6 +105,9 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "playGaulButton", Event = "onClick", Method = "OnStartButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "NextMusicButton", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "PrevMusicButton", Method = "OnPrevMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "ChangeBtnNm", Method = "OnDifficultyButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
@@ -164,6 +171,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "NewRecordObj", With = "SpriteRenderer,Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "crackerObj,TotalRecordIconObj", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "playScoreNumObj,perfectNumObj,greatNumObj,goodNumObj,badNumObj,missNumObj,playComboNumObj,mirrorComboRateNumObj,mirrorComboRatePercentObj", With = "UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "latestBestScoreNumObj,latestBestComboNumObj", With = "UILabel,Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "newRecordIconObj,fullComboIconObj,fullMirrorComboIconObj", With = "Animator", Children = "TextImage:UISprite" },
@@ -182,12 +191,40 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.FormUnit.DeckDetailSlideBoard", Field = "leaderGirlIcon_,memberGirlIcons_", Count = 6, With = "BoxCollider" },
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
+            new Spec { Owner = FriendSearch, Field = "idSearchInput_", Event = "onChange", Method = "OnIDSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchInput_", Event = "onChange", Method = "OnNameSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "idSearchButton_", With = "UIButton", Event = "onClick", Method = "OnIDSearchButton" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchButton_", With = "UIButton", Event = "onClick", Method = "OnNameSearchButton" },
+            new Spec { Owner = F + "Search.FriendNameSearchListParts", Button = "RequestFriendButton", Method = "OnFriendRequestButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "ApprovalButton", Method = "OnApprovalButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "RequestCancelButton", Method = "OnRequestCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
+            new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
+            new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
+            new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendNickNameSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendStatusPopupDialogBase", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CheckFriendButton", Method = "OnCheckFriendButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendMessagePlatePopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "ExecButton", Method = "OnExecHealing" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "ExecButton", Method = "OnExecGirlsFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "ExecButton", Method = "OnExecCostumeFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -389,6 +426,8 @@ namespace ValdezoPlayer
                     {
                         var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
+                        // a list of keyed pairs (a switch's tabs) holds its keys in order
+                        if (element.GetField("Key")?.FieldType == typeof(int)) element.GetField("Key").SetValue(item, i);
                         items.Add(item);
                     }
                 if (type.IsArray)

@@ -151,6 +151,7 @@ namespace GameServer
                 stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
                 stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                clearMissions(p);
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
                 return new Map {
@@ -158,6 +159,7 @@ namespace GameServer
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
+                    { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
             };
@@ -230,7 +232,7 @@ namespace GameServer
             }).ToList();
             var answer = new Map {
                 { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", newDay ? 1 : 0 }, { "LoginBonusCount", bonuses.Count }, { "LoginBonusList", bonuses },
-                { "LoginAnimationList", animations },
+                { "LoginAnimationList", animations }, { "TotalMusicScore", p.List("stage").Sum(s => Convert.ToInt32(s["HighScore"])) },
                 { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
             };
             foreach (var pair in new[] {
@@ -303,6 +305,13 @@ namespace GameServer
         public Map AddCard(Player p, int cardId)
         {
             var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            // its strength and its share of the live's power are its master's at the first level
+            Dictionary<string, string> master = files_.Table("master_card").FirstOrDefault(c => c["card_id"] == cardId.ToString());
+            if (master != null)
+            {
+                card["Attack"] = int.Parse(master["attack_start"]);
+                card["StageLp"] = int.Parse(master["stage_lp_start"]);
+            }
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
         }

@@ -15,9 +15,12 @@ namespace GameServer
             h["friend/top"] = (p, r) => new Map {
                 { "FriendCount", p.Friends.Count }, { "RecvFriendApplyCount", p.Received.Count }, { "SendFriendApplyCount", p.Sent.Count },
                 { "FriendMessageCount", p.Messages.Values.Sum(m => m.Count) }, { "PlayerInfo", p.Info },
+                { "UncheckFriendCount", p.UncheckedFriends.Count }, { "UncheckRecvFriendApplyCount", p.UncheckedReceived.Count },
+                { "UncheckFriendMessageCount", p.UncheckedMessages.Values.Sum() },
             };
-            h["friend/list"] = (p, r) => guests(p, p.Friends, "FriendInfoCount", "FriendInfoList");
-            h["friend/recvapplylist"] = (p, r) => guests(p, p.Received, "GuestInfoCount", "GuestInfoList");
+            // The new friends first, as the friend top lists the first UncheckFriendCount of them; the list has been seen then.
+            h["friend/list"] = (p, r) => seen(p.UncheckedFriends, guests(p, p.Friends.OrderBy(c => !p.UncheckedFriends.Contains(c)), "FriendInfoCount", "FriendInfoList"));
+            h["friend/recvapplylist"] = (p, r) => seen(p.UncheckedReceived, guests(p, p.Received, "GuestInfoCount", "GuestInfoList"));
             h["friend/sendapplylist"] = (p, r) => guests(p, p.Sent, "GuestInfoCount", "GuestInfoList");
             h["friend/searchid"] = (p, r) =>
             {
@@ -26,18 +29,21 @@ namespace GameServer
                 return new Map { { "PlayerCode", other != null ? other.Code : string.Empty }, { "Result", other != null ? 0 : 1 } };
             };
             h["friend/searchnickname"] = (p, r) => guests(p, players_.Where(x => x != p && name(x).Contains(r.Str("SearchNickname"))).Select(x => x.Code), "GuestInfoCount", "GuestInfoList");
-            h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); });
-            h["friend/cancelapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Remove(other.Code); other.Received.Remove(me.Code); });
+            h["friend/sendapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Add(other.Code); other.Received.Add(me.Code); other.UncheckedReceived.Add(me.Code); });
+            h["friend/cancelapply"] = (p, r) => friend(p, r, (me, other) => { me.Sent.Remove(other.Code); other.Received.Remove(me.Code); other.UncheckedReceived.Remove(me.Code); });
             h["friend/replyapply"] = (p, r) =>
             {
                 Map answer = friend(p, r, (me, other) =>
                 {
                     me.Received.Remove(other.Code);
+                    me.UncheckedReceived.Remove(other.Code);
                     other.Sent.Remove(me.Code);
                     if (r.Int("IsAccept") == 1)
                     {
                         me.Friends.Add(other.Code);
                         other.Friends.Add(me.Code);
+                        // the applicant learns of it at its next friend top
+                        other.UncheckedFriends.Add(me.Code);
                     }
                 });
                 answer["IsAccept"] = r.Int("IsAccept");
@@ -46,7 +52,7 @@ namespace GameServer
             };
             h["friend/release"] = (p, r) =>
             {
-                Map answer = friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); });
+                Map answer = friend(p, r, (me, other) => { me.Friends.Remove(other.Code); other.Friends.Remove(me.Code); other.UncheckedFriends.Remove(me.Code); });
                 answer["Result"] = 0;
                 return answer;
             };
@@ -61,19 +67,38 @@ namespace GameServer
                 // Result 2: no such code, 4: the player's own code.
                 return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : r.Str("InviteCode") == p.Code ? 4 : 2 } };
             };
-            h["message/getfriendmessage"] = (p, r) => messages(p, r.Str("PlayerCode"));
+            h["message/getfriendmessage"] = (p, r) =>
+            {
+                p.UncheckedMessages.Remove(r.Str("PlayerCode"));
+                return messages(p, r.Str("PlayerCode"));
+            };
             h["message/sendfriendmessage"] = (p, r) =>
             {
                 Player other = byCode(r.Str("PlayerCode"));
                 var message = new Map { { "PlayerCode", p.Code }, { "MessageText", r.Str("MessageText") }, { "SendTime", Now() } };
                 thread(p, other.Code).Add(message);
                 thread(other, p.Code).Add(message);
+                other.UncheckedMessages[p.Code] = other.UncheckedMessages.TryGetValue(p.Code, out int unread) ? unread + 1 : 1;
                 return messages(p, other.Code);
             };
 
             // ミッション・ストーリー・ボイス・お知らせ
-            h["mission/progresslist"] = (p, r) => new Map();
-            h["mission/rewardlist"] = (p, r) => new Map { { "PlayerInfo", p.Info } };
+            h["mission/progresslist"] = (p, r) => new Map {
+                { "MissionProgressList", p.List("mission").Select(m => parameter(m)).Where(c => c != null).Select(c => new Map { { "MissionId", int.Parse(c["mission_id"]) }, { "MaxProgress", int.Parse(c["clear_param1"]) }, { "Progress", progress(p, c) } }).ToList() },
+            };
+            h["mission/rewardlist"] = (p, r) =>
+            {
+                // The cleared missions asked for are received: each master row's reward goes to the gift box.
+                var received = new List<Map>();
+                foreach (Map mission in p.List("mission").Where(m => r.Strs("MissionIdList").Contains(m["MissionId"].ToString()) && Convert.ToInt32(m["Status"]) == 2))
+                {
+                    Dictionary<string, string> master = files_.Table("master_mission").First(c => c["mission_id"] == mission["MissionId"].ToString());
+                    Map gift = Gift(p, int.Parse(master["type"]), int.Parse(master["id"]), int.Parse(master["count"]), master["name"]);
+                    mission["Status"] = 3;
+                    received.Add(new Map(mission) { ["GainItemCount"] = 1, ["GainItemList"] = new List<Map> { new Map { { "Type", gift["Type"] }, { "ItemId", gift["ItemId"] }, { "Count", gift["Count"] } } } });
+                }
+                return new Map { { "PlayerInfo", p.Info }, { "MissionRewardCount", received.Count }, { "GainItemCount", received.Count }, { "MissionRewardList", received } };
+            };
             h["mission/clear"] = (p, r) =>
             {
                 Map mission = held(p, "mission", "MissionId", r.Str("MissionId"));
@@ -85,7 +110,7 @@ namespace GameServer
                 Map story = p.Find("story", "StoryId", r.Int("StoryId"));
                 if (story != null)
                 {
-                    story["Status"] = 2;
+                    story["Status"] = 1;
                 }
                 return new Map();
             };
@@ -102,6 +127,27 @@ namespace GameServer
             {
                 h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
             }
+        }
+
+        /// <summary>Clears the shown missions whose count has reached their goal.</summary>
+        private void clearMissions(Player p)
+        {
+            foreach (Map mission in p.List("mission").Where(m => Convert.ToInt32(m["Status"]) == 1 && parameter(m) != null && progress(p, parameter(m)) >= int.Parse(parameter(m)["clear_param1"])))
+            {
+                mission["Status"] = 2;
+            }
+        }
+
+        /// <summary>A held mission's master_mission_parameter row, or null.</summary>
+        private Dictionary<string, string> parameter(Map mission)
+        {
+            return files_.Table("master_mission_parameter").FirstOrDefault(c => c["mission_id"] == mission["MissionId"].ToString());
+        }
+
+        /// <summary>What a mission's clear_type counts: 37 the total record (the stages' high scores added up), any other (1) the songs cleared.</summary>
+        private static int progress(Player p, Dictionary<string, string> parameter)
+        {
+            return p.List("stage").Sum(s => Convert.ToInt32(s[parameter["clear_type"] == "37" ? "HighScore" : "ClearCount"]));
         }
 
         private Player byCode(string code)
@@ -137,6 +183,13 @@ namespace GameServer
         {
             List<Map> list = codes.Select(c => players_.Find(x => x.Code == c)).Where(x => x != null).Select(x => guest(x, p)).ToList();
             return new Map { { countKey, list.Count }, { listKey, list } };
+        }
+
+        /// <summary>The answer of a list, whose entries are now seen.</summary>
+        private static Map seen(HashSet<string> unseen, Map answer)
+        {
+            unseen.Clear();
+            return answer;
         }
 
         private Map friend(Player p, Api.Request r, Action<Player, Player> change)
