@@ -35,6 +35,7 @@ namespace ValdezoPlayer
             new[] { "NormalLoginBonus", "AttendLoginBonusChildDisplay", "BackGround:UISprite" },
             new[] { "CampaignLoginBonus", "CampaignLoginBonusChildDisplay", ":Animator" },
             new[] { "SettingsDisplay", "SettingsDisplayManager", "SettingsTopDisplay:SettingsTopDisplay" },
+            new[] { "OtherMenuDisplay", "OtherMenuDisplayManager", "OtherMenuTopDisplay:OtherMenuTopDisplay" },
             new[] { "Shop_GirlsFrameExtention", "ShopDialogGirlsFrameExtention", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel", "LuckStoneIcon/StoneNum_Label:UILabel" },
             new[] { "Shop_GirlsFrameOnStone", "ShopDialogGirlsFrameOnStone", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel" },
             new[] { "Shop_CostumeFrameExtention", "ShopDialogCostumeFrameExtention", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel", "LuckStoneIcon/StoneNum_Label:UILabel" },

@@ -14,7 +14,7 @@ namespace ValdezoPlayer
     /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
-    /// (text:input=value) is set on the shown input as typing sets it.
+    /// (text:input=value) is set on the shown input as typing sets it, a slider's place (slider:name=0.5) as a drag sets it.
     /// </summary>
     static class Taps
     {
@@ -72,27 +72,32 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
-            if (line.StartsWith("text:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
+            bool text = line.StartsWith("text:", StringComparison.OrdinalIgnoreCase);
+            if ((text || line.StartsWith("slider:", StringComparison.OrdinalIgnoreCase)) && line.Contains('='))
             {
-                // the newest shown input whose path holds the name gets the value as typing gives it (its onChange runs)
-                var name = line.Substring(5, line.IndexOf('=') - 5);
-                var input = UnityEngine.Object.FindObjectsOfType<UIInput>().Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                    .OrderBy(i => i.GetInstanceID()).LastOrDefault();
-                if (input == null) return false;
-                input.value = line.Substring(line.IndexOf('=') + 1);
-                Console.WriteLine("player: text " + PathOf(input.gameObject) + " = \"" + input.value + "\"");
+                // the newest shown input (slider) whose path holds the name gets the value as typing (a drag to that
+                // place, 0 to 1) gives it: its onChange runs
+                var name = line.Substring(line.IndexOf(':') + 1, line.IndexOf('=') - line.IndexOf(':') - 1);
+                var value = line.Substring(line.IndexOf('=') + 1);
+                var part = (text ? UnityEngine.Object.FindObjectsOfType<UIInput>() : UnityEngine.Object.FindObjectsOfType<UIProgressBar>().Cast<MonoBehaviour>())
+                    .Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).OrderBy(i => i.GetInstanceID()).LastOrDefault();
+                if (part == null) return false;
+                if (part is UIInput) ((UIInput)part).value = value;
+                else ((UIProgressBar)part).value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                Console.WriteLine("player: " + (text ? "text " : "slider ") + PathOf(part.gameObject) + " = \"" + value + "\"");
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
                 return true;
             }
             if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                // a press of the screen itself, where a script asks for one (a result's count-up and its end)
+                // a press of the screen itself, where a script asks for one (a result's count-up and its end), at its middle
                 Console.WriteLine("player: tap " + ScreenName());
+                Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
                 EngineHost.PressScreen();
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;

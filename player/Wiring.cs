@@ -32,7 +32,8 @@ namespace ValdezoPlayer
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
-        /// a part referring to the field's own component (an input showing the field's label),
+        /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
@@ -40,7 +41,7 @@ namespace ValdezoPlayer
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of, Values;
             public int Count = 1, UnderIndex;
             public float Row;
             public bool Hidden, Asset;
@@ -49,7 +50,8 @@ namespace ValdezoPlayer
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
-            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
             FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
@@ -201,6 +203,23 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.HomeDialogManager", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = Settings, Field = "bgmVolumeSlider_", Values = "Enum_=VolumeBgm" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Values = "Enum_=VolumeSe" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Values = "Enum_=VolumeVoice" },
+            new Spec { Owner = Settings, Field = "tapTimigSlider_", Values = "Enum_=TapTiming;ExtendsMinusSide=true;Range_=10" },
+            new Spec { Owner = Settings, Field = "categoryTabNormal_,categoryTabMusicSelect_", Hidden = true },
+            new Spec { Owner = Settings, Field = "resetButton_", Event = "onClick", Method = "OnPushResetButton" },
+            new Spec { Owner = Settings, Button = "ResetButton2", Method = "OnPushResetButton2" },
+            new Spec { Owner = "Valdezo.Scene.TapTimingSettingScene.TapTimingSettingDemoDisplay", Field = "skipButton_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCellManager", Field = "cells_", Count = 10 },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCell", Field = "label_,button_", Under = "sprite_" },
+            new Spec { Owner = Information, Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = Information, Button = "UsePolicyButton", Method = "OnUsePlicyButton" },
+            new Spec { Owner = Information, Button = "BusinessButton", Method = "OnBusinessButton" },
+            new Spec { Owner = Information, Button = "SettlementButton", Method = "OnSettlementButton" },
+            new Spec { Owner = Information, Button = "CurrencyButton", Method = "OnCurrencyButton" },
+            new Spec { Owner = Information, Button = "CreditButton", Method = "OnCreditButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -247,6 +266,11 @@ namespace ValdezoPlayer
                 foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
                 {
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+                    {
+                        var plain = item.GetType().GetField(pair[0]);
+                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, pair[1]) : Convert.ChangeType(pair[1], plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());

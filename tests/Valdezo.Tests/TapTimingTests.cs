@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Scene.HomeDialog.Settings;
 using Valdezo.Scene.TapTimingSettingScene;
 using Valdezo.Scene.TapTimingSettingScene.Popups;
 using Valdezo.Utility;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 21: the tap timing setting's result: the mean of the measured taps, in frames, kept as the player's setting.</summary>
+    /// <summary>Job 21: the tap timing setting's result: the mean of the measured taps, in frames, kept as the player's setting and shown by the settings.</summary>
     public class TapTimingTests
     {
         [Fact]
@@ -49,6 +50,12 @@ namespace Valdezo.Tests
 
             Assert.Equal(3, UserPreferenceUtility.Load().OptionTapTiming);
             Object.Destroy(root);
+
+            // and shown again by the settings' tap timing slider, as the settings display's prefab gives it
+            var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
+            var slider = (SettingsTopDisplay.SliderSettingClass)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "tapTimigSlider_");
+            Assert.Equal("3", slider.percentNumLabel_.text);
+            Object.Destroy(settings);
         }
     }
 }
