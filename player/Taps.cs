@@ -14,7 +14,10 @@ namespace ValdezoPlayer
     /// that takes the touches for its rows (a drag panel: its CellGroupList_; an animated list: its CellList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
-    /// (text:input=value) is set on the shown input as typing sets it.
+    /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
+    /// slider's place (slider:name=0.5) as a drag sets it. In a live, the girls' buttons are shown too, which the live
+    /// reads touches of by their place: a line naming one (InGame/Girl: any) presses the screen on it once a note is on
+    /// it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
@@ -49,6 +52,7 @@ namespace ValdezoPlayer
                     found.Add(row);
                 }
             }
+            found.AddRange(InGameScene.Buttons().Select(b => b.gameObject));
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
             foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
@@ -72,30 +76,50 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
-            if (line.StartsWith("text:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
+            bool text = line.StartsWith("text:", StringComparison.OrdinalIgnoreCase);
+            if ((text || line.StartsWith("slider:", StringComparison.OrdinalIgnoreCase)) && line.Contains('='))
             {
-                // the newest shown input whose path holds the name gets the value as typing gives it (its onChange runs)
-                var name = line.Substring(5, line.IndexOf('=') - 5);
-                var input = UnityEngine.Object.FindObjectsOfType<UIInput>().Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                    .OrderBy(i => i.GetInstanceID()).LastOrDefault();
-                if (input == null) return false;
-                input.value = line.Substring(line.IndexOf('=') + 1);
-                Console.WriteLine("player: text " + PathOf(input.gameObject) + " = \"" + input.value + "\"");
+                // the newest shown input (slider) whose path holds the name gets the value as typing (a drag to that
+                // place, 0 to 1) gives it: its onChange runs, and the keyboard's Done confirms a text (its onSubmit runs)
+                var name = line.Substring(line.IndexOf(':') + 1, line.IndexOf('=') - line.IndexOf(':') - 1);
+                var value = line.Substring(line.IndexOf('=') + 1);
+                var part = (text ? UnityEngine.Object.FindObjectsOfType<UIInput>() : UnityEngine.Object.FindObjectsOfType<UIProgressBar>().Cast<MonoBehaviour>())
+                    .Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).OrderBy(i => i.GetInstanceID()).LastOrDefault();
+                if (part == null) return false;
+                if (part is UIInput)
+                {
+                    ((UIInput)part).value = value;
+                    ((UIInput)part).Submit();
+                }
+                else ((UIProgressBar)part).value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                Console.WriteLine("player: " + (text ? "text " : "slider ") + PathOf(part.gameObject) + " = \"" + value + "\"");
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
                 return true;
             }
             if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                // a press of the screen itself, where a script asks for one (a result's count-up and its end)
+                // a press of the screen itself, where a script asks for one (a result's count-up and its end), at its middle
                 Console.WriteLine("player: tap " + ScreenName());
+                Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
                 EngineHost.PressScreen();
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
+                return true;
+            }
+            // a girl's button in a live: the screen is pressed on it once a note is on it (the line waits till then); the next
+            // such line waits for the next note
+            var girls = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            if (girls.Count > 0)
+            {
+                var girl = girls.FirstOrDefault(InGameScene.NoteOn);
+                if (girl == null) return false;
+                Console.WriteLine("player: tap " + PathOf(girl.gameObject) + " (a note on it)");
+                InGameScene.Press(girl);
                 return true;
             }
             if (targets.Count == 0) return false;

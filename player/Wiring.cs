@@ -32,7 +32,8 @@ namespace ValdezoPlayer
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
-        /// a part referring to the field's own component (an input showing the field's label),
+        /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
@@ -41,7 +42,7 @@ namespace ValdezoPlayer
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of, Values;
             public int Count = 1, UnderIndex;
             public float Row;
             public bool Hidden, Asset, Empty;
@@ -51,6 +52,9 @@ namespace ValdezoPlayer
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
             DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            F = "Valdezo.Scene.Friend.", FriendSearch = F + "Search.FriendSearchTopDisplay", FriendDialog = "Valdezo.Dialog.Friend.",
+            NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
+            Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup",
             TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
             FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
@@ -106,6 +110,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
+            new Spec { Owner = "Valdezo.Parts.ButtonSwitch.ButtonSwitch", Field = "switchObjectList_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
@@ -119,6 +124,9 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "playGaulButton", Event = "onClick", Method = "OnStartButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "NextMusicButton", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "PrevMusicButton", Method = "OnPrevMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "ChangeBtnNm", Method = "OnDifficultyButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
@@ -182,6 +190,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "NewRecordObj", With = "SpriteRenderer,Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "crackerObj,TotalRecordIconObj", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "playScoreNumObj,perfectNumObj,greatNumObj,goodNumObj,badNumObj,missNumObj,playComboNumObj,mirrorComboRateNumObj,mirrorComboRatePercentObj", With = "UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "latestBestScoreNumObj,latestBestComboNumObj", With = "UILabel,Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "newRecordIconObj,fullComboIconObj,fullMirrorComboIconObj", With = "Animator", Children = "TextImage:UISprite" },
@@ -200,9 +210,35 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.FormUnit.DeckDetailSlideBoard", Field = "leaderGirlIcon_,memberGirlIcons_", Count = 6, With = "BoxCollider" },
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
+            new Spec { Owner = FriendSearch, Field = "idSearchInput_", Event = "onChange", Method = "OnIDSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchInput_", Event = "onChange", Method = "OnNameSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "idSearchButton_", With = "UIButton", Event = "onClick", Method = "OnIDSearchButton" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchButton_", With = "UIButton", Event = "onClick", Method = "OnNameSearchButton" },
+            new Spec { Owner = F + "Search.FriendNameSearchListParts", Button = "RequestFriendButton", Method = "OnFriendRequestButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "ApprovalButton", Method = "OnApprovalButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "RequestCancelButton", Method = "OnRequestCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
+            new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
+            new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
+            new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendNickNameSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendStatusPopupDialogBase", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CheckFriendButton", Method = "OnCheckFriendButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendMessagePlatePopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCard, Field = "AnimationObject", Children = "Animation/Sequenser:NewCardAnimationSeqenser,Animator" },
+            new Spec { Owner = "NewCardAnimationSeqenser", Button = "SkipButton", Method = "SkipAnimation" },
+            new Spec { Owner = NewCostume, Field = "TitleLogo,background01,background02,HeadCostumeImage,BodyCostumeImage,FootCostumeImage,SeriesImageObject", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCostume, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCostume, Field = "AnimationObject", Children = "Animation/Sequenser:NewCostumeAnimationSequenser,Animator" },
+            new Spec { Owner = "NewCostumeAnimationSequenser", Button = "SkipButton", Method = "SkipAnimation" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
@@ -216,6 +252,23 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.HomeDialogManager", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = Settings, Field = "bgmVolumeSlider_", Values = "Enum_=VolumeBgm" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Values = "Enum_=VolumeSe" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Values = "Enum_=VolumeVoice" },
+            new Spec { Owner = Settings, Field = "tapTimigSlider_", Values = "Enum_=TapTiming;ExtendsMinusSide=true;Range_=10" },
+            new Spec { Owner = Settings, Field = "categoryTabNormal_,categoryTabMusicSelect_", Hidden = true },
+            new Spec { Owner = Settings, Field = "resetButton_", Event = "onClick", Method = "OnPushResetButton" },
+            new Spec { Owner = Settings, Button = "ResetButton2", Method = "OnPushResetButton2" },
+            new Spec { Owner = "Valdezo.Scene.TapTimingSettingScene.TapTimingSettingDemoDisplay", Field = "skipButton_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCellManager", Field = "cells_", Count = 10 },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCell", Field = "label_,button_", Under = "sprite_" },
+            new Spec { Owner = Information, Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = Information, Button = "UsePolicyButton", Method = "OnUsePlicyButton" },
+            new Spec { Owner = Information, Button = "BusinessButton", Method = "OnBusinessButton" },
+            new Spec { Owner = Information, Button = "SettlementButton", Method = "OnSettlementButton" },
+            new Spec { Owner = Information, Button = "CurrencyButton", Method = "OnCurrencyButton" },
+            new Spec { Owner = Information, Button = "CreditButton", Method = "OnCreditButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -262,6 +315,11 @@ namespace ValdezoPlayer
                 foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
                 {
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+                    {
+                        var plain = item.GetType().GetField(pair[0]);
+                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, pair[1]) : Convert.ChangeType(pair[1], plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
@@ -420,6 +478,8 @@ namespace ValdezoPlayer
                     {
                         var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
+                        // a list of keyed pairs (a switch's tabs) holds its keys in order
+                        if (element.GetField("Key")?.FieldType == typeof(int)) element.GetField("Key").SetValue(item, i);
                         items.Add(item);
                     }
                 if (type.IsArray)

@@ -174,6 +174,10 @@ public partial class ParseResponseParameter {
 		if (missionList != null) {
 			player.PlayerMissionList = MasterDataUtility.GetMissionList (missionList);
 		}
+		var missionRewards = get<List<MissionRewardInfo>> (response, "MissionRewardList");
+		if (missionRewards != null) {
+			missionRewards.ForEach (r => player.PlayerMissionList.Where (m => m.MissionInfo.MissionId == r.MissionId).ToList ().ForEach (m => MissionInfo.OverwriteData (m.MissionInfo, new MissionInfo { Status = r.Status, OpenTime = r.OpenTime, LimitedEndTime = r.LimitedEndTime })));
+		}
 		var storyList = get<List<StoryInfo>> (response, "StoryList");
 		if (storyList != null) {
 			player.StoryList = MasterDataUtility.GetStoryList (storyList);
@@ -235,6 +239,11 @@ public partial class ParseResponseParameter {
 		var comment = response as ResponseProfileSetcomment;
 		if (comment != null) {
 			player.Comment = comment.Comment;
+		}
+		// フレンド: the friend list as the message screen lists it
+		var friends = response as ResponseFriendList;
+		if (friends != null && friends.FriendInfoList != null) {
+			player.FriendData = friends.FriendInfoList.ConvertAll (f => new PlayerFriendInfo { FriendInfo = f });
 		}
 		var lead = response as ResponseHomeSetleadcard;
 		if (lead != null) {
