@@ -26,7 +26,7 @@ namespace ValdezoPlayer
         /// or "name:Class,Class" for a plain object with those parts, then at semicolons the children the code finds in it
         /// (as Prefabs.Named gives them).
         /// </summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar" },
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator", "TheaterDebug" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "GoToModelDebugSceneButton" },
             new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>

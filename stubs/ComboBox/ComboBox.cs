@@ -1,4 +1,4 @@
-// Stand-in for the uGUI ComboBox asset: a drop-down list that holds its items and runs the
+// Stand-in for the uGUI ComboBox asset: a drop-down list that holds its items, shows each as a button, and runs the
 // chosen item's OnSelect and its own OnSelectionChanged when an item is selected.
 using System;
 using System.Collections.Generic;
@@ -23,8 +23,16 @@ public class ComboBox : MonoBehaviour
         }
     }
 
+    /// <summary>Adds the items, each shown in the drop-down as a button named by its caption that selects it.</summary>
     public void AddItems(params ComboBoxItem[] items)
     {
-        items_.AddRange(items);
+        foreach (var item in items)
+        {
+            int index = items_.Count;
+            items_.Add(item);
+            var entry = new GameObject(item.Caption);
+            entry.transform.SetParent(transform, false);
+            EventDelegate.Add(entry.AddComponent<UIButton>().onClick, () => SelectedIndex = index);
+        }
     }
 }

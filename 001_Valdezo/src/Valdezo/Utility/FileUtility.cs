@@ -781,6 +781,8 @@ namespace Valdezo.Utility {
 					return "DofDisableInfomation/DofDisableInfomation.csv";
 				case CSVFormat.ExtraEffectInfomation:
 					return "ExtraEffectInfomation/ExtraEffectInfomation.csv";
+				case CSVFormat.DebugMenu:
+					return "DebugMenu/DebugMenu.csv";
 			}
 			// Unknown types are logged and then return an empty string instead of throwing, so
 			// callers must check for an empty result.
