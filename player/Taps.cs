@@ -14,7 +14,7 @@ namespace ValdezoPlayer
     /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
-    /// (text:input=value) is set on the shown input as typing sets it. In a live, the girls' buttons are shown too,
+    /// (text:input=value) is set on the shown input as typing sets it; label:name prints what the shown labels of that name say. In a live, the girls' buttons are shown too,
     /// which the live reads touches of by their place: a line naming one (InGame/Girl: any) presses the screen on it
     /// once a note is on it (InGameScene.NoteOn).
     /// </summary>
@@ -75,7 +75,7 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
@@ -91,6 +91,14 @@ namespace ValdezoPlayer
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
                 return true;
+            }
+            if (line.StartsWith("label:", StringComparison.OrdinalIgnoreCase))
+            {
+                // what the shown labels whose path holds the name say (a code the screen gives to note down); no tap
+                var labels = UnityEngine.Object.FindObjectsOfType<UILabel>().Where(l => l.enabled && !Unseen(l) && PathOf(l.gameObject).IndexOf(line.Substring(6), StringComparison.OrdinalIgnoreCase) >= 0)
+                    .OrderBy(l => l.GetInstanceID()).ToList();
+                foreach (var label in labels) Console.WriteLine("player: label " + PathOf(label.gameObject) + " = \"" + label.text + "\"");
+                return labels.Count > 0;
             }
             if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
             {

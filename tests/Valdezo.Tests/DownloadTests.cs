@@ -4,12 +4,14 @@ using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Title;
 using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 3: the first download (timings "3" then "1") fills persistentDataPath and the master data; a later one fetches nothing new.</summary>
+    /// <summary>Job 3: the first download (timings "3" then "1") fills persistentDataPath and the master data; a later one fetches nothing new; after the cache is cleared the next start downloads again.</summary>
     public class DownloadTests
     {
         [Fact]
@@ -40,6 +42,23 @@ namespace Valdezo.Tests
 
             Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.Asset, false, null, "bgm.acb"));
             Assert.True(File.Exists(file));
+        }
+
+        [Fact]
+        public void ClearingTheCacheAsksTheNextStartForTheFirstDownloadAgain()
+        {
+            Device.NewPlayer();
+            download("3");
+            Device.Scene();
+            var dialog = DialogsManager.CreateDialog<ClearCacheConfirmation>(ClearCacheConfirmation.PREFAB_PATH);
+            dialog.OpenDialog(null, null, true);
+            Game.RunUntil(() => dialog.State_ == DialogState.Show);
+            dialog.OnClickYes();
+            Assert.Equal(new[] { "BootScene" }, Device.RunUntilRestart());
+
+            Assert.False(Directory.Exists(Application.persistentDataPath + "/mst"));
+            // what the new start's PreTitle reads to offer its start button and run the first download again
+            Assert.True(UserPreferenceUtility.Load().ReDownloadFlag);
         }
 
         private static void download(string timing)

@@ -130,7 +130,9 @@ namespace Valdezo.Utility
 		}
 
 		/// <summary>
-		/// Deletes the downloaded sound, master, story and asset files and the download list.
+		/// Deletes the downloaded sound, master, story and asset files and the download list, and
+		/// keeps the re-download asked (ReDownloadFlag), which the next start's PreTitle runs as the
+		/// first download and the title clears once it has loaded.
 		/// </summary>
 		public static void AssetDelete()
 		{
@@ -144,6 +146,8 @@ namespace Valdezo.Utility
 			}
 			deleteFiles(SavePath(), UserPreferenceConst.DownloadListFileName, UserPreferenceConst.BackupDownloadListFileName);
 			DataManager.DownloadList = new DownloadList();
+			DataManager.UserPreference.ReDownloadFlag = true;
+			Save(DataManager.UserPreference);
 		}
 
 		/// <summary>
