@@ -15,9 +15,9 @@ namespace ValdezoPlayer
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
-    /// slider's place (slider:name=0.5) as a drag sets it; label:name prints what the shown labels of that name say. In a live, the girls' buttons are shown too, which the live
-    /// reads touches of by their place: a line naming one (InGame/Girl: any) presses the screen on it once a note is on
-    /// it (InGameScene.NoteOn).
+    /// slider's place (slider:name=0.5) as a drag sets it; label:name prints what the shown labels of that name say. In a
+    /// live, the girls' buttons are shown too, which the live reads touches of by their place: a line naming one
+    /// (InGame/Girl: any) presses the screen on it once a note is on it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
