@@ -32,6 +32,7 @@ namespace ValdezoPlayer
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
             new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
+            new[] { "dataTransfer1stPopup", "dataTransfer1stPopUp", "MoveParent/code/inputID:UIInput", "MoveParent/code/inputCode:UIInput" },
             new[] { "NormalLoginBonus", "AttendLoginBonusChildDisplay", "BackGround:UISprite" },
             new[] { "CampaignLoginBonus", "CampaignLoginBonusChildDisplay", ":Animator" },
             new[] { "SettingsDisplay", "SettingsDisplayManager", "SettingsTopDisplay:SettingsTopDisplay" },
