@@ -27,7 +27,8 @@ namespace ValdezoPlayer
         /// (as Prefabs.Named gives them).
         /// </summary>
         static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar" },
-            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" } };
+            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" },
+            new[] { "TitleScene", "TitleCommonParts" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
         static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };

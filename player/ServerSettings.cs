@@ -5,7 +5,7 @@ namespace ValdezoPlayer
     /// <summary>
     /// Points the game at a server through its own settings, as its connection selector does: the servers of the
     /// UserPreference of the last connection (ApiServer = base/api, AssetsServer = base, MasterDataServer =
-    /// base/master, StatusServer = base/status/status.bin, Webview = base/webview, Information = base/information).
+    /// base/master, StatusServer = base/status/status.bin, Webview = base/webview, Information = base/webview/information.html, the news page).
     /// A saved preference is loaded, changed and saved again; with none, the game's fresh one gets the servers.
     /// </summary>
     static class ServerSettings
@@ -29,7 +29,7 @@ namespace ValdezoPlayer
             GameTypes.SetValue(preference, "MasterDataServer", baseUrl + "/master");
             GameTypes.SetValue(preference, "StatusServer", baseUrl + "/status/status.bin");
             GameTypes.SetValue(preference, "Webview", baseUrl + "/webview");
-            GameTypes.SetValue(preference, "Information", baseUrl + "/information");
+            GameTypes.SetValue(preference, "Information", baseUrl + "/webview/information.html");
             GameTypes.SetValue(dataManager, "UserPreference", preference);
             if (saved) GameTypes.Call(utility, "Save", preference);
             Console.WriteLine("player: game server " + baseUrl + " (connection " + connection + ")");

@@ -42,7 +42,7 @@ namespace GameServer
             h["home/login"] = (p, r) => login(p);
             h["home/gethomeinfo"] = (p, r) => new Map {
                 { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
-                { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate },
+                { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate }, { "ReviewPopupStatus", p.ReviewPopupStatus },
                 { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
             };
             h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));

@@ -25,6 +25,9 @@ namespace GameServer
         public string InvitedBy;
         public string LastLoginDay;
 
+        /// <summary>1 while the review prompt may ask (home info's ReviewPopupStatus), 0 once it was answered "no" or reviewed.</summary>
+        public int ReviewPopupStatus = 1;
+
         /// <summary>The days each login bonus ("type/case id") has been given.</summary>
         public Dictionary<string, int> BonusDays = new Dictionary<string, int>();
 

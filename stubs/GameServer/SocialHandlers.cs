@@ -120,7 +120,15 @@ namespace GameServer
             h["voice/noticeavatarlist"] = (p, r) => new Map();
             h["notice/beginnerpopup"] = (p, r) => new Map();
             h["notice/receipt"] = (p, r) => new Map();
-            h["notice/reviewpopup"] = (p, r) => new Map();
+            h["notice/reviewpopup"] = (p, r) =>
+            {
+                // ReviewPopup's answer (SelectNumber): 1 no, 2 later, 3 review; only "later" leaves the prompt on.
+                if (r.Int("SelectNumber") != 2)
+                {
+                    p.ReviewPopupStatus = 0;
+                }
+                return new Map { { "SelectNumber", r.Int("SelectNumber") } };
+            };
 
             // ランキング: the players by total score.
             foreach (string path in new[] { "ranking", "eventranking", "eventghostranking", "eventsoulranking" }.SelectMany(f => new[] { "gettop", "getrival", "getpart", "getfriend", "geteventtop", "geteventrival", "geteventpart", "geteventfriend" }.Select(n => f + "/" + n)).Where(schema_.Knows))

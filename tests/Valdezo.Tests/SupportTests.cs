@@ -43,6 +43,30 @@ namespace Valdezo.Tests
             Assert.Equal(asked, checker.CheckCompletedRoute(401));
         }
 
+        [Fact]
+        public void TheReviewPromptAnsweredLaterAsksAgainAndAnsweredNoNeverAgain()
+        {
+            Screen.SignInWithMasterData();
+            Device.Scene();
+            ReviewRouteChecker checker = Singleton<ReviewRouteChecker>.Instance;
+            foreach (string answer in new[] { "LaterButton", "RefuseButton", null }) {
+                Game.Call(done => ApiManager.Instance.HomeGethomeinfo(null, done));
+                checker.StartChecking();
+                checker.PassedDisplay("PayGachaResult");
+                checker.PassedDisplay("MyPageTop");
+                if (answer == null) {
+                    Assert.False(checker.CheckCompletedRoute(401));
+                    break;
+                }
+                Assert.True(checker.CheckCompletedRoute(401));
+                checker.OpenReviewPopup(401, "MyPageTop");
+                ReviewPopup popup = Object.FindObjectOfType<ReviewPopup>();
+                EventDelegate.Execute(Screen.Part<UIButton>(popup, answer).onClick);
+                Game.RunUntil(() => popup == null);
+            }
+            Device.LeaveScene();
+        }
+
         [Theory]
         [InlineData("http://help.example/faq", "http://help.example/faq?d=60")]
         [InlineData("http://help.example/faq?tab=2", "http://help.example/faq?tab=2&d=60")]
