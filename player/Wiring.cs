@@ -111,6 +111,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
             new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
             new Spec { Owner = "TheaterDebug", Button = "DebugDisplayButton", Method = "Test_OnClickDebugDisplay" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollRowAvatarList", With = "Valdezo.Parts.UIButtonTween.UIButtonTween,Animator" },

@@ -335,7 +335,7 @@ public class TheaterDebug : MonoBehaviour {
         this.StartScriptDebug(1);
     }
     void StartScriptDebug(int index) {
-        ScriptFile.ScriptIndex = index;
+        ScriptFile.StartDebug(index);
         Debug.Log("debug_" + ScriptFile.ScriptIndex.ToString());
         GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.TheaterMain, Color.black, true);
     }
