@@ -32,7 +32,11 @@ namespace ValdezoPlayer
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
-        /// a part referring to the field's own component (an input showing the field's label),
+        /// a part referring to the field's own component (an input showing the field's label), the parts of an object of its
+        /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
+        /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
+        /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
+        /// a shared part's button in one screen's prefab),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries.
@@ -42,13 +46,15 @@ namespace ValdezoPlayer
             public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag;
             public int Count = 1, UnderIndex;
             public float Row;
-            public bool Hidden, Asset;
+            public string In, Inside;
+            public bool Hidden, Asset, Own;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
-            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog";
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter";
 
         static readonly Spec[] Specs =
         {
@@ -96,6 +102,24 @@ namespace ValdezoPlayer
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
             new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "leaderGirl_,girlTopLeft_,girlTopCenter_,girlTopRight_,girlBottomLeft_,girlBottomCenter_,girlBottomRight_", Children = "NowFavorability:UILabel;MaxFavorability:UILabel;Heart:Valdezo.Scene.Home.Girls.GirlsFavoriteHeart" },
             new Spec { Owner = "Valdezo.Scene.Home.Girls.GirlsFavoriteHeart", Field = "heartAnimList_", Count = 5 },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.GirlsCharacterName", Inside = "Valdezo.Scene.Home.Girls.GirlList.GirlDetailDisplay", Field = "backButton_", Event = "onClick", Method = "OnBackButtonToGirlList" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.GirlList.GirlListDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonBaseSelectDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonMaterialSelectDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceBaseSelectDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceMaterialSelectDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Graduation.GraduationSelectDisplay", Field = "emptyMessage_", Name = "EmptyMessage/Label" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonMaterialSelectDisplay", Field = "decitionButton_", Event = "onClick", Method = "OnDecisionPartnerButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonMaterialSelectDisplay", Field = "clearButton_", Event = "onClick", Method = "OnResetPartnerButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Field = "continueButton_", Event = "onClick", Method = "OnLessonContinueButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Button = "LessonTopButton", Method = "OnLessonTopButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Field = "skillNameLabel_", Name = "Skill/SkillNameLabel" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Field = "leaderSkillNameLabel_", Name = "LeaderSkill/LeaderSkillNameLabel" },
+            new Spec { Owner = GirlsTop, Field = "lessonWidget_", With = "UIButton", Event = "onClick", Method = "OnLessonButton" },
+            new Spec { Owner = GirlsTop, Field = "advanceWidget_", With = "UIButton", Event = "onClick", Method = "OnAdvanceButton" },
+            new Spec { Owner = GirlsTop, Field = "graduationWidget_", With = "UIButton", Event = "onClick", Method = "OnGraduationButton" },
+            new Spec { Owner = GirlsTop, Field = "girlsListWidget_", With = "UIButton", Event = "onClick", Method = "OnGirlListButton" },
             new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "maxIconList_", Count = 7 },
             new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Button = "TapScreen", Method = "OnButton" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "bonusExpNumObj,expNumObj,getFriendPtNumObj,getGalNumObj,levelNumObj,playClearNumObj,playComboNumObj,playScoreNumObj,playerFriendPtNumObj,playerGalNumObj,specialBonusExpNumObj", With = "UILabel" },
@@ -112,6 +136,15 @@ namespace ValdezoPlayer
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
             new Spec { Owner = DragPanel, With = "BoxCollider" },
+            new Spec { Owner = Sorter, With = "Valdezo.Dialog.Sort.SorterCondition" },
+            new Spec { Owner = Sorter, Field = "sorterPopUp_", Own = true },
+            new Spec { Owner = Sorter, Field = "checkParentArray_", Count = 6, Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnCheckButton" },
+            new Spec { Owner = Sorter, Field = "checkArray_", Count = 6, Under = "checkParentArray_" },
+            new Spec { Owner = Sorter, Field = "labelArray_", Count = 16, Under = "sorterPopUp_", In = "UIButton", Event = "onClick", Method = "OnConditionButton" },
+            new Spec { Owner = Sorter, Field = "decisionButton_", Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnDicisionButton" },
+            new Spec { Owner = Sorter, Under = "sorterPopUp_", Button = "CloseButton", Method = "OnCloseBtn" },
+            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
+            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
             new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
@@ -141,16 +174,12 @@ namespace ValdezoPlayer
             var behaviour = owner as MonoBehaviour;
             if (behaviour == null) return;
             LinkButtons(behaviour, type);
-            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type)))
+            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type) && (s.Inside == null || chain_.Any(c => NameOf(c.GetType()) == s.Inside))))
             foreach (var field in spec.Field?.Split(',') ?? new string[] { null })
             {
                 var value = field != null ? GameTypes.GetValue(owner, field) : behaviour;
-                Transform under = null;
-                if (spec.Under != null)
-                {
-                    var holder = GameTypes.GetValue(owner, spec.Under);
-                    under = TransformOf(holder is IList ? ((IList)holder)[spec.UnderIndex] : holder);
-                }
+                var holder = spec.Under != null ? GameTypes.GetValue(owner, spec.Under) : null;
+                var under = holder != null ? TransformOf(holder is IList ? ((IList)holder)[spec.UnderIndex] : holder) : null;
                 if (spec.Button != null)
                 {
                     var at = under ?? behaviour.transform;
@@ -161,21 +190,32 @@ namespace ValdezoPlayer
                 }
                 if (value == null) continue;
                 if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
-                if (under != null) TransformOf(value).SetParent(under, false);
+                if (under != null && !(value is IList)) TransformOf(value).SetParent(under, false);
                 if (spec.Row > 0) TransformOf(value).localPosition = new Vector3(0f, -spec.Row * Array.IndexOf(spec.Field.Split(','), field), 0f);
                 if (spec.Hidden) SetActive(value, false);
-                // an array's or list's elements each get the children and parts
-                foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
+                // an array's or list's elements each get the place, children, parts and event
+                var items = value is IList ? ((IList)value).Cast<object>().ToList() : new List<object> { value };
+                for (int i = 0; i < items.Count; i++)
                 {
+                    var item = items[i];
+                    object at = item;
+                    if (under != null && value is IList) TransformOf(item).SetParent(holder is IList ? TransformOf(((IList)holder)[i]) : under, false);
+                    if (spec.In != null)
+                    {
+                        var box = Child(TransformOf(item).name + "Box", TransformOf(item).parent);
+                        TransformOf(item).SetParent(box.transform, false);
+                        foreach (var part in spec.In.Split(',')) AddWired(box, Prefabs.PartType(part), new List<Component>());
+                        at = box;
+                    }
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                     }
+                    if (spec.Event != null)
+                        EventDelegate.Add(EventList(at, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
-                if (spec.Event != null)
-                    EventDelegate.Add(EventList(value, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
             }
         }
 
@@ -200,21 +240,23 @@ namespace ValdezoPlayer
         }
 
         /// <summary>
-        /// The prefabs' usual wiring of a button field: xxxButton_ calls the owner's public OnXxxButton, OnTapXxxButton,
-        /// OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx, when there is one and no spec names another.
+        /// The prefabs' usual wiring of a button field: xxxButton_ (a button, or the sprite of one, which carries it) calls the
+        /// owner's public OnXxxButton, OnTapXxxButton, OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx, when there
+        /// is one and no spec names another.
         /// </summary>
         static void LinkButtons(MonoBehaviour owner, Type type)
         {
-            foreach (var f in type.GetFields(Fields).Where(f => f.FieldType == typeof(UIButton) && IsSerialized(f)))
+            foreach (var f in type.GetFields(Fields).Where(f => (f.FieldType == typeof(UIButton) || f.FieldType == typeof(UISprite) && ChildName(f.Name).EndsWith("Button")) && IsSerialized(f)))
             {
-                var button = f.GetValue(owner) as UIButton;
-                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == NameOf(type) && s.Field == f.Name && s.Event != null)) continue;
+                var value = f.GetValue(owner) as Component;
+                var button = value?.GetComponent<UIButton>();
+                if (value == null || button != null && button.onClick.Count > 0 || Specs.Any(s => s.Owner == NameOf(type) && s.Field == f.Name && s.Event != null)) continue;
                 var stem = ChildName(f.Name);
                 var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
                 var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
                     .Select(n => type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null))
                     .FirstOrDefault(m => m != null && m.ReturnType == typeof(void));
-                if (method != null) EventDelegate.Add(button.onClick, new EventDelegate(owner, method.Name));
+                if (method != null) EventDelegate.Add((button ?? value.gameObject.AddComponent<UIButton>()).onClick, new EventDelegate(owner, method.Name));
             }
         }
 
@@ -253,7 +295,8 @@ namespace ValdezoPlayer
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
                     var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null ? OnHost(fieldType, host, shared, depth) : null)
-                        ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
+                        ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
+                            spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
             }

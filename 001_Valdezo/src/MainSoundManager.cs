@@ -16,7 +16,7 @@ public class MainSoundManager : MonoBehaviour
     /// <summary>カードのセリフ音声.</summary>
     public class SpeechSound
     {
-        public string CueName;
+        public string CueName = string.Empty;
         public int CardGroupID;
         public int LinesGroupID;
         public int LinesGroupIdxID;

@@ -58,6 +58,12 @@ public partial class ParseResponseParameter {
 			player.StoneInfo = stoneInfo;
 		}
 
+		// The decks first: the cards and costumes made below read them (UseDeck).
+		var deckList = get<List<DeckInfo>> (response, "DeckList");
+		if (deckList != null) {
+			player.DeckList = MasterDataUtility.GetDeckList (deckList);
+		}
+
 		// カード
 		var cardList = get<List<CardInfo>> (response, "CardList");
 		if (cardList != null && (response is ResponseCardList || response is ResponseHomeLogin)) {
@@ -115,10 +121,6 @@ public partial class ParseResponseParameter {
 		}
 		player.AvatarList = avatars;
 
-		var deckList = get<List<DeckInfo>> (response, "DeckList");
-		if (deckList != null) {
-			player.DeckList = MasterDataUtility.GetDeckList (deckList);
-		}
 		var avatarMaterials = get<List<AvatarLevelupMaterialInfo>> (response, "AvatarLevelupMaterialList") ?? get<List<AvatarLevelupMaterialInfo>> (response, "UpdateAvatarLevelupMaterialList");
 		if (avatarMaterials != null) {
 			player.AvatarLevelupMaterialList = MasterDataUtility.GetAvatarLevelupMaterialList (avatarMaterials);

@@ -75,6 +75,20 @@ namespace GameServer
                 card["Level"] = 1;
                 return new Map { { "GalCount", p.Int("GalCount") }, { "PlayerCardInfo", card }, { "DeletedPlayerCardId", material } };
             };
+            h["card/upgrade"] = (p, r) =>
+            {
+                Map card = held(p, "card", "PlayerCardId", r.Str("BasePlayerCardId"));
+                List<string> materials = r.Strs("MaterialPlayerCardList");
+                int exp = p.List("card").Where(c => materials.Contains((string)c["PlayerCardId"]))
+                    .Sum(c => int.Parse(files_.Table("master_card").First(m => m["card_id"] == c["CardId"].ToString())["material_exp"]));
+                p.List("card").RemoveAll(c => materials.Contains((string)c["PlayerCardId"]));
+                card["Level"] = Convert.ToInt32(card["Level"]) + materials.Count;
+                card["Exp"] = Convert.ToInt32(card["Exp"]) + exp;
+                return new Map {
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", materials.Count } } },
+                    { "PlayerCardInfo", card }, { "DeletedPlayerCardList", materials },
+                };
+            };
             h["costume/upgrade"] = (p, r) =>
             {
                 Map costume = held(p, "costume", "PlayerCostumeId", r.Str("BasePlayerCostumeId"));

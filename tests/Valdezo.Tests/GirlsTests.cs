@@ -55,6 +55,29 @@ namespace Valdezo.Tests
             Assert.True(support.isEnabled);
         }
 
+        /// <summary>A lesson: the base girl's level and exp rise on the server and her partner is gone from the held girls.</summary>
+        [Fact]
+        public void ALessonRaisesTheBaseGirlAndTakesHerPartner()
+        {
+            Screen.SignInWithMasterData();
+            var lesson = new RequestCardUpgrade { BasePlayerCardId = held(1001001).CardInfo.PlayerCardId, MaterialPlayerCardList = new[] { held(1002001).CardInfo.PlayerCardId } };
+            Game.Call(done => ApiManager.Instance.CardUpgrade(lesson, done));
+            Assert.Equal(1, DataManager.ResponseCardUpgrade.UpgradeInfo.RoseLevel);
+
+            DataManager.PlayerData.CardList.Clear();
+            Game.Call(done => ApiManager.Instance.CardList(done));
+            Assert.Equal(new[] { 2, 50 }, new[] { held(1001001).CardInfo.Level, held(1001001).CardInfo.Exp });
+            Assert.DoesNotContain(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == 1002001);
+        }
+
+        /// <summary>At sign-in the girls of a unit are known as such, so none is offered as a lesson partner or for graduation.</summary>
+        [Fact]
+        public void AtSignInTheGirlsOfAUnitAreKnownAsSuch()
+        {
+            Screen.NewPlayer();
+            Assert.True(held(1001001).UseDeck);
+        }
+
         /// <summary>A lesson's material icon as its prefab gives it: with no long press connected, its frames run.</summary>
         [Fact]
         public void AMaterialIconWithNoLongPressConnectedRunsItsFrames()

@@ -107,6 +107,8 @@ namespace Valdezo.Scene.Home.Girls.Lesson
             Singleton<ApiManager>.Instance.CardUpgrade(request, () =>
             {
                 data.UpgradeInfo_ = DataManager.ResponseCardUpgrade.UpgradeInfo;
+                // The answer replaced her in the held girls; the result screen reads her as she is now.
+                data.BaseGirl_ = DataManager.PlayerData.CardList.Find(card => card.CardInfo.PlayerCardId == baseGirl.CardInfo.PlayerCardId);
                 GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.GirlsLessonAnimation, Color.black);
             });
         }
