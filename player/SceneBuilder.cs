@@ -22,9 +22,12 @@ namespace ValdezoPlayer
 
         /// <summary>
         /// Objects a scene holds beside its displays that the code finds by name or waits for: the scene, the prefab each is
-        /// made as (a blank object when none), or "name:Class" for an object carrying the game's component, wired.
+        /// made as (a blank object when none; one named as a game's script carries it, wired: the music video's controller),
+        /// or "name:Class,Class" for a plain object with those parts, then at semicolons the children the code finds in it
+        /// (as Prefabs.Named gives them).
         /// </summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" }, new[] { "GirlsScene", "GirlsCharacterRender:GirlsCharacterRender" } };
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar" },
+            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
         static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };
@@ -96,16 +99,19 @@ namespace ValdezoPlayer
             wired.AddRange(wired.ToList().SelectMany(c => c.GetComponents<MonoBehaviour>().Where(m => m != c && m.GetType().Assembly == GameTypes.Game)));
             roots.AddRange(wired);
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
-            foreach (var path in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
+            foreach (var entry in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
             {
+                var path = entry.Split(';')[0];
                 if (path.Contains(':'))
                 {
                     Prefabs.AddChildren(root.transform, new[] { path });
                     continue;
                 }
-                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+                var script = GameTypes.All.FirstOrDefault(t => t.Name == path && typeof(MonoBehaviour).IsAssignableFrom(t));
+                var go = script != null ? Wiring.AddWired(new GameObject(path), script, roots).gameObject : (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
+                Prefabs.AddChildren(go.transform, entry.Split(';').Skip(1));
             }
             root.SetActive(true);
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));

@@ -32,18 +32,20 @@ namespace ValdezoPlayer
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
-        /// a part referring to the field's own component (an input showing the field's label), the parts of an object of its
+        /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
         /// a shared part's button in one screen's prefab),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
-        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries.
+        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it).
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of, Values;
             public int Count = 1, UnderIndex;
             public float Row;
             public string In, Inside;
@@ -54,7 +56,15 @@ namespace ValdezoPlayer
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
             DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
-            GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter";
+            F = "Valdezo.Scene.Friend.", FriendSearch = F + "Search.FriendSearchTopDisplay", FriendDialog = "Valdezo.Dialog.Friend.",
+            NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
+            GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter",
+            Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup";
+        const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
+            FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
+            D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
+            PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
+            FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
 
         static readonly Spec[] Specs =
         {
@@ -77,18 +87,36 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MenuButton", Method = "OnMenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/SettingButton", Method = "OnSettingButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/GiftButton", Method = "OnGiftTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MessageButton", Method = "OnMessageTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Button = "SmallHomeButton", Method = "OnMyPageTransitionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
+            new Spec { Owner = "Valdezo.Parts.ButtonSwitch.ButtonSwitch", Field = "switchObjectList_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Under = "bannerSlidePanel_", Button = "ContainerList", Method = "OnBannerClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "transitionButton", Name = "Container/TransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container2d", Field = "changeButton", Name = "Container/ChangeButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "playGaulButton", Event = "onClick", Method = "OnStartButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "NextMusicButton", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "PrevMusicButton", Method = "OnPrevMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "ChangeBtnNm", Method = "OnDifficultyButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
@@ -96,7 +124,50 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture1_", With = "Valdezo.Common.UIResizer" },
             new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
-            new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, With = "Animator" },
+            new Spec { Owner = Sequencer, Field = "GachaCard", Name = "Card/GachaCard", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "GachaCostume", Name = "Card/GachaCard_Costume", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "PayGachaBGObject,FreeGachaBGObject", With = "UITextureCacher" },
+            new Spec { Owner = FreeTop, Field = "AnimationBase", Of = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay" },
+            new Spec { Owner = FreeTop, Field = "GachaDisplayObject", With = "Valdezo.Scene.Gacha.GachaDisplayObjectController" },
+            new Spec { Owner = FreeTop, Field = "FriendPointLabel,LuckStoneLabel,use_one_button_obj,UsePointLabel,PlayNumberLabel", With = "UILabel" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeFirstButton", Method = "TouchFreeOnFreeGacha" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeOnceButton", Method = "TouchFreeGachaOne" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "Free11TimesButton", Method = "TouchFreeGachaTenTimes" },
+            new Spec { Owner = "Valdezo.Scene.Gacha.GachaResultDisplay.GachaResultBase", Field = "OneMoreButtonObj,ManyMoreButtonObj", Hidden = true },
+            new Spec { Owner = FreeResult, Field = "FriendPointLabel,UsePointLabel,NumOfTimeLabel,use_one_button_obj", With = "UILabel" },
+            new Spec { Owner = FreeResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaOnAny" },
+            new Spec { Owner = FreeResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaTen" },
+            new Spec { Owner = PayResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaOnOnce" },
+            new Spec { Owner = PayResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaEleven" },
+            new Spec { Owner = GachaPopup, Field = "backButton_", With = "UIButton", Event = "onClick", Method = "OnCloseButton" },
+            new Spec { Owner = PayOnePopup, Field = "use_text_one_play_num_label,use_one_play_label", With = "UILabel" },
+            new Spec { Owner = PayOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaOneTime" },
+            new Spec { Owner = PayOnePopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayFirstPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayFirstPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaFirstTime" },
+            new Spec { Owner = PayFirstPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayElevenPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayElevenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PayElevenPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = DailyPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = DailyPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = PremiumPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PremiumPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = FreeOnePopup, Field = "FreeOneGachaTextLabel,HaveFriendPointLabel,ButtonPointLabel,NotEnoughTextLabel,NotEnoughFriendPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "TouchFreeGachaOneTime" },
+            new Spec { Owner = FreeTenPopup, Field = "p_PlayTextLabel,p_FrendPointTextLabel,p_PlayButtonTextLabel,s_PlayTextLabel,s_FrendPointTextLabel,FriendNonPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeTenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayFreeGachaTenTime" },
+            new Spec { Owner = GirlsOverPopup, Field = "GirlsNumLimitLabel,GirlsNumLabel", With = "UILabel" },
+            new Spec { Owner = GirlsOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = GirlsOverPopup, Button = "LessonButton", Method = "OnPressGotoGirlsLesson" },
+            new Spec { Owner = GirlsOverPopup, Button = "GraduationButton", Method = "OnPressGotoGirlsGraduation" },
+            new Spec { Owner = CostumeOverPopup, Field = "CostumeNumLimitLabel,CostumeNumLabel", With = "UILabel" },
+            new Spec { Owner = CostumeOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = CostumeOverPopup, Button = "SellButton", Method = "PressToCosutumeSell" },
+            new Spec { Owner = CostumeOverPopup, Button = "PowerUpButton", Method = "PressToCostumePowerUp" },
+            new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
@@ -127,6 +198,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "NewRecordObj", With = "SpriteRenderer,Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "crackerObj,TotalRecordIconObj", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "playScoreNumObj,perfectNumObj,greatNumObj,goodNumObj,badNumObj,missNumObj,playComboNumObj,mirrorComboRateNumObj,mirrorComboRatePercentObj", With = "UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "latestBestScoreNumObj,latestBestComboNumObj", With = "UILabel,Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "newRecordIconObj,fullComboIconObj,fullMirrorComboIconObj", With = "Animator", Children = "TextImage:UISprite" },
@@ -136,7 +209,6 @@ namespace ValdezoPlayer
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
             new Spec { Owner = DragPanel, With = "BoxCollider" },
-            new Spec { Owner = Sorter, With = "Valdezo.Dialog.Sort.SorterCondition" },
             new Spec { Owner = Sorter, Field = "sorterPopUp_", Own = true },
             new Spec { Owner = Sorter, Field = "checkParentArray_", Count = 6, Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnCheckButton" },
             new Spec { Owner = Sorter, Field = "checkArray_", Count = 6, Under = "checkParentArray_" },
@@ -149,12 +221,70 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
             new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "EditDeckNameButton", Method = "onEditDeckNameButton" },
+            new Spec { Owner = "Valdezo.Dialog.FormUnit.FormUnitFirstDialog", Button = "DecisionButton", Method = "OnDecisionButton" },
+            new Spec { Owner = "Valdezo.Dialog.Sort.IconSorter", With = "Valdezo.Dialog.Sort.SorterCondition" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.DeckDetailSlideBoard", Field = "leaderGirlIcon_,memberGirlIcons_", Count = 6, With = "BoxCollider" },
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
+            new Spec { Owner = FriendSearch, Field = "idSearchInput_", Event = "onChange", Method = "OnIDSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchInput_", Event = "onChange", Method = "OnNameSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "idSearchButton_", With = "UIButton", Event = "onClick", Method = "OnIDSearchButton" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchButton_", With = "UIButton", Event = "onClick", Method = "OnNameSearchButton" },
+            new Spec { Owner = F + "Search.FriendNameSearchListParts", Button = "RequestFriendButton", Method = "OnFriendRequestButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "ApprovalButton", Method = "OnApprovalButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "RequestCancelButton", Method = "OnRequestCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
+            new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
+            new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
+            new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendNickNameSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendStatusPopupDialogBase", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CheckFriendButton", Method = "OnCheckFriendButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendMessagePlatePopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
+            new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCard, Field = "AnimationObject", Children = "Animation/Sequenser:NewCardAnimationSeqenser,Animator" },
+            new Spec { Owner = "NewCardAnimationSeqenser", Button = "SkipButton", Method = "SkipAnimation" },
+            new Spec { Owner = NewCostume, Field = "TitleLogo,background01,background02,HeadCostumeImage,BodyCostumeImage,FootCostumeImage,SeriesImageObject", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCostume, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCostume, Field = "AnimationObject", Children = "Animation/Sequenser:NewCostumeAnimationSequenser,Animator" },
+            new Spec { Owner = "NewCostumeAnimationSequenser", Button = "SkipButton", Method = "SkipAnimation" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "ExecButton", Method = "OnExecHealing" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "ExecButton", Method = "OnExecGirlsFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "ExecButton", Method = "OnExecCostumeFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.HomeDialogManager", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = Settings, Field = "bgmVolumeSlider_", Values = "Enum_=VolumeBgm" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Values = "Enum_=VolumeSe" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Values = "Enum_=VolumeVoice" },
+            new Spec { Owner = Settings, Field = "tapTimigSlider_", Values = "Enum_=TapTiming;ExtendsMinusSide=true;Range_=10" },
+            new Spec { Owner = Settings, Field = "categoryTabNormal_,categoryTabMusicSelect_", Hidden = true },
+            new Spec { Owner = Settings, Field = "resetButton_", Event = "onClick", Method = "OnPushResetButton" },
+            new Spec { Owner = Settings, Button = "ResetButton2", Method = "OnPushResetButton2" },
+            new Spec { Owner = "Valdezo.Scene.TapTimingSettingScene.TapTimingSettingDemoDisplay", Field = "skipButton_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCellManager", Field = "cells_", Count = 10 },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCell", Field = "label_,button_", Under = "sprite_" },
+            new Spec { Owner = Information, Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = Information, Button = "UsePolicyButton", Method = "OnUsePlicyButton" },
+            new Spec { Owner = Information, Button = "BusinessButton", Method = "OnBusinessButton" },
+            new Spec { Owner = Information, Button = "SettlementButton", Method = "OnSettlementButton" },
+            new Spec { Owner = Information, Button = "CurrencyButton", Method = "OnCurrencyButton" },
+            new Spec { Owner = Information, Button = "CreditButton", Method = "OnCreditButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -208,6 +338,11 @@ namespace ValdezoPlayer
                         at = box;
                     }
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+                    {
+                        var plain = item.GetType().GetField(pair[0]);
+                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, pair[1]) : Convert.ChangeType(pair[1], plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
@@ -269,7 +404,7 @@ namespace ValdezoPlayer
         /// <summary>
         /// Fills the empty serialized references of owner (a component, or a serializable value below parent). The
         /// components of a serializable value (a button's UIButton, widget...) share its own object, host, unless one
-        /// of a related type is there already.
+        /// of a related type is there already or a spec names the object.
         /// </summary>
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
@@ -294,7 +429,7 @@ namespace ValdezoPlayer
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null ? OnHost(fieldType, host, shared, depth) : null)
+                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
@@ -323,7 +458,8 @@ namespace ValdezoPlayer
 
         static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
+            // A script of the game held in the value (a balloon, an icon), but a widget, is an object of its own.
+            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) || Shared(type, shared) != null || !Makes(type)) return null;
             var parts = host.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
             // The host's own sprite serves as the value's widget or background.
             var widget = parts.FirstOrDefault(c => type.IsInstanceOfType(c));
@@ -365,6 +501,8 @@ namespace ValdezoPlayer
                     {
                         var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
+                        // a list of keyed pairs (a switch's tabs) holds its keys in order
+                        if (element.GetField("Key")?.FieldType == typeof(int)) element.GetField("Key").SetValue(item, i);
                         items.Add(item);
                     }
                 if (type.IsArray)

@@ -43,6 +43,7 @@ namespace GameServer
             h["home/gethomeinfo"] = (p, r) => new Map {
                 { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
                 { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate },
+                { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
             };
             h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));
             h["home/setleadcard"] = (p, r) => set(p, "LeadPlayerCardId", "PlayerCardId", r.Str("PlayerCardId"));
@@ -123,8 +124,10 @@ namespace GameServer
             h["deck/update"] = (p, r) =>
             {
                 int index = r.Int("DeckIndex");
+                // the deck of that index keeps its id
+                var old = p.List("deck").FirstOrDefault(d => Convert.ToInt32(d["DeckIndex"]) == index);
                 p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == index);
-                var deck = new Map { { "PlayerDeckId", p.NewId() }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
+                var deck = new Map { { "PlayerDeckId", old != null ? old["PlayerDeckId"] : p.NewId() }, { "DeckIndex", index }, { "PlayerCardIdList", r.Strs("PlayerCardIdList") } };
                 foreach (string key in new[] { "Name", "PlayerAvatarId", "HeadPlayerCostumeId", "BodyPlayerCostumeId", "FootPlayerCostumeId" })
                 {
                     deck[key] = r.Str(key);
@@ -162,6 +165,7 @@ namespace GameServer
                 stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
                 stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                clearMissions(p);
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
                 return new Map {
@@ -169,6 +173,7 @@ namespace GameServer
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
+                    { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
             };
@@ -241,13 +246,14 @@ namespace GameServer
             }).ToList();
             var answer = new Map {
                 { "PlayerInfo", p.Info }, { "StoneInfo", p.Stone }, { "IsNewDay", newDay ? 1 : 0 }, { "LoginBonusCount", bonuses.Count }, { "LoginBonusList", bonuses },
-                { "LoginAnimationList", animations },
+                { "LoginAnimationList", animations }, { "TotalMusicScore", p.List("stage").Sum(s => Convert.ToInt32(s["HighScore"])) },
                 { "NowPlayDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }, { "LastLoginDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") },
             };
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" },
+                new[] { "notice", "NoticeNewItemList", "NoticeNewItemCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;
@@ -313,16 +319,48 @@ namespace GameServer
         /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
         public Map AddCard(Player p, int cardId)
         {
+            Dictionary<string, string> master = files_.Table("master_card").FirstOrDefault(c => c["card_id"] == cardId.ToString());
+            if (p.Find("card", "CardId", cardId) == null && master != null)
+            {
+                notice(p, new Map { { "NoticeType", 3 }, { "InitCardId", cardId }, { "EvolveCardId", cardId }, { "CharacterId", int.Parse(master["character_id"]) } });
+            }
             var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            // its strength and its share of the live's power are its master's at the first level
+            if (master != null)
+            {
+                card["Attack"] = int.Parse(master["attack_start"]);
+                card["StageLp"] = int.Parse(master["stage_lp_start"]);
+            }
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
         }
 
         public Map AddCostume(Player p, int costumeId)
         {
+            if (p.Find("costume", "CostumeId", costumeId) == null)
+            {
+                // the new costume's series, its head, body and foot (master_costume's position 1 to 3)
+                string series = files_.Table("master_costume").First(c => c["costume_id"] == costumeId.ToString())["series_name"];
+                Func<string, int> part = position => int.Parse(files_.Table("master_costume").FirstOrDefault(c => c["series_name"] == series && c["position"] == position)?["costume_id"] ?? "0");
+                notice(p, new Map { { "NoticeType", 2 }, { "HeadCostumeId", part("1") }, { "BodyCostumeId", part("2") }, { "FootCostumeId", part("3") }, { "CostumeSeriesName", series } });
+            }
             var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
             return costume;
+        }
+
+        /// <summary>
+        /// Keeps a notice of a new card (NoticeType 3) or costume (2) that the game introduces at the next login, once the
+        /// tutorial is closed (the game introduces none during it); notice/receipt drops it.
+        /// </summary>
+        private void notice(Player p, Map item)
+        {
+            if (p.TutorialState < (int)TutorialData.tutorialStatusType.TutorialFinished)
+            {
+                return;
+            }
+            item["NoticeNewItemId"] = int.Parse(p.NewId());
+            p.List("notice").Add(schema_.Make("NoticeNewItemInfo", item));
         }
 
         public Map AddAvatar(Player p, int avatarId)

@@ -131,6 +131,8 @@ namespace UnityEngine
             if (go != null)
             {
                 if (go.activeInHierarchy) ChangeActive(go, () => go.activeSelf_ = false);
+                // The hierarchy's scripts hear OnDestroy, a parent's before its children's, while all of it is still there.
+                foreach (var t in go.GetComponentsInChildren<Transform>(true)) foreach (var comp in t.gameObject.components_.ToArray()) SendDestroy(comp);
                 foreach (var child in go.transform.children_.ToArray()) DestroyNow(child.gameObject);
                 foreach (var comp in go.components_.ToArray()) DestroyComponent(comp);
                 go.transform.Detach();
@@ -145,11 +147,18 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            var b = c as Behaviour;
-            if (b != null && b.awoken_) Send(b, "OnDestroy");
+            SendDestroy(c);
             var mb = c as MonoBehaviour;
             if (mb != null) { StopCoroutines(mb, null); invokes_.RemoveAll(i => i.owner == mb); behaviours_.Remove(mb); }
             c.destroyed_ = true;
+        }
+
+        static void SendDestroy(Component c)
+        {
+            var b = c as Behaviour;
+            if (b == null || !b.awoken_) return;
+            b.awoken_ = false;
+            Send(b, "OnDestroy");
         }
 
         internal static void KeepOnLoad(Object target)
@@ -250,7 +259,8 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            // a value is copied as it is, but a serializable struct of the game's (a pop-up's button parts), whose references are copied as a class's
+            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().Assembly == typeof(Engine).Assembly || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
@@ -266,7 +276,7 @@ namespace UnityEngine
                 return true;
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
-                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+                || !t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
             return true;
