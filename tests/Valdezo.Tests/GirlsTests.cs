@@ -78,6 +78,14 @@ namespace Valdezo.Tests
             Assert.True(held(1001001).UseDeck);
         }
 
+        /// <summary>A girl with no lines for a scene says nothing (the girls' top and detail play the shown girl's speech).</summary>
+        [Fact]
+        public void AGirlWithNoLinesSaysNothing()
+        {
+            Screen.SignInWithMasterData();
+            Assert.Equal(0, MainSoundManager.Instance_.PlayVoice(new Valdezo.Scene.Home.Girls.GirlsUtility().GetSpeechSound(99, 4).CueName));
+        }
+
         /// <summary>A lesson's material icon as its prefab gives it: with no long press connected, its frames run.</summary>
         [Fact]
         public void AMaterialIconWithNoLongPressConnectedRunsItsFrames()
