@@ -86,6 +86,14 @@ namespace Valdezo.Tests
             Assert.Equal(0, MainSoundManager.Instance_.PlayVoice(new Valdezo.Scene.Home.Girls.GirlsUtility().GetSpeechSound(99, 4).CueName));
         }
 
+        /// <summary>A girl's detail names her rarity from the served master (GirlsCharacterName.SetGirlName).</summary>
+        [Fact]
+        public void AGirlsRarityIsNamed()
+        {
+            Screen.SignInWithMasterData();
+            Assert.Equal("N", new Valdezo.Scene.Home.Girls.GirlsUtility().GetMasterCardRarity(held(1001001).MasterCard.Rarity).Name);
+        }
+
         /// <summary>A lesson's material icon as its prefab gives it: with no long press connected, its frames run.</summary>
         [Fact]
         public void AMaterialIconWithNoLongPressConnectedRunsItsFrames()
