@@ -55,6 +55,8 @@ namespace ValdezoPlayer
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
             PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
             FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
+        const string C = "Valdezo.Scene.Costume.", CD = "Valdezo.Dialog.Costume.", CostumeTop = C + "CostumeTopDisplay", CostumeTab = "Valdezo.Scene.FormUnit.CostumeDisplayTabSelector",
+            CostumeAllTab = "Valdezo.Scene.FormUnit.CostumeDisplayAllTabSelector";
 
         static readonly Spec[] Specs =
         {
@@ -197,6 +199,41 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
             new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = CostumeTop, Field = "powerupWidget_", With = "UIButton", Event = "onClick", Method = "OnPowerUpButton" },
+            new Spec { Owner = CostumeTop, Field = "exceedLimitWidget_", With = "UIButton", Event = "onClick", Method = "OnExceedLimitButton" },
+            new Spec { Owner = CostumeTop, Field = "sellWidget_", With = "UIButton", Event = "onClick", Method = "OnSellButton" },
+            new Spec { Owner = CostumeTop, Field = "costumeListWidget_", With = "UIButton", Event = "onClick", Method = "OnCostumeListButton" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Button = "MaterialCostumeButton", Method = "OnMaterialCostumeButotn" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealAfterLabel_", Under = "appealAfterWidget_" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealUpRateLabel_", Under = "appealRateWidget_" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "randomSelectButton_", Event = "onClick", Method = "OnRecommendButton" },
+            new Spec { Owner = C + "CostumePowerUpMaterialSelectDisplay", Field = "decideButton_", Event = "onClick", Method = "OnDecisionButton" },
+            new Spec { Owner = C + "CostumePowerUpMaterialSelectDisplay", Button = "ResetButton", Method = "OnResetButton" },
+            new Spec { Owner = C + "CostumePowerUpAnimationDisplay", Field = "powerUpAnimation_", With = "Animator" },
+            new Spec { Owner = C + "CostumePowerUpAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Field = "continueButton_", Event = "onClick", Method = "OnContinueButton" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Button = "BackToPowerUpTopButton", Method = "OnBackToPowerUpTopButton" },
+            new Spec { Owner = C + "CostumeSellSelectDisplay", Button = "ResetButton", Method = "OnResetButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.MensHeart.ViewContainer", Field = "iconList,starIconList", Count = 15 },
+            new Spec { Owner = C + "CostumeExceedLimitAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
+            new Spec { Owner = CD + "CostumeSellConfirmDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeSellConfirmDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSellIncludeRareDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeSellIncludeRareDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSellCompleteDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumePowerUpIncludeRareDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumePowerUpIncludeRareDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSimpleWarningDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitConfirmDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitConfirmDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeDetailDialog", Field = "backButton_", With = "UIButton", Event = "onClick", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitFirstPopup", Button = "DecisionButton", Method = "OnDecisionButton" },
+            new Spec { Owner = CD + "CostumeExceedLimitFirstPopup", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CostumeTab, Field = "CostumeHead", Children = "SpriteTabHeadEnable;SpriteTabHeadDisable", With = "UIButton", Event = "onClick", Method = "SelectHeadTab" },
+            new Spec { Owner = CostumeTab, Field = "CostumeBody", Children = "SpriteBodyEnable;SpriteBodyDisable", With = "UIButton", Event = "onClick", Method = "SelectBodyTab" },
+            new Spec { Owner = CostumeTab, Field = "CostumeFoot", Children = "SpriteFootEnable;SpriteFootDisable", With = "UIButton", Event = "onClick", Method = "SelectFootTab" },
+            new Spec { Owner = CostumeAllTab, Field = "CostumeAll", Children = "SpriteTabAllEnable;SpriteTabAllDisable", With = "UIButton", Event = "onClick", Method = "SelectAllTab" },
+            new Spec { Owner = CostumeAllTab, Field = "CostumeMist", Children = "SpriteTabMistEnable;SpriteTabMistDisable", With = "UIButton", Event = "onClick", Method = "SelectMistTab" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -410,8 +447,8 @@ namespace ValdezoPlayer
                 foreach (var item in items) list.Add(item);
                 return list;
             }
-            // NGUI's event is never null in a loaded scene (empty where the scene connects none).
-            if (type == typeof(EventDelegate)) return new EventDelegate();
+            // NGUI's event is never null in a loaded scene (empty where the scene connects none), nor is an engine curve (flat).
+            if (type == typeof(EventDelegate) || type == typeof(AnimationCurve)) return Activator.CreateInstance(type);
             // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
             if (depth < MaxDepth && IsValue(type))
             {

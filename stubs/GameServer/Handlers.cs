@@ -6,6 +6,7 @@ using System.Linq;
 namespace GameServer
 {
     using Map = Dictionary<string, object>;
+    using Row = Dictionary<string, string>;
 
     public partial class Api
     {
@@ -78,13 +79,54 @@ namespace GameServer
             };
             h["costume/upgrade"] = (p, r) =>
             {
+                // 強化 as CostumeUtility reckons it: each material gives its material_exp, a fifth more when of the base's
+                // category; the exp fills master_costume_level's levels up to the cap (level_max_start, level_step more a
+                // limit level); each material costs the base level's upgrade_money.
                 Map costume = held(p, "costume", "PlayerCostumeId", r.Str("BasePlayerCostumeId"));
+                Row master = costumeMaster(costume);
                 List<string> materials = r.Strs("MaterialPlayerCostumeList");
+                int exp = 0;
+                foreach (Row material in materials.Select(id => costumeMaster(held(p, "costume", "PlayerCostumeId", id))))
+                {
+                    int materialExp = int.Parse(material["material_exp"]);
+                    exp += materialExp + (material["category"] == master["category"] ? materialExp / 5 : 0);
+                }
+                int level = Convert.ToInt32(costume["Level"]), before = level, total = Convert.ToInt32(costume["Exp"]) + exp;
+                int cap = int.Parse(master["level_max_start"]) + int.Parse(master["level_step"]) * Convert.ToInt32(costume["LimitLevel"]);
+                Func<int, Row> levelRow = l => files_.Table("master_costume_level").FirstOrDefault(c => int.Parse(c["costume_level"]) == l);
+                p.Add("GalCount", -(levelRow(level) != null ? int.Parse(levelRow(level)["upgrade_money"]) : 0) * materials.Count);
+                for (Row row; level < cap && (row = levelRow(level)) != null && total >= int.Parse(row["exp_max"]); level++)
+                {
+                    total -= int.Parse(row["exp_max"]);
+                }
                 p.List("costume").RemoveAll(c => materials.Contains((string)c["PlayerCostumeId"]));
-                costume["Level"] = Convert.ToInt32(costume["Level"]) + materials.Count;
+                costume["Level"] = level;
+                costume["Exp"] = total;
                 return new Map {
-                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "RoseLevel", materials.Count } } },
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", level - before } } },
                     { "PlayerCostumeInfo", costume }, { "DeletedPlayerCostumeList", materials },
+                };
+            };
+            h["costume/limitbreak"] = (p, r) =>
+            {
+                // 限界突破: the next limit level costs master_costume_limit_money's money of the costume's rarity and
+                // master_costume_limit_levelup's materials of the costume; the player's materials left come back.
+                Map costume = held(p, "costume", "PlayerCostumeId", r.Str("BasePlayerCostumeId"));
+                Row master = costumeMaster(costume);
+                int next = Convert.ToInt32(costume["LimitLevel"]) + 1;
+                Row money = files_.Table("master_costume_limit_money").FirstOrDefault(m => m["rarity"] == master["rarity"] && int.Parse(m["limit_level"]) == next);
+                int gal = money != null ? int.Parse(money["money"]) : 0;
+                foreach (Row need in files_.Table("master_costume_limit_levelup").Where(m => m["costume_id"] == master["costume_id"] && int.Parse(m["limit_level"]) == next))
+                {
+                    Map material = held(p, "limitmaterial", "CostumeLimitMaterialId", need["material_id"]);
+                    material["Count"] = Convert.ToInt32(material["Count"]) - int.Parse(need["count"]);
+                }
+                p.List("limitmaterial").RemoveAll(m => Convert.ToInt32(m["Count"]) <= 0);
+                p.Add("GalCount", -gal);
+                costume["LimitLevel"] = next;
+                return new Map {
+                    { "GalCount", p.Int("GalCount") }, { "LimitbreakInfo", new Map { { "UseGal", gal }, { "RoseLimit", 1 } } },
+                    { "PlayerCostumeInfo", costume }, { "CostumeLimitMaterialList", p.List("limitmaterial") },
                 };
             };
             h["avatar/list"] = (p, r) => new Map { { "AvatarCount", p.List("avatar").Count }, { "AvatarList", p.List("avatar") }, { "PlayerInfo", p.Info } };
@@ -236,7 +278,8 @@ namespace GameServer
             foreach (var pair in new[] {
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
-                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" } })
+                new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" },
+                new[] { "limitmaterial", "CostumeLimitMaterialList", "CostumeLimitMaterialCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
                 answer[pair[2]] = p.List(pair[0]).Count;
@@ -292,6 +335,12 @@ namespace GameServer
             p.List(kind).RemoveAll(e => sold.Contains((string)e[idKey]));
             p.Add("GalCount", sold.Count * 100);
             return new Map { { "RoseGalCount", sold.Count * 100 }, { "PlayerInfo", p.Info }, { deletedKey, sold } };
+        }
+
+        /// <summary>The master_costume row of a held costume.</summary>
+        private Row costumeMaster(Map costume)
+        {
+            return files_.Table("master_costume").First(c => c["costume_id"] == costume["CostumeId"].ToString());
         }
 
         private static Map decks(Player p)

@@ -33,7 +33,7 @@ namespace GameServer
         public Dictionary<string, object> Stone = new Dictionary<string, object>();
         public Dictionary<string, object> Profile = new Dictionary<string, object>();
 
-        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift).</summary>
+        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials).</summary>
         public Dictionary<string, List<Dictionary<string, object>>> Lists = new Dictionary<string, List<Dictionary<string, object>>>();
 
         /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>

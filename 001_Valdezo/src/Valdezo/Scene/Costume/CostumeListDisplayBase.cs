@@ -16,7 +16,7 @@ namespace Valdezo.Scene.Costume
     /// </summary>
     public abstract class CostumeListDisplayBase : CostumeDisplayBase
     {
-        [SerializeField]
+        /// <summary>The scene's shared costume list (CostumeScene.ScrollView_).</summary>
         protected AllCostumeIconCellDragPanel dragPanel_;
 
         [SerializeField]
@@ -67,6 +67,11 @@ namespace Valdezo.Scene.Costume
                 return false;
             }
             return true;
+        }
+
+        protected override void OnAwake()
+        {
+            dragPanel_ = NGUITools.FindInParents<CostumeScene>(gameObject).ScrollView_.AllCostumeIconDragPanel_;
         }
 
         protected virtual void Start()
