@@ -37,7 +37,8 @@ namespace ValdezoPlayer
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
-        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it).
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a part's
+        /// field the part of its type under it (the scene's shared list).
         /// </summary>
         class Spec
         {
@@ -259,6 +260,7 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeTop, Field = "exceedLimitWidget_", With = "UIButton", Event = "onClick", Method = "OnExceedLimitButton" },
             new Spec { Owner = CostumeTop, Field = "sellWidget_", With = "UIButton", Event = "onClick", Method = "OnSellButton" },
             new Spec { Owner = CostumeTop, Field = "costumeListWidget_", With = "UIButton", Event = "onClick", Method = "OnCostumeListButton" },
+            new Spec { Owner = C + "CostumeListDisplayBase", Field = "dragPanel_", Of = C + "CostumeScene" },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Button = "MaterialCostumeButton", Method = "OnMaterialCostumeButotn" },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealAfterLabel_", Under = "appealAfterWidget_" },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealUpRateLabel_", Under = "appealRateWidget_" },
@@ -425,7 +427,7 @@ namespace ValdezoPlayer
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
-                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(fieldType, host, shared, depth) : null)
+                    var value = spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, shared) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
@@ -534,6 +536,13 @@ namespace ValdezoPlayer
         static bool HoldsComponents(Type type)
         {
             return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
+        }
+
+        /// <summary>The object of the scene's root component of that class, or for a part's field the part of its type under it (a list the scene shares).</summary>
+        static Object OfRoot(Type root, Type fieldType, IList<Component> shared)
+        {
+            var of = Shared(root, shared);
+            return fieldType == typeof(GameObject) ? of.gameObject : (Object)of.GetComponentsInChildren<Component>(true).First(fieldType.IsInstanceOfType);
         }
 
         /// <summary>The scene's root object, or the component being wired or one it hangs under, of that type (a child's reference to its parent).</summary>

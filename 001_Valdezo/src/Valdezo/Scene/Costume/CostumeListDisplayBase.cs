@@ -16,7 +16,7 @@ namespace Valdezo.Scene.Costume
     /// </summary>
     public abstract class CostumeListDisplayBase : CostumeDisplayBase
     {
-        /// <summary>The scene's shared costume list (CostumeScene.ScrollView_).</summary>
+        [SerializeField]
         protected AllCostumeIconCellDragPanel dragPanel_;
 
         [SerializeField]
@@ -67,11 +67,6 @@ namespace Valdezo.Scene.Costume
                 return false;
             }
             return true;
-        }
-
-        protected override void OnAwake()
-        {
-            dragPanel_ = NGUITools.FindInParents<CostumeScene>(gameObject).ScrollView_.AllCostumeIconDragPanel_;
         }
 
         protected virtual void Start()
