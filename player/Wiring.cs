@@ -272,6 +272,7 @@ namespace ValdezoPlayer
             new Spec { Owner = C + "CostumePowerUpResultDisplay", Field = "continueButton_", Event = "onClick", Method = "OnContinueButton" },
             new Spec { Owner = C + "CostumePowerUpResultDisplay", Button = "BackToPowerUpTopButton", Method = "OnBackToPowerUpTopButton" },
             new Spec { Owner = C + "CostumeSellSelectDisplay", Button = "ResetButton", Method = "OnResetButton" },
+            new Spec { Owner = C + "CostumeDetailDisplay", Button = "BackButton", Method = "OnBackButton" },
             new Spec { Owner = "Valdezo.Scene.Avatar.MensHeart.ViewContainer", Field = "iconList,starIconList", Count = 15 },
             new Spec { Owner = C + "CostumeExceedLimitAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
             new Spec { Owner = CD + "CostumeSellConfirmDialog", Button = "OKButton", Method = "OnClickClose" },

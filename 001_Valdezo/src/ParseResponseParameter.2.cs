@@ -59,6 +59,12 @@ public partial class ParseResponseParameter {
 			player.StoneInfo = stoneInfo;
 		}
 
+		// ユニット: first, as a card or costume read below is marked in use by the units held (MasterDataUtility.GetCard, GetCostume)
+		var deckList = get<List<DeckInfo>> (response, "DeckList");
+		if (deckList != null) {
+			player.DeckList = MasterDataUtility.GetDeckList (deckList);
+		}
+
 		// カード
 		var cardList = get<List<CardInfo>> (response, "CardList");
 		if (cardList != null && (response is ResponseCardList || response is ResponseHomeLogin)) {
@@ -116,10 +122,6 @@ public partial class ParseResponseParameter {
 		}
 		player.AvatarList = avatars;
 
-		var deckList = get<List<DeckInfo>> (response, "DeckList");
-		if (deckList != null) {
-			player.DeckList = MasterDataUtility.GetDeckList (deckList);
-		}
 		var avatarMaterials = get<List<AvatarLevelupMaterialInfo>> (response, "AvatarLevelupMaterialList") ?? get<List<AvatarLevelupMaterialInfo>> (response, "UpdateAvatarLevelupMaterialList");
 		if (avatarMaterials != null) {
 			player.AvatarLevelupMaterialList = MasterDataUtility.GetAvatarLevelupMaterialList (avatarMaterials);

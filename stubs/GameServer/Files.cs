@@ -135,6 +135,9 @@ namespace GameServer
             p.Info = api.Schema.Make("PlayerInfo");
             p.Stone = api.Schema.Make("StoneInfo");
             p.Profile = new Dictionary<string, object> { { "LastName", string.Empty }, { "FirstName", string.Empty }, { "NickName", string.Empty }, { "Comment", string.Empty } };
+            // a unit's girl wears the first held costume of each place (master_costume's position 1 to 3)
+            Func<string, object> worn = position => p.List("costume").Where(x => Table("master_costume").Any(m => m["costume_id"] == x["CostumeId"].ToString() && m["position"] == position))
+                .Select(x => x["PlayerCostumeId"]).FirstOrDefault() ?? string.Empty;
             foreach (string[] c in Lines("player.tsv"))
             {
                 switch (c[0])
@@ -151,7 +154,8 @@ namespace GameServer
                     case "mission": p.List("mission").Add(api.Schema.Make("MissionInfo", new Dictionary<string, object> { { "MissionId", int.Parse(c[1]) }, { "Status", 1 } })); break;
                     case "deck": p.List("deck").Add(new Dictionary<string, object> {
                         { "PlayerDeckId", p.NewId() }, { "DeckIndex", int.Parse(c[1]) }, { "PlayerCardIdList", p.List("card").Select(x => c.Length > 2 ? string.Empty : x["PlayerCardId"]).ToList() }, { "Name", string.Empty },
-                        { "PlayerAvatarId", p.List("avatar").Select(x => x["PlayerAvatarId"]).FirstOrDefault() ?? string.Empty }, { "HeadPlayerCostumeId", string.Empty }, { "BodyPlayerCostumeId", string.Empty }, { "FootPlayerCostumeId", string.Empty },
+                        { "PlayerAvatarId", p.List("avatar").Select(x => x["PlayerAvatarId"]).FirstOrDefault() ?? string.Empty }, { "HeadPlayerCostumeId", c.Length > 2 ? string.Empty : worn("1") }, { "BodyPlayerCostumeId", c.Length > 2 ? string.Empty : worn("2") },
+                        { "FootPlayerCostumeId", c.Length > 2 ? string.Empty : worn("3") },
                     }); break;
                     case "story": p.List("story").Add(api.Schema.Make("StoryInfo", new Dictionary<string, object> { { "StoryId", int.Parse(c[1]) }, { "Status", 0 } })); break;
                 }

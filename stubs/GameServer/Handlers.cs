@@ -332,12 +332,14 @@ namespace GameServer
             return new Map { { idKey, entry[idKey] }, { "ProtectFlg", entry["ProtectFlg"] } };
         }
 
-        private static Map sell(Player p, string kind, string idKey, List<string> ids, string deletedKey)
+        private Map sell(Player p, string kind, string idKey, List<string> ids, string deletedKey)
         {
-            List<string> sold = p.List(kind).Where(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0).Select(e => (string)e[idKey]).ToList();
-            p.List(kind).RemoveAll(e => sold.Contains((string)e[idKey]));
-            p.Add("GalCount", sold.Count * 100);
-            return new Map { { "RoseGalCount", sold.Count * 100 }, { "PlayerInfo", p.Info }, { deletedKey, sold } };
+            // each brings its master's sell_price (master_card, master_costume)
+            List<Map> sold = p.List(kind).Where(e => ids.Contains((string)e[idKey]) && Convert.ToInt32(e["ProtectFlg"]) == 0).ToList();
+            int gal = sold.Sum(e => int.Parse(files_.Table("master_" + kind).First(m => m[kind + "_id"] == e[idKey.Replace("Player", string.Empty)].ToString())["sell_price"]));
+            p.List(kind).RemoveAll(sold.Contains);
+            p.Add("GalCount", gal);
+            return new Map { { "RoseGalCount", gal }, { "PlayerInfo", p.Info }, { deletedKey, sold.Select(e => (string)e[idKey]).ToList() } };
         }
 
         /// <summary>The master_costume row of a held costume.</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for gal; what is sellable and the power-up exp.</summary>
+    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; what is sellable and the power-up exp.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
@@ -20,26 +20,32 @@ namespace Valdezo.Tests
         public void AProtectedCostumeCantBeSoldAndASoldOneGoesForGal()
         {
             Screen.NewPlayer();
-            var kept = DataManager.PlayerData.CostumeList[0].CostumeInfo.PlayerCostumeId;
-            var sold = DataManager.PlayerData.CostumeList[1].CostumeInfo.PlayerCostumeId;
+            // the first unit's girl wears costumes: they are in use and can't be sold
+            var util = new CostumeUtility();
+            Assert.False(util.IsSellable(held(DataManager.PlayerData.DeckList[0].DeckInfo.HeadPlayerCostumeId)));
+            Screen.SignInWithMasterData();
+            var free = DataManager.PlayerData.CostumeList.Where(util.IsSellable).Select(c => c.CostumeInfo.PlayerCostumeId).ToList();
+            var kept = free[0];
+            var sold = free[1];
+            int price = held(sold).MasterCostume.Sell_price;
             var detail = Screen.Dialog<CostumeDetailDialog>();
             detail.SetUp(held(kept));
             Screen.Part<ProtectionSwitch>(detail, "ProtectionSwitch").OnClick();
             Game.RunUntil(() => held(kept).CostumeInfo.ProtectFlg == 1, 5);
-            Assert.False(new CostumeUtility().IsSellable(held(kept)));
+            Assert.False(util.IsSellable(held(kept)));
 
             int gal = DataManager.PlayerData.PlayerInfo.GalCount;
             var sale = Screen.Dialog<CostumeSellConfirmDialog>();
             bool closed = false;
             sale.OnCloseEndAction = () => closed = true;
-            sale.SetUp(new List<PlayerCostumeInfo> { held(sold) }, 100);
+            sale.SetUp(new List<PlayerCostumeInfo> { held(sold) }, price);
             sale.OpenDialog();
             sale.OnClickClose();
             Game.RunUntil(() => closed, 5);
 
             Assert.NotNull(held(kept));
             Assert.Null(held(sold));
-            Assert.Equal(gal + 100, DataManager.PlayerData.PlayerInfo.GalCount);
+            Assert.Equal(gal + price, DataManager.PlayerData.PlayerInfo.GalCount);
         }
 
         [Theory]
