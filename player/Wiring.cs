@@ -605,6 +605,8 @@ namespace ValdezoPlayer
                 return c;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
+            // a texture the scene holds (art the build lacks) is a blank placeholder
+            if (type == typeof(Texture2D)) return new Texture2D(2, 2);
             try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return null; }
         }
