@@ -41,8 +41,8 @@ namespace ValdezoPlayer
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
-        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a
-        /// field the prefab leaves empty (Empty).
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a part's
+        /// field the part of its type under it (the scene's shared list), or a field the prefab leaves empty (Empty).
         /// </summary>
         class Spec
         {
@@ -69,6 +69,8 @@ namespace ValdezoPlayer
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
             PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
             FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
+        const string C = "Valdezo.Scene.Costume.", CD = "Valdezo.Dialog.Costume.", CostumeTop = C + "CostumeTopDisplay", CostumeTab = "Valdezo.Scene.FormUnit.CostumeDisplayTabSelector",
+            CostumeAllTab = "Valdezo.Scene.FormUnit.CostumeDisplayAllTabSelector";
 
         static readonly Spec[] Specs =
         {
@@ -331,6 +333,43 @@ namespace ValdezoPlayer
             new Spec { Owner = Information, Button = "SettlementButton", Method = "OnSettlementButton" },
             new Spec { Owner = Information, Button = "CurrencyButton", Method = "OnCurrencyButton" },
             new Spec { Owner = Information, Button = "CreditButton", Method = "OnCreditButton" },
+            new Spec { Owner = CostumeTop, Field = "powerupWidget_", With = "UIButton", Event = "onClick", Method = "OnPowerUpButton" },
+            new Spec { Owner = CostumeTop, Field = "exceedLimitWidget_", With = "UIButton", Event = "onClick", Method = "OnExceedLimitButton" },
+            new Spec { Owner = CostumeTop, Field = "sellWidget_", With = "UIButton", Event = "onClick", Method = "OnSellButton" },
+            new Spec { Owner = CostumeTop, Field = "costumeListWidget_", With = "UIButton", Event = "onClick", Method = "OnCostumeListButton" },
+            new Spec { Owner = C + "CostumeListDisplayBase", Field = "dragPanel_", Of = C + "CostumeScene" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Button = "MaterialCostumeButton", Method = "OnMaterialCostumeButotn" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealAfterLabel_", Under = "appealAfterWidget_" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealUpRateLabel_", Under = "appealRateWidget_" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "randomSelectButton_", Event = "onClick", Method = "OnRecommendButton" },
+            new Spec { Owner = C + "CostumePowerUpMaterialSelectDisplay", Field = "decideButton_", Event = "onClick", Method = "OnDecisionButton" },
+            new Spec { Owner = C + "CostumePowerUpMaterialSelectDisplay", Button = "ResetButton", Method = "OnResetButton" },
+            new Spec { Owner = C + "CostumePowerUpAnimationDisplay", Field = "powerUpAnimation_", With = "Animator" },
+            new Spec { Owner = C + "CostumePowerUpAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Field = "continueButton_", Event = "onClick", Method = "OnContinueButton" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Button = "BackToPowerUpTopButton", Method = "OnBackToPowerUpTopButton" },
+            new Spec { Owner = C + "CostumeSellSelectDisplay", Button = "ResetButton", Method = "OnResetButton" },
+            new Spec { Owner = C + "CostumeDetailDisplay", Button = "BackButton", Method = "OnBackButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.MensHeart.ViewContainer", Field = "iconList,starIconList", Count = 15 },
+            new Spec { Owner = C + "CostumeExceedLimitAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
+            new Spec { Owner = CD + "CostumeSellConfirmDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeSellConfirmDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSellIncludeRareDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeSellIncludeRareDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSellCompleteDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumePowerUpIncludeRareDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumePowerUpIncludeRareDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeSimpleWarningDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitConfirmDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitConfirmDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CD + "CostumeDetailDialog", Field = "backButton_", With = "UIButton", Event = "onClick", Method = "OnClickClose" },
+            new Spec { Owner = CD + "CostumeExceedLimitFirstPopup", Button = "DecisionButton", Method = "OnDecisionButton" },
+            new Spec { Owner = CD + "CostumeExceedLimitFirstPopup", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = CostumeTab, Field = "CostumeHead", Children = "SpriteTabHeadEnable;SpriteTabHeadDisable", With = "UIButton", Event = "onClick", Method = "SelectHeadTab" },
+            new Spec { Owner = CostumeTab, Field = "CostumeBody", Children = "SpriteBodyEnable;SpriteBodyDisable", With = "UIButton", Event = "onClick", Method = "SelectBodyTab" },
+            new Spec { Owner = CostumeTab, Field = "CostumeFoot", Children = "SpriteFootEnable;SpriteFootDisable", With = "UIButton", Event = "onClick", Method = "SelectFootTab" },
+            new Spec { Owner = CostumeAllTab, Field = "CostumeAll", Children = "SpriteTabAllEnable;SpriteTabAllDisable", With = "UIButton", Event = "onClick", Method = "SelectAllTab" },
+            new Spec { Owner = CostumeAllTab, Field = "CostumeMist", Children = "SpriteTabMistEnable;SpriteTabMistDisable", With = "UIButton", Event = "onClick", Method = "SelectMistTab" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -477,7 +516,7 @@ namespace ValdezoPlayer
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
-                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, shared) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
@@ -564,8 +603,8 @@ namespace ValdezoPlayer
                 foreach (var item in items) list.Add(item);
                 return list;
             }
-            // NGUI's event is never null in a loaded scene (empty where the scene connects none).
-            if (type == typeof(EventDelegate)) return new EventDelegate();
+            // NGUI's event is never null in a loaded scene (empty where the scene connects none), nor is an engine curve (flat).
+            if (type == typeof(EventDelegate) || type == typeof(AnimationCurve)) return Activator.CreateInstance(type);
             // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
             if (depth < MaxDepth && IsValue(type))
             {
@@ -588,6 +627,13 @@ namespace ValdezoPlayer
         static bool HoldsComponents(Type type)
         {
             return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
+        }
+
+        /// <summary>The object of the scene's root component of that class, or for a part's field the part of its type under it (a list the scene shares).</summary>
+        static Object OfRoot(Type root, Type fieldType, IList<Component> shared)
+        {
+            var of = Shared(root, shared);
+            return fieldType == typeof(GameObject) ? of.gameObject : (Object)of.GetComponentsInChildren<Component>(true).First(fieldType.IsInstanceOfType);
         }
 
         /// <summary>The scene's root object, or the component being wired or one it hangs under, of that type (a child's reference to its parent).</summary>
@@ -649,6 +695,8 @@ namespace ValdezoPlayer
                 return c;
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
+            // a texture the scene holds (art the build lacks) is a blank placeholder
+            if (type == typeof(Texture2D)) return new Texture2D(2, 2);
             try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return null; }
         }

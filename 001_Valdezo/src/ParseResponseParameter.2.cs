@@ -64,7 +64,7 @@ public partial class ParseResponseParameter {
 			player.PlayerInfo.GalCount = (int)galCount.GetValue (response, null);
 		}
 
-		// The decks first: the cards and costumes made below read them (UseDeck).
+		// The decks first: the cards and costumes made below are marked in use by the units held (UseDeck).
 		var deckList = get<List<DeckInfo>> (response, "DeckList");
 		if (deckList != null) {
 			player.DeckList = MasterDataUtility.GetDeckList (deckList);
