@@ -90,6 +90,8 @@ namespace ValdezoPlayer
             Wiring.Fill(opening, start.transform, new List<Component>());
             foreach (ClearAnimationMode mode in Enum.GetValues(typeof(ClearAnimationMode))) Make(t, InGameUtility.GetClearAnimationKey(mode), typeof(Animator), typeof(ClearAnimController));
             Make(t, "GameOver", typeof(Animator), typeof(GameOverAnimController));
+            // the end dialogs' coroutines, which an event's live exchanges for its own
+            Make(t, "DialogCoroutine", typeof(DialogCoroutine));
             // the director wakes first, while the live's display is still shown (a display hides itself as it wakes)
             inGame.AddComponent<InGameDirector>();
             inGame.SetActive(true);

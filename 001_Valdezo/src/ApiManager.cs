@@ -684,6 +684,16 @@ public class ApiManager : Singleton<ApiManager>
         send("eventsoul/geteventtop", token(), d => DataManager.ResponseEventSoulGeteventtop = new ResponseEventSoulGeteventtop(d), callback);
     }
 
+    public void EventGhostGeteventtop(Action callback)
+    {
+        send("eventghost/geteventtop", token(), d => DataManager.ResponseEventGhostGeteventtop = new ResponseEventGhostGeteventtop(d), callback);
+    }
+
+    public void EventGeteventmusic(RequestEventGeteventmusic request, Action callback)
+    {
+        send("event/geteventmusic", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseEventGeteventmusic = new ResponseEventGeteventmusic(d), callback);
+    }
+
     public void EventGhostGeteventmusic(RequestEventGhostGeteventmusic request, Action callback)
     {
         send("eventghost/geteventmusic", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseEventGhostGeteventmusic = new ResponseEventGhostGeteventmusic(d), callback);

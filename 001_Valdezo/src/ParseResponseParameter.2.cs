@@ -243,6 +243,22 @@ public partial class ParseResponseParameter {
 		if (openEvent != null && openEvent.ValdezoEvent != null) {
 			InitEventInfoData (openEvent.ValdezoEvent.Type);
 		}
+		// イベント: the event screens read the event's answers from EventInfo: its id and kind, the
+		// player's points, and the top's rewards and rank. An event's art and songs are its own.
+		var valdezoEvent = get<ValdezoEvent> (response, "ValdezoEvent");
+		if (valdezoEvent != null && valdezoEvent.Id > 0) {
+			var info = player.EventInfo;
+			info.EventId = valdezoEvent.Id;
+			info.EventType = valdezoEvent.Type;
+			info.AlterEventId = valdezoEvent.Id;
+			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
+			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
+			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
+			var myRank = response.GetType ().GetProperty ("ValdezoEventMyRank");
+			if (myRank != null) {
+				info.MyRankEventTop = (int)myRank.GetValue (response, null);
+			}
+		}
 	}
 
 	/// <summary>

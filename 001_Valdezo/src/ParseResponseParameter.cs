@@ -242,10 +242,20 @@ public partial class ParseResponseParameter {
 		switch (setEventType) {
         case EventUtility.EventType.Soul:
             // The Soul event info is replaced only when it is not already an EventSoulInfo, so the
-            // existing Soul data is kept when the type repeats. Other event types leave EventInfo
-            // unchanged.
+            // existing Soul data is kept when the type repeats.
             if (!(DataManager.PlayerData.EventInfo is EventSoulInfo)) {
                 DataManager.PlayerData.EventInfo = new EventSoulInfo ();
+            }
+            break;
+        case EventUtility.EventType.Ghost:
+            if (!(DataManager.PlayerData.EventInfo is EventGhostInfo)) {
+                DataManager.PlayerData.EventInfo = new EventGhostInfo ();
+            }
+            break;
+        case EventUtility.EventType.Marathon:
+            // Until one is kept, EventInfo gives a blank info (event id 0) that is not kept.
+            if (DataManager.PlayerData.EventInfo.GetType () != typeof (EventInfoBase) || DataManager.PlayerData.EventInfo.EventId == 0) {
+                DataManager.PlayerData.EventInfo = new EventInfoBase ();
             }
             break;
 		}

@@ -1,4 +1,4 @@
-// A stand-in for the game's server: the open event (from the master data) with its points and ranking, and the music video.
+// A stand-in for the game's server: the open event (from the master data) with its songs, points, rewards and ranking, and the music video.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,10 @@ namespace GameServer
             h["event/getopenevent"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };
             h["event/geteventtop"] = (p, r) => eventTop(p);
             h["eventsoul/geteventtop"] = (p, r) => eventTop(p);
+            h["eventghost/geteventtop"] = (p, r) => eventTop(p);
+            h["event/geteventmusic"] = (p, r) => new Map {
+                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
+            };
             h["eventghost/geteventmusic"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } } };
             h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "UploadTime", Now() } };
             h["eventghost/retry"] = (p, r) => new Map { { "Result", 1 }, { "Data", r.Str("Data") }, { "UploadTime", Now() } };
@@ -26,12 +30,12 @@ namespace GameServer
                 return new Map {
                     { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", 1 }, { "ValdezoEventBasePoint", points }, { "ValdezoEventGetPoint", points },
                     { "ValdezoEventBonusRate", 100 }, { "ValdezoEventResult", 1 },
-                    { "ValdezoEventRanking", players_.Count(x => x.Int("EventTotalPoint") > p.Int("EventTotalPoint")) + 1 },
+                    { "ValdezoEventRanking", rank(p) },
                 };
             };
             foreach (string family in new[] { "eventranking", "eventghostranking", "eventsoulranking" })
             {
-                h[family + "/getrewardrankingall"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };
+                h[family + "/getrewardrankingall"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) }, { "ValdezoEventRewardRanking", rankingRewards(p) } };
             }
             h["musicvideo/top"] = (p, r) => new Map {
                 { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") }, { "FirstFlag", 1 }, { "PlayType", r.Int("PlayType") },
@@ -40,7 +44,69 @@ namespace GameServer
             h["musicvideo/end"] = (p, r) => new Map { { "EndTime", Now() } };
         }
 
-        /// <summary>The event of master_event open now, as ValdezoEvent reads it; a blank map when none is.</summary>
+        /// <summary>
+        /// The event points of a live of the open event (stage/close of an event play, PlayType 10 on): on a clear, master_event_score's
+        /// and master_event_combo's points of the highest score and combo reached; the point rewards of master_event_reward
+        /// passed go to the gift box.
+        /// </summary>
+        private void addEventPoints(Player p, Request r, Map answer)
+        {
+            Map open = openEvent(p);
+            if (r.Int("PlayType") < 10 || !open.ContainsKey("Id"))
+            {
+                return;
+            }
+            string id = open["Id"].ToString();
+            bool clear = r.Int("StageResult") == 2;
+            int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
+            int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
+            int before = p.Int("EventTotalPoint");
+            p.Add("EventTotalPoint", scorePoint + comboPoint);
+            List<Map> rewards = files_.Table("master_event_reward")
+                .Where(e => e["event_id"] == id && before < int.Parse(e["event_point"]) && int.Parse(e["event_point"]) <= p.Int("EventTotalPoint"))
+                .Select(e => new Map { { "RewardId", int.Parse(e["reward_id"]) }, { "RewardType", int.Parse(e["reward_type"]) }, { "RewardCount", int.Parse(e["reward_count"]) }, { "RewardPoint", int.Parse(e["event_point"]) } })
+                .ToList();
+            rewards.ForEach(e => Gift(p, (int)e["RewardType"], (int)e["RewardId"], (int)e["RewardCount"], "Event reward"));
+            answer["EventScorePoint"] = scorePoint;
+            answer["EventComboPoint"] = comboPoint;
+            answer["EventTotalPoint"] = p.Int("EventTotalPoint");
+            answer["EventPointRewardList"] = rewards;
+            answer["EventRanking"] = rank(p);
+            answer["EventPointAddFlag"] = 1;
+        }
+
+        /// <summary>The points of the highest row of a master_event_score or master_event_combo whose column value was reached.</summary>
+        private static int reached(IEnumerable<Dictionary<string, string>> rows, string column, int value)
+        {
+            return rows.Where(e => int.Parse(e[column]) <= value).Select(e => int.Parse(e["event_point"])).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>The player's rank by event points (1: the most).</summary>
+        private int rank(Player p)
+        {
+            return players_.Count(x => x.Int("EventTotalPoint") > p.Int("EventTotalPoint")) + 1;
+        }
+
+        /// <summary>The open event's ranking rewards, from data/event_ranking.tsv (rank_high, rank_lower, reward_type, reward_id, reward_count).</summary>
+        private List<Map> rankingRewards(Player p)
+        {
+            object id = openEvent(p).GetValueOrDefault("Id", 0);
+            return files_.Lines("event_ranking.tsv").Select((c, i) => new Map {
+                { "EventRewardId", i + 1 }, { "EventId", id }, { "RankHigh", int.Parse(c[0]) }, { "RankLower", int.Parse(c[1]) },
+                { "RewardType", int.Parse(c[2]) }, { "RewardId", int.Parse(c[3]) }, { "RewardCount", int.Parse(c[4]) },
+            }).ToList();
+        }
+
+        /// <summary>A song of the event at that difficulty, drawn by master_event_music_lots' lottery values.</summary>
+        private Map eventMusic(int eventId, int difficulty)
+        {
+            List<Dictionary<string, string>> lots = files_.Table("master_event_music_lots").Where(e => e["event_id"] == eventId.ToString() && e["difficulty"] == difficulty.ToString()).ToList();
+            int draw = random_.Next(lots.Sum(e => int.Parse(e["lottery_value"])));
+            Dictionary<string, string> drawn = lots.FirstOrDefault(e => (draw -= int.Parse(e["lottery_value"])) < 0);
+            return new Map { { "EventId", eventId }, { "MusicId", drawn != null ? int.Parse(drawn["music_id"]) : 0 }, { "Difficulty", difficulty } };
+        }
+
+        /// <summary>The event of master_event open now, as ValdezoEvent reads it (its kind from the type column: 1 marathon, 2 ghost, 3 soul); a blank map when none is.</summary>
         private Map openEvent(Player p)
         {
             DateTime now = DateTime.Now;
@@ -50,7 +116,7 @@ namespace GameServer
                 return new Map();
             }
             return new Map {
-                { "Id", int.Parse(row["id"]) }, { "Type", 1 }, { "StartDate", row["start_date"] }, { "EndDate", row["end_date"] },
+                { "Id", int.Parse(row["id"]) }, { "Type", int.Parse(row["type"]) }, { "StartDate", row["start_date"] }, { "EndDate", row["end_date"] },
                 { "RewardStartDate", row["end_date"] }, { "RewardEndDate", row["end_date"] }, { "DisplayRanking", 1 },
                 { "RewardGirlId", int.Parse(row["reward_girl_id"]) }, { "EventTotalPoint", p.Info["EventTotalPoint"] },
             };
@@ -63,9 +129,21 @@ namespace GameServer
                 { "EventStoryId", int.Parse(s["event_story_id"]) }, { "EventId", s["event_id"] }, { "EventScore", int.Parse(s["event_score"]) },
                 { "EventStoryNumber", int.Parse(s["event_story_number"]) }, { "ReleaseDate", open.ContainsKey("StartDate") ? open["StartDate"] : string.Empty },
             }).ToList();
+            string id = open.GetValueOrDefault("Id", 0).ToString();
+            List<Map> rewards = files_.Table("master_event_reward").Where(e => e["event_id"] == id).Select(e => new Map {
+                { "EventRewardId", int.Parse(e["event_reward_id"]) }, { "EventId", id }, { "EventPoint", int.Parse(e["event_point"]) },
+                { "RewardType", int.Parse(e["reward_type"]) }, { "RewardId", int.Parse(e["reward_id"]) }, { "RewardCount", int.Parse(e["reward_count"]) },
+            }).ToList();
+            // The girls and costumes among the rewards, with the need of LP of each of the event's stages (doubled for a double play).
+            List<Map> sort = rewards.Where(e => (int)e["RewardType"] == 1 || (int)e["RewardType"] == 2)
+                .Select(e => new Map { { "RewardId", e["RewardId"] }, { "RewardType", e["RewardType"] } }).ToList();
+            List<Map> needLp = files_.Table("master_event_stage").Where(e => e["event_id"] == id).Select(e => new Map {
+                { "EventId", int.Parse(id) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "NeedLp", int.Parse(e["need_lp"]) },
+                { "DoubleNeedLp", 2 * int.Parse(e["need_lp"]) }, { "DoublePlayLevel", 1 },
+            }).GroupBy(e => e["Difficulty"]).Select(g => g.First()).ToList();
             return new Map {
-                { "ValdezoEvent", open }, { "ValdezoEventStory", stories },
-                { "ValdezoEventMyRank", players_.Count(x => x.Int("EventTotalPoint") > p.Int("EventTotalPoint")) + 1 },
+                { "ValdezoEvent", open }, { "ValdezoEventStory", stories }, { "ValdezoEventMyRank", rank(p) },
+                { "ValdezoEventRewardAll", rewards }, { "ValdezoEventRewardSort", sort }, { "ValdezoEventNeedLpList", needLp },
             };
         }
     }

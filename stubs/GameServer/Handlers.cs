@@ -150,13 +150,15 @@ namespace GameServer
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
-                return new Map {
+                var answer = new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
+                addEventPoints(p, r, answer);
+                return answer;
             };
 
             // プレゼント
@@ -270,14 +272,23 @@ namespace GameServer
         /// <summary>Adds a card, costume or avatar by master id; the new entry.</summary>
         public Map AddCard(Player p, int cardId)
         {
-            var card = new Map { { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId } };
+            // A new card's attack and stage LP are its master row's at level 1 (the live's start LP adds them up).
+            Dictionary<string, string> master = files_.Table("master_card").FirstOrDefault(c => c["card_id"] == cardId.ToString());
+            var card = new Map {
+                { "PlayerCardId", p.NewId() }, { "CardId", cardId }, { "Level", 1 }, { "NormalSkillLevel", 1 }, { "SortCardId", cardId },
+                { "Attack", master != null ? int.Parse(master["attack_start"]) : 0 }, { "StageLp", master != null ? int.Parse(master["stage_lp_start"]) : 0 },
+            };
             p.List("card").Add(schema_.Make("CardInfo", card));
             return card;
         }
 
         public Map AddCostume(Player p, int costumeId)
         {
-            var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
+            Dictionary<string, string> master = files_.Table("master_costume").FirstOrDefault(c => c["costume_id"] == costumeId.ToString());
+            var costume = new Map {
+                { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId },
+                { "Attack", master != null ? int.Parse(master["attack_start"]) : 0 }, { "StageLp", master != null ? int.Parse(master["stage_lp_start"]) : 0 },
+            };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
             return costume;
         }

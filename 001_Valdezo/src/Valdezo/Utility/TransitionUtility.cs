@@ -7,7 +7,7 @@ namespace Valdezo.Utility
 {
 	/// <summary>
 	/// Moves to the screen a link names (a banner's or a web page's link): "event" is the open
-	/// event's top, any other link the GameManager.Displays of that name.
+	/// event's top (of its kind, once its top answer is in), any other link the GameManager.Displays of that name.
 	/// </summary>
 	public class TransitionUtility
 	{
@@ -36,7 +36,20 @@ namespace Valdezo.Utility
 				{
 					return false;
 				}
-				display = openEvent.Type == (int)ValdezoEventEventType.Ghost ? GameManager.Displays.EventGhostTop : GameManager.Displays.EventTop;
+				// Each kind of event has its own top, which reads its kind's top answer: it is fetched first.
+				switch ((Valdezo.Scene.EventScene.EventUtility.EventType)openEvent.Type)
+				{
+				case Valdezo.Scene.EventScene.EventUtility.EventType.Ghost:
+					ApiManager.Instance.EventGhostGeteventtop(() => GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventGhostTop, Color.black, true));
+					break;
+				case Valdezo.Scene.EventScene.EventUtility.EventType.Soul:
+					ApiManager.Instance.EventSoulGeteventtop(() => GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventSoulTop, Color.black, true));
+					break;
+				default:
+					ApiManager.Instance.EventGeteventtop(() => GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventTop, Color.black, true));
+					break;
+				}
+				return true;
 			}
 			else if (!Enum.TryParse(link, true, out display) || !Enum.IsDefined(typeof(GameManager.Displays), display))
 			{

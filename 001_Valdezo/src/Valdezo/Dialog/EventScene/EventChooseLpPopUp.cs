@@ -6,8 +6,8 @@ using Valdezo.Scene.EventScene;
 namespace Valdezo.Dialog.EventScene
 {
     /// <summary>
-    /// Marathon event: plays the chosen difficulty at the normal or the doubled stamina cost, then
-    /// goes on to the music roulette.
+    /// Marathon event: plays the chosen difficulty at the normal or the doubled stamina cost: asks
+    /// the server for the event's song and goes on to the music roulette.
     /// </summary>
     public class EventChooseLpPopUp : EventLpBaseDialog
     {
@@ -43,10 +43,22 @@ namespace Valdezo.Dialog.EventScene
             }
 
             MainSoundManager.Instance_.PlaySE(SeConst.Ok);
-            DataManager.PlayerData.EventInfo.Difficulty = difficulty;
-            DataManager.PlayerData.EventInfo.NeedLp = needLp;
-            DataManager.InGamePrepareData.PlayRate_ = isDouble ? ConstValue.MUSIC_SELECT_RATE_2 : ConstValue.MUSIC_SELECT_RATE_1;
-            CloseDialog(() => { GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventRoulette, Color.black, false, null); });
+            // The server draws the event's song of that difficulty, which the roulette stops at.
+            var request = new RequestEventGeteventmusic();
+            request.EventId = DataManager.PlayerData.EventInfo.EventId;
+            request.Difficulty = difficulty;
+            request.DoublePlayFlag = (int)playModeType;
+            Singleton<ApiManager>.Instance.EventGeteventmusic(request, () =>
+            {
+                int musicId = DataManager.ResponseEventGeteventmusic.ValdezoEventMusic.MusicId;
+                SetInGamePrepareData(DataManager.MasterData.MasterEventMusic.Find(m => m.Event_id == DataManager.PlayerData.EventInfo.AlterEventId && m.Music_id == musicId), difficulty);
+                // The marathon's event type (1) is not its live's InGameType, as the ghost's is.
+                DataManager.InGamePrepareData.InGameType_ = Valdezo.Utility.InGameType.Marathon;
+                DataManager.PlayerData.EventInfo.Difficulty = difficulty;
+                DataManager.PlayerData.EventInfo.NeedLp = needLp;
+                DataManager.InGamePrepareData.PlayRate_ = isDouble ? ConstValue.MUSIC_SELECT_RATE_2 : ConstValue.MUSIC_SELECT_RATE_1;
+                CloseDialog(() => { GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventRoulette, Color.black, false, null); });
+            });
         }
     }
 }
