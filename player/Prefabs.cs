@@ -20,11 +20,11 @@ namespace ValdezoPlayer
     {
         /// <summary>
         /// Prefab files whose component is named otherwise: (file name, class on the root or "", then the children that
-        /// the code finds by name, as "path:Class,Class" or a plain path).
+        /// the code finds by name or that no field holds (the menu's entry list), as "path:Class,Class" or a plain path).
         /// </summary>
         static readonly string[][] Named =
         {
-            new[] { "CommonUI_", "CommonUIManager" },
+            new[] { "CommonUI_", "CommonUIManager", "Menu/MenuPanelController/MenuPanel/MenuDragPanel:Valdezo.Scene.ScrollView.MenuDragPanel" },
             new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton", "stealthButton:UIButton", "stealthButton3:UIButton", "blackFade:UIPanel" },
@@ -32,6 +32,19 @@ namespace ValdezoPlayer
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },
             new[] { "lessonPopUp", "lessonPopUp", "MoveParent/noticeText:UILabel" },
+            new[] { "NormalLoginBonus", "AttendLoginBonusChildDisplay", "BackGround:UISprite" },
+            new[] { "CampaignLoginBonus", "CampaignLoginBonusChildDisplay", ":Animator" },
+            new[] { "SettingsDisplay", "SettingsDisplayManager", "SettingsTopDisplay:SettingsTopDisplay" },
+            new[] { "OtherMenuDisplay", "OtherMenuDisplayManager", "OtherMenuTopDisplay:OtherMenuTopDisplay" },
+            new[] { "Shop_GirlsFrameExtention", "ShopDialogGirlsFrameExtention", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel", "LuckStoneIcon/StoneNum_Label:UILabel" },
+            new[] { "Shop_GirlsFrameOnStone", "ShopDialogGirlsFrameOnStone", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel" },
+            new[] { "Shop_CostumeFrameExtention", "ShopDialogCostumeFrameExtention", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel", "LuckStoneIcon/StoneNum_Label:UILabel" },
+            new[] { "Shop_CostumeFrameOnStone", "ShopDialogCostumeFrameOnStone", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "TextLabelObj/TextLabel_Number3:UILabel", "TextLabelObj/TextLabel_Number4:UILabel", "TextLabelObj/TextLabel_MaximumNum:UILabel" },
+            new[] { "Shop_PhysicalHealing", "ShopDialogPhysicalHealing", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel", "LuckStone/StoneNum_Label:UILabel" },
+            new[] { "Shop_PhysicalHealOnStone", "ShopDialogPhysicalHealOnStone", "TextLabelObj/TextLabel_Number1:UILabel", "TextLabelObj/TextLabel_Number2:UILabel" },
+            new[] { "IdSearchFailItemPopup", "FriendIdSearchFailPopup" },
+            new[] { "NickNameSearchFailItemPopup", "FriendNickNameSearchFailPopup" },
+            new[] { "FriendRequestFailPopupDialog", "FriendRequestFailPopup" },
             new[] { "Wave_Front", "WaveFlont" },
             new[] { "Wave_Back", "WaveBack" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
@@ -64,14 +77,14 @@ namespace ValdezoPlayer
             return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
         }
 
-        /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing).</summary>
+        /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing; an empty path is root itself).</summary>
         public static void AddChildren(Transform root, IEnumerable<string> children)
         {
             foreach (var child in children)
             {
                 var parts = child.Split(':');
                 var at = root;
-                foreach (var step in parts[0].Split('/'))
+                foreach (var step in parts[0].Split('/', StringSplitOptions.RemoveEmptyEntries))
                 {
                     var next = at.Find(step);
                     if (next == null)

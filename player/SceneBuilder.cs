@@ -9,7 +9,7 @@ using Valdezo.Scene.ScreenResize;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait, "Empty" holds
+    /// Builds a scene as its scene file would, with blank art. The boot scene holds ScreenResizeWait and the PluginManager, "Empty" holds
     /// nothing, the live's InGameScene is built by InGameScene; any other scene is a UI root ("TheaterScene_UI Root", as the game looks one up) carrying the scene's
     /// manager (a ValdezoSceneManagerBase named after the scene), its camera, and one object for each display that
     /// DisplayStatusConst maps to the scene (by GameManager's scene names), each with its serialized references
@@ -20,11 +20,23 @@ namespace ValdezoPlayer
         /// <summary>The scene Unity loads first.</summary>
         public const string Boot = "BootScene";
 
-        /// <summary>Objects a scene holds beside its displays that the code finds by name: the scene, the prefab each is made as (a blank object when none).</summary>
-        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "ChangeBtnNm" } };
+        /// <summary>
+        /// Objects a scene holds beside its displays that the code finds by name or waits for: the scene, the prefab each is
+        /// made as (a blank object when none; one named as a game's script carries it, wired: the music video's controller),
+        /// or "name:Class,Class" for a plain object with those parts, then at semicolons the children the code finds in it
+        /// (as Prefabs.Named gives them).
+        /// </summary>
+        static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator" }, new[] { "MusicSelectScene", "NormalDifficultyBar" },
+            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" } };
+
+        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
+        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
-        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" } };
+        static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" }, { "GachaScene", "GachaScene_UIRoot" } };
+
+        /// <summary>Displays whose object the code finds by another name than its class's: the class, the object's name.</summary>
+        static readonly Dictionary<string, string> DisplayNames = new Dictionary<string, string> { { "IntroduceAnimationDisplayTop", "AnimationSelectorDisplay" } };
 
         /// <summary>Scenes whose displays the code finds each under a holder of its name (Root/SelectUnitDisplay/SelectUnitDisplay).</summary>
         static readonly string[] HeldDisplays = { "PrepareInGameScene" };
@@ -37,6 +49,7 @@ namespace ValdezoPlayer
             if (name == Boot)
             {
                 new GameObject("ScreenResizeWait").AddComponent<ScreenResizeWait>();
+                new GameObject("PluginManager").AddComponent<PluginManager>();
                 return;
             }
             if (name == "Empty") return;
@@ -56,18 +69,23 @@ namespace ValdezoPlayer
             var root = new GameObject(RootNames.GetValueOrDefault(name, name + "_UI Root"));
             // As a scene file's objects, they wake once their references are in place.
             root.SetActive(false);
-            root.AddComponent<UIRoot>();
+            var uiRoot = root.AddComponent<UIRoot>();
             root.AddComponent<UIPanel>();
             var roots = new List<Component>();
             var camera = new GameObject("Camera");
             camera.transform.SetParent(root.transform, false);
-            roots.Add(camera.AddComponent<Camera>());
+            // NGUI's camera: orthographic over the root's height (the root keeps its scale here), so a screen point is a place on the UI.
+            var uiCamera = camera.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = uiRoot.activeHeight * 0.5f;
+            roots.Add(uiCamera);
             roots.Add(camera.AddComponent<UICamera>());
             var wired = new List<Component>();
             if (manager != null) wired.Add(root.AddComponent(manager));
             foreach (var type in displays)
             {
-                var go = new GameObject(type.Name);
+                // Tagged with its class's name, as the parts that find their display by tag look for it (GiftListParts).
+                var go = new GameObject(DisplayNames.GetValueOrDefault(type.Name, type.Name)) { tag = type.Name };
                 var at = root.transform;
                 if (HeldDisplays.Contains(name))
                 {
@@ -81,21 +99,29 @@ namespace ValdezoPlayer
             wired.AddRange(wired.ToList().SelectMany(c => c.GetComponents<MonoBehaviour>().Where(m => m != c && m.GetType().Assembly == GameTypes.Game)));
             roots.AddRange(wired);
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
-            foreach (var path in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
+            foreach (var entry in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
             {
-                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+                var path = entry.Split(';')[0];
+                if (path.Contains(':'))
+                {
+                    Prefabs.AddChildren(root.transform, new[] { path });
+                    continue;
+                }
+                var script = GameTypes.All.FirstOrDefault(t => t.Name == path && typeof(MonoBehaviour).IsAssignableFrom(t));
+                var go = script != null ? Wiring.AddWired(new GameObject(path), script, roots).gameObject : (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
+                Prefabs.AddChildren(go.transform, entry.Split(';').Skip(1));
             }
             root.SetActive(true);
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
         }
 
-        /// <summary>The scene's manager: the ValdezoSceneManagerBase class named as the scene, or as it with Manager, or its stem with SceneManager or DisplayManager.</summary>
+        /// <summary>The scene's manager: the ValdezoSceneManagerBase class Managers names, or named as the scene, or as it with Manager, or its stem with SceneManager or DisplayManager.</summary>
         static Type ManagerClass(string scene)
         {
             var stem = scene.EndsWith("Scene") ? scene.Substring(0, scene.Length - 5) : scene;
-            var names = new[] { scene, scene + "Manager", stem + "SceneManager", stem + "DisplayManager" };
+            var names = new[] { Managers.GetValueOrDefault(scene), scene, scene + "Manager", stem + "SceneManager", stem + "DisplayManager" };
             var managers = GameTypes.Derived("Valdezo.Scene.ValdezoSceneManagerBase").ToList();
             foreach (var n in names)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -7,10 +8,16 @@ using UnityEngine;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// The player's taps. What the screen waits for is every shown object that the code listens to: an enabled script
+    /// The player's taps. What the screen waits for is every shown object (its widget not see-through) that the code listens to: an enabled script
     /// that takes a touch (OnClick, OnPress) with a delegate in one of its event lists or handlers (UIButton,
-    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider. A tap sends it what NGUI's camera
-    /// sends to a touched collider: OnPress(true), OnPress(false), OnClick.
+    /// UIToggle, UIEventTrigger, UIEventListener...), or with an enabled collider, and each shown row or cell of a list
+    /// that takes the touches for its rows (a drag panel: its CellGroupList_). A tap sends it what NGUI's camera sends to
+    /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
+    /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
+    /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
+    /// slider's place (slider:name=0.5) as a drag sets it. In a live, the girls' buttons are shown too, which the live
+    /// reads touches of by their place: a line naming one (InGame/Girl: any) presses the screen on it once a note is on
+    /// it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
@@ -19,6 +26,7 @@ namespace ValdezoPlayer
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
+        static readonly Dictionary<GameObject, MonoBehaviour> rows_ = new Dictionary<GameObject, MonoBehaviour>();
 
         /// <summary>
         /// What can be tapped now, in the order it came up (a pop-up's button after the screen's), the objects that only
@@ -28,14 +36,23 @@ namespace ValdezoPlayer
         {
             var found = new List<GameObject>();
             listened_.Clear();
+            rows_.Clear();
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
-                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled) continue;
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled || Unseen(m)) continue;
                 var collider = m.GetComponent<Collider>();
                 if (Listened(m)) listened_.Add(m.gameObject);
                 if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);
+                if (collider == null || !collider.enabled) continue;
+                foreach (var row in Rows(m))
+                {
+                    rows_[row] = m;
+                    listened_.Add(row);
+                    found.Add(row);
+                }
             }
+            found.AddRange(InGameScene.Buttons().Select(b => b.gameObject));
             var targets = found.Distinct().OrderBy(g => g.GetInstanceID()).ToList();
             foreach (var gone in shownSince_.Keys.Except(targets).ToList()) shownSince_.Remove(gone);
             foreach (var g in targets) if (!shownSince_.ContainsKey(g)) shownSince_[g] = ++shownCount_;
@@ -52,32 +69,72 @@ namespace ValdezoPlayer
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
         {
-            var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + PathOf(g)));
+            var text = string.Join("\n", targets.Select((g, i) => "  [" + (i + 1) + "] " + NameOf(g)));
             if (text == shown_) return;
             shown_ = text;
             changedAt_ = Time.time;
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
+            bool text = line.StartsWith("text:", StringComparison.OrdinalIgnoreCase);
+            if ((text || line.StartsWith("slider:", StringComparison.OrdinalIgnoreCase)) && line.Contains('='))
+            {
+                // the newest shown input (slider) whose path holds the name gets the value as typing (a drag to that
+                // place, 0 to 1) gives it: its onChange runs, and the keyboard's Done confirms a text (its onSubmit runs)
+                var name = line.Substring(line.IndexOf(':') + 1, line.IndexOf('=') - line.IndexOf(':') - 1);
+                var value = line.Substring(line.IndexOf('=') + 1);
+                var part = (text ? UnityEngine.Object.FindObjectsOfType<UIInput>() : UnityEngine.Object.FindObjectsOfType<UIProgressBar>().Cast<MonoBehaviour>())
+                    .Where(i => i.enabled && PathOf(i.gameObject).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).OrderBy(i => i.GetInstanceID()).LastOrDefault();
+                if (part == null) return false;
+                if (part is UIInput)
+                {
+                    ((UIInput)part).value = value;
+                    ((UIInput)part).Submit();
+                }
+                else ((UIProgressBar)part).value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                Console.WriteLine("player: " + (text ? "text " : "slider ") + PathOf(part.gameObject) + " = \"" + value + "\"");
+                tappedOn_ = shown_;
+                tappedAt_ = Time.time;
+                return true;
+            }
             if (line.Length > 0 && EngineHost.ScreenPolled && ScreenName().IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0)
             {
-                // a press of the screen itself, where a script asks for one (a result's count-up and its end)
+                // a press of the screen itself, where a script asks for one (a result's count-up and its end), at its middle
                 Console.WriteLine("player: tap " + ScreenName());
+                Input.mousePosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
                 EngineHost.PressScreen();
                 tappedOn_ = shown_;
                 tappedAt_ = Time.time;
                 return true;
             }
+            // a girl's button in a live: the screen is pressed on it once a note is on it (the line waits till then); the next
+            // such line waits for the next note
+            var girls = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            if (girls.Count > 0)
+            {
+                var girl = girls.FirstOrDefault(InGameScene.NoteOn);
+                if (girl == null) return false;
+                Console.WriteLine("player: tap " + PathOf(girl.gameObject) + " (a note on it)");
+                InGameScene.Press(girl);
+                return true;
+            }
             if (targets.Count == 0) return false;
             int n;
             var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : line.Length > 0 ? targets.LastOrDefault(g => PathOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
             if (target == null) return false;
-            Console.WriteLine("player: tap " + PathOf(target));
+            Console.WriteLine("player: tap " + NameOf(target));
+            MonoBehaviour list;
+            if (rows_.TryGetValue(target, out list))
+            {
+                var at = ((Camera)GameTypes.GetValue(list, "CachedCamera_")).WorldToScreenPoint(target.transform.position);
+                Input.mousePosition = new Vector3(at.x, at.y, 0f);
+                target = list.gameObject;
+            }
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
@@ -97,6 +154,22 @@ namespace ValdezoPlayer
             return false;
         }
 
+        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
+        static IEnumerable<GameObject> Rows(MonoBehaviour list)
+        {
+            var groups = list.GetType().GetProperty("CellGroupList_", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(list) as IEnumerable;
+            return groups == null ? Enumerable.Empty<GameObject>() : groups.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>())
+                .Where(c => c != null && c.gameObject.activeInHierarchy && c.transform.lossyScale != Vector3.zero && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
+                .Select(c => c.gameObject);
+        }
+
+        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu), or it is shrunk to nothing (a list's unused row).</summary>
+        static bool Unseen(Component m)
+        {
+            var rect = NGUITools.FindInParents<UIRect>(m.gameObject);
+            return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero;
+        }
+
         static bool Takes(Type type, string message)
         {
             for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
@@ -105,6 +178,13 @@ namespace ValdezoPlayer
         }
 
         static string ScreenName() { return "screen:" + Valdezo.Scene.GameManager.Instance_.CurrentDisplay_; }
+
+        /// <summary>A target's path, a row's with its place in its list (#2).</summary>
+        static string NameOf(GameObject go)
+        {
+            MonoBehaviour list;
+            return rows_.TryGetValue(go, out list) ? PathOf(go) + "#" + (Rows(list).ToList().IndexOf(go) + 1) : PathOf(go);
+        }
 
         static string PathOf(GameObject go)
         {

@@ -14,43 +14,62 @@ namespace ValdezoPlayer
     /// a child named after the field (dialogYard_ -> "DialogYard"), itself wired the same way a few levels down.
     /// A field of a type that the scene's root objects have (its manager, displays, camera) gets that object, and so does
     /// one of the type of a component it hangs under (a part's reference to its parent).
-    /// A dialog or singleton field stays empty: the game makes those itself.
+    /// A singleton field, or one of a dialog the game makes from its prefab, stays empty: the game makes those itself.
+    /// Any other dialog is the scene's own, one object whichever fields of the scene hold it.
     /// </summary>
     static class Wiring
     {
         const int MaxDepth = 5;
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
+        static HashSet<Type> loadedDialogs_;
         static readonly List<Component> chain_ = new List<Component>();
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
-        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object calling a
-        /// method of the owner, the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
+        /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material), one spec for several fields (at commas), 
-        /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), or, with no field,
-        /// a button at a path inside a field's object or the owner.
+        /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
+        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
+        /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range),
+        /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
+        /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
+        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it).
         /// </summary>
         class Spec
         {
-            public string Owner, Field, Event, Method, Under, Button, Name, With, Children;
+            public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of, Values;
             public int Count = 1, UnderIndex;
+            public float Row;
             public bool Hidden, Asset;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
-            TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp";
+            TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
+            DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            F = "Valdezo.Scene.Friend.", FriendSearch = F + "Search.FriendSearchTopDisplay", FriendDialog = "Valdezo.Dialog.Friend.",
+            NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
+            Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup";
+        const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
+            FreeResult = "Valdezo.Scene.Gacha.GachaResultDisplay.FreeGachaResultDisplay", PayResult = "Valdezo.Scene.Gacha.GachaResultDisplay.PayGachaResultDisplay",
+            D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
+            PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
+            FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
 
         static readonly Spec[] Specs =
         {
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
             new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
+            new Spec { Owner = "OpeningMovie", Field = "criManaPlayer", Tag = "ManaPlayer" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/policyButton", Method = "pressedPolicyButton" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = PreTitle, Tag = "PreTitleScene" },
             new Spec { Owner = PreTitle, Field = "gameObject_", Count = 4, Hidden = true },
             new Spec { Owner = PreTitle, Field = "dataTransferButton_", Under = "gameObject_", UnderIndex = 0 },
             new Spec { Owner = PreTitle, Field = "gameStartButton_", Under = "gameObject_", UnderIndex = 1 },
@@ -62,26 +81,87 @@ namespace ValdezoPlayer
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearCacheButton", Method = "OnClickClearCache" },
             new Spec { Owner = Title, Under = "cacheClearGO_", Button = "ClearUserDataButton", Method = "OnClickClearUserData" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
+            new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "displayHeader_", Name = "Header/Display" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.MenuPanelController", Field = "menuButton_", Name = "MenuPanel/MenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MenuButton", Method = "OnMenuButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/SettingButton", Method = "OnSettingButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/GiftButton", Method = "OnGiftTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MessageButton", Method = "OnMessageTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Button = "SmallHomeButton", Method = "OnMyPageTransitionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "missionButton_", Name = "MissonButton_anim/MissionButton" },
+            new Spec { Owner = "Valdezo.Parts.ButtonSwitch.ButtonSwitch", Field = "switchObjectList_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "nextMusic_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Under = "bannerSlidePanel_", Button = "ContainerList", Method = "OnBannerClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "transitionButton", Name = "Container/TransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container2d", Field = "changeButton", Name = "Container/ChangeButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.AvatarTexture", Field = "avatarUITexture_", Name = "Texture" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyEasyButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyNormalButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyHardButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
             new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "difficultyExpartButton", Children = "Btn_On;Btn_Off;Btn_Lock" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicRightPanel", Field = "playGaulButton", Event = "onClick", Method = "OnStartButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "NextMusicButton", Method = "OnNextMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "PrevMusicButton", Method = "OnPrevMusicButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicSelect.MusicSelectScene", Button = "ChangeBtnNm", Method = "OnDifficultyButton" },
             new Spec { Owner = "Valdezo.Scene.PrepareInGame.SelectUnitDisplay.SelectUnitDisplay", Field = "startButton_", Name = "OtherPats/StartButton" },
-            new Spec { Owner = "Valdezo.Scene.PrepareInGame.PrepareInGameSceneManager", Field = "appealSelectPopup_", Name = "AppealSelectPopup", Asset = true },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "bgPanel_", Name = "MarqueeBG" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Marquee", Field = "textBG_", Name = "MarqueeBG/marqueeWBG", With = "UITexture" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture0_", With = "Valdezo.Common.UIResizer" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Background", Field = "texture1_", With = "Valdezo.Common.UIResizer" },
             new Spec { Owner = "Valdezo.Scene.tutorial.tutorialScript", Field = "messagePlate_", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay", Field = "GachaAnimePrefab", Name = "GachaAnimationSequencer", Asset = true },
-            new Spec { Owner = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, Button = "SkipButton", Method = "TouchOnSkip" },
+            new Spec { Owner = Sequencer, With = "Animator" },
+            new Spec { Owner = Sequencer, Field = "GachaCard", Name = "Card/GachaCard", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "GachaCostume", Name = "Card/GachaCard_Costume", With = "UITextureCacher" },
+            new Spec { Owner = Sequencer, Field = "PayGachaBGObject,FreeGachaBGObject", With = "UITextureCacher" },
+            new Spec { Owner = FreeTop, Field = "AnimationBase", Of = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay" },
+            new Spec { Owner = FreeTop, Field = "GachaDisplayObject", With = "Valdezo.Scene.Gacha.GachaDisplayObjectController" },
+            new Spec { Owner = FreeTop, Field = "FriendPointLabel,LuckStoneLabel,use_one_button_obj,UsePointLabel,PlayNumberLabel", With = "UILabel" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeFirstButton", Method = "TouchFreeOnFreeGacha" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "FreeOnceButton", Method = "TouchFreeGachaOne" },
+            new Spec { Owner = FreeTop, Under = "FreeButtonSet", Button = "Free11TimesButton", Method = "TouchFreeGachaTenTimes" },
+            new Spec { Owner = "Valdezo.Scene.Gacha.GachaResultDisplay.GachaResultBase", Field = "OneMoreButtonObj,ManyMoreButtonObj", Hidden = true },
+            new Spec { Owner = FreeResult, Field = "FriendPointLabel,UsePointLabel,NumOfTimeLabel,use_one_button_obj", With = "UILabel" },
+            new Spec { Owner = FreeResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaOnAny" },
+            new Spec { Owner = FreeResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "FreeGachaTen" },
+            new Spec { Owner = PayResult, Field = "OneMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaOnOnce" },
+            new Spec { Owner = PayResult, Field = "ManyMoreButtonObj", With = "UIButton", Event = "onClick", Method = "PayGachaEleven" },
+            new Spec { Owner = GachaPopup, Field = "backButton_", With = "UIButton", Event = "onClick", Method = "OnCloseButton" },
+            new Spec { Owner = PayOnePopup, Field = "use_text_one_play_num_label,use_one_play_label", With = "UILabel" },
+            new Spec { Owner = PayOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaOneTime" },
+            new Spec { Owner = PayOnePopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayFirstPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayFirstPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaFirstTime" },
+            new Spec { Owner = PayFirstPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = PayElevenPopup, Field = "use_luckstone_button_label,pratic_stone_num_label,shortage_stone_num_label", With = "UILabel" },
+            new Spec { Owner = PayElevenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PayElevenPopup, Field = "buyStoneButton_", Under = "lackContainer_", Event = "onClick", Method = "BuyLuckStone" },
+            new Spec { Owner = DailyPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = DailyPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = PremiumPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayPayGachaElevenTimes" },
+            new Spec { Owner = PremiumPopup, Under = "lackContainer_", Button = "BuyStoneButton", Method = "BuyLuckStone" },
+            new Spec { Owner = FreeOnePopup, Field = "FreeOneGachaTextLabel,HaveFriendPointLabel,ButtonPointLabel,NotEnoughTextLabel,NotEnoughFriendPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeOnePopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "TouchFreeGachaOneTime" },
+            new Spec { Owner = FreeTenPopup, Field = "p_PlayTextLabel,p_FrendPointTextLabel,p_PlayButtonTextLabel,s_PlayTextLabel,s_FrendPointTextLabel,FriendNonPointLabel", With = "UILabel" },
+            new Spec { Owner = FreeTenPopup, Under = "playGachaContainer_", Button = "PlayButton", Method = "PlayFreeGachaTenTime" },
+            new Spec { Owner = GirlsOverPopup, Field = "GirlsNumLimitLabel,GirlsNumLabel", With = "UILabel" },
+            new Spec { Owner = GirlsOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = GirlsOverPopup, Button = "LessonButton", Method = "OnPressGotoGirlsLesson" },
+            new Spec { Owner = GirlsOverPopup, Button = "GraduationButton", Method = "OnPressGotoGirlsGraduation" },
+            new Spec { Owner = CostumeOverPopup, Field = "CostumeNumLimitLabel,CostumeNumLabel", With = "UILabel" },
+            new Spec { Owner = CostumeOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = CostumeOverPopup, Button = "SellButton", Method = "PressToCosutumeSell" },
+            new Spec { Owner = CostumeOverPopup, Button = "PowerUpButton", Method = "PressToCostumePowerUp" },
+            new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },
@@ -94,6 +174,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "NewRecordObj", With = "SpriteRenderer,Animator" },
+            new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplayHiScore", Field = "crackerObj,TotalRecordIconObj", With = "Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "playScoreNumObj,perfectNumObj,greatNumObj,goodNumObj,badNumObj,missNumObj,playComboNumObj,mirrorComboRateNumObj,mirrorComboRatePercentObj", With = "UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "latestBestScoreNumObj,latestBestComboNumObj", With = "UILabel,Animator" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay1", Field = "newRecordIconObj,fullComboIconObj,fullMirrorComboIconObj", With = "Animator", Children = "TextImage:UISprite" },
@@ -115,23 +197,98 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddAchievementPopup", Button = "DisplayTouch", Method = "OnPressDisplayTouch" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
+            new Spec { Owner = DragPanel, With = "BoxCollider" },
+            new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
+            new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
+            new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "EditDeckNameButton", Method = "onEditDeckNameButton" },
+            new Spec { Owner = "Valdezo.Dialog.FormUnit.FormUnitFirstDialog", Button = "DecisionButton", Method = "OnDecisionButton" },
+            new Spec { Owner = "Valdezo.Dialog.Sort.IconSorter", With = "Valdezo.Dialog.Sort.SorterCondition" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.DeckDetailSlideBoard", Field = "leaderGirlIcon_,memberGirlIcons_", Count = 6, With = "BoxCollider" },
+            new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
+            new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
+            new Spec { Owner = FriendSearch, Field = "idSearchInput_", Event = "onChange", Method = "OnIDSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchInput_", Event = "onChange", Method = "OnNameSearchInputChanged" },
+            new Spec { Owner = FriendSearch, Field = "idSearchButton_", With = "UIButton", Event = "onClick", Method = "OnIDSearchButton" },
+            new Spec { Owner = FriendSearch, Field = "nameSearchButton_", With = "UIButton", Event = "onClick", Method = "OnNameSearchButton" },
+            new Spec { Owner = F + "Search.FriendNameSearchListParts", Button = "RequestFriendButton", Method = "OnFriendRequestButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "ApprovalButton", Method = "OnApprovalButton" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListParts", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "RequestCancelButton", Method = "OnRequestCancelButton" },
+            new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
+            new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
+            new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
+            new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendNickNameSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = FriendDialog + "FriendStatusPopupDialogBase", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CheckFriendButton", Method = "OnCheckFriendButton" },
+            new Spec { Owner = FriendDialog + "FriendApprovalFailPopupDialog", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = FriendDialog + "FriendMessagePlatePopup", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulTopDisplay", Field = "specialPrizeTextures_", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
+            new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCard, Field = "AnimationObject", Children = "Animation/Sequenser:NewCardAnimationSeqenser,Animator" },
+            new Spec { Owner = "NewCardAnimationSeqenser", Button = "SkipButton", Method = "SkipAnimation" },
+            new Spec { Owner = NewCostume, Field = "TitleLogo,background01,background02,HeadCostumeImage,BodyCostumeImage,FootCostumeImage,SeriesImageObject", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = NewCostume, Field = "LimitDaysObject", With = "UILabel" },
+            new Spec { Owner = NewCostume, Field = "AnimationObject", Children = "Animation/Sequenser:NewCostumeAnimationSequenser,Animator" },
+            new Spec { Owner = "NewCostumeAnimationSequenser", Button = "SkipButton", Method = "SkipAnimation" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "animatorController_", With = "Valdezo.Scene.LoginBonus.AttendLoginBonusAnimatorController,Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "cellPrefab_", With = "Animator" },
+            new Spec { Owner = "Valdezo.Scene.LoginBonus.AttendLoginBonusChildDisplay", Field = "closeWidgetInput_", With = "BoxCollider" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "ExecButton", Method = "OnExecHealing" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealing", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "ExecButton", Method = "OnExecGirlsFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "ExecButton", Method = "OnExecCostumeFrameExtention" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameExtention", Button = "CancelButton", Method = "OnCancelButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogPhysicalHealOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogGirlsFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.ShopDialogCostumeFrameOnStone", Field = "buyStoneButton_", Event = "onClick", Method = "ToShopStoneListDisplay" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.TheaterTitleDialog", Button = "ReadButton", Method = "NguiCallbackOnClickReadButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.HomeDialogManager", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = Settings, Field = "bgmVolumeSlider_", Values = "Enum_=VolumeBgm" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Values = "Enum_=VolumeSe" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Values = "Enum_=VolumeVoice" },
+            new Spec { Owner = Settings, Field = "tapTimigSlider_", Values = "Enum_=TapTiming;ExtendsMinusSide=true;Range_=10" },
+            new Spec { Owner = Settings, Field = "categoryTabNormal_,categoryTabMusicSelect_", Hidden = true },
+            new Spec { Owner = Settings, Field = "resetButton_", Event = "onClick", Method = "OnPushResetButton" },
+            new Spec { Owner = Settings, Button = "ResetButton2", Method = "OnPushResetButton2" },
+            new Spec { Owner = "Valdezo.Scene.TapTimingSettingScene.TapTimingSettingDemoDisplay", Field = "skipButton_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCellManager", Field = "cells_", Count = 10 },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherMenu.OtherMenuCell", Field = "label_,button_", Under = "sprite_" },
+            new Spec { Owner = Information, Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = Information, Button = "UsePolicyButton", Method = "OnUsePlicyButton" },
+            new Spec { Owner = Information, Button = "BusinessButton", Method = "OnBusinessButton" },
+            new Spec { Owner = Information, Button = "SettlementButton", Method = "OnSettlementButton" },
+            new Spec { Owner = Information, Button = "CurrencyButton", Method = "OnCurrencyButton" },
+            new Spec { Owner = Information, Button = "CreditButton", Method = "OnCreditButton" },
         };
 
-        static Spec SpecOf(Type owner, string field)
+        /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
+        static Spec SpecOf(Type owner, Type type, string field)
         {
-            return Specs.FirstOrDefault(s => s.Owner == owner.FullName && s.Field != null && s.Field.Split(',').Contains(field)) ?? new Spec();
+            for (var t = owner; t != type.BaseType; t = t.BaseType)
+            {
+                var spec = Specs.FirstOrDefault(s => s.Owner == NameOf(t) && s.Field != null && s.Field.Split(',').Contains(field));
+                if (spec != null) return spec;
+            }
+            return new Spec();
         }
 
-        /// <summary>Places and adds what the specs of the owner's class ask for, once its fields are filled.</summary>
+        /// <summary>Places and adds what the specs of the owner's class ask for, once all its fields are filled.</summary>
         static void Arrange(object owner, Type type)
         {
             var behaviour = owner as MonoBehaviour;
             if (behaviour == null) return;
             LinkButtons(behaviour, type);
-            foreach (var spec in Specs.Where(s => s.Owner == type.FullName))
+            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type)))
             foreach (var field in spec.Field?.Split(',') ?? new string[] { null })
             {
-                var value = field != null ? GameTypes.GetValue(owner, field) : null;
+                var value = field != null ? GameTypes.GetValue(owner, field) : behaviour;
                 Transform under = null;
                 if (spec.Under != null)
                 {
@@ -147,21 +304,48 @@ namespace ValdezoPlayer
                     continue;
                 }
                 if (value == null) continue;
+                if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
                 if (under != null) TransformOf(value).SetParent(under, false);
-                if (spec.Event != null)
-                    EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(value, spec.Event), new EventDelegate(behaviour, spec.Method));
+                if (spec.Row > 0) TransformOf(value).localPosition = new Vector3(0f, -spec.Row * Array.IndexOf(spec.Field.Split(','), field), 0f);
                 if (spec.Hidden) SetActive(value, false);
                 // an array's or list's elements each get the children and parts
                 foreach (var item in value is IList ? ((IList)value).Cast<object>() : new[] { value })
                 {
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
+                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+                    {
+                        var plain = item.GetType().GetField(pair[0]);
+                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, pair[1]) : Convert.ChangeType(pair[1], plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
-                        var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), new List<Component>());
+                        var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                     }
                 }
+                if (spec.Event != null)
+                    EventDelegate.Add(EventList(value, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
             }
+        }
+
+        /// <summary>The event list of that name on the field's value, or on a part its object carries (an input's onChange on its label).</summary>
+        static List<EventDelegate> EventList(object value, string name)
+        {
+            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0);
+            return (List<EventDelegate>)GameTypes.GetValue(owner, name);
+        }
+
+        /// <summary>The owner when it has the method, else the nearest component being wired that it hangs under and that has it.</summary>
+        static MonoBehaviour Receiver(MonoBehaviour owner, string method)
+        {
+            Func<Component, bool> has = c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public) != null;
+            return has(owner) ? owner : (MonoBehaviour)chain_.Last(has);
+        }
+
+        /// <summary>The name a spec gives its owner by: the full name, a generic class's without its arguments (AbstractValdezoDragPanel`1).</summary>
+        static string NameOf(Type type)
+        {
+            return type.IsGenericType ? type.GetGenericTypeDefinition().FullName : type.FullName;
         }
 
         /// <summary>
@@ -173,7 +357,7 @@ namespace ValdezoPlayer
             foreach (var f in type.GetFields(Fields).Where(f => f.FieldType == typeof(UIButton) && IsSerialized(f)))
             {
                 var button = f.GetValue(owner) as UIButton;
-                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == type.FullName && s.Field == f.Name && s.Event != null)) continue;
+                if (button == null || button.onClick.Count > 0 || Specs.Any(s => s.Owner == NameOf(type) && s.Field == f.Name && s.Event != null)) continue;
                 var stem = ChildName(f.Name);
                 var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
                 var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
@@ -192,7 +376,7 @@ namespace ValdezoPlayer
         /// <summary>
         /// Fills the empty serialized references of owner (a component, or a serializable value below parent). The
         /// components of a serializable value (a button's UIButton, widget...) share its own object, host, unless one
-        /// of a related type is there already.
+        /// of a related type is there already or a spec names the object.
         /// </summary>
         public static void Fill(object owner, Transform parent, IList<Component> shared, int depth = 0, GameObject host = null)
         {
@@ -203,31 +387,50 @@ namespace ValdezoPlayer
 
         static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
         {
+            var levels = new List<Type>();
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
+                levels.Add(type);
                 foreach (var f in type.GetFields(Fields))
                 {
-                    if (!IsSerialized(f) || !Unwired(f.GetValue(owner), f.FieldType)) continue;
-                    var spec = SpecOf(type, f.Name);
-                    var value = spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, f.FieldType) : (host != null ? OnHost(f.FieldType, host, shared, depth) : null)
-                        ?? Make(f.FieldType, spec.Name ?? ChildName(f.Name), spec.Hidden ? Group(parent) : parent, shared, depth, spec.Count);
+                    var current = f.GetValue(owner);
+                    if (!IsSerialized(f) || !Unwired(current, f.FieldType)) continue;
+                    var spec = SpecOf(owner.GetType(), type, f.Name);
+                    var name = spec.Name ?? ChildName(f.Name);
+                    // An array the code makes with a size holds as many objects in the scene.
+                    var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
+                    // a field of an abstract part holds the part its spec's With names first
+                    var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
+                    var value = spec.Of != null ? Shared(GameTypes.Get(spec.Of), shared).gameObject : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(fieldType, host, shared, depth) : null)
+                        ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent, shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
                 }
-                Arrange(owner, type);
             }
+            // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
+            foreach (var type in levels) Arrange(owner, type);
         }
 
-        /// <summary>True for what the scene's data would replace: nothing, an empty list, a value holding components.</summary>
+        /// <summary>True for what the scene's data would replace: nothing, an empty list or one with empty places, a value holding components.</summary>
         static bool Unwired(object current, Type type)
         {
             if (ReferenceEquals(current, null)) return true;
-            var list = current as ICollection;
-            return list != null && list.Count == 0 || HoldsComponents(type);
+            var list = current as IList;
+            return list != null && (list.Count == 0 || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && list.Contains(null)) || HoldsComponents(type);
+        }
+
+        /// <summary>
+        /// True for a row's or effect's template (cellPrefab_, rowPrefab_, TapEffectPrefab_...), which the code copies
+        /// with Instantiate: a prefab, outside the scene, so it neither wakes nor shows itself.
+        /// </summary>
+        static bool IsTemplate(FieldInfo f)
+        {
+            return f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 && typeof(Object).IsAssignableFrom(f.FieldType);
         }
 
         static Component OnHost(Type type, GameObject host, IList<Component> shared, int depth)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || Shared(type, shared) != null || !Makes(type)) return null;
+            // A script of the game held in the value (a balloon, an icon), but a widget, is an object of its own.
+            if (!typeof(Component).IsAssignableFrom(type) || type == typeof(Transform) || type.Assembly == GameTypes.Game && !typeof(UIRect).IsAssignableFrom(type) || Shared(type, shared) != null || !Makes(type)) return null;
             var parts = host.GetComponents<Component>().Where(c => !(c is Transform)).ToList();
             // The host's own sprite serves as the value's widget or background.
             var widget = parts.FirstOrDefault(c => type.IsInstanceOfType(c));
@@ -269,6 +472,8 @@ namespace ValdezoPlayer
                     {
                         var item = Make(element, i == 0 ? name : name + i, parent, shared, depth, 1);
                         if (item == null) break;
+                        // a list of keyed pairs (a switch's tabs) holds its keys in order
+                        if (element.GetField("Key")?.FieldType == typeof(int)) element.GetField("Key").SetValue(item, i);
                         items.Add(item);
                     }
                 if (type.IsArray)
@@ -281,6 +486,8 @@ namespace ValdezoPlayer
                 foreach (var item in items) list.Add(item);
                 return list;
             }
+            // NGUI's event is never null in a loaded scene (empty where the scene connects none).
+            if (type == typeof(EventDelegate)) return new EventDelegate();
             // A serializable value of the game is never null in a loaded scene; its components get an object of their own.
             if (depth < MaxDepth && IsValue(type))
             {
@@ -313,13 +520,39 @@ namespace ValdezoPlayer
         }
 
         /// <summary>
-        /// False for a component type that a scene leaves empty: abstract, a dialog (made from its prefab when opened), or
-        /// a singleton (a static Instance of its own type), which lives outside the scene.
+        /// False for a component type that a scene leaves empty: abstract, a dialog the game makes from its prefab when
+        /// opened, or a singleton (a static Instance of its own type), which lives outside the scene.
         /// </summary>
         static bool Makes(Type type)
         {
-            return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type))
+            return !type.IsAbstract && (Dialog == null || !Dialog.IsAssignableFrom(type) || !LoadedDialogs().Contains(type))
                 && !type.GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).Any(p => p.PropertyType == type && p.Name.StartsWith("Instance"));
+        }
+
+        /// <summary>
+        /// The dialogs the game makes from their prefab: the type arguments of the generic calls of its code that take a
+        /// path (CreateDialog&lt;T&gt;(path), GetDialog&lt;T&gt;(path)).
+        /// </summary>
+        static HashSet<Type> LoadedDialogs()
+        {
+            if (loadedDialogs_ != null) return loadedDialogs_;
+            loadedDialogs_ = new HashSet<Type>();
+            foreach (var t in GameTypes.All)
+            foreach (var m in t.GetMethods(Fields | BindingFlags.Static).Cast<MethodBase>().Concat(t.GetConstructors(Fields | BindingFlags.Static)))
+            {
+                var il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+                // a call or callvirt of a generic method's instance (a MethodSpec token, 0x2B......)
+                for (int i = 0; i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x28 && il[i] != 0x6F || il[i + 4] != 0x2B) continue;
+                    MethodBase callee;
+                    try { callee = t.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), t.GetGenericArguments(), m.IsGenericMethod ? m.GetGenericArguments() : null); }
+                    catch (ArgumentException) { continue; }
+                    if (callee.GetParameters().Any(p => p.ParameterType == typeof(string)))
+                        loadedDialogs_.UnionWith(callee.GetGenericArguments().Where(Dialog.IsAssignableFrom));
+                }
+            }
+            return loadedDialogs_;
         }
 
         static Object NewObject(Type type, string name, Transform parent, IList<Component> shared, int depth)
@@ -329,7 +562,14 @@ namespace ValdezoPlayer
             if (depth >= MaxDepth) return null;
             if (type == typeof(GameObject)) return NewGameObject(name, parent, shared, depth);
             if (type == typeof(Transform)) return Child(name, parent).transform;
-            if (typeof(Component).IsAssignableFrom(type)) return Makes(type) ? AddFilled(Child(name, parent), type, shared, depth) : null;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (!Makes(type)) return null;
+                var c = AddFilled(Child(name, parent), type, shared, depth);
+                // the scene's dialog serves each field of its type
+                if (Dialog != null && Dialog.IsAssignableFrom(type)) shared.Add(c);
+                return c;
+            }
             if (typeof(ScriptableObject).IsAssignableFrom(type)) return type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
             try { return type.IsAbstract ? null : (Object)Activator.CreateInstance(type, true); }
             catch (MissingMethodException) { return null; }

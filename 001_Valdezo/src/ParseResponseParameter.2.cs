@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Valdezo.Utility;
+using Valdezo.Utility.MusicVideo;
 using Valdezo.Data;
 using Valdezo.Scene.EventScene;
 
@@ -138,6 +139,7 @@ public partial class ParseResponseParameter {
 		var stageList = get<List<StageInfo>> (response, "StageList");
 		if (stageList != null) {
 			player.StageList = MasterDataUtility.GetStageList (stageList);
+			player.MusicVideoInfo.ReleaseInfoList = MusicVideoUtility.CreateMusicVideoReleaseInfoList (DataManager.MasterData.MasterMusic, stageList);
 		}
 		var addStages = get<List<StageInfo>> (response, "AddStageList");
 		if (addStages != null && addStages.Count > 0) {
@@ -166,6 +168,10 @@ public partial class ParseResponseParameter {
 		var missionList = get<List<MissionInfo>> (response, "MissionList");
 		if (missionList != null) {
 			player.PlayerMissionList = MasterDataUtility.GetMissionList (missionList);
+		}
+		var missionRewards = get<List<MissionRewardInfo>> (response, "MissionRewardList");
+		if (missionRewards != null) {
+			missionRewards.ForEach (r => player.PlayerMissionList.Where (m => m.MissionInfo.MissionId == r.MissionId).ToList ().ForEach (m => MissionInfo.OverwriteData (m.MissionInfo, new MissionInfo { Status = r.Status, OpenTime = r.OpenTime, LimitedEndTime = r.LimitedEndTime })));
 		}
 		var storyList = get<List<StoryInfo>> (response, "StoryList");
 		if (storyList != null) {
@@ -228,6 +234,11 @@ public partial class ParseResponseParameter {
 		var comment = response as ResponseProfileSetcomment;
 		if (comment != null) {
 			player.Comment = comment.Comment;
+		}
+		// フレンド: the friend list as the message screen lists it
+		var friends = response as ResponseFriendList;
+		if (friends != null && friends.FriendInfoList != null) {
+			player.FriendData = friends.FriendInfoList.ConvertAll (f => new PlayerFriendInfo { FriendInfo = f });
 		}
 		var lead = response as ResponseHomeSetleadcard;
 		if (lead != null) {

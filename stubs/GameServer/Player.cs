@@ -21,9 +21,12 @@ namespace GameServer
         public string MigrationData = string.Empty;
         public int MigrationTime;
         public int FreeGachaUsed;
+        public int DailyGachaUsed;
         public string InvitedBy;
         public string LastLoginDay;
-        public int LoginDays;
+
+        /// <summary>The days each login bonus ("type/case id") has been given.</summary>
+        public Dictionary<string, int> BonusDays = new Dictionary<string, int>();
 
         /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
         public Dictionary<string, object> Info = new Dictionary<string, object>();
@@ -38,6 +41,11 @@ namespace GameServer
         public HashSet<string> Sent = new HashSet<string>();
         public HashSet<string> Received = new HashSet<string>();
         public Dictionary<string, List<Dictionary<string, object>>> Messages = new Dictionary<string, List<Dictionary<string, object>>>();
+
+        /// <summary>What the player has not looked at yet: new friends (until the friend list), received applications (until their list), messages by friend code (until that thread).</summary>
+        public HashSet<string> UncheckedFriends = new HashSet<string>();
+        public HashSet<string> UncheckedReceived = new HashSet<string>();
+        public Dictionary<string, int> UncheckedMessages = new Dictionary<string, int>();
 
         private int nextId_;
 

@@ -17,8 +17,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> destroys_ = new List<KeyValuePair<Object, float>>();
         static readonly List<SceneLoad> loads_ = new List<SceneLoad>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods_ = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static readonly List<Action> deviceCalls_ = new List<Action>();
         internal static bool endOfFrame_;
         static List<Behaviour> deferred_;
+        static bool restart_;
 
         class InvokeEntry { public Behaviour owner; public string method; public float at; public float repeat; public bool toObject; }
         class SceneLoad { public string name; public LoadSceneMode mode; public AsyncOperation op; }
@@ -129,6 +131,8 @@ namespace UnityEngine
             if (go != null)
             {
                 if (go.activeInHierarchy) ChangeActive(go, () => go.activeSelf_ = false);
+                // The hierarchy's scripts hear OnDestroy, a parent's before its children's, while all of it is still there.
+                foreach (var t in go.GetComponentsInChildren<Transform>(true)) foreach (var comp in t.gameObject.components_.ToArray()) SendDestroy(comp);
                 foreach (var child in go.transform.children_.ToArray()) DestroyNow(child.gameObject);
                 foreach (var comp in go.components_.ToArray()) DestroyComponent(comp);
                 go.transform.Detach();
@@ -143,11 +147,18 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            var b = c as Behaviour;
-            if (b != null && b.awoken_) Send(b, "OnDestroy");
+            SendDestroy(c);
             var mb = c as MonoBehaviour;
             if (mb != null) { StopCoroutines(mb, null); invokes_.RemoveAll(i => i.owner == mb); behaviours_.Remove(mb); }
             c.destroyed_ = true;
+        }
+
+        static void SendDestroy(Component c)
+        {
+            var b = c as Behaviour;
+            if (b == null || !b.awoken_) return;
+            b.awoken_ = false;
+            Send(b, "OnDestroy");
         }
 
         internal static void KeepOnLoad(Object target)
@@ -248,7 +259,8 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            // a value is copied as it is, but a serializable struct of the game's (a pop-up's button parts), whose references are copied as a class's
+            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().Assembly == typeof(Engine).Assembly || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
@@ -264,7 +276,7 @@ namespace UnityEngine
                 return true;
             }
             if (!t.IsDefined(typeof(SerializableAttribute), false) || t.FullName.StartsWith("System.") || typeof(Delegate).IsAssignableFrom(t) || depth >= 10
-                || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
+                || !t.IsValueType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return false;
             copy = Activator.CreateInstance(t, true);
             CopyFields(v, copy, map, depth + 1);
             return true;
@@ -401,10 +413,34 @@ namespace UnityEngine
         }
         #endregion
 
+        #region Device
+        /// <summary>A call of the device into the game (UnitySendMessage), run at the start of the next frame.</summary>
+        internal static void PostFromDevice(Action call) { deviceCalls_.Add(call); }
+
+        /// <summary>The device restarts the app: at the next frame the old process is gone (its objects, DontDestroyOnLoad ones too,
+        /// with no message, its coroutines, invokes, loads and unsaved PlayerPrefs) and the new one opens the boot scene.</summary>
+        internal static void Restart() { restart_ = true; }
+
+        static void RunRestart()
+        {
+            restart_ = false;
+            foreach (var go in objects_)
+            {
+                go.destroyed_ = true;
+                foreach (var c in go.components_) c.destroyed_ = true;
+            }
+            objects_.Clear(); behaviours_.Clear(); kept_.Clear(); coroutines_.Clear(); invokes_.Clear(); destroys_.Clear(); loads_.Clear(); deviceCalls_.Clear();
+            PlayerPrefs.Reload();
+            LoadScene(EngineHost.BootScene, LoadSceneMode.Single);
+        }
+        #endregion
+
         #region Frame
         internal static void Frame()
         {
+            if (restart_) RunRestart();
             RunSceneLoads();
+            foreach (var call in deviceCalls_.ToArray()) { deviceCalls_.Remove(call); call(); }
             foreach (var b in behaviours_.ToArray())
                 if (!b.started_ && !b.destroyed_ && b.isActiveAndEnabled)
                 {

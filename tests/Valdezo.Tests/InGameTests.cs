@@ -7,6 +7,8 @@ using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
 using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
+using Valdezo.Scene.PrepareInGame.ScrollView;
+using Valdezo.Scene.PrepareInGame.SelectGuestDisplay;
 using Valdezo.Utility;
 using Xunit;
 
@@ -32,6 +34,17 @@ namespace Valdezo.Tests
             Assert.Equal(record.score_, stage.HighScore);
         }
 
+        /// <summary>The player's typed lines naming the girls' buttons (InGame/Girl: whichever a note is on) tap the notes as they reach a button.</summary>
+        [Fact]
+        public void TypedTapsHitTheNotesAsTheyReachTheGirlsButtons()
+        {
+            int typed = 0;
+            var manager = InGameHelpers.Play(Chart, GameState.Finish, () => { if (typed < 2 && ValdezoPlayer.Taps.Tap("InGame/Girl", ValdezoPlayer.Taps.Targets())) typed++; });
+
+            Assert.Equal(2, typed);
+            Assert.Equal(2, manager.InGameRecord_.perfectCount_ + manager.InGameRecord_.greatCount_);
+        }
+
         /// <summary>The music select opens a song's difficulties of the stages the player holds, as the login gives them (song 1: the first two).</summary>
         [Fact]
         public void MusicSelectOpensTheDifficultiesOfTheHeldStages()
@@ -40,6 +53,18 @@ namespace Valdezo.Tests
             var song = MusicSet.CreateMusicSet(1, PlayType.Normal);
             Assert.Equal(new[] { true, true, false }, song.difficulty.Take(3).Select(d => d.isEnable));
             Assert.True(song.isMusicEnable);
+        }
+
+        /// <summary>The music select's song panel hides all ten of its stars until a song is shown.</summary>
+        [Fact]
+        public void SongPanelHidesItsTenStarsUntilASongIsShown()
+        {
+            var panel = Screen.Dialog<Valdezo.Scene.Common.MusicInfoBottomParts>();
+            var stars = (UISprite[])ValdezoPlayer.GameTypes.GetValue(panel, "starIconArray_");
+            Screen.Clear();
+
+            Assert.Equal(10, stars.Length);
+            Assert.All(stars, s => Assert.False(s.enabled));
         }
 
         [Fact]
@@ -58,8 +83,8 @@ namespace Valdezo.Tests
         public void ChartGivesEachNoteItsLaneAndLaunchTime()
         {
             Game.Start();
-            if (FindData.GetMasterMusic(1001) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1001, Music_recouce_id = 901 });
-            string path = MusicScoreUtility.GetMusicScoreFilePath(1001, 1);
+            if (FindData.GetMasterMusic(1002) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1002, Music_recouce_id = 902 });
+            string path = MusicScoreUtility.GetMusicScoreFilePath(1002, 1);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             string bms = "#TITLE demo\n#BPM 120\n#ArrivalSecond 1.5\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
             File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
@@ -109,6 +134,27 @@ namespace Valdezo.Tests
         public void LongComboRaisesTheScoreOfATap(int combo, double rate)
         {
             Assert.Equal((decimal)rate, InGameUtility.GetComboCorrectionRate(combo));
+        }
+
+        /// <summary>The prepare screen's guest list, wired as its prefab is, under its scene's camera, takes a typed row tap as a touch: it picks the row under the pointer.</summary>
+        [Fact]
+        public void ATypedRowTapPicksThatGuest()
+        {
+            Screen.SignInWithMasterData();
+            ValdezoPlayer.SceneBuilder.Build("PrepareInGameScene");
+            var root = GameObject.Find("PrepareInGameScene_UIRoot");
+            try {
+                var list = Screen.Dialog<ScrollViewSelectGuestList>();
+                var guests = new TutorialDummyGuestListFactory().CreateDummyGuestList();
+                GuestCellParts tapped = null;
+                list.InitData(cell => tapped = cell, cell => { });
+                list.PanelActivate(guests);
+                Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#2", ValdezoPlayer.Taps.Targets()));
+                Assert.Same(guests[1], tapped.StageGuestInfo_);
+            } finally {
+                Object.DestroyImmediate(root);
+                Screen.Clear();
+            }
         }
     }
 }

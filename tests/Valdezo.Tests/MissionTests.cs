@@ -1,18 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Scene.Mission;
 using Valdezo.Scene.Mission.Top;
 using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
+    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, its reward received into the player's list, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
     public class MissionTests
     {
         [Fact]
-        public void AClearedMissionComesBackClearedAtTheNextLogin()
+        public void AClearedMissionComesBackClearedAtTheNextLoginAndItsRewardIsReceivedAtOnce()
         {
             PlayerHelpers.SignIn();
             int id = MissionUtility.GetPlayerMissionList()[0].MissionInfo.MissionId;
@@ -20,6 +23,25 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
 
             Assert.Equal((int)MissionStatusType.Clear, MissionUtility.GetPlayerMissionList().Single(m => m.MissionInfo.MissionId == id).MissionInfo.Status);
+
+            // the mission screen reads the player's list again after the reward, with no new login
+            Game.Call(done => ApiManager.Instance.MissionRewardList(new RequestMissionRewardList { MissionIdList = new[] { id } }, done));
+            Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(id).MissionInfo.Status);
+        }
+
+        [Fact]
+        public void AMissionsDetailOpensInThePopUpTheMissionSceneHolds()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("MissionScene");
+            var root = GameObject.Find("MissionScene_UI Root");
+            var popup = (MissionDetailPopup)ValdezoPlayer.GameTypes.GetValue(root.GetComponentInChildren<MissionTopDisplay>(), "missionDetailPopup_");
+            Assert.Same(popup, ValdezoPlayer.GameTypes.GetValue(root.GetComponent<MissionSceneManager>(), "missionDetailPopup_"));   // one pop-up, readied by the scene's manager
+
+            popup.OpenDialog(MissionUtility.GetPlayerMissionList()[0], (ids, done, failed) => { });
+            Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
+            UnityEngine.Object.Destroy(root);
         }
 
         [Theory]

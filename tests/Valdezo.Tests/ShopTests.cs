@@ -1,22 +1,21 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Shop;
 using Valdezo.Purchase;
+using Valdezo.Scene.Common.UI.ProgressBar;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Shop;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 7: the shop: a stone purchase, which the store never has as paid, and a limit extension bought with stones.</summary>
-    public class ShopTests
+    /// <summary>Job 7: the shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
+    public class ShopTests : ScreenTest
     {
         [Fact]
-        public void AnUnpaidStonePurchaseGivesNoStones()
+        public void AnUnpaidStonePurchaseGivesNoStonesAndLeavesNothingToRecover()
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
@@ -28,15 +27,20 @@ namespace Valdezo.Tests
             PluginPurchase.CreatePlugin();
             EngineHost.Step(1.0f / 30);
             bool ended = false;
-            new GameObject("Purchase").AddComponent<PurchaseSequencer>().StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
-            Game.RunUntil(() => StorePayment() != null);
+            var purchase = new GameObject("Purchase").AddComponent<PurchaseSequencer>();
             // The device's store answers that nothing was paid.
-            PluginManager.instance.SendMessage("ResultPlugin", "{\"requestId\":\"" + StorePayment().requestId + "\",\"result\":\"{\\\"error\\\":{\\\"code\\\":\\\"purchase.unpaid\\\"}}\"}");
+            purchase.StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
             Game.RunUntil(() => PlayerHelpers.PopupShown);
+            bool recovered = false;
+            purchase.PurchaseRecovery(() => recovered = true);
+            Game.RunUntil(() => recovered);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
             Assert.Equal("Error_Parrot_Title", PlayerHelpers.PopupTitle);
+            // The message's shown buttons carry its actions.
+            Assert.All(CommonUIManager.Instance_.PopUp_.GetComponentsInChildren<UIButton>().Where(b => b.name.StartsWith("Buttons")), b => Assert.NotEmpty(b.onClick));
             Assert.False(ended);
+            Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
         }
@@ -60,11 +64,25 @@ namespace Valdezo.Tests
             Assert.Equal(stones - DataManager.ResponseShopList.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
-        /// <summary>The payment the store has been asked for and not yet answered (PluginManager's pending request of the purchase plugin).</summary>
-        private static PluginManager.RequestInfo StorePayment()
+        [Fact]
+        public void AnLpRecoveryFromTheShopTopsDialogAddsTheMaxLpForItsStones()
         {
-            var pending = (List<PluginManager.RequestInfo>)typeof(PluginManager).GetField("_requestInfoList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PluginManager.instance);
-            return pending.FirstOrDefault(r => r.action != null && r.action.Target is NativePlatform.PaymentRequest);
+            PlayerHelpers.SignIn();
+            ScreenHelpers.SettledGameManager();
+            int recovered = PlayerStatusBar.GetLpWhenRecovered();
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Game.Call(done => ApiManager.Instance.ShopList(done));
+            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            var top = Screen.Dialog<ShopTopDisplay>();
+            top.OnActivateComplete().MoveNext();
+            EventDelegate.Execute(Screen.Part<UIButton>(top, "LpRecoveryButton").onClick);
+            var dialog = top.GetComponentInChildren<ShopDialogPhysicalHealing>(true);
+            Game.RunUntil(() => dialog.State_ == DialogState.Show);
+            dialog.OnExecHealing();
+            Game.RunUntil(() => DataManager.PlayerData.PlayerInfo.Lp == recovered);
+            Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
+
+            Assert.Equal(stones - DataManager.ResponseShopList.LpFullRecoveryStone, DataManager.PlayerData.StoneInfo.StoneCount);
         }
     }
 }
