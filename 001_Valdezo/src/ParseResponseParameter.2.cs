@@ -265,9 +265,9 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
-			var myRank = response.GetType ().GetProperty ("ValdezoEventMyRank");
+			var myRank = get<object> (response, "ValdezoEventMyRank");
 			if (myRank != null) {
-				info.MyRankEventTop = (int)myRank.GetValue (response, null);
+				info.MyRankEventTop = (int)myRank;
 			}
 		}
 	}

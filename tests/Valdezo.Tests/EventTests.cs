@@ -2,6 +2,7 @@ using System;
 using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
+using Valdezo.Utility;
 using Xunit;
 using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
 
@@ -13,7 +14,7 @@ namespace Valdezo.Tests
         [Fact]
         public void GhostChallengeResultAddsEventPointsAndRanksThePlayer()
         {
-            Game.SignIn();
+            Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             var open = DataManager.ResponseEventGetopenevent;
             Assert.True(EventUtility.IsNowEvent(open));
@@ -28,6 +29,22 @@ namespace Valdezo.Tests
             var mine = ranking.RankingPlayerList[ranking.MyIndex];
             Assert.Equal(100, mine.Score);
             Assert.Equal(DataManager.ResponseEventGhostResult.ValdezoEventRanking, mine.Rank);
+        }
+
+        /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
+        [Fact]
+        public void AMarathonLiveAddsPointsThatTheEventTopShows()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
+
+            var info = DataManager.PlayerData.EventInfo;
+            Assert.Equal(70, info.TotalEventPoint);
+            Assert.Equal(DataManager.ResponseStageClose.EventRanking, info.MyRankEventTop);
+            Assert.Equal(DataManager.ResponseEventGetopenevent.ValdezoEvent.Id, info.EventId);
         }
 
         [Theory]

@@ -52,8 +52,6 @@ namespace Valdezo.Dialog.EventScene
             {
                 int musicId = DataManager.ResponseEventGeteventmusic.ValdezoEventMusic.MusicId;
                 SetInGamePrepareData(DataManager.MasterData.MasterEventMusic.Find(m => m.Event_id == DataManager.PlayerData.EventInfo.AlterEventId && m.Music_id == musicId), difficulty);
-                // The marathon's event type (1) is not its live's InGameType, as the ghost's is.
-                DataManager.InGamePrepareData.InGameType_ = Valdezo.Utility.InGameType.Marathon;
                 DataManager.PlayerData.EventInfo.Difficulty = difficulty;
                 DataManager.PlayerData.EventInfo.NeedLp = needLp;
                 DataManager.InGamePrepareData.PlayRate_ = isDouble ? ConstValue.MUSIC_SELECT_RATE_2 : ConstValue.MUSIC_SELECT_RATE_1;

@@ -110,8 +110,8 @@ public abstract class EventLpBaseDialog : BaseDialog {
 
 		DataManager.InGamePrepareData.PlayType_ = PlayType.Event;
 		DataManager.InGamePrepareData.GameType_ = Valdezo.Scene.InGame.GameType.NormalPlay;
-		// The event type is cast directly to InGameType, so both enums must keep matching values.
-		DataManager.InGamePrepareData.InGameType_ = (InGameType)DataManager.PlayerData.EventInfo.EventType;
+		// The event type is cast directly to InGameType, whose values match the ghost's only: a marathon's live is InGameType.Marathon.
+		DataManager.InGamePrepareData.InGameType_ = DataManager.PlayerData.EventInfo.EventType == (int)Valdezo.Scene.EventScene.EventUtility.EventType.Marathon ? InGameType.Marathon : (InGameType)DataManager.PlayerData.EventInfo.EventType;
 		DataManager.InGamePrepareData.EventId_ = DataManager.PlayerData.EventInfo.EventId;
 		DataManager.InGamePrepareData.MusicId_ = masterMusic.Music_id;
 		// The resource id goes to a static field, so it outlives this dialog until the next play
