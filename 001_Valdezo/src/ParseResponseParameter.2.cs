@@ -265,6 +265,7 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
+			info.ValdezoEventSoul = get<ValdezoEventSoul> (response, "ValdezoEventSoul") ?? info.ValdezoEventSoul;
 			var myRank = get<object> (response, "ValdezoEventMyRank");
 			if (myRank != null) {
 				info.MyRankEventTop = (int)myRank;

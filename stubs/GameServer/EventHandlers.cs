@@ -12,7 +12,7 @@ namespace GameServer
         private void addEventHandlers()
         {
             var h = handlers_;
-            h["event/getopenevent"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };
+            h["event/getopenevent"] = (p, r) => eventTop(p);
             h["event/geteventtop"] = (p, r) => eventTop(p);
             h["eventsoul/geteventtop"] = (p, r) => eventTop(p);
             h["eventghost/geteventtop"] = (p, r) => eventTop(p);
@@ -141,9 +141,14 @@ namespace GameServer
                 { "EventId", int.Parse(id) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "NeedLp", int.Parse(e["need_lp"]) },
                 { "DoubleNeedLp", 2 * int.Parse(e["need_lp"]) }, { "DoublePlayLevel", 1 },
             }).GroupBy(e => e["Difficulty"]).Select(g => g.First()).ToList();
+            // A soul event's songs, in the order of its stages (the soul top shows one a visit, by SortValue from 1).
+            List<Map> songs = files_.Table("master_event_stage").Where(e => e["event_id"] == id).Select((e, i) => new Map {
+                { "MusicId", int.Parse(e["music_id"]) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "SortValue", i + 1 }, { "NeedSoulList", new List<Map>() },
+            }).ToList();
             return new Map {
                 { "ValdezoEvent", open }, { "ValdezoEventStory", stories }, { "ValdezoEventMyRank", rank(p) },
                 { "ValdezoEventRewardAll", rewards }, { "ValdezoEventRewardSort", sort }, { "ValdezoEventNeedLpList", needLp },
+                { "ValdezoEventMusicList", songs }, { "ValdezoEventSoul", new Map { { "ValdezoEventNeedLpList", needLp }, { "ValdezoEventMusicList", songs } } },
             };
         }
     }
