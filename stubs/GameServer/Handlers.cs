@@ -221,7 +221,7 @@ namespace GameServer
                 clearMissions(p);
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
-                return new Map {
+                var answer = new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
@@ -229,6 +229,8 @@ namespace GameServer
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
+                addEventPoints(p, r, answer);
+                return answer;
             };
 
             // プレゼント
