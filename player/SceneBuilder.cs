@@ -30,8 +30,9 @@ namespace ValdezoPlayer
             new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" },
             new[] { "TitleScene", "TitleCommonParts" } };
 
-        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class.</summary>
-        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" } };
+        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost event's scenes hold the event's).</summary>
+        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" },
+            { "EventGhostScene", "EventScene" }, { "EventGhostResultScene", "EventResultScene" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
         static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" }, { "GachaScene", "GachaScene_UIRoot" } };
