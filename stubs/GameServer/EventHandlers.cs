@@ -19,7 +19,15 @@ namespace GameServer
             h["event/geteventmusic"] = (p, r) => new Map {
                 { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
             };
-            h["eventghost/geteventmusic"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } } };
+            // A ghost event's song for the challenge asked (0: the first), with the challenges of data/event_challenge.tsv.
+            h["eventghost/geteventmusic"] = (p, r) => new Map {
+                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
+                { "ValdezoEventChallengeMaster", files_.Lines("event_challenge.tsv").Select(c => new Map {
+                    { "ChallengeId", int.Parse(c[0]) }, { "Difficulty", int.Parse(c[1]) }, { "StageTitle", c[2] }, { "BackGroundFileName", c[3] },
+                    { "BonusRate", int.Parse(c[4]) }, { "BonusRateLoss", int.Parse(c[5]) }, { "CountDownTime", int.Parse(c[6]) },
+                }).ToList() },
+                { "ValdezoEventChallengePlayer", new Map { { "EventId", r.Int("EventId") }, { "ChallengeId", Math.Max(1, r.Int("ChallengeId")) }, { "EventPoint", p.Int("EventTotalPoint") } } },
+            };
             h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "UploadTime", Now() } };
             h["eventghost/retry"] = (p, r) => new Map { { "Result", 1 }, { "Data", r.Str("Data") }, { "UploadTime", Now() } };
             h["eventghost/gameover"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };

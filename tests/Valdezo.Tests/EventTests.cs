@@ -47,6 +47,20 @@ namespace Valdezo.Tests
             Assert.Equal(DataManager.ResponseEventGetopenevent.ValdezoEvent.Id, info.EventId);
         }
 
+        /// <summary>A ghost event's song is drawn for a challenge (the first when none is held), which the event info keeps for the roulette, the unit select and the results.</summary>
+        [Fact]
+        public void TheGhostSongAnswerKeepsItsChallenge()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            DataManager.PlayerData.EventInfo = new EventGhostInfo { EventId = 1 };
+            Game.Call(done => ApiManager.Instance.EventGhostGeteventmusic(new RequestEventGhostGeteventmusic { EventId = 1, Difficulty = 1 }, done));
+
+            var info = (EventGhostInfo)DataManager.PlayerData.EventInfo;
+            Assert.Equal(1, info.ChallengeId);
+            Assert.Equal(1, DataManager.ResponseEventGhostGeteventmusic.ValdezoEventChallengeMaster[info.ChallengeId - 1].ChallengeId);
+        }
+
         [Theory]
         [InlineData(0, false)]
         [InlineData(1, false)]

@@ -38,6 +38,7 @@ namespace Valdezo.Dialog.EventScene
             {
                 int musicId = DataManager.ResponseEventGhostGeteventmusic.ValdezoEventMusic.MusicId;
                 SetInGamePrepareData(DataManager.MasterData.MasterEventMusic.Find(m => m.Event_id == request.EventId && m.Music_id == musicId), difficulty);
+                DataManager.PlayerData.EventInfo.Difficulty = difficulty;
                 DataManager.PlayerData.EventInfo.NeedLp = needLpList_.NeedLp;
                 CloseDialog(() => { GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.EventGhostRoulette, Color.black, false, null); });
             });
