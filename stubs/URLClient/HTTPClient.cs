@@ -33,7 +33,8 @@ namespace URLClient
 
         private const string ErrorDomain = "URLClient";
 
-        private static readonly HttpClient Http = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+        // The server stand-in (HttpListener) drops a kept-alive connection idle for 15 s; one idle 10 s is not reused, so no request goes out on it as it closes.
+        private static readonly HttpClient Http = new HttpClient(new SocketsHttpHandler { PooledConnectionIdleTimeout = TimeSpan.FromSeconds(10) }) { Timeout = Timeout.InfiniteTimeSpan };
         private static readonly HttpClient HttpAnyCertificate = new HttpClient(
             new HttpClientHandler { ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator })
             { Timeout = Timeout.InfiniteTimeSpan };
