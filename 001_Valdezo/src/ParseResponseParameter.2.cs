@@ -59,9 +59,9 @@ public partial class ParseResponseParameter {
 			player.StoneInfo = stoneInfo;
 		}
 		// The gal left after a paid level-up or upgrade (the GalCount of ResponseAvatarLevelup, ResponseCardEvolve...).
-		var galCount = response.GetType ().GetProperty ("GalCount");
+		var galCount = get<object> (response, "GalCount");
 		if (galCount != null && playerInfo == null) {
-			player.PlayerInfo.GalCount = (int)galCount.GetValue (response, null);
+			player.PlayerInfo.GalCount = (int)galCount;
 		}
 
 		// The decks first: the cards and costumes made below are marked in use by the units held (UseDeck).
