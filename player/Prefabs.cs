@@ -46,6 +46,7 @@ namespace ValdezoPlayer
             new[] { "IdSearchFailItemPopup", "FriendIdSearchFailPopup" },
             new[] { "NickNameSearchFailItemPopup", "FriendNickNameSearchFailPopup" },
             new[] { "FriendRequestFailPopupDialog", "FriendRequestFailPopup" },
+            new[] { "GhostScoreGauge", "GhostScoreGauge", ":UIPanel", "GhostComboBalloon:UISprite", "GhostSkillBalloon:UISprite", "GhostSPBalloon:UISprite", "Label_Combo_Back:UILabel", "Label_Combo_Front:UILabel", "RivalThumbNail:UITextureCacher", "GhostThumbNail:Animator,InGameAnimator", "Balloon:UIWidget" },
             new[] { "Wave_Front", "WaveFlont" },
             new[] { "Wave_Back", "WaveBack" },
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },

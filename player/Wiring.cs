@@ -264,6 +264,11 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.EventScene.EventSelectDifficultyPopUp", Button = "CloseButton", Method = "OnPressClose" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRoulette", Button = "TouchArea", Method = "TouchRouletteDisplay" },
             new Spec { Owner = "Valdezo.Scene.EventGhostScene.EventGhostRouletteDisplay", Button = "TouchArea", Method = "TouchRouletteDisplay" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.EventGhostShowChallengeStageDisplay", Button = "TouchArea", Method = "TouchDisplay" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostHoldPointDisplay", Field = "stages", Count = 3 },
+            new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Field = "playerHPBarPrefab", With = "Valdezo.Scene.Common.UI.ProgressBar.PlayerStatusBar" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "AbstainButton", Method = "OnTouchButtonAbstain" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "NextStageButton", Method = "OnTouchButtonNextStage" },
             new Spec { Owner = "RouletteManager", Field = "cells_", Count = 8 },
             new Spec { Owner = "RouletteCell", Field = "stars_", Count = 10 },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddGettingDisplay", Field = "stars_", Count = 10 },
@@ -546,12 +551,12 @@ namespace ValdezoPlayer
             foreach (var type in levels) Arrange(owner, type);
         }
 
-        /// <summary>True for what the scene's data would replace: nothing, an empty list or one with empty places, a value holding components.</summary>
+        /// <summary>True for what the scene's data would replace: nothing, an empty list or one with empty places, a value holding components, or an array of them.</summary>
         static bool Unwired(object current, Type type)
         {
             if (ReferenceEquals(current, null)) return true;
             var list = current as IList;
-            return list != null && (list.Count == 0 || type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && list.Contains(null)) || HoldsComponents(type);
+            return list != null && (list.Count == 0 || type.IsArray && (typeof(Object).IsAssignableFrom(type.GetElementType()) && list.Contains(null) || HoldsComponents(type.GetElementType()))) || HoldsComponents(type);
         }
 
         /// <summary>

@@ -261,10 +261,12 @@ public partial class ParseResponseParameter {
 		if (openEvent != null && openEvent.ValdezoEvent != null) {
 			InitEventInfoData (openEvent.ValdezoEvent.Type);
 		}
-		// The ghost event's challenge is the one its song was drawn for (the roulette, the unit select and the results read it; nothing set it).
+		// The ghost event's challenge is the one its song was drawn for (the roulette, the unit select and the results read it; nothing set it);
+		// the drawn song is then forced, so the unit select finds a rival for it (SelectUnitDisplay).
 		var ghostMusic = response as ResponseEventGhostGeteventmusic;
 		if (ghostMusic != null && ghostMusic.ValdezoEventChallengePlayer != null && player.EventInfo is EventGhostInfo) {
 			((EventGhostInfo)player.EventInfo).ChallengeId = ghostMusic.ValdezoEventChallengePlayer.ChallengeId;
+			player.EventInfo.IsDecided = (int)EventWarmupInfo.IsDecidedType.Force;
 		}
 		// イベント: the event screens read the event's answers from EventInfo: its id and kind, the
 		// player's points, and the top's rewards and rank. An event's art and songs are its own.

@@ -19,16 +19,16 @@ namespace GameServer
             h["event/geteventmusic"] = (p, r) => new Map {
                 { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
             };
-            // A ghost event's song for the challenge asked (0: the first), with the challenges of data/event_challenge.tsv.
+            // A ghost event's song for the challenge asked (0: the first), with the challenges of its difficulty in data/event_challenge.tsv.
             h["eventghost/geteventmusic"] = (p, r) => new Map {
                 { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
-                { "ValdezoEventChallengeMaster", files_.Lines("event_challenge.tsv").Select(c => new Map {
+                { "ValdezoEventChallengeMaster", files_.Lines("event_challenge.tsv").Where(c => int.Parse(c[1]) == r.Int("Difficulty")).Select(c => new Map {
                     { "ChallengeId", int.Parse(c[0]) }, { "Difficulty", int.Parse(c[1]) }, { "StageTitle", c[2] }, { "BackGroundFileName", c[3] },
                     { "BonusRate", int.Parse(c[4]) }, { "BonusRateLoss", int.Parse(c[5]) }, { "CountDownTime", int.Parse(c[6]) },
                 }).ToList() },
-                { "ValdezoEventChallengePlayer", new Map { { "EventId", r.Int("EventId") }, { "ChallengeId", Math.Max(1, r.Int("ChallengeId")) }, { "EventPoint", p.Int("EventTotalPoint") } } },
+                { "ValdezoEventChallengePlayer", new Map { { "EventId", r.Int("EventId") }, { "ChallengeId", p.EventPlay["ChallengeId"] = Math.Max(1, r.Int("ChallengeId")) }, { "EventPoint", p.Int("EventTotalPoint") } } },
             };
-            h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "UploadTime", Now() } };
+            h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "Data", ghost(p, r.Int("MusicId"), r.Int("Difficulty")) }, { "UploadTime", Now() } };
             h["eventghost/retry"] = (p, r) => new Map { { "Result", 1 }, { "Data", r.Str("Data") }, { "UploadTime", Now() } };
             h["eventghost/gameover"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };
             h["eventghost/result"] = (p, r) =>
@@ -38,7 +38,7 @@ namespace GameServer
                 return new Map {
                     { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", 1 }, { "ValdezoEventBasePoint", points }, { "ValdezoEventGetPoint", points },
                     { "ValdezoEventBonusRate", 100 }, { "ValdezoEventResult", 1 },
-                    { "ValdezoEventRanking", rank(p) },
+                    { "ValdezoEventRanking", rank(p) }, { "ValdezoEventPlayMusic", p.EventPlay },
                 };
             };
             foreach (string family in new[] { "eventranking", "eventghostranking", "eventsoulranking" })
@@ -65,6 +65,9 @@ namespace GameServer
                 return;
             }
             string id = open["Id"].ToString();
+            p.EventPlay["MusicId"] = r.Int("MusicId");
+            p.EventPlay["Difficulty"] = r.Int("Difficulty");
+            p.EventPlay["PlayerAvatarId"] = r.Int("PlayerAvatarId");
             bool clear = r.Int("StageResult") == 2;
             int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
             int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
@@ -87,6 +90,29 @@ namespace GameServer
         private static int reached(IEnumerable<Dictionary<string, string>> rows, string column, int value)
         {
             return rows.Where(e => int.Parse(e[column]) <= value).Select(e => int.Parse(e["event_point"])).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>
+        /// A rival's play of the song as the game unpacks it (ReplayUtility), in Base64: the other player with the best score there,
+        /// else the player; its name, level, first unit's avatar, costumes and lead girl, and that score. No play is uploaded, so no notes.
+        /// </summary>
+        private string ghost(Player p, int musicId, int difficulty)
+        {
+            Func<Player, int> best = x => x.List("stage").Where(s => Convert.ToInt32(s["MusicId"]) == musicId && Convert.ToInt32(s["Difficulty"]) == difficulty)
+                .Select(s => Convert.ToInt32(s["HighScore"])).DefaultIfEmpty(0).Max();
+            Player rival = players_.Where(x => x != p && best(x) > 0).OrderByDescending(best).FirstOrDefault() ?? p;
+            Map deck = rival.List("deck").FirstOrDefault() ?? new Map();
+            // the game's own models, read from the server's maps as an answer's are
+            Func<string, string, object, Map> held = (kind, key, id) => rival.Find(kind, key, id ?? string.Empty) ?? new Map();
+            Func<Map, Dictionary<object, object>> read = m => Valdezo.Utility.ConvertUtility.ConvertMsgPackToObject(Valdezo.Utility.ConvertUtility.ConvertObjectToMsgPack(m));
+            Func<string, CostumeInfo> costume = key => new CostumeInfo(read(held("costume", "PlayerCostumeId", deck.GetValueOrDefault(key))));
+            var lead = ((IEnumerable<object>)deck.GetValueOrDefault("PlayerCardIdList", new List<object>())).FirstOrDefault();
+            var data = new GhostData {
+                userNickName = name(rival), userLevel = rival.Int("Level"), avatarMasterId = Convert.ToInt32(held("avatar", "PlayerAvatarId", deck.GetValueOrDefault("PlayerAvatarId")).GetValueOrDefault("AvatarId", 0)),
+                headCostumeInfo = costume("HeadPlayerCostumeId"), bodyCostumeInfo = costume("BodyPlayerCostumeId"), footCostumeInfo = costume("FootPlayerCostumeId"),
+                girlLeaderCardInfo = new CardInfo(read(held("card", "PlayerCardId", lead))), maxScore = best(rival),
+            };
+            return Convert.ToBase64String(new MsgPack.ObjectPacker().Pack(data));
         }
 
         /// <summary>The player's rank by event points (1: the most).</summary>

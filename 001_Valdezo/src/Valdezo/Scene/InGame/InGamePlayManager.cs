@@ -399,11 +399,18 @@ namespace Valdezo.Scene.InGame
             ChangeGameState(GameState.Finish);
             SetReplayLogResult();
             SetInGameResultData();
+            yield return StartCoroutine(SendStageClose(stageResult));
             yield return StartCoroutine(CallGameEndAPI(stageResult));
         }
 
-        /// <summary>ステージ終了の送信</summary>
+        /// <summary>ゲーム終了時のイベントのAPI (ゴーストイベントの結果); 通常のプレイには無い</summary>
         protected virtual IEnumerator CallGameEndAPI(StageResult stageResult)
+        {
+            yield break;
+        }
+
+        /// <summary>ステージ終了の送信</summary>
+        protected virtual IEnumerator SendStageClose(StageResult stageResult)
         {
             InGamePrepareData prepareData = DataManager.InGamePrepareData;
             RequestStageClose request = new RequestStageClose();
@@ -452,7 +459,7 @@ namespace Valdezo.Scene.InGame
             ReplayLog_.mirrorBonusRate_ = CalcMirrorBallBonusIntRate();
         }
 
-        /// <summary>リザルト演出用の判定数と開始時のプレイヤー情報</summary>
+        /// <summary>リザルト演出用の判定数と開始時のプレイヤー情報、プレイしたデッキ</summary>
         private void SetInGameResultData()
         {
             PlayerInfo player = DataManager.PlayerData.PlayerInfo;
@@ -463,6 +470,7 @@ namespace Valdezo.Scene.InGame
                 InGameRecord_.greatCount_, InGameRecord_.perfectCount_,
                 DataManager.InGamePrepareData.PlayerAvatarId_,
                 player.GalCount, player.GachaPoint);
+            DataManager.InGameResultData.PlayerDeckInfo_ = DataManager.InGamePrepareData.DeckInfo_;
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace Valdezo.Scene.InGame
         }
 
         /// <summary>テストプレイの結果は送らない</summary>
-        protected override IEnumerator CallGameEndAPI(StageResult stageResult)
+        protected override IEnumerator SendStageClose(StageResult stageResult)
         {
             yield break;
         }
