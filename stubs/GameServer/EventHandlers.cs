@@ -34,10 +34,12 @@ namespace GameServer
             h["eventghost/result"] = (p, r) =>
             {
                 const int points = 100;
+                int before = p.Int("EventTotalPoint");
                 p.Add("EventTotalPoint", points);
                 return new Map {
                     { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", 1 }, { "ValdezoEventBasePoint", points }, { "ValdezoEventGetPoint", points },
-                    { "ValdezoEventBonusRate", 100 }, { "ValdezoEventResult", 1 },
+                    { "ValdezoEventPointRewardList", pointRewards(p, openEvent(p)["Id"].ToString(), before) },
+                    { "ValdezoEventBonusRate", 100 }, { "ValdezoEventResult", ghostResult(p) },
                     { "ValdezoEventRanking", rank(p) }, { "ValdezoEventPlayMusic", p.EventPlay },
                 };
             };
@@ -54,8 +56,7 @@ namespace GameServer
 
         /// <summary>
         /// The event points of a live of the open event (stage/close of an event play, PlayType 10 on): on a clear, master_event_score's
-        /// and master_event_combo's points of the highest score and combo reached; the point rewards of master_event_reward
-        /// passed go to the gift box.
+        /// and master_event_combo's points of the highest score and combo reached, and the point rewards passed.
         /// </summary>
         private void addEventPoints(Player p, Request r, Map answer)
         {
@@ -68,22 +69,29 @@ namespace GameServer
             p.EventPlay["MusicId"] = r.Int("MusicId");
             p.EventPlay["Difficulty"] = r.Int("Difficulty");
             p.EventPlay["PlayerAvatarId"] = r.Int("PlayerAvatarId");
+            p.EventPlay["PlayScore"] = r.Int("StageResult") == 2 ? r.Int("PlayScore") : -1;
             bool clear = r.Int("StageResult") == 2;
             int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
             int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
             int before = p.Int("EventTotalPoint");
             p.Add("EventTotalPoint", scorePoint + comboPoint);
+            answer["EventScorePoint"] = scorePoint;
+            answer["EventComboPoint"] = comboPoint;
+            answer["EventTotalPoint"] = p.Int("EventTotalPoint");
+            answer["EventPointRewardList"] = pointRewards(p, id, before);
+            answer["EventRanking"] = rank(p);
+            answer["EventPointAddFlag"] = 1;
+        }
+
+        /// <summary>The point rewards of master_event_reward passed since the player had before points; they go to the gift box.</summary>
+        private List<Map> pointRewards(Player p, string id, int before)
+        {
             List<Map> rewards = files_.Table("master_event_reward")
                 .Where(e => e["event_id"] == id && before < int.Parse(e["event_point"]) && int.Parse(e["event_point"]) <= p.Int("EventTotalPoint"))
                 .Select(e => new Map { { "RewardId", int.Parse(e["reward_id"]) }, { "RewardType", int.Parse(e["reward_type"]) }, { "RewardCount", int.Parse(e["reward_count"]) }, { "RewardPoint", int.Parse(e["event_point"]) } })
                 .ToList();
             rewards.ForEach(e => Gift(p, (int)e["RewardType"], (int)e["RewardId"], (int)e["RewardCount"], "Event reward"));
-            answer["EventScorePoint"] = scorePoint;
-            answer["EventComboPoint"] = comboPoint;
-            answer["EventTotalPoint"] = p.Int("EventTotalPoint");
-            answer["EventPointRewardList"] = rewards;
-            answer["EventRanking"] = rank(p);
-            answer["EventPointAddFlag"] = 1;
+            return rewards;
         }
 
         /// <summary>The points of the highest row of a master_event_score or master_event_combo whose column value was reached.</summary>
@@ -112,7 +120,15 @@ namespace GameServer
                 headCostumeInfo = costume("HeadPlayerCostumeId"), bodyCostumeInfo = costume("BodyPlayerCostumeId"), footCostumeInfo = costume("FootPlayerCostumeId"),
                 girlLeaderCardInfo = new CardInfo(read(held("card", "PlayerCardId", lead))), maxScore = best(rival),
             };
+            p.EventPlay["RivalScore"] = data.maxScore;
             return Convert.ToBase64String(new MsgPack.ObjectPacker().Pack(data));
+        }
+
+        /// <summary>How a ghost challenge ended: 1 lost (no clear, or below the rival), 2 the final challenge won, 3 a challenge won and no further one taken.</summary>
+        private static int ghostResult(Player p)
+        {
+            Func<string, int> of = key => Convert.ToInt32(p.EventPlay.GetValueOrDefault(key, 0));
+            return of("PlayScore") < of("RivalScore") || !p.EventPlay.ContainsKey("PlayScore") || of("PlayScore") < 0 ? 1 : of("ChallengeId") == 3 ? 2 : 3;
         }
 
         /// <summary>The player's rank by event points (1: the most).</summary>

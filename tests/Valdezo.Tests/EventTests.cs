@@ -47,9 +47,9 @@ namespace Valdezo.Tests
             Assert.Equal(DataManager.ResponseEventGetopenevent.ValdezoEvent.Id, info.EventId);
         }
 
-        /// <summary>A ghost event's song is drawn for a challenge (the first when none is held), which the event info keeps for the roulette, the unit select and the results.</summary>
+        /// <summary>A ghost event's song is drawn for a challenge (the first when none is held), which the event info keeps for the roulette, the unit select and the results; the song is then forced, so the unit select matches a rival.</summary>
         [Fact]
-        public void TheGhostSongAnswerKeepsItsChallenge()
+        public void TheGhostSongAnswerKeepsItsChallengeAndForcesTheSong()
         {
             Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
@@ -59,6 +59,7 @@ namespace Valdezo.Tests
             var info = (EventGhostInfo)DataManager.PlayerData.EventInfo;
             Assert.Equal(1, info.ChallengeId);
             Assert.Equal(1, DataManager.ResponseEventGhostGeteventmusic.ValdezoEventChallengeMaster[info.ChallengeId - 1].ChallengeId);
+            Assert.Equal((int)EventWarmupInfo.IsDecidedType.Force, info.IsDecided);
         }
 
         [Theory]
