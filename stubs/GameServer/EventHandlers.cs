@@ -69,8 +69,8 @@ namespace GameServer
             p.EventPlay["MusicId"] = r.Int("MusicId");
             p.EventPlay["Difficulty"] = r.Int("Difficulty");
             p.EventPlay["PlayerAvatarId"] = r.Int("PlayerAvatarId");
-            p.EventPlay["PlayScore"] = r.Int("StageResult") == 2 ? r.Int("PlayScore") : -1;
             bool clear = r.Int("StageResult") == 2;
+            p.EventPlay["PlayScore"] = clear ? r.Int("PlayScore") : -1;
             int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
             int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
             int before = p.Int("EventTotalPoint");
@@ -127,8 +127,9 @@ namespace GameServer
         /// <summary>How a ghost challenge ended: 1 lost (no clear, or below the rival), 2 the final challenge won, 3 a challenge won and no further one taken.</summary>
         private static int ghostResult(Player p)
         {
-            Func<string, int> of = key => Convert.ToInt32(p.EventPlay.GetValueOrDefault(key, 0));
-            return of("PlayScore") < of("RivalScore") || !p.EventPlay.ContainsKey("PlayScore") || of("PlayScore") < 0 ? 1 : of("ChallengeId") == 3 ? 2 : 3;
+            // a play not cleared (or none) counts -1
+            Func<string, int> of = key => Convert.ToInt32(p.EventPlay.GetValueOrDefault(key, key == "PlayScore" ? -1 : 0));
+            return of("PlayScore") < Math.Max(0, of("RivalScore")) ? 1 : of("ChallengeId") == 3 ? 2 : 3;
         }
 
         /// <summary>The player's rank by event points (1: the most).</summary>
