@@ -31,15 +31,20 @@ namespace GameServer
             h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "Data", ghost(p, r.Int("MusicId"), r.Int("Difficulty")) }, { "UploadTime", Now() } };
             h["eventghost/retry"] = (p, r) => new Map { { "Result", 1 }, { "Data", r.Str("Data") }, { "UploadTime", Now() } };
             h["eventghost/gameover"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) } };
+            // The points held in the challenges, with the bonus rate of the challenge reached (data/event_challenge.tsv), as the double-up offers them; a lost challenge adds none.
             h["eventghost/result"] = (p, r) =>
             {
-                const int points = 100;
+                int result = ghostResult(p), held = Convert.ToInt32(p.EventPlay.GetValueOrDefault("HoldPoint", 0));
+                string[] challenge = files_.Lines("event_challenge.tsv").FirstOrDefault(c => c[0] == p.EventPlay.GetValueOrDefault("ChallengeId", 0).ToString() && c[1] == p.EventPlay.GetValueOrDefault("Difficulty", 0).ToString());
+                int rate = result == 1 || challenge == null ? 0 : int.Parse(challenge[4]);
+                int points = result == 1 ? 0 : (int)Math.Round((rate + 100) / 100.0 * held, MidpointRounding.AwayFromZero);
+                p.EventPlay["HoldPoint"] = 0;
                 int before = p.Int("EventTotalPoint");
                 p.Add("EventTotalPoint", points);
                 return new Map {
-                    { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", 1 }, { "ValdezoEventBasePoint", points }, { "ValdezoEventGetPoint", points },
+                    { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", points > 0 ? 1 : 3 }, { "ValdezoEventBasePoint", held }, { "ValdezoEventGetPoint", points },
                     { "ValdezoEventPointRewardList", pointRewards(p, openEvent(p)["Id"].ToString(), before) },
-                    { "ValdezoEventBonusRate", 100 }, { "ValdezoEventResult", ghostResult(p) },
+                    { "ValdezoEventBonusRate", rate }, { "ValdezoEventResult", result },
                     { "ValdezoEventRanking", rank(p) }, { "ValdezoEventPlayMusic", p.EventPlay },
                 };
             };
@@ -56,7 +61,7 @@ namespace GameServer
 
         /// <summary>
         /// The event points of a live of the open event (stage/close of an event play, PlayType 10 on): on a clear, master_event_score's
-        /// and master_event_combo's points of the highest score and combo reached, and the point rewards passed.
+        /// and master_event_combo's points of the highest score and combo reached, and the point rewards passed; a ghost challenge's are held.
         /// </summary>
         private void addEventPoints(Player p, Request r, Map answer)
         {
@@ -73,12 +78,22 @@ namespace GameServer
             p.EventPlay["PlayScore"] = clear ? r.Int("PlayScore") : -1;
             int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
             int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
-            int before = p.Int("EventTotalPoint");
-            p.Add("EventTotalPoint", scorePoint + comboPoint);
             answer["EventScorePoint"] = scorePoint;
             answer["EventComboPoint"] = comboPoint;
-            answer["EventTotalPoint"] = p.Int("EventTotalPoint");
-            answer["EventPointRewardList"] = pointRewards(p, id, before);
+            if (p.EventPlay.ContainsKey("ChallengeId"))
+            {
+                // a ghost challenge's live: its points are held until eventghost/result, and the sum held from the first challenge is answered
+                int held = (Convert.ToInt32(p.EventPlay["ChallengeId"]) == 1 ? 0 : Convert.ToInt32(p.EventPlay.GetValueOrDefault("HoldPoint", 0))) + scorePoint + comboPoint;
+                answer["EventTotalPoint"] = p.EventPlay["HoldPoint"] = held;
+                answer["EventPointRewardList"] = new List<Map>();
+            }
+            else
+            {
+                int before = p.Int("EventTotalPoint");
+                p.Add("EventTotalPoint", scorePoint + comboPoint);
+                answer["EventTotalPoint"] = p.Int("EventTotalPoint");
+                answer["EventPointRewardList"] = pointRewards(p, id, before);
+            }
             answer["EventRanking"] = rank(p);
             answer["EventPointAddFlag"] = 1;
         }

@@ -11,24 +11,36 @@ namespace Valdezo.Tests
     /// <summary>Job 16: the open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
     public class EventTests
     {
+        /// <summary>A ghost challenge's live holds its points; the result adds those held with the bonus rate of the challenge reached (20% for the second), and ranks the player; a lost challenge adds none.</summary>
         [Fact]
-        public void GhostChallengeResultAddsEventPointsAndRanksThePlayer()
+        public void GhostResultAddsTheHeldPointsWithTheChallengesBonusAndNoneWhenLost()
         {
             Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             var open = DataManager.ResponseEventGetopenevent;
-            Assert.True(EventUtility.IsNowEvent(open));
+            Action<int, int, int> live = (challenge, result, score) => {
+                Game.Call(done => ApiManager.Instance.EventGhostGeteventmusic(new RequestEventGhostGeteventmusic { EventId = open.ValdezoEvent.Id, Difficulty = 1, ChallengeId = challenge }, done));
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = result, PlayType = (int)PlayType.Event, PlayScore = score, PlayCombo = 20, PlayerCardIdList = new string[0] };
+                Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            };
 
+            live(1, 2, 200);
+            live(2, 2, 100);
+            Assert.Equal(70 + 50, DataManager.ResponseStageClose.EventTotalPoint);
             Game.Call(done => ApiManager.Instance.EventGhostResult(new RequestEventGhostResult { EventId = open.ValdezoEvent.Id }, done));
-            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             Game.Call(done => ApiManager.Instance.EventGhostrankingGeteventtop(new RequestEventGhostrankingGeteventtop { Count = 50, EventId = open.ValdezoEvent.Id }, done));
 
-            Assert.Equal(100, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
-            Assert.Equal(100, DataManager.ResponseEventGetopenevent.ValdezoEvent.EventTotalPoint);
+            Assert.Equal(20, DataManager.ResponseEventGhostResult.ValdezoEventBonusRate);
+            Assert.Equal(144, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
             var ranking = DataManager.ResponseEventGhostrankingGeteventtop;
             var mine = ranking.RankingPlayerList[ranking.MyIndex];
-            Assert.Equal(100, mine.Score);
+            Assert.Equal(144, mine.Score);
             Assert.Equal(DataManager.ResponseEventGhostResult.ValdezoEventRanking, mine.Rank);
+
+            live(1, 1, 200);
+            Game.Call(done => ApiManager.Instance.EventGhostResult(new RequestEventGhostResult { EventId = open.ValdezoEvent.Id }, done));
+            Assert.Equal(0, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
+            Assert.Equal(144, DataManager.ResponseEventGhostResult.ValdezoEvent.EventTotalPoint);
         }
 
         /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
