@@ -74,6 +74,7 @@ public class ApiManager : Singleton<ApiManager>
         send("manage/getplayertoken", MakeRequestParameter.GetPlayerToken(), d => DataManager.ResponseGetPlayerToken = new ResponseGetPlayerToken(d), () =>
         {
             DataManager.PlayerToken = DataManager.ResponseGetPlayerToken.PlayerToken;
+            DataManager.PlayerData.InviteCode = DataManager.UserPreference.InviteCode;
             DataManager.GameTime = DataManager.Info.Time;
             invoke(callback);
         });

@@ -75,7 +75,7 @@ namespace GameServer
             h["message/sendfriendmessage"] = (p, r) =>
             {
                 Player other = byCode(r.Str("PlayerCode"));
-                var message = new Map { { "PlayerCode", p.Code }, { "MessageText", r.Str("MessageText") }, { "SendTime", Now() } };
+                var message = new Map { { "PlayerCode", p.Code }, { "MessageText", r.Str("MessageText") }, { "SendDate", Now() } };
                 thread(p, other.Code).Add(message);
                 thread(other, p.Code).Add(message);
                 other.UncheckedMessages[p.Code] = other.UncheckedMessages.TryGetValue(p.Code, out int unread) ? unread + 1 : 1;

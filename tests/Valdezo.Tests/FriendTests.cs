@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a request cancelled from its popup; a player with none sees the empty list.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a message between friends, a request cancelled from its popup; a player with none sees the empty list.</summary>
     public class FriendTests
     {
         [Fact]
@@ -36,6 +36,28 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
             Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+
+        [Fact]
+        public void AMessageToAFriendReachesThemWithItsTextAndTime()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            string second = DataManager.PlayerData.InviteCode;
+            string secondToken = DataManager.PlayerToken;
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            Game.Call(done => ApiManager.Instance.MessageSendfriendmessage(new RequestMessageSendfriendmessage { PlayerCode = second, MessageText = "Hello" }, done));
+
+            DataManager.PlayerToken = secondToken;
+            Game.Call(done => ApiManager.Instance.MessageGetfriendmessage(new RequestMessageGetfriendmessage { PlayerCode = first }, done));
+            var message = Assert.Single(DataManager.ResponseMessageGetfriendmessage.FriendMessageList);
+            Assert.Equal("Hello", message.MessageText);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Assert.InRange(message.SendDate, now - 60, now);
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, and the name and comment limits.</summary>
+    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, the player's id at a later start, and the name and comment limits.</summary>
     public class ProfileTests : ScreenTest
     {
         [Fact]
@@ -39,6 +39,23 @@ namespace Valdezo.Tests
             profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
             var skill = Screen.Part<UILabel>(profile, "SupportSkillsNameLabel");
             Game.RunUntil(() => skill.text == served.Leader_name, 5);
+        }
+
+        [Fact]
+        public void AtALaterStartTheProfileShowsThePlayersSavedId()
+        {
+            Screen.NewPlayer();
+            string id = DataManager.PlayerData.InviteCode;
+            // A later start: the saved settings, nothing held yet.
+            DataManager.PlayerData = new PlayerData();
+            DataManager.UserPreference = Valdezo.Utility.UserPreferenceUtility.Load();
+            Game.Call(done => ApiManager.Instance.ConnectionOnBoot(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+
+            var profile = Screen.Dialog<CommonProfileDisplay>();
+            profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
+            var label = Screen.Part<UILabel>(profile, "UserIDLabel");
+            Game.RunUntil(() => label.text == id && id.Length > 0, 5);
         }
 
         [Theory]
