@@ -18,7 +18,7 @@ namespace Valdezo.Tests
         }
 
         [Fact]
-        public void PaidDrawFromItsPopupLandsTheCardAndCostsItsStones()
+        public void PaidDrawFromItsPopupLandsTheCardAndTheStonesLeft()
         {
             PlayerHelpers.SignIn();
             int held = Held;
@@ -26,7 +26,6 @@ namespace Valdezo.Tests
             Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
             var popup = DialogsManager.CreateDialog<PayGachaOnePopup>(PayGachaOnePopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
             Game.Call(done => { popup.setCallback(done); popup.PlayPayGachaOneTime(); });
-            Game.Call(done => GachaParameter.Instance.GetLackStone(done));
 
             Assert.Equal(held + 1, Held);
             Assert.Single(GachaParameter.Instance.GachaResultList);

@@ -15,7 +15,7 @@ namespace Valdezo.Tests
     public class ShopTests : ScreenTest
     {
         [Fact]
-        public void AnUnpaidStonePurchaseGivesNoStonesAndLeavesNothingToRecover()
+        public void AnUnpaidStonePurchaseShowsThePurchaseErrorGivesNoStonesAndLeavesNothingToRecover()
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
@@ -28,17 +28,23 @@ namespace Valdezo.Tests
             EngineHost.Step(1.0f / 30);
             bool ended = false;
             var purchase = new GameObject("Purchase").AddComponent<PurchaseSequencer>();
-            // The device's store answers that nothing was paid.
-            purchase.StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
-            Game.RunUntil(() => PlayerHelpers.PopupShown);
+            Device.Scene();
+            try {
+                // The device's store answers that nothing was paid: the shop's own dialog, not the fatal error that leads back to the title.
+                purchase.StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
+                PurchaseUserCancel dialog = null;
+                Game.RunUntil(() => (dialog = Object.FindObjectOfType<PurchaseUserCancel>()) != null && dialog.State_ == DialogState.Show);
+                Assert.Equal("PurchaseCaption_CommonError", Screen.Part<UILabel>(dialog, "Caption").text);
+                Assert.EndsWith("(code :purchase.canceled)", Screen.Part<UILabel>(dialog, "ErrorLabel").text);
+                Assert.False(PlayerHelpers.PopupShown);
+            } finally {
+                Device.LeaveScene();
+            }
             bool recovered = false;
             purchase.PurchaseRecovery(() => recovered = true);
             Game.RunUntil(() => recovered);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
-            Assert.Equal("Error_Parrot_Title", PlayerHelpers.PopupTitle);
-            // The message's shown buttons carry its actions.
-            Assert.All(CommonUIManager.Instance_.PopUp_.GetComponentsInChildren<UIButton>().Where(b => b.name.StartsWith("Buttons")), b => Assert.NotEmpty(b.onClick));
             Assert.False(ended);
             Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);

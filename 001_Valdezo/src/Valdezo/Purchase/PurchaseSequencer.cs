@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using TalsaRa;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Shop;
 using Valdezo.Scene.CommonUI;
 
 namespace Valdezo.Purchase
@@ -131,10 +133,17 @@ namespace Valdezo.Purchase
             }
         }
 
+        /// <summary>
+        /// A purchase the store or the platform did not complete: the shop's purchase error with
+        /// its code, and no stones.
+        /// </summary>
         private void fail(ErrorDto error)
         {
             DataManager.UnderPurchasing = false;
-            NetworkException.Dialog(error, null, false);
+            CommonUIManager.Instance_.Spinner_.Deactive();
+            var dialog = DialogsManager.CreateDialog<PurchaseUserCancel>(PurchaseUserCancel.PREFAB_PATH);
+            dialog.ErrorChangeLabelCommon(error.code);
+            dialog.OpenDialog();
         }
     }
 }

@@ -160,9 +160,9 @@ namespace Valdezo.Scene.Gacha
                     CharacterMasterIDList.Add(gardResult.MasterId);
                 }
                 gameObjectDownload.Initialize(CharacterMasterIDList, true, true);
-                // The caller's callback runs only after the download finishes, not when the draw
-                // response arrives.
-                gameObjectDownload.Execute(callback, DownloadShow.Full);
+                // The caller's callback runs only after the download finishes and the stones left
+                // are read again, not when the draw response arrives.
+                gameObjectDownload.Execute(() => GetLackStone(callback), DownloadShow.Full);
             });
 
             // This logs right after the request is issued, before the response callback has run.
