@@ -15,7 +15,7 @@ namespace ValdezoPlayer
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
-    /// slider's place (slider:name=0.5) as a drag sets it; label:name prints what the shown labels of that name say. In a
+    /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it; label:name prints what the shown labels of that name say. In a
     /// live, the girls' buttons are shown too, which the live reads touches of by their place: a line naming one
     /// (InGame/Girl: any) presses the screen on it once a note is on it (InGameScene.NoteOn).
     /// </summary>
@@ -76,7 +76,7 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or drags a row onto another (drag:row=row), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
@@ -131,16 +131,32 @@ namespace ValdezoPlayer
                 return true;
             }
             if (targets.Count == 0) return false;
-            int n;
-            var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+            if (line.StartsWith("drag:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
+            {
+                // a row pressed, dragged onto another row of its list (the unit's order) and let go there, as a touch does
+                var from = Named(line.Substring(5, line.IndexOf('=') - 5), targets);
+                var onto = Named(line.Substring(line.IndexOf('=') + 1), targets);
+                if (from == null || onto == null || !rows_.ContainsKey(from) || rows_.GetValueOrDefault(onto) != rows_[from]) return false;
+                Console.WriteLine("player: drag " + NameOf(from) + " onto " + NameOf(onto));
+                var rows = rows_[from];
+                var end = Pointer(rows, onto);
+                Input.mousePosition = Pointer(rows, from);
+                rows.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                var delta = end - Input.mousePosition;
+                Input.mousePosition = end;
+                rows.gameObject.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
+                rows.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                tappedOn_ = shown_;
+                tappedAt_ = Time.time;
+                return true;
+            }
+            var target = Named(line, targets);
             if (target == null) return false;
             Console.WriteLine("player: tap " + NameOf(target));
             MonoBehaviour list;
             if (rows_.TryGetValue(target, out list))
             {
-                var at = ((Camera)GameTypes.GetValue(list, "CachedCamera_")).WorldToScreenPoint(target.transform.position);
-                Input.mousePosition = new Vector3(at.x, at.y, 0f);
+                Input.mousePosition = Pointer(list, target);
                 target = list.gameObject;
             }
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -149,6 +165,21 @@ namespace ValdezoPlayer
             tappedOn_ = shown_;
             tappedAt_ = Time.time;
             return true;
+        }
+
+        /// <summary>The target a line names: its number, or the newest whose name holds the line, or the newest for an empty line.</summary>
+        static GameObject Named(string line, List<GameObject> targets)
+        {
+            int n;
+            return int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
+                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+        }
+
+        /// <summary>The pointer on a list's row, through the camera the list reads touches with.</summary>
+        static Vector3 Pointer(MonoBehaviour list, GameObject row)
+        {
+            var at = ((Camera)GameTypes.GetValue(list, "CachedCamera_")).WorldToScreenPoint(row.transform.position);
+            return new Vector3(at.x, at.y, 0f);
         }
 
         /// <summary>True when a public event list of m holds a delegate, or a public handler of m is set.</summary>
@@ -162,12 +193,12 @@ namespace ValdezoPlayer
             return false;
         }
 
-        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_, or an animated list's CellList_), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
+        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_, or an animated list's CellList_, the most derived class's), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
         static IEnumerable<GameObject> Rows(MonoBehaviour list)
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             var groups = list.GetType().GetProperty("CellGroupList_", any)?.GetValue(list) as IEnumerable;
-            var cells = groups?.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>()) ?? (list.GetType().GetProperty("CellList_", any)?.GetValue(list) as IEnumerable)?.Cast<Component>();
+            var cells = groups?.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>()) ?? (list.GetType().GetProperties(any).FirstOrDefault(p => p.Name == "CellList_")?.GetValue(list) as IEnumerable)?.Cast<Component>();
             return cells == null ? Enumerable.Empty<GameObject>() : cells
                 .Where(c => c != null && c.gameObject.activeInHierarchy && c.transform.lossyScale != Vector3.zero && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
                 .Select(c => c.gameObject);

@@ -30,10 +30,10 @@ namespace ValdezoPlayer
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
-        /// placed inside another field's (element's) object, the fields' objects stacked one a row of that height (Row, top
+        /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
@@ -57,6 +57,7 @@ namespace ValdezoPlayer
             Policy = "Valdezo.Dialog.Policy.acceptableUsePolicyPopUp",
             TutorialMovie = "Valdezo.Scene.TutorialMovie.TutorialMovieSceneDisplay", Lesson = "Valdezo.Dialog.lessonPopUp.lessonPopUp",
             DragPanel = "Valdezo.ScrollView.AbstractValdezoDragPanel`1", EditName = "Valdezo.Dialog.FormUnit.FormUnitEditNameDialog",
+            AutoForm = "Valdezo.Scene.FormUnit.Dialog.FormUnitColorOrderSortDialog",
             F = "Valdezo.Scene.Friend.", FriendSearch = F + "Search.FriendSearchTopDisplay", FriendDialog = "Valdezo.Dialog.Friend.",
             NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
             GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter",
@@ -298,6 +299,22 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
             new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "EditDeckNameButton", Method = "onEditDeckNameButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "ChangeOrderButton", Method = "onChangeOrderButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "AutoFormButton", Method = "onAutoFormButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "DeleteUnitButton", Method = "onDeleteUnitButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeOrderDisplay", Field = "decideButton_", Event = "onClick", Method = "OnDecisionButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.ChangeOrder.ChangeOrderTouchWidget", Field = "orderCellList_", Count = 8, Row = 100, Values = "orderIndex_=#" },
+            new Spec { Owner = AutoForm, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
+            new Spec { Owner = AutoForm, Button = "CloseButton", Method = "OnClickClose" },
+            new Spec { Owner = AutoForm, Button = "PinkButton", Method = "OnClickColorPink" },
+            new Spec { Owner = AutoForm, Button = "OrangeButton", Method = "OnClickColorOrange" },
+            new Spec { Owner = AutoForm, Button = "YellowButton", Method = "OnClickColorYellow" },
+            new Spec { Owner = AutoForm, Button = "GreenButton", Method = "OnClickColorGreen" },
+            new Spec { Owner = AutoForm, Button = "BlueButton", Method = "OnClickColorBlue" },
+            new Spec { Owner = AutoForm, Button = "CostumeButton", Method = "OnClickCostume" },
+            new Spec { Owner = AutoForm, Button = "GirlButton", Method = "OnClickGirl" },
+            new Spec { Owner = "Valdezo.Dialog.FormUnit.FormUnitDeckDeleteDialog", Button = "OKButton", Method = "OnClickClose" },
+            new Spec { Owner = "Valdezo.Dialog.FormUnit.FormUnitDeckDeleteDialog", Button = "CancelButton", Method = "OnClickCancel" },
             new Spec { Owner = "Valdezo.Dialog.FormUnit.FormUnitFirstDialog", Button = "DecisionButton", Method = "OnDecisionButton" },
             new Spec { Owner = "Valdezo.Dialog.Sort.IconSorter", With = "Valdezo.Dialog.Sort.SorterCondition" },
             new Spec { Owner = "Valdezo.Scene.FormUnit.DeckDetailSlideBoard", Field = "leaderGirlIcon_,memberGirlIcons_", Count = 6, With = "BoxCollider" },
@@ -434,7 +451,7 @@ namespace ValdezoPlayer
                 if (value == null) continue;
                 if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
                 if (under != null && !(value is IList)) TransformOf(value).SetParent(under, false);
-                if (spec.Row > 0) TransformOf(value).localPosition = new Vector3(0f, -spec.Row * Array.IndexOf(spec.Field.Split(','), field), 0f);
+                if (spec.Row > 0 && !(value is IList)) TransformOf(value).localPosition = new Vector3(0f, -spec.Row * Array.IndexOf(spec.Field.Split(','), field), 0f);
                 if (spec.Hidden) SetActive(value, false);
                 // an array's or list's elements each get the place, children, parts and event
                 var items = value is IList ? ((IList)value).Cast<object>().ToList() : new List<object> { value };
@@ -443,6 +460,7 @@ namespace ValdezoPlayer
                     var item = items[i];
                     object at = item;
                     if (under != null && value is IList) TransformOf(item).SetParent(holder is IList ? TransformOf(((IList)holder)[i]) : under, false);
+                    if (spec.Row > 0 && value is IList) TransformOf(item).localPosition = new Vector3(0f, -spec.Row * i, 0f);
                     if (spec.In != null)
                     {
                         var box = Child(TransformOf(item).name + "Box", TransformOf(item).parent);
@@ -453,8 +471,9 @@ namespace ValdezoPlayer
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
                     foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
                     {
-                        var plain = item.GetType().GetField(pair[0]);
-                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, pair[1]) : Convert.ChangeType(pair[1], plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        var text = pair[1] == "#" ? i.ToString() : pair[1];
+                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                     }
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {

@@ -69,6 +69,14 @@ public partial class ParseResponseParameter {
 		if (deckList != null) {
 			player.DeckList = MasterDataUtility.GetDeckList (deckList);
 		}
+		// A unit cleared (deck/delete): the deck of that index keeps its places, emptied of girls and costumes.
+		var clearedDeck = response as ResponseDeckDelete;
+		if (clearedDeck != null) {
+			foreach (var deck in player.DeckList.Where (d => d.DeckInfo.DeckIndex == clearedDeck.DeckIndex)) {
+				deck.DeckInfo.PlayerCardIdList = deck.DeckInfo.PlayerCardIdList.Select (id => string.Empty).ToList ();
+				deck.DeckInfo.HeadPlayerCostumeId = deck.DeckInfo.BodyPlayerCostumeId = deck.DeckInfo.FootPlayerCostumeId = string.Empty;
+			}
+		}
 
 		// カード
 		var cardList = get<List<CardInfo>> (response, "CardList");

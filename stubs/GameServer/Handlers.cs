@@ -191,8 +191,13 @@ namespace GameServer
             };
             h["deck/delete"] = (p, r) =>
             {
-                p.List("deck").RemoveAll(d => Convert.ToInt32(d["DeckIndex"]) == r.Int("DeckIndex"));
-                return decks(p);
+                // the unit of that index is cleared: its places and costumes emptied, its id and name kept
+                foreach (var deck in p.List("deck").Where(d => Convert.ToInt32(d["DeckIndex"]) == r.Int("DeckIndex")))
+                {
+                    deck["PlayerCardIdList"] = ((System.Collections.IEnumerable)deck["PlayerCardIdList"]).Cast<object>().Select(x => string.Empty).ToList();
+                    deck["HeadPlayerCostumeId"] = deck["BodyPlayerCostumeId"] = deck["FootPlayerCostumeId"] = string.Empty;
+                }
+                return new Map { { "DeckIndex", r.Int("DeckIndex") } };
             };
 
             // ステージ

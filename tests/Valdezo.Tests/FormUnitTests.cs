@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, and the unit's working copy.</summary>
+    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, its order, its clearing, and the unit's working copy.</summary>
     public class FormUnitTests : ScreenTest
     {
         /// <summary>A signed-in player with one unit of five slots (the first card in the first), and the unit screens' working copy of it.</summary>
@@ -102,6 +102,39 @@ namespace Valdezo.Tests
             } finally {
                 Object.DestroyImmediate(root);
             }
+        }
+
+        /// <summary>The order screen as its scene gives it: the first girl dragged onto the second swaps them and offers the decision.</summary>
+        [Fact]
+        public void AGirlDraggedOntoAnotherSwapsTheOrder()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
+            var root = GameObject.Find("FormUnitScene_UI Root");
+            try {
+                var order = root.GetComponentInChildren<FormUnitChangeOrderDisplay>(true);
+                order.SetActive(true);
+                EngineHost.Step(1f / 30);
+                var cards = DataManager.PlayerData.DeckList[0].DeckInfo.PlayerCardIdList.ToList();
+                order.StartCoroutine(order.OnActivateStart());
+                Assert.True(ValdezoPlayer.Taps.Tap("drag:OrderCellList#1=OrderCellList1#2", ValdezoPlayer.Taps.Targets()));
+                Assert.Equal(new[] { cards[1], cards[0] }.Concat(cards.Skip(2)), order.ChangeOrderDeckInfo_.PlayerCardIdList);
+                Assert.True(Screen.Part<UIButton>(order, "DecideButton").isEnabled);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        [Fact]
+        public void AClearedUnitKeepsItsPlacesEmpty()
+        {
+            signInWithUnit();
+            Game.Call(done => ApiManager.Instance.DeckDelete(new RequestDeckDelete { DeckIndex = 1 }, done));
+            Assert.Equal(new[] { "", "", "", "", "" }, DataManager.PlayerData.DeckList.First().DeckInfo.PlayerCardIdList);
+
+            Game.Call(done => ApiManager.Instance.DeckList(done));
+            Assert.Equal(new[] { "", "", "", "", "" }, DataManager.PlayerData.DeckList.First().DeckInfo.PlayerCardIdList);
         }
 
         /// <summary>Paging through three units wraps around at both ends.</summary>
