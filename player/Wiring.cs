@@ -62,7 +62,7 @@ namespace ValdezoPlayer
             NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
             GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter",
             Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup",
-            TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog";
+            TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog", DressUp = "Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate";
         const string ClearCache = "Valdezo.Dialog.Title.ClearCacheConfirmation", ClearUserData = "Valdezo.Dialog.Title.ClearUserData.",
             MigrationSelect = "Valdezo.Dialog.Migration.MigrationSelectDialog", Transfer1st = "Valdezo.Dialog.dataTransferPopUp.dataTransfer1stPopUp";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
@@ -134,7 +134,11 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "mainContentsParent_", Empty = true },
             new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "allEffectPrefab", With = "Animator" },
             new Spec { Owner = "Valdezo.Dialog.Avatar.AvatarTalkResultDialog", Field = "eventFowarder", With = "BoxCollider" },
-            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate", Field = "dressChangeButton", Event = "onClick", Method = "OnClickDressChange" },
+            new Spec { Owner = DressUp, Field = "dressChangeButton", Event = "onClick", Method = "OnClickDressChange" },
+            new Spec { Owner = DressUp, Field = "tabAllEnable,tabAllDisable", With = "UIButton", Event = "onClick", Method = "OnClickTabAll" },
+            new Spec { Owner = DressUp, Field = "tabHeadEnable,tabHeadDisable", With = "UIButton", Event = "onClick", Method = "OnClickTabHead" },
+            new Spec { Owner = DressUp, Field = "tabBodyEnable,tabBodyDisable", With = "UIButton", Event = "onClick", Method = "OnClickTabBody" },
+            new Spec { Owner = DressUp, Field = "tabLegEnable,tabLegDisable", With = "UIButton", Event = "onClick", Method = "OnClickTabLeg" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Field = "deviceCameraObject_", With = "DeviceCameraRender" },
             new Spec { Owner = "Valdezo.Scene.Common.UI.ScrollView.AnimationScrollRow", With = "Animation" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.CommonUIManager", Field = "userStatusHeader_", Name = "Header/UserStatus" },

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her episode's ending plate, and her behaviour conditions.</summary>
+    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her dress-up's tabs, her episode's ending plate, and her behaviour conditions.</summary>
     public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
@@ -78,6 +78,19 @@ namespace Valdezo.Tests
             var plate = Screen.Dialog<Valdezo.Scene.Avatar.Episode.EpisodePlate>();
             plate.SetUp(Valdezo.Scene.Avatar.Episode.EpisodePlate.Mode.END, new Valdezo.Scene.Avatar.Episode.EpisodePlateData(), mode => { });
             Assert.True(Screen.Part<UIButton>(plate, "CloseButton").gameObject.activeInHierarchy);
+        }
+
+        /// <summary>Her dress-up list's body tab, tapped, lists the bodies held alone, and is kept for her next dress-up.</summary>
+        [Fact]
+        public void TheDressUpsBodyTabListsTheBodiesHeld()
+        {
+            Screen.SignInWithMasterData();
+            AvatarSceneManager.RefreshTargetAvatarData(string.Empty);
+            var plate = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate>();
+            plate.SetUp(girl());
+            Assert.True(ValdezoPlayer.Taps.Tap("TabBody", ValdezoPlayer.Taps.Targets()));
+            Assert.Equal(2, DataManager.UserPreference.AvatarDressUpConditionsTab);
+            Assert.Equal(DataManager.PlayerData.CostumeList.Count(c => c.MasterCostume.Position == 2), Screen.Part<Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarDressUp>(plate, "ScrollView").playerCostumeListCount);
         }
 
         [Theory]

@@ -1,14 +1,17 @@
 using TalsaRa;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Data.AvatarIdCharacterModelInfomationData;
 using Valdezo.EventScript;
+using Valdezo.ModelAssetBundleLoader.OutGame;
 using Valdezo.Scene;
+using Valdezo.Scene._3DModelDebug;
 using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1.</summary>
+    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar.</summary>
     public class DebugToolTests
     {
         [Fact]
@@ -25,6 +28,33 @@ namespace Valdezo.Tests
 
             Assert.False(UserPreferenceUtility.IsSaveData(DataManager.PlayerData.LastConnection));
             Assert.Null(MonoBehaviourSingleton<NativePlatformManager>.Instance.user_token);
+        }
+
+        /// <summary>The model debug's list of the avatars' models: the second avatar's model bundles come and her model loads.</summary>
+        [Fact]
+        public void TheModelDebugLoadsTheSecondAvatarsModel()
+        {
+            Screen.SignInWithMasterData();
+            // past the tutorial, as the music select that leads to it is; the tables the title loads
+            DataManager.UserPreference.TutorialClearFlag = true;
+            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
+            var root = GameObject.Find("3DModelDebugScene_UI Root");
+            try {
+                root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
+                var models = root.GetComponentInChildren<ModelParent>(true);
+                // once the first avatar's model is up, as a user waits for it
+                Game.RunUntil(() => (bool)ValdezoPlayer.GameTypes.GetValue(models, "isStoryCSVLoad_"));
+                System.Func<OutGameCharacterModelObjectLoader> loader = () => (OutGameCharacterModelObjectLoader)ValdezoPlayer.GameTypes.GetValue(models, "loader_");
+                var first = loader();
+                Assert.True(ValdezoPlayer.Taps.Tap("AvatarComboBox/avatar_002", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => loader() != first && loader().isReady_);
+                Assert.True(loader().isSuccess_);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
         }
 
         [Fact]
