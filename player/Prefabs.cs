@@ -52,6 +52,9 @@ namespace ValdezoPlayer
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
             new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
             new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
+            new[] { "SK_chr_002_avatar_002_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
+            new[] { "SK_unf_002_avatar_002_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
+            new[] { "SK_unf_002_avatar_002_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
         };
 
         static ILookup<string, Type> components_;
