@@ -8,7 +8,7 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// The live's scene (InGameScene): one object holding the director and the managers, with the cameras, UI, girls'
-    /// buttons, mirror ball and the opening's, clear and game-over animations below it, named as the managers find them
+    /// buttons, mirror ball, the opening's, clear and game-over animations and the continue dialog below it, named as the managers find them
     /// (blank art). The clips' end events the code waits for, and the in-game atlas's sprites it reads by name, are
     /// the scene's data too.
     /// </summary>
@@ -24,6 +24,8 @@ namespace ValdezoPlayer
             EngineHost.ClipEndEvents["GameStart_Sequence_3"] = "CallBackSequence3";
             foreach (ClearAnimationMode mode in Enum.GetValues(typeof(ClearAnimationMode)))
                 EngineHost.ClipEndEvents[InGameUtility.GetClearAnimationKey(mode)] = "StartClearMotion";
+            EngineHost.ClipEndEvents["gameover_1"] = "ChangeStateToMotionFirstEnd";
+            EngineHost.ClipEndEvents["continue_1"] = "Last1SecContinueAnimator,EndContinueAnimator";
             EngineHost.AllResourcesLoader = (path, type) => path == "Images/InGame/Atlas_14_InGame_Spr_1" && type == typeof(Sprite)
                 ? Array.ConvertAll(AtlasSprites, n => (UnityEngine.Object)Blank(n)) : null;
 
@@ -93,6 +95,9 @@ namespace ValdezoPlayer
             Make(t, "GameOver", typeof(Animator), typeof(GameOverAnimController));
             // the end dialogs' coroutines, which an event's live exchanges for its own
             Make(t, "DialogCoroutine", typeof(DialogCoroutine));
+            // the continue and pause dialog (a panel) and its parts, found by name
+            var dialog = Make(t, "Dialog", typeof(UIPanel), typeof(InGameDialog)).transform;
+            foreach (var part in new[] { typeof(Comment), typeof(Header), typeof(LeftButton), typeof(RightButton), typeof(CenterButton) }) Make(dialog, part.Name, part);
             // the director wakes first, while the live's display is still shown (a display hides itself as it wakes)
             inGame.AddComponent<InGameDirector>();
             inGame.SetActive(true);

@@ -410,6 +410,11 @@ public class ApiManager : Singleton<ApiManager>
         send("stage/guestlist", token(), d => DataManager.ResponseStageGuestlist = new ResponseStageGuestlist(d), callback);
     }
 
+    public void StageEntry(RequestStageEntry request, Action callback = null)
+    {
+        send("stage/entry", MakeRequestParameter.GetRequestSetPlayerToken(request), d => DataManager.ResponseStageEntry = new ResponseStageEntry(d), callback);
+    }
+
     public void StageContinue(RequestStageContinue request, Action callback = null)
     {
         send("stage/continue", MakeRequestParameter.GetRequestSetPlayerTokenAndUserToken(request), d => DataManager.ResponseStageContinue = new ResponseStageContinue(d), callback);

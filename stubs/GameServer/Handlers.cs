@@ -202,10 +202,29 @@ namespace GameServer
                 List<Map> guests = players_.Where(x => x != p).Select(x => guest(x, p)).ToList();
                 return new Map { { "StageGuestCount", guests.Count }, { "StageGuestList", guests } };
             };
-            h["stage/continue"] = (p, r) => new Map { { "StageEntryId", p.NewId() } };
+            h["stage/entry"] = (p, r) =>
+            {
+                // The live's LP is taken as it starts: its stage's need_lp (master_stage), twice for a double play (PlayRate 2), as far as
+                // the LP goes; the LP left is the next PlayerInfo's.
+                Row master = stageMaster(r.Int("MusicId"), r.Int("Difficulty"));
+                int paid = Math.Min(p.Int("Lp"), (master != null ? int.Parse(master["need_lp"]) : 0) * Math.Max(1, r.Int("PlayRate")));
+                p.Add("Lp", -paid);
+                return new Map {
+                    { "StageEntryId", p.NewId() }, { "PlayType", r.Int("PlayType") }, { "PaidLp", paid }, { "PlayerLp", new Map { { "Lp", p.Int("Lp") }, { "LpMax", p.Int("LpMax") } } },
+                    { "StageInfo", p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty")) },
+                };
+            };
+            h["stage/continue"] = (p, r) =>
+            {
+                // A continue costs master_config 100's stones, as the game reads it (InGameUtility.GetUseStoneByContinue).
+                pay(p, int.Parse(files_.Table("master_config").First(c => c["config_id"] == "100")["param"]));
+                return new Map { { "StageEntryId", p.NewId() }, { "IsStoneUpdate", 1 } };
+            };
             h["stage/close"] = (p, r) =>
             {
                 // The live's result: a clear counts, a higher score or combo is kept on the player's stage; the deck's cards as they are now.
+                // A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose) and opens the song's next
+                // difficulty when not held (AddStageList).
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
                 {
@@ -219,6 +238,20 @@ namespace GameServer
                 stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                 stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
                 clearMissions(p);
+                Row master = stageMaster(r.Int("MusicId"), r.Int("Difficulty"));
+                Map rose = clear && master != null ? addExp(p, int.Parse(master["reward_exp"])) : new Map();
+                var opened = new List<Map>();
+                if (clear && master != null)
+                {
+                    rose["GalCount"] = int.Parse(master["reward_gal"]);
+                    p.Add("GalCount", int.Parse(master["reward_gal"]));
+                    Row next = files_.Table("master_stage").Where(m => m["music_id"] == master["music_id"] && int.Parse(m["difficulty"]) > r.Int("Difficulty")).OrderBy(m => int.Parse(m["difficulty"])).FirstOrDefault();
+                    if (next != null && !p.List("stage").Any(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && s["Difficulty"].ToString() == next["difficulty"]))
+                    {
+                        opened.Add(schema_.Make("StageInfo", new Map { { "MusicId", r.Int("MusicId") }, { "Difficulty", int.Parse(next["difficulty"]) } }));
+                        p.List("stage").AddRange(opened);
+                    }
+                }
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
                 var answer = new Map {
@@ -227,7 +260,7 @@ namespace GameServer
                     { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
-                    { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
+                    { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
                 };
                 addEventPoints(p, r, answer);
                 return answer;
@@ -367,6 +400,37 @@ namespace GameServer
             p.List(kind).RemoveAll(sold.Contains);
             p.Add("GalCount", gal);
             return new Map { { "RoseGalCount", gal }, { "PlayerInfo", p.Info }, { deletedKey, sold.Select(e => (string)e[idKey]).ToList() } };
+        }
+
+        /// <summary>The master_stage row of a song's difficulty, or null.</summary>
+        private Row stageMaster(int musicId, int difficulty)
+        {
+            return files_.Table("master_stage").FirstOrDefault(m => m["music_id"] == musicId.ToString() && m["difficulty"] == difficulty.ToString());
+        }
+
+        /// <summary>
+        /// Adds exp to the player's level: each level's exp_max reached (master_player_level, while a next level is there) raises the
+        /// level, and the next level's lp_max, friend_max and avatar_max are its limits. Gives what rose (PlayerRoseInfo's fields).
+        /// </summary>
+        private Map addExp(Player p, int exp)
+        {
+            var rose = new Map { { "Exp", exp }, { "Level", 0 }, { "LpMax", 0 }, { "FriendLimit", 0 }, { "AvatarInviteLimit", 0 } };
+            List<Row> levels = files_.Table("master_player_level");
+            p.Add("Exp", exp);
+            Row level = levels.FirstOrDefault(l => l["player_level"] == p.Int("Level").ToString()), next;
+            while (level != null && p.Int("Exp") >= int.Parse(level["exp_max"]) && (next = levels.FirstOrDefault(l => l["player_level"] == (p.Int("Level") + 1).ToString())) != null)
+            {
+                p.Add("Exp", -int.Parse(level["exp_max"]));
+                p.Add("Level", 1);
+                rose["Level"] = (int)rose["Level"] + 1;
+                foreach (var limit in new[] { new[] { "LpMax", "lp_max" }, new[] { "FriendLimit", "friend_max" }, new[] { "AvatarInviteLimit", "avatar_max" } })
+                {
+                    rose[limit[0]] = (int)rose[limit[0]] + int.Parse(next[limit[1]]) - p.Int(limit[0]);
+                    p.Info[limit[0]] = int.Parse(next[limit[1]]);
+                }
+                level = next;
+            }
+            return rose;
         }
 
         /// <summary>The master_costume row of a held costume.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played; a state's clip plays a second and sends its end event (EngineHost.ClipEndEvents).
+// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played; a state's clip plays a second and sends its end events (EngineHost.ClipEndEvents).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             Play(StringToHash(stateName), layer, normalizedTime);
             string message;
-            if (stateName != null && EngineHost.ClipEndEvents.TryGetValue(stateName, out message)) Engine.AnimationEvent(this, message, 1f);
+            if (stateName != null && EngineHost.ClipEndEvents.TryGetValue(stateName, out message)) foreach (var m in message.Split(',')) Engine.AnimationEvent(this, m, 1f);
         }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
         {

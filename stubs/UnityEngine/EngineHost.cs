@@ -25,7 +25,7 @@ namespace UnityEngine
         /// <summary>Called by Resources.LoadAll(path) for the assets under that path (an atlas's sprites); null or a null result gives none.</summary>
         public static Func<string, Type, Object[]> AllResourcesLoader { get; set; }
 
-        /// <summary>The method an animation state's clip sends its animator's object at its end (the clip's animation event), by state name.</summary>
+        /// <summary>The methods (at commas, in order) an animation state's clip sends its animator's object at its end (the clip's animation events), by state name.</summary>
         public static Dictionary<string, string> ClipEndEvents { get; } = new Dictionary<string, string>();
 
         /// <summary>What a Java field or method of that name gives off Android (the device's package info, e.g. versionName).</summary>

@@ -77,6 +77,22 @@ namespace Valdezo.Tests
             Assert.Equal(new[] { 0, 4 }, new[] { manager.InGameRecord_.iPower_, manager.InGameRecord_.missCount_ });
         }
 
+        /// <summary>The game over's end opens the continue dialog; giving up (its left button, then the confirmation's right one) ends the live as a game over.</summary>
+        [Fact]
+        public void GivingUpAtTheContinueDialogSendsTheGameOver()
+        {
+            var modes = new System.Collections.Generic.List<DialogMode>();
+            InGameHelpers.Play("#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#00116:01010101\n#00216:01010101\n", GameState.Finish, () => {
+                var dialog = Object.FindObjectOfType<InGameDialog>();
+                if (dialog == null || !dialog.CanExecDelegate_ || modes.Contains(dialog.DialogMode_)) return;
+                modes.Add(dialog.DialogMode_);
+                ValdezoPlayer.Taps.Tap(dialog.DialogMode_ == DialogMode.Continue ? "LeftButton" : "RightButton", ValdezoPlayer.Taps.Targets());
+            });
+
+            Assert.Equal(new[] { DialogMode.Continue, DialogMode.ContinueConfirm }, modes);
+            Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
+        }
+
         const string Chart = "#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
 
         [Fact]

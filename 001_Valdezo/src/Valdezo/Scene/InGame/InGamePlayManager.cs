@@ -98,6 +98,7 @@ namespace Valdezo.Scene.InGame
 
         protected override IEnumerator LoadResource()
         {
+            yield return StartCoroutine(SendStageEntry());
             yield return StartCoroutine(MusicManager_.InitializeSound());
             NoteManager_.LoadResources();
             foreach (GirlButton girl in ButtonManager_.GetGirlButtonList())
@@ -391,6 +392,23 @@ namespace Valdezo.Scene.InGame
             {
                 StageManager_.PlayGameOverMotion(gameOverAnim_.ChangeStateToMotionFirstEnd);
             }
+            StartCoroutine(GameOverEnd());
+        }
+
+        /// <summary>諦めた後のゲームオーバー演出の終わりで結果を送り、結果の行き先へ (コンティニューでプレイに戻ったら何もしない)</summary>
+        private IEnumerator GameOverEnd()
+        {
+            while (GameStateCurrent_ != GameState.GameOverMotionLastEnd)
+            {
+                if (IsGameStateCurrentPlay())
+                {
+                    yield break;
+                }
+                yield return null;
+            }
+            yield return StartCoroutine(OnGameEnd(StageResult.GameOver));
+            bool isHighScore = DataManager.ResponseStageClose.UpdateHighScore == ResponseStageClose.UpdateHighScoreID;
+            GameManager.Instance_.FadeTransitionDisplay(InGameUtility.GetTargetDisplay(DataManager.InGamePrepareData.InGameType_, StageResult.GameOver, isHighScore), Color.black);
         }
 
         /// <summary>ゲーム終了: 結果を送り、リザルト用のデータを作る</summary>
@@ -407,6 +425,39 @@ namespace Valdezo.Scene.InGame
         protected virtual IEnumerator CallGameEndAPI(StageResult stageResult)
         {
             yield break;
+        }
+
+        /// <summary>ステージ開始の送信: サーバーがLPを取り、コンティニューとステージ終了のStageEntryIdを返す</summary>
+        private IEnumerator SendStageEntry()
+        {
+            InGamePrepareData prepareData = DataManager.InGamePrepareData;
+            RequestStageEntry request = new RequestStageEntry();
+            request.PlayType = (int)prepareData.PlayType_;
+            request.PlayId = InGameUtility.GetRequestPlayId(prepareData);
+            request.MusicId = prepareData.MusicId_;
+            request.Difficulty = prepareData.Difficulty_;
+            request.PlayerAvatarId = prepareData.PlayerAvatarId_;
+            request.HeadPlayerCostumeId = MusicManager_.GetPlayerCostumeId(CostumePosition.Head);
+            request.BodyPlayerCostumeId = MusicManager_.GetPlayerCostumeId(CostumePosition.Body);
+            request.FootPlayerCostumeId = MusicManager_.GetPlayerCostumeId(CostumePosition.Foot);
+            request.PlayerCardIdList = prepareData.DeckInfo_.PlayerCardIdList.ToArray();
+            if (prepareData.StageGuestInfo_ != null)
+            {
+                request.GuestPlayerCode = prepareData.StageGuestInfo_.PlayerCode;
+                request.GuestSupportCardId = prepareData.StageGuestInfo_.SupportCardInfo.CardId;
+                request.GuestIsFriend = prepareData.StageGuestInfo_.IsFriend;
+            }
+            request.PlayRate = prepareData.PlayRate_;
+            request.LessonTimeNoticeId = prepareData.LessonTimeNoticeId_;
+            request.ClearDropType = prepareData.ClearDropType_;
+            request.ClearDropId = prepareData.ClearDropId_;
+
+            DataManager.ResponseStageEntry = null;
+            Singleton<ApiManager>.Instance.StageEntry(request, null);
+            while (DataManager.ResponseStageEntry == null)
+            {
+                yield return null;
+            }
         }
 
         /// <summary>ステージ終了の送信</summary>
