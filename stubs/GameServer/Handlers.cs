@@ -18,7 +18,17 @@ namespace GameServer
             var h = handlers_;
             // 起動・管理
             h["manage/regist"] = (p, r) => regist(newPlayer(r.Str("UserToken"), r.Str("DeviceId")));
-            h["manage/reregist"] = (p, r) => regist(FindByUserToken(r.Str("UserToken")) ?? newPlayer(r.Str("UserToken"), r.Str("DeviceId")));
+            h["manage/reregist"] = (p, r) =>
+            {
+                // The account taken over answers to a new client id on this device; the old device's is refused.
+                Player moved = FindByUserToken(r.Str("UserToken"));
+                if (moved == null)
+                {
+                    return regist(newPlayer(r.Str("UserToken"), r.Str("DeviceId")));
+                }
+                moved.ClientId = Guid.NewGuid().ToString("N");
+                return regist(moved);
+            };
             h["manage/getplayertoken"] = (p, r) =>
             {
                 Player player = players_.Find(x => x.ClientId == r.Str("ClientId"));

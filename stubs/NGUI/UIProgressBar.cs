@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIProgressBar, a value from 0 to 1 that runs onChange when it changes.
+// Stand-in for NGUI: UIProgressBar, a value from 0 to 1 that runs onChange at its start and when it changes.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,6 +10,15 @@ public class UIProgressBar : MonoBehaviour
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     float value_ = 1f;
+
+    /// <summary>As NGUI's: onChange runs once at the start, so what it shows follows the value set before.</summary>
+    protected void Start()
+    {
+        if (current != null) return;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = null;
+    }
 
     public float value
     {

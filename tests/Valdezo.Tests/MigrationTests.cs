@@ -13,7 +13,7 @@ namespace Valdezo.Tests
         public void TakeoverCodeCarriesThePlayerToAFreshDevice()
         {
             Device.NewPlayer();
-            string clientId = DataManager.UserPreference.ClientId;
+            string clientId = DataManager.UserPreference.ClientId, inviteCode = DataManager.PlayerData.InviteCode;
             Game.Call(done => ApiManager.Instance.MigrationUpload(null, done));
             string id = DataManager.PlayerData.MigrationUserId, code = DataManager.PlayerData.MigrationToken;
 
@@ -23,8 +23,8 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.Reregist(new RequestRegist { UserToken = DataManager.PlayerData.UserToken }, done));
             Game.Call(done => ApiManager.Instance.MigrationDownload(done));
 
-            Assert.Equal(clientId, DataManager.ResponseRegist.ClientId);
-            Assert.Equal(clientId, DataManager.UserPreference.ClientId);
+            Assert.Equal(inviteCode, DataManager.ResponseRegist.InviteCode);
+            Assert.NotEqual(clientId, DataManager.ResponseRegist.ClientId);   // the new device's own: the old one's no longer signs in
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System.IO;
+using UnityEngine;
 using Valdezo.Const;
 using Valdezo.Data;
+using Valdezo.Scene.HomeDialog.Settings;
 using Valdezo.Utility;
+using ValdezoPlayer;
 using Xunit;
 
 namespace Valdezo.Tests
@@ -33,6 +36,23 @@ namespace Valdezo.Tests
             File.WriteAllBytes(UserPreferenceUtility.SavePath() + UserPreferenceConst.FileName, new byte[] { 1, 2, 3 });
 
             Assert.Equal(3, UserPreferenceUtility.Load().OptionTextSpeed);
+        }
+
+        [Fact]
+        public void EachSliderShowsItsKeptNumberWhenTheSettingsOpen()
+        {
+            Device.Fresh();
+            DataManager.UserPreference.OptionVoiceVolume = 100;   // the slider's place as it comes: setting it changes nothing
+
+            var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
+            var top = settings.GetComponentInChildren<SettingsTopDisplay>(true);
+            var voice = (SettingsTopDisplay.SliderSettingClass)GameTypes.GetValue(top, "voiceVolumeSlider_");
+            top.SetActive(true);   // opened as the home dialog shows it: its sliders start
+            int frames = 0;
+            Game.RunUntil(() => ++frames > 3);
+
+            Assert.Equal("100", voice.percentNumLabel_.text);
+            Object.Destroy(settings);
         }
 
         [Theory]
