@@ -16,12 +16,15 @@ namespace GameServer
             h["event/geteventtop"] = (p, r) => eventTop(p);
             h["eventsoul/geteventtop"] = (p, r) => eventTop(p);
             h["eventghost/geteventtop"] = (p, r) => eventTop(p);
+            // The event's song of the difficulty asked; its LP is taken here (the difficulty's need, twice for a double play).
             h["event/geteventmusic"] = (p, r) => new Map {
-                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
+                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPaidLp", payLp(p, eventStage(p, r.Int("Difficulty")), r.Int("DoublePlayFlag") + 1) },
+                { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] }, { "LpMax", p.Info["LpMax"] } } },
             };
-            // A ghost event's song for the challenge asked (0: the first), with the challenges of its difficulty in data/event_challenge.tsv.
+            // A ghost event's song for the challenge asked (0: the first), with the challenges of its difficulty in data/event_challenge.tsv; each challenge takes its LP.
             h["eventghost/geteventmusic"] = (p, r) => new Map {
-                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] } } },
+                { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPaidLp", payLp(p, eventStage(p, r.Int("Difficulty")), r.Int("DoublePlayFlag") + 1) },
+                { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] }, { "LpMax", p.Info["LpMax"] } } },
                 { "ValdezoEventChallengeMaster", files_.Lines("event_challenge.tsv").Where(c => int.Parse(c[1]) == r.Int("Difficulty")).Select(c => new Map {
                     { "ChallengeId", int.Parse(c[0]) }, { "Difficulty", int.Parse(c[1]) }, { "StageTitle", c[2] }, { "BackGroundFileName", c[3] },
                     { "BonusRate", int.Parse(c[4]) }, { "BonusRateLoss", int.Parse(c[5]) }, { "CountDownTime", int.Parse(c[6]) },
@@ -173,6 +176,13 @@ namespace GameServer
         }
 
         /// <summary>The event of master_event open now, as ValdezoEvent reads it (its kind from the type column: 1 marathon, 2 ghost, 3 soul); a blank map when none is.</summary>
+        /// <summary>The open event's stage of a difficulty (master_event_stage, its need of LP), or null.</summary>
+        private Dictionary<string, string> eventStage(Player p, int difficulty)
+        {
+            string id = openEvent(p).GetValueOrDefault("Id", 0).ToString();
+            return files_.Table("master_event_stage").FirstOrDefault(e => e["event_id"] == id && e["difficulty"] == difficulty.ToString());
+        }
+
         private Map openEvent(Player p)
         {
             DateTime now = DateTime.Now;

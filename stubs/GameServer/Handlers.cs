@@ -219,11 +219,10 @@ namespace GameServer
             };
             h["stage/entry"] = (p, r) =>
             {
-                // The live's LP is taken as it starts: its stage's need_lp (master_stage), twice for a double play (PlayRate 2), as far as
-                // the LP goes; the LP left is the next PlayerInfo's.
-                Row master = stageMaster(r.Int("MusicId"), r.Int("Difficulty"));
-                int paid = Math.Min(p.Int("Lp"), (master != null ? int.Parse(master["need_lp"]) : 0) * Math.Max(1, r.Int("PlayRate")));
-                p.Add("Lp", -paid);
+                // The live's LP is taken as it starts: its stage's need_lp (master_stage; a soul play's, the event's stage), twice for a double
+                // play (PlayRate 2); a marathon's or ghost's live (PlayType 10) paid as its song was drawn. The LP left is the next PlayerInfo's.
+                int type = r.Int("PlayType");
+                int paid = payLp(p, type > 10 ? eventStage(p, r.Int("Difficulty")) : type == 10 ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
                 return new Map {
                     { "StageEntryId", p.NewId() }, { "PlayType", r.Int("PlayType") }, { "PaidLp", paid }, { "PlayerLp", new Map { { "Lp", p.Int("Lp") }, { "LpMax", p.Int("LpMax") } } },
                     { "StageInfo", p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty")) },
@@ -415,6 +414,14 @@ namespace GameServer
             p.List(kind).RemoveAll(sold.Contains);
             p.Add("GalCount", gal);
             return new Map { { "RoseGalCount", gal }, { "PlayerInfo", p.Info }, { deletedKey, sold.Select(e => (string)e[idKey]).ToList() } };
+        }
+
+        /// <summary>Takes a stage's need_lp (a master_stage or master_event_stage row; none for null) times the play rate, as far as the LP goes; gives what was taken.</summary>
+        private int payLp(Player p, Row stage, int rate)
+        {
+            int paid = Math.Min(p.Int("Lp"), (stage != null ? int.Parse(stage["need_lp"]) : 0) * rate);
+            p.Add("Lp", -paid);
+            return paid;
         }
 
         /// <summary>The master_stage row of a song's difficulty, or null.</summary>

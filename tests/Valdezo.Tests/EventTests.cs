@@ -43,6 +43,20 @@ namespace Valdezo.Tests
             Assert.Equal(144, DataManager.ResponseEventGhostResult.ValdezoEvent.EventTotalPoint);
         }
 
+        /// <summary>A marathon's LP is taken as its song is drawn, twice its need for a double play, and not again as its live starts.</summary>
+        [Fact]
+        public void AMarathonsLpIsTakenOnceAsItsSongIsDrawn()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.EventGeteventmusic(new RequestEventGeteventmusic { EventId = DataManager.ResponseEventGetopenevent.ValdezoEvent.Id, Difficulty = 1, DoublePlayFlag = 1 }, done));
+            Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)PlayType.Event, PlayRate = 2, PlayerCardIdList = new string[0] }, done));
+
+            Assert.Equal(10, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
+            Assert.Equal(0, DataManager.ResponseStageEntry.PaidLp);
+            Assert.Equal(20, DataManager.ResponseStageEntry.PlayerLp.Lp);
+        }
+
         /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
         [Fact]
         public void AMarathonLiveAddsPointsThatTheEventTopShows()
