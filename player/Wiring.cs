@@ -517,8 +517,8 @@ namespace ValdezoPlayer
 
         /// <summary>
         /// The prefabs' usual wiring of a button field: xxxButton_ (a button, or the sprite of one, which carries it) calls the
-        /// owner's public OnXxxButton, OnTapXxxButton, OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx, when there
-        /// is one and no spec names another.
+        /// owner's public OnXxxButton, OnTapXxxButton, OnClickXxxButton, PressedXxx, OnClickXxx, OnTapXxx or OnXxx (in any case:
+        /// okButton_ calls OnOKButton), when there is one and no spec names another.
         /// </summary>
         static void LinkButtons(MonoBehaviour owner, Type type)
         {
@@ -530,7 +530,7 @@ namespace ValdezoPlayer
                 var stem = ChildName(f.Name);
                 var name = stem.EndsWith("Button") ? stem.Substring(0, stem.Length - 6) : stem;
                 var method = new[] { "On" + stem, "OnTap" + stem, "OnClick" + stem, "Pressed" + name, "OnClick" + name, "OnTap" + name, "On" + name }
-                    .Select(n => type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null))
+                    .Select(n => type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.IgnoreCase, null, Type.EmptyTypes, null))
                     .FirstOrDefault(m => m != null && m.ReturnType == typeof(void));
                 if (method != null) EventDelegate.Add((button ?? value.gameObject.AddComponent<UIButton>()).onClick, new EventDelegate(owner, method.Name));
             }
