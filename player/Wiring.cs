@@ -122,6 +122,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate+BeginingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate+EndingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
             new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollRowAvatarList", With = "Valdezo.Parts.UIButtonTween.UIButtonTween,Animator" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarTalk", Button = "TalkButton", Method = "NGUICallbackOnClickTalk" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay", Button = "DressUpButton", Method = "OnCickDressUp" },

@@ -1,13 +1,14 @@
 using System.Linq;
 using Valdezo.Data;
 using Valdezo.Dialog.Theater;
+using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Utility;
 using Valdezo.Utility.MusicVideo;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
+    /// <summary>Jobs 17 and 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
     public class TheaterTests : ScreenTest
     {
         private static TheaterTitleDialog open(MasterStoryReward reward)
@@ -38,6 +39,15 @@ namespace Valdezo.Tests
             Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
         }
     
+        /// <summary>Job 17: a story's ending plate (its tournament's layout) shows its close: each layout group is an object of its own.</summary>
+        [Fact]
+        public void AStorysEndingPlateShowsItsClose()
+        {
+            var plate = Screen.Dialog<EpisodePlate>();
+            plate.SetUp(EpisodePlate.Mode.END, new EpisodePlateData { TournamentId = 1, IsNexStoryExist = false }, mode => { });
+            Assert.True(Screen.Part<UIButton>(plate, "CloseButton").gameObject.activeInHierarchy);
+        }
+
         /// <summary>The released music videos come with the player's stages at login: a song cleared on hard is released, one played only on easy stays locked.</summary>
         [Fact]
         public void AHardClearReleasesTheSongsVideoAtTheNextLogin()
