@@ -155,6 +155,12 @@ public partial class ParseResponseParameter {
 			var stages = player.StageList;
 			stages.AddRange (added);
 			player.StageList = stages;
+			MusicVideoUtility.RegistMvReleaseListFromAddStageList (player.MusicVideoInfo.ReleaseInfoList, addStages);
+		}
+		// The cleared stage's music video: a first clear on hard or expert releases it.
+		var close = response as ResponseStageClose;
+		if (close != null && close.MusicVideoList != null) {
+			MusicVideoUtility.UpdateMusicVideoReleaseInfoList (player.MusicVideoInfo.ReleaseInfoList, close.MusicVideoList, (Difficulty)close.Difficulty);
 		}
 		var dailyMusicList = get<List<DailyMusicInfo>> (response, "DailyMusicList");
 		var dailySets = get<List<DailyMusicSet>> (response, "DailyMusicSetList");

@@ -229,6 +229,12 @@ namespace GameServer
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() },
                 };
+                // a first clear on hard or expert releases the song's music video
+                Dictionary<string, string> music = files_.Table("master_music").FirstOrDefault(m => m["music_id"] == r.Int("MusicId").ToString());
+                if (clear && Convert.ToInt32(stage["ClearCount"]) == 1 && r.Int("Difficulty") >= 3 && music != null)
+                {
+                    answer["MusicVideoList"] = new Map { { "MusicRecouceId", int.Parse(music["music_recouce_id"]) }, { "FirstClearFlag", 1 }, { "ReplayPermit", int.Parse(music["replay_permit"]) }, { "OpenFlag", 1 } };
+                }
                 addEventPoints(p, r, answer);
                 return answer;
             };

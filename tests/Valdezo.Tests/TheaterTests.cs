@@ -48,13 +48,14 @@ namespace Valdezo.Tests
             Assert.True(Screen.Part<UIButton>(plate, "CloseButton").gameObject.activeInHierarchy);
         }
 
-        /// <summary>The released music videos come with the player's stages at login: a song cleared on hard is released, one played only on easy stays locked.</summary>
+        /// <summary>A hard clear releases the song's video at once (the close's music video) and with the player's stages at the next login; one played only on easy stays locked.</summary>
         [Fact]
-        public void AHardClearReleasesTheSongsVideoAtTheNextLogin()
+        public void AHardClearReleasesTheSongsVideo()
         {
             Screen.SignInWithMasterData();
             var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
             Assert.Equal(MusicVideoUtility.ReleaseState.Unreleased, MusicVideoUtility.GetReleaseStateFromMusicInfo(2, Difficulty.Hard));
