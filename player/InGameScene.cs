@@ -19,16 +19,12 @@ namespace ValdezoPlayer
         /// <summary>Builds the scene with that manager and note manager (the play's own, or a test's); gives the manager.</summary>
         public static InGameManagerBase Build(Type managerType, Type noteManagerType)
         {
-            EngineHost.ClipEndEvents["GameStart_Sequence_1"] = "CallBackSequence1";
-            EngineHost.ClipEndEvents["GameStart_Sequence_2"] = "CallBackSequence2";
-            EngineHost.ClipEndEvents["GameStart_Sequence_3"] = "CallBackSequence3";
+            Common();
             foreach (ClearAnimationMode mode in Enum.GetValues(typeof(ClearAnimationMode)))
                 EngineHost.ClipEndEvents[InGameUtility.GetClearAnimationKey(mode)] = "StartClearMotion";
             EngineHost.AllResourcesLoader = (path, type) => path == "Images/InGame/Atlas_14_InGame_Spr_1" && type == typeof(Sprite)
                 ? Array.ConvertAll(AtlasSprites, n => (UnityEngine.Object)Blank(n)) : null;
 
-            // the taps' effects, kept from the first live on
-            Make(null, "TapEffectLayerManager", typeof(Valdezo.TapEffect.TapEffectLayerManager));
             var inGame = Make(null, "InGame");
             inGame.SetActive(false);
             var manager = (InGameManagerBase)inGame.AddComponent(managerType);
@@ -130,6 +126,15 @@ namespace ValdezoPlayer
             var sprite = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
             sprite.name = name;
             return sprite;
+        }
+
+        /// <summary>What the live's and the music video's scenes hold alike: the opening's clip end events, and the taps' effects (kept from the first on).</summary>
+        public static void Common()
+        {
+            EngineHost.ClipEndEvents["GameStart_Sequence_1"] = "CallBackSequence1";
+            EngineHost.ClipEndEvents["GameStart_Sequence_2"] = "CallBackSequence2";
+            EngineHost.ClipEndEvents["GameStart_Sequence_3"] = "CallBackSequence3";
+            Make(null, "TapEffectLayerManager", typeof(Valdezo.TapEffect.TapEffectLayerManager));
         }
 
         /// <summary>An object of that name below parent with those components, the game's scripts wired as a scene would before they wake.</summary>

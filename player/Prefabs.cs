@@ -13,8 +13,8 @@ namespace ValdezoPlayer
     /// prefab would be (see Wiring). Loaded as a GameObject, a prefab under Prefab/ carries the component that Named
     /// gives, else the game's component whose public path field names it (a dialog's PREFAB_PATH), else the one of its
     /// file's name (acceptableUsePolicyPopUp...), else it is a blank sprite (a dialog's overlay). Anything else is
-    /// left to the engine stand-in (a text file, a blank object), but a bundle's model named in Named, which carries
-    /// the bones the code finds by name.
+    /// left to the engine stand-in (a text file, a blank object), but a bundle's model or dance or camera object named in Named, which carries
+    /// the bones or the animator the code finds.
     /// </summary>
     static class Prefabs
     {
@@ -52,6 +52,8 @@ namespace ValdezoPlayer
             new[] { "SK_chr_001_avatar_001_head", "", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_L/eye_L", "MODEL_00/BODY_SCALE_GP/HEAD_SCALE_GP/head/eye_GP/eye_GP_R/eye_R" },
             new[] { "SK_unf_001_avatar_001_body", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP/spine2/head" },
             new[] { "SK_unf_001_avatar_001_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
+            new[] { "Dance001", "", ":Animator" },
+            new[] { "Camera001", "", ":Animator" },
         };
 
         static ILookup<string, Type> components_;

@@ -115,6 +115,7 @@ namespace ValdezoPlayer
                 go.transform.SetParent(root.transform, false);
                 Prefabs.AddChildren(go.transform, entry.Split(';').Skip(1));
             }
+            if (name == "MusicVideoScene") InGameScene.Common();
             root.SetActive(true);
             Console.WriteLine("player:   " + string.Join(", ", wired.Select(c => c.GetType().Name)));
         }

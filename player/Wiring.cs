@@ -42,7 +42,8 @@ namespace ValdezoPlayer
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a part's
-        /// field the part of its type under it (the scene's shared list), or a field the prefab leaves empty (Empty).
+        /// field the part of its type under it (the scene's shared list, made beside the displays when there is none), or a field the prefab leaves empty (Empty),
+        /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner).
         /// </summary>
         class Spec
         {
@@ -50,7 +51,7 @@ namespace ValdezoPlayer
             public int Count = 1, UnderIndex;
             public float Row;
             public string In, Inside;
-            public bool Hidden, Asset, Empty, Own;
+            public bool Hidden, Asset, Empty, Own, Self;
         }
 
         const string PreTitle = "Valdezo.Scene.PreTitle.PreTitleSceneDisplay", Title = "Valdezo.Scene.Title.TitleSceneTopDisplay",
@@ -368,6 +369,8 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeTop, Field = "sellWidget_", With = "UIButton", Event = "onClick", Method = "OnSellButton" },
             new Spec { Owner = CostumeTop, Field = "costumeListWidget_", With = "UIButton", Event = "onClick", Method = "OnCostumeListButton" },
             new Spec { Owner = C + "CostumeListDisplayBase", Field = "dragPanel_", Of = C + "CostumeScene" },
+            new Spec { Owner = "Valdezo.Scene.PrepareMusicVideo.MVCostumeSelectDisplay", Field = "dragPanel_", Of = "Valdezo.Scene.PrepareMusicVideo.PrepareMusicVideoSceneManager" },
+            new Spec { Owner = "Valdezo.Scene.InGame.StartAnimController", Field = "animator_", Self = true },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Button = "MaterialCostumeButton", Method = "OnMaterialCostumeButotn" },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealAfterLabel_", Under = "appealAfterWidget_" },
             new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "appealUpRateLabel_", Under = "appealRateWidget_" },
@@ -546,7 +549,7 @@ namespace ValdezoPlayer
                     var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
-                    var value = spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, shared) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     if (value != null) f.SetValue(owner, value);
@@ -659,11 +662,15 @@ namespace ValdezoPlayer
             return IsValue(type) && type.GetFields(Fields).Any(f => IsSerialized(f) && typeof(Component).IsAssignableFrom(f.FieldType));
         }
 
-        /// <summary>The object of the scene's root component of that class, or for a part's field the part of its type under it (a list the scene shares).</summary>
-        static Object OfRoot(Type root, Type fieldType, IList<Component> shared)
+        /// <summary>
+        /// The object of the scene's root component of that class, or for a part's field the part of its type under it (a list the
+        /// scene shares), made there, beside the displays, when the root holds none yet.
+        /// </summary>
+        static Object OfRoot(Type root, Type fieldType, string name, IList<Component> shared, int depth)
         {
             var of = Shared(root, shared);
-            return fieldType == typeof(GameObject) ? of.gameObject : (Object)of.GetComponentsInChildren<Component>(true).First(fieldType.IsInstanceOfType);
+            return fieldType == typeof(GameObject) ? of.gameObject
+                : (Object)of.GetComponentsInChildren<Component>(true).FirstOrDefault(fieldType.IsInstanceOfType) ?? NewObject(fieldType, name, of.transform, shared, depth);
         }
 
         /// <summary>The scene's root object, or the component being wired or one it hangs under, of that type (a child's reference to its parent).</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: AssetBundle, a plain bundle read from a file whose assets are made as Resources.Load makes them (host loader, else blank placeholders).
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -15,8 +16,17 @@ namespace UnityEngine
         private string text_;
 
         public string[] GetAllAssetNames() { return new string[0]; }
-        /// <summary>A blank texture for the bundle's art, then the file's text as a text asset (a texture bundle's size, "width,height") when it has any.</summary>
-        public Object[] LoadAllAssets() { return text_.Length > 0 ? new Object[] { new Texture2D(1, 1), new TextAsset(text_) } : new Object[] { new Texture2D(1, 1) }; }
+        /// <summary>
+        /// A blank texture for the bundle's art, a blank clip for each motion its text names (a line "name.anim"), then the
+        /// file's text as a text asset (a texture bundle's size, "width,height") when it has any.
+        /// </summary>
+        public Object[] LoadAllAssets()
+        {
+            var assets = new List<Object> { new Texture2D(1, 1) };
+            foreach (var line in text_.Split('\n')) if (line.Trim().EndsWith(".anim")) assets.Add(new AnimationClip { name = Path.GetFileNameWithoutExtension(line.Trim()) });
+            if (text_.Length > 0) assets.Add(new TextAsset(text_));
+            return assets.ToArray();
+        }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type) { return Resources.Make(this.name + "/" + name, type); }

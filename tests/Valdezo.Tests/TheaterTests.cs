@@ -1,6 +1,13 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Data.AvatarIdCharacterModelInfomationData;
 using Valdezo.Dialog.Theater;
+using Valdezo.ModelAssetBundleLoader;
+using Valdezo.Scene.DanceScene.StageObject;
+using Valdezo.Scene.InGame;
 using Valdezo.Scene.Avatar.Episode;
 using Valdezo.Utility;
 using Valdezo.Utility.MusicVideo;
@@ -59,6 +66,37 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
             Assert.Equal(MusicVideoUtility.ReleaseState.Unreleased, MusicVideoUtility.GetReleaseStateFromMusicInfo(2, Difficulty.Hard));
+        }
+
+        /// <summary>A music video's stage and dance load from its song's 3D information and bundles, with no exception, so its preview and dance play.</summary>
+        [Fact]
+        public void AMusicVideosStageAndDanceLoad()
+        {
+            var thrown = new List<string>();
+            Application.LogCallback caught = (text, stack, type) => { if (type == LogType.Exception) thrown.Add(text); };
+            Screen.SignInWithMasterData();
+            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            DataManager.InGamePrepareData.Set(1, (int)Difficulty.Hard, PlayType.Normal, new DeckInfo(null), null, DataManager.PlayerData.AvatarList[0].AvatarInfo.PlayerAvatarId,
+                null, null, false, GameType.NormalPlay, 0, InGameType.Play, 1, 0, 0, 0);
+            var stage = Screen.Dialog<StageManager>();
+            stage.Initialize(new GameObject("Fill").AddComponent<Animator>());
+            bool loaded = false;
+            IEnumerator load()
+            {
+                yield return stage.LoadInGameResources(2, LoadResourceTypeConst.GetMVModeResourceTypeList());
+                loaded = true;
+            }
+            Application.logMessageReceived += caught;
+            try {
+                stage.StartCoroutine(load());
+                Game.RunUntil(() => loaded);
+            } finally {
+                Application.logMessageReceived -= caught;
+            }
+            Assert.Empty(thrown);
+            Assert.True(stage.isLoadSuccess_);
+            stage.PlayStagePreviewMotion();
+            stage.PlayDanceAnimation();
         }
 
         /// <summary>The music video of a play's first-clear answer: released only by a first clear on hard or expert, shown once replay and open are both set.</summary>
