@@ -62,7 +62,7 @@ namespace ValdezoPlayer
             NewCard = "Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay", NewCostume = "Valdezo.Scene.IntroduceAnimation.NewCostume.NewCostumeAnimationDisplay",
             GirlsTop = "Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay", Sorter = "Valdezo.Dialog.Sort.IconSorter",
             Settings = "Valdezo.Scene.HomeDialog.Settings.SettingsTopDisplay", Information = "Valdezo.Scene.HomeDialog.OtherInfromation.OtherInformationPopup",
-            TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog";
+            TalkDialog = "Valdezo.Dialog.Avatar.AvatarTalkToGirlDialog", Plate = "Valdezo.Scene.Avatar.Episode.EpisodePlate+";
         const string ClearCache = "Valdezo.Dialog.Title.ClearCacheConfirmation", ClearUserData = "Valdezo.Dialog.Title.ClearUserData.",
             MigrationSelect = "Valdezo.Dialog.Migration.MigrationSelectDialog", Transfer1st = "Valdezo.Dialog.dataTransferPopUp.dataTransfer1stPopUp";
         const string Sequencer = "Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationSequencer", FreeTop = "Valdezo.Scene.Gacha.FreeGachaTop.FreeGachaTopDisplay",
@@ -123,8 +123,10 @@ namespace ValdezoPlayer
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
-            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate+BeginingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
-            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate+EndingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
+            new Spec { Owner = Plate + "BeginingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
+            new Spec { Owner = Plate + "BeginingViewContainer", Field = "StoryContainer", Name = "StoryContainer" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "StoryContainer", Name = "StoryContainer" },
             new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollRowAvatarList", With = "Valdezo.Parts.UIButtonTween.UIButtonTween,Animator" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarTalk", Button = "TalkButton", Method = "NGUICallbackOnClickTalk" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay", Button = "DressUpButton", Method = "OnCickDressUp" },
