@@ -71,23 +71,67 @@ namespace GameServer
             h["costume/sell"] = (p, r) => sell(p, "costume", "PlayerCostumeId", r.Strs("SellPlayerCostumeList"), "DeletedPlayerCostumeList");
             h["card/evolve"] = (p, r) =>
             {
+                // 進化 as the evolve screens reckon it (AdvanceInfoDisplay): the girl becomes the first master card of her group
+                // with a higher evolve_level, at her level; a partner girl adds her affection (up to the new friendly_max) and
+                // is taken, or the evolution items master_card_evolve_item_terms asks of the item's rarity are taken; it
+                // costs master_card_rarity's evolve_money of her rarity.
                 Map card = held(p, "card", "PlayerCardId", r.Str("BasePlayerCardId"));
+                Row master = cardMaster(card);
+                Row next = files_.Table("master_card").FirstOrDefault(m => m["group_id"] == master["group_id"] && int.Parse(m["evolve_level"]) > int.Parse(master["evolve_level"]));
+                if (next == null)
+                {
+                    throw new Refusal(1000, "card " + master["card_id"] + " has no evolution");
+                }
                 string material = r.Str("MaterialPlayerCardId");
-                p.List("card").RemoveAll(c => (string)c["PlayerCardId"] == material);
-                card["Level"] = 1;
-                return new Map { { "GalCount", p.Int("GalCount") }, { "PlayerCardInfo", card }, { "DeletedPlayerCardId", material } };
+                int friendly = Convert.ToInt32(card["Friendly"]);
+                var items = new List<Map>();
+                if (material.Length > 0)
+                {
+                    friendly += Convert.ToInt32(held(p, "card", "PlayerCardId", material)["Friendly"]);
+                    p.List("card").RemoveAll(c => (string)c["PlayerCardId"] == material);
+                }
+                else
+                {
+                    Map item = held(p, "evolveitem", "CardEvolveItemId", r.Str("CardEvolveItemId"));
+                    Row terms = files_.Table("master_card_evolve_item_terms").First(t => t["card_id"] == master["card_id"]);
+                    string rarity = files_.Table("master_card_evolve_item").First(m => m["card_evolve_item_id"] == item["CardEvolveItemId"].ToString())["rarity"];
+                    item["Count"] = Convert.ToInt32(item["Count"]) - int.Parse(terms[rarity == "7" ? "item_ssr_count" : rarity == "5" ? "item_sr_count" : "item_r_count"]);
+                    items.Add(item);
+                }
+                p.Add("GalCount", -int.Parse(files_.Table("master_card_rarity").First(m => m["rarity"] == master["rarity"])["evolve_money"]));
+                card["CardId"] = int.Parse(next["card_id"]);
+                card["Friendly"] = Math.Min(friendly, int.Parse(next["friendly_max"]));
+                return new Map {
+                    { "GalCount", p.Int("GalCount") }, { "EvolveInfo", new Map() }, { "PlayerCardInfo", card }, { "DeletedPlayerCardId", material },
+                    { "CardEvolveItemCount", items.Count }, { "CardEvolveItemList", items },
+                };
             };
             h["card/upgrade"] = (p, r) =>
             {
+                // 特訓 as the lesson screen reckons it (GirlsUtility, LessonMaterialSelectDisplay): each partner gives its
+                // material_exp, a fifth more when of the base's category; the exp fills master_card_level's levels up to
+                // the card's level_end; each partner costs the base level's upgrade_money.
                 Map card = held(p, "card", "PlayerCardId", r.Str("BasePlayerCardId"));
+                Row master = cardMaster(card);
                 List<string> materials = r.Strs("MaterialPlayerCardList");
-                int exp = p.List("card").Where(c => materials.Contains((string)c["PlayerCardId"]))
-                    .Sum(c => int.Parse(files_.Table("master_card").First(m => m["card_id"] == c["CardId"].ToString())["material_exp"]));
+                int exp = 0;
+                foreach (Row material in materials.Select(id => cardMaster(held(p, "card", "PlayerCardId", id))))
+                {
+                    int materialExp = int.Parse(material["material_exp"]);
+                    exp += materialExp + (material["category"] == master["category"] ? materialExp / 5 : 0);
+                }
+                int level = Convert.ToInt32(card["Level"]), before = level, total = Convert.ToInt32(card["Exp"]) + exp;
+                Func<int, Row> levelRow = l => files_.Table("master_card_level").FirstOrDefault(c => int.Parse(c["card_level"]) == l);
+                p.Add("GalCount", -(levelRow(level) != null ? int.Parse(levelRow(level)["upgrade_money"]) : 0) * materials.Count);
+                for (Row row; level < int.Parse(master["level_end"]) && (row = levelRow(level)) != null && total >= int.Parse(row["exp_max"]); level++)
+                {
+                    total -= int.Parse(row["exp_max"]);
+                }
                 p.List("card").RemoveAll(c => materials.Contains((string)c["PlayerCardId"]));
-                card["Level"] = Convert.ToInt32(card["Level"]) + materials.Count;
-                card["Exp"] = Convert.ToInt32(card["Exp"]) + exp;
+                card["Level"] = level;
+                card["Exp"] = total;
                 return new Map {
-                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", materials.Count } } },
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", level - before } } },
                     { "PlayerCardInfo", card }, { "DeletedPlayerCardList", materials },
                 };
             };
@@ -308,7 +352,7 @@ namespace GameServer
                 new[] { "card", "CardList", "CardCount" }, new[] { "costume", "CostumeList", "CostumeCount" }, new[] { "avatar", "AvatarList", "AvatarCount" },
                 new[] { "deck", "DeckList", "DeckCount" }, new[] { "stage", "StageList", "StageCount" }, new[] { "mission", "MissionList", "MissionCount" },
                 new[] { "story", "PlayerStoryList", "PlayerStoryCount" }, new[] { "episode", "AvatarEpisodeList", "AvatarEpisodeCount" },
-                new[] { "limitmaterial", "CostumeLimitMaterialList", "CostumeLimitMaterialCount" },
+                new[] { "limitmaterial", "CostumeLimitMaterialList", "CostumeLimitMaterialCount" }, new[] { "evolveitem", "CardEvolveItemList", "CardEvolveItemCount" },
                 new[] { "notice", "NoticeNewItemList", "NoticeNewItemCount" }, new[] { "voice", "AvatarVoiceList", "AvatarVoiceCount" } })
             {
                 answer[pair[1]] = p.List(pair[0]);
@@ -367,6 +411,12 @@ namespace GameServer
             p.List(kind).RemoveAll(sold.Contains);
             p.Add("GalCount", gal);
             return new Map { { "RoseGalCount", gal }, { "PlayerInfo", p.Info }, { deletedKey, sold.Select(e => (string)e[idKey]).ToList() } };
+        }
+
+        /// <summary>The master_card row of a held card.</summary>
+        private Row cardMaster(Map card)
+        {
+            return files_.Table("master_card").First(c => c["card_id"] == card["CardId"].ToString());
         }
 
         /// <summary>The master_costume row of a held costume.</summary>

@@ -36,7 +36,7 @@ namespace GameServer
         public Dictionary<string, object> Stone = new Dictionary<string, object>();
         public Dictionary<string, object> Profile = new Dictionary<string, object>();
 
-        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials).</summary>
+        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials, evolveitem: the card evolution items).</summary>
         public Dictionary<string, List<Dictionary<string, object>>> Lists = new Dictionary<string, List<Dictionary<string, object>>>();
 
         /// <summary>The last event live: its MusicId, Difficulty and PlayerAvatarId (stage/close), and the ghost challenge drawn (ChallengeId), as eventghost/result's ValdezoEventPlayMusic.</summary>

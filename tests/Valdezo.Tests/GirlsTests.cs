@@ -55,19 +55,48 @@ namespace Valdezo.Tests
             Assert.True(support.isEnabled);
         }
 
-        /// <summary>A lesson: the base girl's level and exp rise on the server and her partner is gone from the held girls.</summary>
+        /// <summary>A lesson with two partners: the base girl's level and exp rise on the server as the lesson screen reckons them, it takes the gal shown and her partners are gone from the held girls.</summary>
         [Fact]
-        public void ALessonRaisesTheBaseGirlAndTakesHerPartner()
+        public void ALessonRaisesTheBaseGirlAsTheLessonScreenReckonsAndTakesHerPartners()
         {
             Screen.SignInWithMasterData();
-            var lesson = new RequestCardUpgrade { BasePlayerCardId = held(1001001).CardInfo.PlayerCardId, MaterialPlayerCardList = new[] { held(1002001).CardInfo.PlayerCardId } };
+            var partners = new List<PlayerCardInfo> { held(1002001), held(1004001) };
+            int exp = new Valdezo.Scene.Home.Girls.GirlsUtility().GetTotalExp(held(1001001), partners);
+            int level = new Valdezo.Scene.Home.Girls.GirlsUtility().GetResultLevelOfPowerUp(held(1001001), exp);
+            int gal = DataManager.PlayerData.PlayerInfo.GalCount - partners.Count * held(1001001).MasterCardLevel.Upgrade_money;
+            var lesson = new RequestCardUpgrade { BasePlayerCardId = held(1001001).CardInfo.PlayerCardId, MaterialPlayerCardList = partners.Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.CardUpgrade(lesson, done));
-            Assert.Equal(1, DataManager.ResponseCardUpgrade.UpgradeInfo.RoseLevel);
 
             DataManager.PlayerData.CardList.Clear();
             Game.Call(done => ApiManager.Instance.CardList(done));
-            Assert.Equal(new[] { 2, 50 }, new[] { held(1001001).CardInfo.Level, held(1001001).CardInfo.Exp });
-            Assert.DoesNotContain(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == 1002001);
+            Assert.Equal(new[] { 120, 2, 9800 }, new[] { exp, level, gal });
+            Assert.Equal(new[] { level, 70, gal }, new[] { held(1001001).CardInfo.Level, held(1001001).CardInfo.Exp, DataManager.PlayerData.PlayerInfo.GalCount });
+            Assert.DoesNotContain(DataManager.PlayerData.CardList, c => c.CardInfo.CardId == 1002001 || c.CardInfo.CardId == 1004001);
+        }
+
+        /// <summary>An evolution with the items her master terms ask: on the server the girl becomes the next card of her group, and the items and the gal are taken.</summary>
+        [Fact]
+        public void AnEvolutionWithTheItemsTheTermsAskMakesTheGirlTheNextCardOfHerGroup()
+        {
+            Screen.SignInWithMasterData();
+            string id = held(1002001).CardInfo.PlayerCardId;
+            int items = FindData.GetCardEvolveItemInfo(1).Count - FindData.GetMasterCardEvolveItemTerms(1002001).Item_r_count;
+            Game.Call(done => ApiManager.Instance.CardEvolve(new RequestCardEvolve { BasePlayerCardId = id, CardEvolveItemId = 1 }, done));
+
+            DataManager.PlayerData.CardList.Clear();
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            var girl = DataManager.PlayerData.CardList.Single(c => c.CardInfo.PlayerCardId == id);
+            Assert.Equal(new[] { 1002002, 1, 9000 }, new[] { girl.CardInfo.CardId, items, DataManager.PlayerData.PlayerInfo.GalCount });
+            Assert.Equal(items, FindData.GetCardEvolveItemInfo(1).Count);
+        }
+
+        /// <summary>A welcome girl, of no unit, may graduate: the girls left are of seven groups (GraduationSelectDisplay's check).</summary>
+        [Fact]
+        public void AWelcomeGirlOfNoUnitMayGraduate()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = new string[0] }, done));
+            Assert.True(new Valdezo.Scene.Home.Girls.GirlsUtility().CheckOfCardListMinimums(new List<PlayerCardInfo> { held(1003001) }));
         }
 
         /// <summary>At sign-in the girls of a unit are known as such, so none is offered as a lesson partner or for graduation.</summary>
