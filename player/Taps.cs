@@ -132,8 +132,9 @@ namespace ValdezoPlayer
             }
             if (targets.Count == 0) return false;
             int n;
+            // a row named by its place (...#1) is that row, not the tenth
             var target = int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+                : line.Length > 0 ? targets.LastOrDefault(g => line.Contains('#') ? NameOf(g).EndsWith(line, StringComparison.OrdinalIgnoreCase) : NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
             if (target == null) return false;
             Console.WriteLine("player: tap " + NameOf(target));
             MonoBehaviour list;
