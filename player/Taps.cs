@@ -171,8 +171,9 @@ namespace ValdezoPlayer
         static GameObject Named(string line, List<GameObject> targets)
         {
             int n;
+            // a row named by its place (...#1) is that row, not the tenth
             return int.TryParse(line, out n) && n >= 1 && n <= targets.Count ? targets[n - 1]
-                : line.Length > 0 ? targets.LastOrDefault(g => NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
+                : line.Length > 0 ? targets.LastOrDefault(g => line.Contains('#') ? NameOf(g).EndsWith(line, StringComparison.OrdinalIgnoreCase) : NameOf(g).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0) : targets.Last();
         }
 
         /// <summary>The pointer on a list's row, through the camera the list reads touches with.</summary>
