@@ -78,6 +78,8 @@ namespace Valdezo.Tests
             Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
             DataManager.InGamePrepareData.Set(1, (int)Difficulty.Hard, PlayType.Normal, new DeckInfo(null), null, DataManager.PlayerData.AvatarList[0].AvatarInfo.PlayerAvatarId,
                 null, null, false, GameType.NormalPlay, 0, InGameType.Play, 1, 0, 0, 0);
+            // the song's resource, as the music video's controller sets it (a static that another live leaves behind)
+            StageManager.music_resource_id_ = 1;
             var stage = Screen.Dialog<StageManager>();
             stage.Initialize(new GameObject("Fill").AddComponent<Animator>());
             bool loaded = false;
