@@ -63,6 +63,11 @@ public partial class ParseResponseParameter {
 		if (galCount != null && playerInfo == null) {
 			player.PlayerInfo.GalCount = (int)galCount;
 		}
+		// The LP left once a live's or an event song's LP is taken (stage/entry's PlayerLp, the event draws' ValdezoEventPlayerLp).
+		var lp = get<PlayerLp> (response, "PlayerLp") ?? get<PlayerLp> (response, "ValdezoEventPlayerLp");
+		if (lp != null && playerInfo == null) {
+			player.PlayerInfo.Lp = lp.Lp;
+		}
 
 		// The decks first: the cards and costumes made below are marked in use by the units held (UseDeck).
 		var deckList = get<List<DeckInfo>> (response, "DeckList");

@@ -54,7 +54,7 @@ namespace Valdezo.Tests
 
             Assert.Equal(10, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
             Assert.Equal(0, DataManager.ResponseStageEntry.PaidLp);
-            Assert.Equal(20, DataManager.ResponseStageEntry.PlayerLp.Lp);
+            Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
         }
 
         /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
