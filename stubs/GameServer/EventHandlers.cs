@@ -21,7 +21,7 @@ namespace GameServer
                 { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPaidLp", payLp(p, eventStage(p, r.Int("Difficulty")), r.Int("DoublePlayFlag") + 1) },
                 { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] }, { "LpMax", p.Info["LpMax"] } } },
             };
-            // A ghost event's song for the challenge asked (0: the first), with the challenges of its difficulty in data/event_challenge.tsv; each challenge takes its LP.
+            // A ghost event's song for the challenge asked (the first when no challenges go on: at the first draw and after eventghost/result), with the challenges of its difficulty in data/event_challenge.tsv; each challenge takes its LP.
             h["eventghost/geteventmusic"] = (p, r) => new Map {
                 { "ValdezoEvent", openEvent(p) }, { "ValdezoEventMusic", eventMusic(r.Int("EventId"), r.Int("Difficulty")) }, { "ValdezoEventPaidLp", payLp(p, eventStage(p, r.Int("Difficulty")), r.Int("DoublePlayFlag") + 1) },
                 { "ValdezoEventPlayerLp", new Map { { "Lp", p.Info["Lp"] }, { "LpMax", p.Info["LpMax"] } } },
@@ -29,7 +29,7 @@ namespace GameServer
                     { "ChallengeId", int.Parse(c[0]) }, { "Difficulty", int.Parse(c[1]) }, { "StageTitle", c[2] }, { "BackGroundFileName", c[3] },
                     { "BonusRate", int.Parse(c[4]) }, { "BonusRateLoss", int.Parse(c[5]) }, { "CountDownTime", int.Parse(c[6]) },
                 }).ToList() },
-                { "ValdezoEventChallengePlayer", new Map { { "EventId", r.Int("EventId") }, { "ChallengeId", p.EventPlay["ChallengeId"] = Math.Max(1, r.Int("ChallengeId")) }, { "EventPoint", p.Int("EventTotalPoint") } } },
+                { "ValdezoEventChallengePlayer", new Map { { "EventId", r.Int("EventId") }, { "ChallengeId", p.EventPlay["ChallengeId"] = p.EventPlay.ContainsKey("ChallengeId") ? Math.Max(1, r.Int("ChallengeId")) : 1 }, { "EventPoint", p.Int("EventTotalPoint") } } },
             };
             h["eventghost/matching"] = (p, r) => new Map { { "Result", 1 }, { "Data", ghost(p, r.Int("MusicId"), r.Int("Difficulty")) }, { "UploadTime", Now() } };
             h["eventghost/retry"] = (p, r) => new Map { { "Result", 1 }, { "Data", r.Str("Data") }, { "UploadTime", Now() } };
@@ -41,14 +41,16 @@ namespace GameServer
                 string[] challenge = files_.Lines("event_challenge.tsv").FirstOrDefault(c => c[0] == p.EventPlay.GetValueOrDefault("ChallengeId", 0).ToString() && c[1] == p.EventPlay.GetValueOrDefault("Difficulty", 0).ToString());
                 int rate = result == 1 || challenge == null ? 0 : int.Parse(challenge[4]);
                 int points = result == 1 ? 0 : (int)Math.Round((rate + 100) / 100.0 * held, MidpointRounding.AwayFromZero);
-                p.EventPlay["HoldPoint"] = 0;
+                // the challenges end here: the next draw starts again at the first
+                var play = p.EventPlay;
+                p.EventPlay = new Map();
                 int before = p.Int("EventTotalPoint");
                 p.Add("EventTotalPoint", points);
                 return new Map {
                     { "ValdezoEvent", openEvent(p) }, { "ValdezoEventPointAddFlag", points > 0 ? 1 : 3 }, { "ValdezoEventBasePoint", held }, { "ValdezoEventGetPoint", points },
                     { "ValdezoEventPointRewardList", pointRewards(p, openEvent(p)["Id"].ToString(), before) },
                     { "ValdezoEventBonusRate", rate }, { "ValdezoEventResult", result },
-                    { "ValdezoEventRanking", rank(p) }, { "ValdezoEventPlayMusic", p.EventPlay },
+                    { "ValdezoEventRanking", rank(p) }, { "ValdezoEventPlayMusic", play },
                 };
             };
             foreach (string family in new[] { "eventranking", "eventghostranking", "eventsoulranking" })

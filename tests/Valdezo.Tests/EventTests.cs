@@ -11,7 +11,7 @@ namespace Valdezo.Tests
     /// <summary>Job 16: the open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
     public class EventTests
     {
-        /// <summary>A ghost challenge's live holds its points; the result adds those held with the bonus rate of the challenge reached (20% for the second), and ranks the player; a lost challenge adds none.</summary>
+        /// <summary>A ghost challenge's live holds its points; the result adds those held with the bonus rate of the challenge reached (20% for the second), and ranks the player; the next draw, asked with the challenge the game kept, starts again at the first; a lost challenge adds none.</summary>
         [Fact]
         public void GhostResultAddsTheHeldPointsWithTheChallengesBonusAndNoneWhenLost()
         {
@@ -37,7 +37,8 @@ namespace Valdezo.Tests
             Assert.Equal(144, mine.Score);
             Assert.Equal(DataManager.ResponseEventGhostResult.ValdezoEventRanking, mine.Rank);
 
-            live(1, 1, 200);
+            live(2, 1, 200);
+            Assert.Equal(1, DataManager.ResponseEventGhostGeteventmusic.ValdezoEventChallengePlayer.ChallengeId);
             Game.Call(done => ApiManager.Instance.EventGhostResult(new RequestEventGhostResult { EventId = open.ValdezoEvent.Id }, done));
             Assert.Equal(0, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
             Assert.Equal(144, DataManager.ResponseEventGhostResult.ValdezoEvent.EventTotalPoint);
