@@ -259,8 +259,8 @@ namespace UnityEngine
         static bool TryCopy(object v, Dictionary<Object, Object> map, int depth, out object copy)
         {
             copy = v;
-            // a value is copied as it is, but a serializable struct of the game's (a pop-up's button parts), whose references are copied as a class's
-            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().Assembly == typeof(Engine).Assembly || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
+            // a value (a number, a bool, an enum) is copied as it is, but a serializable struct of the game's (a pop-up's button parts), whose references are copied as a class's
+            if (v == null || v is string || v.GetType().IsValueType && (v.GetType().IsPrimitive || v.GetType().IsEnum || v.GetType().Assembly == typeof(Engine).Assembly || !v.GetType().IsDefined(typeof(SerializableAttribute), false))) return true;
             var o = v as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) copy = m; return true; }
             var t = v.GetType();
