@@ -28,6 +28,32 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void TheReceiveAllPopupListsEachGiftReceived()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList;
+            var request = new RequestGiftGetlist { PlayerGiftIdList = gifts.Select(g => g.PlayerGiftId).ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 };
+            Game.Call(done => ApiManager.Instance.GiftGettaball(request, done));
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+            top.gameObject.SetActive(true);
+            // as the receive-all button's answer leaves them: the gifts received, then the popup once no card waits for its download
+            top.multiGetList_ = DataManager.ResponseGiftGetlist.GainGiftList.Select(g => new GiftStatus(g.Type, g.ItemId, g.Count)).ToList();
+            top.CardResourceDownLoad(new System.Collections.Generic.List<int>());
+
+            Valdezo.Dialog.Gift.GiftGetMultiPopup popup = null;
+            Game.RunUntil(() => (popup = Object.FindObjectOfType<Valdezo.Dialog.Gift.GiftGetMultiPopup>()) != null && popup.State_ == Valdezo.Dialog.DialogState.Show);
+            var rows = popup.GetComponentsInChildren<GetGiftParts>().Where(r => r.GiftStatus_ != null).ToList();
+            Assert.Equal(gifts.Select(g => g.ItemId).OrderBy(i => i), rows.Select(r => r.GiftStatus_.ItemId_).OrderBy(i => i));
+            Assert.All(rows, r => Assert.NotEmpty(r.label_.text));
+            Object.Destroy(popup.gameObject);
+            Object.Destroy(root);
+        }
+
+        [Fact]
         public void GiftRowsFindTheScreenByItsTagAndTheirTemplateStaysOff()
         {
             Game.SignIn();

@@ -1068,7 +1068,7 @@ namespace Valdezo.Scene.Gift
 
             multiGetList_.Clear();
 
-            giftGetMultiPopup_.OpenDialog();
+            giftGetMultiPopup_.OpenDialog(null);
         }
 
         private void CloseGiftGetMultiPopup()
