@@ -31,6 +31,9 @@ namespace GameServer
         /// <summary>The days each login bonus ("type/case id") has been given.</summary>
         public Dictionary<string, int> BonusDays = new Dictionary<string, int>();
 
+        /// <summary>The places bought in the shop, by limit (CardLimit, CostumeLimit), as shop/list's *LimitPurchased.</summary>
+        public Dictionary<string, int> LimitPurchased = new Dictionary<string, int>();
+
         /// <summary>PlayerInfo, StoneInfo and the profile (LastName, FirstName, NickName, Comment).</summary>
         public Dictionary<string, object> Info = new Dictionary<string, object>();
         public Dictionary<string, object> Stone = new Dictionary<string, object>();

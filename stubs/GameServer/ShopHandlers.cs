@@ -79,8 +79,8 @@ namespace GameServer
                 }).ToList();
                 return new Map {
                     { "PlayerInfo", p.Info }, { "IsBirthdayRegist", 1 }, { "LpFullRecoveryStone", LpRecoveryStone }, { "CardLimitUnit", LimitUnit },
-                    { "CardLimitStone", LimitStone }, { "CardLimitPurchaseRoof", 100 }, { "CostumeLimitUnit", LimitUnit }, { "CostumeLimitStone", LimitStone },
-                    { "CostumeLimitPurchaseRoof", 100 }, { "ProductCount", products.Count }, { "ProductList", products },
+                    { "CardLimitStone", LimitStone }, { "CardLimitPurchaseRoof", 100 }, { "CardLimitPurchased", p.LimitPurchased.GetValueOrDefault("CardLimit") }, { "CostumeLimitUnit", LimitUnit }, { "CostumeLimitStone", LimitStone },
+                    { "CostumeLimitPurchaseRoof", 100 }, { "CostumeLimitPurchased", p.LimitPurchased.GetValueOrDefault("CostumeLimit") }, { "ProductCount", products.Count }, { "ProductList", products },
                 };
             };
             // The platform never has a purchase as charged, so no stones are registered.
@@ -136,6 +136,7 @@ namespace GameServer
         {
             pay(p, LimitStone);
             p.Add(key, LimitUnit);
+            p.LimitPurchased[key] = p.LimitPurchased.GetValueOrDefault(key) + LimitUnit;
             return new Map { { "PlayerInfo", p.Info }, { "IsStoneUpdate", 1 } };
         }
 

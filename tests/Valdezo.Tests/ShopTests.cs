@@ -52,22 +52,32 @@ namespace Valdezo.Tests
         }
 
         [Fact]
-        public void ACardLimitExtensionFromItsDialogRaisesTheLimitByItsUnitForItsStones()
+        public void ACardLimitExtensionFromItsDialogRaisesTheLimitByItsUnitForItsStonesAndTheNextShowsTheSameMaximum()
         {
             PlayerHelpers.SignIn();
             int limit = DataManager.PlayerData.PlayerInfo.CardLimit;
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            var shop = ShopParameter.Instance_.ShopInformation;
             var dialog = DialogsManager.CreateDialog<ShopDialogGirlsFrameExtention>(ShopDialogGirlsFrameExtention.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
             dialog.OpenDialog();
             Game.RunUntil(() => dialog.State_ == DialogState.Show);
+            string maximum = Screen.Part<UILabel>(dialog, "TextLabel_MaximumNum").text;
             dialog.OnExecGirlsFrameExtention();
             Game.RunUntil(() => DataManager.PlayerData.PlayerInfo.CardLimit != limit);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
-            Assert.Equal(limit + DataManager.ResponseShopList.CardLimitUnit, DataManager.PlayerData.PlayerInfo.CardLimit);
-            Assert.Equal(stones - DataManager.ResponseShopList.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
+            Assert.Equal(limit + shop.CardLimitUnit, DataManager.PlayerData.PlayerInfo.CardLimit);
+            Assert.Equal(stones - shop.CardLimitStone, DataManager.PlayerData.StoneInfo.StoneCount);
+            // the maximum takes off what was bought, so the next purchase's dialog shows the same
+            Assert.Equal("(最大" + (limit + shop.CardLimitPurchaseRoof) + ")", maximum);
+            Game.RunUntil(() => ShopParameter.Instance_.ShopInformation != shop, 5);
+            var next = DialogsManager.CreateDialog<ShopDialogGirlsFrameExtention>(ShopDialogGirlsFrameExtention.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            next.OpenDialog();
+            Game.RunUntil(() => next.State_ == DialogState.Show);
+            Assert.Equal(maximum, Screen.Part<UILabel>(next, "TextLabel_MaximumNum").text);
+            next.OnCancelButton();
         }
 
         [Fact]

@@ -48,12 +48,14 @@ namespace Valdezo.Scene.Shop
         }
 
         /// <summary>
-        /// Shows the player's level, money and stones again after the shop changed them.
+        /// Shows the player's level, money and stones again after the shop changed them, and asks
+        /// for the shop list again (what was bought, which the limit dialogs take off).
         /// </summary>
         public void RedrawDisplay()
         {
             CommonUIManager.Instance_.UserStatusHeader_.UpdateUserStatus();
             CommonUIManager.Instance_.UserStatusHeader_.UpdateStone(null);
+            ApiManager.Instance.ShopList(() => ShopInformation = DataManager.ResponseShopList);
         }
 
         /// <summary>
