@@ -348,7 +348,7 @@ namespace GameServer
         {
             var player = new Player {
                 ClientId = Guid.NewGuid().ToString("N"), Hash = Guid.NewGuid().ToString("N"), UserToken = userToken, DeviceId = deviceId,
-                Code = (100000000 + players_.Count + 1).ToString(), ResistDate = Now(),
+                Code = (100000000 + players_.Count + 1).ToString(), InviteCode = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(), ResistDate = Now(),
             };
             files_.Start(player, this);
             players_.Add(player);

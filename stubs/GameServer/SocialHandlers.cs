@@ -56,16 +56,16 @@ namespace GameServer
                 answer["Result"] = 0;
                 return answer;
             };
-            h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.Code }, { "InviteCount", players_.Count(x => x.InvitedBy == p.Code) }, { "IsRegistered", p.InvitedBy != null ? 1 : 0 } };
+            h["invite/getstatus"] = (p, r) => new Map { { "InviteCode", p.InviteCode }, { "InviteCount", players_.Count(x => x.InvitedBy == p.Code) }, { "IsRegistered", p.InvitedBy != null ? 1 : 0 } };
             h["invite/sendcode"] = (p, r) =>
             {
-                Player inviter = players_.Find(x => x.Code == r.Str("InviteCode") && x != p);
+                Player inviter = players_.Find(x => x.InviteCode == r.Str("InviteCode") && x != p);
                 if (inviter != null)
                 {
                     p.InvitedBy = inviter.Code;
                 }
                 // Result 2: no such code, 4: the player's own code.
-                return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : r.Str("InviteCode") == p.Code ? 4 : 2 } };
+                return new Map { { "InviteCode", r.Str("InviteCode") }, { "Result", inviter != null ? 1 : r.Str("InviteCode") == p.InviteCode ? 4 : 2 } };
             };
             h["message/getfriendmessage"] = (p, r) =>
             {

@@ -86,6 +86,76 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void TheInviteCodeAPlayerOfLevelTenSeesTypedByAnotherRegistersTheInvitation()
+        {
+            PlayerHelpers.SignIn();
+            string firstToken = DataManager.PlayerToken;
+            DataManager.PlayerData.PlayerInfo.Level = 10;
+            var invite = OpenInvite();
+            var code = (UILabel)ValdezoPlayer.GameTypes.GetValue(invite, "userInviteCodeLabel_");
+            Game.RunUntil(() => code.text.Length > 0);
+            Assert.Equal(16, code.text.Length);
+            PlayerHelpers.SignIn();
+            string secondToken = DataManager.PlayerToken;
+            invite = OpenInvite();
+
+            Register(invite, code.text);
+            FriendInviteSuccessPopup popup = null;
+            Game.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<FriendInviteSuccessPopup>()) != null && popup.State_ == DialogState.Show);
+            popup.OnOKButton();
+            var input = (UIInput)ValdezoPlayer.GameTypes.GetValue(invite, "input_");
+            Game.RunUntil(() => input.label.text == "Invite_AlreadyRegistered");
+            Game.Call(done => ApiManager.Instance.InviteGetstatus(done));
+            Assert.Equal(1, DataManager.ResponseInviteGetstatus.IsRegistered);
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.InviteGetstatus(done));
+            Assert.Equal(1, DataManager.ResponseInviteGetstatus.InviteCount);
+            DataManager.PlayerToken = secondToken;
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+        }
+
+        [Fact]
+        public void AnInviteCodeOfNoPlayerIsRefused()
+        {
+            PlayerHelpers.SignIn();
+            var invite = OpenInvite();
+
+            Register(invite, "ABCDEF0123456789");
+            FriendInviteFailPopup popup = null;
+            Game.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<FriendInviteFailPopup>()) != null && popup.State_ == DialogState.Show);
+            Assert.Equal("Invite_Error_InvalidCode", ((UILabel)ValdezoPlayer.GameTypes.GetValue(popup, "messageLabel_")).text);
+            Game.Call(done => ApiManager.Instance.InviteGetstatus(done));
+            Assert.Equal(0, DataManager.ResponseInviteGetstatus.IsRegistered);
+            popup.OnOKButton();
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+        }
+
+        /// <summary>The friend scene's invite screen as its opening leaves it once its status has come.</summary>
+        private static Valdezo.Scene.Friend.Invite.FriendInviteDisplay OpenInvite()
+        {
+            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FriendScene");
+            var invite = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<Valdezo.Scene.Friend.Invite.FriendInviteDisplay>(true);
+            var input = (UIInput)ValdezoPlayer.GameTypes.GetValue(invite, "input_");
+            input.label.text = string.Empty;
+            invite.gameObject.SetActive(true);
+            invite.SetActive(true);
+            invite.OnActivateStart().MoveNext();
+            Game.RunUntil(() => input.label.text.Length > 0);
+            return invite;
+        }
+
+        /// <summary>A code typed into the invite screen's input and its register button pressed, once typing has turned it on.</summary>
+        private static void Register(Valdezo.Scene.Friend.Invite.FriendInviteDisplay invite, string code)
+        {
+            ((UIInput)ValdezoPlayer.GameTypes.GetValue(invite, "input_")).value = code;
+            var regist = (UIButton)ValdezoPlayer.GameTypes.GetValue(invite, "registButton_");
+            Assert.True(regist.isEnabled);
+            EventDelegate.Execute(regist.onClick);
+        }
+
+        [Fact]
         public void ARequestCancelledFromItsPopupIsGoneForBothPlayers()
         {
             PlayerHelpers.SignIn();
