@@ -25,7 +25,7 @@ namespace GameServer
         public string InvitedBy;
         public string LastLoginDay;
 
-        /// <summary>The 16-letter code the invite screen shows and another player enters (invite/sendcode).</summary>
+        /// <summary>The 16-character code the invite screen shows and another player enters (invite/sendcode).</summary>
         public string InviteCode;
 
         /// <summary>1 while the review prompt may ask (home info's ReviewPopupStatus), 0 once it was answered "no" or reviewed.</summary>
