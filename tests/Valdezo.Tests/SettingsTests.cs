@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Valdezo.Const;
 using Valdezo.Data;
+using Valdezo.Parts.ButtonSwitch;
 using Valdezo.Scene.HomeDialog.Settings;
 using Valdezo.Utility;
 using ValdezoPlayer;
@@ -52,6 +54,20 @@ namespace Valdezo.Tests
             Game.RunUntil(() => ++frames > 3);
 
             Assert.Equal("100", voice.percentNumLabel_.text);
+            Object.Destroy(settings);
+        }
+
+        [Fact]
+        public void ASwitchPicksTheValueOfItsButtonPressed()
+        {
+            Device.Fresh();
+
+            var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
+            var textSpeed = (ButtonSwitch)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "textSpeedSwitch_");
+            var buttons = (List<ButtonSwitch.KeySwitchObjectPair>)GameTypes.GetValue(textSpeed, "switchObjectList_");
+            buttons[2].Value.SendMessage("OnClick");   // fast, from the new player's normal
+
+            Assert.Equal(2, DataManager.UserPreference.OptionTextSpeed);
             Object.Destroy(settings);
         }
 

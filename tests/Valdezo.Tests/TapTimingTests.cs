@@ -38,23 +38,23 @@ namespace Valdezo.Tests
             var display = (TapTimingSettingSelecterDisplay)Wiring.AddWired(go, typeof(TapTimingSettingSelecterDisplay), new List<Component> { manager });
             root.SetActive(true);
 
-            // the taps measured: 0.06 s, 0.04 s and 0.045 s late: a mean of 2.9 frames at 60 fps, shown and kept as 3
-            manager.tapTimingTimeList_ = new List<float> { 0.06f, 0.04f, 0.045f };
+            // the taps measured: 0.06 s, 0.04 s and 0.045 s early: a mean of -2.9 frames at 60 fps, shown and kept as -3
+            manager.tapTimingTimeList_ = new List<float> { -0.06f, -0.04f, -0.045f };
             manager.TapTimingScenePopupType_ = TapTimingScenePopupType.SettingResultPopup;
             display.StartCoroutine(display.OnActivateStart());
             var label = (UILabel)GameTypes.GetValue(result, "frameLabel_");
             Game.RunUntil(() => !string.IsNullOrEmpty(label.text));
-            Assert.Equal("3", label.text);
+            Assert.Equal("-3", label.text);
             EventDelegate.Execute(((UIButton)GameTypes.GetValue(result, "decideButton_")).onClick);
-            Game.RunUntil(() => DataManager.UserPreference.OptionTapTiming == 3, 5);
+            Game.RunUntil(() => DataManager.UserPreference.OptionTapTiming == -3, 5);
 
-            Assert.Equal(3, UserPreferenceUtility.Load().OptionTapTiming);
+            Assert.Equal(-3, UserPreferenceUtility.Load().OptionTapTiming);
             Object.Destroy(root);
 
-            // and shown again by the settings' tap timing slider, as the settings display's prefab gives it
+            // and shown again by the settings' tap timing slider, on the minus side the settings display's prefab gives it
             var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
             var slider = (SettingsTopDisplay.SliderSettingClass)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "tapTimigSlider_");
-            Assert.Equal("3", slider.percentNumLabel_.text);
+            Assert.Equal("-3", slider.percentNumLabel_.text);
             Object.Destroy(settings);
         }
     }
