@@ -17,7 +17,7 @@ namespace GameServer
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, scripts (a command a line: name,
     /// enable flag, delay, parameters, at tabs) packed as LantaNor.Binary.Unpacking reads them,
-    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits and notices), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
     /// </summary>
     public class Files
