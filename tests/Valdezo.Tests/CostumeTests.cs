@@ -4,11 +4,13 @@ using Valdezo.Data;
 using Valdezo.Dialog.Costume;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.Costume;
+using Valdezo.Utility;
+using UnityEngine;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; what is sellable and the power-up exp.</summary>
+    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; what is sellable and the power-up exp.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
@@ -46,6 +48,38 @@ namespace Valdezo.Tests
             Assert.NotNull(held(kept));
             Assert.Null(held(sold));
             Assert.Equal(gal + price, DataManager.PlayerData.PlayerInfo.GalCount);
+        }
+
+        /// <summary>The detail screen's board shows the baton's level and max level (a weapon's star gauge hidden, the board kept).</summary>
+        [Fact]
+        public void TheDetailShowsTheLevelAndMaxLevel()
+        {
+            Screen.SignInWithMasterData();
+            var baton = DataManager.PlayerData.CostumeList.First(c => c.MasterCostume.Name == "Baton");
+            CostumeScene.targetCostumeData.DetailData_.SetData(new List<PlayerCostumeInfo> { baton }, 0);
+            var detail = Screen.Dialog<CostumeDetailDisplay>();
+            // shown, as the transition to it shows it
+            detail.SetActive(true);
+            detail.StartCoroutine(detail.OnActivateStart());
+            var board = Screen.Part<CostumeDetailSlideBoard>(detail, "ContainerList");
+            Game.RunUntil(() => board.TempLevelLabel_.text != "", 5);
+            Assert.True(board.TempLevelLabel_.gameObject.activeInHierarchy);
+            Assert.Equal("Lv:1", board.TempLevelLabel_.text);
+            Assert.Equal("/20", board.MaxLevelLabel_.text);
+        }
+
+        /// <summary>The baton's limit break (costume/limitbreak): its result colours two stars of three, the limit reached.</summary>
+        [Fact]
+        public void TheLimitBreaksResultSetsItsStars()
+        {
+            Screen.SignInWithMasterData();
+            var baton = DataManager.PlayerData.CostumeList.First(c => c.MasterCostume.Name == "Baton");
+            CostumeScene.targetCostumeData.ExceedLimitData.BaseCostume = baton;
+            Game.Call(done => ApiManager.Instance.CostumeLimitbreak(new RequestCostumeLimitbreak { BasePlayerCostumeId = baton.CostumeInfo.PlayerCostumeId }, done));
+            var result = Screen.Dialog<CostumeExceedLimitResultDisplay>();
+            result.StartCoroutine(result.OnActivateStart());
+            var stars = (List<UISprite>)ValdezoPlayer.GameTypes.GetValue(Screen.Part<RevolutionStar>(result, "RevolutionStar"), "starSpriteList_");
+            Assert.Equal(new Color[] { ValdezoColor.Faint_Pink, ValdezoColor.Faint_Pink, ValdezoColor.Faint_Gray }, stars.Select(s => s.color).ToArray());
         }
 
         [Theory]
