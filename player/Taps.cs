@@ -194,22 +194,26 @@ namespace ValdezoPlayer
             return false;
         }
 
-        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_, or an animated list's CellList_, the most derived class's), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused) or under a faded-out panel (the hidden menu) is not shown.</summary>
+        /// <summary>The shown rows or cells of a list that takes their touches (its CellGroupList_, or an animated list's CellList_, the most derived class's), in the list's order; none for anything else. A cell the list keeps shrunk to nothing (unused), parks off the screen or keeps under a faded-out panel (the hidden menu) is not shown.</summary>
         static IEnumerable<GameObject> Rows(MonoBehaviour list)
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             var groups = list.GetType().GetProperty("CellGroupList_", any)?.GetValue(list) as IEnumerable;
             var cells = groups?.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>()) ?? (list.GetType().GetProperties(any).FirstOrDefault(p => p.Name == "CellList_")?.GetValue(list) as IEnumerable)?.Cast<Component>();
             return cells == null ? Enumerable.Empty<GameObject>() : cells
-                .Where(c => c != null && c.gameObject.activeInHierarchy && c.transform.lossyScale != Vector3.zero && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
+                .Where(c => c != null && c.gameObject.activeInHierarchy && !Unseen(c) && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
                 .Select(c => c.gameObject);
         }
 
-        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu), or it is shrunk to nothing (a list's unused row).</summary>
+        /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu), it is shrunk to
+        /// nothing (a list's unused row), or the game has put it a screen or more off the screen (a carousel's row with no item; a list's later rows that
+        /// the player's layout leaves just below the screen stay, as its scroll view would bring them up).</summary>
         static bool Unseen(Component m)
         {
             var rect = NGUITools.FindInParents<UIRect>(m.gameObject);
-            return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero;
+            var camera = NGUITools.FindCameraForLayer(m.gameObject.layer);
+            var at = camera != null ? camera.WorldToViewportPoint(m.transform.position) : new Vector3(0.5f, 0.5f, 0f);
+            return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero || at.x < -1f || at.x > 2f || at.y < -1f || at.y > 2f;
         }
 
         static bool Takes(Type type, string message)

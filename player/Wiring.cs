@@ -31,7 +31,7 @@ namespace ValdezoPlayer
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element, a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
-        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
+        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
         /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
@@ -507,12 +507,21 @@ namespace ValdezoPlayer
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                        if (with is Animation) ((Animation)with).clip = new AnimationClip { name = with.name, length = 1f };
+                        if (with is Animation) ((Animation)with).clip = Clip(with.name, TransformOf(item).localPosition);
                     }
                     if (spec.Event != null)
                         EventDelegate.Add(EventList(at, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
             }
+        }
+
+        /// <summary>A blank clip of a second whose curves hold its object at that place (a carousel row's path: its list's middle).</summary>
+        static AnimationClip Clip(string name, Vector3 place)
+        {
+            var clip = new AnimationClip { name = name, length = 1f };
+            var values = new[] { place.x, place.y, place.z };
+            for (int i = 0; i < 3; i++) clip.SetCurve("", typeof(Transform), "localPosition." + "xyz"[i], new AnimationCurve { keys = new[] { new Keyframe { value = values[i] } } });
+            return clip;
         }
 
         /// <summary>The event list of that name on the field's value, or on a part its object carries (an input's onChange on its label).</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animation, a plain legacy animation component that keeps its clip and states and plays nothing.
+// Stand-in for the Unity engine: Animation, a plain legacy animation component that keeps its clip and states; a state played puts its object where its clip's curves have it at the state's time, and plays nothing more.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,9 +21,22 @@ namespace UnityEngine
             }
         }
 
-        public bool Play() { return true; }
-        public bool Play(string animation) { return true; }
+        public bool Play() { if (clip != null) Sample(this[clip.name]); return true; }
+        public bool Play(string animation) { Sample(this[animation]); return true; }
         public void Stop() { }
+
+        /// <summary>Sets the object's localPosition as the state's clip has it at the state's time.</summary>
+        void Sample(AnimationState state)
+        {
+            if (state.clip == null || state.clip.places_.Count == 0) return;
+            var place = transform.localPosition;
+            AnimationCurve curve;
+            if (state.clip.places_.TryGetValue("localPosition.x", out curve)) place.x = curve.Evaluate(state.time);
+            if (state.clip.places_.TryGetValue("localPosition.y", out curve)) place.y = curve.Evaluate(state.time);
+            if (state.clip.places_.TryGetValue("localPosition.z", out curve)) place.z = curve.Evaluate(state.time);
+            transform.localPosition = place;
+        }
+
         public IEnumerator GetEnumerator() { return new List<AnimationState>(states_.Values).GetEnumerator(); }
     }
 }

@@ -80,7 +80,7 @@ namespace Valdezo.Tests
             Assert.True(Screen.Part<UIButton>(plate, "CloseButton").gameObject.activeInHierarchy);
         }
 
-        /// <summary>Her dress-up list's body tab, tapped, lists the bodies held alone, and is kept for her next dress-up.</summary>
+        /// <summary>Her dress-up list's body tab, tapped, lists the bodies held alone (its rows the only ones offered), and is kept for her next dress-up.</summary>
         [Fact]
         public void TheDressUpsBodyTabListsTheBodiesHeld()
         {
@@ -90,7 +90,18 @@ namespace Valdezo.Tests
             plate.SetUp(girl());
             Assert.True(ValdezoPlayer.Taps.Tap("TabBody", ValdezoPlayer.Taps.Targets()));
             Assert.Equal(2, DataManager.UserPreference.AvatarDressUpConditionsTab);
-            Assert.Equal(DataManager.PlayerData.CostumeList.Count(c => c.MasterCostume.Position == 2), Screen.Part<Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarDressUp>(plate, "ScrollView").playerCostumeListCount);
+            int bodies = DataManager.PlayerData.CostumeList.Count(c => c.MasterCostume.Position == 2);
+            Assert.Equal(bodies, Screen.Part<Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarDressUp>(plate, "ScrollView").playerCostumeListCount);
+            // the carousel's rows with no item are parked off the screen its camera shows (the avatar scene's) and not offered
+            var camera = new UnityEngine.GameObject("Camera").AddComponent<UnityEngine.Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 540f;
+            camera.gameObject.AddComponent<UICamera>();
+            try {
+                Assert.Equal(bodies, ValdezoPlayer.Taps.Targets().Count(g => g.name == "CellPrefab(Clone)"));
+            } finally {
+                UnityEngine.Object.DestroyImmediate(camera.gameObject);
+            }
         }
 
         [Theory]
