@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -5,11 +6,12 @@ using System.Text;
 using UnityEngine;
 using Valdezo.EventScript;
 using Valdezo.EventScript.Command;
+using Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 17: story and event scripts; a packed script file in the downloaded story folder read and run by the script engine.</summary>
+    /// <summary>Job 17: story and event scripts; a packed script file in the downloaded story folder read and run by the script engine; the story motions its characters load.</summary>
     public class ScriptTests
     {
         /// <summary>A command: its name (cmd_Kind_line), enable flag and delay, then its parameters.</summary>
@@ -62,6 +64,32 @@ namespace Valdezo.Tests
             }
             run(commands.ToArray());
             Assert.Equal(name, MessageName.messageName_);
+        }
+
+        /// <summary>
+        /// A script's characters share one story motion loader, whose loads overlap when scripts are set up one on another:
+        /// each load ends with the clip of its motion (from the story motion table and the motion's bundle), neither
+        /// unloading the other's bundle nor adding to its clips.
+        /// </summary>
+        [Fact]
+        public void OverlappingStoryMotionLoadsEachEndWithTheirClip()
+        {
+            Screen.SignInWithMasterData();
+            var loader = new GameObject("ScriptCharacter").AddComponent<StroyMotionLoader>();
+            var clips = new List<List<AnimationClip>>();
+            IEnumerator load()
+            {
+                yield return loader.StartCoroutine(loader.LoadStoryMotion(1));
+                clips.Add(loader.resutlAnimationClipList);
+            }
+            try {
+                loader.StartCoroutine(load());
+                loader.StartCoroutine(load());
+                Game.RunUntil(() => clips.Count == 2);
+            } finally {
+                Object.Destroy(loader.gameObject);
+            }
+            Assert.All(clips, c => Assert.Equal("StoryMotion_001", Assert.Single(c).name));
         }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System;
 using System.Collections.Generic;
 using Valdezo.Utility;
 
@@ -15,15 +14,11 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
         /// <summary> The avatar the story motions are made for, from the first bundle carrying one. </summary>
         public static UnityEngine.Avatar motionAvatar_ { get; private set; }
 
+        /// <summary> The clips of the last load to end. </summary>
         public List<AnimationClip> resutlAnimationClipList = new List<AnimationClip>();
 
+        /// <summary> The bundles of the last load to end, held until the next load ends. </summary>
         private List<BaseAssetBundleLoader> motionAssetBundleLoaderList_ = new List<BaseAssetBundleLoader>();
-
-        public override void Initialize(Action<string, AssetBundleLoadError> errorAction, List<LoadResourceType> loadResourceTypeList = null)
-        {
-            base.Initialize(errorAction, loadResourceTypeList);
-            UnloadMotions();
-        }
 
         public override void OnDestoryMonobehaviour()
         {
@@ -33,21 +28,25 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
 
         /// <summary>
         /// Loads the clip of each motion index; a motion that fails to load leaves a null in its
-        /// place, so the positions still match the list.
+        /// place, so the positions still match the list. Each call holds its own bundles and
+        /// clips while it loads, so calls that overlap (a script's characters each start one)
+        /// leave each other's alone; the one that ends last gives its clips to
+        /// resutlAnimationClipList and lets go of the bundles held before.
         /// </summary>
         public IEnumerator LoadStoryMotion(List<int> motions)
         {
             isReady_ = false;
-            UnloadMotions();
 
             bool isDictionaryLoaded = false;
             StoryMotionContiner.Instance.LoadStroyMotionDictionary(() => { isDictionaryLoaded = true; });
             while (!isDictionaryLoaded) yield return null;
 
+            var loaderList = new List<BaseAssetBundleLoader>();
+            var clipList = new List<AnimationClip>();
             foreach (int motionIndex in motions)
             {
                 var loader = new BaseAssetBundleLoader(errorAction_);
-                motionAssetBundleLoaderList_.Add(loader);
+                loaderList.Add(loader);
                 AnimationClip clip = null;
                 yield return StartCoroutine(loader.LoadAssetBundle(StoryMotionContiner.Instance.GetAssetBundleStruct(motionIndex)));
                 if (loader.loadError_ != AssetBundleLoadError.Success)
@@ -68,8 +67,11 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
                         }
                     }
                 }
-                resutlAnimationClipList.Add(clip);
+                clipList.Add(clip);
             }
+            UnloadMotions();
+            motionAssetBundleLoaderList_ = loaderList;
+            resutlAnimationClipList = clipList;
             isReady_ = true;
         }
 
@@ -86,7 +88,6 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion
                 loader.UnloadAssetBundleContiner();
             }
             motionAssetBundleLoaderList_.Clear();
-            resutlAnimationClipList.Clear();
         }
     }
 }
