@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar.</summary>
+    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion.</summary>
     public class DebugToolTests
     {
         [Fact]
@@ -30,10 +30,16 @@ namespace Valdezo.Tests
             Assert.Null(MonoBehaviourSingleton<NativePlatformManager>.Instance.user_token);
         }
 
-        /// <summary>The model debug's list of the avatars' models: the second avatar's model bundles come and her model loads.</summary>
+        /// <summary>
+        /// The model debug's list of the avatars' models: the bundles its downloads name are in the download list (none
+        /// fetched before: only the first download's files are), the first and then the second avatar's model loads, and the
+        /// story motion picked from its list plays on each.
+        /// </summary>
         [Fact]
-        public void TheModelDebugLoadsTheSecondAvatarsModel()
+        public void TheModelDebugLoadsTheSecondAvatarsModelAndPlaysAStoryMotionOnEach()
         {
+            var unknown = new System.Collections.Generic.List<string>();
+            Application.LogCallback caught = (text, stack, type) => { if (text.StartsWith("Unknown filename")) unknown.Add(text); };
             Screen.SignInWithMasterData();
             // past the tutorial, as the music select that leads to it is; the tables the title loads
             DataManager.UserPreference.TutorialClearFlag = true;
@@ -42,19 +48,31 @@ namespace Valdezo.Tests
             ScreenHelpers.SettledGameManager();
             ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
             var root = GameObject.Find("3DModelDebugScene_UI Root");
+            Application.logMessageReceived += caught;
             try {
                 root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
                 var models = root.GetComponentInChildren<ModelParent>(true);
-                // once the first avatar's model is up, as a user waits for it
-                Game.RunUntil(() => (bool)ValdezoPlayer.GameTypes.GetValue(models, "isStoryCSVLoad_"));
                 System.Func<OutGameCharacterModelObjectLoader> loader = () => (OutGameCharacterModelObjectLoader)ValdezoPlayer.GameTypes.GetValue(models, "loader_");
+                System.Action playsTheMotion = () => {
+                    Game.RunUntil(() => ValdezoPlayer.Taps.Tap("MotionComboBox/wait", ValdezoPlayer.Taps.Targets()));
+                    var body = loader().scriptSetter_.bodyInfoSetter_.targetAnimator_;
+                    Assert.Equal("StoryMotion_001", ((AnimatorOverrideController)body.runtimeAnimatorController).clips[0].overrideClip.name);
+                    Assert.True(body.GetCurrentAnimatorStateInfo(1).IsName("StoryMotionBase_01"));
+                };
+                // once the first avatar's model and the motion list are up, as a user waits for them
+                playsTheMotion();
                 var first = loader();
+                var firstBody = (Animator)ValdezoPlayer.GameTypes.GetValue(models, "bodyAnimator_");
                 Assert.True(ValdezoPlayer.Taps.Tap("AvatarComboBox/avatar_002", ValdezoPlayer.Taps.Targets()));
-                Game.RunUntil(() => loader() != first && loader().isReady_);
+                // once her animators are the ones the debug drives
+                Game.RunUntil(() => loader() != first && loader().isReady_ && (Animator)ValdezoPlayer.GameTypes.GetValue(models, "bodyAnimator_") != firstBody);
                 Assert.True(loader().isSuccess_);
+                playsTheMotion();
             } finally {
+                Application.logMessageReceived -= caught;
                 Object.DestroyImmediate(root);
             }
+            Assert.Empty(unknown);
         }
 
         [Fact]

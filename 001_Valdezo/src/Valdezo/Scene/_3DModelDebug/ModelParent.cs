@@ -396,7 +396,7 @@ namespace Valdezo.Scene._3DModelDebug
               DownloadType.Asset,
               false,
               default(DownloadGage),
-              loader_.GetPathList().ToArray());
+              loader_.GetPathList().ConvertAll(AssetBundleURLConst.Instatnce.GetAssetBundleUrlPart).ToArray());
 
             // The download reports completion only through the callback, so the coroutine polls
             // once per frame.
@@ -450,7 +450,7 @@ namespace Valdezo.Scene._3DModelDebug
             playerCostumeShoeComboBox_.AddItems(playerCostumeShoeComboBoxItemList_.ToArray());
             playerAvatarComboBox_.AddItems(playerAvatarComboBoxItemList_.ToArray());
 
-            // Loading the story dictionary is callback-based. Its URLs are needed before the
+            // Loading the story dictionary is callback-based. Its bundle paths are needed before the
             // download below.
             StoryMotionContiner.Instance.LoadStroyMotionDictionary(() => { isStoryCSVLoad_ = true; });
             while (!isStoryCSVLoad_)
@@ -459,7 +459,7 @@ namespace Valdezo.Scene._3DModelDebug
             }
 
             motionArray_ = StoryMotionContiner.Instance.GetAssetBundleStructArray();
-            var urlList = StoryMotionContiner.Instance.GetAssetBundleUrlArray();
+            var urlList = motionArray_.Select(x => AssetBundleURLConst.Instatnce.GetAssetBundleUrlPart(x.urlPart_)).ToArray();
 
 
             isCheackEnd = false;
@@ -862,7 +862,7 @@ namespace Valdezo.Scene._3DModelDebug
               DownloadType.Asset,
               false,
               default(DownloadGage),
-              loader_.GetPathList().ToArray());
+              loader_.GetPathList().ConvertAll(AssetBundleURLConst.Instatnce.GetAssetBundleUrlPart).ToArray());
 
             while (!isCheackEnd)
             {
