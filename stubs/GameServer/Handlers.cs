@@ -466,10 +466,14 @@ namespace GameServer
             return new Map { { "RoseGalCount", gal }, { "PlayerInfo", p.Info }, { deletedKey, sold.Select(e => (string)e[idKey]).ToList() } };
         }
 
-        /// <summary>Takes a stage's need_lp (a master_stage or master_event_stage row; none for null) times the play rate, as far as the LP goes; gives what was taken.</summary>
+        /// <summary>Takes a stage's need_lp (a master_stage or master_event_stage row; none for null) times the play rate; gives what was taken. An LP below it is refused with code 102 (the game's pop-up, then Home), and nothing is taken.</summary>
         private int payLp(Player p, Row stage, int rate)
         {
-            int paid = Math.Min(p.Int("Lp"), (stage != null ? int.Parse(stage["need_lp"]) : 0) * rate);
+            int paid = (stage != null ? int.Parse(stage["need_lp"]) : 0) * rate;
+            if (p.Int("Lp") < paid)
+            {
+                throw new Refusal(102, "not enough LP");
+            }
             p.Add("Lp", -paid);
             return paid;
         }

@@ -5,6 +5,7 @@ using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
+using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.PrepareInGame.ScrollView;
@@ -91,6 +92,42 @@ namespace Valdezo.Tests
 
             Assert.Equal(new[] { DialogMode.Continue, DialogMode.ContinueConfirm }, modes);
             Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
+        }
+
+        /// <summary>A live whose stage needs more LP than the player holds is refused as it starts (stage/entry, code 102): the game's pop-up shows, no LP is taken, and the live is left with no exception.</summary>
+        [Fact]
+        public void ALiveShortOfLpIsRefusedWithItsPopUpAndLeftWithNoException()
+        {
+            var md = DataManager.MasterData;
+            if (FindData.GetMasterMusic(1) == null)
+            {
+                md.MasterMusic.Add(new MasterMusic { Music_id = 1, Music_recouce_id = 901, Category = 1, Type = 1 });
+                md.MasterMusicProfile.Add(new MasterMusicProfile { Music_id = 1, Name = "test" });
+            }
+            if (!md.MasterStage.Exists(m => m.Music_id == 1 && m.Difficulty == 3)) md.MasterStage.Add(new MasterStage { Music_id = 1, Difficulty = 3 });
+            // the texture cache, which the screens before a live have made (leaving the live clears its bundles)
+            Assert.NotNull(Valdezo.Common.TextureCacher.Instance);
+            var thrown = new System.Collections.Generic.List<string>();
+            Application.LogCallback caught = (text, stack, type) => { if (type == LogType.Exception) thrown.Add(text); };
+            Application.logMessageReceived += caught;
+            try {
+                // song one's Hard (10 LP) at four times the rate: 40 of a new player's 30
+                InGameHelpers.Play(Chart, GameState.StartEnd, () => {
+                    var prepare = DataManager.InGamePrepareData;
+                    if (prepare.MusicId_ == 1) return;
+                    prepare.MusicId_ = 1; prepare.Difficulty_ = 3; prepare.PlayRate_ = 4;
+                    CommonUIManager.Instance_.PopUp_.Deactivate();
+                    Game.RunUntil(() => PlayerHelpers.PopupShown);
+                });
+            } finally {
+                Application.logMessageReceived -= caught;
+            }
+
+            Assert.Equal("Error_102_Title", PlayerHelpers.PopupTitle);
+            CommonUIManager.Instance_.PopUp_.Deactivate();
+            Assert.Empty(thrown);
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Assert.Equal(30, DataManager.PlayerData.PlayerInfo.Lp);
         }
 
         const string Chart = "#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";

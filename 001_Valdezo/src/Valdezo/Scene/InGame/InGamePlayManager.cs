@@ -98,8 +98,9 @@ namespace Valdezo.Scene.InGame
 
         protected override IEnumerator LoadResource()
         {
-            yield return StartCoroutine(SendStageEntry());
+            // The sound first: a refused stage entry (code 102) leaves the live from its pop-up, and the Destructor releases the sound pool.
             yield return StartCoroutine(MusicManager_.InitializeSound());
+            yield return StartCoroutine(SendStageEntry());
             NoteManager_.LoadResources();
             foreach (GirlButton girl in ButtonManager_.GetGirlButtonList())
             {
