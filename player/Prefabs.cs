@@ -13,8 +13,8 @@ namespace ValdezoPlayer
     /// prefab would be (see Wiring). Loaded as a GameObject, a prefab under Prefab/ carries the component that Named
     /// gives, else the game's component whose public path field names it (a dialog's PREFAB_PATH), else the one of its
     /// file's name (acceptableUsePolicyPopUp...), else it is a blank sprite (a dialog's overlay). Anything else is
-    /// left to the engine stand-in (a text file, a blank object), but a bundle's model or dance or camera object named in Named, which carries
-    /// the bones or the animator the code finds.
+    /// left to the engine stand-in (a text file, a blank object), but a bundle's model or dance or camera object or an effect named in Named, which carries
+    /// the bones, the animator or the particles the code finds.
     /// </summary>
     static class Prefabs
     {
@@ -58,6 +58,7 @@ namespace ValdezoPlayer
             new[] { "SK_unf_002_avatar_002_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
             new[] { "Dance001", "", ":Animator" },
             new[] { "Camera001", "", ":Animator" },
+            new[] { "HPMaxEffectsPrefab", "", "BarShine:ParticleSystem", "HpKirakiraParticle:ParticleSystem" },
         };
 
         static ILookup<string, Type> components_;
@@ -70,7 +71,7 @@ namespace ValdezoPlayer
             string[] named = null;
             bool underPrefab = path.StartsWith("Prefab/");
             if (typeof(Component).IsAssignableFrom(type)) component = type;
-            else if ((type == typeof(Object) || type == typeof(GameObject)) && (underPrefab || path.Contains(".unity3d/")))
+            else if ((type == typeof(Object) || type == typeof(GameObject)) && (underPrefab || path.Contains(".unity3d/") || Named.Any(n => n[0] == file)))
             {
                 named = Named.FirstOrDefault(n => n[0] == file);
                 component = named != null ? Class(named[1]) : underPrefab ? ComponentOf(path) : null;

@@ -72,6 +72,8 @@ namespace ValdezoPlayer
             D = "Valdezo.Dialog.Gacha.", GachaPopup = D + "GachaPopupBase", PayOnePopup = D + "PayGachaOnePopup", PayFirstPopup = D + "PayGachaFirstPressPopup",
             PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
             FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
+        const string NoLp = "Valdezo.Dialog.MusicPlay.MusicPlayNoHpPopup", NoLpHealed = "Valdezo.Dialog.MusicPlay.MusicPlayHealAfterPopup",
+            NoLpNoStone = "Valdezo.Dialog.MusicPlay.MusicPlayNoHpNoStonePopup";
         const string C = "Valdezo.Scene.Costume.", CD = "Valdezo.Dialog.Costume.", CostumeTop = C + "CostumeTopDisplay", CostumeTab = "Valdezo.Scene.FormUnit.CostumeDisplayTabSelector",
             CostumeAllTab = "Valdezo.Scene.FormUnit.CostumeDisplayAllTabSelector";
 
@@ -227,6 +229,14 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeOverPopup, Button = "SellButton", Method = "PressToCosutumeSell" },
             new Spec { Owner = CostumeOverPopup, Button = "PowerUpButton", Method = "PressToCostumePowerUp" },
             new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = NoLp, Field = "TextLabel5,TextLabel6,TextLabel8,TextLabel9,TextLabel10,LuckStoneNum,CancelButtonLabel", With = "UILabel" },
+            new Spec { Owner = NoLp, Button = "HealingButton", Method = "OnExecHealing" },
+            new Spec { Owner = NoLp, Button = "CancelButton", Method = "OnCloseButton" },
+            new Spec { Owner = NoLpHealed, Field = "TextLabel7,OKButtonLabel", With = "UILabel" },
+            new Spec { Owner = NoLpHealed, Button = "OKButton", Method = "OnCloseButton" },
+            new Spec { Owner = NoLpNoStone, Field = "TextLabel5,TextLabel6,TextLabel8,TextLabel9,TextLabel10,TextLabel11,CancelButtonLabel", With = "UILabel" },
+            new Spec { Owner = NoLpNoStone, Field = "buyButton", Event = "onClick", Method = "OnExecHealing" },
+            new Spec { Owner = NoLpNoStone, Field = "backButton", Event = "onClick", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "TapEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = "Valdezo.TapEffect.TapEffectLayerManager", Field = "DrgEffectPrefab_", With = "Valdezo.TapEffect.ShurikenController" },
             new Spec { Owner = TutorialMovie, Button = "TapScreen", Method = "tapScreen" },

@@ -9,7 +9,11 @@ namespace GameServer
 
     public partial class Api
     {
-        private const int LpRecoveryStone = 10;
+        /// <summary>The stones of an LP full recovery: master_config 200, as the game's no-LP pop-ups read it.</summary>
+        private int LpRecoveryStone
+        {
+            get { return int.Parse(files_.Table("master_config").First(c => c["config_id"] == "200")["param"]); }
+        }
         private const int LimitStone = 10;
         private const int LimitUnit = 5;
         /// <summary>The type of the free gacha in data/gacha.tsv, drawn with friend points.</summary>

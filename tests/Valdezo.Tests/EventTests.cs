@@ -1,5 +1,8 @@
 using System;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.EventScene;
+using Valdezo.Dialog.MusicPlay;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventScene;
 using Valdezo.Utility;
@@ -56,6 +59,39 @@ namespace Valdezo.Tests
             Assert.Equal(10, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
             Assert.Equal(0, DataManager.ResponseStageEntry.PaidLp);
             Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
+        }
+
+        /// <summary>A marathon difficulty needing more LP than the player holds opens the no-LP pop-up (master_config 200, the recovery's stones); its recovery takes the stones, fills the LP and goes on to the draw.</summary>
+        [Fact]
+        public void AMarathonDifficultyShortOfLpOpensTheNoLpPopUpWhoseRecoveryGoesOnToTheDraw()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
+            int id = DataManager.ResponseEventGeteventtop.ValdezoEvent.Id;
+            // Hard doubled (20 LP) drawn once: 10 of 30 left
+            Game.Call(done => ApiManager.Instance.EventGeteventmusic(new RequestEventGeteventmusic { EventId = id, Difficulty = 3, DoublePlayFlag = 1 }, done));
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            Device.Scene();
+            try {
+                var choose = DialogsManager.CreateDialog<EventChooseLpPopUp>("Prefab/Dialog/Dialogs/GF_Event/EventChooseLpPopUp");
+                choose.OpenDialog(DataManager.ResponseEventGeteventtop.ValdezoEventNeedLpList, Difficulty.Hard);
+                Game.RunUntil(() => choose.State_ == DialogState.Show);
+                EventDelegate.Execute(Screen.Part<UIButton>(choose, "DoublePlayButton").onClick);
+                MusicPlayNoHpPopup noLp = null;
+                Game.RunUntil(() => (noLp = UnityEngine.Object.FindObjectOfType<MusicPlayNoHpPopup>()) != null && noLp.State_ == DialogState.Show);
+                noLp.OnExecHealing();
+                MusicPlayHealAfterPopup healed = null;
+                Game.RunUntil(() => (healed = UnityEngine.Object.FindObjectOfType<MusicPlayHealAfterPopup>()) != null && healed.State_ == DialogState.Show);
+                Assert.Equal(40, DataManager.PlayerData.PlayerInfo.Lp);
+                healed.OnCloseButton();
+                Game.RunUntil(() => DataManager.PlayerData.PlayerInfo.Lp == 20);
+            } finally {
+                Device.LeaveScene();
+            }
+
+            Assert.Equal(stones - 10, DataManager.PlayerData.StoneInfo.StoneCount);
+            Assert.Equal(20, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
         }
 
         /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
