@@ -280,23 +280,31 @@ namespace GameServer
             };
             h["stage/close"] = (p, r) =>
             {
-                // The live's result: a clear counts, a higher score or combo is kept on the player's stage; the deck's cards as they are now.
-                // A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose) and opens the song's next
-                // difficulty when not held (AddStageList).
+                // The live's result: a normal live's clear counts, a higher score or combo is kept on the player's stage; the deck's cards as
+                // they are now. A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose) and opens the song's
+                // next difficulty when not held (AddStageList). An event's live (PlayType 10 on) plays the event's stage (master_event_stage):
+                // its reward, and no stage of the player's is counted or opened.
+                bool regular = r.Int("PlayType") < 10;
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
                 {
                     stage = schema_.Make("StageInfo", new Map { { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") } });
-                    p.List("stage").Add(stage);
+                    if (regular)
+                    {
+                        p.List("stage").Add(stage);
+                    }
                 }
                 int lastScore = Convert.ToInt32(stage["HighScore"]), lastCombo = Convert.ToInt32(stage["HighCombo"]);
                 bool clear = r.Int("StageResult") == 2;
-                stage["PlayCount"] = Convert.ToInt32(stage["PlayCount"]) + 1;
-                stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
-                stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
-                stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                if (regular)
+                {
+                    stage["PlayCount"] = Convert.ToInt32(stage["PlayCount"]) + 1;
+                    stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
+                    stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
+                    stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                }
                 clearMissions(p);
-                Row master = stageMaster(r.Int("MusicId"), r.Int("Difficulty"));
+                Row master = regular ? stageMaster(r.Int("MusicId"), r.Int("Difficulty")) : eventStage(p, r.Int("Difficulty"));
                 Map rose = clear && master != null ? addExp(p, int.Parse(master["reward_exp"])) : new Map();
                 var opened = new List<Map>();
                 if (clear && master != null)
@@ -304,7 +312,7 @@ namespace GameServer
                     rose["GalCount"] = int.Parse(master["reward_gal"]);
                     p.Add("GalCount", int.Parse(master["reward_gal"]));
                     Row next = files_.Table("master_stage").Where(m => m["music_id"] == master["music_id"] && int.Parse(m["difficulty"]) > r.Int("Difficulty")).OrderBy(m => int.Parse(m["difficulty"])).FirstOrDefault();
-                    if (next != null && !p.List("stage").Any(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && s["Difficulty"].ToString() == next["difficulty"]))
+                    if (regular && next != null && !p.List("stage").Any(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && s["Difficulty"].ToString() == next["difficulty"]))
                     {
                         opened.Add(schema_.Make("StageInfo", new Map { { "MusicId", r.Int("MusicId") }, { "Difficulty", int.Parse(next["difficulty"]) } }));
                         p.List("stage").AddRange(opened);
@@ -315,14 +323,14 @@ namespace GameServer
                 var answer = new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
-                    { "UpdateHighScore", clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
+                    { "UpdateHighScore", regular && clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", regular && clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
                 };
                 // a first clear on hard or expert releases the song's music video
                 Dictionary<string, string> music = files_.Table("master_music").FirstOrDefault(m => m["music_id"] == r.Int("MusicId").ToString());
-                if (clear && Convert.ToInt32(stage["ClearCount"]) == 1 && r.Int("Difficulty") >= 3 && music != null)
+                if (regular && clear && Convert.ToInt32(stage["ClearCount"]) == 1 && r.Int("Difficulty") >= 3 && music != null)
                 {
                     answer["MusicVideoList"] = new Map { { "MusicRecouceId", int.Parse(music["music_recouce_id"]) }, { "FirstClearFlag", 1 }, { "ReplayPermit", int.Parse(music["replay_permit"]) }, { "OpenFlag", 1 } };
                 }

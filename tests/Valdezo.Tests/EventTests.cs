@@ -94,6 +94,24 @@ namespace Valdezo.Tests
             Assert.Equal(20, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
         }
 
+        /// <summary>An event's live plays the event's stage: its clears (Normal, then Hard) open none of the song's difficulties nor its music video, and keep no stage of the player's.</summary>
+        [Fact]
+        public void AnEventLiveOpensNoneOfTheSongsStagesNorItsVideo()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            foreach (int difficulty in new[] { 2, 3 })
+            {
+                var close = new RequestStageClose { MusicId = 1, Difficulty = difficulty, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                Game.Call(done => ApiManager.Instance.StageClose(close, done));
+                Assert.Empty(DataManager.ResponseStageClose.AddStageList);
+                Assert.Equal(0, DataManager.ResponseStageClose.MusicVideoList.OpenFlag);
+            }
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+
+            Assert.DoesNotContain(DataManager.ResponseHomeLogin.StageList, s => s.MusicId == 1 && s.Difficulty == 3);
+        }
+
         /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
         [Fact]
         public void AMarathonLiveAddsPointsThatTheEventTopShows()
