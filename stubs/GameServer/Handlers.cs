@@ -275,7 +275,7 @@ namespace GameServer
             h["stage/continue"] = (p, r) =>
             {
                 // A continue costs master_config 100's stones, as the game reads it (InGameUtility.GetUseStoneByContinue).
-                pay(p, int.Parse(files_.Table("master_config").First(c => c["config_id"] == "100")["param"]));
+                pay(p, configParam("100"));
                 return new Map { { "StageEntryId", p.NewId() }, { "IsStoneUpdate", 1 } };
             };
             h["stage/close"] = (p, r) =>

@@ -12,7 +12,13 @@ namespace GameServer
         /// <summary>The stones of an LP full recovery: master_config 200, as the game's no-LP pop-ups read it.</summary>
         private int LpRecoveryStone
         {
-            get { return int.Parse(files_.Table("master_config").First(c => c["config_id"] == "200")["param"]); }
+            get { return configParam("200"); }
+        }
+
+        /// <summary>A master_config row's param (100: a continue's stones, 200: an LP full recovery's).</summary>
+        private int configParam(string configId)
+        {
+            return int.Parse(files_.Table("master_config").First(c => c["config_id"] == configId)["param"]);
         }
         private const int LimitStone = 10;
         private const int LimitUnit = 5;
