@@ -207,11 +207,12 @@ namespace ValdezoPlayer
 
         /// <summary>True when NGUI's camera would pass the object by: its widget, or the nearest one above, is see-through (a hidden menu), it is shrunk to
         /// nothing (a list's unused row), or the game has put it a screen or more off the screen (a carousel's row with no item; a list's later rows that
-        /// the player's layout leaves just below the screen stay, as its scroll view would bring them up).</summary>
+        /// the player's layout leaves just below the screen stay, as its scroll view would bring them up). The screen is that of the camera NGUI's touch
+        /// reads the object through (a UICamera whose view and event mask hold its layer): the live's cameras carry none, so nothing there is off it.</summary>
         static bool Unseen(Component m)
         {
             var rect = NGUITools.FindInParents<UIRect>(m.gameObject);
-            var camera = NGUITools.FindCameraForLayer(m.gameObject.layer);
+            var camera = UICamera.list.buffer.Take(UICamera.list.size).FirstOrDefault(u => u.cachedCamera != null && u.cachedCamera.enabled && (u.cachedCamera.cullingMask & u.eventReceiverMask & 1 << m.gameObject.layer) != 0)?.cachedCamera;
             var at = camera != null ? camera.WorldToViewportPoint(m.transform.position) : new Vector3(0.5f, 0.5f, 0f);
             return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero || at.x < -1f || at.x > 2f || at.y < -1f || at.y > 2f;
         }

@@ -94,7 +94,7 @@ namespace Valdezo.Tests
             Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
         }
 
-        /// <summary>A live whose stage needs more LP than the player holds is refused as it starts (stage/entry, code 102): the game's pop-up shows, no LP is taken, and the live is left with no exception.</summary>
+        /// <summary>A live whose stage needs more LP than the player holds is refused as it starts (stage/entry, code 102): the game's pop-up shows with its button offered, no LP is taken, and the live is left with no exception.</summary>
         [Fact]
         public void ALiveShortOfLpIsRefusedWithItsPopUpAndLeftWithNoException()
         {
@@ -118,6 +118,8 @@ namespace Valdezo.Tests
                     prepare.MusicId_ = 1; prepare.Difficulty_ = 3; prepare.PlayRate_ = 4;
                     CommonUIManager.Instance_.PopUp_.Deactivate();
                     Game.RunUntil(() => PlayerHelpers.PopupShown);
+                    // the player offers its button (PopUp/Buttons), which the live's own cameras leave on the screen
+                    Assert.Contains("Buttons", ValdezoPlayer.Taps.Targets().Select(g => g.name));
                 });
             } finally {
                 Application.logMessageReceived -= caught;
