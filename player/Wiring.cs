@@ -23,13 +23,15 @@ namespace ValdezoPlayer
         static readonly Type Dialog = GameTypes.Get("Valdezo.Dialog.BaseDialog");
         static HashSet<Type> loadedDialogs_;
         static readonly List<Component> chain_ = new List<Component>();
+        /// <summary>The Count of the field whose part is being made, handed to its own lists' specs (a settings switch's buttons); 0 for none.</summary>
+        static int partCount_;
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
         /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
-        /// children, which the display switches on), an array the code indexes past its first element, a field's object
+        /// children, which the display switches on), an array the code indexes past its first element (Count; on a part's field, replacing its own lists' Count: a settings switch's buttons), a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
@@ -403,6 +405,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Values = "Enum_=VolumeVoice" },
             new Spec { Owner = Settings, Field = "tapTimigSlider_", Values = "Enum_=TapTiming;ExtendsMinusSide=true;Range_=10" },
             new Spec { Owner = Settings, Field = "categoryTabNormal_,categoryTabMusicSelect_", Hidden = true },
+            new Spec { Owner = Settings, Field = "modeSelectSwitch_", Count = 4 },
+            new Spec { Owner = Settings, Field = "noteLauncherClearSwitch_", Count = 2 },
             new Spec { Owner = Settings, Field = "resetButton_", Event = "onClick", Method = "OnPushResetButton" },
             new Spec { Owner = Settings, Button = "ResetButton2", Method = "OnPushResetButton2" },
             new Spec { Owner = "Valdezo.Scene.TapTimingSettingScene.TapTimingSettingDemoDisplay", Field = "skipButton_", Hidden = true },
@@ -600,6 +604,8 @@ namespace ValdezoPlayer
         static void FillFields(object owner, Transform parent, IList<Component> shared, int depth, GameObject host)
         {
             var levels = new List<Type>();
+            var partCount = partCount_;
+            partCount_ = 0;
             for (var type = owner.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
                 levels.Add(type);
@@ -611,12 +617,15 @@ namespace ValdezoPlayer
                     if (spec.Empty) continue;
                     var name = spec.Name ?? ChildName(f.Name);
                     // An array the code makes with a size holds as many objects in the scene.
-                    var count = Math.Max(spec.Count, current is Array ? ((Array)current).Length : 0);
+                    // A part's field's Count replaces its lists' own (the settings' mode select holds four buttons, the note launcher two).
+                    var count = Math.Max(spec.Count > 1 && partCount > 1 ? partCount : spec.Count, current is Array ? ((Array)current).Length : 0);
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
+                    partCount_ = typeof(Component).IsAssignableFrom(fieldType) ? spec.Count : 0;
                     var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
+                    partCount_ = 0;
                     if (value != null) f.SetValue(owner, value);
                 }
             }

@@ -63,11 +63,16 @@ namespace Valdezo.Tests
             Device.Fresh();
 
             var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
-            var textSpeed = (ButtonSwitch)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "textSpeedSwitch_");
-            var buttons = (List<ButtonSwitch.KeySwitchObjectPair>)GameTypes.GetValue(textSpeed, "switchObjectList_");
-            buttons[2].Value.SendMessage("OnClick");   // fast, from the new player's normal
+            var top = settings.GetComponentInChildren<SettingsTopDisplay>(true);
+            System.Func<string, List<ButtonSwitch.KeySwitchObjectPair>> buttons = name => (List<ButtonSwitch.KeySwitchObjectPair>)GameTypes.GetValue(GameTypes.GetValue(top, name), "switchObjectList_");
+            buttons("textSpeedSwitch_")[2].Value.SendMessage("OnClick");   // fast, from the new player's normal
+            buttons("modeSelectSwitch_")[3].Value.SendMessage("OnClick");   // the fewest effects, from the standard
 
             Assert.Equal(2, DataManager.UserPreference.OptionTextSpeed);
+            Assert.Equal((int)SettingPerformanceType.MostLight, DataManager.UserPreference.OptionModeSelect);
+            Assert.Equal((int)SettingToggleType.Deactive, DataManager.UserPreference.OptionPerformanceFlag);
+            Assert.Equal((int)SettingEffectType.Small, DataManager.UserPreference.OptionEffectSize);
+            Assert.Equal(2, buttons("noteLauncherClearSwitch_").Count);   // OFF, ON
             Object.Destroy(settings);
         }
 
