@@ -124,8 +124,16 @@ namespace GameServer
                 episode["Status"] = 1;
                 return new Map { { "EpisodeId", r.Int("EpisodeId") }, { "PlayerInfo", p.Info } };
             };
-            h["voice/getcardlist"] = (p, r) => new Map();
-            h["voice/noticecardlist"] = (p, r) => new Map();
+            // the card lines heard, by card group: the voice library, whose lines the card view's touch plays
+            h["voice/getcardlist"] = (p, r) => new Map { { "CardGroupVoiceList", r.Strs("CardGroupIdList").Select(g => cardLines(p, g)).ToList() } };
+            h["voice/noticecardlist"] = (p, r) => new Map {
+                { "CardVoiceList", ((IEnumerable<object>)r.Map.GetValueOrDefault("CardVoiceList") ?? new object[0]).Cast<Map>().Select(notice =>
+                {
+                    var heard = (List<int>)cardLines(p, cardMaster(notice)["group_id"])["LinesCardIdList"];
+                    heard.AddRange(((IEnumerable<object>)notice["LinesCardIdList"]).Select(Convert.ToInt32).Except(heard).ToList());
+                    return new Map { { "PlayerCardId", notice["PlayerCardId"] }, { "CardId", notice["CardId"] }, { "LinesCardIdList", heard } };
+                }).ToList() },
+            };
             // the voices heard, by avatar: the library's entries
             h["voice/noticeavatarlist"] = (p, r) =>
             {
@@ -164,6 +172,17 @@ namespace GameServer
             {
                 h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
             }
+        }
+
+        /// <summary>The player's entry of the card lines heard of a card group (CardGroupVoiceInfo).</summary>
+        private static Map cardLines(Player p, string group)
+        {
+            Map lines = p.Find("cardvoice", "CardGroupId", group);
+            if (lines == null)
+            {
+                p.List("cardvoice").Add(lines = new Map { { "CardGroupId", int.Parse(group) }, { "LinesCardIdList", new List<int>() } });
+            }
+            return lines;
         }
 
         /// <summary>Clears the shown missions whose count has reached their goal.</summary>

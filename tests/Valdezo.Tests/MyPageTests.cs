@@ -1,8 +1,10 @@
 using System.Linq;
 using UnityEngine;
+using Valdezo.Card;
 using Valdezo.Common.My2dCardView;
 using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.Home.Girls;
 using Valdezo.Scene.Home.MyPage;
 using Xunit;
 
@@ -32,6 +34,31 @@ namespace Valdezo.Tests
             DataManager.UserPreference.LastSelectedDeckIndex = 0;
             var unit = DataManager.PlayerData.DeckList.Single(d => d.DeckInfo.DeckIndex == 1).DeckInfo;
             Assert.Equal(unit.PlayerCardIdList, My2dCardViewObj.GetTargetCardList().Select(c => c.PlayerCardId));
+        }
+
+        /// <summary>
+        /// A touch on the card view plays the shown girl's line from her voice library: her talk line, heard at her detail
+        /// (voice/noticecardlist), is there at a later start, whose card view fetches the library as it sets up.
+        /// </summary>
+        [Fact]
+        public void ATouchOnTheCardViewPlaysTheGirlsLineHeardBefore()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.UserPreference.LastSelectedDeckIndex = 0;
+            foreach (var card in DataManager.PlayerData.CardList.Where(c => My2dCardViewObj.GetTargetCardList().Contains(c.CardInfo))) {
+                Game.Call(done => CardVoiceLibraryManager.Instance.ApiSendServer(card, new GirlsUtility().GetSpeechSound(card.MasterCard.Group_id, 4), done));
+            }
+            CardVoiceLibraryManager.Instance.ClearData(true);   // a later start's
+            var view = Screen.Dialog<My2dCardViewObj>();
+            var marquee = CommonUIManager.Instance_.Marquee_;
+            marquee.setMarqueeText(new[] { string.Empty }, Vector4.zero, Vector3.zero, 0, 0, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);   // as Home readies it
+            var text = (UILabel)ValdezoPlayer.GameTypes.GetValue(marquee, "marqueeText_");
+            view.StartCoroutine(view.SetUpTask(view));
+            Game.RunUntil(() => text.text.Length > 0, 10);   // the shown girl's line as the view sets up
+
+            text.text = string.Empty;
+            Assert.True(ValdezoPlayer.Taps.Tap("TouchButton", ValdezoPlayer.Taps.Targets()));
+            Assert.StartsWith("Hello, I'm", text.text);
         }
 
         /// <summary>Home left before its banners were set up (as in the first steps) puts its banner panel back on the first.</summary>

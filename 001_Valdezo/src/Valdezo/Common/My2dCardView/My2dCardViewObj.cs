@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 
@@ -46,7 +47,8 @@ namespace Valdezo.Common.My2dCardView
 		}
 
 		/// <summary>
-		/// Waits for the slide panel to start, then shows the target cards on it.
+		/// Waits for the slide panel to start, fetches the voice library of the target cards' groups (the lines
+		/// a touch plays), then shows the target cards on it.
 		/// </summary>
 		public IEnumerator SetUpTask(MonoBehaviour owner)
 		{
@@ -54,7 +56,10 @@ namespace Valdezo.Common.My2dCardView
 			{
 				yield return null;
 			}
-			slidePanel_.SetUp(GetTargetCardList());
+			List<CardInfo> cardList = GetTargetCardList();
+			int[] groupIds = cardList.Select(c => DataManager.MasterData.MasterCard.Find(m => m.Card_id == c.CardId)).Where(m => m != null).Select(m => m.Group_id).Distinct().ToArray();
+			yield return owner.StartCoroutine(Valdezo.Card.CardVoiceLibraryManager.Instance.GetCharacterVoiceLibrary(groupIds));
+			slidePanel_.SetUp(cardList);
 		}
 
 		public void Flush()
