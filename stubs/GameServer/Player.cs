@@ -25,6 +25,9 @@ namespace GameServer
         public string InvitedBy;
         public string LastLoginDay;
 
+        /// <summary>The answer of the tutorial's free draw (tutorial/gachalots), given again to a tutorial played again.</summary>
+        public Dictionary<string, object> TutorialDraw;
+
         /// <summary>The 16-character code the invite screen shows and another player enters (invite/sendcode).</summary>
         public string InviteCode;
 

@@ -70,7 +70,7 @@ namespace GameServer
                 answer["ConnectionTime"] = Now();
                 return answer;
             };
-            h["tutorial/gachalots"] = (p, r) => draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1);
+            h["tutorial/gachalots"] = (p, r) => p.TutorialDraw ?? (p.TutorialDraw = draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1));
             h["tutorial/setstatus"] = (p, r) =>
             {
                 p.TutorialState = r.Int("Status");

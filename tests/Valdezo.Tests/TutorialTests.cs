@@ -49,6 +49,20 @@ namespace Valdezo.Tests
             Assert.True(UserPreferenceUtility.Load().TutorialClearFlag);
         }
     
+        /// <summary>The tutorial's free draw is one: the tutorial played again (quit after the draw) gets the same girl and no second.</summary>
+        [Fact]
+        public void TheTutorialsDrawAgainAnswersTheSameGirlAndAddsNone()
+        {
+            Game.SignIn();
+            Game.Call(done => ApiManager.Instance.TutorialGachalots(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            var held = (DataManager.ResponseTutorialGachalots.AddCardList[0].PlayerCardId, DataManager.PlayerData.CardList.Count);
+
+            Game.Call(done => ApiManager.Instance.TutorialGachalots(done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Assert.Equal(held, (DataManager.ResponseTutorialGachalots.AddCardList[0].PlayerCardId, DataManager.PlayerData.CardList.Count));
+        }
+
         /// <summary>
         /// The tutorial's first script as the server serves it and the download before the tutorial keeps it, played in the
         /// theater as the title starts it: its lines are tapped through, and it records the step of the centre girl's choice.
