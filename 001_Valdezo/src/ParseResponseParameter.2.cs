@@ -175,6 +175,10 @@ public partial class ParseResponseParameter {
 		if (close != null && close.MusicVideoList != null) {
 			MusicVideoUtility.UpdateMusicVideoReleaseInfoList (player.MusicVideoInfo.ReleaseInfoList, close.MusicVideoList, (Difficulty)close.Difficulty);
 		}
+		// The player's note souls come with a live's close; the soul top and the task song's pop-up read them.
+		if (close != null && close.EventSoulDataList != null) {
+			player.EventInfo.EventSoul = close.EventSoulDataList.TotalSoulPoint;
+		}
 		var dailyMusicList = get<List<DailyMusicInfo>> (response, "DailyMusicList");
 		var dailySets = get<List<DailyMusicSet>> (response, "DailyMusicSetList");
 		if (dailyMusicList == null && dailySets != null && dailySets.Count > 0) {

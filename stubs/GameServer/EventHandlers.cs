@@ -66,12 +66,20 @@ namespace GameServer
 
         /// <summary>
         /// The event points of a live of the open event (stage/close of an event play, PlayType 10 on): on a clear, master_event_score's
-        /// and master_event_combo's points of the highest score and combo reached, and the point rewards passed; a ghost challenge's are held.
+        /// and master_event_combo's points of the highest score and combo reached, times the play rate of stage/entry (a double play's
+        /// 2), a soul event's task live's (14) with the bonus rate of the souls it spent; and the point rewards passed; a ghost challenge's
+        /// are held. A soul play's clear (11 to 13) gains its event stage's reward_soul times the play rate; every close tells the souls held.
         /// </summary>
         private void addEventPoints(Player p, Request r, Map answer)
         {
             Map open = openEvent(p);
-            if (r.Int("PlayType") < 10 || !open.ContainsKey("Id"))
+            int type = r.Int("PlayType"), rate = Convert.ToInt32(p.EventPlay.GetValueOrDefault("PlayRate", 1));
+            bool clear = r.Int("StageResult") == 2;
+            Dictionary<string, string> stage = eventStage(p, r.Int("Difficulty"));
+            int souls = clear && type > 10 && type < 14 && stage != null ? int.Parse(stage["reward_soul"]) * Math.Max(1, rate) : 0;
+            p.EventSoul += souls;
+            answer["EventSoulDataList"] = new Map { { "AddSoulPoint", souls }, { "TotalSoulPoint", p.EventSoul } };
+            if (type < 10 || !open.ContainsKey("Id"))
             {
                 return;
             }
@@ -79,10 +87,10 @@ namespace GameServer
             p.EventPlay["MusicId"] = r.Int("MusicId");
             p.EventPlay["Difficulty"] = r.Int("Difficulty");
             p.EventPlay["PlayerAvatarId"] = r.Int("PlayerAvatarId");
-            bool clear = r.Int("StageResult") == 2;
             p.EventPlay["PlayScore"] = clear ? r.Int("PlayScore") : -1;
-            int scorePoint = clear ? reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore")) : 0;
-            int comboPoint = clear ? reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo")) : 0;
+            Func<int, int> rated = point => type == 14 ? (int)Math.Round((rate + 100) / 100.0 * point, MidpointRounding.AwayFromZero) : point * Math.Max(1, rate);
+            int scorePoint = clear ? rated(reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore"))) : 0;
+            int comboPoint = clear ? rated(reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo"))) : 0;
             answer["EventScorePoint"] = scorePoint;
             answer["EventComboPoint"] = comboPoint;
             if (p.EventPlay.ContainsKey("ChallengeId"))
@@ -177,7 +185,23 @@ namespace GameServer
             return new Map { { "EventId", eventId }, { "MusicId", drawn != null ? int.Parse(drawn["music_id"]) : 0 }, { "Difficulty", difficulty } };
         }
 
-        /// <summary>The event of master_event open now, as ValdezoEvent reads it (its kind from the type column: 1 marathon, 2 ghost, 3 soul); a blank map when none is.</summary>
+        /// <summary>A soul event's song's needs of note souls and their bonus rates, from data/event_need_soul.tsv (music_id, difficulty, need_soul, bonus_rate).</summary>
+        private IEnumerable<string[]> needSouls(int musicId, int difficulty)
+        {
+            return files_.Lines("event_need_soul.tsv").Where(c => c[0] == musicId.ToString() && c[1] == difficulty.ToString());
+        }
+
+        /// <summary>Takes the note souls of a task live: the need of the song whose bonus rate the player picked (stage/entry's PlayRate). Fewer souls held are refused with code 102, and nothing is taken.</summary>
+        private void paySouls(Player p, int musicId, int difficulty, int rate)
+        {
+            int need = needSouls(musicId, difficulty).Where(c => int.Parse(c[3]) == rate).Select(c => int.Parse(c[2])).FirstOrDefault();
+            if (p.EventSoul < need)
+            {
+                throw new Refusal(102, "not enough note souls");
+            }
+            p.EventSoul -= need;
+        }
+
         /// <summary>The open event's stage of a difficulty (master_event_stage, its need of LP), or null.</summary>
         private Dictionary<string, string> eventStage(Player p, int difficulty)
         {
@@ -185,6 +209,7 @@ namespace GameServer
             return files_.Table("master_event_stage").FirstOrDefault(e => e["event_id"] == id && e["difficulty"] == difficulty.ToString());
         }
 
+        /// <summary>The event of master_event open now, as ValdezoEvent reads it (its kind from the type column: 1 marathon, 2 ghost, 3 soul); a blank map when none is.</summary>
         private Map openEvent(Player p)
         {
             DateTime now = DateTime.Now;
@@ -217,11 +242,13 @@ namespace GameServer
                 .Select(e => new Map { { "RewardId", e["RewardId"] }, { "RewardType", e["RewardType"] } }).ToList();
             List<Map> needLp = files_.Table("master_event_stage").Where(e => e["event_id"] == id).Select(e => new Map {
                 { "EventId", int.Parse(id) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "NeedLp", int.Parse(e["need_lp"]) },
-                { "DoubleNeedLp", 2 * int.Parse(e["need_lp"]) }, { "DoublePlayLevel", 1 },
+                { "DoubleNeedLp", 2 * int.Parse(e["need_lp"]) }, { "DoublePlayLevel", int.Parse(e["double_play_level"]) },
             }).GroupBy(e => e["Difficulty"]).Select(g => g.First()).ToList();
-            // A soul event's songs, in the order of its stages (the soul top shows one a visit, by SortValue from 1).
+            // A soul event's songs, in the order of its stages (the soul top shows one a visit, by SortValue from 1), each with the note
+            // souls its task live may spend and their bonus rates (data/event_need_soul.tsv, the fewest first).
             List<Map> songs = files_.Table("master_event_stage").Where(e => e["event_id"] == id).Select((e, i) => new Map {
-                { "MusicId", int.Parse(e["music_id"]) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "SortValue", i + 1 }, { "NeedSoulList", new List<Map>() },
+                { "MusicId", int.Parse(e["music_id"]) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "SortValue", i + 1 },
+                { "NeedSoulList", needSouls(int.Parse(e["music_id"]), int.Parse(e["difficulty"])).Select(c => new Map { { "NeedSoul", int.Parse(c[2]) }, { "BonusRate", int.Parse(c[3]) } }).ToList() },
             }).ToList();
             return new Map {
                 { "ValdezoEvent", open }, { "ValdezoEventStory", stories }, { "ValdezoEventMyRank", rank(p) },

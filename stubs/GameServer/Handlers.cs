@@ -264,9 +264,15 @@ namespace GameServer
             h["stage/entry"] = (p, r) =>
             {
                 // The live's LP is taken as it starts: its stage's need_lp (master_stage; a soul play's, the event's stage), twice for a double
-                // play (PlayRate 2); a marathon's or ghost's live (PlayType 10) paid as its song was drawn. The LP left is the next PlayerInfo's.
+                // play (PlayRate 2); a marathon's or ghost's live (PlayType 10) paid as its song was drawn, a soul event's task live (14) pays
+                // note souls instead. The LP left is the next PlayerInfo's; the play rate is kept for the close's points.
                 int type = r.Int("PlayType");
-                int paid = payLp(p, type > 10 ? eventStage(p, r.Int("Difficulty")) : type == 10 ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
+                p.EventPlay["PlayRate"] = r.Int("PlayRate");
+                int paid = payLp(p, type > 10 && type != 14 ? eventStage(p, r.Int("Difficulty")) : type >= 10 ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
+                if (type == 14)
+                {
+                    paySouls(p, r.Int("MusicId"), r.Int("Difficulty"), r.Int("PlayRate"));
+                }
                 return new Map {
                     { "StageEntryId", p.NewId() }, { "PlayType", r.Int("PlayType") }, { "PaidLp", paid }, { "PlayerLp", new Map { { "Lp", p.Int("Lp") }, { "LpMax", p.Int("LpMax") } } },
                     { "StageInfo", p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty")) },

@@ -45,8 +45,11 @@ namespace GameServer
         /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials, evolveitem: the card evolution items).</summary>
         public Dictionary<string, List<Dictionary<string, object>>> Lists = new Dictionary<string, List<Dictionary<string, object>>>();
 
-        /// <summary>The last event live: its MusicId, Difficulty and PlayerAvatarId (stage/close), the ghost challenge drawn (ChallengeId) and the points held in the challenges (HoldPoint), as eventghost/result's ValdezoEventPlayMusic, which ends the challenges and empties it.</summary>
+        /// <summary>The last event live: its PlayRate (stage/entry), MusicId, Difficulty and PlayerAvatarId (stage/close), the ghost challenge drawn (ChallengeId) and the points held in the challenges (HoldPoint), as eventghost/result's ValdezoEventPlayMusic, which ends the challenges and empties it.</summary>
         public Dictionary<string, object> EventPlay = new Dictionary<string, object>();
+
+        /// <summary>The soul event's note souls held: a soul play's clear gains them, a task live spends them (stage/close's EventSoulDataList).</summary>
+        public int EventSoul;
 
         /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>
         public HashSet<string> Friends = new HashSet<string>();
