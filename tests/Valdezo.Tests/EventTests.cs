@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.EventScene;
@@ -112,20 +113,87 @@ namespace Valdezo.Tests
             Assert.DoesNotContain(DataManager.ResponseHomeLogin.StageList, s => s.MusicId == 1 && s.Difficulty == 3);
         }
 
-        /// <summary>A marathon live's clear adds the event's points of its score and combo; the event top's answer brings the total and the rank into the event info the top shows.</summary>
-        [Fact]
-        public void AMarathonLiveAddsPointsThatTheEventTopShows()
+        /// <summary>A marathon live's clear adds the event's points of its score and combo, a double play's (play rate 2) twice them; the event top's answer brings the total and the rank into the event info the top shows.</summary>
+        [Theory]
+        [InlineData(1, 70)]
+        [InlineData(2, 140)]
+        public void AMarathonLiveAddsPointsThatTheEventTopShows(int playRate, int points)
         {
             Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)PlayType.Event, PlayRate = playRate, PlayerCardIdList = new string[0] }, done));
             var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
 
             var info = DataManager.PlayerData.EventInfo;
-            Assert.Equal(70, info.TotalEventPoint);
+            Assert.Equal(points, info.TotalEventPoint);
             Assert.Equal(DataManager.ResponseStageClose.EventRanking, info.MyRankEventTop);
             Assert.Equal(DataManager.ResponseEventGetopenevent.ValdezoEvent.Id, info.EventId);
+        }
+
+        /// <summary>
+        /// A soul play's clear gains its event stage's note souls times its play rate (Easy's 10, doubled), which the event info then holds;
+        /// a task live spends the souls of the need picked by its bonus rate (20 for +30%), takes no LP, and its points take that rate.
+        /// </summary>
+        [Fact]
+        public void SoulPlaysGainNoteSoulsThatATaskLiveSpendsForItsBonusRate()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Action<PlayType, int> live = (type, rate) => {
+                Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)type, PlayRate = rate, PlayerCardIdList = new string[0] }, done));
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)type, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            };
+
+            live(PlayType.SoulNormal, 2);
+            Assert.Equal(20, DataManager.ResponseStageClose.EventSoulDataList.AddSoulPoint);
+            Assert.Equal(20, DataManager.PlayerData.EventInfo.EventSoul);
+            Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
+            live(PlayType.SoulTask, 30);
+            Assert.Equal(0, DataManager.PlayerData.EventInfo.EventSoul);
+            Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
+            Assert.Equal(new[] { 65, 26 }, new[] { DataManager.ResponseStageClose.EventScorePoint, DataManager.ResponseStageClose.EventComboPoint });
+        }
+
+        /// <summary>
+        /// While the soul event runs, the music select's start of a song opens the soul play's LP pop-up (Easy's 5, the double open at
+        /// level 1), and of the soul top's task song the note souls pop-up, whose needs the souls held cover (20 of 10, 20, 40) are on;
+        /// a pick sets its bonus rate and souls.
+        /// </summary>
+        [Fact]
+        public void TheMusicSelectOpensASoulPlaysLpPopUpAndTheTaskSongsSoulsPopUp()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            DataManager.PlayerData.EventInfo.IsNowSoulEvent = true;
+            DataManager.PlayerData.EventInfo.EventSoul = 20;
+            Device.Scene();
+            try {
+                var select = Screen.Dialog<Valdezo.Scene.MusicSelect.MusicSelectScene>();
+                Func<PlayType, Type, BaseDialog> start = (type, dialog) => {
+                    Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, type);
+                    select.ColdStart();
+                    select.OnStartButton();
+                    BaseDialog shown = null;
+                    Game.RunUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<BaseDialog>().FirstOrDefault(d => d.GetType() == dialog && d.State_ == DialogState.Show)) != null);
+                    return shown;
+                };
+
+                var lp = (EventSoulChooseLpPopUp)start(PlayType.Normal, typeof(EventSoulChooseLpPopUp));
+                Assert.Equal("5", Screen.Part<UILabel>(lp, "NeedLp").text);
+                Assert.True(Screen.Part<UIButton>(lp, "DoubleNeedLpPlayButton").gameObject.activeSelf);
+                lp.OnCloseButton();
+                Game.RunUntil(() => lp == null || lp.State_ != DialogState.Show);
+                var souls = (SelectSpendNoteSoulPopup)start(PlayType.SoulTask, typeof(SelectSpendNoteSoulPopup));
+                Assert.Equal(new[] { true, true, false }, new[] { "RightPlayButton", "CenterPlayButton", "LeftPlayButton" }.Select(b => Screen.Part<UIButton>(souls, b).isEnabled));
+                EventDelegate.Execute(Screen.Part<UIButton>(souls, "CenterPlayButton").onClick);
+                Assert.Equal(new[] { 30, 20 }, new[] { DataManager.InGamePrepareData.PlayRate_, DataManager.PlayerData.EventInfo.NeedLp });
+            } finally {
+                Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
+                Device.LeaveScene();
+            }
         }
 
         /// <summary>A ghost event's song is drawn for a challenge (the first when none is held), which the event info keeps for the roulette, the unit select and the results; the song is then forced, so the unit select matches a rival.</summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.DanceScene.StageObject;
 using Valdezo.Utility;
@@ -132,14 +133,20 @@ namespace Valdezo.Scene.MusicSelect
             isKickStart_ = true;
             isForceSelect_ = false;
 
-            // The list holds the songs of the preset song's kind; a soul event play type stays on
-            // every song so the play is made for the event.
+            // The list holds the songs of the preset song's kind. While the soul event runs (as the
+            // game last found at a live's start) every play is the event's: the soul top's task
+            // song a task, any other song a soul play of its kind (Normal 1 -> SoulNormal 11).
+            if (DataManager.PlayerData.EventInfo.IsNowSoulEvent)
+            {
+                musicPlayMode = PLAY_MODE.SOULEVENT;
+            }
             MasterMusic preset = DataManager.MasterData.MasterMusic.FirstOrDefault(m => m.Music_id == selectedMusicId_);
             int masterType = preset != null ? preset.Type : (int)PlayType.Normal;
             musicList_ = DataManager.MasterData.MasterMusic
                 .Where(m => m.Type == masterType)
                 .OrderBy(m => m.Music_id)
-                .Select(m => MusicSet.CreateMusicSet(m.Music_id, musicPlayMode == PLAY_MODE.SOULEVENT ? selectedPlayType_ : (PlayType)m.Type))
+                .Select(m => MusicSet.CreateMusicSet(m.Music_id, musicPlayMode != PLAY_MODE.SOULEVENT ? (PlayType)m.Type
+                    : selectedPlayType_ == PlayType.SoulTask && m.Music_id == selectedMusicId_ ? PlayType.SoulTask : (PlayType)(m.Type + (int)PlayType.Event)))
                 .Where(m => m != null && m.isMusicEnable)
                 .ToList();
             musicIndex_ = Mathf.Max(0, musicList_.FindIndex(m => m.music_id == selectedMusicId_));
@@ -210,7 +217,9 @@ namespace Valdezo.Scene.MusicSelect
         }
 
         /// <summary>
-        /// Hands the chosen song to the play preparation and opens the guest selection.
+        /// Hands the chosen song to the play preparation and opens the guest selection; a soul
+        /// play first chooses its LP (normal or double), the task song the note souls it spends.
+        /// Their pop-ups closed, the screen takes a start again.
         /// </summary>
         public void OnStartButton()
         {
@@ -228,7 +237,22 @@ namespace Valdezo.Scene.MusicSelect
             StageManager.music_resource_id_ = music.music_resource_id;
             SetSelectedMusic(music.music_id, selectedDifficulty_, (PlayType)music.type);
 
-            GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.PrepareInGameSelectGuest, Color.black, false, null);
+            switch ((PlayType)music.type)
+            {
+                case PlayType.SoulNormal:
+                case PlayType.SoulDaily:
+                case PlayType.SoulSpecial:
+                    DialogsManager.CreateDialog<EventSoulChooseLpPopUp>("Prefab/Dialog/Dialogs/GF_Event/EventSoulChooseLpPopUp")
+                        .OpenDialog(() => IsMusicSelectReady = true, selectedDifficulty_ + 1);
+                    break;
+                case PlayType.SoulTask:
+                    DialogsManager.CreateDialog<SelectSpendNoteSoulPopup>("Prefab/Dialog/Dialogs/GF_Event/SelectSpendNoteSoulPopup")
+                        .OpenDialog(() => IsMusicSelectReady = true, music, selectedDifficulty_ + 1);
+                    break;
+                default:
+                    GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.PrepareInGameSelectGuest, Color.black, false, null);
+                    break;
+            }
         }
 
         private MusicSet SelectedMusic
