@@ -297,6 +297,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.EventScene.EventSelectDifficultyPopUp", Button = "CloseButton", Method = "OnPressClose" },
             new Spec { Owner = "Valdezo.Dialog.EventSoulChooseLpPopUp", Button = "NormalNeedLpPlayButton", Method = "OnTapNomalNeedLpPlayButton" },
             new Spec { Owner = "Valdezo.Dialog.EventSoulChooseLpPopUp", Field = "doubleNeedLpPlayButton", Event = "onClick", Method = "OnTapDubleNeedLpPlayButton" },
+            new Spec { Owner = "Valdezo.Dialog.SelectSpendNoteSoulPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Dialog.SelectSpendNoteSoulPopup", Field = "leftPlayButton", Event = "onClick", Method = "OnTapLeftButton" },
             new Spec { Owner = "Valdezo.Dialog.SelectSpendNoteSoulPopup", Field = "centerPlayButton", Event = "onClick", Method = "OnTapCenterButton" },
             new Spec { Owner = "Valdezo.Dialog.SelectSpendNoteSoulPopup", Field = "rightPlayButton", Event = "onClick", Method = "OnTapRightButton" },

@@ -302,7 +302,12 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
-			info.ValdezoEventSoul = get<ValdezoEventSoul> (response, "ValdezoEventSoul") ?? info.ValdezoEventSoul;
+			// The open event's soul data brings the note souls the player holds as well.
+			var soul = get<ValdezoEventSoul> (response, "ValdezoEventSoul");
+			if (soul != null) {
+				info.ValdezoEventSoul = soul;
+				info.EventSoul = soul.EventSoul;
+			}
 			var myRank = get<object> (response, "ValdezoEventMyRank");
 			if (myRank != null) {
 				info.MyRankEventTop = (int)myRank;

@@ -11,6 +11,11 @@ public class ValdezoEventSoul : BaseModel<ValdezoEventSoul>
 	private List<ValdezoEventMusicList> valdezoEventMusicList;
 	[SerializeField]
 	private List<ValdezoEventPlayerStageInfo> valdezoEventPlayerStageList;
+	/// <summary>
+	/// The note souls the player holds.
+	/// </summary>
+	[SerializeField]
+	private int eventSoul;
 
 	/// <summary>
 	/// Three keys hold nested arrays that are turned into typed lists, each element built through
@@ -66,4 +71,5 @@ public class ValdezoEventSoul : BaseModel<ValdezoEventSoul>
 	public List<ValdezoEventNeedLpList> ValdezoEventNeedLpList { get { return valdezoEventNeedLpList; } set { valdezoEventNeedLpList = value; } }
 	public List<ValdezoEventMusicList> ValdezoEventMusicList { get { return valdezoEventMusicList; } set { valdezoEventMusicList = value; } }
 	public List<ValdezoEventPlayerStageInfo> ValdezoEventPlayerStageList { get { return valdezoEventPlayerStageList; } set { valdezoEventPlayerStageList = value; } }
+	public int EventSoul { get { return eventSoul; } set { eventSoul = value; } }
 }

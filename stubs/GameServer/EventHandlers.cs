@@ -253,7 +253,7 @@ namespace GameServer
             return new Map {
                 { "ValdezoEvent", open }, { "ValdezoEventStory", stories }, { "ValdezoEventMyRank", rank(p) },
                 { "ValdezoEventRewardAll", rewards }, { "ValdezoEventRewardSort", sort }, { "ValdezoEventNeedLpList", needLp },
-                { "ValdezoEventMusicList", songs }, { "ValdezoEventSoul", new Map { { "ValdezoEventNeedLpList", needLp }, { "ValdezoEventMusicList", songs } } },
+                { "ValdezoEventMusicList", songs }, { "ValdezoEventSoul", new Map { { "ValdezoEventNeedLpList", needLp }, { "ValdezoEventMusicList", songs }, { "EventSoul", p.EventSoul } } },
             };
         }
     }

@@ -133,8 +133,8 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
-        /// A soul play's clear gains its event stage's note souls times its play rate (Easy's 10, doubled), which the event info then holds;
-        /// a task live spends the souls of the need picked by its bonus rate (20 for +30%), takes no LP, and its points take that rate.
+        /// A soul play's clear gains its event stage's note souls times its play rate (Easy's 10, doubled), which the event info then holds,
+        /// as it does from the open event's answer at a later start; a task live spends the souls of the need picked by its bonus rate (20 for +30%), takes no LP, and its points take that rate.
         /// </summary>
         [Fact]
         public void SoulPlaysGainNoteSoulsThatATaskLiveSpendsForItsBonusRate()
@@ -151,6 +151,10 @@ namespace Valdezo.Tests
             Assert.Equal(20, DataManager.ResponseStageClose.EventSoulDataList.AddSoulPoint);
             Assert.Equal(20, DataManager.PlayerData.EventInfo.EventSoul);
             Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
+            // a later start's event info has them from the open event's answer
+            DataManager.PlayerData.EventInfo = null;
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Assert.Equal(20, DataManager.PlayerData.EventInfo.EventSoul);
             live(PlayType.SoulTask, 30);
             Assert.Equal(0, DataManager.PlayerData.EventInfo.EventSoul);
             Assert.Equal(20, DataManager.PlayerData.PlayerInfo.Lp);
