@@ -175,6 +175,10 @@ public partial class ParseResponseParameter {
 		if (close != null && close.MusicVideoList != null) {
 			MusicVideoUtility.UpdateMusicVideoReleaseInfoList (player.MusicVideoInfo.ReleaseInfoList, close.MusicVideoList, (Difficulty)close.Difficulty);
 		}
+		// The player's note souls come with a live's close; the soul top and the task song's pop-up read them.
+		if (close != null && close.EventSoulDataList != null) {
+			player.EventInfo.EventSoul = close.EventSoulDataList.TotalSoulPoint;
+		}
 		var dailyMusicList = get<List<DailyMusicInfo>> (response, "DailyMusicList");
 		var dailySets = get<List<DailyMusicSet>> (response, "DailyMusicSetList");
 		if (dailyMusicList == null && dailySets != null && dailySets.Count > 0) {
@@ -298,7 +302,12 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
-			info.ValdezoEventSoul = get<ValdezoEventSoul> (response, "ValdezoEventSoul") ?? info.ValdezoEventSoul;
+			// The open event's soul data brings the note souls the player holds as well.
+			var soul = get<ValdezoEventSoul> (response, "ValdezoEventSoul");
+			if (soul != null) {
+				info.ValdezoEventSoul = soul;
+				info.EventSoul = soul.EventSoul;
+			}
 			var myRank = get<object> (response, "ValdezoEventMyRank");
 			if (myRank != null) {
 				info.MyRankEventTop = (int)myRank;
