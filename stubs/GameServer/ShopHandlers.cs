@@ -70,7 +70,7 @@ namespace GameServer
                 answer["ConnectionTime"] = Now();
                 return answer;
             };
-            h["tutorial/gachalots"] = (p, r) => p.TutorialDraw ?? (p.TutorialDraw = draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1));
+            h["tutorial/gachalots"] = (p, r) => p.TutorialDraw ?? (p.TutorialDraw = draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1, "1"));
             h["tutorial/setstatus"] = (p, r) =>
             {
                 p.TutorialState = r.Int("Status");
@@ -150,10 +150,10 @@ namespace GameServer
             return new Map { { "PlayerInfo", p.Info }, { "IsStoneUpdate", 1 } };
         }
 
-        /// <summary>Draws count lots of a gacha from master_gacha by lottery_value (category 1 card, 2 costume).</summary>
-        private Map draw(Player p, string gachaId, int count)
+        /// <summary>Draws count lots of a gacha from master_gacha by lottery_value (category 1 card, 2 costume), of the category given if one is (the tutorial's free draw brings a girl).</summary>
+        private Map draw(Player p, string gachaId, int count, string lotCategory = null)
         {
-            List<Dictionary<string, string>> lots = files_.Table("master_gacha").Where(c => c["gacha_id"] == gachaId).ToList();
+            List<Dictionary<string, string>> lots = files_.Table("master_gacha").Where(c => c["gacha_id"] == gachaId && (lotCategory == null || c["category"] == lotCategory)).ToList();
             int total = lots.Sum(c => int.Parse(c["lottery_value"]));
             var results = new List<Map>();
             var cards = new List<Map>();
