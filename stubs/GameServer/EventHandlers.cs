@@ -75,8 +75,8 @@ namespace GameServer
             Map open = openEvent(p);
             int type = r.Int("PlayType"), rate = Convert.ToInt32(p.EventPlay.GetValueOrDefault("PlayRate", 1));
             bool clear = r.Int("StageResult") == 2;
-            Dictionary<string, string> stage = eventStage(p, r.Int("Difficulty"));
-            int souls = clear && type > 10 && type < 14 && stage != null ? int.Parse(stage["reward_soul"]) * Math.Max(1, rate) : 0;
+            Dictionary<string, string> stage = clear && type > 10 && type < 14 ? eventStage(p, r.Int("Difficulty")) : null;
+            int souls = stage != null ? int.Parse(stage["reward_soul"]) * Math.Max(1, rate) : 0;
             p.EventSoul += souls;
             answer["EventSoulDataList"] = new Map { { "AddSoulPoint", souls }, { "TotalSoulPoint", p.EventSoul } };
             if (type < 10 || !open.ContainsKey("Id"))

@@ -57,7 +57,7 @@ namespace Valdezo.Common.My2dCardView
 				yield return null;
 			}
 			List<CardInfo> cardList = GetTargetCardList();
-			int[] groupIds = cardList.Select(c => DataManager.MasterData.MasterCard.Find(m => m.Card_id == c.CardId)).Where(m => m != null).Select(m => m.Group_id).Distinct().ToArray();
+			int[] groupIds = cardList.Select(c => Valdezo.Utility.FindData.GetMasterCard(c.CardId)).Where(m => m != null).Select(m => m.Group_id).Distinct().ToArray();
 			yield return owner.StartCoroutine(Valdezo.Card.CardVoiceLibraryManager.Instance.GetCharacterVoiceLibrary(groupIds));
 			slidePanel_.SetUp(cardList);
 		}
