@@ -15,9 +15,9 @@ namespace Valdezo.Tests
     public class SettingsTests
     {
         [Theory]
-        [InlineData(SettingPerformanceType.MostLight, SettingToggleType.Deactive, SettingToggleType.Deactive, SettingEffectType.Small)]
-        [InlineData(SettingPerformanceType.HighProduction, SettingToggleType.Activate, SettingToggleType.Activate, SettingEffectType.Large)]
-        public void PresetIsSavedAndReadBackByTheNextStart(SettingPerformanceType mode, SettingToggleType cutIn, SettingToggleType performance, SettingEffectType effect)
+        [InlineData(SettingPerformanceType.MostLight, SettingToggleType.Deactive, SettingToggleType.Deactive, 0)]   // the fewest effects: the game's 0
+        [InlineData(SettingPerformanceType.HighProduction, SettingToggleType.Activate, SettingToggleType.Activate, 2)]
+        public void PresetIsSavedAndReadBackByTheNextStart(SettingPerformanceType mode, SettingToggleType cutIn, SettingToggleType performance, int effect)
         {
             Device.Fresh();
             SettingUtility.ChangeSettingData(SettingPair.Set(SettingType.ModeSelect, (int)mode));
@@ -26,7 +26,7 @@ namespace Valdezo.Tests
             Assert.Equal((int)mode, next.OptionModeSelect);
             Assert.Equal((int)cutIn, next.OptionSkillCutinFlag);
             Assert.Equal((int)performance, next.OptionPerformanceFlag);
-            Assert.Equal((int)effect, next.OptionEffectSize);
+            Assert.Equal(effect, next.OptionEffectSize);
         }
 
         [Fact]

@@ -1,11 +1,11 @@
 namespace Valdezo.Utility
 {
-    /// <summary> The effect size setting (OptionEffectSize: 0 large to 3 none). </summary>
+    /// <summary> The effect size setting (OptionEffectSize: 0 small to 2 large, as the game reads it). </summary>
     public enum SettingEffectType : int
     {
-        Large = 0,
+        Small = 0,
         Medium = 1,
-        Small = 2,
+        Large = 2,
         None = 3,
     }
 }
