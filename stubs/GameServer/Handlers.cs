@@ -444,7 +444,18 @@ namespace GameServer
                 { "AvatarId", avatar.ContainsKey("AvatarId") ? avatar["AvatarId"] : 0 },
                 { "SupportCardId", card != null ? card["CardId"] : 0 },
             };
-            return answer;
+            return clearCounts(p, answer);
+        }
+
+        /// <summary>Puts the player's songs cleared at each difficulty (its stage rows with a clear) in a profile's ClearCountEasy to ClearCountExpert.</summary>
+        private static Map clearCounts(Player p, Map profile)
+        {
+            string[] keys = { "ClearCountEasy", "ClearCountNormal", "ClearCountHard", "ClearCountExpert" };
+            for (int i = 0; i < keys.Length; i++)
+            {
+                profile[keys[i]] = p.List("stage").Count(s => Convert.ToInt32(s["Difficulty"]) == i + 1 && Convert.ToInt32(s["ClearCount"]) > 0);
+            }
+            return profile;
         }
 
         private static Map set(Player p, string infoKey, string answerKey, string value)

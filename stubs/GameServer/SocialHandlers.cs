@@ -227,12 +227,12 @@ namespace GameServer
         {
             Map card = other.Find("card", "PlayerCardId", other.Info["LeadPlayerCardId"]) ?? other.List("card").FirstOrDefault();
             Map avatar = other.Find("avatar", "PlayerAvatarId", other.Info["FavoritePlayerAvatarId"]) ?? other.List("avatar").FirstOrDefault();
-            return new Map {
+            return clearCounts(other, new Map {
                 { "PlayerCode", other.Code }, { "Nickname", name(other) }, { "Level", other.Int("Level") }, { "Comment", other.Profile["Comment"] },
                 { "AvatarId", avatar != null ? avatar["AvatarId"] : 0 }, { "AvatarLevel", avatar != null ? avatar["Level"] : 0 },
                 { "SupportCardInfo", card ?? new Map() }, { "IsFriend", me.Friends.Contains(other.Code) ? 1 : 0 },
                 { "IsFriendApplyReady", me.Friends.Contains(other.Code) || me.Sent.Contains(other.Code) ? 0 : 1 },
-            };
+            });
         }
 
         private Map guests(Player p, IEnumerable<string> codes, string countKey, string listKey)

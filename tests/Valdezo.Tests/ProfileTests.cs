@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog.Profile;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, the player's id at a later start, and the name and comment limits.</summary>
+    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, the songs cleared at each difficulty, the player's id at a later start, and the name and comment limits.</summary>
     public class ProfileTests : ScreenTest
     {
         [Fact]
@@ -56,6 +57,32 @@ namespace Valdezo.Tests
             profile.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
             var label = Screen.Part<UILabel>(profile, "UserIDLabel");
             Game.RunUntil(() => label.text == id && id.Length > 0, 5);
+        }
+
+        /// <summary>The own profile (profile/get) and another player's view of it (profile/other) show the songs cleared at each difficulty, 0 where none.</summary>
+        [Fact]
+        public void TheProfileShowsTheSongsClearedAtEachDifficultyToThePlayerAndToAnother()
+        {
+            Screen.NewPlayer();
+            string code = DataManager.PlayerData.InviteCode;
+            foreach (var stage in new[] { new[] { 1, 1 }, new[] { 2, 1 }, new[] { 1, 2 } })
+            {
+                var close = new RequestStageClose { MusicId = stage[0], Difficulty = stage[1], StageResult = 2, PlayType = (int)Valdezo.Utility.PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
+                Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            }
+            var own = Screen.Dialog<CommonProfileDisplay>();
+            own.ActiveSelfProfileDisplay(() => { }, () => { }, () => { });
+            Game.RunUntil(() => Screen.Part<UILabel>(own, "EasyMusicClearNumLabel").text == "2", 5);
+
+            Screen.NewPlayer();
+            DataManager.ProfilePrepareData = new ProfilePrepareData(code);
+            var other = Screen.Dialog<CommonProfileDisplay>();
+            other.ActiveOtherProfileDisplay(code, () => { }, () => { }, () => { });
+            Game.RunUntil(() => Screen.Part<UILabel>(other, "EasyMusicClearNumLabel").text == "2", 5);
+            foreach (var profile in new[] { own, other })
+            {
+                Assert.Equal(new[] { "2", "1", "0", "0" }, new[] { "Easy", "Normal", "Hard", "Expert" }.Select(d => Screen.Part<UILabel>(profile, d + "MusicClearNumLabel").text));
+            }
         }
 
         [Theory]
