@@ -167,6 +167,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Under = "bannerSlidePanel_", Button = "ContainerList", Method = "OnBannerClick" },
+            new Spec { Owner = "Valdezo.Common.My2dCardView.My2dCardViewObj", Field = "slidePanel_", Values = "isRoop=true" },
+            new Spec { Owner = "Valdezo.Scene.Mission.MissionDetailPopup", Field = "progressCounter_,progressBar_", Under = "progressParent_" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "transitionButton", Name = "Container/TransitionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container2d", Field = "changeButton", Name = "Container/ChangeButton" },

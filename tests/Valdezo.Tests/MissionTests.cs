@@ -54,6 +54,29 @@ namespace Valdezo.Tests
             UnityEngine.Object.Destroy(root);
         }
 
+        /// <summary>The detail of a mission with no progress row (31) shows no counter, where the one opened before (the first song) showed its own.</summary>
+        [Fact]
+        public void AMissionsDetailWithNoProgressShowsNoCounterAfterOneWithProgress()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("MissionScene");
+            var root = GameObject.Find("MissionScene_UI Root");
+            var popup = (MissionDetailPopup)ValdezoPlayer.GameTypes.GetValue(root.GetComponent<MissionSceneManager>(), "missionDetailPopup_");
+            var counter = (UILabel)ValdezoPlayer.GameTypes.GetValue(popup, "progressCounter_");
+            Game.Call(done => ApiManager.Instance.MissionProgressList(done));
+
+            popup.OpenDialog(FindData.GetPlayerMissionInfo(1), (ids, done, failed) => { });
+            Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
+            Assert.True(counter.gameObject.activeInHierarchy);
+            popup.CloseDialog();
+            Game.RunUntil(() => popup.State_ == DialogState.Hide, 5);
+            popup.OpenDialog(FindData.GetPlayerMissionInfo(31), (ids, done, failed) => { });
+            Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
+            Assert.False(counter.gameObject.activeInHierarchy);
+            UnityEngine.Object.Destroy(root);
+        }
+
         [Theory]
         [InlineData(MissionStatusType.Display, MissionType.Daily, MissionTabMode.Normal)]
         [InlineData(MissionStatusType.Clear, MissionType.Normal, MissionTabMode.Normal)]

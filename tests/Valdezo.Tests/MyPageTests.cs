@@ -61,6 +61,27 @@ namespace Valdezo.Tests
             Assert.StartsWith("Hello, I'm", text.text);
         }
 
+        /// <summary>The card view goes round: stepped right once for each of its girls, past the last it comes back to the girl shown first, whom a touch reaches.</summary>
+        [Fact]
+        public void TheCardViewGoesRoundPastItsLastGirl()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.UserPreference.LastSelectedDeckIndex = 0;
+            var view = Screen.Dialog<My2dCardViewObj>();
+            var panel = (My2dCardSlidePanel)ValdezoPlayer.GameTypes.GetValue(view, "slidePanel_");
+            var container = Assert.Single(panel.GetComponentsInChildren<My2dCardSlidePanelContainer>(true));
+            view.StartCoroutine(view.SetUpTask(view));
+            Game.RunUntil(() => (bool)ValdezoPlayer.GameTypes.GetValue(panel, "isSetUped"), 10);
+            var first = ValdezoPlayer.GameTypes.GetValue(container, "nowData");
+
+            foreach (var card in My2dCardViewObj.GetTargetCardList()) {
+                Assert.True(ValdezoPlayer.Taps.Tap("RightButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => !(bool)ValdezoPlayer.GameTypes.GetValue(panel, "isChangingCharacter"), 5);
+            }
+            Assert.Same(first, ValdezoPlayer.GameTypes.GetValue(container, "nowData"));
+            Assert.True(ValdezoPlayer.Taps.Tap("TouchButton", ValdezoPlayer.Taps.Targets()));
+        }
+
         /// <summary>Home left before its banners were set up (as in the first steps) puts its banner panel back on the first.</summary>
         [Fact]
         public void TheBannerPanelGoesBackToTheFirstBannerBeforeAnyIsSetUp()
