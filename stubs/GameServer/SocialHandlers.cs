@@ -102,7 +102,7 @@ namespace GameServer
             h["mission/clear"] = (p, r) =>
             {
                 Map mission = held(p, "mission", "MissionId", r.Str("MissionId"));
-                mission["Status"] = 2;
+                mission["Status"] = Convert.ToInt32(mission["Status"]) == 1 ? 2 : mission["Status"];   // only a shown mission not yet cleared
                 return new Map(mission);
             };
             h["story/noticestory"] = (p, r) =>

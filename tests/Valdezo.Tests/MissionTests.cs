@@ -29,13 +29,18 @@ namespace Valdezo.Tests
             Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(id).MissionInfo.Status);
         }
 
-        /// <summary>The first automatic formation's mission (31, as FormUnitTopDisplay sends its mission/clear) is a new player's: cleared, its reward is received.</summary>
+        /// <summary>The first automatic formation's mission (31, as FormUnitTopDisplay sends its mission/clear) is a new player's: cleared, its reward is received, and it stays received when its mission/clear comes again.</summary>
         [Fact]
         public void TheAutomaticFormationsMissionIsClearedAndItsRewardReceived()
         {
             PlayerHelpers.SignIn();
             Game.Call(done => ApiManager.Instance.MissionClear(new RequestMissionClear { MissionId = 31 }, done));
             Game.Call(done => ApiManager.Instance.MissionRewardList(new RequestMissionRewardList { MissionIdList = new[] { 31 } }, done));
+            Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(31).MissionInfo.Status);
+
+            // sent again at a start when the unit screen was not left after the automatic formation
+            Game.Call(done => ApiManager.Instance.MissionClear(new RequestMissionClear { MissionId = 31 }, done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(31).MissionInfo.Status);
         }
 
