@@ -164,7 +164,7 @@ namespace Valdezo.Tests
         /// <summary>
         /// While the soul event runs, the music select's start of a song opens the soul play's LP pop-up (Easy's 5, the double open at
         /// level 1), and of the soul top's task song the note souls pop-up, whose needs the souls held cover (20 of 10, 20, 40) are on;
-        /// a pick sets its bonus rate and souls.
+        /// a pick sets its bonus rate and souls; a join after it, which presets nothing, opens the soul play's LP pop-up again.
         /// </summary>
         [Fact]
         public void TheMusicSelectOpensASoulPlaysLpPopUpAndTheTaskSongsSoulsPopUp()
@@ -176,8 +176,8 @@ namespace Valdezo.Tests
             Device.Scene();
             try {
                 var select = Screen.Dialog<Valdezo.Scene.MusicSelect.MusicSelectScene>();
-                Func<PlayType, Type, BaseDialog> start = (type, dialog) => {
-                    Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, type);
+                Func<Action, Type, BaseDialog> start = (preset, dialog) => {
+                    preset();
                     select.ColdStart();
                     select.OnStartButton();
                     BaseDialog shown = null;
@@ -185,15 +185,19 @@ namespace Valdezo.Tests
                     return shown;
                 };
 
-                var lp = (EventSoulChooseLpPopUp)start(PlayType.Normal, typeof(EventSoulChooseLpPopUp));
+                var lp = (EventSoulChooseLpPopUp)start(() => Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal), typeof(EventSoulChooseLpPopUp));
                 Assert.Equal("5", Screen.Part<UILabel>(lp, "NeedLp").text);
                 Assert.True(Screen.Part<UIButton>(lp, "DoubleNeedLpPlayButton").gameObject.activeSelf);
                 lp.OnCloseButton();
                 Game.RunUntil(() => lp == null || lp.State_ != DialogState.Show);
-                var souls = (SelectSpendNoteSoulPopup)start(PlayType.SoulTask, typeof(SelectSpendNoteSoulPopup));
+                var souls = (SelectSpendNoteSoulPopup)start(() => {
+                    Valdezo.Scene.MusicSelect.MusicSelectScene.DisableKickStart();
+                    Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, PlayType.SoulTask);
+                }, typeof(SelectSpendNoteSoulPopup));
                 Assert.Equal(new[] { true, true, false }, new[] { "RightPlayButton", "CenterPlayButton", "LeftPlayButton" }.Select(b => Screen.Part<UIButton>(souls, b).isEnabled));
                 EventDelegate.Execute(Screen.Part<UIButton>(souls, "CenterPlayButton").onClick);
                 Assert.Equal(new[] { 30, 20 }, new[] { DataManager.InGamePrepareData.PlayRate_, DataManager.PlayerData.EventInfo.NeedLp });
+                Assert.IsType<EventSoulChooseLpPopUp>(start(() => { }, typeof(EventSoulChooseLpPopUp)));
             } finally {
                 Valdezo.Scene.MusicSelect.MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
                 Device.LeaveScene();

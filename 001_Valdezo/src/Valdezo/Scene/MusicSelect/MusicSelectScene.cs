@@ -124,11 +124,12 @@ namespace Valdezo.Scene.MusicSelect
         /// </summary>
         public void ColdStart()
         {
-            // A plain start opens the song at its first difficulty; a preset from another screen
-            // keeps the one it chose.
+            // A plain start opens the song at its first difficulty and as no task; a preset from
+            // another screen keeps the ones it chose.
             if (isKickStart_ && !isForceSelect_)
             {
                 selectedDifficulty_ = 0;
+                selectedPlayType_ = PlayType.Normal;
             }
             isKickStart_ = true;
             isForceSelect_ = false;
