@@ -44,6 +44,7 @@ namespace Valdezo.Tests
             Assert.Equal((int)MissionStatusType.RewardReceived, FindData.GetPlayerMissionInfo(31).MissionInfo.Status);
         }
 
+        /// <summary>A mission's detail opens in the one pop-up the mission scene holds; that of a mission with no progress row (31) shows no counter, where the one opened before (the first song) showed its own.</summary>
         [Fact]
         public void AMissionsDetailOpensInThePopUpTheMissionSceneHolds()
         {
@@ -53,21 +54,6 @@ namespace Valdezo.Tests
             var root = GameObject.Find("MissionScene_UI Root");
             var popup = (MissionDetailPopup)ValdezoPlayer.GameTypes.GetValue(root.GetComponentInChildren<MissionTopDisplay>(), "missionDetailPopup_");
             Assert.Same(popup, ValdezoPlayer.GameTypes.GetValue(root.GetComponent<MissionSceneManager>(), "missionDetailPopup_"));   // one pop-up, readied by the scene's manager
-
-            popup.OpenDialog(MissionUtility.GetPlayerMissionList()[0], (ids, done, failed) => { });
-            Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
-            UnityEngine.Object.Destroy(root);
-        }
-
-        /// <summary>The detail of a mission with no progress row (31) shows no counter, where the one opened before (the first song) showed its own.</summary>
-        [Fact]
-        public void AMissionsDetailWithNoProgressShowsNoCounterAfterOneWithProgress()
-        {
-            Screen.SignInWithMasterData();
-            ScreenHelpers.SettledGameManager();
-            ValdezoPlayer.SceneBuilder.Build("MissionScene");
-            var root = GameObject.Find("MissionScene_UI Root");
-            var popup = (MissionDetailPopup)ValdezoPlayer.GameTypes.GetValue(root.GetComponent<MissionSceneManager>(), "missionDetailPopup_");
             var counter = (UILabel)ValdezoPlayer.GameTypes.GetValue(popup, "progressCounter_");
             Game.Call(done => ApiManager.Instance.MissionProgressList(done));
 
