@@ -591,6 +591,25 @@ namespace ValdezoPlayer
             }
         }
 
+        /// <summary>
+        /// The prefabs' usual wiring of a dialog's handler that no field or spec connects: its public OnXxxButton, OnClickXxx or
+        /// OnTapXxx is called by a button XxxButton on the dialog (the beginner pop-ups' CloseButton, the first visits' DecisionButton).
+        /// </summary>
+        static void LinkHandlers(MonoBehaviour owner)
+        {
+            var lists = owner.GetComponentsInChildren<Component>(true).SelectMany(c => c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Where(f => f.FieldType == typeof(List<EventDelegate>)).Select(f => (List<EventDelegate>)f.GetValue(c))).Where(l => l != null).ToList();
+            for (var type = owner.GetType(); type != Dialog; type = type.BaseType)
+            foreach (var m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(m => m.ReturnType == typeof(void) && m.GetParameters().Length == 0))
+            {
+                var handler = System.Text.RegularExpressions.Regex.Match(m.Name, "^On(?:Click|Tap)(\\w+?)(?:Button)?$|^On(\\w+)Button$");
+                if (!handler.Success || lists.Any(l => l.Contains(new EventDelegate(owner, m.Name)))) continue;
+                var button = Child(handler.Groups[1].Value + handler.Groups[2].Value + "Button", owner.transform).AddComponent<UIButton>();
+                EventDelegate.Add(button.onClick, new EventDelegate(owner, m.Name));
+                lists.Add(button.onClick);
+            }
+        }
+
         static Transform TransformOf(object value)
         {
             return value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
@@ -639,6 +658,7 @@ namespace ValdezoPlayer
             }
             // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
             foreach (var type in levels) Arrange(owner, type);
+            if (Dialog != null && Dialog.IsInstanceOfType(owner)) LinkHandlers((MonoBehaviour)owner);
         }
 
         /// <summary>True for what the scene's data would replace: nothing, an empty list or one with empty places, a value holding components, or an array of them.</summary>
