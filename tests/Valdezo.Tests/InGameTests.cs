@@ -3,6 +3,8 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Shop;
 using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
 using Valdezo.Scene.CommonUI;
@@ -91,6 +93,35 @@ namespace Valdezo.Tests
             });
 
             Assert.Equal(new[] { DialogMode.Continue, DialogMode.ContinueConfirm }, modes);
+            Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
+        }
+
+        /// <summary>With 5 stones the continue dialog's right button opens the store (the shop list's rows; a row's purchase, unpaid, shows the shop's error); closing it returns to the dialog, where giving up ends the live.</summary>
+        [Fact]
+        public void AContinueShortOfStonesOpensTheStoreWhoseCloseReturnsToTheDialog()
+        {
+            if (PluginManager.instance == null) new GameObject("PluginManager").AddComponent<PluginManager>();
+            if (PluginPurchase.instance == null) PluginPurchase.CreatePlugin();
+            int rows = -1;
+            InGameHelpers.Play("#TITLE demo\n#BGM bgm_test\n#BPM 120\n#ArrivalSecond 1.0\n#00116:01010101\n#00216:01010101\n", GameState.Finish, () => {
+                var dialog = Object.FindObjectOfType<InGameDialog>();
+                if (dialog == null || !dialog.CanExecDelegate_) return;
+                if (rows >= 0) { ValdezoPlayer.Taps.Tap(dialog.DialogMode_ == DialogMode.Continue ? "LeftButton" : "RightButton", ValdezoPlayer.Taps.Targets()); return; }
+                DataManager.PlayerData.StoneInfo.StoneCount = 5;
+                ValdezoPlayer.Taps.Tap("RightButton", ValdezoPlayer.Taps.Targets());
+                Game.RunUntil(() => Object.FindObjectOfType<Valdezo.Dialog.Gacha.PurchaseListPopup>()?.State_ == DialogState.Show);
+                rows = ValdezoPlayer.Taps.Targets().Count(g => g.name == "RowPrefab(Clone)");
+                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+                PurchaseUserCancel error = null;
+                Game.RunUntil(() => (error = Object.FindObjectOfType<PurchaseUserCancel>()) != null && error.State_ == DialogState.Show);
+                ValdezoPlayer.Taps.Tap("CloseButton", ValdezoPlayer.Taps.Targets());
+                Game.RunUntil(() => error == null || error.State_ == DialogState.Hide);
+                ValdezoPlayer.Taps.Tap("CloseButton", ValdezoPlayer.Taps.Targets());
+                Game.RunUntil(() => dialog.CanExecDelegate_);
+                Assert.Equal(DialogMode.Continue, dialog.DialogMode_);
+            });
+
+            Assert.Equal(DataManager.ResponseShopList.ProductCount, rows);
             Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
         }
 

@@ -141,7 +141,7 @@ namespace Valdezo.Purchase
         {
             DataManager.UnderPurchasing = false;
             CommonUIManager.Instance_.Spinner_.Deactive();
-            var dialog = DialogsManager.CreateDialog<PurchaseUserCancel>(PurchaseUserCancel.PREFAB_PATH);
+            var dialog = DialogsManager.CreateDialog<PurchaseUserCancel>(PurchaseUserCancel.PREFAB_PATH, base_panel != null ? base_panel.gameObject : null);
             dialog.ErrorChangeLabelCommon(error.code);
             dialog.OpenDialog();
         }
