@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Beginner;
+using Valdezo.Dialog.Costume;
 using Valdezo.EventScript;
 using Valdezo.Scene;
 using Valdezo.Scene.Avatar.Episode;
@@ -121,6 +124,33 @@ namespace Valdezo.Tests
             Record.Exception(() => { screen.OnButton(); screen.OnButton(); });
             Assert.True(UserPreferenceUtility.Load().TutorialClearFlag);
             Assert.Equal((ScriptFile.EventType.Tutorial, (int)Step.CampaignActEvent, GameManager.Displays.CampaignAct), (ScriptFile.GetEventType(), ScriptFile.AvatarIndex, ScriptFile.NextDisplay));
+        }
+
+        /// <summary>
+        /// The beginner pop-ups a level-17 player's live result opens after the friend request, one after the other (the centre
+        /// girl's from its prefab without the OK button), each closed by the button the player offers, then the result's end (the
+        /// music select).
+        /// </summary>
+        [Fact]
+        public void ALevelSeventeenResultShowsTheBeginnerPopUpsEachClosedByItsButtonThenGoesOn()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.PlayerData.PlayerInfo.Level = 17;
+            int ended = 0;
+            Device.Scene();
+            try {
+                BeginnerImagePopupManager.OpenAllPopup(() => ended++);
+                foreach (var popup in new[] { typeof(BeginnerCostumeGotPopup), typeof(BeginnerSecondCenterGirlPopup), typeof(CostumeExceedLimitFirstPopup),
+                    typeof(BeginnerReadStoryPopup), typeof(BeginnerMusicTargetPopup), typeof(BeginnerGirlProgressPopup), typeof(BeginnerCenterGirlFriendlyPopup) })
+                {
+                    BaseDialog shown = null;
+                    Game.RunUntil(() => (shown = (BaseDialog)Object.FindObjectOfType(popup)) != null && shown.State_ == DialogState.Show);
+                    Assert.True(Taps.Tap(shown.name + (popup == typeof(CostumeExceedLimitFirstPopup) ? "/CancelButton" : "/CloseButton"), Taps.Targets()));
+                }
+                Game.RunUntil(() => ended == 1);
+            } finally {
+                Device.LeaveScene();
+            }
         }
     }
 }
