@@ -75,7 +75,7 @@ namespace ValdezoPlayer
             PayElevenPopup = D + "PayGachaElevenPopup", DailyPopup = D + "DailyGachaPopup", PremiumPopup = D + "PremiumGachaPopup", FreeOnePopup = D + "FreeGachaOnePopup",
             FreeTenPopup = D + "FreeGachaTenPopup", GirlsOverPopup = D + "GachaGirlsNumOverPopup", CostumeOverPopup = D + "GachaCostumeNumOverPopup";
         const string NoLp = "Valdezo.Dialog.MusicPlay.MusicPlayNoHpPopup", NoLpHealed = "Valdezo.Dialog.MusicPlay.MusicPlayHealAfterPopup",
-            NoLpNoStone = "Valdezo.Dialog.MusicPlay.MusicPlayNoHpNoStonePopup";
+            NoLpNoStone = "Valdezo.Dialog.MusicPlay.MusicPlayNoHpNoStonePopup", GiftTop = "Valdezo.Scene.Gift.GiftTopDisplay";
         const string C = "Valdezo.Scene.Costume.", CD = "Valdezo.Dialog.Costume.", CostumeTop = C + "CostumeTopDisplay", CostumeTab = "Valdezo.Scene.FormUnit.CostumeDisplayTabSelector",
             CostumeAllTab = "Valdezo.Scene.FormUnit.CostumeDisplayAllTabSelector";
 
@@ -383,7 +383,12 @@ namespace ValdezoPlayer
             new Spec { Owner = FriendDialog + "FriendMessagePlatePopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = FriendDialog + "FriendInviteSuccessPopup", Button = "OKButton", Method = "OnOKButton" },
             new Spec { Owner = FriendDialog + "FriendInviteFailPopup", Button = "OKButton", Method = "OnOKButton" },
-            new Spec { Owner = "Valdezo.Scene.Gift.GiftTopDisplay", Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
+            new Spec { Owner = GiftTop, Field = "getMultiButton_", Children = "GetMultiButton_Flash" },
+            new Spec { Owner = GiftTop, Button = "AllTab", Method = "OnAllTab" },
+            new Spec { Owner = GiftTop, Button = "GirlTab", Method = "OnGirlTab" },
+            new Spec { Owner = GiftTop, Button = "CostumeTab", Method = "OnCostumeTab" },
+            new Spec { Owner = GiftTop, Button = "OtherTab", Method = "OnOtherTab" },
+            new Spec { Owner = GiftTop, Field = "filterOnButton_,filterOffButoon_", Event = "onClick", Method = "OnFilterButton" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
             new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
             new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },

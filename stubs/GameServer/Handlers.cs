@@ -346,7 +346,7 @@ namespace GameServer
 
             // プレゼント
             h["gift/alltab"] = (p, r) => gifts(p, r);
-            h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab")) } };
+            h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab"), "gift", g => refined(g, r)) } };
             h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
             h["gift/allhistory"] = (p, r) => new Map {
                 { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history") }, { "HistoryCardTabInfo", giftTab(p, 1, "history") },
@@ -614,19 +614,43 @@ namespace GameServer
             };
         }
 
-        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received.</summary>
-        private static Map giftTab(Player p, int tab, string kind = "gift")
+        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received; those the filter lets through.</summary>
+        private static Map giftTab(Player p, int tab, string kind = "gift", Func<Map, bool> filter = null)
         {
             List<Map> list = p.List(kind).Where(g =>
             {
                 int type = Convert.ToInt32(g["Type"]);
                 return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
-            }).ToList();
+            }).Where(filter ?? (g => true)).ToList();
             string prefix = kind == "gift" ? string.Empty : "History";
             return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { prefix + "GiftCount", list.Count }, { prefix + "GiftList", list } };
         }
 
-        /// <summary>Receives the gifts asked for (all when none is named) into the player's holdings.</summary>
+        /// <summary>
+        /// True for a gift the gift screen's filter lets through (gift/tabpage's RefineParam1 to 3, bits; 0 lets all): a card's or
+        /// costume's category (1 pink to 16 blue), rarity (a card's 1 N, 2 R, 4 SR, 8 SSR, each with its plus; a costume's 2 R
+        /// and up, 4 SR and up) and kind (1 a lesson's or power-up's material, type 2 or 3; 2 the others); another's kind (1 stones,
+        /// 2 gal, 4 friend points, 8 hearts, 16 miracle sense, 32 the rest).
+        /// </summary>
+        private bool refined(Map gift, Request r)
+        {
+            int type = Convert.ToInt32(gift["Type"]);
+            Func<string, int, bool> lets = (param, bits) => r.Int(param) == 0 || (r.Int(param) & bits) != 0;
+            if (type != 1 && type != 2)
+            {
+                int kind = type == 27 ? 0 : Array.IndexOf(new[] { 11, 3, 12, 6, 7 }, type);
+                return lets("RefineParam1", 1 << (kind < 0 ? 5 : kind));
+            }
+            Row m = files_.Table(type == 1 ? "master_card" : "master_costume").First(x => x[type == 1 ? "card_id" : "costume_id"] == gift["ItemId"].ToString());
+            int rarity = int.Parse(m["rarity"]);
+            return lets("RefineParam1", 1 << (int.Parse(m["category"]) - 1)) && lets("RefineParam2", type == 1 ? 1 << Math.Min(3, (rarity - 1) / 2) : (2 << rarity) - 2)
+                && lets("RefineParam3", m["type"] == "1" ? 2 : 1);
+        }
+
+        /// <summary>
+        /// Receives the gifts asked for (all when none is named) into the player's holdings; a card or costume gift the player's
+        /// limit (CardLimit, CostumeLimit) has no room for stays in the box (IsCardLimit, IsCostumeLimit).
+        /// </summary>
         private Map receive(Player p, List<string> ids)
         {
             List<Map> taken = p.List("gift").Where(g => ids.Count == 0 || ids.Contains((string)g["PlayerGiftId"])).ToList();
@@ -635,11 +659,18 @@ namespace GameServer
             var avatars = new List<Map>();
             var gained = new List<Map>();
             bool stone = false;
+            int cardLimit = 0, costumeLimit = 0;
             foreach (Map gift in taken)
             {
                 int type = Convert.ToInt32(gift["Type"]);
                 int item = Convert.ToInt32(gift["ItemId"]);
                 int count = Convert.ToInt32(gift["Count"]);
+                if (type == 1 && p.List("card").Count + count > p.Int("CardLimit") || type == 2 && p.List("costume").Count + count > p.Int("CostumeLimit"))
+                {
+                    cardLimit |= type == 1 ? 1 : 0;
+                    costumeLimit |= type == 2 ? 1 : 0;
+                    continue;
+                }
                 switch (type)
                 {
                     case 1: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
@@ -661,6 +692,7 @@ namespace GameServer
             return new Map {
                 { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t)).ToList() },
                 { "GainGiftCount", gained.Count }, { "GainGiftList", gained }, { "PlayerInfo", p.Info }, { "IsStoneUpdate", stone ? 1 : 0 },
+                { "IsCardLimit", cardLimit }, { "IsCostumeLimit", costumeLimit },
                 { "AddCardCount", cards.Count }, { "AddCardList", cards }, { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },
                 { "AddAvatarCount", avatars.Count }, { "AddAvatarList", avatars },
             };

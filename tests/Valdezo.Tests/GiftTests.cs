@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Dialog;
+using Valdezo.Dialog.Gift;
 using Valdezo.Scene.Gift;
 using Xunit;
 
@@ -51,6 +53,39 @@ namespace Valdezo.Tests
             Assert.All(rows, r => Assert.NotEmpty(r.label_.text));
             Object.Destroy(popup.gameObject);
             Object.Destroy(root);
+        }
+
+        /// <summary>
+        /// The girls' tab's filter as its pop-up's buttons set it: orange, the colour of no gift, empties the list and turns the
+        /// filter on; orange pressed again leaves no colour, so All comes back with the welcome girl and the filter off.
+        /// </summary>
+        [Fact]
+        public void TheGirlsFilterListsOnlyTheGiftsOfTheColourTicked()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            try {
+                var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+                top.SetActive(true);
+                EngineHost.Step(1f / 30);
+                System.Action<string> tap = name => Assert.True(ValdezoPlayer.Taps.Tap(name, ValdezoPlayer.Taps.Targets()), name);
+                tap("GirlTab");
+                Game.RunUntil(() => top.girlGiftInfo_.giftList.Count == 1);
+                foreach (var filter in new[] { "FilterOffButoon", "FilterOnButton" }) {
+                    tap(filter);
+                    Game.RunUntil(() => Object.FindObjectOfType<GiftGirlFilterPopup>()?.State_ == DialogState.Show);
+                    tap("OrangeButton");
+                    tap("OkButton");
+                    Game.RunUntil(() => Object.FindObjectOfType<GiftGirlFilterPopup>() == null);
+                    Game.RunUntil(() => top.girlGiftInfo_.giftList.Count == (filter == "FilterOffButoon" ? 0 : 1));
+                    Assert.Equal(filter == "FilterOffButoon", Screen.Part<UIButton>(top, "FilterOnButton").gameObject.activeSelf);
+                }
+                Assert.Equal(1003001, top.girlGiftInfo_.giftList[0].ItemId_);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
         }
 
         [Fact]
