@@ -95,6 +95,25 @@ namespace Valdezo.Tests
             Assert.Equal(20, DataManager.ResponseEventGeteventmusic.ValdezoEventPaidLp);
         }
 
+        /// <summary>The girls' limit pop-up, which a marathon's join opens with the girls' places full: the girls held against the limit; its close button closes it.</summary>
+        [Fact]
+        public void TheGirlsLimitPopUpShowsTheGirlsHeldAgainstTheLimit()
+        {
+            Screen.SignInWithMasterData();
+            Device.Scene();
+            try {
+                var full = DialogsManager.CreateDialog<MusicPlayGirlsLimitOverPopup>(MusicPlayGirlsLimitOverPopup.PREFAB_PATH);
+                full.OpenDialog(null, null, false);
+                Game.RunUntil(() => full.State_ == DialogState.Show);
+                Assert.Equal(DataManager.PlayerData.CardList.Count.ToString(), Screen.Part<UILabel>(full, "GirlsNumLabel").text);
+                Assert.Equal("/" + DataManager.PlayerData.PlayerInfo.CardLimit, Screen.Part<UILabel>(full, "GirlsNumLimitLabel").text);
+                EventDelegate.Execute(Screen.Part<UIButton>(full, "CloseButton").onClick);
+                Game.RunUntil(() => full == null);
+            } finally {
+                Device.LeaveScene();
+            }
+        }
+
         /// <summary>An event's live plays the event's stage: its clears (Normal, then Hard) open none of the song's difficulties nor its music video, and keep no stage of the player's.</summary>
         [Fact]
         public void AnEventLiveOpensNoneOfTheSongsStagesNorItsVideo()
