@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Scene.Common.UI;
 using Valdezo.Scene.CommonUI;
@@ -129,6 +130,27 @@ namespace Valdezo.Tests
         {
             var icon = Screen.Dialog<Valdezo.Scene.Home.Girls.MaterialGirlIcon>();
             typeof(UiTouchForSwipe).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(icon, BindingFlags.DoNotWrapExceptions, null, null, null);
+        }
+
+        /// <summary>
+        /// The girls' first visit as its scene gives it: the top's first pop-up (invoked as its activation invokes it) offers
+        /// DecisionButton and CancelButton, and its cancel keeps it in the first pop-ups' history, so no later visit opens it.
+        /// </summary>
+        [Fact]
+        public void TheGirlsFirstPopupClosedByItsButtonOpensNoMore()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GirlsScene");
+            var root = GameObject.Find("GirlsScene_UI Root");
+            try {
+                Assert.True(11.IsNew(Browse.FirstPopup));
+                root.GetComponentInChildren<Valdezo.Scene.Home.Girls.Top.GirlsTopDisplay>(true).Invoke("ShowFirestPopUp", 0);
+                Game.RunUntil(() => ValdezoPlayer.Taps.Targets().Any(t => t.name == "DecisionButton") && ValdezoPlayer.Taps.Tap("CancelButton", ValdezoPlayer.Taps.Targets()), 5);
+                Game.RunUntil(() => !11.IsNew(Browse.FirstPopup), 5);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
         }
 
         /// <summary>Cards 1001001 and 1002001 (rarity 1) and 1003001 (rarity 2), with attack 300/200/100, level 1/5/3, life 10/30/20; rarity ties go to attack.</summary>
