@@ -281,6 +281,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "getItemIconObjs", With = "UITexture,Valdezo.Scene.GameResult.ResultRewardIcon", Children = "ItemnumberPanel:UISprite;ItemnumberPanel/label_ItemNumber:UILabel" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Button = "TapArea", Method = "OnDisplayTap" },
             new Spec { Owner = "Valdezo.Dialog.ResultInGame.ReleaseDifficultyPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = "Valdezo.Dialog.ResultInGame.ReleaseCenterGirlPopup", Field = "okButtin_", Event = "onClick", Method = "OnOKButton" },
             new Spec { Owner = "Valdezo.Scene.InGame.LeftButton", With = "UIButton", Event = "onClick", Method = "ExecuteEventDelegate" },
             new Spec { Owner = "Valdezo.Scene.InGame.RightButton", With = "UIButton", Event = "onClick", Method = "ExecuteEventDelegate" },
             new Spec { Owner = "Valdezo.Scene.GameResult.ResultDisplay2", Field = "ProgressBarObj", With = "Valdezo.Scene.Common.ProgressBar.LevelUpProgressBar" },

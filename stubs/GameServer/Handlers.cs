@@ -340,6 +340,12 @@ namespace GameServer
                 {
                     answer["MusicVideoList"] = new Map { { "MusicRecouceId", int.Parse(music["music_recouce_id"]) }, { "FirstClearFlag", 1 }, { "ReplayPermit", int.Parse(music["replay_permit"]) }, { "OpenFlag", 1 } };
                 }
+                // a level-up that raises avatar_max lets one more centre girl be invited: a gain of NewAvatarInvitationPossible (19), whose
+                // Count is a level (the level reached, whose centre girl image the result's release pop-up shows)
+                if (rose.ContainsKey("AvatarInviteLimit") && (int)rose["AvatarInviteLimit"] > 0)
+                {
+                    answer["StageRewardInfo"] = new Map { { "GainItemCount", 1 }, { "GainItemList", new List<Map> { new Map { { "Type", 19 }, { "ItemId", 0 }, { "Count", p.Int("Level") } } } } };
+                }
                 addEventPoints(p, r, answer);
                 return answer;
             };

@@ -4,6 +4,7 @@ using System.Text;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
+using Valdezo.Dialog.ResultInGame;
 using Valdezo.Dialog.Shop;
 using Valdezo.Scene;
 using Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory;
@@ -123,6 +124,37 @@ namespace Valdezo.Tests
 
             Assert.Equal(DataManager.ResponseShopList.ProductCount, rows);
             Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
+        }
+
+        /// <summary>
+        /// A clear that brings level 3, whose avatar_max is one more, opens the centre girl's release after the level-up (stage/close's
+        /// gain of NewAvatarInvitationPossible): each closed by its OK button, then the result goes on.
+        /// </summary>
+        [Fact]
+        public void ALevelUpRaisingTheCentreGirlsLimitShowsHerReleaseAfterTheLevelUpThenGoesOn()
+        {
+            Screen.NewPlayer();
+            // Song One Hard's 30 exp a clear: the twelfth reaches level 3 (only the first releases the music video, whose pop-up would follow)
+            for (int i = 0; i < 12; i++)
+            {
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 3, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
+                Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            }
+            int ended = 0;
+            Device.Scene();
+            try {
+                new LevelUpAndReleasePopupManager().OpenPopups(null, () => ended++);
+                foreach (var popup in new[] { typeof(PlayerLevelUpPopup), typeof(ReleaseCenterGirlPopup) })
+                {
+                    BaseDialog shown = null;
+                    Game.RunUntil(() => (shown = (BaseDialog)Object.FindObjectOfType(popup)) != null && shown.State_ == DialogState.Show);
+                    Assert.True(ValdezoPlayer.Taps.Tap(shown.name + (popup == typeof(PlayerLevelUpPopup) ? "/OkButton" : "/OkButtin"), ValdezoPlayer.Taps.Targets()));
+                    Game.RunUntil(() => shown == null || shown.State_ == DialogState.Hide);
+                }
+                Game.RunUntil(() => ended == 1);
+            } finally {
+                Device.LeaveScene();
+            }
         }
 
         /// <summary>A live whose stage needs more LP than the player holds is refused as it starts (stage/entry, code 102): the game's pop-up shows with its button offered, no LP is taken, and the live is left with no exception.</summary>
