@@ -94,9 +94,8 @@ namespace ValdezoPlayer
             // the continue and pause dialog (a panel) and its parts, found by name
             var dialog = Make(t, "Dialog", typeof(UIPanel), typeof(InGameDialog)).transform;
             foreach (var part in new[] { typeof(Comment), typeof(Header), typeof(LeftButton), typeof(RightButton), typeof(CenterButton) }) Make(dialog, part.Name, part);
-            // the store it opens once closed (purchaseDialog_) stands beside it, and its stone rows find the "DialogBase" panel
+            // the store it opens once closed (purchaseDialog_) stands beside it
             dialog.Find("PurchaseDialog").SetParent(t, false);
-            Make(t, "DialogBase", typeof(UIPanel));
             // the director wakes first, while the live's display is still shown (a display hides itself as it wakes)
             inGame.AddComponent<InGameDirector>();
             inGame.SetActive(true);

@@ -24,7 +24,7 @@ namespace ValdezoPlayer
         /// </summary>
         static readonly string[][] Named =
         {
-            new[] { "CommonUI_", "CommonUIManager", "Menu/MenuPanelController/MenuPanel/MenuDragPanel:Valdezo.Scene.ScrollView.MenuDragPanel" },
+            new[] { "CommonUI_", "CommonUIManager", "Menu/MenuPanelController/MenuPanel/MenuDragPanel:Valdezo.Scene.ScrollView.MenuDragPanel", "DialogBase:UIPanel" },
             new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton", "stealthButton:UIButton", "stealthButton3:UIButton", "blackFade:UIPanel" },

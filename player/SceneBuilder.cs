@@ -27,7 +27,7 @@ namespace ValdezoPlayer
         /// (as Prefabs.Named gives them).
         /// </summary>
         static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator", "TheaterDebug" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "GoToModelDebugSceneButton" },
-            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "ShopScene", "DialogBase:UIPanel" }, new[] { "MusicVideoScene", "MusicVideoController" },
+            new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "MusicVideoScene", "MusicVideoController" },
             new[] { "TitleScene", "TitleCommonParts" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost event's scenes hold the event's).</summary>

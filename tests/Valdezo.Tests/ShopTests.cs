@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
+using Valdezo.Dialog.Gacha;
 using Valdezo.Dialog.Shop;
 using Valdezo.Purchase;
 using Valdezo.Scene.Common.UI.ProgressBar;
@@ -15,7 +16,7 @@ namespace Valdezo.Tests
     public class ShopTests : ScreenTest
     {
         [Fact]
-        public void AnUnpaidStonePurchaseShowsThePurchaseErrorGivesNoStonesAndLeavesNothingToRecover()
+        public void AnUnpaidStonePurchaseFromAStoreRowShowsThePurchaseErrorGivesNoStonesAndLeavesNothingToRecover()
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
@@ -26,17 +27,21 @@ namespace Valdezo.Tests
             }
             PluginPurchase.CreatePlugin();
             EngineHost.Step(1.0f / 30);
-            bool ended = false;
-            var purchase = new GameObject("Purchase").AddComponent<PurchaseSequencer>();
+            var purchase = PurchaseParameter.Instance_.GetPurchaseSequencer();
             Device.Scene();
             try {
-                // The device's store answers that nothing was paid: the shop's own dialog, not the fatal error that leads back to the title.
-                purchase.StartPurchase(DataManager.ResponseShopList.ProductList[0], () => ended = true);
+                // From a row of the store opened in a scene's panel, as the event's no-stone pop-up opens it. The device's store
+                // answers that nothing was paid: the shop's own dialog, not the fatal error that leads back to the title.
+                var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
+                store.OpenDialog();
+                Game.RunUntil(() => store.State_ == DialogState.Show);
+                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
                 PurchaseUserCancel dialog = null;
                 Game.RunUntil(() => (dialog = Object.FindObjectOfType<PurchaseUserCancel>()) != null && dialog.State_ == DialogState.Show);
                 Assert.Equal("PurchaseCaption_CommonError", Screen.Part<UILabel>(dialog, "Caption").text);
                 Assert.EndsWith("(code :purchase.canceled)", Screen.Part<UILabel>(dialog, "ErrorLabel").text);
                 Assert.False(PlayerHelpers.PopupShown);
+                dialog.OnCloseButton();
             } finally {
                 Device.LeaveScene();
             }
@@ -45,7 +50,6 @@ namespace Valdezo.Tests
             Game.RunUntil(() => recovered);
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
-            Assert.False(ended);
             Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
