@@ -418,7 +418,7 @@ namespace UnityEngine
         internal static void PostFromDevice(Action call) { deviceCalls_.Add(call); }
 
         /// <summary>The device restarts the app: at the next frame the old process is gone (its objects, DontDestroyOnLoad ones too,
-        /// with no message, its coroutines, invokes, loads and unsaved PlayerPrefs) and the new one opens the boot scene.</summary>
+        /// with no message, its coroutines, invokes, loads, loaded assets and unsaved PlayerPrefs) and the new one opens the boot scene.</summary>
         internal static void Restart() { restart_ = true; }
 
         static void RunRestart()
@@ -429,7 +429,7 @@ namespace UnityEngine
                 go.destroyed_ = true;
                 foreach (var c in go.components_) c.destroyed_ = true;
             }
-            objects_.Clear(); behaviours_.Clear(); kept_.Clear(); coroutines_.Clear(); invokes_.Clear(); destroys_.Clear(); loads_.Clear(); deviceCalls_.Clear();
+            objects_.Clear(); behaviours_.Clear(); kept_.Clear(); coroutines_.Clear(); invokes_.Clear(); destroys_.Clear(); loads_.Clear(); deviceCalls_.Clear(); Resources.loaded_.Clear();
             PlayerPrefs.Reload();
             LoadScene(EngineHost.BootScene, LoadSceneMode.Single);
         }

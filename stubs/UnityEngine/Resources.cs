@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, List<Object>> loaded_ = new Dictionary<string, List<Object>>();
+        internal static readonly Dictionary<string, List<Object>> loaded_ = new Dictionary<string, List<Object>>();
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
