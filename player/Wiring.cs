@@ -33,7 +33,7 @@ namespace ValdezoPlayer
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element (Count; on a part's field, replacing its own lists' Count: a settings switch's buttons), a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
-        /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
+        /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
         /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
@@ -43,15 +43,16 @@ namespace ValdezoPlayer
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
-        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a part's
-        /// field the part of its type under it (the scene's shared list, made beside the displays when there is none), or a field the prefab leaves empty (Empty),
+        /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
+        /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
+        /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty),
         /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner).
         /// </summary>
         class Spec
         {
             public string Owner, Field, Event, Method, Under, Button, Name, With, Children, Tag, Of, Values;
             public int Count = 1, UnderIndex;
-            public float Row;
+            public float Row, Column;
             public string In, Inside;
             public bool Hidden, Asset, Empty, Own, Self;
         }
@@ -332,6 +333,32 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image1,image2,image3,image4,rewardcard_",
                 Children = "GirlIcon/GirlTitle:UILabel;GirlIcon/Flame:UISprite;GirlIcon/RaritySprite:UISprite;Costume/GirlTitle:UILabel;LuckStone/PrizeNum:UILabel;Money/PrizeNum:UILabel" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "GirlAndCostumeTab,RewardViewTab,rankingTab", Children = "Enable;Disable" },
+            new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "ribalButton_", Event = "onClick", Method = "OnPressRivalButton" },
+            new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "topUserButton_", Event = "onClick", Method = "OnPressTopUserButton" },
+            new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "frendButton_", Event = "onClick", Method = "OnPressFrendButton" },
+            new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Button = "PrizeButton", Method = "OnPressPrize" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulRankingTopDisplay", Field = "ribalButton_", Event = "onClick", Method = "OnPressRivalButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulRankingTopDisplay", Field = "topUserButton_", Event = "onClick", Method = "OnPressTopUserButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulRankingTopDisplay", Field = "frendButton_", Event = "onClick", Method = "OnPressFrendButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulRankingTopDisplay", Button = "PrizeButton", Method = "OnPressPrize" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Field = "ribalButton_", Event = "onClick", Method = "OnPressRivalButton" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Field = "topUserButton_", Event = "onClick", Method = "OnPressTopUserButton" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Field = "frendButton_", Event = "onClick", Method = "OnPressFrendButton" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Button = "PrizeButton", Method = "OnPressPrize" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.EventGhostPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "GirlAndCostumeTab", With = "UIButton", Event = "onClick", Method = "SelectGirlAndCostume" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "RewardViewTab", With = "UIButton", Event = "onClick", Method = "SelectRewardView" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "rankingButton_", Event = "onClick", Method = "OnPressRankingButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlidePanel", Field = "containerList", Count = 3, Column = 5000, Under = "moveTarget" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlideBoard", Field = "girlParts_,costumeParts_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlidePanel", Field = "leftArrowButton_", Event = "onClick", Method = "OnLeftButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlidePanel", Field = "rightArrowButton_", Event = "onClick", Method = "OnRightButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlideBoardGirlParts", Field = "howToGetButton", Event = "onClick", Method = "OnPressHowToGetPopup" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlideBoardGirlParts", Field = "soundButton_", Event = "onClick", Method = "OnGirlVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeSlideBoardCostumeParts", Field = "howToGetButton", Event = "onClick", Method = "OnPressHowToGetPopup" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = Lesson, Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
             new Spec { Owner = DragPanel, With = "BoxCollider" },
@@ -526,6 +553,7 @@ namespace ValdezoPlayer
                     object at = item;
                     if (under != null && value is IList) TransformOf(item).SetParent(holder is IList ? TransformOf(((IList)holder)[i]) : under, false);
                     if (spec.Row > 0 && value is IList) TransformOf(item).localPosition = new Vector3(0f, -spec.Row * i, 0f);
+                    if (spec.Column > 0 && value is IList) TransformOf(item).localPosition = new Vector3(spec.Column * i, 0f, 0f);
                     if (spec.In != null)
                     {
                         var box = Child(TransformOf(item).name + "Box", TransformOf(item).parent);
@@ -776,12 +804,13 @@ namespace ValdezoPlayer
         }
 
         /// <summary>
-        /// The object of the scene's root component of that class, or for a part's field the part of its type under it (a list the
-        /// scene shares), made there, beside the displays, when the root holds none yet.
+        /// The object of the component being wired (or one it hangs under) of that class, else of the scene's root one, or for a part's
+        /// field the part of its type under it (a list the scene shares, the panels a display and its tab selectors switch), made there
+        /// when the root holds none yet.
         /// </summary>
         static Object OfRoot(Type root, Type fieldType, string name, IList<Component> shared, int depth)
         {
-            var of = Shared(root, shared);
+            var of = chain_.LastOrDefault(root.IsInstanceOfType) ?? Shared(root, shared);
             return fieldType == typeof(GameObject) ? of.gameObject
                 : (Object)of.GetComponentsInChildren<Component>(true).FirstOrDefault(fieldType.IsInstanceOfType) ?? NewObject(fieldType, name, of.transform, shared, depth);
         }

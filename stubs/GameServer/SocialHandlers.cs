@@ -167,7 +167,7 @@ namespace GameServer
                 return new Map { { "SelectNumber", r.Int("SelectNumber") } };
             };
 
-            // ランキング: the players by total score.
+            // ランキング: the players by total score (a friends' ranking: the player and the friends, with the number of friends).
             foreach (string path in new[] { "ranking", "eventranking", "eventghostranking", "eventsoulranking" }.SelectMany(f => new[] { "gettop", "getrival", "getpart", "getfriend", "geteventtop", "geteventrival", "geteventpart", "geteventfriend" }.Select(n => f + "/" + n)).Where(schema_.Knows))
             {
                 h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
@@ -290,7 +290,7 @@ namespace GameServer
             }
             return new Map {
                 { "MusicId", r.Int("MusicId") }, { "TotalCount", list.Count }, { "MyIndex", ranked.IndexOf(p) }, { "RankingPlayerCount", list.Count },
-                { "RankingPlayerList", list }, { "EventId", r.Int("EventId") },
+                { "RankingPlayerList", list }, { "EventId", r.Int("EventId") }, { "FriendInfoCount", p.Friends.Count },
             };
         }
     }

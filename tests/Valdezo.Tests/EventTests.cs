@@ -5,6 +5,7 @@ using Valdezo.Dialog;
 using Valdezo.Dialog.EventScene;
 using Valdezo.Dialog.MusicPlay;
 using Valdezo.Scene.CommonUI;
+using Valdezo.Scene.EventMarathonRankingScene;
 using Valdezo.Scene.EventScene;
 using Valdezo.Utility;
 using Xunit;
@@ -46,6 +47,69 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.EventGhostResult(new RequestEventGhostResult { EventId = open.ValdezoEvent.Id }, done));
             Assert.Equal(0, DataManager.ResponseEventGhostResult.ValdezoEventGetPoint);
             Assert.Equal(144, DataManager.ResponseEventGhostResult.ValdezoEvent.EventTotalPoint);
+        }
+
+        /// <summary>The marathon ranking's tabs as its scene wires them: the top players' tab and the friends' each ask for their ranking and show its answer (the players by points; no friend yet).</summary>
+        [Fact]
+        public void TheRankingsTabsEachAskForTheirRanking()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("EventMarathonRankingScene");
+            var root = UnityEngine.GameObject.Find("EventMarathonRankingScene_UI Root");
+            try {
+                var ranking = root.GetComponentInChildren<EventMarathonRankingTop>(true);
+                ranking.SetActive(true);
+                UnityEngine.EngineHost.Step(1f / 30);
+                Assert.True(ValdezoPlayer.Taps.Tap("TopUserButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => ranking.cellList_.Count > 0);
+                Assert.Contains(DataManager.ResponseEventrankingGeteventtop.RankingPlayerList, p => p.PlayerCode == DataManager.PlayerData.InviteCode && p.Score == 70);
+                Assert.True(ValdezoPlayer.Taps.Tap("FrendButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => Screen.Part<UILabel>(ranking, "CautionLabel").text == "EventRanking_NoFriend");
+                Assert.Empty(ranking.cellList_);
+            } finally {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>The event's story as its list's row starts it: its script, downloaded with the story files at the tutorial's end, plays its lines in the theater's message plate, each read with the plate's next button, to its end.</summary>
+        [Fact]
+        public void TheEventStoryPlaysItsLinesToItsEnd()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "1"), 60);
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            var game = ScreenHelpers.SettledGameManager();
+            var current = typeof(Valdezo.Scene.GameManager).GetProperty("CurrentDisplay_");
+            var resting = game.CurrentDisplay_;
+            ValdezoPlayer.SceneBuilder.Build("TheaterScene");
+            var root = UnityEngine.GameObject.Find("TheaterScene_UI Root");
+            var lines = new System.Collections.Generic.List<string>();
+            try {
+                // on the theater's display, which the story fades to (so the fade stays put)
+                current.SetValue(game, Valdezo.Scene.GameManager.Displays.TheaterMain);
+                Valdezo.EventScript.EventManager2.Instance.StartScript(Valdezo.EventScript.EventManager2.EventType.Event, 0, 1, DataManager.PlayerData.EventInfo.EventId, null, Valdezo.Scene.GameManager.Displays.EventStory);
+                var theater = root.GetComponentInChildren<TheaterMainDisplay>(true);
+                theater.SetActive(true);
+                UnityEngine.EngineHost.Step(1f / 30);
+                theater.StartCoroutine(theater.OnActivateStart());
+                Valdezo.EventScript.EventManager2.Instance.EventStart();
+                var text = Screen.Part<UILabel>(theater, "MessageViewContainer");
+                Game.RunUntil(() => {
+                    if (text.gameObject.activeInHierarchy && text.text.Length > 0 && !lines.Contains(text.text)) lines.Add(text.text);
+                    // a tap shows the whole line, the next reads on
+                    ValdezoPlayer.Taps.Tap("NextButton", ValdezoPlayer.Taps.Targets());
+                    return lines.Count == 2 && Valdezo.EventScript.EventManager2.Instance.IsEnd();
+                }, 30);
+            } finally {
+                current.SetValue(game, resting);
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+            Assert.Equal(new[] { "The festival starts today!", "Let's collect points together." }, lines);
         }
 
         /// <summary>A marathon's LP is taken as its song is drawn, twice its need for a double play, and not again as its live starts.</summary>
