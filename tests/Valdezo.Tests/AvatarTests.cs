@@ -4,12 +4,13 @@ using System.Linq;
 using Valdezo.Avatar.AvatarBehaviourCondition;
 using Valdezo.Data;
 using Valdezo.Dialog.Avatar;
+using Valdezo.Scene;
 using Valdezo.Scene.Avatar;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her dress-up's tabs, her episode's ending plate, and her behaviour conditions.</summary>
+    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her dress-up's tabs and reset, her detail menu's men's heart, her episode's ending plate, and her behaviour conditions.</summary>
     public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
@@ -102,6 +103,59 @@ namespace Valdezo.Tests
             } finally {
                 UnityEngine.Object.DestroyImmediate(camera.gameObject);
             }
+        }
+
+        /// <summary>Her detail's menu as its scene gives it: the men's heart button opens the men's heart screen.</summary>
+        [Fact]
+        public void TheMenusMensHeartOpensItsScreen()
+        {
+            Screen.SignInWithMasterData();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            ValdezoPlayer.SceneBuilder.Build("AvatarScene");
+            var root = UnityEngine.GameObject.Find("AvatarScene_UI Root");
+            try {
+                AvatarSceneManager.RefreshTargetAvatarData(string.Empty);
+                var detail = root.GetComponentInChildren<Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay>(true);
+                detail.SetActive(true);
+                UnityEngine.EngineHost.Step(1f / 30);   // its Start hands the menu its callback
+                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.Avatar_Detail);
+                Assert.True(ValdezoPlayer.Taps.Tap("MensHeartButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.Avatar_MensHeart && !game.IsTransition_, 10);
+            } finally {
+                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>Her dress-up's reset empties the three places, and the dress change stores her so (avatar/setcostume).</summary>
+        [Fact]
+        public void TheDressUpsResetIsStoredByTheDressChange()
+        {
+            Screen.SignInWithMasterData();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var costumes = DataManager.PlayerData.CostumeList;
+            Func<int, string> held = position => costumes.First(c => c.MasterCostume.Position == position).CostumeInfo.PlayerCostumeId;
+            var dressed = new RequestAvatarSetcostume { PlayerAvatarId = girl().AvatarInfo.PlayerAvatarId, HeadPlayerCostumeId = held(1), BodyPlayerCostumeId = held(2), FootPlayerCostumeId = held(3) };
+            Game.Call(done => ApiManager.Instance.AvatarSetcostume(dressed, done));
+            AvatarSceneManager.RefreshTargetAvatarData(string.Empty);
+            var plate = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate>();
+            plate.SetUp(girl());
+            // the game manager stands on the after screen, so the change's fade to it (her model, which the tests lack) is not run
+            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.Avatar_DressUpAfter);
+            try {
+                Assert.True(ValdezoPlayer.Taps.Tap("DressResetButton", ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("DressChangeButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => girl().AvatarInfo.EquipHeadPlayerCostumeId == string.Empty, 5);
+            } finally {
+                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+            }
+
+            DataManager.PlayerData.AvatarList.Clear();
+            Game.Call(done => ApiManager.Instance.GetAvatarList(done));
+            var info = girl().AvatarInfo;
+            Assert.Equal(new[] { "", "", "" }, new[] { info.EquipHeadPlayerCostumeId, info.EquipBodyPlayerCostumeId, info.EquipFootPlayerCostumeId });
         }
 
         [Theory]
