@@ -28,6 +28,7 @@ namespace ValdezoPlayer
             new[] { "ResultsCardImage", "GachaResultImageBase" },
             new[] { "MessagePlate", "MessagePlate", "BackLogTab", "AutoBtn", "LogWindow", "NextIcon" },
             new[] { "tutorialObject", "tutorialScript", "stealthButton2:UIButton", "stealthButton:UIButton", "stealthButton3:UIButton", "blackFade:UIPanel" },
+            new[] { "UserResistration", "tutorialEvents", "InputForm/ResistrationBtn:UIButton", "InputForm/inputNickName:UILabel", "InputForm/inputFamilyName:UILabel", "InputForm/inputFirstName:UILabel", "InputForm/NicknameGroup/InputArea:UIInput", "InputForm/FamilyNameGroup/InputArea:UIInput", "InputForm/FirstNameGroup/InputArea:UIInput", "InputForm/AvatarNameGroupLeft/AvatarName:UILabel", "InputForm/AvatarNameGroupLeft/CatchText:UILabel", "InputForm/AvatarNameGroupRight/AvatarName:UILabel", "InputForm/AvatarNameGroupRight/CatchText:UILabel", "BKFade", "ConfirmDialog/ResistrationBtn:UIButton", "ConfirmDialog/CancelBtn:UIButton", "TutorialFinger" },
             new[] { "EventManager", "", "ScriptEngine:ScriptEngine", "ScriptExecute:ScriptExecute" },
             new[] { "fingerAction", "FitPositionSetter", "Situation/Play/PlayButton:UIButton", "Situation/OK", "Situation/Start", "TutorialFinger:Animator,tutorialEvents" },
             new[] { "NaviCharacter", "", "CharacterAnim/CharacterImage:UITextureCacher" },

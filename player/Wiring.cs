@@ -42,7 +42,7 @@ namespace ValdezoPlayer
         /// a shared part's button in one screen's prefab),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
-        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
+        /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it), or a part's
         /// field the part of its type under it (the scene's shared list, made beside the displays when there is none), or a field the prefab leaves empty (Empty),
         /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner).
@@ -128,6 +128,67 @@ namespace ValdezoPlayer
             new Spec { Owner = "TheaterDebug", Button = "DebugDisplayButton", Method = "Test_OnClickDebugDisplay" },
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "MessageViewContainer/AutoButtonParent/AutoBtn", Method = "OnClickAuto" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "MessageViewContainer/LogButtonParent/BackLogTab", Method = "OnCllickLogButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "LogViewContainer/Frame/CloseLogBtn", Method = "OnClickCloseMessageLog" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "BeginingViewContainer/Container/StartButton", Method = "OnClickBeginContainerStart" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextStoryContainer", Name = "Container/NextStoryContainer" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/NextStoryContainer/NextStoryButton", Method = "OnClickNextStory" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "finishButton_", Event = "onClick", Method = "OnPressFinishButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "resumeButton_", Event = "onClick", Method = "OnPressResumeButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoLyricsButton", Inside = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "button_", Event = "onClick", Method = "OnPressLyricsButton" },
+            new Spec { Owner = "TheaterDebug", Button = "BackgroundButton", Method = "Test_OnClickBackground" },
+            new Spec { Owner = "TheaterDebug", Button = "TheaterTopButton", Method = "Test_OnClickTheaterTop" },
+            new Spec { Owner = "TheaterDebug", Button = "EffectPlayButton", Method = "OnClickEffectPlay" },
+            new Spec { Owner = "TheaterDebug", Button = "CameraButton", Method = "OnClickCameraPosition" },
+            new Spec { Owner = "TheaterDebug", Button = "PositionButton", Method = "OnClickPosition" },
+            new Spec { Owner = "TheaterDebug", Button = "MessageButton", Method = "OnClickMessageSpeed" },
+            new Spec { Owner = "TheaterDebug", Button = "BgmButton", Method = "PlayBgm" },
+            new Spec { Owner = "TheaterDebug", Button = "ProfileButton", Method = "displayProfile" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugLabelButton", Method = "OnClickDebugLabel" },
+            new Spec { Owner = "TheaterDebug", Button = "FormatButton", Method = "OnClickFormat" },
+            new Spec { Owner = "TheaterDebug", Button = "AutoPlayButton", Method = "OnClickAutoPlay" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/StorySelect/AutoPlayStoryButton", Method = "OnClickAutoPlayStory" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/EpisodeSelect/AutoPlayEpisodeButton", Method = "OnClickAutoPlayEpisode" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/ActionSelect/AutoPlayActionButton", Method = "OnClickAutoPlayAction" },
+            new Spec { Owner = "TheaterDebug", Button = "OnOffButton", Method = "OnClickOnOff" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap0Button", Method = "Test_OnClickOrTap0" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap1Button", Method = "Test_OnClickOrTap1" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap2Button", Method = "Test_OnClickOrTap2" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap3Button", Method = "Test_OnClickOrTap3" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap4Button", Method = "Test_OnClickOrTap4" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap5Button", Method = "Test_OnClickOrTap5" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap6Button", Method = "Test_OnClickOrTap6" },
+            new Spec { Owner = "TheaterDebug", Children = "DebugPanel/Label:UILabel;ScriptDebugButton:UILabel;MessageButton/Label:UILabel;DebugLabelButton/Label:UILabel;FormatButton/Label:UILabel;DebugMenu/DebugSelect" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "cameraTransform_", With = "Camera" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ScreenShotButton", Method = "PressSaveScreenShotButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "CameraRotateButton", Method = "PressCameraRotate" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ChangeComboBoxButton", Method = "PressChangeComboBox" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "PreMotionButton", Method = "PressPreMotion" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "NextMotionButton", Method = "PressNextMotion" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "CloseUpButton", Method = "PressCloseButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "AwayButton", Method = "PressAwayButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ExpertToggle", With = "UIToggle", Method = "OnValueChanged" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "HeadSkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerHeadCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "BodySkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerBodyCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ShoeSkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerShoeCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "slider_", With = "UIEventTrigger", Event = "onPress", Method = "OnPointerDown" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "slider_", Event = "onRelease", Method = "OnPointerUp" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelPreviewDisplay", Button = "ReturnButton", Method = "ReturnMenuScene" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuScene", With = "Valdezo.Game.NoteData.NoteDataFileManager" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "masterMusicScrollView_", Under = "masterMusicScrollViewObj_" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "panel_", Of = "Valdezo.Scene.Menu.MenuScene" },
+            new Spec { Owner = "Valdezo.Scene.Menu.DebugMasterMusicScrollView", Field = "originalCell_", Hidden = true, With = "Valdezo.Scene.Menu.DebugMasterMusicCell,UILabel,UIButton,BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Menu.DebugMasterMusicScrollView", Field = "musicObjList_", Empty = true },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "LeftDifButton", Method = "OnLeftDifButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "RightDifButton", Method = "OnRightDifButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "StartButton", Method = "PressedStartButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "AutoPlayButton", Method = "OnAutoPlayStartButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "CancelButton", Method = "PressedCancelButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "IngameSettingButton", Method = "OnIngameSettingBtn" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "ChangeScrollViewButton", Method = "OnClickChangeScrollView" },
+            new Spec { Owner = "Valdezo.Scene.Menu.InGameSettingDisplay", Button = "SaveButton", Method = "OnSaveBtn" },
+            new Spec { Owner = "Valdezo.Scene.Menu.InGameSettingDisplay", Button = "ReturnButton", Method = "OnReturnBtn" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = Plate + "BeginingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
             new Spec { Owner = Plate + "BeginingViewContainer", Field = "StoryContainer", Name = "StoryContainer" },
@@ -509,8 +570,15 @@ namespace ValdezoPlayer
                 {
                     var at = under ?? behaviour.transform;
                     foreach (var part in spec.Button.Split('/')) at = at.Find(part) ?? Child(part, at).transform;
-                    var button = at.gameObject.AddComponent<UIButton>();
-                    EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
+                    var call = new EventDelegate(behaviour, spec.Method);
+                    if (spec.With == "UIToggle")
+                    {
+                        // a toggle calls its method with its value, as the prefab binds it
+                        var toggle = at.gameObject.AddComponent<UIToggle>();
+                        foreach (var p in call.parameters) { p.obj = toggle; p.field = "value"; }
+                        EventDelegate.Add(toggle.onChange, call);
+                    }
+                    else EventDelegate.Add(at.gameObject.AddComponent<UIButton>().onClick, call);
                     continue;
                 }
                 if (value == null) continue;
