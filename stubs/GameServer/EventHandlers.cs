@@ -60,7 +60,10 @@ namespace GameServer
             h["musicvideo/top"] = (p, r) => new Map {
                 { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") }, { "FirstFlag", 1 }, { "PlayType", r.Int("PlayType") },
             };
-            h["musicvideo/start"] = (p, r) => new Map();
+            // The song's timed lyrics, from data/lyrics.tsv.
+            h["musicvideo/start"] = (p, r) => new Map {
+                { "LyricsList", files_.Lines("lyrics.tsv").Where(c => c[0] == r.Int("MusicId").ToString()).Select(c => new Map { { "StartTime", int.Parse(c[1]) }, { "EndTime", int.Parse(c[2]) }, { "Lyrics", c[3] } }).ToList() },
+            };
             h["musicvideo/end"] = (p, r) => new Map { { "EndTime", Now() } };
         }
 
