@@ -1,3 +1,4 @@
+using System.Linq;
 using TalsaRa;
 using UnityEngine;
 using Valdezo.Data;
@@ -11,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion.</summary>
+    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, and lists the costume table's rows.</summary>
     public class DebugToolTests
     {
         [Fact]
@@ -73,6 +74,30 @@ namespace Valdezo.Tests
                 Object.DestroyImmediate(root);
             }
             Assert.Empty(unknown);
+        }
+
+        /// <summary>The model debug lists the heads, bodies and shoes of the costume table (cpka_acCM.cpk's Costume.csv) as it starts, reading each row's columns without IndexOutOfRange.</summary>
+        [Fact]
+        public void TheModelDebugListsTheCostumeTablesRows()
+        {
+            var shortRows = new System.Collections.Generic.List<string>();
+            Application.LogCallback caught = (text, stack, type) => { if (text.Contains("IndexOutOfRange")) shortRows.Add(text); };
+            Screen.SignInWithMasterData();
+            DataManager.UserPreference.TutorialClearFlag = true;
+            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
+            var root = GameObject.Find("3DModelDebugScene_UI Root");
+            Application.logMessageReceived += caught;
+            try {
+                root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
+                Game.RunUntil(() => root.GetComponentsInChildren<Transform>().Any(t => t.name == "School loafers" && t.parent.name == "ShoeComboBox"));
+            } finally {
+                Application.logMessageReceived -= caught;
+                Object.DestroyImmediate(root);
+            }
+            Assert.Empty(shortRows);
         }
 
         [Fact]

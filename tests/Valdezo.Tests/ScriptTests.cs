@@ -7,6 +7,7 @@ using UnityEngine;
 using Valdezo.EventScript;
 using Valdezo.EventScript.Command;
 using Valdezo.ModelAssetBundleLoader.AssetBundleLoader.StoryMotion;
+using Valdezo.Scene.Avatar.Episode;
 using Xunit;
 
 namespace Valdezo.Tests
@@ -64,6 +65,22 @@ namespace Valdezo.Tests
             }
             run(commands.ToArray());
             Assert.Equal(name, MessageName.messageName_);
+        }
+
+        /// <summary>The story plate's auto button (as its prefab places it) sends the shown line on by itself, with no tap on the plate's next.</summary>
+        [Fact]
+        public void TheMessagePlatesAutoSendsTheLineOnByItself()
+        {
+            var plate = Screen.Dialog<MessagePlate>();
+            int sent = 0;
+            try {
+                plate.SetUp(() => sent++, null, null);
+                plate.SetMessage(new MessageData("Aoi", "Hello."));
+                Assert.True(ValdezoPlayer.Taps.Tap("AutoBtn", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => sent > 0, 5);
+            } finally {
+                Screen.Clear();
+            }
         }
 
         /// <summary>
