@@ -23,12 +23,12 @@ namespace ValdezoPlayer
         /// <summary>
         /// Objects a scene holds beside its displays that the code finds by name or waits for: the scene, the prefab each is
         /// made as (a blank object when none; one named as a game's script carries it, wired: the music video's controller),
-        /// or "name:Class,Class" for a plain object with those parts, then at semicolons the children the code finds in it
+        /// or "path:Class,Class" for a plain object with those parts (in a display's object: the pre-title's menu), then at semicolons the children the code finds in it
         /// (as Prefabs.Named gives them).
         /// </summary>
         static readonly string[][] SceneObjects = { new[] { "TheaterScene", "Prefab/tutorial/tutorialObject", "TheaterEffects;Recollection:Animator;Delusion:Animator;VoiceHeart:Animator", "TheaterDebug" }, new[] { "MusicSelectScene", "NormalDifficultyBar", "GoToModelDebugSceneButton" },
             new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "MusicVideoScene", "MusicVideoController" },
-            new[] { "TitleScene", "TitleCommonParts" } };
+            new[] { "TitleScene", "TitleCommonParts" }, new[] { "PreTitleScene", "PreTitleSceneDisplay/TitleCommonParts:TitleCommonParts" } };
 
         /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost event's scenes hold the event's).</summary>
         static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" },
@@ -100,20 +100,18 @@ namespace ValdezoPlayer
             // A display's RequireComponent parts are on its object too, wired as it is.
             wired.AddRange(wired.ToList().SelectMany(c => c.GetComponents<MonoBehaviour>().Where(m => m != c && m.GetType().Assembly == GameTypes.Game)));
             roots.AddRange(wired);
+            var objects = SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)).Select(e => e.Split(';')).ToList();
+            // a plain object placed in a display's object (the pre-title's menu) is made before the displays' parts, as it stands before them in the scene
+            Prefabs.AddChildren(root.transform, objects.Select(e => e[0]).Where(p => p.Contains(':')));
             foreach (var c in wired) Wiring.Fill(c, c.transform, roots);
-            foreach (var entry in SceneObjects.Where(o => o[0] == name).SelectMany(o => o.Skip(1)))
+            foreach (var entry in objects.Where(e => !e[0].Contains(':')))
             {
-                var path = entry.Split(';')[0];
-                if (path.Contains(':'))
-                {
-                    Prefabs.AddChildren(root.transform, new[] { path });
-                    continue;
-                }
+                var path = entry[0];
                 var script = GameTypes.All.FirstOrDefault(t => t.Name == path && typeof(MonoBehaviour).IsAssignableFrom(t));
                 var go = script != null ? Wiring.AddWired(new GameObject(path), script, roots).gameObject : (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
                 go.name = path.Substring(path.LastIndexOf('/') + 1);
                 go.transform.SetParent(root.transform, false);
-                Prefabs.AddChildren(go.transform, entry.Split(';').Skip(1));
+                Prefabs.AddChildren(go.transform, entry.Skip(1));
             }
             if (name == "MusicVideoScene") InGameScene.Common();
             root.SetActive(true);
