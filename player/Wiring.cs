@@ -116,6 +116,33 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Migration.StartGCMigrationDialog", Button = "CancelButton", Method = "OnCancel" },
             new Spec { Owner = "Valdezo.Dialog.Migration.ErrorGCMigrationDialog", Button = "OkButton", Method = "OnOk" },
             new Spec { Owner = "Valdezo.Dialog.Migration.CompleteGCMigrationDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.StartAICDialog", Button = "StartButton", Method = "OnStartInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.StartAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog", Button = "StartButton", Method = "OnStartAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog2", Button = "StartButton", Method = "OnStartAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog2", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog", Button = "RemoveButton", Method = "OnRemoveAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog2", Button = "RemoveButton", Method = "OnRemoveAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog2", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.CompleteAICDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.CompleteRemoveAICDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeConfirm", Button = "RegistButton", Method = "OnRegistAge" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeConfirm", Button = "CloseButton", Method = "CloseAgeDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Field = "ExecConfirmForm,ErrorConfirmForm", Hidden = true },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ExecConfirmForm", Button = "OkButton", Method = "ExecutePuchase" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ExecConfirmForm", Button = "CancelButton", Method = "BeforeAgeConfirmDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ErrorConfirmForm", Button = "BackButton", Method = "BeforeAgeConfirmDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseUserCancel", Button = "ContactButton", Method = "PressContact" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Event = "onChange", Method = "OnChangedSESlider" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Event = "onChange", Method = "OnChangedVoiceSlider" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Field = "backButton", Event = "onClick", Method = "ReturnButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Field = "repaymentButton,repaymentLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Field = "backButton", Event = "onClick", Method = "ReturnButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Field = "repaymentButton,repaymentLabel", Hidden = true },
             new Spec { Owner = Transfer1st, Field = "applyButton_", Name = "MoveParent/buttons/applyButton", Event = "onClick", Method = "pressedApplyButton" },
             new Spec { Owner = Transfer1st, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = "Valdezo.Dialog.dataTransferPopUp.dataTransfer2ndPopUp", Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
@@ -623,6 +650,8 @@ namespace ValdezoPlayer
 
         static Transform TransformOf(object value)
         {
+            // a serializable value's components share its object (a setting's slider and its number)
+            if (!(value is Object)) value = value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Select(f => f.GetValue(value)).First(v => v is Component);
             return value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
         }
         #endregion
