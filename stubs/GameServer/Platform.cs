@@ -88,7 +88,9 @@ namespace GameServer
                     old.MigrationToken = null;
                     return new Map { { "user_token", moveToken(old) } };
                 case "migration.gameCenter.create":
-                    find(token).GameCenter = true;
+                    Account linking = find(token);
+                    accounts_.ForEach(a => a.GameCenter = false);
+                    linking.GameCenter = true;
                     return new Map();
                 case "migration.gameCenter.get":
                     Account linked = accounts_.LastOrDefault(a => a.GameCenter);

@@ -88,7 +88,7 @@ namespace GameServer
                     { "ProductId", c[0] }, { "ProductName", c[1] }, { "PriceJpy", int.Parse(c[2]) }, { "PaidAmount", int.Parse(c[3]) }, { "StockId", int.Parse(c[4]) },
                 }).ToList();
                 return new Map {
-                    { "PlayerInfo", p.Info }, { "IsBirthdayRegist", 1 }, { "LpFullRecoveryStone", LpRecoveryStone }, { "CardLimitUnit", LimitUnit },
+                    { "PlayerInfo", p.Info }, { "IsBirthdayRegist", p.Profile.ContainsKey("Birthday") ? 1 : 0 }, { "LpFullRecoveryStone", LpRecoveryStone }, { "CardLimitUnit", LimitUnit },
                     { "CardLimitStone", LimitStone }, { "CardLimitPurchaseRoof", 100 }, { "CardLimitPurchased", p.LimitPurchased.GetValueOrDefault("CardLimit") }, { "CostumeLimitUnit", LimitUnit }, { "CostumeLimitStone", LimitStone },
                     { "CostumeLimitPurchaseRoof", 100 }, { "CostumeLimitPurchased", p.LimitPurchased.GetValueOrDefault("CostumeLimit") }, { "ProductCount", products.Count }, { "ProductList", products },
                 };
@@ -108,7 +108,7 @@ namespace GameServer
             h["purchase/getinfo"] = (p, r) => new Map { { "RequestUserId", p.Code }, { "StoneCount", p.Stone["StoneCount"] } };
             h["purchase/getpurchasemonth"] = (p, r) => new Map { { "Birthday", p.Profile.ContainsKey("Birthday") ? p.Profile["Birthday"] : string.Empty }, { "PurchaseTotal", "0" } };
             h["purchase/checkalert"] = (p, r) => new Map();
-            h["purchase/setbirthday"] = (p, r) => new Map { { "BirthDay", p.Profile["Birthday"] = r.Str("BirthDay") } };
+            h["purchase/setbirthday"] = (p, r) => new Map { { "BirthDay", p.Profile["Birthday"] = r.Int("BirthYear") + "/" + r.Int("BirthMonth") + "/" + r.Int("BirthDay") } };
         }
 
         /// <summary>The store's products (id, name, price in yen, stones, stock id), from data/shop.tsv.</summary>
