@@ -1,12 +1,13 @@
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
+using Valdezo.Dialog.InterChange;
 using Valdezo.Dialog.Title.ClearUserData;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 2: data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it; clearing the user data.</summary>
+    /// <summary>Job 2: data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it; the account interchange's link; clearing the user data.</summary>
     public class MigrationTests
     {
         [Fact]
@@ -40,6 +41,33 @@ namespace Valdezo.Tests
             Assert.Equal(userToken, DataManager.PlayerData.UserToken);
             Assert.Null(takeover(id, code));
             Assert.NotEqual(userToken, DataManager.PlayerData.UserToken);
+        }
+
+        [Fact]
+        public void TheAccountInterchangesStartLinksTheAccountThatAFreshDevicesGameCenterThenTakesOver()
+        {
+            Device.NewPlayer();
+            string inviteCode = DataManager.PlayerData.InviteCode;
+            Device.Scene();
+            try {
+                // the other menu's account interchange finds no account linked and opens its start, whose buttons link it
+                var start = DialogsManager.CreateDialog<StartAICDialog>(StartAICDialog.DIALOG_PREFAB_PATH);
+                start.OpenDialog();
+                Game.RunUntil(() => start.State_ == DialogState.Show);
+                Assert.True(ValdezoPlayer.Taps.Tap("StartButton", ValdezoPlayer.Taps.Targets()));
+                CompleteAICDialog complete = null;
+                Game.RunUntil(() => (complete = Object.FindObjectOfType<CompleteAICDialog>()) != null && complete.State_ == DialogState.Show);
+                Assert.True(ValdezoPlayer.Taps.Tap("OkButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => complete == null);
+            } finally {
+                Device.LeaveScene();
+            }
+
+            Device.Fresh();
+            Game.Call(done => ApiManager.Instance.ManageTitle(done));
+            Game.Call(done => ApiManager.Instance.ParrotGameCenterMigrationApply(done, null));
+            Game.Call(done => ApiManager.Instance.Reregist(new RequestRegist { UserToken = DataManager.PlayerData.UserToken }, done));
+            Assert.Equal(inviteCode, DataManager.ResponseRegist.InviteCode);
         }
 
         [Fact]

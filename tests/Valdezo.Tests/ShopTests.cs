@@ -56,6 +56,46 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void APurchaseOfAPlayerWithNoBirthDateTakesTheTypedOneThenGoesOnToTheStoresUnpaidAnswer()
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.ShopList(done));
+            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            // as the server answers for a player whose birth date it doesn't hold
+            ShopParameter.Instance_.ShopInformation.IsBirthdayRegist = 0;
+            if (PluginManager.instance == null) {
+                new GameObject("PluginManager").AddComponent<PluginManager>();
+            }
+            PluginPurchase.CreatePlugin();
+            EngineHost.Step(1.0f / 30);
+            Device.Scene();
+            try {
+                var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
+                store.OpenDialog();
+                Game.RunUntil(() => store.State_ == DialogState.Show);
+                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+                PurchaseDialogAgeConfirm age = null;
+                Game.RunUntil(() => (age = Object.FindObjectOfType<PurchaseDialogAgeConfirm>()) != null && age.State_ == DialogState.Show);
+                foreach (var line in new[] { "text:YearInput=1990", "text:MonthInput=5", "text:DateInput=20", "RegistButton" }) {
+                    Assert.True(ValdezoPlayer.Taps.Tap(line, ValdezoPlayer.Taps.Targets()));
+                }
+                PurchaseDialogAgeInputConfirm confirm = null;
+                Game.RunUntil(() => (confirm = Object.FindObjectOfType<PurchaseDialogAgeInputConfirm>()) != null && confirm.State_ == DialogState.Show);
+                Assert.True(ValdezoPlayer.Taps.Tap("ExecConfirmForm/OkButton", ValdezoPlayer.Taps.Targets()));
+                PurchaseUserCancel dialog = null;
+                Game.RunUntil(() => (dialog = Object.FindObjectOfType<PurchaseUserCancel>()) != null && dialog.State_ == DialogState.Show);
+                Assert.Equal("PurchaseCaption_CommonError", Screen.Part<UILabel>(dialog, "Caption").text);
+                dialog.OnCloseButton();
+            } finally {
+                Device.LeaveScene();
+            }
+            Game.Call(done => ApiManager.Instance.PurchaseGetPurchaseMonth(done));
+
+            Assert.Equal("1990/5/20", DataManager.ResponsePurchaseGetPurchaseMonth.Birthday);
+            Assert.Equal(1, ShopParameter.Instance_.ShopInformation.IsBirthdayRegist);
+        }
+
+        [Fact]
         public void ACardLimitExtensionFromItsDialogRaisesTheLimitByItsUnitForItsStonesAndTheNextShowsTheSameMaximum()
         {
             PlayerHelpers.SignIn();
