@@ -149,6 +149,7 @@ namespace GameServer
                     case "costume": api.AddCostume(p, int.Parse(c[1])); break;
                     case "avatar": api.AddAvatar(p, int.Parse(c[1])); break;
                     case "limitmaterial": p.List("limitmaterial").Add(new Dictionary<string, object> { { "CostumeLimitMaterialId", int.Parse(c[1]) }, { "Count", int.Parse(c[2]) } }); break;
+                    case "ticket": p.List("ticket").Add(api.Schema.Make("TicketInfo", new Dictionary<string, object> { { "TicketItemId", int.Parse(c[1]) }, { "TicketCount", int.Parse(c[2]) }, { "TicketName", c[3] } })); break;
                     case "evolveitem": p.List("evolveitem").Add(new Dictionary<string, object> { { "CardEvolveItemId", int.Parse(c[1]) }, { "Count", int.Parse(c[2]) } }); break;
                     case "gift": Api.Gift(p, int.Parse(c[1]), int.Parse(c[2]), int.Parse(c[3]), c[4]); break;
                     case "stage": p.List("stage").Add(api.Schema.Make("StageInfo", new Dictionary<string, object> { { "MusicId", int.Parse(c[1]) }, { "Difficulty", int.Parse(c[2]) } })); break;

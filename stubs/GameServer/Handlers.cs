@@ -198,7 +198,12 @@ namespace GameServer
                 };
             };
             h["avatar/list"] = (p, r) => new Map { { "AvatarCount", p.List("avatar").Count }, { "AvatarList", p.List("avatar") }, { "PlayerInfo", p.Info } };
-            h["avatar/invite"] = (p, r) => new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", AddAvatar(p, r.Int("AvatarId")) } };
+            h["avatar/invite"] = (p, r) =>
+            {
+                // one centre girl more (PlayerInfo's AvatarInviteCount: a new player's first girl is one, data/player.tsv), which the game holds against AvatarInviteLimit
+                p.Add("AvatarInviteCount", 1);
+                return new Map { { "PlayerInfo", p.Info }, { "AvatarInfo", AddAvatar(p, r.Int("AvatarId")) } };
+            };
             h["avatar/levelup"] = (p, r) =>
             {
                 Map avatar = held(p, "avatar", "PlayerAvatarId", r.Str("PlayerAvatarId"));

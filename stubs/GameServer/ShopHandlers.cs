@@ -24,6 +24,8 @@ namespace GameServer
         private const int LimitUnit = 5;
         /// <summary>The type of the free gacha in data/gacha.tsv, drawn with friend points.</summary>
         private const string FreeType = "2";
+        /// <summary>The type of a ticket gacha in data/gacha.tsv, drawn with the tickets of its ticket item id (its last column).</summary>
+        private const string TicketType = "3";
 
         private void addShopHandlers()
         {
@@ -34,8 +36,9 @@ namespace GameServer
                     { "GachaId", int.Parse(c[1]) }, { "Type", int.Parse(c[2]) }, { "Cost1", int.Parse(c[3]) }, { "Cost11", int.Parse(c[4]) },
                     { "DailyCost", 0 }, { "DailyOpenFlag", p.DailyGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
                     { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 }, { "FreeChance", c[2] == FreeType && p.FreeGachaUsed == 0 ? 1 : 0 },
+                    { "TicketItemId", c[2] == TicketType ? int.Parse(c[6]) : 0 },
                 }).ToList();
-                return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 } };
+                return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 }, { "TicketInfoList", p.List("ticket") } };
             };
             h["gacha/lot"] = (p, r) =>
             {
@@ -57,6 +60,10 @@ namespace GameServer
                 {
                     payPoints(p, int.Parse(gacha[3]) * count);
                 }
+                else if (gacha[2] == TicketType)
+                {
+                    payTickets(p, int.Parse(gacha[6]), count >= 11 ? int.Parse(gacha[4]) : int.Parse(gacha[3]) * count);
+                }
                 else if (!free && !daily)
                 {
                     pay(p, count >= 11 ? int.Parse(gacha[4]) : int.Parse(gacha[3]) * count);
@@ -68,6 +75,7 @@ namespace GameServer
                 answer["DailyFlag"] = daily;
                 answer["DailyOpenFlag"] = p.DailyGachaUsed == 0;
                 answer["ConnectionTime"] = Now();
+                answer["TicketInfoList"] = p.List("ticket");
                 return answer;
             };
             h["tutorial/gachalots"] = (p, r) => p.TutorialDraw ?? (p.TutorialDraw = draw(p, files_.Lines("gacha.tsv").First(c => c[0] == "gacha")[1], 1, "1"));
@@ -140,6 +148,17 @@ namespace GameServer
                 throw new Refusal(1203, "not enough friend points");
             }
             p.Add("GachaPoint", -points);
+        }
+
+        /// <summary>Takes a ticket item's tickets; refuses when they don't reach.</summary>
+        private static void payTickets(Player p, int ticketItemId, int tickets)
+        {
+            Map ticket = p.Find("ticket", "TicketItemId", ticketItemId);
+            if (ticket == null || Convert.ToInt32(ticket["TicketCount"]) < tickets)
+            {
+                throw new Refusal(1204, "not enough tickets");
+            }
+            ticket["TicketCount"] = Convert.ToInt32(ticket["TicketCount"]) - tickets;
         }
 
         private static Map buyLimit(Player p, string key)
