@@ -740,32 +740,28 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
                 if (dialog != null)
                 {
                     MainSoundManager.Instance_.PlaySE(SeConst.PopupOpen, null);
+                    // 「はい」: to the invitation center, whichever close action follows
+                    Action decided = () => GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.InvitationCenter, Color.black, false, null);
 
                     dialog.OpenDialog(() =>
                     {
                         // アニメーション再生
                         dialog.StartDialogAnimation();
 
-                    }, () =>
-                    {
-                        dialog.SetUp(() =>
-                        {
-                            GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.InvitationCenter, Color.black, false, null);
-                        }, null);
-                    }, false);
+                    }, () => dialog.SetUp(decided, null), false);
 
                     // The close action depends on whether Secret Twenty is open. When it is open,
                     // the Secret Twenty first popup is chained after this one.
                     if (!SecretTwentyUtility.IsOpenSecretTwenty())
                     {
-                        dialog.SetUp(null, () =>
+                        dialog.SetUp(decided, () =>
                         {
                             OnCloseDialogCommon();
                         });
                     }
                     else
                     {
-                        dialog.SetUp(null, () =>
+                        dialog.SetUp(decided, () =>
                         {
                             SecretTwentyUtility.OpenAvatarSecretTwentyFirstPopup(OnCloseDialogCommon);
                         });
