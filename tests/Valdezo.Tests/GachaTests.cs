@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gacha;
+using Valdezo.Dialog.Gacha.InvitationCenter;
+using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Gacha;
 using Valdezo.Scene.Gacha.GachaResultDisplay;
@@ -120,6 +123,84 @@ namespace Valdezo.Tests
             DataManager.PlayerData.GachaTicketInfoList = held == 0 ? new List<TicketInfo>() : new List<TicketInfo> { new TicketInfo { TicketItemId = 5, TicketCount = held } };
 
             Assert.Equal(open, GachaParameter.Instance.HasAnyAvailableTicket());
+        }
+
+        /// <summary>
+        /// The invitation centre lists the girls of master_avatar_choices the player lacks (a new player holds Aoi, her first
+        /// girl, counted in AvatarInviteCount against the 3 of AvatarInviteLimit). A girl's confirm pop-up shows her name and,
+        /// once her model is up, invites her (avatar/invite): she is held and off the list, and one invite is left.
+        /// </summary>
+        [Fact]
+        public void TheInvitationCentreInvitesAGirlFromHerConfirmPopUp()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"));
+            Game.Call(done => Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            Device.Scene();
+            var game = GameManager.Instance_;
+            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
+            var resting = game.CurrentDisplay_;
+            try {
+                // as the centre's screen reads them when it opens
+                var centre = GachaParameter.Instance;
+                System.Func<IEnumerable<string>> listed = () => {
+                    centre.GetMstAvatarChoices();
+                    centre.GetMasterAvatarList();
+                    Game.Call(done => centre.GetPlayerAvatarList(done));
+                    return centre.AvatarCharacters.Select(c => c.Character_name).ToList();
+                };
+                Assert.Equal(new[] { "Rin", "Mio" }, listed());
+
+                centre.SelectCharacterID = centre.AvatarCharacters[1].Character_id;
+                var popup = DialogsManager.CreateDialog<CenterInvitationConfirmPopUp>(CenterInvitationConfirmPopUp.PREFAB_PATH);
+                popup.OpenDialog(null, null, false);
+                Game.RunUntil(() => popup.State_ == DialogState.Show && (bool)ValdezoPlayer.GameTypes.GetValue(popup, "isAvatarStanbyOk"));
+                Assert.Equal("Mio", Screen.Part<UILabel>(popup, "CharacterNameLabel").text);
+                Assert.True(Screen.Part<UIButton>(popup, "InviteButton_Image").isEnabled);
+                // the invite's answer fades to the result screen: here, the screen already shown
+                current.SetValue(game, GameManager.Displays.InvitationCenterResult);
+                popup.TouchInvitation();
+                Game.RunUntil(() => DataManager.PlayerData.AvatarList.Any(a => a.MasterAvatar.Name == "Mio"));
+                Assert.Equal(DataManager.PlayerData.AvatarList.Single(a => a.MasterAvatar.Name == "Mio").AvatarInfo.PlayerAvatarId, centre.InvitePlayerAvatarID);
+
+                Assert.Equal(new[] { "Rin" }, listed());
+                var info = DataManager.PlayerData.PlayerInfo;
+                Assert.Equal(1, info.AvatarInviteLimit - info.AvatarInviteCount);
+            } finally {
+                current.SetValue(game, resting);
+                Device.LeaveScene();
+            }
+        }
+
+        /// <summary>
+        /// The ticket gacha (a new player holds 2 of its tickets) draws from its pop-up for a ticket: 2, 1, then 0 left, each draw
+        /// a girl or a costume held; with none left the pop-up opens on its no-ticket view and draws nothing.
+        /// </summary>
+        [Fact]
+        public void TheTicketGachaTakesATicketADrawUntilNoneIsLeft()
+        {
+            PlayerHelpers.SignIn();
+            int held = Held;
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            GachaStatus gacha = GachaParameter.Instance.GetTicketGachaStatus(0);
+            System.Func<TicketGachaPopup> popup = () => {
+                var dialog = DialogsManager.CreateDialog<TicketGachaPopup>(TicketGachaPopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+                dialog.PlayNum = 1;
+                dialog.SetUp(Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay.GType.TicketOnce, gacha);
+                return dialog;
+            };
+            for (int tickets = 2; tickets > 0; tickets--) {
+                Assert.Equal(tickets, GachaParameter.Instance.GetTicketInfoByTicketId(gacha.TicketItemId).TicketCount);
+                var dialog = popup();
+                Game.Call(done => { dialog.setCallback(done); EventDelegate.Execute(Screen.Part<UIButton>(dialog, "ExecuteButton").onClick); });
+            }
+            Assert.Equal(0, GachaParameter.Instance.GetTicketInfoByTicketId(gacha.TicketItemId).TicketCount);
+            Assert.Equal(held + 2, Held);
+
+            var empty = popup();
+            Assert.True(Screen.Part<UnityEngine.Transform>(empty, "AlertPopupContainer").gameObject.activeSelf);
+            Assert.False(Screen.Part<UnityEngine.Transform>(empty, "PopupContainer").gameObject.activeSelf);
         }
     }
 }
