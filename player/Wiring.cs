@@ -239,7 +239,6 @@ namespace ValdezoPlayer
             new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Button = "SwitchDescriptionButton", Method = "OnSwitchDescription" },
             new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Button = "CloseButton", Method = "ClosePopup" },
             new Spec { Owner = Sequencer, Button = "TouchArea", Method = "ExecTouchCallback" },
-            new Spec { Owner = PayResult, Field = "premiumGachaBtn", Event = "onClick", Method = "OnPremiumGachaClick" },
             new Spec { Owner = "Valdezo.Scene.Gacha.IntroduceAnimationScene", Button = "ShopButton", Method = "MoveToShop" },
             new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.Shop.ShopStoneList.ShopBuyLuckStoneObject", Inside = D + "PurchaseListPopup", With = "UIButton", Event = "onClick", Method = "PurcahseJudgment" },
