@@ -45,7 +45,7 @@ namespace GameServer
         public Dictionary<string, object> Stone = new Dictionary<string, object>();
         public Dictionary<string, object> Profile = new Dictionary<string, object>();
 
-        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials, evolveitem: the card evolution items).</summary>
+        /// <summary>The held things by kind (card, costume, avatar, deck, stage, mission, story, episode, gift, limitmaterial: the costume limit materials, evolveitem: the card evolution items, ticket: the gacha tickets).</summary>
         public Dictionary<string, List<Dictionary<string, object>>> Lists = new Dictionary<string, List<Dictionary<string, object>>>();
 
         /// <summary>The last event live: its PlayRate (stage/entry), MusicId, Difficulty and PlayerAvatarId (stage/close), the ghost challenge drawn (ChallengeId) and the points held in the challenges (HoldPoint), as eventghost/result's ValdezoEventPlayMusic, which ends the challenges and empties it.</summary>
