@@ -47,6 +47,7 @@ namespace ValdezoPlayer
             new[] { "NickNameSearchFailItemPopup", "FriendNickNameSearchFailPopup" },
             new[] { "FriendRequestFailPopupDialog", "FriendRequestFailPopup" },
             new[] { "EvolveItemSelectPopup", "CardEvolveItemSelectPopup" },
+            new[] { "EvolveItemListPopup", "CardEvolveItemListPopup" },
             new[] { "BeginnerCenterGirlFriendlyPopupNoneOkButton", "BeginnerCenterGirlFriendlyPopup" },
             new[] { "GhostScoreGauge", "GhostScoreGauge", ":UIPanel", "GhostComboBalloon:UISprite", "GhostSkillBalloon:UISprite", "GhostSPBalloon:UISprite", "Label_Combo_Back:UILabel", "Label_Combo_Front:UILabel", "RivalThumbNail:UITextureCacher", "GhostThumbNail:Animator,InGameAnimator", "Balloon:UIWidget" },
             new[] { "Wave_Front", "WaveFlont" },

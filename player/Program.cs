@@ -71,6 +71,7 @@ namespace ValdezoPlayer
             {
                 if (frameLimit >= 0 && frame >= frameLimit) break;
                 if (timeLimit >= 0 && frame * (double)step >= timeLimit) break;
+                Taps.Release();
                 var targets = Taps.Targets();
                 Taps.Show(targets);
                 string typed;

@@ -15,14 +15,15 @@ namespace ValdezoPlayer
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
-    /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it; label:name prints what the shown labels of that name say. In a
+    /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it, a long tap (long:name) as a touch held two seconds; label:name prints what the shown labels of that name say. In a
     /// live, the girls' buttons are shown too, which the live reads touches of by their place: a line naming one
     /// (InGame/Girl: any) presses the screen on it once a note is on it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
         static string shown_ = "", tappedOn_;
-        static float tappedAt_, changedAt_;
+        static float tappedAt_, changedAt_, heldUntil_;
+        static GameObject held_;
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
@@ -64,7 +65,7 @@ namespace ValdezoPlayer
         /// takes to react, and a pop-up to open), and after a tap, what is shown has changed or a few seconds have
         /// passed (so typed-ahead lines tap the next screens, not this one again).
         /// </summary>
-        public static bool Waiting { get { return (listened_.Count > 0 || EngineHost.ScreenPolled) && Time.time >= changedAt_ + 1f && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
+        public static bool Waiting { get { return held_ == null && (listened_.Count > 0 || EngineHost.ScreenPolled) && Time.time >= changedAt_ + 1f && (shown_ != tappedOn_ || Time.time >= tappedAt_ + 3f); } }
 
         /// <summary>Prints what the screen waits for when that changes.</summary>
         public static void Show(List<GameObject> targets)
@@ -76,7 +77,7 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or drags a row onto another (drag:row=row), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or drags a row onto another (drag:row=row), or holds a tap two seconds (long:name), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
@@ -150,9 +151,11 @@ namespace ValdezoPlayer
                 tappedAt_ = Time.time;
                 return true;
             }
-            var target = Named(line, targets);
+            // a long tap (long:name) holds the press for two seconds before letting go
+            bool hold = line.StartsWith("long:", StringComparison.OrdinalIgnoreCase);
+            var target = Named(hold ? line.Substring(5) : line, targets);
             if (target == null) return false;
-            Console.WriteLine("player: tap " + NameOf(target));
+            Console.WriteLine("player: " + (hold ? "long tap " : "tap ") + NameOf(target));
             MonoBehaviour list;
             if (rows_.TryGetValue(target, out list))
             {
@@ -160,11 +163,22 @@ namespace ValdezoPlayer
                 target = list.gameObject;
             }
             target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            held_ = target;
+            heldUntil_ = Time.time + (hold ? 2f : 0f);
+            Release();
+            return true;
+        }
+
+        /// <summary>Lets go of the pressed target once its press has lasted (at once for a tap), as the touch's end sends it: OnPress(false), OnClick.</summary>
+        public static void Release()
+        {
+            if (held_ == null || Time.time < heldUntil_) return;
+            var target = held_;
+            held_ = null;
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             tappedOn_ = shown_;
             tappedAt_ = Time.time;
-            return true;
         }
 
         /// <summary>The target a line names: its number, or the newest whose name holds the line, or the newest for an empty line.</summary>
@@ -183,7 +197,7 @@ namespace ValdezoPlayer
             return new Vector3(at.x, at.y, 0f);
         }
 
-        /// <summary>True when a public event list of m holds a delegate, or a public handler of m is set.</summary>
+        /// <summary>True when a public event list of m holds a delegate, a public handler of m is set, or an event field of m (a touch's onClick_) is.</summary>
         static bool Listened(MonoBehaviour m)
         {
             foreach (var f in m.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -191,6 +205,8 @@ namespace ValdezoPlayer
                 var value = f.GetValue(m);
                 if (value is List<EventDelegate> list ? list.Any(d => d != null && d.isValid) : value is Delegate) return true;
             }
+            for (var t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                if (t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(f => f.GetValue(m) is EventDelegate d && d.isValid)) return true;
             return false;
         }
 

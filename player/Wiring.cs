@@ -29,7 +29,7 @@ namespace ValdezoPlayer
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
-        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list (or a single event field, a touch's onLongClick_) of the field's object (or of a part
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element (Count; on a part's field, replacing its own lists' Count: a settings switch's buttons), a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
@@ -480,6 +480,33 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeTab, Field = "CostumeFoot", Children = "SpriteFootEnable;SpriteFootDisable", With = "UIButton", Event = "onClick", Method = "SelectFootTab" },
             new Spec { Owner = CostumeAllTab, Field = "CostumeAll", Children = "SpriteTabAllEnable;SpriteTabAllDisable", With = "UIButton", Event = "onClick", Method = "SelectAllTab" },
             new Spec { Owner = CostumeAllTab, Field = "CostumeMist", Children = "SpriteTabMistEnable;SpriteTabMistDisable", With = "UIButton", Event = "onClick", Method = "SelectMistTab" },
+            new Spec { Owner = GirlsTop, Button = "EvolveItemListButton", Method = "OnEvolveItemListButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.GirlList.GirlDetailDisplay", Button = "VoiceButton", Method = "OnVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Button = "GirlVoiceButton", Method = "OnGirlVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Button = "GirlVoiceButton", Method = "OnGirlVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Button = "SkipLevelUpButton", Method = "SkipLevelUpAnimation" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.CardMaximiser", With = "Valdezo.Scene.Common.UI.UiTouchForSwipe", Event = "onClick_", Method = "OnNormalTap", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.CardMaximiser", Event = "onLongClick_", Method = "OnLongTap" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlIcon", Event = "onLongClick_", Method = "OnLongClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlIcon", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlCard", Event = "onLongClick_", Method = "OnLongClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlCard", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Field = "performanceLabel_,performanceBaseLabel_,stageLpLabel_,stageLpBaseLabel_,levelLabel_,levelBaseLabel_", Under = "iconContainer_" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onClick_", Method = "OnNormalTap" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onLongClick_", Method = "OnLongTap" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = CostumeTop, Button = "MiracleSenseButton", Method = "OnMiracleSenseButton" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "costumeCardTexture_", With = "Valdezo.Scene.Common.UI.UiTouchForSwipe", Event = "onClick_", Method = "OnNormalTapCostume" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "costumeCardTexture_", Event = "onLongClick_", Method = "OnLongTapCostume" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Button = "SkipLevelUpButton", Method = "SkipLevelUpAnimation" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "ChangeCostumeButton", Method = "MoveToSelectCostume" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "decideButton_", Event = "onClick", Method = "OnDecisionButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "clearButton_", Event = "onClick", Method = "OnClearSelectionButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "dressUpSchoolButton_", Event = "onClick", Method = "OnResetCostumeButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "rightArrow_", With = "UIButton", Event = "onClick", Method = "OnRightArrowButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "leftArrow_", With = "UIButton", Event = "onClick", Method = "OnLeftArrowButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -546,8 +573,7 @@ namespace ValdezoPlayer
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                         if (with is Animation) ((Animation)with).clip = Clip(with.name, TransformOf(item).localPosition);
                     }
-                    if (spec.Event != null)
-                        EventDelegate.Add(EventList(at, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
+                    if (spec.Event != null) Connect(at, spec.Event, new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
             }
         }
@@ -561,11 +587,27 @@ namespace ValdezoPlayer
             return clip;
         }
 
-        /// <summary>The event list of that name on the field's value, or on a part its object carries (an input's onChange on its label).</summary>
-        static List<EventDelegate> EventList(object value, string name)
+        /// <summary>
+        /// Adds the handler to the event list of that name on the field's value, or on a part its object carries (an input's onChange on
+        /// its label); an event that is one EventDelegate field (a UiTouchForSwipe's onClick_, onLongClick_, onSwipe_) is set to it.
+        /// </summary>
+        static void Connect(object value, string name, EventDelegate handler)
         {
-            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0);
-            return (List<EventDelegate>)GameTypes.GetValue(owner, name);
+            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0 || SingleEvent(o.GetType(), name) != null);
+            var single = SingleEvent(owner.GetType(), name);
+            if (single != null) single.SetValue(owner, handler);
+            else EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(owner, name), handler);
+        }
+
+        /// <summary>The EventDelegate field of that name that type or a base class declares, or null.</summary>
+        static FieldInfo SingleEvent(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var f = type.GetField(name, Fields);
+                if (f != null && f.FieldType == typeof(EventDelegate)) return f;
+            }
+            return null;
         }
 
         /// <summary>The owner when it has the method, else the nearest component being wired that it hangs under and that has it.</summary>

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; what is sellable and the power-up exp.</summary>
+    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
@@ -80,6 +80,34 @@ namespace Valdezo.Tests
             result.StartCoroutine(result.OnActivateStart());
             var stars = (List<UISprite>)ValdezoPlayer.GameTypes.GetValue(Screen.Part<RevolutionStar>(result, "RevolutionStar"), "starSpriteList_");
             Assert.Equal(new Color[] { ValdezoColor.Faint_Pink, ValdezoColor.Faint_Pink, ValdezoColor.Faint_Gray }, stars.Select(s => s.color).ToArray());
+        }
+
+        /// <summary>A costume icon's long tap (the unit screen's head slot, held as a long: line holds it) opens that costume's detail dialog.</summary>
+        [Fact]
+        public void ACostumeIconsLongTapOpensItsDetail()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
+            var root = GameObject.Find("FormUnitScene_UI Root");
+            CostumeDetailDialog detail = null;
+            try {
+                var top = root.GetComponentInChildren<Valdezo.Scene.FormUnit.FormUnitTopDisplay>(true);
+                top.SetActive(true);
+                EngineHost.Step(1f / 30);
+                top.StartCoroutine(top.OnActivateStart());
+                Assert.True(ValdezoPlayer.Taps.Tap("long:ContainerList/CostumeHeadIcon", ValdezoPlayer.Taps.Targets()));
+                // two seconds held, then let go
+                for (int i = 0; i < 70; i++) {
+                    EngineHost.Step(1f / 30);
+                    ValdezoPlayer.Taps.Release();
+                }
+                detail = Object.FindObjectOfType<CostumeDetailDialog>();
+                Assert.Equal(DataManager.PlayerData.DeckList[0].DeckInfo.HeadPlayerCostumeId, detail.PlayerCostumeInfo_.CostumeInfo.PlayerCostumeId);
+            } finally {
+                if (detail != null) Object.DestroyImmediate(detail.gameObject);
+                Object.DestroyImmediate(root);
+            }
         }
 
         [Theory]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, its order, its clearing, and the unit's working copy.</summary>
+    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, its order, its clearing, its costumes picked in the costume change, and the unit's working copy.</summary>
     public class FormUnitTests : ScreenTest
     {
         /// <summary>A signed-in player with one unit of five slots (the first card in the first), and the unit screens' working copy of it.</summary>
@@ -99,6 +99,45 @@ namespace Valdezo.Tests
                 var unit = FormUnitScene.tempDeckData;
                 Assert.Equal((2, 0), (unit.GetTargetDeckData().DeckInfo.DeckIndex, unit.TargetGirlIndex_));
                 Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.PlayerCardId == unit.GetTargetGirlId());
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>
+        /// The unit screen's costume slot opens the costume change, whose row picked and decided goes into the unit, which the
+        /// unit screen sends (deck/update) and the server keeps.
+        /// </summary>
+        [Fact]
+        public void AHeadPickedInTheCostumeChangeIsStoredWithTheUnit()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
+            var root = GameObject.Find("FormUnitScene_UI Root");
+            try {
+                var top = root.GetComponentInChildren<FormUnitTopDisplay>(true);
+                var change = root.GetComponentInChildren<FormUnitChangeCostumeDisplay>(true);
+                top.SetActive(true);
+                change.SetActive(true);
+                EngineHost.Step(1f / 30);
+                top.StartCoroutine(top.OnActivateStart());
+                top.StartCoroutine(top.OnActivateComplete());
+                Assert.True(ValdezoPlayer.Taps.Tap("RightArrowButton", ValdezoPlayer.Taps.Targets()));
+                // the slides to the costume change and back throw, as the test's game manager rests at its boot
+                Assert.True(ValdezoPlayer.Taps.Tap("ContainerList/CostumeHeadIcon", ValdezoPlayer.Taps.Targets()));
+                change.StartCoroutine(change.OnActivateStart());
+                Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#1", ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("DecideButton", ValdezoPlayer.Taps.Targets()));
+                var head = FormUnitScene.tempDeckData.GetTargetDeckData().DeckInfo.HeadPlayerCostumeId;
+                DataManager.ResponseDeckUpdate = null;
+                top.StartCoroutine(top.OnActivateStart());
+                Game.RunUntil(() => DataManager.ResponseDeckUpdate != null, 5);
+
+                DataManager.PlayerData.DeckList.Clear();
+                Game.Call(done => ApiManager.Instance.DeckList(done));
+                Assert.Equal(1, DataManager.PlayerData.CostumeList.Single(c => c.CostumeInfo.PlayerCostumeId == head).MasterCostume.Position);
+                Assert.Equal(head, DataManager.PlayerData.DeckList[1].DeckInfo.HeadPlayerCostumeId);
             } finally {
                 Object.DestroyImmediate(root);
             }
