@@ -326,13 +326,22 @@ namespace GameServer
                 }
                 List<string> deck = r.Strs("PlayerCardIdList");
                 List<Map> deckCards = deck.Select(id => p.List("card").FirstOrDefault(c => (string)c["PlayerCardId"] == id)).Where(c => c != null).ToList();
+                // a clear raises each girl's affection by master_stage_friendly_reward's friendly of the highest border the score
+                // reaches (none without the table), up to her friendly_max; DeckCardRoseList tells what rose
+                Row friendly = clear ? files_.Table("master_stage_friendly_reward").Where(m => int.Parse(m["border"]) <= r.Int("PlayScore")).OrderBy(m => int.Parse(m["border"])).LastOrDefault() : null;
+                var roses = deckCards.Select(c =>
+                {
+                    int before = Convert.ToInt32(c["Friendly"]);
+                    c["Friendly"] = friendly == null ? before : Math.Min(before + int.Parse(friendly["friendly"]), Math.Max(before, int.Parse(cardMaster(c)["friendly_max"])));
+                    return new Map { { "Friendly", Convert.ToInt32(c["Friendly"]) - before } };
+                }).ToList();
                 var answer = new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
                     { "UpdateHighScore", regular && clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", regular && clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
-                    { "DeckCardRoseList", deckCards.Select(c => new Map()).ToList() }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
+                    { "DeckCardRoseList", roses }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
                 };
                 // a first clear on hard or expert releases the song's music video
                 Dictionary<string, string> music = files_.Table("master_music").FirstOrDefault(m => m["music_id"] == r.Int("MusicId").ToString());
@@ -352,11 +361,11 @@ namespace GameServer
 
             // プレゼント
             h["gift/alltab"] = (p, r) => gifts(p, r);
-            h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab"), "gift", g => refined(g, r)) } };
+            h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab"), "gift", g => refined(g, r), r, "Page") } };
             h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
             h["gift/allhistory"] = (p, r) => new Map {
-                { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history") }, { "HistoryCardTabInfo", giftTab(p, 1, "history") },
-                { "HistoryCostumeTabInfo", giftTab(p, 2, "history") }, { "HistoryOtherTabInfo", giftTab(p, 3, "history") },
+                { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history", null, r, "EveryPage") }, { "HistoryCardTabInfo", giftTab(p, 1, "history", null, r, "CardPage") },
+                { "HistoryCostumeTabInfo", giftTab(p, 2, "history", null, r, "CostumePage") }, { "HistoryOtherTabInfo", giftTab(p, 3, "history", null, r, "OtherPage") },
             };
 
             addSocialHandlers();
@@ -615,21 +624,34 @@ namespace GameServer
         private Map gifts(Player p, Request r)
         {
             return new Map {
-                { "SortOrder", r.Int("SortOrder") }, { "Unit", r.Int("Unit") }, { "EveryTabInfo", giftTab(p, 0) }, { "CardTabInfo", giftTab(p, 1) },
-                { "CostumeTabInfo", giftTab(p, 2) }, { "OtherTabInfo", giftTab(p, 3) }, { "PlayerInfo", p.Info },
+                { "SortOrder", r.Int("SortOrder") }, { "Unit", r.Int("Unit") }, { "EveryTabInfo", giftTab(p, 0, "gift", null, r, "EveryPage") }, { "CardTabInfo", giftTab(p, 1, "gift", null, r, "CardPage") },
+                { "CostumeTabInfo", giftTab(p, 2, "gift", null, r, "CostumePage") }, { "OtherTabInfo", giftTab(p, 3, "gift", null, r, "OtherPage") }, { "PlayerInfo", p.Info },
             };
         }
 
-        /// <summary>Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received; those the filter lets through.</summary>
-        private static Map giftTab(Player p, int tab, string kind = "gift", Func<Map, bool> filter = null)
+        /// <summary>
+        /// Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received; those the filter lets
+        /// through; newest first (the request's SortOrder 0) or oldest first (1), by the time sent or received; the page (the
+        /// request's field of that name) of its Unit gifts; with no request, all, oldest first.
+        /// </summary>
+        private static Map giftTab(Player p, int tab, string kind = "gift", Func<Map, bool> filter = null, Request r = null, string pageField = null)
         {
+            string time = kind == "gift" ? "SendTime" : "ReceiptTime";
             List<Map> list = p.List(kind).Where(g =>
             {
                 int type = Convert.ToInt32(g["Type"]);
                 return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
-            }).Where(filter ?? (g => true)).ToList();
+            }).Where(filter ?? (g => true)).OrderBy(g => Convert.ToInt64(g[time])).ThenBy(g => long.Parse((string)g["PlayerGiftId"])).ToList();
+            if (r != null && r.Int("SortOrder") == 0)
+            {
+                list.Reverse();
+            }
+            int unit = r == null || r.Int("Unit") <= 0 ? Math.Max(1, list.Count) : r.Int("Unit");
+            int pages = Math.Max(1, (list.Count + unit - 1) / unit);
+            int page = Math.Min(Math.Max(1, r == null ? 1 : r.Int(pageField)), pages);
+            List<Map> shown = list.Skip((page - 1) * unit).Take(unit).ToList();
             string prefix = kind == "gift" ? string.Empty : "History";
-            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", 1 }, { "CurrentPage", 1 }, { prefix + "GiftCount", list.Count }, { prefix + "GiftList", list } };
+            return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", pages }, { "CurrentPage", page }, { prefix + "GiftCount", shown.Count }, { prefix + "GiftList", shown } };
         }
 
         /// <summary>
