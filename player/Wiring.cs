@@ -35,7 +35,7 @@ namespace ValdezoPlayer
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
@@ -396,6 +396,28 @@ namespace ValdezoPlayer
             new Spec { Owner = GiftTop, Button = "OtherTab", Method = "OnOtherTab" },
             new Spec { Owner = GiftTop, Field = "filterOnButton_,filterOffButoon_", Event = "onClick", Method = "OnFilterButton" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = GiftTop, Button = "GiftLogButton", Method = "OnGiftLogButton" },
+            new Spec { Owner = GiftTop, Button = "SortButton", Method = "OnSortButton" },
+            new Spec { Owner = GiftTop, Field = "beforePageButton_", Event = "onClick", Method = "OnBackPageButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageBannerSlidePanel", Button = "LeftArrowButton", Method = "OnLeftArrowButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageBannerSlidePanel", Button = "RightArrowButton", Method = "OnRightArrowButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Under = "messagePlate_", Button = "TemplateTextBoxButton", Method = "OnTemplateTextBoxButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Under = "messagePlate_", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel0_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton1" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel1_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton2" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel2_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton3" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel3_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton4" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel4_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton5" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel5_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton6" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel6_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton7" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel7_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton8" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel8_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton9" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel9_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton10" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListDisplay", Button = "RequestingButton", Method = "OnRequestingButton" },
+            new Spec { Owner = "Valdezo.SoundPlay.SoundButton", Field = "targetlinesData", Values = "dataType=Character" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUpVoiceDisplay", Button = "TapScreen", Method = "OnButton" },
+            new Spec { Owner = "Valdezo.Dialog.NewMusicPlayGoalsPopup", Field = "fullFullObj_", Event = "onClick", Method = "OnFullFullIcon" },
+            new Spec { Owner = "Valdezo.Scene.InGame.CenterButton", With = "UIButton", Event = "onClick", Method = "ExecuteEventDelegate" },
             new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
             new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },
             new Spec { Owner = NewCard, Field = "AnimationObject", Children = "Animation/Sequenser:NewCardAnimationSeqenser,Animator" },
@@ -663,6 +685,8 @@ namespace ValdezoPlayer
                     var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
+                    // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
+                    if (value == null && spec.Values != null && fieldType.IsDefined(typeof(SerializableAttribute), false)) value = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(fieldType);
                     partCount_ = 0;
                     if (value != null) f.SetValue(owner, value);
                 }
