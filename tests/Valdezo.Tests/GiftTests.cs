@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gift;
+using Valdezo.Scene;
 using Valdezo.Scene.Gift;
 using Xunit;
 
@@ -84,6 +86,36 @@ namespace Valdezo.Tests
                 }
                 Assert.Equal(1003001, top.girlGiftInfo_.giftList[0].ItemId_);
             } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>The gifts' log button slides to the log, which lists the gifts received, newest first (gift/allhistory).</summary>
+        [Fact]
+        public void TheLogButtonOpensTheLogOfTheGiftsReceived()
+        {
+            Screen.SignInWithMasterData();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList.Select(g => g.PlayerGiftId).ToList();
+            Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = gifts.ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
+            try {
+                var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+                var logged = (List<GiftStatus>)ValdezoPlayer.GameTypes.GetValue(root.GetComponentInChildren<GiftLogDisplay>(true), "logList_");
+                top.SetActive(true);
+                current.SetValue(game, GameManager.Displays.GiftTop);
+                EngineHost.Step(1f / 30);
+
+                Assert.True(ValdezoPlayer.Taps.Tap("GiftLogButton", ValdezoPlayer.Taps.Targets()));
+
+                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.GiftLog && logged.Count > 0);
+                Assert.Equal(gifts, logged.Select(g => g.PlayerGiftId_));
+            } finally {
+                current.SetValue(game, resting);
                 Object.DestroyImmediate(root);
             }
         }

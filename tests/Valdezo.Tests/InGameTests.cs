@@ -13,6 +13,7 @@ using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.PrepareInGame.ScrollView;
 using Valdezo.Scene.PrepareInGame.SelectGuestDisplay;
+using Valdezo.Scene.ResultInGameScene;
 using Valdezo.Utility;
 using Xunit;
 
@@ -154,6 +155,34 @@ namespace Valdezo.Tests
                 Game.RunUntil(() => ended == 1);
             } finally {
                 Device.LeaveScene();
+            }
+        }
+
+        /// <summary>The affection voice screen (FavorabilityVoice), which only its own tap leaves, goes on at a tap to the affection screen.</summary>
+        [Fact]
+        public void TheAffectionVoiceScreenGoesOnAtATapToTheAffectionScreen()
+        {
+            Screen.SignInWithMasterData();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayerCardIdList = DataManager.PlayerData.CardList.Take(7).Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            ValdezoPlayer.SceneBuilder.Build("ResultInGameScene_Hiroi");
+            var root = GameObject.Find("ResultInGameScene_Hiroi_UI Root");
+            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
+            try {
+                var voice = root.GetComponentInChildren<ImpressionUpVoiceDisplay>(true);
+                voice.SetActive(true);
+                current.SetValue(game, GameManager.Displays.FavorabilityVoice);
+                voice.StartCoroutine(voice.OnActivateComplete());
+                EngineHost.Step(1f / 30);
+
+                Assert.True(ValdezoPlayer.Taps.Tap("ImpressionUpVoiceDisplay/TapScreen", ValdezoPlayer.Taps.Targets()));
+
+                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.Favorability);
+            } finally {
+                current.SetValue(game, resting);
+                Object.DestroyImmediate(root);
             }
         }
 
