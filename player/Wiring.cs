@@ -415,6 +415,8 @@ namespace ValdezoPlayer
             new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel9_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton10" },
             new Spec { Owner = F + "Approval.WaitOfApprovalListDisplay", Button = "RequestingButton", Method = "OnRequestingButton" },
             new Spec { Owner = "Valdezo.SoundPlay.SoundButton", Field = "targetlinesData", Values = "dataType=Character" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "balloons_", Count = 7, Children = "Label:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUpVoiceDisplay", Field = "character_", Children = "Texture:UITextureCacher" },
             new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUpVoiceDisplay", Button = "TapScreen", Method = "OnButton" },
             new Spec { Owner = "Valdezo.Dialog.NewMusicPlayGoalsPopup", Field = "fullFullObj_", Event = "onClick", Method = "OnFullFullIcon" },
             new Spec { Owner = "Valdezo.Scene.InGame.CenterButton", With = "UIButton", Event = "onClick", Method = "ExecuteEventDelegate" },
