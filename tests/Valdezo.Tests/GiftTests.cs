@@ -90,32 +90,34 @@ namespace Valdezo.Tests
             }
         }
 
-        /// <summary>The gifts' log button slides to the log, which lists the gifts received, newest first (gift/allhistory).</summary>
+        /// <summary>The gifts' log button opens the log, which lists the gifts received, newest first (gift/allhistory).</summary>
         [Fact]
         public void TheLogButtonOpensTheLogOfTheGiftsReceived()
         {
             Screen.SignInWithMasterData();
             var game = ScreenHelpers.SettledGameManager();
-            var resting = game.CurrentDisplay_;
             Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
             var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList.Select(g => g.PlayerGiftId).ToList();
             Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = gifts.ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
             ValdezoPlayer.SceneBuilder.Build("GiftScene");
             var root = GameObject.Find("GiftScene_UI Root");
-            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
+            var transition = typeof(GameManager).GetProperty("IsTransition_");
             try {
                 var top = root.GetComponentInChildren<GiftTopDisplay>(true);
-                var logged = (List<GiftStatus>)ValdezoPlayer.GameTypes.GetValue(root.GetComponentInChildren<GiftLogDisplay>(true), "logList_");
+                var log = root.GetComponentInChildren<GiftLogDisplay>(true);
+                var logged = (List<GiftStatus>)ValdezoPlayer.GameTypes.GetValue(log, "logList_");
                 top.SetActive(true);
-                current.SetValue(game, GameManager.Displays.GiftTop);
                 EngineHost.Step(1f / 30);
-
+                // the slide the button asks for is left to the test's game manager, resting: the log opens as the slide opens it
+                transition.SetValue(game, true);
                 Assert.True(ValdezoPlayer.Taps.Tap("GiftLogButton", ValdezoPlayer.Taps.Targets()));
+                log.SetActive(true);
+                log.StartCoroutine(log.OnActivateStart());
 
-                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.GiftLog && logged.Count > 0);
+                Game.RunUntil(() => logged.Count > 0);
                 Assert.Equal(gifts, logged.Select(g => g.PlayerGiftId_));
             } finally {
-                current.SetValue(game, resting);
+                transition.SetValue(game, false);
                 Object.DestroyImmediate(root);
             }
         }

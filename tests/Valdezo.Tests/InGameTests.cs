@@ -158,30 +158,46 @@ namespace Valdezo.Tests
             }
         }
 
-        /// <summary>The affection voice screen (FavorabilityVoice), which only its own tap leaves, goes on at a tap to the affection screen.</summary>
+        /// <summary>
+        /// The affection voice screen (FavorabilityVoice), opened for the girls whose affection a clear brought to its maximum, shows
+        /// the first one's line, and its tap goes on to the next.
+        /// </summary>
         [Fact]
-        public void TheAffectionVoiceScreenGoesOnAtATapToTheAffectionScreen()
+        public void TheAffectionVoiceScreensTapGoesOnToTheNextGirlsLine()
         {
             Screen.SignInWithMasterData();
-            var game = ScreenHelpers.SettledGameManager();
-            var resting = game.CurrentDisplay_;
+            ScreenHelpers.SettledGameManager();
             var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayerCardIdList = DataManager.PlayerData.CardList.Take(7).Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            // the first two girls brought to their maximum by the clear, each with a line of her group for it (one heart: lines group 10)
+            var lines = new System.Collections.Generic.List<MasterLinesCard>();
+            for (int i = 0; i < 2; i++)
+            {
+                var card = DataManager.ResponseStageClose.DeckCardList[i];
+                var master = FindData.GetMasterCard(card.CardId);
+                card.Friendly = master.Friendly_max;
+                DataManager.ResponseStageClose.DeckCardRoseList[i].Friendly = master.Friendly_max;
+                lines.Add(new MasterLinesCard { Card_group_id = master.Group_id, Lines_group_id = 10, Subtitle = "line " + i });
+            }
+            DataManager.MasterData.MasterLinesCard.AddRange(lines);
             ValdezoPlayer.SceneBuilder.Build("ResultInGameScene_Hiroi");
             var root = GameObject.Find("ResultInGameScene_Hiroi_UI Root");
-            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
             try {
                 var voice = root.GetComponentInChildren<ImpressionUpVoiceDisplay>(true);
+                var marquee = CommonUIManager.Instance_.Marquee_;
+                marquee.setMarqueeText(new[] { string.Empty }, Vector4.zero, Vector3.zero, 0, 0, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);   // as the screens before ready it
+                var text = (UILabel)ValdezoPlayer.GameTypes.GetValue(marquee, "marqueeText_");
+                // as the slide into it opens it
                 voice.SetActive(true);
-                current.SetValue(game, GameManager.Displays.FavorabilityVoice);
+                voice.StartCoroutine(voice.OnActivateStart());
                 voice.StartCoroutine(voice.OnActivateComplete());
-                EngineHost.Step(1f / 30);
+                Game.RunUntil(() => text.text == "line 0");
 
                 Assert.True(ValdezoPlayer.Taps.Tap("ImpressionUpVoiceDisplay/TapScreen", ValdezoPlayer.Taps.Targets()));
 
-                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.Favorability);
+                Game.RunUntil(() => text.text == "line 1");
             } finally {
-                current.SetValue(game, resting);
+                lines.ForEach(l => DataManager.MasterData.MasterLinesCard.Remove(l));
                 Object.DestroyImmediate(root);
             }
         }
