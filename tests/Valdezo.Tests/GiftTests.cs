@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gift;
+using Valdezo.Scene;
 using Valdezo.Scene.Gift;
 using Xunit;
 
@@ -84,6 +86,38 @@ namespace Valdezo.Tests
                 }
                 Assert.Equal(1003001, top.girlGiftInfo_.giftList[0].ItemId_);
             } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>The gifts' log button opens the log, which lists the gifts received, newest first (gift/allhistory).</summary>
+        [Fact]
+        public void TheLogButtonOpensTheLogOfTheGiftsReceived()
+        {
+            Screen.SignInWithMasterData();
+            var game = ScreenHelpers.SettledGameManager();
+            Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList.Select(g => g.PlayerGiftId).ToList();
+            Game.Call(done => ApiManager.Instance.GiftGettaball(new RequestGiftGetlist { PlayerGiftIdList = gifts.ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            var transition = typeof(GameManager).GetProperty("IsTransition_");
+            try {
+                var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+                var log = root.GetComponentInChildren<GiftLogDisplay>(true);
+                var logged = (List<GiftStatus>)ValdezoPlayer.GameTypes.GetValue(log, "logList_");
+                top.SetActive(true);
+                EngineHost.Step(1f / 30);
+                // the slide the button asks for is left to the test's game manager, resting: the log opens as the slide opens it
+                transition.SetValue(game, true);
+                Assert.True(ValdezoPlayer.Taps.Tap("GiftLogButton", ValdezoPlayer.Taps.Targets()));
+                log.SetActive(true);
+                log.StartCoroutine(log.OnActivateStart());
+
+                Game.RunUntil(() => logged.Count > 0);
+                Assert.Equal(gifts, logged.Select(g => g.PlayerGiftId_));
+            } finally {
+                transition.SetValue(game, false);
                 Object.DestroyImmediate(root);
             }
         }
