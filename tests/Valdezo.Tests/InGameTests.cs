@@ -109,6 +109,7 @@ namespace Valdezo.Tests
                 if (dialog == null || !dialog.CanExecDelegate_) return;
                 if (rows >= 0) { ValdezoPlayer.Taps.Tap(dialog.DialogMode_ == DialogMode.Continue ? "LeftButton" : "RightButton", ValdezoPlayer.Taps.Targets()); return; }
                 DataManager.PlayerData.StoneInfo.StoneCount = 5;
+                Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));   // given at an earlier purchase
                 ValdezoPlayer.Taps.Tap("RightButton", ValdezoPlayer.Taps.Targets());
                 Game.RunUntil(() => Object.FindObjectOfType<Valdezo.Dialog.Gacha.PurchaseListPopup>()?.State_ == DialogState.Show);
                 rows = ValdezoPlayer.Taps.Targets().Count(g => g.name == "RowPrefab(Clone)");

@@ -20,6 +20,8 @@ namespace Valdezo.Tests
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            // a player who gave the birth date at an earlier purchase (a new player's first one asks it: the next test)
+            Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
             if (PluginManager.instance == null) {
@@ -61,8 +63,8 @@ namespace Valdezo.Tests
             PlayerHelpers.SignIn();
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
-            // as the server answers for a player whose birth date it doesn't hold
-            ShopParameter.Instance_.ShopInformation.IsBirthdayRegist = 0;
+            // a new player holds no birth date: the server asks for it
+            Assert.Equal(0, ShopParameter.Instance_.ShopInformation.IsBirthdayRegist);
             if (PluginManager.instance == null) {
                 new GameObject("PluginManager").AddComponent<PluginManager>();
             }
