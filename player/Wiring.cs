@@ -29,20 +29,20 @@ namespace ValdezoPlayer
 
         #region what the scenes and prefabs wire that the code relies on
         /// <summary>
-        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list of the field's object (or of a part
+        /// What a scene's or prefab's wiring gives beyond a fresh object: an event list (or a single event field, a touch's onLongClick_) of the field's object (or of a part
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element (Count; on a part's field, replacing its own lists' Count: a settings switch's buttons), a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
         /// a shared part's button in one screen's prefab),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
-        /// a button at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
+        /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
         /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
         /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty),
@@ -117,6 +117,33 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Migration.StartGCMigrationDialog", Button = "CancelButton", Method = "OnCancel" },
             new Spec { Owner = "Valdezo.Dialog.Migration.ErrorGCMigrationDialog", Button = "OkButton", Method = "OnOk" },
             new Spec { Owner = "Valdezo.Dialog.Migration.CompleteGCMigrationDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.StartAICDialog", Button = "StartButton", Method = "OnStartInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.StartAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog", Button = "StartButton", Method = "OnStartAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog2", Button = "StartButton", Method = "OnStartAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.UpdateAICDialog2", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog", Button = "RemoveButton", Method = "OnRemoveAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog2", Button = "RemoveButton", Method = "OnRemoveAccountInterChange" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.RemoveAICDialog2", Button = "CancelButton", Method = "OnCancel" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.CompleteAICDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.InterChange.CompleteRemoveAICDialog", Button = "OkButton", Method = "OnOk" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeConfirm", Button = "RegistButton", Method = "OnRegistAge" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeConfirm", Button = "CloseButton", Method = "CloseAgeDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Field = "ExecConfirmForm,ErrorConfirmForm", Hidden = true },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ExecConfirmForm", Button = "OkButton", Method = "ExecutePuchase" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ExecConfirmForm", Button = "CancelButton", Method = "BeforeAgeConfirmDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ErrorConfirmForm", Button = "BackButton", Method = "BeforeAgeConfirmDialog" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseUserCancel", Button = "ContactButton", Method = "PressContact" },
+            new Spec { Owner = Settings, Field = "seVolumeSlider_", Event = "onChange", Method = "OnChangedSESlider" },
+            new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Event = "onChange", Method = "OnChangedVoiceSlider" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Field = "backButton", Event = "onClick", Method = "ReturnButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Field = "repaymentButton,repaymentLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Button = "CloseButton", Method = "CloseButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Field = "backButton", Event = "onClick", Method = "ReturnButton" },
+            new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.PurchaseInformationPopup", Field = "repaymentButton,repaymentLabel", Hidden = true },
             new Spec { Owner = Transfer1st, Field = "applyButton_", Name = "MoveParent/buttons/applyButton", Event = "onClick", Method = "pressedApplyButton" },
             new Spec { Owner = Transfer1st, Button = "MoveParent/buttons/rejectButton", Method = "pressedRejectButton" },
             new Spec { Owner = "Valdezo.Dialog.dataTransferPopUp.dataTransfer2ndPopUp", Button = "MoveParent/buttons/applyButton", Method = "pressedApplyButton" },
@@ -129,6 +156,67 @@ namespace ValdezoPlayer
             new Spec { Owner = "TheaterDebug", Button = "DebugDisplayButton", Method = "Test_OnClickDebugDisplay" },
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "MessageViewContainer/AutoButtonParent/AutoBtn", Method = "OnClickAuto" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "MessageViewContainer/LogButtonParent/BackLogTab", Method = "OnCllickLogButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "LogViewContainer/Frame/CloseLogBtn", Method = "OnClickCloseMessageLog" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "BeginingViewContainer/Container/StartButton", Method = "OnClickBeginContainerStart" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextStoryContainer", Name = "Container/NextStoryContainer" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/NextStoryContainer/NextStoryButton", Method = "OnClickNextStory" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "finishButton_", Event = "onClick", Method = "OnPressFinishButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "resumeButton_", Event = "onClick", Method = "OnPressResumeButton" },
+            new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoLyricsButton", Inside = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "button_", Event = "onClick", Method = "OnPressLyricsButton" },
+            new Spec { Owner = "TheaterDebug", Button = "BackgroundButton", Method = "Test_OnClickBackground" },
+            new Spec { Owner = "TheaterDebug", Button = "TheaterTopButton", Method = "Test_OnClickTheaterTop" },
+            new Spec { Owner = "TheaterDebug", Button = "EffectPlayButton", Method = "OnClickEffectPlay" },
+            new Spec { Owner = "TheaterDebug", Button = "CameraButton", Method = "OnClickCameraPosition" },
+            new Spec { Owner = "TheaterDebug", Button = "PositionButton", Method = "OnClickPosition" },
+            new Spec { Owner = "TheaterDebug", Button = "MessageButton", Method = "OnClickMessageSpeed" },
+            new Spec { Owner = "TheaterDebug", Button = "BgmButton", Method = "PlayBgm" },
+            new Spec { Owner = "TheaterDebug", Button = "ProfileButton", Method = "displayProfile" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugLabelButton", Method = "OnClickDebugLabel" },
+            new Spec { Owner = "TheaterDebug", Button = "FormatButton", Method = "OnClickFormat" },
+            new Spec { Owner = "TheaterDebug", Button = "AutoPlayButton", Method = "OnClickAutoPlay" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/StorySelect/AutoPlayStoryButton", Method = "OnClickAutoPlayStory" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/EpisodeSelect/AutoPlayEpisodeButton", Method = "OnClickAutoPlayEpisode" },
+            new Spec { Owner = "TheaterDebug", Button = "DebugMenu/ActionSelect/AutoPlayActionButton", Method = "OnClickAutoPlayAction" },
+            new Spec { Owner = "TheaterDebug", Button = "OnOffButton", Method = "OnClickOnOff" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap0Button", Method = "Test_OnClickOrTap0" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap1Button", Method = "Test_OnClickOrTap1" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap2Button", Method = "Test_OnClickOrTap2" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap3Button", Method = "Test_OnClickOrTap3" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap4Button", Method = "Test_OnClickOrTap4" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap5Button", Method = "Test_OnClickOrTap5" },
+            new Spec { Owner = "TheaterDebug", Button = "Tap6Button", Method = "Test_OnClickOrTap6" },
+            new Spec { Owner = "TheaterDebug", Children = "DebugPanel/Label:UILabel;ScriptDebugButton:UILabel;MessageButton/Label:UILabel;DebugLabelButton/Label:UILabel;FormatButton/Label:UILabel;DebugMenu/DebugSelect" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "cameraTransform_", With = "Camera" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ScreenShotButton", Method = "PressSaveScreenShotButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "CameraRotateButton", Method = "PressCameraRotate" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ChangeComboBoxButton", Method = "PressChangeComboBox" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "PreMotionButton", Method = "PressPreMotion" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "NextMotionButton", Method = "PressNextMotion" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "CloseUpButton", Method = "PressCloseButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "AwayButton", Method = "PressAwayButton" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ExpertToggle", With = "UIToggle", Method = "OnValueChanged" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "HeadSkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerHeadCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "BodySkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerBodyCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Button = "ShoeSkillToggle", With = "UIToggle", Method = "OnChangeUsePlayerShoeCostumeSkill" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "slider_", With = "UIEventTrigger", Event = "onPress", Method = "OnPointerDown" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "slider_", Event = "onRelease", Method = "OnPointerUp" },
+            new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelPreviewDisplay", Button = "ReturnButton", Method = "ReturnMenuScene" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuScene", With = "Valdezo.Game.NoteData.NoteDataFileManager" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "masterMusicScrollView_", Under = "masterMusicScrollViewObj_" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "panel_", Of = "Valdezo.Scene.Menu.MenuScene" },
+            new Spec { Owner = "Valdezo.Scene.Menu.DebugMasterMusicScrollView", Field = "originalCell_", Hidden = true, With = "Valdezo.Scene.Menu.DebugMasterMusicCell,UILabel,UIButton,BoxCollider" },
+            new Spec { Owner = "Valdezo.Scene.Menu.DebugMasterMusicScrollView", Field = "musicObjList_", Empty = true },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "LeftDifButton", Method = "OnLeftDifButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "RightDifButton", Method = "OnRightDifButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "StartButton", Method = "PressedStartButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "AutoPlayButton", Method = "OnAutoPlayStartButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "CancelButton", Method = "PressedCancelButton" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "IngameSettingButton", Method = "OnIngameSettingBtn" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Button = "ChangeScrollViewButton", Method = "OnClickChangeScrollView" },
+            new Spec { Owner = "Valdezo.Scene.Menu.InGameSettingDisplay", Button = "SaveButton", Method = "OnSaveBtn" },
+            new Spec { Owner = "Valdezo.Scene.Menu.InGameSettingDisplay", Button = "ReturnButton", Method = "OnReturnBtn" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/CloseButton", Method = "OnClose" },
             new Spec { Owner = Plate + "BeginingViewContainer", Field = "AvatarEpisodeContainer", Name = "AvatarEpisodeContainer" },
             new Spec { Owner = Plate + "BeginingViewContainer", Field = "StoryContainer", Name = "StoryContainer" },
@@ -139,6 +227,25 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay", Button = "DressUpButton", Method = "OnCickDressUp" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Under = "episodeButtonPanel", Button = "EpisodeButton", Method = "NGUICallbackOnClickEpisode" },
             new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Button = "MemoriesButton", Method = "NGUICallbackOnClickMemories" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Button = "MensHeartButton", Method = "NGUICallbackOnClickMensHeart" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Button = "AppreciationButton", Method = "NGUICallbackOnClickAppreciation" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarMenu", Under = "secretTwentyButtonPanel", Button = "SecretButton", Method = "NGUICallbackOnClickSecret" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarStatusPlate", Button = "FavoriteButton", Method = "NGUICallbackOnClickFavorite" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDetail.AvatarStatusPlate", Button = "ProfileButton", Method = "NGUICallbackOnClickProfile" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.CharacterProfileDialog", Button = "ProfileContainer/DetailButton", Method = "NGUICallbackDetailGo" },
+            new Spec { Owner = "Valdezo.Dialog.Theater.CharacterProfileDialog", Button = "DetailContainer/ProfilePageButton", Method = "NGUICallbackDetailBack" },
+            new Spec { Owner = DressUp, Field = "dressResetButton", Event = "onClick", Method = "OnClickReset" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressIcon", Field = "XButton", Event = "onClick", Method = "OnCLickDressDelete" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarDressUp", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarDressUp", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Field = "flipXButtonParent_,flipYButtonParent_", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Under = "flipXButtonParent_", Button = "FlipXButton", Method = "OnTapFlipXButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Under = "flipYButtonParent_", Button = "FlipYButton", Method = "OnTapFlipYButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Button = "ChangeStageButton", Method = "OnTapChangeStageButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.AvatarDressUpAfterDisplay", Field = "changeScreenButtonWidget_", With = "UIButton", Event = "onClick", Method = "OnClickChangeOrientButton" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.MotionBtnGroup", Field = "motionHeadbutton", With = "UIButton", Event = "onClick", Method = "NGUIOnClickCallbackHead" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.MotionBtnGroup", Field = "motionBodybutton", With = "UIButton", Event = "onClick", Method = "NGUIOnClickCallbackBody" },
+            new Spec { Owner = "Valdezo.Scene.Avatar.AvatarDressUpAfter.MotionBtnGroup", Field = "motionLegbutton", With = "UIButton", Event = "onClick", Method = "NGUIOnClickCallbackLeg" },
             new Spec { Owner = TalkDialog, Button = "Container/TalkEnableButton", Method = "OnClickBefriendButton" },
             new Spec { Owner = TalkDialog, Button = "Container/TalkDisableButton", Method = "OnClickBefriendButton" },
             new Spec { Owner = TalkDialog, Button = "CloseButton", Method = "OnClickClose" },
@@ -234,6 +341,13 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeOverPopup, Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = CostumeOverPopup, Button = "SellButton", Method = "PressToCosutumeSell" },
             new Spec { Owner = CostumeOverPopup, Button = "PowerUpButton", Method = "PressToCostumePowerUp" },
+            new Spec { Owner = "Valdezo.Scene.Gacha.InvitationCenter.InvitationCenterTopDisplay", Field = "GachaFooter", Children = "Release_Label:UILabel;InvitationPossibleNum_Label:UILabel;WhiteConection;FooterWhiteNoticeBG;WhiteConection_circle" },
+            new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Field = "MusicArtWork", With = "Valdezo.Common.UITextureCacher" },
+            new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Field = "InvitationUIButton", Name = "InviteButton_Image", Under = "InvitationButton", With = "BoxCollider", Event = "onClick", Method = "TouchInvitation" },
+            new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Button = "SwitchDescriptionButton", Method = "OnSwitchDescription" },
+            new Spec { Owner = D + "InvitationCenter.CenterInvitationConfirmPopUp", Button = "CloseButton", Method = "ClosePopup" },
+            new Spec { Owner = Sequencer, Button = "TouchArea", Method = "ExecTouchCallback" },
+            new Spec { Owner = "Valdezo.Scene.Gacha.IntroduceAnimationScene", Button = "ShopButton", Method = "MoveToShop" },
             new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.Shop.ShopStoneList.ShopBuyLuckStoneObject", Inside = D + "PurchaseListPopup", With = "UIButton", Event = "onClick", Method = "PurcahseJudgment" },
             new Spec { Owner = NoLp, Field = "TextLabel5,TextLabel6,TextLabel8,TextLabel9,TextLabel10,LuckStoneNum,CancelButtonLabel", With = "UILabel" },
@@ -423,6 +537,30 @@ namespace ValdezoPlayer
             new Spec { Owner = GiftTop, Button = "OtherTab", Method = "OnOtherTab" },
             new Spec { Owner = GiftTop, Field = "filterOnButton_,filterOffButoon_", Event = "onClick", Method = "OnFilterButton" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = GiftTop, Button = "GiftLogButton", Method = "OnGiftLogButton" },
+            new Spec { Owner = GiftTop, Button = "SortButton", Method = "OnSortButton" },
+            new Spec { Owner = GiftTop, Field = "beforePageButton_", Event = "onClick", Method = "OnBackPageButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageBannerSlidePanel", Button = "LeftArrowButton", Method = "OnLeftArrowButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageBannerSlidePanel", Button = "RightArrowButton", Method = "OnRightArrowButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Under = "messagePlate_", Button = "TemplateTextBoxButton", Method = "OnTemplateTextBoxButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Under = "messagePlate_", Button = "CloseButton", Method = "OnCloseButton" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel0_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton1" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel1_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton2" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel2_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton3" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel3_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton4" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel4_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton5" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel5_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton6" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel6_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton7" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel7_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton8" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel8_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton9" },
+            new Spec { Owner = F + "Message.MessageTopDisplay", Field = "templateTextLabel9_", Children = "Label:UILabel", With = "UIButton", Event = "onClick", Method = "OnButton10" },
+            new Spec { Owner = F + "Approval.WaitOfApprovalListDisplay", Button = "RequestingButton", Method = "OnRequestingButton" },
+            new Spec { Owner = "Valdezo.SoundPlay.SoundButton", Field = "targetlinesData", Values = "dataType=Character" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUp", Field = "balloons_", Count = 7, Children = "Label:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUpVoiceDisplay", Field = "character_", Children = "Texture:UITextureCacher" },
+            new Spec { Owner = "Valdezo.Scene.ResultInGameScene.ImpressionUpVoiceDisplay", Button = "TapScreen", Method = "OnButton" },
+            new Spec { Owner = "Valdezo.Dialog.NewMusicPlayGoalsPopup", Field = "fullFullObj_", Event = "onClick", Method = "OnFullFullIcon" },
+            new Spec { Owner = "Valdezo.Scene.InGame.CenterButton", With = "UIButton", Event = "onClick", Method = "ExecuteEventDelegate" },
             new Spec { Owner = NewCard, Field = "title_logo,background01,background02,hi_card_image,low_card_image", With = "Valdezo.Common.UITextureCacher" },
             new Spec { Owner = NewCard, Field = "LimitDaysObject", With = "UILabel" },
             new Spec { Owner = NewCard, Field = "AnimationObject", Children = "Animation/Sequenser:NewCardAnimationSeqenser,Animator" },
@@ -507,6 +645,33 @@ namespace ValdezoPlayer
             new Spec { Owner = CostumeTab, Field = "CostumeFoot", Children = "SpriteFootEnable;SpriteFootDisable", With = "UIButton", Event = "onClick", Method = "SelectFootTab" },
             new Spec { Owner = CostumeAllTab, Field = "CostumeAll", Children = "SpriteTabAllEnable;SpriteTabAllDisable", With = "UIButton", Event = "onClick", Method = "SelectAllTab" },
             new Spec { Owner = CostumeAllTab, Field = "CostumeMist", Children = "SpriteTabMistEnable;SpriteTabMistDisable", With = "UIButton", Event = "onClick", Method = "SelectMistTab" },
+            new Spec { Owner = GirlsTop, Button = "EvolveItemListButton", Method = "OnEvolveItemListButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.GirlList.GirlDetailDisplay", Button = "VoiceButton", Method = "OnVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Button = "GirlVoiceButton", Method = "OnGirlVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Button = "GirlVoiceButton", Method = "OnGirlVoiceButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Lesson.LessonResultDisplay", Button = "SkipLevelUpButton", Method = "SkipLevelUpAnimation" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.CardMaximiser", With = "Valdezo.Scene.Common.UI.UiTouchForSwipe", Event = "onClick_", Method = "OnNormalTap", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.CardMaximiser", Event = "onLongClick_", Method = "OnLongTap" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlIcon", Event = "onLongClick_", Method = "OnLongClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlIcon", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlCard", Event = "onLongClick_", Method = "OnLongClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.MaterialGirlCard", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Field = "performanceLabel_,performanceBaseLabel_,stageLpLabel_,stageLpBaseLabel_,levelLabel_,levelBaseLabel_", Under = "iconContainer_" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onClick_", Method = "OnNormalTap" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onLongClick_", Method = "OnLongTap" },
+            new Spec { Owner = C + "MaterialCostumeIcon", Event = "onSwipe_", Method = "OnSwipe" },
+            new Spec { Owner = CostumeTop, Button = "MiracleSenseButton", Method = "OnMiracleSenseButton" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "costumeCardTexture_", With = "Valdezo.Scene.Common.UI.UiTouchForSwipe", Event = "onClick_", Method = "OnNormalTapCostume" },
+            new Spec { Owner = C + "CostumePowerUpInfoDisplay", Field = "costumeCardTexture_", Event = "onLongClick_", Method = "OnLongTapCostume" },
+            new Spec { Owner = C + "CostumePowerUpResultDisplay", Button = "SkipLevelUpButton", Method = "SkipLevelUpAnimation" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "ChangeCostumeButton", Method = "MoveToSelectCostume" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "decideButton_", Event = "onClick", Method = "OnDecisionButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "clearButton_", Event = "onClick", Method = "OnClearSelectionButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "dressUpSchoolButton_", Event = "onClick", Method = "OnResetCostumeButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "rightArrow_", With = "UIButton", Event = "onClick", Method = "OnRightArrowButton" },
+            new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitChangeCostumeDisplay", Field = "leftArrow_", With = "UIButton", Event = "onClick", Method = "OnLeftArrowButton" },
         };
 
         /// <summary>The spec of a field that type declares: the owner's class's or that of a class between (a prefab of the subclass wiring it).</summary>
@@ -536,8 +701,15 @@ namespace ValdezoPlayer
                 {
                     var at = under ?? behaviour.transform;
                     foreach (var part in spec.Button.Split('/')) at = at.Find(part) ?? Child(part, at).transform;
-                    var button = at.gameObject.AddComponent<UIButton>();
-                    EventDelegate.Add(button.onClick, new EventDelegate(behaviour, spec.Method));
+                    var call = new EventDelegate(behaviour, spec.Method);
+                    if (spec.With == "UIToggle")
+                    {
+                        // a toggle calls its method with its value, as the prefab binds it
+                        var toggle = at.gameObject.AddComponent<UIToggle>();
+                        foreach (var p in call.parameters) { p.obj = toggle; p.field = "value"; }
+                        EventDelegate.Add(toggle.onChange, call);
+                    }
+                    else EventDelegate.Add(at.gameObject.AddComponent<UIButton>().onClick, call);
                     continue;
                 }
                 if (value == null) continue;
@@ -574,8 +746,7 @@ namespace ValdezoPlayer
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
                         if (with is Animation) ((Animation)with).clip = Clip(with.name, TransformOf(item).localPosition);
                     }
-                    if (spec.Event != null)
-                        EventDelegate.Add(EventList(at, spec.Event), new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
+                    if (spec.Event != null) Connect(at, spec.Event, new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
             }
         }
@@ -589,11 +760,27 @@ namespace ValdezoPlayer
             return clip;
         }
 
-        /// <summary>The event list of that name on the field's value, or on a part its object carries (an input's onChange on its label).</summary>
-        static List<EventDelegate> EventList(object value, string name)
+        /// <summary>
+        /// Adds the handler to the event list of that name on the field's value, or on a part its object carries (an input's onChange on
+        /// its label); an event that is one EventDelegate field (a UiTouchForSwipe's onClick_, onLongClick_, onSwipe_) is set to it.
+        /// </summary>
+        static void Connect(object value, string name, EventDelegate handler)
         {
-            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0);
-            return (List<EventDelegate>)GameTypes.GetValue(owner, name);
+            var owner = new[] { value }.Concat(TransformOf(value).GetComponents<Component>()).First(o => o.GetType().GetMember(name).Length > 0 || SingleEvent(o.GetType(), name) != null);
+            var single = SingleEvent(owner.GetType(), name);
+            if (single != null) single.SetValue(owner, handler);
+            else EventDelegate.Add((List<EventDelegate>)GameTypes.GetValue(owner, name), handler);
+        }
+
+        /// <summary>The EventDelegate field of that name that type or a base class declares, or null.</summary>
+        static FieldInfo SingleEvent(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var f = type.GetField(name, Fields);
+                if (f != null && f.FieldType == typeof(EventDelegate)) return f;
+            }
+            return null;
         }
 
         /// <summary>The owner when it has the method, else the nearest component being wired that it hangs under and that has it.</summary>
@@ -651,6 +838,8 @@ namespace ValdezoPlayer
 
         static Transform TransformOf(object value)
         {
+            // a serializable value's components share its object (a setting's slider and its number)
+            if (!(value is Object)) value = value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Select(f => f.GetValue(value)).First(v => v is Component);
             return value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
         }
         #endregion
@@ -691,6 +880,8 @@ namespace ValdezoPlayer
                     var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
+                    // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
+                    if (value == null && spec.Values != null && fieldType.IsDefined(typeof(SerializableAttribute), false)) value = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(fieldType);
                     partCount_ = 0;
                     if (value != null) f.SetValue(owner, value);
                 }

@@ -13,6 +13,7 @@ using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.PrepareInGame.ScrollView;
 using Valdezo.Scene.PrepareInGame.SelectGuestDisplay;
+using Valdezo.Scene.ResultInGameScene;
 using Valdezo.Utility;
 using Xunit;
 
@@ -109,6 +110,7 @@ namespace Valdezo.Tests
                 if (dialog == null || !dialog.CanExecDelegate_) return;
                 if (rows >= 0) { ValdezoPlayer.Taps.Tap(dialog.DialogMode_ == DialogMode.Continue ? "LeftButton" : "RightButton", ValdezoPlayer.Taps.Targets()); return; }
                 DataManager.PlayerData.StoneInfo.StoneCount = 5;
+                Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));   // given at an earlier purchase
                 ValdezoPlayer.Taps.Tap("RightButton", ValdezoPlayer.Taps.Targets());
                 Game.RunUntil(() => Object.FindObjectOfType<Valdezo.Dialog.Gacha.PurchaseListPopup>()?.State_ == DialogState.Show);
                 rows = ValdezoPlayer.Taps.Targets().Count(g => g.name == "RowPrefab(Clone)");
@@ -154,6 +156,50 @@ namespace Valdezo.Tests
                 Game.RunUntil(() => ended == 1);
             } finally {
                 Device.LeaveScene();
+            }
+        }
+
+        /// <summary>
+        /// The affection voice screen (FavorabilityVoice), opened for the girls whose affection a clear brought to its maximum, shows
+        /// the first one's line, and its tap goes on to the next.
+        /// </summary>
+        [Fact]
+        public void TheAffectionVoiceScreensTapGoesOnToTheNextGirlsLine()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayerCardIdList = DataManager.PlayerData.CardList.Take(7).Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            // the first two girls brought to their maximum by the clear, each with a line of her group for it (one heart: lines group 10)
+            var lines = new System.Collections.Generic.List<MasterLinesCard>();
+            for (int i = 0; i < 2; i++)
+            {
+                var card = DataManager.ResponseStageClose.DeckCardList[i];
+                var master = FindData.GetMasterCard(card.CardId);
+                card.Friendly = master.Friendly_max;
+                DataManager.ResponseStageClose.DeckCardRoseList[i].Friendly = master.Friendly_max;
+                lines.Add(new MasterLinesCard { Card_group_id = master.Group_id, Lines_group_id = 10, Subtitle = "line " + i });
+            }
+            DataManager.MasterData.MasterLinesCard.AddRange(lines);
+            ValdezoPlayer.SceneBuilder.Build("ResultInGameScene_Hiroi");
+            var root = GameObject.Find("ResultInGameScene_Hiroi_UI Root");
+            try {
+                var voice = root.GetComponentInChildren<ImpressionUpVoiceDisplay>(true);
+                var marquee = CommonUIManager.Instance_.Marquee_;
+                marquee.setMarqueeText(new[] { string.Empty }, Vector4.zero, Vector3.zero, 0, 0, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);   // as the screens before ready it
+                var text = (UILabel)ValdezoPlayer.GameTypes.GetValue(marquee, "marqueeText_");
+                // as the slide into it opens it
+                voice.SetActive(true);
+                voice.StartCoroutine(voice.OnActivateStart());
+                voice.StartCoroutine(voice.OnActivateComplete());
+                Game.RunUntil(() => text.text == "line 0");
+
+                Assert.True(ValdezoPlayer.Taps.Tap("ImpressionUpVoiceDisplay/TapScreen", ValdezoPlayer.Taps.Targets()));
+
+                Game.RunUntil(() => text.text == "line 1");
+            } finally {
+                lines.ForEach(l => DataManager.MasterData.MasterLinesCard.Remove(l));
+                Object.DestroyImmediate(root);
             }
         }
 

@@ -20,6 +20,8 @@ namespace Valdezo.Tests
         {
             PlayerHelpers.SignIn();
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            // a player who gave the birth date at an earlier purchase (a new player's first one asks it: the next test)
+            Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
             if (PluginManager.instance == null) {
@@ -53,6 +55,46 @@ namespace Valdezo.Tests
             Assert.Empty(NativePlatform.Recovery.recoveredList);
             Assert.False(DataManager.UnderPurchasing);
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
+        }
+
+        [Fact]
+        public void APurchaseOfAPlayerWithNoBirthDateTakesTheTypedOneThenGoesOnToTheStoresUnpaidAnswer()
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.ShopList(done));
+            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            // a new player holds no birth date: the server asks for it
+            Assert.Equal(0, ShopParameter.Instance_.ShopInformation.IsBirthdayRegist);
+            if (PluginManager.instance == null) {
+                new GameObject("PluginManager").AddComponent<PluginManager>();
+            }
+            PluginPurchase.CreatePlugin();
+            EngineHost.Step(1.0f / 30);
+            Device.Scene();
+            try {
+                var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
+                store.OpenDialog();
+                Game.RunUntil(() => store.State_ == DialogState.Show);
+                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+                PurchaseDialogAgeConfirm age = null;
+                Game.RunUntil(() => (age = Object.FindObjectOfType<PurchaseDialogAgeConfirm>()) != null && age.State_ == DialogState.Show);
+                foreach (var line in new[] { "text:YearInput=1990", "text:MonthInput=5", "text:DateInput=20", "RegistButton" }) {
+                    Assert.True(ValdezoPlayer.Taps.Tap(line, ValdezoPlayer.Taps.Targets()));
+                }
+                PurchaseDialogAgeInputConfirm confirm = null;
+                Game.RunUntil(() => (confirm = Object.FindObjectOfType<PurchaseDialogAgeInputConfirm>()) != null && confirm.State_ == DialogState.Show);
+                Assert.True(ValdezoPlayer.Taps.Tap("ExecConfirmForm/OkButton", ValdezoPlayer.Taps.Targets()));
+                PurchaseUserCancel dialog = null;
+                Game.RunUntil(() => (dialog = Object.FindObjectOfType<PurchaseUserCancel>()) != null && dialog.State_ == DialogState.Show);
+                Assert.Equal("PurchaseCaption_CommonError", Screen.Part<UILabel>(dialog, "Caption").text);
+                dialog.OnCloseButton();
+            } finally {
+                Device.LeaveScene();
+            }
+            Game.Call(done => ApiManager.Instance.PurchaseGetPurchaseMonth(done));
+
+            Assert.Equal("1990/5/20", DataManager.ResponsePurchaseGetPurchaseMonth.Birthday);
+            Assert.Equal(1, ShopParameter.Instance_.ShopInformation.IsBirthdayRegist);
         }
 
         [Fact]
