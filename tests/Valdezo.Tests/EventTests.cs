@@ -100,7 +100,10 @@ namespace Valdezo.Tests
                 Valdezo.EventScript.EventManager2.Instance.EventStart();
                 var text = Screen.Part<UILabel>(theater, "MessageViewContainer");
                 Game.RunUntil(() => {
-                    if (text.gameObject.activeInHierarchy && text.text.Length > 0 && !lines.Contains(text.text)) lines.Add(text.text);
+                    // a line shown as it is typed out is one line
+                    if (text.gameObject.activeInHierarchy && text.text.Length > 0 && !lines.Contains(text.text)) {
+                        if (lines.Count > 0 && text.text.StartsWith(lines[lines.Count - 1])) lines[lines.Count - 1] = text.text; else lines.Add(text.text);
+                    }
                     // a tap shows the whole line, the next reads on
                     ValdezoPlayer.Taps.Tap("NextButton", ValdezoPlayer.Taps.Targets());
                     return lines.Count == 2 && Valdezo.EventScript.EventManager2.Instance.IsEnd();
