@@ -15,6 +15,18 @@ namespace Valdezo.Tests
     /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, and lists the costume table's rows.</summary>
     public class DebugToolTests
     {
+        /// <summary>The model debug's scene built for a new player past the tutorial, as the music select that leads to it is, with the tables the title loads.</summary>
+        private static GameObject modelDebug()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.UserPreference.TutorialClearFlag = true;
+            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
+            return GameObject.Find("3DModelDebugScene_UI Root");
+        }
+
         [Fact]
         public void ConnectionSelectorDeletesTheSaveAndThePlatformAccount()
         {
@@ -41,14 +53,7 @@ namespace Valdezo.Tests
         {
             var unknown = new System.Collections.Generic.List<string>();
             Application.LogCallback caught = (text, stack, type) => { if (text.StartsWith("Unknown filename")) unknown.Add(text); };
-            Screen.SignInWithMasterData();
-            // past the tutorial, as the music select that leads to it is; the tables the title loads
-            DataManager.UserPreference.TutorialClearFlag = true;
-            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
-            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
-            ScreenHelpers.SettledGameManager();
-            ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
-            var root = GameObject.Find("3DModelDebugScene_UI Root");
+            var root = modelDebug();
             Application.logMessageReceived += caught;
             try {
                 root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
@@ -82,13 +87,7 @@ namespace Valdezo.Tests
         {
             var shortRows = new System.Collections.Generic.List<string>();
             Application.LogCallback caught = (text, stack, type) => { if (text.Contains("IndexOutOfRange")) shortRows.Add(text); };
-            Screen.SignInWithMasterData();
-            DataManager.UserPreference.TutorialClearFlag = true;
-            Game.Call(done => AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
-            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
-            ScreenHelpers.SettledGameManager();
-            ValdezoPlayer.SceneBuilder.Build("3DModelDebugScene");
-            var root = GameObject.Find("3DModelDebugScene_UI Root");
+            var root = modelDebug();
             Application.logMessageReceived += caught;
             try {
                 root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);

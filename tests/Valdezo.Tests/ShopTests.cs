@@ -15,13 +15,9 @@ namespace Valdezo.Tests
     /// <summary>Job 7: the shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
     public class ShopTests : ScreenTest
     {
-        [Fact]
-        public void AnUnpaidStonePurchaseFromAStoreRowShowsThePurchaseErrorGivesNoStonesAndLeavesNothingToRecover()
+        /// <summary>The shop's list as the shop holds it, and the device's store plug-in up, as the store's rows need them.</summary>
+        private static void storeReady()
         {
-            PlayerHelpers.SignIn();
-            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
-            // a player who gave the birth date at an earlier purchase (a new player's first one asks it: the next test)
-            Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));
             Game.Call(done => ApiManager.Instance.ShopList(done));
             ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
             if (PluginManager.instance == null) {
@@ -29,15 +25,30 @@ namespace Valdezo.Tests
             }
             PluginPurchase.CreatePlugin();
             EngineHost.Step(1.0f / 30);
+        }
+
+        /// <summary>The store opened in a scene's panel, as the event's no-stone pop-up opens it, and a row of it tapped.</summary>
+        private static void tapAStoreRow()
+        {
+            var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
+            store.OpenDialog();
+            Game.RunUntil(() => store.State_ == DialogState.Show);
+            ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+        }
+
+        [Fact]
+        public void AnUnpaidStonePurchaseFromAStoreRowShowsThePurchaseErrorGivesNoStonesAndLeavesNothingToRecover()
+        {
+            PlayerHelpers.SignIn();
+            int stones = DataManager.PlayerData.StoneInfo.StoneCount;
+            // a player who gave the birth date at an earlier purchase (a new player's first one asks it: the next test)
+            Game.Call(done => ApiManager.Instance.PurchaseSetbirthday(new RequestPurchaseSetbirthday { BirthYear = 1990, BirthMonth = 5, BirthDay = 20 }, done));
+            storeReady();
             var purchase = PurchaseParameter.Instance_.GetPurchaseSequencer();
             Device.Scene();
             try {
-                // From a row of the store opened in a scene's panel, as the event's no-stone pop-up opens it. The device's store
-                // answers that nothing was paid: the shop's own dialog, not the fatal error that leads back to the title.
-                var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
-                store.OpenDialog();
-                Game.RunUntil(() => store.State_ == DialogState.Show);
-                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+                // The device's store answers that nothing was paid: the shop's own dialog, not the fatal error that leads back to the title.
+                tapAStoreRow();
                 PurchaseUserCancel dialog = null;
                 Game.RunUntil(() => (dialog = Object.FindObjectOfType<PurchaseUserCancel>()) != null && dialog.State_ == DialogState.Show);
                 Assert.Equal("PurchaseCaption_CommonError", Screen.Part<UILabel>(dialog, "Caption").text);
@@ -61,21 +72,12 @@ namespace Valdezo.Tests
         public void APurchaseOfAPlayerWithNoBirthDateTakesTheTypedOneThenGoesOnToTheStoresUnpaidAnswer()
         {
             PlayerHelpers.SignIn();
-            Game.Call(done => ApiManager.Instance.ShopList(done));
-            ShopParameter.Instance_.ShopInformation = DataManager.ResponseShopList;
+            storeReady();
             // a new player holds no birth date: the server asks for it
             Assert.Equal(0, ShopParameter.Instance_.ShopInformation.IsBirthdayRegist);
-            if (PluginManager.instance == null) {
-                new GameObject("PluginManager").AddComponent<PluginManager>();
-            }
-            PluginPurchase.CreatePlugin();
-            EngineHost.Step(1.0f / 30);
             Device.Scene();
             try {
-                var store = DialogsManager.CreateDialog<PurchaseListPopup>(PurchaseListPopup.PREFAB_PATH);
-                store.OpenDialog();
-                Game.RunUntil(() => store.State_ == DialogState.Show);
-                ValdezoPlayer.Taps.Tap("RowPrefab(Clone)", ValdezoPlayer.Taps.Targets());
+                tapAStoreRow();
                 PurchaseDialogAgeConfirm age = null;
                 Game.RunUntil(() => (age = Object.FindObjectOfType<PurchaseDialogAgeConfirm>()) != null && age.State_ == DialogState.Show);
                 foreach (var line in new[] { "text:YearInput=1990", "text:MonthInput=5", "text:DateInput=20", "RegistButton" }) {
