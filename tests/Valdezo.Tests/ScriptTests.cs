@@ -21,23 +21,19 @@ namespace Valdezo.Tests
             return GameServer.Files.Block("cmd", fields.Select(Encoding.UTF8.GetBytes));
         }
 
-        /// <summary>Writes debug script 1 (one group of those commands) where the downloads put it, and runs it as the script screen does; the frames it took.</summary>
+        /// <summary>Writes debug script 1 (one group of those commands) where the downloads put it, and runs it as the theater runs a script, through the game's one event manager, whose every frame executes it; the frames it took.</summary>
         private static int run(params byte[][] commands)
         {
             string file = Path.Combine(Application.persistentDataPath, "str/Debug/ScriptDebug_001.fast.bin");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllBytes(file, GameServer.Files.Block("ScriptDebug", new[] { GameServer.Files.Block("ScriptDebug_001", commands) }));
 
-            var manager = (GameObject)Object.Instantiate(Resources.Load("Prefab/EventManager"));
-            var script = manager.AddComponent<ScriptFile>();
-            script.Initialize();
             ScriptFile.StartDebug(1);
             bool ended = false;
             ScriptFile.SetEndAction(() => ended = true);
-            script.StartCoroutine(script.Setup());
+            EventManager2.Instance.EventStart();
             int frames = 0;
-            Game.RunUntil(() => { script.Exec(); frames++; return ended; }, 5);
-            Object.Destroy(manager);
+            Game.RunUntil(() => { frames++; return ended; }, 5);
             return frames;
         }
 
