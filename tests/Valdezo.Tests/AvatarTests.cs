@@ -119,11 +119,11 @@ namespace Valdezo.Tests
                 var detail = root.GetComponentInChildren<Valdezo.Scene.Avatar.AvatarDetail.AvatarDetailDisplay>(true);
                 detail.SetActive(true);
                 UnityEngine.EngineHost.Step(1f / 30);   // its Start hands the menu its callback
-                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.Avatar_Detail);
+                ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.Avatar_Detail);
                 Assert.True(ValdezoPlayer.Taps.Tap("MensHeartButton", ValdezoPlayer.Taps.Targets()));
                 Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.Avatar_MensHeart && !game.IsTransition_, 10);
             } finally {
-                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+                ScreenHelpers.SetCurrentDisplay(game, resting);
                 UnityEngine.Object.DestroyImmediate(root);
             }
         }
@@ -143,13 +143,13 @@ namespace Valdezo.Tests
             var plate = Screen.Dialog<Valdezo.Scene.Avatar.AvatarDressUp.AvatarDressUpPlate>();
             plate.SetUp(girl());
             // the game manager stands on the after screen, so the change's fade to it (her model, which the tests lack) is not run
-            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.Avatar_DressUpAfter);
+            ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.Avatar_DressUpAfter);
             try {
                 Assert.True(ValdezoPlayer.Taps.Tap("DressResetButton", ValdezoPlayer.Taps.Targets()));
                 Assert.True(ValdezoPlayer.Taps.Tap("DressChangeButton", ValdezoPlayer.Taps.Targets()));
                 Game.RunUntil(() => girl().AvatarInfo.EquipHeadPlayerCostumeId == string.Empty, 5);
             } finally {
-                typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+                ScreenHelpers.SetCurrentDisplay(game, resting);
             }
 
             DataManager.PlayerData.AvatarList.Clear();

@@ -104,13 +104,12 @@ namespace Valdezo.Tests
         {
             Game.Start();
             var game = ScreenHelpers.SettledGameManager();
-            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
             var resting = game.CurrentDisplay_;
             // on the display a story plays on, which the button fades to (so the fade stays put)
-            current.SetValue(game, GameManager.Displays.TheaterMain);
+            ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.TheaterMain);
             ScriptFile.StartStory(2);
             new GameObject("TheaterDebug").AddComponent<TheaterDebug>().Test_OnClickDebug(0);
-            current.SetValue(game, resting);
+            ScreenHelpers.SetCurrentDisplay(game, resting);
             Assert.Equal(ScriptFile.EventType.Debug, ScriptFile.GetEventType());
             Assert.Equal(1, ScriptFile.ScriptIndex);
         }

@@ -84,14 +84,13 @@ namespace Valdezo.Tests
             Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "1"), 60);
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             var game = ScreenHelpers.SettledGameManager();
-            var current = typeof(Valdezo.Scene.GameManager).GetProperty("CurrentDisplay_");
             var resting = game.CurrentDisplay_;
             ValdezoPlayer.SceneBuilder.Build("TheaterScene");
             var root = UnityEngine.GameObject.Find("TheaterScene_UI Root");
             var lines = new System.Collections.Generic.List<string>();
             try {
                 // on the theater's display, which the story fades to (so the fade stays put)
-                current.SetValue(game, Valdezo.Scene.GameManager.Displays.TheaterMain);
+                ScreenHelpers.SetCurrentDisplay(game, Valdezo.Scene.GameManager.Displays.TheaterMain);
                 Valdezo.EventScript.EventManager2.Instance.StartScript(Valdezo.EventScript.EventManager2.EventType.Event, 0, 1, DataManager.PlayerData.EventInfo.EventId, null, Valdezo.Scene.GameManager.Displays.EventStory);
                 var theater = root.GetComponentInChildren<TheaterMainDisplay>(true);
                 theater.SetActive(true);
@@ -109,7 +108,7 @@ namespace Valdezo.Tests
                     return lines.Count == 2 && Valdezo.EventScript.EventManager2.Instance.IsEnd();
                 }, 30);
             } finally {
-                current.SetValue(game, resting);
+                ScreenHelpers.SetCurrentDisplay(game, resting);
                 UnityEngine.Object.DestroyImmediate(root);
             }
             Assert.Equal(new[] { "The festival starts today!", "Let's collect points together." }, lines);

@@ -72,7 +72,7 @@ namespace Valdezo.Tests
             var count = (UILabel)ValdezoPlayer.GameTypes.GetValue(list, "friendsLabel_");
             var transition = typeof(GameManager).GetProperty("IsTransition_");
             // the list asks for its friends as the slide into it opens it, and the answer (the count shown) comes before that slide ends
-            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, GameManager.Displays.FriendList);
+            ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.FriendList);
             transition.SetValue(game, true);
             count.text = string.Empty;
             list.CreateFriendListParts();
@@ -81,7 +81,7 @@ namespace Valdezo.Tests
             transition.SetValue(game, false);
 
             Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.ZeroFriendList, 5);
-            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, resting);
+            ScreenHelpers.SetCurrentDisplay(game, resting);
             UnityEngine.Object.Destroy(root);
         }
 

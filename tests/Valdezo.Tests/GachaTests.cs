@@ -139,7 +139,6 @@ namespace Valdezo.Tests
             Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
             Device.Scene();
             var game = GameManager.Instance_;
-            var current = typeof(GameManager).GetProperty("CurrentDisplay_");
             var resting = game.CurrentDisplay_;
             try {
                 // as the centre's screen reads them when it opens
@@ -159,7 +158,7 @@ namespace Valdezo.Tests
                 Assert.Equal("Mio", Screen.Part<UILabel>(popup, "CharacterNameLabel").text);
                 Assert.True(Screen.Part<UIButton>(popup, "InviteButton_Image").isEnabled);
                 // the invite's answer fades to the result screen: here, the screen already shown
-                current.SetValue(game, GameManager.Displays.InvitationCenterResult);
+                ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.InvitationCenterResult);
                 popup.TouchInvitation();
                 Game.RunUntil(() => DataManager.PlayerData.AvatarList.Any(a => a.MasterAvatar.Name == "Mio"));
                 Assert.Equal(DataManager.PlayerData.AvatarList.Single(a => a.MasterAvatar.Name == "Mio").AvatarInfo.PlayerAvatarId, centre.InvitePlayerAvatarID);
@@ -168,7 +167,7 @@ namespace Valdezo.Tests
                 var info = DataManager.PlayerData.PlayerInfo;
                 Assert.Equal(1, info.AvatarInviteLimit - info.AvatarInviteCount);
             } finally {
-                current.SetValue(game, resting);
+                ScreenHelpers.SetCurrentDisplay(game, resting);
                 Device.LeaveScene();
             }
         }

@@ -17,5 +17,11 @@ namespace Valdezo.Tests
             for (int i = 0; i < 90 && game.IsTransition_; i++) UnityEngine.EngineHost.Step(1f / 30);
             return game;
         }
+
+        /// <summary>Stands the game manager on that display (its setter is private), as a fade that ended there leaves it.</summary>
+        public static void SetCurrentDisplay(GameManager game, GameManager.Displays display)
+        {
+            typeof(GameManager).GetProperty("CurrentDisplay_").SetValue(game, display);
+        }
     }
 }
