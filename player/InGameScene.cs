@@ -7,7 +7,7 @@ using Valdezo.Scene.InGame;
 namespace ValdezoPlayer
 {
     /// <summary>
-    /// The live's scene (InGameScene): one object holding the director and the managers, with the cameras, UI, girls'
+    /// The live's scene (InGameScene): one object holding the director and the managers, with the cameras, UI, pause button, girls'
     /// buttons, mirror ball, the opening's, clear and game-over animations and the continue dialog below it, named as the managers find them
     /// (blank art). The clips' end events the code waits for, and the in-game atlas's sprites it reads by name, are
     /// the scene's data too.
@@ -67,6 +67,10 @@ namespace ValdezoPlayer
                 Make(rank, "score_rank_flash", typeof(UISprite));
             }
             Make(Make(play, "IPower", typeof(UISlider), typeof(Animator), typeof(InGameAnimator), typeof(IPower)).transform, "FlontGauge", typeof(UISprite));
+            // the pause button, a widget of the display at its top right, which the live reads touches of by its place (a test play's exchanges it for its cancel)
+            var pause = Make(play, "Pause", typeof(UIWidget), typeof(PauseButton));
+            pause.transform.localPosition = new Vector3(9f, 5f, 0f);
+            pause.GetComponent<PauseButton>().ResetButtonProperty(ButtonType.Pause, PauseButton.Radius16_9);
             Make(Make(t, "Launcher", typeof(HeartLancher)).transform, "Heart", typeof(SpriteRenderer));
             foreach (var (type, x) in new[] { (ButtonType.Girl1, -4f), (ButtonType.Girl2, -2.5f), (ButtonType.Girl3, -1f), (ButtonType.GirlLeader, 2.5f), (ButtonType.GirlGuest, 4f), (ButtonType.Girl4, 1f), (ButtonType.Girl5, -5.5f), (ButtonType.Girl6, 5.5f) })
             {
@@ -102,10 +106,10 @@ namespace ValdezoPlayer
             return manager;
         }
 
-        /// <summary>The girls' buttons of the live shown now, which the live reads touches of by their place.</summary>
-        public static IEnumerable<GirlButton> Buttons()
+        /// <summary>The girls' buttons and the pause button of the live shown now (the pause's widget not hidden, as the tutorial hides it), which the live reads touches of by their place.</summary>
+        public static IEnumerable<ButtonBase> Buttons()
         {
-            return UnityEngine.Object.FindObjectsOfType<GirlButton>().Where(b => b.gameObject.activeInHierarchy);
+            return UnityEngine.Object.FindObjectsOfType<ButtonBase>().Where(b => b.gameObject.activeInHierarchy && (b is GirlButton || b is PauseButton && b.GetComponent<UIWidget>().enabled));
         }
 
         /// <summary>
@@ -122,7 +126,7 @@ namespace ValdezoPlayer
         }
 
         /// <summary>Presses the screen on the button, through the live's camera.</summary>
-        public static void Press(GirlButton button)
+        public static void Press(ButtonBase button)
         {
             Input.mousePosition = UnityEngine.Object.FindObjectOfType<InGameManagerBase>().GameCamera_.WorldToScreenPoint(button.transform.position);
             EngineHost.PressScreen();

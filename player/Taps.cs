@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Valdezo.Scene.InGame;
 
 namespace ValdezoPlayer
 {
@@ -16,8 +17,8 @@ namespace ValdezoPlayer
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
     /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it, a long tap (long:name) as a touch held two seconds; label:name prints what the shown labels of that name say. In a
-    /// live, the girls' buttons are shown too, which the live reads touches of by their place: a line naming one
-    /// (InGame/Girl: any) presses the screen on it once a note is on it (InGameScene.NoteOn).
+    /// live, the girls' buttons and the pause button are shown too, which the live reads touches of by their place: a line naming one
+    /// presses the screen on it, on a girl's (InGame/Girl: any) once a note is on it (InGameScene.NoteOn).
     /// </summary>
     static class Taps
     {
@@ -120,15 +121,15 @@ namespace ValdezoPlayer
                 tappedAt_ = Time.time;
                 return true;
             }
-            // a girl's button in a live: the screen is pressed on it once a note is on it (the line waits till then); the next
+            // a button of a live: the screen is pressed on it, on a girl's once a note is on it (the line waits till then); the next
             // such line waits for the next note
-            var girls = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
-            if (girls.Count > 0)
+            var buttons = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            if (buttons.Count > 0)
             {
-                var girl = girls.FirstOrDefault(InGameScene.NoteOn);
-                if (girl == null) return false;
-                Console.WriteLine("player: tap " + PathOf(girl.gameObject) + " (a note on it)");
-                InGameScene.Press(girl);
+                var button = buttons.FirstOrDefault(b => !(b is GirlButton) || InGameScene.NoteOn((GirlButton)b));
+                if (button == null) return false;
+                Console.WriteLine("player: tap " + PathOf(button.gameObject) + (button is GirlButton ? " (a note on it)" : ""));
+                InGameScene.Press(button);
                 return true;
             }
             if (targets.Count == 0) return false;

@@ -98,6 +98,30 @@ namespace Valdezo.Tests
             Assert.Equal((int)StageResult.GameOver, DataManager.ResponseStageClose.StageResult);
         }
 
+        /// <summary>
+        /// The pause button, pressed as the player presses it, stops the live and opens the pause dialog, whose resume plays on; at a second
+        /// pause the give-up asks first, its back returns to the pause dialog, and the confirmed give-up ends the live as a retire.
+        /// </summary>
+        [Fact]
+        public void ThePauseButtonPausesTheLiveAndItsGiveUpAsksFirst()
+        {
+            var typed = new System.Collections.Generic.Queue<string>(new[] { "Pause", "RightButton", "Pause", "LeftButton", "LeftButton", "LeftButton", "RightButton" });
+            var seen = new System.Collections.Generic.List<string>();
+            InGameHelpers.Play(Chart, GameState.Finish, () => {
+                var manager = Object.FindObjectOfType<InGameManagerBase>();
+                manager.UIManager_.SetActive(true);   // the live's display (its pause button), as the fade into it shows it
+                var dialog = Object.FindObjectOfType<InGameDialog>();
+                bool paused = dialog != null && dialog.CanExecDelegate_;
+                if (typed.Count == 0 || (typed.Peek() == "Pause" ? paused || !manager.GameStateCurrent_.ToString().StartsWith("PlayingSound") : !paused)) return;
+                if (paused) seen.Add(dialog.DialogMode_ + " " + manager.GameStateCurrent_);
+                if (ValdezoPlayer.Taps.Tap(typed.Peek(), ValdezoPlayer.Taps.Targets())) typed.Dequeue();
+            });
+
+            Assert.Empty(typed);
+            Assert.Equal(new[] { "Pause PauseSoundMotion", "Pause PauseSoundMotion", "PauseConfirm PauseSoundMotion", "Pause PauseSoundMotion", "PauseConfirm PauseSoundMotion" }, seen);
+            Assert.Equal((int)StageResult.GameRetire, DataManager.ResponseStageClose.StageResult);
+        }
+
         /// <summary>With 5 stones the continue dialog's right button opens the store (the shop list's rows; a row's purchase, unpaid, shows the shop's error); closing it returns to the dialog, where giving up ends the live.</summary>
         [Fact]
         public void AContinueShortOfStonesOpensTheStoreWhoseCloseReturnsToTheDialog()

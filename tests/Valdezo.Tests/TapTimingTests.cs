@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Valdezo.Data;
+using Valdezo.Scene;
 using Valdezo.Scene.HomeDialog.Settings;
+using Valdezo.Scene.InGame;
 using Valdezo.Scene.TapTimingSettingScene;
 using Valdezo.Scene.TapTimingSettingScene.Popups;
 using Valdezo.Utility;
@@ -56,6 +58,49 @@ namespace Valdezo.Tests
             var slider = (SettingsTopDisplay.SliderSettingClass)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "tapTimigSlider_");
             Assert.Equal("-3", slider.percentNumLabel_.text);
             Object.Destroy(settings);
+        }
+
+        /// <summary>
+        /// The settings' test play button sets up the test play of the server's song 10002 (its chart downloaded), which the live's scene plays
+        /// with the pause button exchanged for its cancel button: pressed as the player presses it, that ends the play and goes back to the tap
+        /// timing setting, with no exception.
+        /// </summary>
+        [Fact]
+        public void TheSettingsTestPlayPlaysItsSongAndItsCancelGoesBackToTheTapTimingSetting()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "2"));   // the chart and the songs' cue sheet, as the first download brings them
+            Game.Call(done => SoundDictionary.SoundResourceDictionary.Instance_.DictionaryCreate(done));   // as the title makes it
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var thrown = new List<string>();
+            Application.LogCallback caught = (text, stack, type) => { if (type == LogType.Exception) thrown.Add(text); };
+            Application.logMessageReceived += caught;
+            try {
+                // the button's fade into the live is the scene's load below: the game manager stands on the live's display already
+                ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.InGamePlay);
+                var settings = (GameObject)Object.Instantiate(Prefabs.Load("Prefab/HomeDialog/Displays/SettingsDisplay", typeof(GameObject)));
+                EventDelegate.Execute(((UIButton)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "tapTimingTestPlayButton_")).onClick);
+                Object.Destroy(settings);
+                SceneBuilder.Build("InGameScene");
+                var live = Object.FindObjectOfType<InGameManagerBase>();
+                live.UIManager_.SetActive(true);   // as the fade into it shows it
+                Game.RunUntil(() => live.GameStateCurrent_ == GameState.PlayingSoundMotion);
+                Assert.IsType<InGameTestPlayManager>(live);
+
+                Assert.True(Taps.Tap("Pause", Taps.Targets()));
+
+                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.TapTimingSettingSelecter && !game.IsTransition_);
+            } finally {
+                Application.logMessageReceived -= caught;
+                ScreenHelpers.SetCurrentDisplay(game, resting);
+                // the scene left as the next screen's load leaves it: the live dropped (gone already once the setting has loaded) and the common UI it hid back
+                Object.Destroy(GameObject.Find("InGame"));
+                Object.Destroy(GameObject.Find("TapTimingSettingScene_UI Root"));
+                Valdezo.Scene.CommonUI.CommonUIManager.Instance_.gameObject.SetActive(true);
+            }
+            Assert.Empty(thrown);
+            Assert.Equal(TapTimingScenePopupType.SettingTestPlayConfirmPopup, DataManager.SettingsBetweenDisplaysData.TapTimingScenePopupType_);
         }
     }
 }

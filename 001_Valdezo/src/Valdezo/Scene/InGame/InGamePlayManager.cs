@@ -194,7 +194,7 @@ namespace Valdezo.Scene.InGame
         #region スコアの固定値・お霊力
 
         /// <summary>デッキと衣装とアバターからタップ1回の固定値を作る</summary>
-        protected InGameScoreLogicData CreateScoreLogicData()
+        protected virtual InGameScoreLogicData CreateScoreLogicData()
         {
             int musicCategory = MusicManager_.MasterMusic_.Category;
             decimal girlBase = 0m, girlFriendly = 0m, girlAttr = 0m;
@@ -429,7 +429,7 @@ namespace Valdezo.Scene.InGame
         }
 
         /// <summary>ステージ開始の送信: サーバーがLPを取り、コンティニューとステージ終了のStageEntryIdを返す</summary>
-        private IEnumerator SendStageEntry()
+        protected virtual IEnumerator SendStageEntry()
         {
             InGamePrepareData prepareData = DataManager.InGamePrepareData;
             RequestStageEntry request = new RequestStageEntry();

@@ -14,6 +14,12 @@ namespace Valdezo.Scene.InGame
             return false;
         }
 
+        /// <summary>空のデッキで、設定画面から来るとアバターもいない: タップ1回の固定値はすべて0</summary>
+        protected override InGameScoreLogicData CreateScoreLogicData()
+        {
+            return new InGameScoreLogicData();
+        }
+
         /// <summary>最後のノーツが終わったら設定画面へ戻る</summary>
         protected override void OnGameClear()
         {
@@ -26,6 +32,12 @@ namespace Valdezo.Scene.InGame
             yield return StartCoroutine(OnGameEnd(StageResult.GameClear));
             DataManager.SettingsBetweenDisplaysData.TapTimingScenePopupType_ = TapTimingSettingScene.TapTimingScenePopupType.SettingTestPlayConfirmPopup;
             GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.TapTimingSettingSelecter, Color.black);
+        }
+
+        /// <summary>テストプレイはステージに入らない (LPを取らない)</summary>
+        protected override IEnumerator SendStageEntry()
+        {
+            yield break;
         }
 
         /// <summary>テストプレイの結果は送らない</summary>
