@@ -33,7 +33,7 @@ namespace ValdezoPlayer
         /// it carries) calling a method of the owner (or of a component it hangs under), the name the code finds its object by, an object held switched off until the code shows it (kept off a display's direct
         /// children, which the display switches on), an array the code indexes past its first element (Count; on a part's field, replacing its own lists' Count: a settings switch's buttons), a field's object
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
-        /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and holds the object in its place; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
+        /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and carries the object across its list; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
         /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
@@ -84,6 +84,7 @@ namespace ValdezoPlayer
         {
             new Spec { Owner = "Valdezo.Scene.CommonUI.PopUpDefinition.PopUp", Field = "buttons_", Count = 3 },
             new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Field = "logoTweenAlpha_", Event = "onFinished", Method = "OnFadIneCompleted" },
+            new Spec { Owner = "Valdezo.Scene.PreTitle.LanrorioLogoDisplay", Button = "TouchDisplay", Method = "OnTouchDisplay" },
             new Spec { Owner = "OpeningMovie", Field = "animationObject_", Hidden = true },
             new Spec { Owner = "OpeningMovie", Field = "criManaPlayer", Tag = "ManaPlayer" },
             new Spec { Owner = Policy, Button = "MoveParent/buttons/policyButton", Method = "pressedPolicyButton" },
@@ -265,7 +266,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MenuButton", Method = "OnMenuButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/SettingButton", Method = "OnSettingButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/GiftButton", Method = "OnGiftTransitionButton" },
-            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MessageButton", Method = "OnMessageTransitionButton" },
+            new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Under = "menuPanelController_", Button = "MenuPanel/MessageTransitionButton", Method = "OnMessageTransitionButton" },
             new Spec { Owner = "Valdezo.Scene.CommonUI.Menu", Button = "SmallHomeButton", Method = "OnMyPageTransitionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "playButton_", Name = "PlayButton_anim/PlayButton" },
             new Spec { Owner = "Valdezo.AvatarRenderTexture.AvatarCameraManager", Field = "renderTexCamera_", Name = "AvatarCamera" },
@@ -275,6 +276,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "NextMusic", Method = "OnNextMusicButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Button = "EventJumpButton", Method = "OnEventJumpButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Under = "bannerSlidePanel_", Button = "ContainerList", Method = "OnBannerClick" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "bannerSlidePanel_", Values = "isRoop=true" },
             new Spec { Owner = "Valdezo.Common.My2dCardView.My2dCardViewObj", Field = "slidePanel_", Values = "isRoop=true" },
             new Spec { Owner = "Valdezo.Scene.Mission.MissionDetailPopup", Field = "progressCounter_,progressBar_", Under = "progressParent_" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
@@ -744,20 +746,29 @@ namespace ValdezoPlayer
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
                         if (with is UITexture) ((UITexture)with).material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                        if (with is Animation) ((Animation)with).clip = Clip(with.name, TransformOf(item).localPosition);
+                        if (with is Animation) ((Animation)with).clip = Clip(with.name, TransformOf(item).localPosition, TransformOf(item).GetComponent<UIWidget>().width * ListRows());
                     }
                     if (spec.Event != null) Connect(at, spec.Event, new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
             }
         }
 
-        /// <summary>A blank clip of a second whose curves hold its object at that place (a carousel row's path: its list's middle).</summary>
-        static AnimationClip Clip(string name, Vector3 place)
+        /// <summary>A blank clip of a second whose curves carry its object along x over that width, through that place at its middle (a carousel
+        /// row's path across its list: the rows, spread over the clip, stand side by side a row's width apart, the one shown first at the middle).</summary>
+        static AnimationClip Clip(string name, Vector3 place, float width)
         {
             var clip = new AnimationClip { name = name, length = 1f };
-            var values = new[] { place.x, place.y, place.z };
-            for (int i = 0; i < 3; i++) clip.SetCurve("", typeof(Transform), "localPosition." + "xyz"[i], new AnimationCurve { keys = new[] { new Keyframe { value = values[i] } } });
+            clip.SetCurve("", typeof(Transform), "localPosition.x", new AnimationCurve { keys = new[] { new Keyframe { value = place.x - width / 2f }, new Keyframe { time = 1f, value = place.x + width / 2f } } });
+            clip.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve { keys = new[] { new Keyframe { value = place.y } } });
+            clip.SetCurve("", typeof(Transform), "localPosition.z", new AnimationCurve { keys = new[] { new Keyframe { value = place.z } } });
             return clip;
+        }
+
+        /// <summary>How many rows the animated list being wired shows (its cellCount), which its rows' clip spreads over; one for none.</summary>
+        static int ListRows()
+        {
+            var list = chain_.LastOrDefault(c => c.GetType().BaseType.IsGenericType && NameOf(c.GetType().BaseType) == "Valdezo.Scene.Common.UI.ScrollView.AnimationScrollView`2");
+            return list != null ? (int)GameTypes.GetValue(list, "cellCount") : 1;
         }
 
         /// <summary>

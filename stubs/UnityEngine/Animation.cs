@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animation, a plain legacy animation component that keeps its clip and states; a state played puts its object where its clip's curves have it at the state's time, and plays nothing more.
+// Stand-in for the Unity engine: Animation, a plain legacy animation component that keeps its clip and states; a state played puts its object where its clip's curves have it at the state's time (a looping one's wrapped into the clip), and plays nothing more.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -30,10 +30,12 @@ namespace UnityEngine
         {
             if (state.clip == null || state.clip.places_.Count == 0) return;
             var place = transform.localPosition;
+            // a looping state's time before or past its clip wraps into it (a carousel row's time runs below 0)
+            var time = state.wrapMode == WrapMode.Loop && state.length > 0f ? state.time - (float)System.Math.Floor(state.time / state.length) * state.length : state.time;
             AnimationCurve curve;
-            if (state.clip.places_.TryGetValue("localPosition.x", out curve)) place.x = curve.Evaluate(state.time);
-            if (state.clip.places_.TryGetValue("localPosition.y", out curve)) place.y = curve.Evaluate(state.time);
-            if (state.clip.places_.TryGetValue("localPosition.z", out curve)) place.z = curve.Evaluate(state.time);
+            if (state.clip.places_.TryGetValue("localPosition.x", out curve)) place.x = curve.Evaluate(time);
+            if (state.clip.places_.TryGetValue("localPosition.y", out curve)) place.y = curve.Evaluate(time);
+            if (state.clip.places_.TryGetValue("localPosition.z", out curve)) place.z = curve.Evaluate(time);
             transform.localPosition = place;
         }
 
