@@ -367,7 +367,7 @@ namespace GameServer
             // プレゼント
             h["gift/alltab"] = (p, r) => gifts(p, r);
             h["gift/tabpage"] = (p, r) => new Map { { "Tab", r.Int("Tab") }, { "GiftTabInfo", giftTab(p, r.Int("Tab"), "gift", g => refined(g, r), r, "Page") } };
-            h["gift/gettaball"] = (p, r) => receive(p, r.Strs("PlayerGiftIdList"));
+            h["gift/gettaball"] = (p, r) => receive(p, r);
             h["gift/allhistory"] = (p, r) => new Map {
                 { "Unit", r.Int("Unit") }, { "HistoryEveryTabInfo", giftTab(p, 0, "history", null, r, "EveryPage") }, { "HistoryCardTabInfo", giftTab(p, 1, "history", null, r, "CardPage") },
                 { "HistoryCostumeTabInfo", giftTab(p, 2, "history", null, r, "CostumePage") }, { "HistoryOtherTabInfo", giftTab(p, 3, "history", null, r, "OtherPage") },
@@ -660,15 +660,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// True for a gift the gift screen's filter lets through (gift/tabpage's RefineParam1 to 3, bits; 0 lets all): a card's or
+        /// True for a gift the gift screen's filter lets through (gift/tabpage's RefineParam1 to 3, or gift/gettaball's with the tab's
+        /// prefix, Card, Costume or Other; bits; 0 lets all): a card's or
         /// costume's category (1 pink to 16 blue), rarity (a card's 1 N, 2 R, 4 SR, 8 SSR, each with its plus; a costume's 2 R
         /// and up, 4 SR and up) and kind (1 a lesson's or power-up's material, type 2 or 3; 2 the others); another's kind (1 stones,
         /// 2 gal, 4 friend points, 8 hearts, 16 miracle sense, 32 the rest).
         /// </summary>
-        private bool refined(Map gift, Request r)
+        private bool refined(Map gift, Request r, string prefix = "")
         {
             int type = Convert.ToInt32(gift["Type"]);
-            Func<string, int, bool> lets = (param, bits) => r.Int(param) == 0 || (r.Int(param) & bits) != 0;
+            Func<string, int, bool> lets = (param, bits) => r.Int(prefix + param) == 0 || (r.Int(prefix + param) & bits) != 0;
             if (type != 1 && type != 2)
             {
                 int kind = type == 27 ? 0 : Array.IndexOf(new[] { 11, 3, 12, 6, 7 }, type);
@@ -682,10 +683,13 @@ namespace GameServer
 
         /// <summary>
         /// Receives the gifts asked for (all when none is named) into the player's holdings; a card or costume gift the player's
-        /// limit (CardLimit, CostumeLimit) has no room for stays in the box (IsCardLimit, IsCostumeLimit).
+        /// limit (CardLimit, CostumeLimit) has no room for stays in the box (IsCardLimit, IsCostumeLimit). Each tab of the gifts
+        /// left is sorted, filtered (the tabs but every gift's) and paged by the request, as the box shows it.
         /// </summary>
-        private Map receive(Player p, List<string> ids)
+        private Map receive(Player p, Request r)
         {
+            List<string> ids = r.Strs("PlayerGiftIdList");
+            string[] tabs = { "Every", "Card", "Costume", "Other" };
             List<Map> taken = p.List("gift").Where(g => ids.Count == 0 || ids.Contains((string)g["PlayerGiftId"])).ToList();
             var cards = new List<Map>();
             var costumes = new List<Map>();
@@ -723,7 +727,7 @@ namespace GameServer
                 p.List("history").Add(new Map(gift) { ["ReceiptTime"] = Now() });
             }
             return new Map {
-                { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t)).ToList() },
+                { "GiftTabInfoCount", 4 }, { "GiftTabInfoList", Enumerable.Range(0, 4).Select(t => giftTab(p, t, "gift", g => t == 0 || refined(g, r, tabs[t]), r, tabs[t] + "Page")).ToList() },
                 { "GainGiftCount", gained.Count }, { "GainGiftList", gained }, { "PlayerInfo", p.Info }, { "IsStoneUpdate", stone ? 1 : 0 },
                 { "IsCardLimit", cardLimit }, { "IsCostumeLimit", costumeLimit },
                 { "AddCardCount", cards.Count }, { "AddCardList", cards }, { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },

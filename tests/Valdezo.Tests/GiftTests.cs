@@ -90,6 +90,34 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>
+        /// A row's receive leaves the box as it was shown: the gifts left come back (gift/gettaball) in the box's order, newest
+        /// first, on its page of 10.
+        /// </summary>
+        [Fact]
+        public void AGiftReceivedByItsRowLeavesTheBoxInItsOrder()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            try {
+                var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+                top.SetActive(true);
+                top.StartCoroutine(top.OnActivateComplete());
+                Game.RunUntil(() => top.allGiftInfo_.giftList.Count == 3);
+                var shown = top.allGiftInfo_.giftList.Select(g => g.PlayerGiftId_).ToList();
+
+                Assert.True(ValdezoPlayer.Taps.Tap("GetButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => top.allGiftInfo_.giftList.Count == 2);
+                var left = top.allGiftInfo_.giftList.Select(g => g.PlayerGiftId_).ToList();
+                Assert.Equal(shown.Where(left.Contains), left);
+                Assert.Equal("1/1", top.pageLabel_.text);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
         /// <summary>The gifts' log button opens the log, which lists the gifts received, newest first (gift/allhistory).</summary>
         [Fact]
         public void TheLogButtonOpensTheLogOfTheGiftsReceived()
