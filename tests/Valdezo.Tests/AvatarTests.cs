@@ -6,6 +6,7 @@ using Valdezo.Data;
 using Valdezo.Dialog.Avatar;
 using Valdezo.Scene;
 using Valdezo.Scene.Avatar;
+using Valdezo.Scene.CommonUI;
 using Xunit;
 
 namespace Valdezo.Tests
@@ -169,6 +170,36 @@ namespace Valdezo.Tests
             Assert.Equal(offered, Screen.Part<UILabel>(dialog, "HaveGalText").gameObject.activeSelf);
             Assert.Equal(!offered, Screen.Part<UILabel>(dialog, "HaveRedGalText").gameObject.activeSelf);
             Assert.Equal(gal.ToString(), Screen.Part<UILabel>(dialog, "HaveRedGalText").text);
+        }
+
+        /// <summary>
+        /// Home at a later start, as the game manager readies it: her behaviour, analysed from the player's state, plays her line
+        /// of her script file (story/Avatar, downloaded at the tutorial's end) on the marquee.
+        /// </summary>
+        [Fact]
+        public void TheCentreGirlSaysHerHomeLineOnTheMarquee()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"), 60);
+            DataManager.UserPreference.TutorialClearFlag = true;
+            DataManager.UserPreference.TutorialState = TutorialData.tutorialStatusType.TutorialFinished;
+            var game = ScreenHelpers.SettledGameManager();
+            var avatar = CommonUIManager.Instance_.AvatarManager_;
+            var marquee = CommonUIManager.Instance_.Marquee_;
+            marquee.setMarqueeText(new[] { string.Empty }, UnityEngine.Vector4.zero, UnityEngine.Vector3.zero, 0, 0, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);   // as Home readies it
+            var text = (UILabel)ValdezoPlayer.GameTypes.GetValue(marquee, "marqueeText_");
+
+            var home = GameManager.Displays.MyPageTop;
+            Game.Call(done => avatar.StartCoroutine(avatar.AvatarBehaviourAnalyze(home, game.DisplayStatusDic_[home], id => done())));
+            try {
+                avatar.AvatarBehaviourPlayStart();
+                Game.RunUntil(() => text.text.StartsWith("Aoi: line "), 10);
+            } finally {
+                // her behaviour and the wait motions that follow it stopped, as leaving Home does
+                avatar.AvatarBehaviourPlayStop();
+                avatar.WaitModeStop();
+                avatar.StopScript();
+            }
         }
 
         /// <summary>A new player is at level 1 with 30 life points.</summary>
