@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Valdezo.Utility;
 using Valdezo.Utility.MusicVideo;
 using Valdezo.Data;
@@ -114,10 +115,10 @@ public partial class ParseResponseParameter {
 			player.CostumeList = MasterDataUtility.GetCostumeList (costumeList);
 		}
 		var costumes = player.CostumeList;
-		merge (costumes, get<List<CostumeInfo>> (response, "AddCostumeList"), MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId);
+		merge (costumes, get<List<CostumeInfo>> (response, "AddCostumeList"), MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId, true);
 		var costume = get<CostumeInfo> (response, "PlayerCostumeInfo");
 		if (costume != null) {
-			merge (costumes, new List<CostumeInfo> { costume }, MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId);
+			merge (costumes, new List<CostumeInfo> { costume }, MasterDataUtility.GetCostume, c => c.CostumeInfo.PlayerCostumeId, c => c.PlayerCostumeId, true);
 		}
 		var deletedCostumes = get<List<string>> (response, "DeletedPlayerCostumeList") ?? new List<string> ();
 		costumes.RemoveAll (c => deletedCostumes.Contains (c.CostumeInfo.PlayerCostumeId));
@@ -316,9 +317,10 @@ public partial class ParseResponseParameter {
 	}
 
 	/// <summary>
-	/// Adds the player entry built from each new info, or replaces the held entry with the same id.
+	/// Adds the player entry built from each new info, or replaces the held entry with the same id; with inPlace the
+	/// held entry takes the built entry's fields instead, so a screen that keeps the entry reads the answer.
 	/// </summary>
-	private static void merge<TPlayer, TInfo> (List<TPlayer> held, List<TInfo> update, Func<TInfo, TPlayer> make, Func<TPlayer, string> heldId, Func<TInfo, string> updateId) {
+	private static void merge<TPlayer, TInfo> (List<TPlayer> held, List<TInfo> update, Func<TInfo, TPlayer> make, Func<TPlayer, string> heldId, Func<TInfo, string> updateId, bool inPlace = false) {
 		if (update == null) {
 			return;
 		}
@@ -326,6 +328,11 @@ public partial class ParseResponseParameter {
 			var index = held.FindIndex (p => heldId (p) == updateId (info));
 			if (index < 0) {
 				held.Add (make (info));
+			} else if (inPlace) {
+				var made = make (info);
+				foreach (var field in typeof (TPlayer).GetFields (BindingFlags.Instance | BindingFlags.NonPublic)) {
+					field.SetValue (held [index], field.GetValue (made));
+				}
 			} else {
 				held [index] = make (info);
 			}

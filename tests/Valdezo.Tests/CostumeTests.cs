@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp.</summary>
+    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp; the power-up result skipped during its gauge.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
@@ -80,6 +80,32 @@ namespace Valdezo.Tests
             result.StartCoroutine(result.OnActivateStart());
             var stars = (List<UISprite>)ValdezoPlayer.GameTypes.GetValue(Screen.Part<RevolutionStar>(result, "RevolutionStar"), "starSpriteList_");
             Assert.Equal(new Color[] { ValdezoColor.Faint_Pink, ValdezoColor.Faint_Pink, ValdezoColor.Faint_Gray }, stars.Select(s => s.color).ToArray());
+        }
+
+        /// <summary>The power-up's result skipped during its gauge (SkipLevelUpButton) shows the costume after costume/upgrade: the loafers with a ribbon, 24 exp of 50.</summary>
+        [Fact]
+        public void APowerUpsResultSkippedDuringItsGaugeShowsTheCostumeAfterThePowerUp()
+        {
+            Screen.SignInWithMasterData();
+            var data = CostumeScene.targetCostumeData.PowerUpData_;
+            data.RefreshBase(DataManager.PlayerData.CostumeList.First(c => c.MasterCostume.Name == "Loafers").CostumeInfo.PlayerCostumeId);
+            var ribbon = DataManager.PlayerData.CostumeList.Last(c => c.MasterCostume.Name == "Ribbon");
+            data.MaterialCostumeList_.Add(ribbon);
+            data.SetBeforeData();
+            var upgrade = new RequestCostumeUpgrade { BasePlayerCostumeId = data.BaseCostume_.CostumeInfo.PlayerCostumeId, MaterialPlayerCostumeList = new[] { ribbon.CostumeInfo.PlayerCostumeId } };
+            Game.Call(done => ApiManager.Instance.CostumeUpgrade(upgrade, done));
+            data.UpgradeInfo_ = DataManager.ResponseCostumeUpgrade.UpgradeInfo;
+
+            ScreenHelpers.SettledGameManager();
+            var result = Screen.Dialog<CostumePowerUpResultDisplay>();
+            // shown, as the transition to it shows it
+            result.SetActive(true);
+            result.StartCoroutine(result.OnActivateStart());
+            result.StartCoroutine(result.OnActivateComplete());
+            var gauge = Screen.Part<Valdezo.Scene.Common.UI.ProgressBar.PowerUpProgressBar>(result, "PowerUpProgressBar");
+            Game.RunUntil(() => gauge.IsStockAnim_, 5);
+            result.SkipLevelUpAnimation();
+            Assert.Equal("24/50", Screen.Part<UILabel>(gauge, "ExpLabel").text);
         }
 
         /// <summary>A costume icon's long tap (the unit screen's head slot, held as a long: line holds it) opens that costume's detail dialog.</summary>
