@@ -22,8 +22,8 @@ namespace Valdezo.Purchase
 
         /// <summary>
         /// Buys one product; onEnd runs after the stones are registered and the balance read again.
-        /// Without the store, or when the platform does not have the purchase as paid, nothing is
-        /// given.
+        /// The store's plug-in is created when missing, as Home does; when the platform does not have
+        /// the purchase as paid, nothing is given.
         /// </summary>
         public void StartPurchase(ProductInfo product, Action onEnd)
         {
@@ -33,8 +33,7 @@ namespace Valdezo.Purchase
             }
             if (PluginPurchase.instance == null)
             {
-                NetworkException.Dialog("not_connect_parrot", null, false);
-                return;
+                PluginPurchase.CreatePlugin();
             }
             DataManager.UnderPurchasing = true;
             CommonUIManager.Instance_.Spinner_.Active();
