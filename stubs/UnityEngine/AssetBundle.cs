@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -17,14 +18,17 @@ namespace UnityEngine
 
         public string[] GetAllAssetNames() { return new string[0]; }
         /// <summary>
-        /// A blank texture for the bundle's art, a blank clip for each motion its text names (a line "name.anim"), then the
-        /// file's text as a text asset (a texture bundle's size, "width,height") when it has any.
+        /// A blank texture for the bundle's art, a blank clip for each motion its text names (a line "name.anim"), a blank
+        /// object for each prefab it names (a line "name.prefab": a stage's object), then the file's text but its prefab lines
+        /// as a text asset (a texture bundle's size, "width,height") when it has any.
         /// </summary>
         public Object[] LoadAllAssets()
         {
             var assets = new List<Object> { new Texture2D(1, 1) };
             foreach (var line in text_.Split('\n')) if (line.Trim().EndsWith(".anim")) assets.Add(new AnimationClip { name = Path.GetFileNameWithoutExtension(line.Trim()) });
-            if (text_.Length > 0) assets.Add(new TextAsset(text_));
+            foreach (var line in text_.Split('\n')) if (line.Trim().EndsWith(".prefab")) assets.Add(EngineHost.NewPrefab(Path.GetFileNameWithoutExtension(line.Trim())));
+            string rest = string.Join("\n", text_.Split('\n').Where(line => !line.Trim().EndsWith(".prefab")));
+            if (rest.Length > 0) assets.Add(new TextAsset(rest));
             return assets.ToArray();
         }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
