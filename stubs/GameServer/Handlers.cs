@@ -637,9 +637,9 @@ namespace GameServer
         /// <summary>
         /// Tab 0 every gift, 1 cards, 2 costumes, 3 the rest; of the gifts held or (kind "history") received; those the filter lets
         /// through; newest first (the request's SortOrder 0) or oldest first (1), by the time sent or received; the page (the
-        /// request's field of that name) of its Unit gifts; with no request, all, oldest first.
+        /// request's field of that name) of its Unit gifts.
         /// </summary>
-        private static Map giftTab(Player p, int tab, string kind = "gift", Func<Map, bool> filter = null, Request r = null, string pageField = null)
+        private static Map giftTab(Player p, int tab, string kind, Func<Map, bool> filter, Request r, string pageField)
         {
             string time = kind == "gift" ? "SendTime" : "ReceiptTime";
             List<Map> list = p.List(kind).Where(g =>
@@ -647,13 +647,13 @@ namespace GameServer
                 int type = Convert.ToInt32(g["Type"]);
                 return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
             }).Where(filter ?? (g => true)).OrderBy(g => Convert.ToInt64(g[time])).ThenBy(g => long.Parse((string)g["PlayerGiftId"])).ToList();
-            if (r != null && r.Int("SortOrder") == 0)
+            if (r.Int("SortOrder") == 0)
             {
                 list.Reverse();
             }
-            int unit = r == null || r.Int("Unit") <= 0 ? Math.Max(1, list.Count) : r.Int("Unit");
+            int unit = r.Int("Unit") <= 0 ? Math.Max(1, list.Count) : r.Int("Unit");
             int pages = Math.Max(1, (list.Count + unit - 1) / unit);
-            int page = Math.Min(Math.Max(1, r == null ? 1 : r.Int(pageField)), pages);
+            int page = Math.Min(Math.Max(1, r.Int(pageField)), pages);
             List<Map> shown = list.Skip((page - 1) * unit).Take(unit).ToList();
             string prefix = kind == "gift" ? string.Empty : "History";
             return new Map { { "Tab", tab }, { "TotalCount", list.Count }, { "TotalPage", pages }, { "CurrentPage", page }, { prefix + "GiftCount", shown.Count }, { prefix + "GiftList", shown } };
