@@ -54,7 +54,7 @@ namespace Valdezo.Tests
             marquee.setMarqueeText(new[] { string.Empty }, Vector4.zero, Vector3.zero, 0, 0, Marquee.textType.Marquee, Marquee.textAline.Left, Marquee.actionType.Non, 1);   // as Home readies it
             var text = (UILabel)ValdezoPlayer.GameTypes.GetValue(marquee, "marqueeText_");
             view.StartCoroutine(view.SetUpTask(view));
-            Game.RunUntil(() => text.text.Length > 0, 30);   // the shown girl's line as the view sets up
+            Game.RunUntil(() => text.text.Length > 0, 10);   // the shown girl's line as the view sets up
 
             text.text = string.Empty;
             Assert.True(ValdezoPlayer.Taps.Tap("TouchButton", ValdezoPlayer.Taps.Targets()));
