@@ -44,6 +44,7 @@ namespace Valdezo.Tests
         public void ATouchOnTheCardViewPlaysTheGirlsLineHeardBefore()
         {
             Screen.SignInWithMasterData();
+            CardVoiceLibraryManager.Instance.ClearData(true);   // lines an earlier test's player heard: a new player's device starts with none
             DataManager.UserPreference.LastSelectedDeckIndex = 0;
             foreach (var card in DataManager.PlayerData.CardList.Where(c => My2dCardViewObj.GetTargetCardList().Contains(c.CardInfo))) {
                 Game.Call(done => CardVoiceLibraryManager.Instance.ApiSendServer(card, new GirlsUtility().GetSpeechSound(card.MasterCard.Group_id, 4), done));
