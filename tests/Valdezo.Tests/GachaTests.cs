@@ -72,6 +72,23 @@ namespace Valdezo.Tests
             Assert.Equal(stones, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
+        /// <summary>
+        /// The paid result's draw-again eleven (PayGachaResultDisplay.PayGachaEleven) opens PayGachaElevenPopup, whose PlayButton
+        /// asks gacha/lot for 11 draws, as the gacha top's eleven does (a new player's stones, short of Cost11, are refused).
+        /// </summary>
+        [Fact]
+        public void TheDrawAgainElevenPopupAsksForElevenDraws()
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            var popup = DialogsManager.CreateDialog<PayGachaElevenPopup>(PayGachaElevenPopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            popup.SetUp();
+            EventDelegate.Execute(Screen.Part<UIButton>(popup, "PlayButton").onClick);
+            Game.RunUntil(() => PlayerHelpers.PopupShown);
+
+            Assert.Equal(11, GachaParameter.Instance.GachaLotNum);
+        }
+
         [Fact]
         public void TheFreeGachasFreeChanceDrawsOnceThenADrawWantsFriendPoints()
         {

@@ -88,8 +88,7 @@ namespace Valdezo.Dialog.Gacha
         {
             MainSoundManager.Instance_.PlaySE("se_001_ok");
             Debug.Log.Debug("--- Exec Pay Gacha Eleven Animation ---");
-            // The draw is requested with a count of 10 while the labels show Cost11.
-            GachaParameter.Instance.GetPayGachaCard(GachaParameter.Instance.GetPayGachaStatus(PayGachaTopDisplay.CurrentlyBrowsingPayGachaIndex).GachaId, 10, false, OnCallbackToParent);
+            GachaParameter.Instance.GetPayGachaCard(GachaParameter.Instance.GetPayGachaStatus(PayGachaTopDisplay.CurrentlyBrowsingPayGachaIndex).GachaId, 11, false, OnCallbackToParent);
         }
 
         /// <summary>
