@@ -31,9 +31,7 @@ namespace Valdezo.Dialog.Friend
         /// <param name="complete"></param>
         public void OpenDialog(Action complete)
         {
-            // Both numbers come from FriendLimit, so the label always reads as full, for example
-            // "フレンド数  50/50".
-            friendValueCommentLabel_.text = "フレンド数  " + DataManager.PlayerData.PlayerInfo.FriendLimit + "/" +
+            friendValueCommentLabel_.text = "フレンド数  " + DataManager.PlayerData.PlayerInfo.FriendCount + "/" +
                                             DataManager.PlayerData.PlayerInfo.FriendLimit;
             base.OpenDialog(() =>
             {
