@@ -396,8 +396,8 @@ namespace Valdezo.Scene.ResultInGameScene
                         {
                             Log.DebugHR("増えたハートの量が複数");
                             // One entry per heart gained. Reaching the maximum heart count uses
-                            // the maximum line's group. Every other step uses the group of the
-                            // final heart count, so several steps can queue the same line.
+                            // the maximum line's group. Every other step uses the group of its
+                            // own heart count.
                             for (int i = addedFriendlyValue - beforeFriendlyValue, j = 1; j <= i; j++)
                             {
                                 //途中のハートが
@@ -464,7 +464,7 @@ namespace Valdezo.Scene.ResultInGameScene
                                     bool isReleased = false;
                                     foreach (var comment_data in DataManager.MasterData.MasterLinesCard)
                                     {
-                                        if (comment_data.Card_group_id == int.Parse(groupId) && comment_data.Lines_group_id == GetVoiceGroupId(addedFriendlyValue))
+                                        if (comment_data.Card_group_id == int.Parse(groupId) && comment_data.Lines_group_id == GetVoiceGroupId(beforeFriendlyValue + j))
                                         {
                                             isReleased = IsReleasedLines(comment_data.Open_date);
                                             comment = comment_data.Subtitle;
@@ -475,7 +475,7 @@ namespace Valdezo.Scene.ResultInGameScene
                                     }
                                     if (add_check)
                                     {
-                                        list_.Add(new FavorabilityUpInfomation(DataManager.ResponseStageClose.DeckCardList[myCard_count].CardId.ToString(), comment, maxHeartCount, GetVoiceGroupId(addedFriendlyValue), groupId, characterId, isReleased));
+                                        list_.Add(new FavorabilityUpInfomation(DataManager.ResponseStageClose.DeckCardList[myCard_count].CardId.ToString(), comment, maxHeartCount, GetVoiceGroupId(beforeFriendlyValue + j), groupId, characterId, isReleased));
                                     }
                                     else
                                     {
