@@ -525,10 +525,8 @@ namespace Valdezo.Dialog.Sort
             // 全てのチェックの切り替え.
             else
             {
-                // With more than four colours checked and "All" unchecked, the same call as the
-                // else branch runs, so "All" is cleared in either case.
                 if ((selectedAttributes_.Count > 4) && (!SearchAttributeFlag(ValdezoAttribute.All)))
-                { HideCheckOfAllButton(); ; }
+                { ShowCheckOfAllButton(); ; }
                 else if (selectedAttributes_.Count == 0) { ShowAllOnlyCheck(); }
                 else { HideCheckOfAllButton(); }
             }
