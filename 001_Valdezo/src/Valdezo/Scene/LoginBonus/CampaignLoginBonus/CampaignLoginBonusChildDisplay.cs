@@ -559,9 +559,7 @@ namespace Valdezo.Scene.LoginBonus.CampaignLoginBonus
 				return (a.Day) - (b.Day);
 			});
 
-			// MaxCell_Christmas is the threshold for paging here, while the page size below is
-			// MaxCell_Campaign.
-			if (list.Count <= LoginBonusConst.MaxCell_Christmas)
+			if (list.Count <= LoginBonusConst.MaxCell_Campaign)
 			{
 				return list;
 			}
