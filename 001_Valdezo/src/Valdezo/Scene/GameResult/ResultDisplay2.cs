@@ -853,10 +853,11 @@ namespace Valdezo.Scene.GameResult
                                 this.LevelUpEnd
                         );
                         this.levelUpProgressBar.StartStockAnimation();
+                        frame_count = 0;
                     }
 
-                    // frame_count is never reset inside this state, so the gauge sound plays every
-                    // 8 frames of the whole run. It does not start in step with this state.
+                    // frame_count starts again with the gauge, so the gauge sound plays every 8
+                    // frames in step with it.
                     if (frame_count % 8 == 0)
                     {
                         ResultSound.SE_GAUGE();
