@@ -205,9 +205,8 @@ namespace InGame
 			if(num < 70) return ComboBorder.None;
 			
 			if(num >= 70 + 20 * 12){
-				// Random.Range with int arguments excludes the maximum, so this yields 1 to 7 and
-				// case 8 is never reached.
-				int num1 = Random.Range(1, 8);
+				// Random.Range with int arguments excludes the maximum, so this yields 1 to 8.
+				int num1 = Random.Range(1, 9);
 				
 				switch(num1){
 				case 1: return ComboBorder.ComboBorder1;
