@@ -103,9 +103,14 @@ namespace Valdezo.Scene.DanceScene
         public override void ExecuteResumeAnimation(float resumeTime)
         {
             // Resume time becomes a multiple of the last loop length, e.g. 30 s resumed with a 20
-            // s loop gives 1.5; loopPoint_ stays 0 until a second loop point, so the ratio is then
-            // infinite or NaN.
-            var ratio = resumeTime / loopPoint_;
+            // s loop gives 1.5; loopPoint_ stays 0 until a second loop point, which leaves the
+            // resume time unscaled rather than dividing by zero.
+            var ratio = resumeTime;
+
+            if (loopPoint_ != 0)
+            {
+                ratio = resumeTime / loopPoint_;
+            }
 
             for (int layerIndex = 0; layerIndex < maxLayerCount_; ++layerIndex)
             {
