@@ -535,9 +535,9 @@ namespace Valdezo.Scene.DanceScene.StageObject
                     SmartBeat.SmartBeat.addExtraData("InGameResumeAnimatorController", message);
                 }
 
-                // Here resumeTime is later than every saved start, so the last slot of the buffer
-                // is returned.
-                return stateInfoListList_[layerIndex][endIndex];
+                // Here resumeTime is later than every saved start, so the newest entry, at
+                // endIndexList_, is returned.
+                return stateInfoListList_[layerIndex][endIndexList_[layerIndex]];
             }
 
             // startIndex の方が小さい、startIndexよりendIndex の方が後のStateになるはず..
