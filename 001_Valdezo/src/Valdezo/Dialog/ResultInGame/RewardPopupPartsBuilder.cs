@@ -128,14 +128,16 @@ namespace Valdezo.Dialog.ResultInGame
         }
 
         /// <summary>
-        /// Resets the visible state first because rows are reused. Target 5 hides both target icons
-        /// and nothing here turns them back on, so a reused row keeps them hidden.
+        /// Resets the visible state first because rows are reused. Target 5 hides both target icons,
+        /// which the reset turns back on for a reused row.
         /// </summary>
         public static void SetRewardTargetIcon(this RewardPopupParts parts)
         {
             parts.clearImage_.gameObject.SetActive(true);
             parts.allClearImage_.gameObject.SetActive(false);
             parts.fullFullIcon_.gameObject.SetActive(false);
+            parts.rewardTargetIcon_.gameObject.SetActive(true);
+            parts.rewardTargetIconName_.gameObject.SetActive(true);
 
             parts.rewardTargetIcon_.spriteName = string.Empty;
             parts.rewardTargetIconName_.spriteName = string.Empty;
