@@ -988,12 +988,9 @@ namespace Valdezo.Dialog
             {
                 this.OpenAchieveSSorFF_Popup();
             }
-            // The full-full icon turns white only on the play that earns it. SkipAnimation sets it
-            // from targetFullFullCount instead.
-            if (this.isFullFull())
-            {
-                this.SetFullFullIcon();
-            }
+            // The full-full icon turns white once the gauge ends whenever targetFullFullCount is
+            // above 0, as SkipAnimation sets it.
+            this.SetFullFullIcon();
         }
 
         private IEnumerator MirrorGaugeAnimation(float gaugeScale, int targetRank)
@@ -1019,10 +1016,7 @@ namespace Valdezo.Dialog
             {
                 this.OpenAchieveSSorFF_Popup();
             }
-            if (this.isFullFull())
-            {
-                this.SetFullFullIcon();
-            }
+            this.SetFullFullIcon();
         }
 
         private IEnumerator ClearGaugeAnimation(float gaugeScale, int targetRank)
