@@ -2369,14 +2369,12 @@ namespace Valdezo.Scene
                             break;
                         }
                     }
-                    // The request is cleared only when a lesson music set was found. Otherwise
-                    // isLessonTimeMusic stays true for the next visit.
-                    isLessonTimeMusic = false;
                     // The final true argument is passed to the music select screen along with the
                     // song, difficulty and play type.
                     MusicSelectScene.SetSelectedMusic(musicSet.music_id, difficulty, (PlayType)musicSet.type, true);
                 }
             }
+            isLessonTimeMusic = false;
         }
 
     }
