@@ -37,7 +37,7 @@ public class RouletteCell : MonoBehaviour
     const string difficulityExpert = "sprite/Avatar_MensHeart_DifficultyIconEX";
 
 
-    public static float speed_ = 0.0f;
+    public float speed_ = 0.0f;
     public readonly static float speedMax_ = 60.0f;
     public int loopCount_ = 0;
     public int loopCountMax_ = 5;
@@ -111,9 +111,6 @@ public class RouletteCell : MonoBehaviour
 		isFinished_ = false;
 		beginX_ = this.gameObject.transform.localPosition.x;
 		beginY_ = this.gameObject.transform.localPosition.y;
-		// speed_ is static and shared by every cell, so each cell's Init resets it for all of
-		// them. Every cell also calls SpeedUp once per frame, so with 8 cells the shared speed
-		// rises by about 0.48 per frame, not 0.06.
 		speed_ = 0;
 		loopCount_ = 0;
         // This fallback of 1 is kept only when EventType is neither 1 nor 2.
