@@ -293,9 +293,9 @@ namespace Valdezo.Scene.EventGhostResultScene
                 }
                 float fps = 1f / Time.deltaTime;
                 // The step is sized so the count takes about rankingCountUpSecond_ at any frame
-                // rate, but it is scaled by gettedPoint_, not by rankingPoint_. For example, with
-                // gettedPoint_ 3000 at 60 fps over 2 s, the step is 3000/120 = 25 per frame.
-                float upNum = (float)gettedPoint_ / (fps * rankingCountUpSecond_);
+                // rate. For example, with rankingPoint_ 3000 at 60 fps over 2 s, the step is
+                // 3000/120 = 25 per frame.
+                float upNum = (float)rankingPoint_ / (fps * rankingCountUpSecond_);
                 // Steps below 1 are forced to 1 so the loop always advances. Because the value is
                 // clamped below, the loop ends only when the counter reaches the target exactly.
                 int range = (upNum >= 1f) ? Mathf.RoundToInt(upNum) : 1;
