@@ -166,6 +166,9 @@ namespace Valdezo
 
                 private void ImageInit()
                 {
+                    itemImage_.cachedGameObject.SetActive(true);
+                    rankNum_.SetActive(false);
+                    itemLabel.cachedGameObject.SetActive(false);
                     girlIconObjs_.parentObj_.SetActive(false);
                     costumeObjs_.parentObj_.SetActive(false);
 
@@ -180,8 +183,8 @@ namespace Valdezo
                     // All part groups are hidden before one is shown, since rows are reused by the
                     // scroll view.
                     this.ImageInit();
-                    // Types not listed leave every group hidden. Item uses its own label, which is
-                    // switched on but never hidden here.
+                    // Types not listed leave every group hidden. Item uses its own label, which
+                    // ImageInit hides as well.
                     switch (giftType)
                     {
                         case GiftItemType.Card:

@@ -144,7 +144,7 @@ namespace Valdezo.Scene.EventGhostScene {
 		/// </summary>
 		public void Setup(ValdezoEventRewardRanking reward, bool isRewardCell) {
 
-			// Reward cells leave the rank text as it is, and rank cells hide the item texture. The
+			// Reward cells hide the rank text (ImageInit), and rank cells hide the item texture. The
 			// same row type therefore serves both columns, and the flag alone decides which half
 			// is filled.
 			if (isRewardCell) {
@@ -211,6 +211,9 @@ namespace Valdezo.Scene.EventGhostScene {
 		}
 
 		private void ImageInit() {
+			itemImage_.cachedGameObject.SetActive( true );
+			rankNum_.SetActive( false );
+			itemLabel.cachedGameObject.SetActive( false );
 			girlIconObjs_.parentObj_.SetActive( false );
 			costumeObjs_.parentObj_.SetActive( false );
 			luckStoneObjs_.parentObj_.SetActive( false );
@@ -343,8 +346,7 @@ namespace Valdezo.Scene.EventGhostScene {
 			// A missing item entry gives an empty name, so the caption still shows the count.
 			string itemName = masterItem != null ? masterItem.Name : string.Empty;
 
-			// The item label is not one of the parts that ImageInit hides, so it stays visible
-			// once it has been turned on.
+			// ImageInit hides the item label again for the next reuse of the row.
 			itemLabel.cachedGameObject.SetActive (true);
 
 			// The count is passed as an int here, while the other captions pass a string.

@@ -152,12 +152,16 @@ namespace Valdezo.Scene.EventScene
 		}
 
 		/// <summary>
-		/// Hides every reward-type child first, so a reused row does not keep the group from the
-		/// reward it showed before. The children GirlIcon, Costume, LuckStone and Money must exist
-		/// under each icon, or Find returns null and the access throws.
+		/// Hides every reward-type child and the item label first, and turns a rank cell's layout
+		/// back, so a reused row does not keep the group from the reward it showed before. The
+		/// children GirlIcon, Costume, LuckStone and Money must exist under each icon, or Find
+		/// returns null and the access throws.
 		/// </summary>
 		private void ImageInit(UITextureCacher icon)
 		{
+			((UnityEngine.Component)icon).gameObject.SetActive(true);
+			rankNum_.SetActive(false);
+			((UnityEngine.Component)itemLabel).gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("GirlIcon")).gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("Costume")).gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("LuckStone")).gameObject.SetActive(false);
@@ -224,9 +228,8 @@ namespace Valdezo.Scene.EventScene
 				((UnityEngine.Component)transform).gameObject.SetActive(true);
 				((UnityEngine.Component)transform.Find("PrizeNum")).GetComponent<UILabel>().text = count.ToString();
 				break;
-			// Items write to the row-level itemLabel, not a child of the icon. ImageInit never
-			// hides itemLabel, so once an item has shown it, it stays visible when the row is
-			// reused. For example, a name plus count 3 gives "Name x3".
+			// Items write to the row-level itemLabel, not a child of the icon, which ImageInit
+			// hides for the next reuse of the row. For example, a name plus count 3 gives "Name x3".
 			case GiftItemType.Item:
 			{
 				((UnityEngine.Component)itemLabel).gameObject.SetActive(true);
