@@ -78,38 +78,48 @@ namespace GameServer
                 { "ResponseId", int.TryParse(headers["HTTP_REQ_ID"], out int id) ? id : 0 },
             };
             Dictionary<string, object> data;
-            lock (lock_)
+            // Under maintenance (data/maintenance.tsv: the title, then the messages, at tabs) a call does nothing and its answer
+            // carries the notice beside Info and Data, where NetworkManager.isMaintenanceFromResponse reads it.
+            string[] maintenance = files_.Setting("maintenance.tsv");
+            if (maintenance != null)
             {
-                try
+                data = new Dictionary<string, object>();
+            }
+            else
+            {
+                lock (lock_)
                 {
-                    Player player = players_.Find(p => p.PlayerToken != null && (p.PlayerToken == headers["HTTP_REQ_UNIQUE"] || p.PlayerToken == request.Str("PlayerToken")));
-                    Func<Player, Request, Dictionary<string, object>> handler;
-                    if (!handlers_.TryGetValue(name, out handler))
+                    try
                     {
-                        Console.WriteLine("  (no handler for " + name + ": a blank answer)");
-                        handler = (p, r) => new Dictionary<string, object>();
+                        Player player = players_.Find(p => p.PlayerToken != null && (p.PlayerToken == headers["HTTP_REQ_UNIQUE"] || p.PlayerToken == request.Str("PlayerToken")));
+                        Func<Player, Request, Dictionary<string, object>> handler;
+                        if (!handlers_.TryGetValue(name, out handler))
+                        {
+                            Console.WriteLine("  (no handler for " + name + ": a blank answer)");
+                            handler = (p, r) => new Dictionary<string, object>();
+                        }
+                        if (player == null && !name.StartsWith("manage/"))
+                        {
+                            throw new Refusal(100, "unknown player token");
+                        }
+                        Dictionary<string, object> result = handler(player, request) ?? new Dictionary<string, object>();
+                        player = player ?? players_.Find(p => p.PlayerToken == (result.ContainsKey("PlayerToken") ? result["PlayerToken"] as string : null));
+                        if (player != null)
+                        {
+                            player.Info["CardCount"] = player.List("card").Count;
+                            player.Info["CostumeCount"] = player.List("costume").Count;
+                            player.Info["GiftCount"] = player.List("gift").Count;
+                            player.Info["FriendCount"] = player.Friends.Count;
+                        }
+                        data = schema_.Fill(name, result);
                     }
-                    if (player == null && !name.StartsWith("manage/"))
+                    catch (Refusal refusal)
                     {
-                        throw new Refusal(100, "unknown player token");
+                        info["Status"] = 1;
+                        info["Code"] = refusal.Code;
+                        info["Message"] = refusal.Message;
+                        data = new Dictionary<string, object>();
                     }
-                    Dictionary<string, object> result = handler(player, request) ?? new Dictionary<string, object>();
-                    player = player ?? players_.Find(p => p.PlayerToken == (result.ContainsKey("PlayerToken") ? result["PlayerToken"] as string : null));
-                    if (player != null)
-                    {
-                        player.Info["CardCount"] = player.List("card").Count;
-                        player.Info["CostumeCount"] = player.List("costume").Count;
-                        player.Info["GiftCount"] = player.List("gift").Count;
-                        player.Info["FriendCount"] = player.Friends.Count;
-                    }
-                    data = schema_.Fill(name, result);
-                }
-                catch (Refusal refusal)
-                {
-                    info["Status"] = 1;
-                    info["Code"] = refusal.Code;
-                    info["Message"] = refusal.Message;
-                    data = new Dictionary<string, object>();
                 }
             }
             if (!NoUpdateCheck.Any(u => name.Contains(u)))
@@ -121,7 +131,17 @@ namespace GameServer
             }
             // No app version is under review: a version no client has.
             answerHeaders["x-review-app-version"] = "0.0.0";
+            // The minimum app version (data/min_app_version.tsv, none by default): an older installed app is asked to update.
+            string[] minAppVersion = files_.Setting("min_app_version.tsv");
+            if (minAppVersion != null)
+            {
+                answerHeaders["x-android-min-app-version"] = minAppVersion[0];
+            }
             var answer = new Dictionary<string, object> { { "Info", info }, { "Data", data } };
+            if (maintenance != null)
+            {
+                answer["Maintenance"] = new Dictionary<string, object> { { "title", maintenance[0] }, { "messages", maintenance.Skip(1).ToList() } };
+            }
             return CryptUtility.Encrypt(new MsgPack.ObjectPacker().Pack(answer));
         }
 

@@ -18,7 +18,7 @@ namespace GameServer
     /// encrypted as NoteBatchInfomationListFactory reads them, scripts (a command a line: name,
     /// enable flag, delay, parameters, at tabs) packed as LantaNor.Binary.Unpacking reads them,
     /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits and notices), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
-    /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads.
+    /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads (VA: the minimum app version of data/min_app_version.tsv, if there is one).
     /// </summary>
     public class Files
     {
@@ -77,7 +77,7 @@ namespace GameServer
             if (path.EndsWith("status.bin"))
             {
                 return new MsgPack.ObjectPacker().Pack(new Dictionary<string, object> {
-                    { "D", Versions.ToList() }, { "Y", 0 }, { "S", 0 }, { "VA", string.Empty }, { "VI", string.Empty }, { "AA", string.Empty }, { "T", string.Empty }, { "B", string.Empty },
+                    { "D", Versions.ToList() }, { "Y", 0 }, { "S", 0 }, { "VA", Setting("min_app_version.tsv")?[0] ?? string.Empty }, { "VI", string.Empty }, { "AA", string.Empty }, { "T", string.Empty }, { "B", string.Empty },
                 });
             }
             if (path.EndsWith("master/hash"))
@@ -127,6 +127,15 @@ namespace GameServer
         public List<string[]> Lines(string file)
         {
             return File.ReadAllLines(Path.Combine(root_, file)).Where(l => l.Trim().Length > 0 && !l.StartsWith("//")).Select(l => l.Split('\t')).ToList();
+        }
+
+        /// <summary>
+        /// The first line of a data file that may be absent (maintenance.tsv, min_app_version.tsv, purchase_threshold.tsv), or null;
+        /// read at each call, so it can be put in and taken away while the server runs.
+        /// </summary>
+        public string[] Setting(string file)
+        {
+            return File.Exists(Path.Combine(root_, file)) ? Lines(file).FirstOrDefault() : null;
         }
 
         /// <summary>A new player's holdings, from data/player.tsv.</summary>
