@@ -129,8 +129,8 @@ namespace Valdezo.Scene
 
         private void mentenanceCheckOnScreenInvoke()
         {
-            // No callback is passed, so any follow-up after this check must come from elsewhere.
-            Singleton<ApiManager>.Instance.GetPlayerToken(null);
+            // Once the token comes back with no maintenance, the call that met it (NetworkManager saved it) is sent again and goes on.
+            Singleton<ApiManager>.Instance.GetPlayerToken(() => Singleton<NetworkManager>.Instance.RetrySavedApiRequest());
         }
 
         public EventDelegate SendToDelegate()
