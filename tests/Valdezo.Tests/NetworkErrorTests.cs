@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
@@ -27,6 +29,56 @@ namespace Valdezo.Tests
             } finally {
                 EngineHost.JavaValues["versionName"] = "1.0.0";
                 DataManager.StatusServer.VA = held;
+            }
+        }
+
+        /// <summary>The server stand-in's data folder, which Game.Server starts it on (its default, beside the tests); a file put there holds while it is there.</summary>
+        private static readonly string ServerData = Path.Combine(AppContext.BaseDirectory, "data");
+
+        /// <summary>
+        /// A start while the server is under maintenance (its data folder's maintenance.tsv) shows the maintenance pop-up with the
+        /// server's title and message and goes no further; once it is taken away the pop-up's Retry sends the start's call again and it goes on.
+        /// </summary>
+        [Fact]
+        public void AStartDuringMaintenanceShowsTheMaintenancePopUpUntilItIsTakenAway()
+        {
+            PlayerHelpers.SignIn();
+            File.WriteAllText(Path.Combine(ServerData, "maintenance.tsv"), "Maintenance\tBack at 15:00\n");
+            bool titled = false;
+            try {
+                ApiManager.Instance.ManageTitle(() => titled = true);
+                Game.RunUntil(() => PlayerHelpers.PopupShown);
+                Assert.Equal("Maintenance", PlayerHelpers.PopupTitle);
+                Assert.Equal("Back at 15:00", DataManager.StatusServer.B);
+                Assert.False(titled);
+            } finally {
+                File.Delete(Path.Combine(ServerData, "maintenance.tsv"));
+            }
+
+            Assert.True(ValdezoPlayer.Taps.Tap("PopUp/Buttons", ValdezoPlayer.Taps.Targets()));
+            Game.RunUntil(() => titled);
+        }
+
+        /// <summary>A start of an app older than the server's minimum version (its data folder's min_app_version.tsv) shows the update pop-up and goes no further; the same version goes on.</summary>
+        [Fact]
+        public void AStartOfAnAppOlderThanTheServersMinimumShowsTheUpdatePopUp()
+        {
+            PlayerHelpers.SignIn();
+            File.WriteAllText(Path.Combine(ServerData, "min_app_version.tsv"), "1.0.1\n");
+            bool titled = false;
+            try {
+                ApiManager.Instance.ManageTitle(() => titled = true);
+                Game.RunUntil(() => PlayerHelpers.PopupShown);
+                Assert.Equal("App_Update_Title", PlayerHelpers.PopupTitle);
+                Assert.False(titled);
+                CommonUIManager.Instance_.PopUp_.Deactivate();
+                EngineHost.JavaValues["versionName"] = "1.0.1";
+                Game.Call(done => ApiManager.Instance.ManageTitle(done));
+                Assert.False(PlayerHelpers.PopupShown);
+            } finally {
+                File.Delete(Path.Combine(ServerData, "min_app_version.tsv"));
+                EngineHost.JavaValues["versionName"] = "1.0.0";
+                DataManager.StatusServer.VA = string.Empty;
             }
         }
 
