@@ -137,6 +137,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ExecConfirmForm", Button = "CancelButton", Method = "BeforeAgeConfirmDialog" },
             new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseDialogAgeInputConfirm", Under = "ErrorConfirmForm", Button = "BackButton", Method = "BeforeAgeConfirmDialog" },
             new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseUserCancel", Button = "ContactButton", Method = "PressContact" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseOverThresholdAlertPopup", Button = "ContinueButton", Method = "OnContinueButton" },
+            new Spec { Owner = "Valdezo.Dialog.Shop.PurchaseOverThresholdAlertPopup", Button = "CancelButton", Method = "OnCancelButton" },
             new Spec { Owner = Settings, Field = "seVolumeSlider_", Event = "onChange", Method = "OnChangedSESlider" },
             new Spec { Owner = Settings, Field = "voiceVolumeSlider_", Event = "onChange", Method = "OnChangedVoiceSlider" },
             new Spec { Owner = "Valdezo.Scene.HomeDialog.OtherInfromation.BuyInformationPopup", Button = "CloseButton", Method = "CloseButton" },

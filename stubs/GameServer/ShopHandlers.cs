@@ -20,6 +20,8 @@ namespace GameServer
         {
             return int.Parse(files_.Table("master_config").First(c => c["config_id"] == configId)["param"]);
         }
+        /// <summary>The month's purchases in yen: none, as the store never charges here.</summary>
+        private const int MonthPurchaseTotal = 0;
         private const int LimitStone = 10;
         private const int LimitUnit = 5;
         /// <summary>The type of the free gacha in data/gacha.tsv, drawn with friend points.</summary>
@@ -114,8 +116,14 @@ namespace GameServer
             h["shop/buycostumelimit"] = (p, r) => buyLimit(p, "CostumeLimit");
             h["purchase/getstone"] = (p, r) => new Map { { "StoneInfo", p.Stone } };
             h["purchase/getinfo"] = (p, r) => new Map { { "RequestUserId", p.Code }, { "StoneCount", p.Stone["StoneCount"] } };
-            h["purchase/getpurchasemonth"] = (p, r) => new Map { { "Birthday", p.Profile.ContainsKey("Birthday") ? p.Profile["Birthday"] : string.Empty }, { "PurchaseTotal", "0" } };
-            h["purchase/checkalert"] = (p, r) => new Map();
+            h["purchase/getpurchasemonth"] = (p, r) => new Map { { "Birthday", p.Profile.ContainsKey("Birthday") ? p.Profile["Birthday"] : string.Empty }, { "PurchaseTotal", MonthPurchaseTotal.ToString() } };
+            // The spending alert: when the month's purchases and this price pass the threshold in yen of data/purchase_threshold.tsv (none by default).
+            h["purchase/checkalert"] = (p, r) =>
+            {
+                string[] threshold = files_.Setting("purchase_threshold.tsv");
+                bool over = threshold != null && MonthPurchaseTotal + r.Int("PurchasePrice") > int.Parse(threshold[0]);
+                return new Map { { "AlertDisp", over ? 1 : 0 }, { "PurchaseThreshold", over ? threshold[0] : string.Empty } };
+            };
             h["purchase/setbirthday"] = (p, r) => new Map { { "BirthDay", p.Profile["Birthday"] = r.Int("BirthYear") + "/" + r.Int("BirthMonth") + "/" + r.Int("BirthDay") } };
         }
 
