@@ -17,7 +17,7 @@ namespace GameServer
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, scripts (a command a line: name,
     /// enable flag, delay, parameters, at tabs) packed as LantaNor.Binary.Unpacking reads them,
-    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits and notices), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits, notices and comic, the gachas' details), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads (VA: the minimum app version of data/min_app_version.tsv, if there is one).
     /// </summary>
     public class Files
@@ -94,10 +94,11 @@ namespace GameServer
                 return Encoding.UTF8.GetBytes(CryptUtility.Encrypt(new MsgPack.ObjectPacker().Pack(lists_)));
             }
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            int web = path.IndexOf("webview/", StringComparison.Ordinal);
+            // A page's address is the web view address and its name, which the other menu's comic joins with no "/" (webviewURL_OtherMenu_Comic).
+            int web = path.IndexOf("webview", StringComparison.Ordinal);
             if (web >= 0)
             {
-                string file = Path.Combine(root_, path.Substring(web));
+                string file = Path.Combine(root_, "webview", path.Substring(web + "webview".Length).TrimStart('/'));
                 return File.Exists(file) ? File.ReadAllBytes(file) : null;
             }
             if (path.Contains("master/") && masters_.TryGetValue(name, out content))

@@ -67,7 +67,7 @@ namespace GameServer
                 else
                 {
                     body = files.Get(path);
-                    response.ContentType = path.EndsWith(".html") ? "text/html; charset=utf-8" : "application/octet-stream";
+                    response.ContentType = path.EndsWith(".html") || path.Contains("webview") && !Path.HasExtension(path) ? "text/html; charset=utf-8" : "application/octet-stream";
                     if (body == null)
                     {
                         response.StatusCode = 404;

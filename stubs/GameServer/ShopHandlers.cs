@@ -38,7 +38,7 @@ namespace GameServer
                     { "GachaId", int.Parse(c[1]) }, { "Type", int.Parse(c[2]) }, { "Cost1", int.Parse(c[3]) }, { "Cost11", int.Parse(c[4]) },
                     { "DailyCost", 0 }, { "DailyOpenFlag", p.DailyGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
                     { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 }, { "FreeChance", c[2] == FreeType && p.FreeGachaUsed == 0 ? 1 : 0 },
-                    { "TicketItemId", c[2] == TicketType ? int.Parse(c[6]) : 0 },
+                    { "TicketItemId", c[2] == TicketType ? int.Parse(c[6]) : 0 }, { "DescriptionUrl", "/gacha/" + c[1] + ".html" },
                 }).ToList();
                 return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 }, { "TicketInfoList", p.List("ticket") } };
             };
