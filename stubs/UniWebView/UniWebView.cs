@@ -1,4 +1,4 @@
-// Stand-in for UniWebView's web view component: holds its URL and insets, and reports each load as done on the next frame; no page is shown.
+// Stand-in for UniWebView's web view component: holds its URL and insets, prints the URL it loads, and reports each load as done on the next frame; no page is shown.
 // Its helper types (UniWebViewEdgeInsets, UniWebViewMessage) are the library's own file in the game folder, built here with it.
 using UnityEngine;
 
@@ -22,6 +22,7 @@ public class UniWebView : MonoBehaviour
     /// </summary>
     public void Load()
     {
+        Debug.Log("UniWebView Load: " + url);
         loading_ = true;
     }
 
