@@ -266,8 +266,7 @@ namespace Valdezo.Scene.FormUnit
 			param_.Name = changeOrderDeckInfo_.Name;
 			// デフォルト名
 			if (string.IsNullOrEmpty(param_.Name)) {
-				// The display index is one-based: DeckIndex 0 gives the name formatted with 1.
-				param_.Name = string.Format(Localization.Get("FormUnit_Default_DeckName"), (param_.DeckIndex + 1));
+				param_.Name = string.Format(Localization.Get("FormUnit_Default_DeckName"), param_.DeckIndex);
 			}
 			param_.PlayerCardIdList = new string[changeOrderDeckInfo_.PlayerCardIdList.Count];
 		

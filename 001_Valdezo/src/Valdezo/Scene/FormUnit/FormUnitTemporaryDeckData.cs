@@ -205,7 +205,6 @@ namespace Valdezo.Scene.FormUnit
 				param.Name = info.Name;
 
 				if (string.IsNullOrEmpty (param.Name)) {
-					// Unlike the change order screen, this passes DeckIndex without adding 1.
 					param.Name = string.Format (Localization.Get ("FormUnit_Default_DeckName"), param.DeckIndex);
 				}
 
