@@ -400,8 +400,16 @@ namespace Valdezo.Scene.Friend.Message
                            }
                        });
 
-                    // Unlike the load path, this list is not trimmed to twenty here; only the
-                    // caution and empty notice are set from the count.
+                    // メッセージリストの始めを消して、20件に出力する数を合わせる.
+                    var removecount = messageList_.Count - 20;
+                    if (removecount > 0)
+                    {
+                        for (int i = 0; i < removecount; i++)
+                        {
+                            messageList_.RemoveAt(0);
+                        }
+                    }
+
                     if (messageList_.Count >= 20)
                     {
                         cautionLabel_.gameObject.SetActive(true);
