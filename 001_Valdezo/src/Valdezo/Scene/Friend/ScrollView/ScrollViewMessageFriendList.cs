@@ -69,11 +69,12 @@ namespace Valdezo.Scene.Friend.ScrollView
         }
 
         /// <summary>
-        /// Hides arrows on the cells that exist now; SelectedCellIndex_ is left as is, so the next
-        /// fill of that row shows its arrow again.
+        /// Hides arrows on the cells that exist now and clears the selection, so no later fill
+        /// shows an arrow again.
         /// </summary>
         public void DeactiveAllArrows()
         {
+            SelectedCellIndex_ = -1;
             foreach (List<MessageFriendListParts> list in CellGroupList_)
             {
                 foreach (MessageFriendListParts parts in list)
