@@ -265,12 +265,15 @@ namespace Valdezo.Scene.Shop.ShopStoneList
 
             ProductPurchaseInfo = status_.info_;
 
-            // The bonus badge is only ever switched on here, never off, so a reused row keeps it
-            // visible after it shows a product with no bonus.
+            // The bonus badge shows only for a product with a bonus, so a reused row drops it.
             if (status_.AdditionalAmount_ != 0)
             {
                 BounusTextLabel.text = status_.AdditionalAmount_ + "個分お得♪";
                 BounusBatch.SetActive(true);
+            }
+            else
+            {
+                BounusBatch.SetActive(false);
             }
 
         }
