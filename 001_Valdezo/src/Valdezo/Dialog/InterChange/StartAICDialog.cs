@@ -35,8 +35,7 @@ namespace Valdezo.Dialog.InterChange
 								() => {
 								    // データ（ガチャ、ユーザ、課金情報）を送信
 								    Singleton<ApiManager>.Instance.JustMigrationUpload(() => {
-					// The spinner is not deactivated on this success path before the completion
-					// dialog opens.
+					CommonUIManager.Instance_.Spinner_.Deactive();
 					CloseDialog(()=>{
 					 	var dialog = DialogsManager.CreateDialog<CompleteAICDialog>(CompleteAICDialog.DIALOG_PREFAB_PATH);
 					 	dialog.OpenDialog();

@@ -37,7 +37,7 @@ namespace Valdezo.Dialog.InterChange
 								() => {
 								    // データ（ガチャ、ユーザ、課金情報）を送信
 								    Singleton<ApiManager>.Instance.JustMigrationUpload(() => {
-					// As in StartAICDialog, the spinner is left active on success.
+					CommonUIManager.Instance_.Spinner_.Deactive();
 					CloseDialog(()=>{
 						var dialog = DialogsManager.CreateDialog<CompleteAICDialog>(CompleteAICDialog.DIALOG_PREFAB_PATH);
 						dialog.OpenDialog();
