@@ -37,6 +37,7 @@ namespace Valdezo.Scene.Common.UI {
 		private void Deactivate() {
 			onSwitchContainer_.SetActive(false);
 			offSwitchContainer_.SetActive(false);
+			GetComponent<BoxCollider>().enabled = false;
 		}
 
 		/// <summary>
@@ -44,8 +45,8 @@ namespace Valdezo.Scene.Common.UI {
 		/// </summary>
 		public void SetUp(int protection, System.Action onChangeAction, bool deactivate = false) {
 
-			// In deactivated mode protection_ and the callback are left unset, so a tap would call
-			// a null OnChangeAction_.
+			// In deactivated mode protection_ and the callback are left unset, and Deactivate turns
+			// the collider off, so no tap reaches OnChangeAction_.
 			if (deactivate) {
 				Deactivate();
 				return;
