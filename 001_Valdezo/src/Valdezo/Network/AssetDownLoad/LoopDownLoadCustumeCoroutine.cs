@@ -222,9 +222,6 @@ namespace Valdezo.Network.AssetDownLoad
 					continue;
 				}
 				yield return target.executeDownLoadOne();
-				// The gauge is updated before the success count is raised, so it shows the count
-				// of files finished before this one.
-				this.executeUpdate();
 				if (!target.isSuccess_)
 				{
 					this.errorCoroutine_ = target;
@@ -253,6 +250,7 @@ namespace Valdezo.Network.AssetDownLoad
 					yield break;
 				}
 				this.dlSuccessCount_++;
+				this.executeUpdate();
 			}
 			if (this.downloadType_ == DownloadType.All || this.downloadType_ == DownloadType.Asset)
 			{
