@@ -45,13 +45,10 @@ public class SoundBase : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
+        CustumFunctionOfEachFrame();
+
         for (int i = 0; i < SourceList.Count; i++)
         {
-            // This runs once per entry in SourceList, not once per frame, so the fade steps in
-            // CustumFunctionOfEachFrame add up with the number of sounds playing. With no sounds
-            // it is never called.
-            CustumFunctionOfEachFrame();
-
             var status = SourceList[i].Resource.status;
 
             if (status == CriAtomSource.Status.PlayEnd || status == CriAtomSource.Status.Stop)
