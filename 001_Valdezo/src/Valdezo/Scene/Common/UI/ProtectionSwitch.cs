@@ -46,7 +46,7 @@ namespace Valdezo.Scene.Common.UI {
 		public void SetUp(int protection, System.Action onChangeAction, bool deactivate = false) {
 
 			// In deactivated mode protection_ and the callback are left unset, and Deactivate turns
-			// the collider off, so no tap reaches OnChangeAction_.
+			// the collider off, so no tap reaches OnChangeAction_; a reused switch set up again turns it back on.
 			if (deactivate) {
 				Deactivate();
 				return;
@@ -54,6 +54,7 @@ namespace Valdezo.Scene.Common.UI {
 
 			protection_ = protection;
 			OnChangeAction_ = onChangeAction;
+			GetComponent<BoxCollider>().enabled = true;
 			ChangeSprite();
 		}
 
