@@ -211,6 +211,7 @@ namespace Valdezo.Scene.Avatar.Episode
             {
                 // 隠す
                 this.endingViewContainer.SetNextStoryContainerEnable(false);
+                this.endingViewContainer.SetNextLevelContainer(false);
             }
         }
 
@@ -830,8 +831,6 @@ namespace Valdezo.Scene.Avatar.Episode
             /// </summary>
             public void SetNextLevelContainer(bool isEnable)
             {
-                // SetUp never calls this when there is no next story, so it keeps whatever active
-                // state it had before.
                 this.nextLevelContainer.SetActive(isEnable);
             }
 
