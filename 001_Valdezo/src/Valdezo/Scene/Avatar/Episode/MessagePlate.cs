@@ -252,14 +252,14 @@ namespace Valdezo.Scene.Avatar.Episode
 
 				/// パネルが開いてないかつ オートかつ 全部メッセージを表示してあったらく値以上なら
 				if (this.autoMessageTmpTime >= this.autoMessageEndWaitTime) {
+					// オートの用のメッセージ書き換え時間を初期化する
+					autoMessageTmpTime = 0f;
 
 					// 効果音
 					MainSoundManager.Instance_.PlaySE (SeConst.Foward);
 
 					// 次へ送るデリゲートが登録されているか
 					if (this.onNext != null) {
-						// The timer is not reset here, so onNext runs every frame until SetMessage
-						// is called. A handler is expected to call SetMessage with the next line.
 						this.onNext ();
 					}
 				}
