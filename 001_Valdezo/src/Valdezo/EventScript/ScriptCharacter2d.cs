@@ -163,10 +163,7 @@ namespace Valdezo.EventScript
             else
             {
                 info = new CharacterInfo();
-                // A new entry is stored under currentIndex_, not characterId, so looking up a
-                // different id leaves it unstored and each later lookup creates a fresh default
-                // entry.
-                characterContainer_[currentIndex_] = info;
+                characterContainer_[characterId] = info;
             }
             
             info.characterId = characterId;
