@@ -7,7 +7,7 @@ using LantaNor.EventScript;
 namespace Valdezo.EventScript.Command
 {
 	/// <summary>
-	/// Both branches turn lip sync on, so the parameter does not change the result.
+	/// Turns lip sync on when the first parameter is 1, and off otherwise.
 	/// </summary>
 	public class SetAllLipSync : ScriptCommand
 	{
@@ -25,7 +25,7 @@ namespace Valdezo.EventScript.Command
 			if(int.Parse(parameter_[0]) == 1){//リップあり
 				Singleton<ScriptCharacter>.Instance.SetLipSync (true);
 			}else{//リップなし
-				Singleton<ScriptCharacter>.Instance.SetLipSync (true);
+				Singleton<ScriptCharacter>.Instance.SetLipSync (false);
 			}
 			
 			isEnd = true;
