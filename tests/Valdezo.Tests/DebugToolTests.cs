@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, and lists the costume table's rows.</summary>
+    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows.</summary>
     public class DebugToolTests
     {
         /// <summary>The model debug's scene built for a new player past the tutorial, as the music select that leads to it is, with the tables the title loads.</summary>
@@ -79,6 +79,25 @@ namespace Valdezo.Tests
                 Object.DestroyImmediate(root);
             }
             Assert.Empty(unknown);
+        }
+
+        /// <summary>The model debug's next motion button goes through the story motions in turn (wait, then nod) and past the last back to the first, not the placeholder at the combo's head nor the last again.</summary>
+        [Fact]
+        public void TheModelDebugsNextMotionWrapsToTheFirstMotion()
+        {
+            var root = modelDebug();
+            try {
+                root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
+                var models = root.GetComponentInChildren<ModelParent>(true);
+                Game.RunUntil(() => ValdezoPlayer.Taps.Tap("MotionComboBox/wait", ValdezoPlayer.Taps.Targets()));
+                var body = (Animator)ValdezoPlayer.GameTypes.GetValue(models, "bodyAnimator_");
+                Assert.True(ValdezoPlayer.Taps.Tap("NextMotionButton", ValdezoPlayer.Taps.Targets()));
+                Assert.Equal("StoryMotion_002", ((AnimatorOverrideController)body.runtimeAnimatorController).clips[0].overrideClip.name);
+                Assert.True(ValdezoPlayer.Taps.Tap("NextMotionButton", ValdezoPlayer.Taps.Targets()));
+                Assert.Equal("StoryMotion_001", ((AnimatorOverrideController)body.runtimeAnimatorController).clips[0].overrideClip.name);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
         }
 
         /// <summary>The model debug lists the heads, bodies and shoes of the costume table (cpka_acCM.cpk's Costume.csv) as it starts, reading each row's columns without IndexOutOfRange.</summary>

@@ -795,9 +795,9 @@ namespace Valdezo.Scene._3DModelDebug
         public void PressNextMotion()
         {
             currentMotinoIndex_++;
-            // Going past the end wraps to index 2, not 1. The comparison uses
-            // motionIndexList_.Count, while the combo holds one extra placeholder item.
-            currentMotinoIndex_ = currentMotinoIndex_ < motionIndexList_.Count ? currentMotinoIndex_ : 2;
+            // Going past the last motion wraps to index 1, the first motion. The combo holds one
+            // extra placeholder item at 0, so its last index is motionIndexList_.Count.
+            currentMotinoIndex_ = currentMotinoIndex_ <= motionIndexList_.Count ? currentMotinoIndex_ : 1;
             if (currentMotinoIndex_ != 0)
             {
                 StartStoryMotion(currentMotinoIndex_ - 1);
