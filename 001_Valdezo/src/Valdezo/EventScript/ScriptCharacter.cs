@@ -217,6 +217,12 @@ namespace Valdezo.EventScript
                 controllerLoader_=obj.AddComponent<StoryAnimationControllerLoader>();
             }
 			controllerLoader_.Initialize(null,null);
+
+            if (effectLoader_==null)
+            {
+                effectLoader_=obj.AddComponent<EffectLoader>();
+            }
+			effectLoader_.Initialize(null,null);
 		}
 
         /// <summary>
