@@ -16,7 +16,8 @@ namespace UnityEngine
 
         private string text_;
 
-        public string[] GetAllAssetNames() { return new string[0]; }
+        /// <summary>The names of the prefabs its text names (a line "name.prefab"), as the bundle's asset names.</summary>
+        public string[] GetAllAssetNames() { return text_.Split('\n').Select(line => line.Trim()).Where(line => line.EndsWith(".prefab")).ToArray(); }
         /// <summary>
         /// A blank texture for the bundle's art, a blank clip for each motion its text names (a line "name.anim"), a blank
         /// object for each prefab it names (a line "name.prefab": a stage's object), then the file's text but its prefab lines
