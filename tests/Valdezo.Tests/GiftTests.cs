@@ -118,6 +118,37 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>
+        /// Each entry reloads the gifts with the sort reset: after the sort button's oldest first, the next entry's gift/alltab
+        /// lists them newest first again, under 新しい.
+        /// </summary>
+        [Fact]
+        public void EachEntryListsTheGiftsNewestFirstAgain()
+        {
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GiftScene");
+            var root = GameObject.Find("GiftScene_UI Root");
+            try {
+                var top = root.GetComponentInChildren<GiftTopDisplay>(true);
+                System.Func<List<string>> shown = () => top.allGiftInfo_.giftList.Select(g => g.PlayerGiftId_).ToList();
+                top.SetActive(true);
+                top.StartCoroutine(top.OnActivateComplete());
+                Game.RunUntil(() => top.allGiftInfo_.giftList.Count == 3);
+                var newest = shown();
+                Assert.True(ValdezoPlayer.Taps.Tap("SortButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => shown().SequenceEqual(Enumerable.Reverse(newest)));
+
+                var answered = DataManager.ResponseGiftAlltab;
+                top.StartCoroutine(top.OnActivateComplete());
+                Game.RunUntil(() => DataManager.ResponseGiftAlltab != answered);
+                Assert.Equal(newest, shown());
+                Assert.Equal("新しい", Screen.Part<UILabel>(top, "SortButtonLabel").text);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
         /// <summary>The gifts' log button opens the log, which lists the gifts received, newest first (gift/allhistory).</summary>
         [Fact]
         public void TheLogButtonOpensTheLogOfTheGiftsReceived()

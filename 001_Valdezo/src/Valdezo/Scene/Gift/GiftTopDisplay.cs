@@ -779,9 +779,7 @@ namespace Valdezo.Scene.Gift
         {
             //リストを読み込みなおす
             RequestGiftAlltab req = new RequestGiftAlltab();
-            // This reads nowSortOrder_ before it is reset to New below, so the request carries the
-            // order left from the previous visit.
-            req.SortOrder = (int)nowSortOrder_;
+            req.SortOrder = (int)GiftSortOrder.New;
             req.Unit = unitLimit_;
             req.EveryPage = 1;
             req.CardPage = 1;
