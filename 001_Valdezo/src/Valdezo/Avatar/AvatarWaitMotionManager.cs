@@ -306,12 +306,13 @@ namespace Valdezo.Avatar
             WaitMotionEnd();
         }
 
-        /// <summary>
-        /// Reads targetWaitScriptPack without a null check, so an end callback arriving after
-        /// WaitModeStop has cleared it would throw.
-        /// </summary>
         private void WaitMotionEnd()
         {
+            if (targetWaitScriptPack == null)
+            {
+                return;
+            }
+
             isMotionEndWaiting = false;
 
             // On looping packs isPlayMainWaitMotion stays true after any ending, so Update never
