@@ -116,7 +116,7 @@ namespace Valdezo.Avatar
 			}
 			
 			// Steps run in a fixed order: resolve placeholder avatar ids, drop invalid and
-			// duplicate entries, record flags, then keep only one avatar's lines.
+			// duplicate entries, keep only one avatar's lines, then record flags.
 			var playDataList = avatarBehaviourExecuter.Execute ();
 
 			// Placeholder avatar ids must be resolved before de-duplication, because Id is
@@ -125,14 +125,12 @@ namespace Valdezo.Avatar
 
 			playDataList = UniqueAvatarBehaviourPlayData (playDataList);
 
+			playDataList = OtherAvatarIdScriptDeleate (playDataList);
+
 			bool isSaveUserPref = avatarBehaviourType == AvatarBehaviourType.HOME;
 			// Flags are recorded on both screens, but the preferences file is written only for
 			// ROOM. For HOME the in-memory flags are left unsaved here.
 			SavePlayFlags(playDataList, !isSaveUserPref);
-			
-			// This runs after SavePlayFlags, so lines dropped for belonging to another avatar are
-			// still marked as read.
-			playDataList = OtherAvatarIdScriptDeleate (playDataList);
 
 			if (isSaveUserPref) {
 				AvatarBehaviourCondition.ConditionHomeFirstAccessOfDay.HomeAccess ();
