@@ -871,9 +871,7 @@ namespace Valdezo.Scene.Avatar.AvatarDressUpAfter
 			}
 			else
 			{
-				// In landscape the tweener is made opaque rather than transparent, unlike
-				// portrait. Its button is disabled either way until the motion ends.
-				orientAlphaTweener_.ExecuteTweenOpacue();
+				orientAlphaTweener_.ExecuteTweenTransparent();
 				orientAlphaTweener_.SetEnableButton(false);
 			}
 
