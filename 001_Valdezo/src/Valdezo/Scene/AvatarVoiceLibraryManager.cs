@@ -280,8 +280,6 @@ namespace Valdezo.Scene
                 commonScriptIds.AddRange(GetAvatarGetedAfterCheckIdList(playerAvatarInfo.MasterAvatar.Avatar_id));
                 foreach (int scriptId in commonScriptIds)
                 {
-                    // Level and day lists may repeat ids (ids13 is added twice at level 100), so
-                    // one script can be queued twice for a character.
                     if (!IsAllreadyGeted(scriptId, targetAvatarId))
                     {
                         notRegistDataList.Add(new NotRegistData(scriptId, targetAvatarId,playerAvatarId));
@@ -477,11 +475,9 @@ namespace Valdezo.Scene
                 allLevelIds.Add(ids5);
                 allLevelIds.Add(ids13);
             }
-            // Level 100 adds ids13 again, so its two scripts appear twice in the result.
             if (targetAvatarLevel >= 100)
             {
                 allLevelIds.Add(ids14);
-                allLevelIds.Add(ids13);
             }
 
             List<int> allLevelIdList = new List<int>();
