@@ -372,12 +372,9 @@ namespace Valdezo.Scene.Home.Girls
             return DOTween.To(() => s.color, x => s.color = x, new Color(1f, 1f, 1f, alpha), Duration).SetOptions(true).SetEase(Ease.InOutQuad).SetDelay(delay);
         }
 
-        /// <summary>
-        /// Here delay is used as the fade's duration, not as a start delay.
-        /// </summary>
         public void FadeContainerAnimation(UIWidget w, float alpha = 1.0f, float delay = 0.05f)
         {
-            DOTween.To(() => w.color, x => w.color = x, new Color(1f, 1f, 1f, alpha), delay);
+            DOTween.To(() => w.color, x => w.color = x, new Color(1f, 1f, 1f, alpha), Duration).SetDelay(delay);
         }
 
         /// <summary>
