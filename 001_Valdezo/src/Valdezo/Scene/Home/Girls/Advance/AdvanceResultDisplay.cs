@@ -485,9 +485,7 @@ namespace Valdezo.Scene.Home.Girls.Advance
         private void ChangeSkillView()
         {
             // 選択した娘のカード情報、スキルなどのスキル情報、巻数などの情報
-            PlayerCardInfo cardInfo = GirlsScene.girlsData.GirlAdvanceData_.BaseGirl_;
-            // This reads BaseGirl_, not ResultGirl_, so the visibility of the skill blocks follows
-            // the card before evolution.
+            PlayerCardInfo cardInfo = GirlsScene.girlsData.GirlAdvanceData_.ResultGirl_;
             if (cardInfo == null)
             {
                 Valdezo.Debug.Log.Error("PlayerCardInfo was not found.");
