@@ -712,8 +712,7 @@ namespace Valdezo.Scene.Home.MyPage
                     
                     lessonTimeLabel.text = string.Format("{00}:{1:00}:{2:00}", 0, 0, 0);
                 }else{
-                    // Hours excludes whole days, so a span of 1 day 2 hours shows as 02:mm:ss.
-                    lessonTimeLabel.text = string.Format("{00}:{1:00}:{2:00}", diffTime.Hours, diffTime.Minutes, diffTime.Seconds);
+                    lessonTimeLabel.text = string.Format("{00}:{1:00}:{2:00}", (int)diffTime.TotalHours, diffTime.Minutes, diffTime.Seconds);
                 }
                 yield return null;
             }
