@@ -627,9 +627,6 @@ namespace Valdezo.Scene.Mission
 				return;
 			}
 
-			// The flag is set here and cleared again right after the call below, so if the action
-			// runs asynchronously, the lock lasts only for the call itself and not until the
-			// callbacks run.
 			isDataUpdate_ = true;
 
 			//報酬受け取りAPIを実行して、成功したら持っているミッションデータを更新する
@@ -642,8 +639,6 @@ namespace Valdezo.Scene.Mission
 				() => {
 					isDataUpdate_ = false;
 				});
-
-			isDataUpdate_ = false;
 		}
 
 		/// <summary>
