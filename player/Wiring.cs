@@ -391,6 +391,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceAnimationDisplay", Button = "TapScreen", Method = "OnScreenTap" },
             new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Field = "continueButton_", Event = "onClick", Method = "OnAdvanceContinueButton" },
             new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Button = "AdvanceTopButton", Method = "OnAdvanceTopButton" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Field = "abilityNameLabel_", Name = "Ability/AbilityNameLabel" },
+            new Spec { Owner = "Valdezo.Scene.Home.Girls.Advance.AdvanceResultDisplay", Field = "leaderSkillNameLabel_", Name = "LeaderSkill/LeaderSkillNameLabel" },
             new Spec { Owner = GirlsTop, Field = "lessonWidget_", With = "UIButton", Event = "onClick", Method = "OnLessonButton" },
             new Spec { Owner = GirlsTop, Field = "advanceWidget_", With = "UIButton", Event = "onClick", Method = "OnAdvanceButton" },
             new Spec { Owner = GirlsTop, Field = "graduationWidget_", With = "UIButton", Event = "onClick", Method = "OnGraduationButton" },
