@@ -27,7 +27,7 @@ namespace UnityEngine
         {
             var assets = new List<Object> { new Texture2D(1, 1) };
             foreach (var line in text_.Split('\n')) if (line.Trim().EndsWith(".anim")) assets.Add(new AnimationClip { name = Path.GetFileNameWithoutExtension(line.Trim()) });
-            foreach (var line in text_.Split('\n')) if (line.Trim().EndsWith(".prefab")) assets.Add(EngineHost.NewPrefab(Path.GetFileNameWithoutExtension(line.Trim())));
+            foreach (var prefab in GetAllAssetNames()) assets.Add(EngineHost.NewPrefab(Path.GetFileNameWithoutExtension(prefab)));
             string rest = string.Join("\n", text_.Split('\n').Where(line => !line.Trim().EndsWith(".prefab")));
             if (rest.Length > 0) assets.Add(new TextAsset(rest));
             return assets.ToArray();
