@@ -323,16 +323,7 @@ namespace Valdezo.Scene.Friend.Message
                         });
 
                         // メッセージリストの始めを消して、20件に出力する数を合わせる.
-                        var removecount = messageList_.Count - 20;
-                        // Trimming removes from the front, so the oldest entries go and the newest
-                        // twenty stay, e.g. 23 received leaves items 4 to 23.
-                        if (removecount > 0)
-                        {
-                            for (int i = 0; i < removecount; i++)
-                            {
-                                messageList_.RemoveAt(0);
-                            }
-                        }
+                        TrimMessageList();
 
                         // オブジェクトを出力.
                         PlateActiveAnimation();
@@ -401,14 +392,7 @@ namespace Valdezo.Scene.Friend.Message
                        });
 
                     // メッセージリストの始めを消して、20件に出力する数を合わせる.
-                    var removecount = messageList_.Count - 20;
-                    if (removecount > 0)
-                    {
-                        for (int i = 0; i < removecount; i++)
-                        {
-                            messageList_.RemoveAt(0);
-                        }
-                    }
+                    TrimMessageList();
 
                     if (messageList_.Count >= 20)
                     {
@@ -647,6 +631,22 @@ namespace Valdezo.Scene.Friend.Message
             }
 
             yield break;
+        }
+
+        /// <summary>
+        /// Trimming removes from the front, so the oldest entries go and the newest twenty stay,
+        /// e.g. 23 received leaves items 4 to 23.
+        /// </summary>
+        private void TrimMessageList()
+        {
+            var removecount = messageList_.Count - 20;
+            if (removecount > 0)
+            {
+                for (int i = 0; i < removecount; i++)
+                {
+                    messageList_.RemoveAt(0);
+                }
+            }
         }
 
         /// <summary>
