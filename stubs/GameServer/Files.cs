@@ -139,6 +139,12 @@ namespace GameServer
             return File.Exists(Path.Combine(root_, file)) ? Lines(file).FirstOrDefault() : null;
         }
 
+        /// <summary>The lines of a data file that may be absent (lesson_time.tsv), none when it is; read at each call, as Setting.</summary>
+        public List<string[]> SettingLines(string file)
+        {
+            return File.Exists(Path.Combine(root_, file)) ? Lines(file) : new List<string[]>();
+        }
+
         /// <summary>A new player's holdings, from data/player.tsv.</summary>
         public void Start(Player p, Api api)
         {

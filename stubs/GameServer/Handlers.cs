@@ -55,6 +55,7 @@ namespace GameServer
                 { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
                 { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate }, { "ReviewPopupStatus", p.ReviewPopupStatus },
                 { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
+                { "LessonTimeList", lessonTimes() },
             };
             h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));
             h["home/setleadcard"] = (p, r) => set(p, "LeadPlayerCardId", "PlayerCardId", r.Str("PlayerCardId"));
@@ -260,7 +261,7 @@ namespace GameServer
             };
 
             // ステージ
-            h["stage/dailylist"] = (p, r) => new Map();
+            h["stage/dailylist"] = (p, r) => new Map { { "LessonTimeList", lessonTimes() } };
             h["stage/guestlist"] = (p, r) =>
             {
                 List<Map> guests = players_.Where(x => x != p).Select(x => guest(x, p)).ToList();
@@ -273,6 +274,7 @@ namespace GameServer
                 // note souls instead. The LP left is the next PlayerInfo's; the play rate is kept for the close's points.
                 int type = r.Int("PlayType");
                 p.EventPlay["PlayRate"] = r.Int("PlayRate");
+                p.LiveEntryTime = Now();
                 int paid = payLp(p, type > 10 && type != 14 ? eventStage(p, r.Int("Difficulty")) : type >= 10 ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
                 if (type == 14)
                 {
@@ -294,7 +296,8 @@ namespace GameServer
                 // The live's result: a normal live's clear counts, a higher score or combo is kept on the player's stage; the deck's cards as
                 // they are now. A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose) and opens the song's
                 // next difficulty when not held (AddStageList). An event's live (PlayType 10 on) plays the event's stage (master_event_stage):
-                // its reward, and no stage of the player's is counted or opened.
+                // its reward, and no stage of the player's is counted or opened. A lesson time that began during the live (after its stage/entry)
+                // is IsLessonTimeStart, whose result goes to the music select.
                 bool regular = r.Int("PlayType") < 10;
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
@@ -347,6 +350,7 @@ namespace GameServer
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
                     { "DeckCardRoseList", roses }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
+                    { "IsLessonTimeStart", lessonTimes().Any(l => p.LiveEntryTime < (int)l["StartTime"] && (int)l["StartTime"] <= Now()) ? 1 : 0 },
                 };
                 // a first clear on hard or expert releases the song's music video
                 Dictionary<string, string> music = files_.Table("master_music").FirstOrDefault(m => m["music_id"] == r.Int("MusicId").ToString());
@@ -453,6 +457,18 @@ namespace GameServer
         {
             DateTime now = DateTime.Now;
             return DateTime.Parse(start) <= now && now < DateTime.Parse(end);
+        }
+
+        /// <summary>
+        /// The lesson times of data/lesson_time.tsv (none by default; read at each call), a line each: the name, the start and end
+        /// (Unix seconds) and the songs' music ids, at tabs, as LessonTimeInfo reads them.
+        /// </summary>
+        private List<Map> lessonTimes()
+        {
+            return files_.SettingLines("lesson_time.tsv").Select(c => new Map {
+                { "Name", c[0] }, { "StartTime", int.Parse(c[1]) }, { "EndTime", int.Parse(c[2]) },
+                { "LessonTimeMusicList", c.Skip(3).Select(m => new Map { { "MusicId", int.Parse(m) } }).ToList() },
+            }).ToList();
         }
 
         private Map profile(Player p)

@@ -54,6 +54,9 @@ namespace GameServer
         /// <summary>The soul event's note souls held: a soul play's clear gains them, a task live spends them (stage/close's EventSoulDataList).</summary>
         public int EventSoul;
 
+        /// <summary>The time of the last stage/entry (Unix seconds), after which a lesson time's start makes stage/close's IsLessonTimeStart.</summary>
+        public int LiveEntryTime;
+
         /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>
         public HashSet<string> Friends = new HashSet<string>();
         public HashSet<string> Sent = new HashSet<string>();

@@ -60,6 +60,35 @@ namespace Valdezo.Tests
             Assert.True(song.isMusicEnable);
         }
 
+        /// <summary>
+        /// In a lesson time of the server's (its data folder's lesson_time.tsv) the music select reached from Home opens on the lesson's song
+        /// (the highest of its songs, Song Two), as the transition's stage/dailylist answer sets it.
+        /// </summary>
+        [Fact]
+        public void InALessonTimeTheMusicSelectOpensOnTheLessonsSong()
+        {
+            Screen.SignInWithMasterData();
+            int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            string file = Path.Combine(System.AppContext.BaseDirectory, "data", "lesson_time.tsv");
+            File.WriteAllText(file, "Morning lesson\t" + (now - 60) + "\t" + (now + 3600) + "\t1\t2\n");
+            Device.Scene();
+            try {
+                MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
+                GameManager.Instance_.isLessonTimeMusic = true;   // Home's Play
+                Game.Call(done => ApiManager.Instance.StageDailylist(done));
+                ValdezoPlayer.GameTypes.Call(GameManager.Instance_, "SetLessonTimeMusic");   // the transition's, on the answer
+                var select = Screen.Dialog<MusicSelectScene>();
+                select.ColdStart();
+
+                Assert.Equal("Song Two", Screen.Part<UILabel>(select, "MusicTitleLabel").text);
+            } finally {
+                File.Delete(file);
+                MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
+                Device.LeaveScene();
+                Screen.Clear();
+            }
+        }
+
         /// <summary>The music select's song panel hides all ten of its stars until a song is shown.</summary>
         [Fact]
         public void SongPanelHidesItsTenStarsUntilASongIsShown()
