@@ -17,7 +17,7 @@ namespace GameServer
     /// script and score lists name: *.cpk folders are zipped (the CSVs inside), *.dsc charts
     /// encrypted as NoteBatchInfomationListFactory reads them, scripts (a command a line: name,
     /// enable flag, delay, parameters, at tabs) packed as LantaNor.Binary.Unpacking reads them,
-    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits, notices and comic, the gachas' details), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
+    /// everything else (acb, usm) is served as it is; each loses its leading "//" line; data/webview/ holds the web view server's files (the banners' images, the news page, the other menu's help, inquiry, terms, credits, notices and comic, the gachas' details, the election's page), served as they are; data/timing.tsv gives a file's download timing. The lists are {MusicHash, AssetsHash, StoryHash}, raw MsgPack under /dba,
     /// encrypted under /dbin; the status file (status.bin) is the MsgPack map StatusServer reads (VA: the minimum app version of data/min_app_version.tsv, if there is one).
     /// </summary>
     public class Files
@@ -131,7 +131,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The first line of a data file that may be absent (maintenance.tsv, min_app_version.tsv, purchase_threshold.tsv), or null;
+        /// The first line of a data file that may be absent (maintenance.tsv, min_app_version.tsv, purchase_threshold.tsv, election.tsv), or null;
         /// read at each call, so it can be put in and taken away while the server runs.
         /// </summary>
         public string[] Setting(string file)
