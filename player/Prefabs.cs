@@ -64,6 +64,7 @@ namespace ValdezoPlayer
             new[] { "SK_unf_003_avatar_003_shoe", "", "MODEL_00:SkinnedMeshRenderer", "MODEL_00/BODY_SCALE_GP" },
             new[] { "Dance001", "", ":Animator" },
             new[] { "Camera001", "", ":Animator" },
+            new[] { "cheer_flare.prefab", "", ":ParticleSystem,MeshRenderer" },
             new[] { "HPMaxEffectsPrefab", "", "BarShine:ParticleSystem", "HpKirakiraParticle:ParticleSystem" },
         };
 
