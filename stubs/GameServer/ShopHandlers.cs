@@ -95,7 +95,7 @@ namespace GameServer
             h["shop/list"] = (p, r) =>
             {
                 List<Map> products = Products().Select(c => new Map {
-                    { "ProductId", c[0] }, { "ProductName", c[1] }, { "PriceJpy", int.Parse(c[2]) }, { "PaidAmount", int.Parse(c[3]) }, { "StockId", int.Parse(c[4]) },
+                    { "ProductId", c[0] }, { "ProductName", c[1] }, { "PriceJpy", int.Parse(c[2]) }, { "PaidAmount", int.Parse(c[3]) }, { "StockId", int.Parse(c[4]) }, { "AdditionalAmount", int.Parse(c[5]) },
                 }).ToList();
                 return new Map {
                     { "PlayerInfo", p.Info }, { "IsBirthdayRegist", p.Profile.ContainsKey("Birthday") ? 1 : 0 }, { "LpFullRecoveryStone", LpRecoveryStone }, { "CardLimitUnit", LimitUnit },
@@ -127,7 +127,7 @@ namespace GameServer
             h["purchase/setbirthday"] = (p, r) => new Map { { "BirthDay", p.Profile["Birthday"] = r.Int("BirthYear") + "/" + r.Int("BirthMonth") + "/" + r.Int("BirthDay") } };
         }
 
-        /// <summary>The store's products (id, name, price in yen, stones, stock id), from data/shop.tsv.</summary>
+        /// <summary>The store's products (id, name, price in yen, stones, stock id, bonus stones), from data/shop.tsv.</summary>
         public List<string[]> Products()
         {
             return files_.Lines("shop.tsv");
