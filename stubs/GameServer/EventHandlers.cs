@@ -169,13 +169,18 @@ namespace GameServer
             return players_.Count(x => x.Int("EventTotalPoint") > p.Int("EventTotalPoint")) + 1;
         }
 
-        /// <summary>The open event's ranking rewards, from data/event_ranking.tsv (rank_high, rank_lower, reward_type, reward_id, reward_count).</summary>
+        /// <summary>
+        /// The open event's ranking rewards, from data/event_ranking.tsv (rank_high, rank_lower, reward_type, reward_id, reward_count), each with
+        /// its band's points (NextPoint): the fewest points of the players the ranking puts in the band, 0 while none is there.
+        /// </summary>
         private List<Map> rankingRewards(Player p)
         {
             object id = openEvent(p).GetValueOrDefault("Id", 0);
+            List<int> points = players_.Select(x => x.Int("EventTotalPoint")).OrderByDescending(x => x).ToList();
             return files_.Lines("event_ranking.tsv").Select((c, i) => new Map {
                 { "EventRewardId", i + 1 }, { "EventId", id }, { "RankHigh", int.Parse(c[0]) }, { "RankLower", int.Parse(c[1]) },
                 { "RewardType", int.Parse(c[2]) }, { "RewardId", int.Parse(c[3]) }, { "RewardCount", int.Parse(c[4]) },
+                { "NextPoint", points.Skip(int.Parse(c[0]) - 1).Take(int.Parse(c[1]) - int.Parse(c[0]) + 1).DefaultIfEmpty(0).Min() },
             }).ToList();
         }
 
