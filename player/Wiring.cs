@@ -35,7 +35,7 @@ namespace ValdezoPlayer
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and carries the object across its list; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them; or a property: a label's text, a format with {0}), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
@@ -168,8 +168,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainer", Name = "Container/NextLevelContainer" },
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainerEpisode", Name = "Container/NextLevelContainer/Episode" },
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainerStory", Name = "Container/NextLevelContainer/Story" },
-            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelEpisode", Name = "Container/NextLevelContainer/Episode/NextLvNumberLabelEpisode" },
-            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelStory", Name = "Container/NextLevelContainer/Story/NextLvNumberLabelStory" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelEpisode", Name = "Container/NextLevelContainer/Episode/NextLvNumberLabelEpisode", Values = "text={0}" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelStory", Name = "Container/NextLevelContainer/Story/NextLvNumberLabelStory", Values = "text={0}" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/NextStoryContainer/NextStoryButton", Method = "OnClickNextStory" },
             new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "finishButton_", Event = "onClick", Method = "OnPressFinishButton" },
             new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "resumeButton_", Event = "onClick", Method = "OnPressResumeButton" },
@@ -746,12 +746,7 @@ namespace ValdezoPlayer
                         at = box;
                     }
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
-                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
-                    {
-                        var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        var text = pair[1] == "#" ? i.ToString() : pair[1];
-                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-                    }
+                    SetValues(item, spec.Values, i);
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
@@ -760,6 +755,18 @@ namespace ValdezoPlayer
                     }
                     if (spec.Event != null) Connect(at, spec.Event, new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
+            }
+        }
+
+        /// <summary>Sets the plain fields (or properties: a label's text) that a spec's Values name on a field's value, # its place in its list.</summary>
+        static void SetValues(object item, string values, int i)
+        {
+            foreach (var pair in values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+            {
+                var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var text = pair[1] == "#" ? i.ToString() : pair[1];
+                if (plain == null) { GameTypes.SetValue(item, pair[0], text); continue; }
+                plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -905,6 +912,8 @@ namespace ValdezoPlayer
                     if (value == null && spec.Values != null && fieldType.IsDefined(typeof(SerializableAttribute), false)) value = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(fieldType);
                     partCount_ = 0;
                     if (value != null) f.SetValue(owner, value);
+                    // a serializable value's field (the plate's level labels) takes its values here, as Arrange wires components only
+                    if (value != null && !(owner is Component)) SetValues(value, spec.Values, 0);
                 }
             }
             // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
