@@ -46,7 +46,8 @@ namespace ValdezoPlayer
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
         /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
         /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty),
-        /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner).
+        /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner; for a serializable
+        /// value's GameObject field, the value's own object, which carries its parts: a reward group's parentObj_ with its label).
         /// </summary>
         class Spec
         {
@@ -456,8 +457,18 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "nowPrizeIcon1_,nowPrizeIcon2_,nowPrizeIcon3_,nowPrizeIcon4_,nextPrizeIcon1_,nextPrizeIcon2_,nextPrizeIcon3_,nextPrizeIcon4_",
                 Children = "GirlIcon/Image;GirlIcon/Flame:UISprite;GirlIcon/PrizeNum:UILabel;LuckStone/PrizeNum:UILabel;Money/PrizeNum:UILabel;Item/PrizeNum:UILabel" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRankingParts", Field = "girlRoundIcon_", Children = "Flame:UISprite" },
-            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image1,image2,image3,image4,rewardcard_",
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image1",
                 Children = "GirlIcon/GirlTitle:UILabel;GirlIcon/Flame:UISprite;GirlIcon/RaritySprite:UISprite;Costume/GirlTitle:UILabel;LuckStone/PrizeNum:UILabel;Money/PrizeNum:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image2,image3,image4,rewardcard_,itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "luckStoneObjs_,girlIconObjs_,moneyObjs_,costumeObjs_", Under = "itemImage_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts+BasePartsObj", Field = "parentObj_", Self = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "luckStoneObjs_,girlIconObjs_,moneyObjs_,costumeObjs_", Under = "itemImage_" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts+BasePartsObj", Field = "parentObj_", Self = true },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "GirlAndCostumeTab,RewardViewTab,rankingTab", Children = "Enable;Disable" },
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "ribalButton_", Event = "onClick", Method = "OnPressRivalButton" },
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "topUserButton_", Event = "onClick", Method = "OnPressTopUserButton" },
@@ -905,7 +916,7 @@ namespace ValdezoPlayer
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
                     partCount_ = typeof(Component).IsAssignableFrom(fieldType) ? spec.Count : 0;
-                    var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : (object)host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
