@@ -45,7 +45,7 @@ namespace ValdezoPlayer
         /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
         /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
-        /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty),
+        /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty; with Under, one that holds that list's element at UnderIndex),
         /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner; for a serializable
         /// value's GameObject field, the value's own object, which carries its parts: a reward group's parentObj_ with its label).
         /// </summary>
@@ -450,6 +450,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "AbstainButton", Method = "OnTouchButtonAbstain" },
             new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "NextStageButton", Method = "OnTouchButtonNextStage" },
             new Spec { Owner = "RouletteManager", Field = "cells_", Count = 8 },
+            new Spec { Owner = "RouletteManager", Field = "CenterCell_", Under = "cells_", UnderIndex = 2, Empty = true },
             new Spec { Owner = "RouletteCell", Field = "stars_", Count = 10 },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddGettingDisplay", Field = "stars_", Count = 10 },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddGettingDisplay", Button = "TouchDisplay", Method = "OnTouchDisplay" },
@@ -735,6 +736,8 @@ namespace ValdezoPlayer
                     else EventDelegate.Add(at.gameObject.AddComponent<UIButton>().onClick, call);
                     continue;
                 }
+                // an empty field with Under holds that field's element at UnderIndex (the roulette's centre cell, its third)
+                if (spec.Empty && holder is IList) { GameTypes.SetValue(owner, field, ((IList)holder)[spec.UnderIndex]); continue; }
                 if (value == null) continue;
                 if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
                 if (under != null && !(value is IList)) TransformOf(value).SetParent(under, false);
