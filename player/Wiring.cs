@@ -35,7 +35,7 @@ namespace ValdezoPlayer
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and carries the object across its list; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them; or a property: a label's text, a format with {0}), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
@@ -45,8 +45,9 @@ namespace ValdezoPlayer
         /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
         /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
-        /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty),
-        /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner).
+        /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty; with Under, one that holds that list's element at UnderIndex),
+        /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner; for a serializable
+        /// value's GameObject field, the value's own object, which carries its parts: a reward group's parentObj_ with its label).
         /// </summary>
         class Spec
         {
@@ -156,6 +157,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.ReviewPopup", Button = "ReviewButton", Method = "OnReviewButton" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
             new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Common.StaticScripts.CharacterSimpleTexture", With = "Valdezo.Common.StaticScripts.EasyScale" },
             new Spec { Owner = "TheaterDebug", Button = "DebugDisplayButton", Method = "Test_OnClickDebugDisplay" },
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
             new Spec { Owner = "TheaterDebugDisplay", With = "TheaterDebugRoot" },
@@ -167,8 +169,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainer", Name = "Container/NextLevelContainer" },
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainerEpisode", Name = "Container/NextLevelContainer/Episode" },
             new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLevelContainerStory", Name = "Container/NextLevelContainer/Story" },
-            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelEpisode", Name = "Container/NextLevelContainer/Episode/NextLvNumberLabelEpisode" },
-            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelStory", Name = "Container/NextLevelContainer/Story/NextLvNumberLabelStory" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelEpisode", Name = "Container/NextLevelContainer/Episode/NextLvNumberLabelEpisode", Values = "text={0}" },
+            new Spec { Owner = Plate + "EndingViewContainer", Field = "nextLvNumberLabelStory", Name = "Container/NextLevelContainer/Story/NextLvNumberLabelStory", Values = "text={0}" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.EpisodePlate", Button = "EndingViewContainer/Container/NextStoryContainer/NextStoryButton", Method = "OnClickNextStory" },
             new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "finishButton_", Event = "onClick", Method = "OnPressFinishButton" },
             new Spec { Owner = "Valdezo.Scene.MusicVideo.MusicVideoPausePopUp", Field = "resumeButton_", Event = "onClick", Method = "OnPressResumeButton" },
@@ -451,6 +453,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "AbstainButton", Method = "OnTouchButtonAbstain" },
             new Spec { Owner = "Valdezo.Scene.EventGhostResultScene.EventGhostDoubleUpSelectDisplay", Button = "NextStageButton", Method = "OnTouchButtonNextStage" },
             new Spec { Owner = "RouletteManager", Field = "cells_", Count = 8 },
+            new Spec { Owner = "RouletteManager", Field = "CenterCell_", Under = "cells_", UnderIndex = 2, Empty = true },
             new Spec { Owner = "RouletteCell", Field = "stars_", Count = 10 },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddGettingDisplay", Field = "stars_", Count = 10 },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventAddGettingDisplay", Button = "TouchDisplay", Method = "OnTouchDisplay" },
@@ -458,8 +461,18 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "nowPrizeIcon1_,nowPrizeIcon2_,nowPrizeIcon3_,nowPrizeIcon4_,nextPrizeIcon1_,nextPrizeIcon2_,nextPrizeIcon3_,nextPrizeIcon4_",
                 Children = "GirlIcon/Image;GirlIcon/Flame:UISprite;GirlIcon/PrizeNum:UILabel;LuckStone/PrizeNum:UILabel;Money/PrizeNum:UILabel;Item/PrizeNum:UILabel" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRankingParts", Field = "girlRoundIcon_", Children = "Flame:UISprite" },
-            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image1,image2,image3,image4,rewardcard_",
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image1",
                 Children = "GirlIcon/GirlTitle:UILabel;GirlIcon/Flame:UISprite;GirlIcon/RaritySprite:UISprite;Costume/GirlTitle:UILabel;LuckStone/PrizeNum:UILabel;Money/PrizeNum:UILabel" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "image2,image3,image4,rewardcard_,itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.RewardEventRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "luckStoneObjs_,girlIconObjs_,moneyObjs_,costumeObjs_", Under = "itemImage_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventGhostScene.RewardEventGhostRankingParts+BasePartsObj", Field = "parentObj_", Self = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "luckStoneObjs_,girlIconObjs_,moneyObjs_,costumeObjs_", Under = "itemImage_" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "itemLabel", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts", Field = "rankNum,eventPointNum", Under = "rankNum_" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.Soul.RewardEventSoulRankingParts+BasePartsObj", Field = "parentObj_", Self = true },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "GirlAndCostumeTab,RewardViewTab,rankingTab", Children = "Enable;Disable" },
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "ribalButton_", Event = "onClick", Method = "OnPressRivalButton" },
             new Spec { Owner = "Valdezo.Scene.EventMarathonRankingScene.EventMarathonRankingTop", Field = "topUserButton_", Event = "onClick", Method = "OnPressTopUserButton" },
@@ -726,6 +739,8 @@ namespace ValdezoPlayer
                     else EventDelegate.Add(at.gameObject.AddComponent<UIButton>().onClick, call);
                     continue;
                 }
+                // an empty field with Under holds that field's element at UnderIndex (the roulette's centre cell, its third)
+                if (spec.Empty && holder is IList) { GameTypes.SetValue(owner, field, ((IList)holder)[spec.UnderIndex]); continue; }
                 if (value == null) continue;
                 if (spec.Tag != null) TransformOf(value).gameObject.tag = spec.Tag;
                 if (under != null && !(value is IList)) TransformOf(value).SetParent(under, false);
@@ -748,12 +763,7 @@ namespace ValdezoPlayer
                         at = box;
                     }
                     if (spec.Children != null) Prefabs.AddChildren(TransformOf(item), spec.Children.Split(';'));
-                    foreach (var pair in spec.Values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
-                    {
-                        var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                        var text = pair[1] == "#" ? i.ToString() : pair[1];
-                        plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-                    }
+                    SetValues(item, spec.Values, i);
                     foreach (var part in spec.With?.Split(',') ?? new string[0])
                     {
                         var with = AddWired(TransformOf(item).gameObject, Prefabs.PartType(part), item is Component ? new List<Component> { (Component)item } : new List<Component>());
@@ -762,6 +772,18 @@ namespace ValdezoPlayer
                     }
                     if (spec.Event != null) Connect(at, spec.Event, new EventDelegate(Receiver(behaviour, spec.Method), spec.Method));
                 }
+            }
+        }
+
+        /// <summary>Sets the plain fields (or properties: a label's text) that a spec's Values name on a field's value, # its place in its list.</summary>
+        static void SetValues(object item, string values, int i)
+        {
+            foreach (var pair in values?.Split(';').Select(v => v.Split('=')) ?? new string[0][])
+            {
+                var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var text = pair[1] == "#" ? i.ToString() : pair[1];
+                if (plain == null) { GameTypes.SetValue(item, pair[0], text); continue; }
+                plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
@@ -900,13 +922,15 @@ namespace ValdezoPlayer
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
                     partCount_ = typeof(Component).IsAssignableFrom(fieldType) ? spec.Count : 0;
-                    var value = spec.Self ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : (object)host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
                     if (value == null && spec.Values != null && fieldType.IsDefined(typeof(SerializableAttribute), false)) value = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(fieldType);
                     partCount_ = 0;
                     if (value != null) f.SetValue(owner, value);
+                    // a serializable value's field (the plate's level labels) takes its values here, as Arrange wires components only
+                    if (value != null && !(owner is Component)) SetValues(value, spec.Values, 0);
                 }
             }
             // once the base classes' fields are filled too, as a subclass's spec may place or add to one of them
