@@ -695,7 +695,7 @@ namespace Valdezo.Scene.Friend.Message
             // Draws up to the last index so the newest message is in view once the plate has
             // arrived.
             scrollViewMessage_.gameObject.SetActive(true);
-            scrollViewMessage_.PanelUpdate(messageList_.Count - 1, true);
+            scrollViewMessage_.PanelActivate(messageList_, messageList_.Count - 1, true);
         }
 
         /// <summary>
