@@ -784,7 +784,7 @@ namespace Valdezo.Scene._3DModelDebug
             currentMotinoIndex_--;
             // Going below 0 wraps to the last index. Index 0 is the placeholder, so no motion
             // starts there but the combo still moves.
-            currentMotinoIndex_ = currentMotinoIndex_ >= 0 ? currentMotinoIndex_ : motionIndexList_.Count - 1;
+            currentMotinoIndex_ = currentMotinoIndex_ >= 0 ? currentMotinoIndex_ : motionIndexList_.Count;
             if (currentMotinoIndex_ != 0)
             {
                 StartStoryMotion(currentMotinoIndex_ - 1);
