@@ -523,8 +523,8 @@ namespace Valdezo.Scene.DanceScene.StageObject
 
 		#region ゲーム終了に伴うモーション制御、コンボと体力のぺナルティによらないゲームオーバーモーションの再生。
 		/// <summary>
-		/// The full-combo branch reads the clip named for a plain clear, and the other branch reads
-		/// the full-combo clip. With no clip, the motion time defaults to 5 s.
+		/// Each branch times the end by the clip of the motion it plays. With no clip, the motion
+		/// time defaults to 5 s.
 		/// </summary>
 		public void PlayGameClearMotion(bool isFullCombo,System.Action onGameClearMotionComplted)
 		{
@@ -540,8 +540,8 @@ namespace Valdezo.Scene.DanceScene.StageObject
 			isClearMotionStarted_ = true;
 			director_.StartGameClear (isFullCombo);
 			if(isFullCombo){
-				if(resourceManager_.danceMotionLoader_.targetClearMotionClip_!=null){
-					gameEndMotionTime_=resourceManager_.danceMotionLoader_.targetClearMotionClip_.length;
+				if(resourceManager_.danceMotionLoader_.targetFullComboClearMotionClip_!=null){
+					gameEndMotionTime_=resourceManager_.danceMotionLoader_.targetFullComboClearMotionClip_.length;
 				}else{
 					gameEndMotionTime_=5.0f;
 				}
@@ -549,8 +549,8 @@ namespace Valdezo.Scene.DanceScene.StageObject
 					Scene.InGame.Sound.PlayVoiceDirector.Instatnce.GetFullComboGameEndInfomation();
 				Invoke("PlayFullComboClearVoice",info.voiceStartTime_);
 			}else{
-				if(resourceManager_.danceMotionLoader_.targetFullComboClearMotionClip_!=null){
-					gameEndMotionTime_=resourceManager_.danceMotionLoader_.targetFullComboClearMotionClip_.length;
+				if(resourceManager_.danceMotionLoader_.targetClearMotionClip_!=null){
+					gameEndMotionTime_=resourceManager_.danceMotionLoader_.targetClearMotionClip_.length;
 				}else{
 					gameEndMotionTime_=5.0f;
 				}
