@@ -290,9 +290,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 				charaLongShadow.charaFootL = shoes.Find("MODEL_00/BODY_SCALE_GP/hips/leg00_L/leg01_L/leg02_L/leg03_L");
 				charaLongShadow.charaFootR = shoes.Find("MODEL_00/BODY_SCALE_GP/hips/leg00_R/leg01_R/leg02_R/leg03_R");
 
-				// The blue and green fields are given in the Color constructor's green and blue
-				// slots in this order.
-				charaLongShadow.baseShaderColor = new Color(shadowInfo.red_, shadowInfo.blue_, shadowInfo.green_, shadowInfo.alpha_);
+				charaLongShadow.baseShaderColor = new Color(shadowInfo.red_, shadowInfo.green_, shadowInfo.blue_, shadowInfo.alpha_);
 				charaLongShadow.groundOffset = shadowInfo.height_;
 				charaLongShadow.SetupShadow();
 				charaLongShadow.SyncShadow();
@@ -314,7 +312,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 				charaCircleShadow.charaLeftFoot = shoes.Find("MODEL_00/BODY_SCALE_GP/hips/leg00_L/leg01_L/leg02_L/leg03_L");
 				charaCircleShadow.charaRightFoot = shoes.Find("MODEL_00/BODY_SCALE_GP/hips/leg00_R/leg01_R/leg02_R/leg03_R");
 
-				charaCircleShadow.baseShaderColor = new Color(shadowInfo.red_, shadowInfo.blue_, shadowInfo.green_, shadowInfo.alpha_);
+				charaCircleShadow.baseShaderColor = new Color(shadowInfo.red_, shadowInfo.green_, shadowInfo.blue_, shadowInfo.alpha_);
 				charaCircleShadow.groundOffset = shadowInfo.height_;
 				charaCircleShadow.SetupShadow();
 				charaCircleShadow.SyncShadow();
