@@ -489,7 +489,7 @@ namespace ValdezoPlayer
             new Spec { Owner = DragPanel, With = "BoxCollider" },
             new Spec { Owner = Sorter, Field = "sorterPopUp_", Own = true },
             new Spec { Owner = Sorter, Field = "checkParentArray_", Count = 6, Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnCheckButton" },
-            new Spec { Owner = Sorter, Field = "checkArray_", Count = 6, Under = "checkParentArray_" },
+            new Spec { Owner = Sorter, Field = "checkArray_", Count = 6, Under = "checkParentArray_", Hidden = true },
             new Spec { Owner = Sorter, Field = "labelArray_", Count = 16, Under = "sorterPopUp_", In = "UIButton", Event = "onClick", Method = "OnConditionButton" },
             new Spec { Owner = Sorter, Field = "decisionButton_", Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnDicisionButton" },
             new Spec { Owner = Sorter, Under = "sorterPopUp_", Button = "CloseButton", Method = "OnCloseBtn" },
