@@ -362,6 +362,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Gacha.IntroduceAnimationScene", Button = "ShopButton", Method = "MoveToShop" },
             new Spec { Owner = D + "PurchaseListPopup", Button = "CloseButton", Method = "OnCloseButton" },
             new Spec { Owner = "Valdezo.Scene.Shop.ShopStoneList.ShopBuyLuckStoneObject", Inside = D + "PurchaseListPopup", With = "UIButton", Event = "onClick", Method = "PurcahseJudgment" },
+            new Spec { Owner = "Valdezo.Scene.Shop.ShopStoneList.ShopBuyLuckStoneObject", Field = "BounusTextLabel", Under = "BounusBatch" },
             new Spec { Owner = NoLp, Field = "TextLabel5,TextLabel6,TextLabel8,TextLabel9,TextLabel10,LuckStoneNum,CancelButtonLabel", With = "UILabel" },
             new Spec { Owner = NoLp, Button = "HealingButton", Method = "OnExecHealing" },
             new Spec { Owner = NoLp, Button = "CancelButton", Method = "OnCloseButton" },
