@@ -176,6 +176,11 @@ public partial class ParseResponseParameter {
 		if (close != null && close.MusicVideoList != null) {
 			MusicVideoUtility.UpdateMusicVideoReleaseInfoList (player.MusicVideoInfo.ReleaseInfoList, close.MusicVideoList, (Difficulty)close.Difficulty);
 		}
+		// The played stage as the close leaves it (its clear count and bests) takes the place of the player's entry.
+		var played = close != null && close.StageInfo != null ? player.StageList.Find (s => s.StageInfo.MusicId == close.StageInfo.MusicId && s.StageInfo.Difficulty == close.StageInfo.Difficulty) : null;
+		if (played != null) {
+			played.StageInfo = close.StageInfo;
+		}
 		// The player's note souls come with a live's close; the soul top and the task song's pop-up read them.
 		if (close != null && close.EventSoulDataList != null) {
 			player.EventInfo.EventSoul = close.EventSoulDataList.TotalSoulPoint;

@@ -60,6 +60,30 @@ namespace Valdezo.Tests
             Assert.True(song.isMusicEnable);
         }
 
+        /// <summary>
+        /// A first clear (stage/close's StageInfo: clear count 1 and the new best) opens the song goals' pop-up, which the result builds
+        /// from the player's stages as the music select does, and the music select shows the new best; a second clear does not open it.
+        /// </summary>
+        [Fact]
+        public void AFirstClearOpensTheSongGoalsPopUpAndTheMusicSelectShowsTheNewBest()
+        {
+            Screen.SignInWithMasterData();
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
+            try {
+                foreach (int clears in new[] { 1, 2 })
+                {
+                    Game.Call(done => ApiManager.Instance.StageClose(close, done));
+                    var song = MusicSet.CreateMusicSet(1, PlayType.Normal);
+                    var popup = Screen.Dialog<NewMusicPlayGoalsPopup>();
+                    popup.Init(song, 0, true);
+                    Assert.Equal(clears == 1, popup.NeedOpen());
+                    Assert.Equal(new[] { clears, 100 }, new[] { song.difficulty[0].clearCount, song.difficulty[0].highScore });
+                }
+            } finally {
+                Screen.Clear();
+            }
+        }
+
         /// <summary>The music select's song panel hides all ten of its stars until a song is shown.</summary>
         [Fact]
         public void SongPanelHidesItsTenStarsUntilASongIsShown()
