@@ -308,6 +308,7 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
+			info.ValdezoEventRewardRanking = get<List<ValdezoEventRewardRanking>> (response, "ValdezoEventRewardRanking") ?? info.ValdezoEventRewardRanking;
 			// The open event's soul data brings the note souls the player holds as well.
 			var soul = get<ValdezoEventSoul> (response, "ValdezoEventSoul");
 			if (soul != null) {
