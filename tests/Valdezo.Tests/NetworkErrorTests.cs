@@ -59,6 +59,28 @@ namespace Valdezo.Tests
             Game.RunUntil(() => titled);
         }
 
+        /// <summary>
+        /// The title's tap (manage/getplayertoken) during maintenance shows the pop-up; once it is taken away, its Retry, whose check is a
+        /// getplayertoken of its own, sends the tap's call again and it goes on.
+        /// </summary>
+        [Fact]
+        public void TheTitlesTapDuringMaintenanceGoesOnAtRetryOnceItIsTakenAway()
+        {
+            PlayerHelpers.SignIn();
+            File.WriteAllText(Path.Combine(ServerData, "maintenance.tsv"), "Maintenance\tBack at 15:00\n");
+            bool tokened = false;
+            try {
+                ApiManager.Instance.GetPlayerToken(() => tokened = true);
+                Game.RunUntil(() => PlayerHelpers.PopupShown);
+                Assert.False(tokened);
+            } finally {
+                File.Delete(Path.Combine(ServerData, "maintenance.tsv"));
+            }
+
+            Assert.True(ValdezoPlayer.Taps.Tap("PopUp/Buttons", ValdezoPlayer.Taps.Targets()));
+            Game.RunUntil(() => tokened);
+        }
+
         /// <summary>A start of an app older than the server's minimum version (its data folder's min_app_version.tsv) shows the update pop-up and goes no further; the same version goes on.</summary>
         [Fact]
         public void AStartOfAnAppOlderThanTheServersMinimumShowsTheUpdatePopUp()

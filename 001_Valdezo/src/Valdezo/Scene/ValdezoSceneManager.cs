@@ -129,8 +129,10 @@ namespace Valdezo.Scene
 
         private void mentenanceCheckOnScreenInvoke()
         {
-            // Once the token comes back with no maintenance, the call that met it (NetworkManager saved it) is sent again and goes on.
-            Singleton<ApiManager>.Instance.GetPlayerToken(() => Singleton<NetworkManager>.Instance.RetrySavedApiRequest());
+            // Once the token comes back with no maintenance, the call that met it (NetworkManager saved it) is sent again and goes on;
+            // it is kept across the check, whose success clears a saved call of the same URL (the title's manage/getplayertoken).
+            var saved = Singleton<NetworkManager>.Instance.SavedValdezoHttpClientDataForRetry;
+            Singleton<ApiManager>.Instance.GetPlayerToken(() => { Singleton<NetworkManager>.Instance.SavedValdezoHttpClientDataForRetry = saved; Singleton<NetworkManager>.Instance.RetrySavedApiRequest(); });
         }
 
         public EventDelegate SendToDelegate()
