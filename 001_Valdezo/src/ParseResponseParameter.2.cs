@@ -176,6 +176,11 @@ public partial class ParseResponseParameter {
 		if (close != null && close.MusicVideoList != null) {
 			MusicVideoUtility.UpdateMusicVideoReleaseInfoList (player.MusicVideoInfo.ReleaseInfoList, close.MusicVideoList, (Difficulty)close.Difficulty);
 		}
+		// The played stage as the close leaves it (its clear count and bests) takes the place of the player's entry.
+		var played = close != null && close.StageInfo != null ? player.StageList.Find (s => s.StageInfo.MusicId == close.StageInfo.MusicId && s.StageInfo.Difficulty == close.StageInfo.Difficulty) : null;
+		if (played != null) {
+			played.StageInfo = close.StageInfo;
+		}
 		// The player's note souls come with a live's close; the soul top and the task song's pop-up read them.
 		if (close != null && close.EventSoulDataList != null) {
 			player.EventInfo.EventSoul = close.EventSoulDataList.TotalSoulPoint;
@@ -303,6 +308,7 @@ public partial class ParseResponseParameter {
 			info.TotalEventPoint = valdezoEvent.EventTotalPoint;
 			info.ValdezoEventRewardAll = get<List<ValdezoEventRewardAll>> (response, "ValdezoEventRewardAll") ?? info.ValdezoEventRewardAll;
 			info.ValdezoEventRewardSort = get<List<ValdezoEventRewardSort>> (response, "ValdezoEventRewardSort") ?? info.ValdezoEventRewardSort;
+			info.ValdezoEventRewardRanking = get<List<ValdezoEventRewardRanking>> (response, "ValdezoEventRewardRanking") ?? info.ValdezoEventRewardRanking;
 			// The open event's soul data brings the note souls the player holds as well.
 			var soul = get<ValdezoEventSoul> (response, "ValdezoEventSoul");
 			if (soul != null) {
