@@ -136,7 +136,7 @@ namespace GameServer
         /// </summary>
         public string[] Setting(string file)
         {
-            return File.Exists(Path.Combine(root_, file)) ? Lines(file).FirstOrDefault() : null;
+            return SettingLines(file).FirstOrDefault();
         }
 
         /// <summary>The lines of a data file that may be absent (lesson_time.tsv), none when it is; read at each call, as Setting.</summary>

@@ -53,18 +53,24 @@ namespace GameServer
             h["home/login"] = (p, r) => login(p);
             // The election button (data/election.tsv, none by default; read at each call: its title, its badge and its page's address, at tabs)
             // shows while the file is there (WebPageButtonStatus 1); its tap opens the page (webpagestart), its close sets the title and badge again.
-            h["home/gethomeinfo"] = (p, r) => new Map {
-                { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
-                { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate }, { "ReviewPopupStatus", p.ReviewPopupStatus },
-                { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
-                { "LessonTimeList", lessonTimes() },
-                { "WebPageButtonStatus", files_.Setting("election.tsv") != null ? 1 : 0 }, { "WebPageButtonTitle", files_.Setting("election.tsv")?[0] }, { "WebPageButtonBadge", files_.Setting("election.tsv")?[1] },
+            h["home/gethomeinfo"] = (p, r) =>
+            {
+                string[] election = files_.Setting("election.tsv");
+                return new Map {
+                    { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
+                    { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate }, { "ReviewPopupStatus", p.ReviewPopupStatus },
+                    { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
+                    { "LessonTimeList", lessonTimes() },
+                    { "WebPageButtonStatus", election != null ? 1 : 0 }, { "WebPageButtonTitle", election?[0] }, { "WebPageButtonBadge", election?[1] },
+                };
             };
             h["home/setfavoriteavatar"] = (p, r) => set(p, "FavoritePlayerAvatarId", "PlayerAvatarId", r.Str("PlayerAvatarId"));
             h["home/setleadcard"] = (p, r) => set(p, "LeadPlayerCardId", "PlayerCardId", r.Str("PlayerCardId"));
             h["home/webpagestart"] = (p, r) => new Map { { "WebPageButtonStatus", r.Int("WebPageButtonStatus") }, { "WebPageURL", files_.Setting("election.tsv")?[2] } };
-            h["home/webpageend"] = (p, r) => new Map {
-                { "WebPageButtonStatus", r.Int("WebPageButtonStatus") }, { "WebPageButtonTitle", files_.Setting("election.tsv")?[0] }, { "WebPageButtonBadge", files_.Setting("election.tsv")?[1] },
+            h["home/webpageend"] = (p, r) =>
+            {
+                string[] election = files_.Setting("election.tsv");
+                return new Map { { "WebPageButtonStatus", r.Int("WebPageButtonStatus") }, { "WebPageButtonTitle", election?[0] }, { "WebPageButtonBadge", election?[1] } };
             };
             h["player/getstatus"] = (p, r) => new Map { { "PlayerInfo", p.Info } };
             h["profile/get"] = (p, r) => profile(p);
