@@ -290,6 +290,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "electionButton", Hidden = true },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.ElectionButton", With = "UIButton", Event = "onClick", Method = "OnElectionButton" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.ElectionButton", Field = "ticketNumBadgeBg,ticketNumLabel", Under = "ticketNumBadge" },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "lessonTimeObj", Hidden = true },
+            new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageTopDisplay", Field = "lessonTimeTitle,lessonTimeLabel", Under = "lessonTimeObj" },
             new Spec { Owner = "Valdezo.Common.My2dCardView.My2dCardViewObj", Field = "slidePanel_", Values = "isRoop=true" },
             new Spec { Owner = "Valdezo.Scene.Mission.MissionDetailPopup", Field = "progressCounter_,progressBar_", Under = "progressParent_" },
             new Spec { Owner = "Valdezo.Scene.Home.MyPage.MyPageLeftTopContainer+Container3d", Field = "changeButton", Name = "Container/ChangeButton" },
