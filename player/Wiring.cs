@@ -158,6 +158,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Dialog.ReviewPopup", Button = "ReviewButton", Method = "OnReviewButton" },
             new Spec { Owner = "Valdezo.Scene.Avatar.Episode.MessagePlate", Button = "NextButton", Method = "OnClickNext" },
             new Spec { Owner = "TheaterMainDisplay", Field = "episodePlate_", Hidden = true },
+            new Spec { Owner = "Valdezo.Character.PictureStory", Field = "characterTextureList", Count = 6 },
             new Spec { Owner = "Valdezo.Common.StaticScripts.CharacterSimpleTexture", With = "Valdezo.Common.StaticScripts.EasyScale" },
             new Spec { Owner = "TheaterDebug", Button = "DebugDisplayButton", Method = "Test_OnClickDebugDisplay" },
             new Spec { Owner = "TheaterDebug", Button = "DebugButton", Method = "Test_OnClickDebug" },
