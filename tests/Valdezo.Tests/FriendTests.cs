@@ -5,12 +5,13 @@ using Valdezo.Dialog.Friend;
 using Valdezo.Scene;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Friend.FriendList;
+using Valdezo.Scene.Friend.Message;
 using Valdezo.Scene.Friend.ScrollView;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a message between friends, a request cancelled from its popup; a player with none sees the empty list.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a message between friends, a request cancelled from its popup; a player with none sees the empty list; the message screen left after a plate's close.</summary>
     public class FriendTests
     {
         [Fact]
@@ -58,6 +59,38 @@ namespace Valdezo.Tests
             Assert.Equal("Hello", message.MessageText);
             long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Assert.InRange(message.SendDate, now - 60, now);
+        }
+
+        [Fact]
+        public void TheMessageScreenLeftAfterAPlateWasClosedEmptiesItsListsAndLeaves()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            string second = DataManager.PlayerData.InviteCode;
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            Game.Call(done => ApiManager.Instance.FriendList(done));
+            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FriendScene");
+            var screen = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<MessageTopDisplay>(true);
+            var messages = (ScrollViewMessage)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessage_");
+            var friends = (ScrollViewMessageFriendList)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessageFriendList_");
+            screen.gameObject.SetActive(true);
+            screen.OnActivateStart().MoveNext();
+            screen.OnActivateComplete().MoveNext();
+            // the friend's plate opens (no messages yet) and its view shows once the plate has slid in
+            Game.RunUntil(() => ((UnityEngine.GameObject)ValdezoPlayer.GameTypes.GetValue(screen, "zeroMessageLabel_")).activeSelf);
+            Game.RunUntil(() => messages.gameObject.activeSelf);
+
+            screen.OnCloseButton();
+            var leave = screen.OnDeactivateStart();
+            while (leave.MoveNext()) { }
+            Assert.False(friends.gameObject.activeSelf);
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
         [Fact]

@@ -703,7 +703,7 @@ namespace Valdezo.Scene.Friend.Message
         /// </summary>
         private void MessageScrollViewDeactive()
         {
-            scrollViewMessage_.PanelDeactivate();
+            scrollViewMessage_.gameObject.SetActive(false);
         }
 
         /// <summary>
