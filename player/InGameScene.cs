@@ -8,7 +8,7 @@ namespace ValdezoPlayer
 {
     /// <summary>
     /// The live's scene (InGameScene): one object holding the director and the managers, with the cameras, UI, pause button, girls'
-    /// buttons, mirror ball, the opening's, clear and game-over animations and the continue dialog below it, named as the managers find them
+    /// buttons, mirror ball, the opening's, clear and game-over animations and the continue dialog below it, and the stage beside it, named as the managers find them
     /// (blank art). The clips' end events the code waits for, and the in-game atlas's sprites it reads by name, are
     /// the scene's data too.
     /// </summary>
@@ -24,9 +24,13 @@ namespace ValdezoPlayer
                 EngineHost.ClipEndEvents[InGameUtility.GetClearAnimationKey(mode)] = "StartClearMotion";
             EngineHost.ClipEndEvents["gameover_1"] = "ChangeStateToMotionFirstEnd";
             EngineHost.ClipEndEvents["continue_1"] = "Last1SecContinueAnimator,EndContinueAnimator";
+            // the stage's dance: its game over motion's end reaches the girl's DanceStageObject
+            EngineHost.ClipEndEvents["GameOver"] = "EndMotion";
             EngineHost.AllResourcesLoader = (path, type) => path == "Images/InGame/Atlas_14_InGame_Spr_1" && type == typeof(Sprite)
                 ? Array.ConvertAll(AtlasSprites, n => (UnityEngine.Object)Blank(n)) : null;
 
+            // the stage (the girls' dance), a root object the live finds by name, with its loader, as the music video's (a test play's director destroys it)
+            Make(null, "StageManager", typeof(Valdezo.Scene.DanceScene.StageObject.StageManager), typeof(Valdezo.Scene.DanceScene.DanceSceneManager.InGame3DResourceLoadManager));
             var inGame = Make(null, "InGame");
             inGame.SetActive(false);
             var manager = (InGameManagerBase)inGame.AddComponent(managerType);

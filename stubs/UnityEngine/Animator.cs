@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played; a state's clip plays a second and sends its end events (EngineHost.ClipEndEvents).
+// Stand-in for the Unity engine: Animator, a plain animation controller component that keeps its parameters and the state last played; a state's clip (a state played, or the one a trigger of its name leads to) plays a second and sends its end events (EngineHost.ClipEndEvents).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,7 +19,12 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters_[name] = value; }
         public void SetBool(string name, bool value) { parameters_[name] = value; }
         public bool GetBool(string name) { object v; return parameters_.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetTrigger(string name) { parameters_[name] = true; }
+        public void SetTrigger(string name)
+        {
+            parameters_[name] = true;
+            string message;
+            if (name != null && EngineHost.ClipEndEvents.TryGetValue(name, out message)) foreach (var m in message.Split(',')) Engine.AnimationEvent(this, m, 1f);
+        }
         public void ResetTrigger(string name) { parameters_.Remove(name); }
         public void SetLayerWeight(int layerIndex, float weight) { }
         public string GetLayerName(int layerIndex) { return "Base Layer"; }
