@@ -19,12 +19,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters_[name] = value; }
         public void SetBool(string name, bool value) { parameters_[name] = value; }
         public bool GetBool(string name) { object v; return parameters_.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetTrigger(string name)
-        {
-            parameters_[name] = true;
-            string message;
-            if (name != null && EngineHost.ClipEndEvents.TryGetValue(name, out message)) foreach (var m in message.Split(',')) Engine.AnimationEvent(this, m, 1f);
-        }
+        public void SetTrigger(string name) { parameters_[name] = true; SendEndEvents(name); }
         public void ResetTrigger(string name) { parameters_.Remove(name); }
         public void SetLayerWeight(int layerIndex, float weight) { }
         public string GetLayerName(int layerIndex) { return "Base Layer"; }
@@ -32,12 +27,17 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
             Play(StringToHash(stateName), layer, normalizedTime);
-            string message;
-            if (stateName != null && EngineHost.ClipEndEvents.TryGetValue(stateName, out message)) foreach (var m in message.Split(',')) Engine.AnimationEvent(this, m, 1f);
+            SendEndEvents(stateName);
         }
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
         {
             states_[layer < 0 ? 0 : layer] = new AnimatorStateInfo(stateNameHash, normalizedTime);
+        }
+        /// <summary>The end events of a state's clip (EngineHost.ClipEndEvents), sent a second on.</summary>
+        void SendEndEvents(string stateName)
+        {
+            string message;
+            if (stateName != null && EngineHost.ClipEndEvents.TryGetValue(stateName, out message)) foreach (var m in message.Split(',')) Engine.AnimationEvent(this, m, 1f);
         }
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateName, layer, normalizedTime); }
         public void Rebind() { parameters_.Clear(); states_.Clear(); }
