@@ -105,6 +105,13 @@ namespace GameServer
                 mission["Status"] = Convert.ToInt32(mission["Status"]) == 1 ? 2 : mission["Status"];   // only a shown mission not yet cleared
                 return new Map(mission);
             };
+            // a reward table's stones (its rows of type 11) added to the player's earned stones, as a received gift's; the items gained (RewardItem)
+            Func<Player, IEnumerable<Dictionary<string, string>>, List<Map>> gainStones = (p, rows) => rows.Where(c => c["type"] == "11").Select(c =>
+            {
+                p.Stone["StoneCount"] = Convert.ToInt32(p.Stone["StoneCount"]) + int.Parse(c["count"]);
+                p.Stone["EarnedBalance"] = Convert.ToInt32(p.Stone["EarnedBalance"]) + int.Parse(c["count"]);
+                return new Map { { "Type", 11 }, { "ItemId", int.Parse(c["id"]) }, { "Count", int.Parse(c["count"]) } };
+            }).ToList();
             h["story/noticestory"] = (p, r) =>
             {
                 Map story = p.Find("story", "StoryId", r.Int("StoryId"));
@@ -121,8 +128,10 @@ namespace GameServer
                 {
                     p.List("episode").Add(episode = new Map { { "EpisodeId", r.Int("EpisodeId") } });
                 }
+                // the first read gains the episode's stones of master_episode_reward
+                List<Map> gained = Convert.ToInt32(episode.GetValueOrDefault("Status")) == 1 ? new List<Map>() : gainStones(p, files_.Table("master_episode_reward").Where(c => c["episode_id"] == r.Str("EpisodeId")));
                 episode["Status"] = 1;
-                return new Map { { "EpisodeId", r.Int("EpisodeId") }, { "PlayerInfo", p.Info } };
+                return new Map { { "EpisodeId", r.Int("EpisodeId") }, { "GainItemCount", gained.Count }, { "GainItemList", gained }, { "PlayerInfo", p.Info } };
             };
             // the card lines heard, by card group: the voice library, whose lines the card view's touch plays
             h["voice/getcardlist"] = (p, r) => new Map { { "CardGroupVoiceList", r.Strs("CardGroupIdList").Select(g => cardLines(p, g)).ToList() } };
