@@ -30,8 +30,8 @@ namespace ValdezoPlayer
             new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "MusicVideoScene", "MusicVideoController" },
             new[] { "TitleScene", "TitleCommonParts" }, new[] { "PreTitleScene", "PreTitleSceneDisplay/TitleCommonParts:TitleCommonParts" } };
 
-        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost and soul events' scenes hold the event's).</summary>
-        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" },
+        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost and soul events' scenes hold the event's, the theater's the story list's).</summary>
+        static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" }, { "TheaterScene", "TheaterUIScene" },
             { "EventGhostScene", "EventScene" }, { "EventGhostResultScene", "EventResultScene" }, { "EventSoulScene", "EventScene" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
