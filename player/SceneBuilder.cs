@@ -30,9 +30,9 @@ namespace ValdezoPlayer
             new[] { "GirlsScene", "GirlsCharacterRender" }, new[] { "MusicVideoScene", "MusicVideoController" },
             new[] { "TitleScene", "TitleCommonParts" }, new[] { "PreTitleScene", "PreTitleSceneDisplay/TitleCommonParts:TitleCommonParts" } };
 
-        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost and soul events' scenes hold the event's).</summary>
+        /// <summary>Scenes whose manager is named otherwise: the scene, the manager's class (the ghost and soul events' scenes hold the event's, the theater's scripts' the theater list's).</summary>
         static readonly Dictionary<string, string> Managers = new Dictionary<string, string> { { "ResultInGameScene_Hiroi", "ImpressionUpDisplayManager" }, { "3DModelDebugScene", "ModelDebugSceneManager" },
-            { "EventGhostScene", "EventScene" }, { "EventGhostResultScene", "EventResultScene" }, { "EventSoulScene", "EventScene" } };
+            { "EventGhostScene", "EventScene" }, { "EventGhostResultScene", "EventResultScene" }, { "EventSoulScene", "EventScene" }, { "TheaterScene", "TheaterUIScene" } };
 
         /// <summary>Scenes whose UI root the code finds by another name: the scene, the root's name.</summary>
         static readonly Dictionary<string, string> RootNames = new Dictionary<string, string> { { "MusicSelectScene", "MusicSelectRotateScene_UIRoot" }, { "PrepareInGameScene", "PrepareInGameScene_UIRoot" }, { "GachaScene", "GachaScene_UIRoot" } };
