@@ -105,14 +105,27 @@ namespace GameServer
                 mission["Status"] = Convert.ToInt32(mission["Status"]) == 1 ? 2 : mission["Status"];   // only a shown mission not yet cleared
                 return new Map(mission);
             };
+            // The stones (Type 11) of a reward table's rows, added to the player as a received gift's: a notice's GainItemList.
+            Func<Player, IEnumerable<Dictionary<string, string>>, List<Map>> stones = (p, rows) => rows.Where(c => c["type"] == "11").Select(c =>
+            {
+                p.Stone["StoneCount"] = Convert.ToInt32(p.Stone["StoneCount"]) + int.Parse(c["count"]);
+                p.Stone["EarnedBalance"] = Convert.ToInt32(p.Stone["EarnedBalance"]) + int.Parse(c["count"]);
+                return new Map { { "Type", 11 }, { "ItemId", int.Parse(c["id"]) }, { "Count", int.Parse(c["count"]) } };
+            }).ToList();
             h["story/noticestory"] = (p, r) =>
             {
+                // the first read (Status 0) brings the story's stones of master_story_reward, a later one none
                 Map story = p.Find("story", "StoryId", r.Int("StoryId"));
+                var gained = new List<Map>();
                 if (story != null)
                 {
+                    if (Convert.ToInt32(story["Status"]) == 0)
+                    {
+                        gained = stones(p, files_.Table("master_story_reward").Where(c => c["story_id"] == r.Str("StoryId")));
+                    }
                     story["Status"] = 1;
                 }
-                return new Map();
+                return new Map { { "GainItemList", gained } };
             };
             h["story/noticeepisode"] = (p, r) =>
             {
