@@ -114,12 +114,18 @@ namespace GameServer
             }).ToList();
             h["story/noticestory"] = (p, r) =>
             {
+                // the first read (Status 0) brings the story's stones of master_story_reward, a later one none
                 Map story = p.Find("story", "StoryId", r.Int("StoryId"));
+                var gained = new List<Map>();
                 if (story != null)
                 {
+                    if (Convert.ToInt32(story["Status"]) == 0)
+                    {
+                        gained = gainStones(p, files_.Table("master_story_reward").Where(c => c["story_id"] == r.Str("StoryId")));
+                    }
                     story["Status"] = 1;
                 }
-                return new Map();
+                return new Map { { "GainItemList", gained } };
             };
             h["story/noticeepisode"] = (p, r) =>
             {
