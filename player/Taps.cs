@@ -16,7 +16,8 @@ namespace ValdezoPlayer
     /// a touched collider: OnPress(true), OnPress(false), OnClick; a row's tap puts the pointer (Input.mousePosition) on
     /// the row, through the camera its list reads touches with, and sends them to the list. A typed text
     /// (text:input=value) is set on the shown input as typing sets it and confirmed as the keyboard's Done does, a
-    /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it, a long tap (long:name) as a touch held two seconds; label:name prints what the shown labels of that name say. In a
+    /// slider's place (slider:name=0.5) as a drag sets it, a row dragged onto another of its list (drag:row=row) as a touch drags it, a list swiped along to
+    /// a place of its content (scroll:list=place, 0 its start, 1 its end) as a finger drags it there a step a frame, a long tap (long:name) as a touch held two seconds; label:name prints what the shown labels of that name say. In a
     /// live, the girls' buttons and the pause button are shown too, which the live reads touches of by their place: a line naming one
     /// presses the screen on it, on a girl's (InGame/Girl: any) once a note is on it (InGameScene.NoteOn).
     /// </summary>
@@ -25,6 +26,11 @@ namespace ValdezoPlayer
         static string shown_ = "", tappedOn_;
         static float tappedAt_, changedAt_, heldUntil_;
         static GameObject held_;
+        /// <summary>The scroll view a swipe moves (scroll:list=place), and the place it goes to.</summary>
+        static UIScrollView swiped_;
+        static float swipeTo_;
+        /// <summary>How far a swipe's finger moves the content a frame at most: less than a list's row, which the list's code brings in a frame.</summary>
+        const float SwipeStep = 100f;
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
         static long shownCount_;
         static readonly HashSet<GameObject> listened_ = new HashSet<GameObject>();
@@ -78,7 +84,7 @@ namespace ValdezoPlayer
             if (listened_.Count > 0) Console.WriteLine("player: waiting for a tap (Enter taps the last; a number or a name picks one):\n" + text);
         }
 
-        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or drags a row onto another (drag:row=row), or holds a tap two seconds (long:name), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
+        /// <summary>Taps the target that line names (its number, or a part of its name), or the newest one for an empty line, or the screen itself where a script asks for a press (screen:display, the display shown), or types a text (text:input=value) or a slider's place (slider:name=value), or drags a row onto another (drag:row=row), or swipes a list (scroll:list=place), or holds a tap two seconds (long:name), or prints the shown labels' text (label:name). False when nothing waits for a tap or the named one isn't shown (yet).</summary>
         public static bool Tap(string line, List<GameObject> targets)
         {
             line = line.Trim();
@@ -152,6 +158,21 @@ namespace ValdezoPlayer
                 tappedAt_ = Time.time;
                 return true;
             }
+            if (line.StartsWith("scroll:", StringComparison.OrdinalIgnoreCase) && line.Contains('='))
+            {
+                // a finger put on the list (at its place) and swiped along it, frame by frame, until its scroll view shows that place of its content (Swipe)
+                var swiped = Named(line.Substring(7, line.IndexOf('=') - 7), targets.Where(g => g.GetComponentInChildren<UIScrollView>() != null).ToList());
+                if (swiped == null) return false;
+                swiped_ = swiped.GetComponentInChildren<UIScrollView>();
+                swipeTo_ = float.Parse(line.Substring(line.IndexOf('=') + 1), System.Globalization.CultureInfo.InvariantCulture);
+                Console.WriteLine("player: scroll " + NameOf(swiped) + " to " + swipeTo_.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                var at = NGUITools.FindCameraForLayer(swiped.layer).WorldToScreenPoint(swiped.transform.position);
+                Input.mousePosition = new Vector3(at.x, at.y, 0f);
+                swiped.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                held_ = swiped;
+                heldUntil_ = Time.time;
+                return true;
+            }
             // a long tap (long:name) holds the press for two seconds before letting go
             bool hold = line.StartsWith("long:", StringComparison.OrdinalIgnoreCase);
             var target = Named(hold ? line.Substring(5) : line, targets);
@@ -170,16 +191,40 @@ namespace ValdezoPlayer
             return true;
         }
 
-        /// <summary>Lets go of the pressed target once its press has lasted (at once for a tap), as the touch's end sends it: OnPress(false), OnClick.</summary>
+        /// <summary>Lets go of the pressed target once its press has lasted (at once for a tap; a swipe once it is there), as the touch's end sends it: OnPress(false), and OnClick but after a swipe.</summary>
         public static void Release()
         {
-            if (held_ == null || Time.time < heldUntil_) return;
+            if (held_ == null || Time.time < heldUntil_ || swiped_ != null && Swipe()) return;
             var target = held_;
             held_ = null;
             target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-            target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            if (swiped_ == null) target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            swiped_ = null;
             tappedOn_ = shown_;
             tappedAt_ = Time.time;
+        }
+
+        /// <summary>
+        /// A frame of a swipe: the finger moves (Input.mousePosition, the list gets OnDrag) a step towards where the scroll view shows the swipe's
+        /// place of its content, 0 its start and 1 its end as its bounds hold them now (SetDragAmount's place; the rows the list's code brings in as
+        /// it moves widen them); false once it is there, or when the list did not follow the finger (its drag off).
+        /// </summary>
+        static bool Swipe()
+        {
+            var view = swiped_;
+            var at = view.transform.localPosition;
+            view.InvalidateBounds();
+            view.SetDragAmount(swipeTo_, swipeTo_, false);
+            var left = view.transform.localPosition - at;
+            view.MoveRelative(-left);
+            if (left.magnitude < 1f) return false;
+            var camera = NGUITools.FindCameraForLayer(held_.layer);
+            var from = Input.mousePosition;
+            var finger = view.transform.parent.InverseTransformPoint(camera.ScreenToWorldPoint(from)) + (left.magnitude > SwipeStep ? left * (SwipeStep / left.magnitude) : left);
+            var to = camera.WorldToScreenPoint(view.transform.parent.TransformPoint(finger));
+            Input.mousePosition = new Vector3(to.x, to.y, 0f);
+            held_.SendMessage("OnDrag", new Vector2(Input.mousePosition.x - from.x, Input.mousePosition.y - from.y), SendMessageOptions.DontRequireReceiver);
+            return (view.transform.localPosition - at).magnitude > 0.01f;
         }
 
         /// <summary>The target a line names: its number, or the newest whose name holds the line, or the newest for an empty line.</summary>

@@ -530,6 +530,8 @@ namespace ValdezoPlayer
             new Spec { Owner = Sorter, Field = "labelArray_", Count = 16, Under = "sorterPopUp_", In = "UIButton", Event = "onClick", Method = "OnConditionButton" },
             new Spec { Owner = Sorter, Field = "decisionButton_", Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnDicisionButton" },
             new Spec { Owner = Sorter, Under = "sorterPopUp_", Button = "CloseButton", Method = "OnCloseBtn" },
+            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Values = "width=1920;height=1080" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Values = "width=1920;height=1080" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
             new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
@@ -585,6 +587,10 @@ namespace ValdezoPlayer
             new Spec { Owner = GiftTop, Button = "OtherTab", Method = "OnOtherTab" },
             new Spec { Owner = GiftTop, Field = "filterOnButton_,filterOffButoon_", Event = "onClick", Method = "OnFilterButton" },
             new Spec { Owner = "Valdezo.Dialog.Gift.GiftGetMultiPopup", Button = "OKButton", Method = "OnOKButton" },
+            new Spec { Owner = "Valdezo.Scene.Gift.ScrollViewGiftList", Values = "pivot=TopLeft;width=960;height=540" },
+            new Spec { Owner = "Valdezo.Scene.Gift.ScrollViewGiftList", Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=480,-270,960,540" },
+            new Spec { Owner = "Valdezo.Scene.Gift.ScrollViewGetGiftList", Values = "pivot=TopLeft;width=960;height=540" },
+            new Spec { Owner = "Valdezo.Scene.Gift.ScrollViewGetGiftList", Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=480,-270,960,540" },
             new Spec { Owner = GiftTop, Button = "GiftLogButton", Method = "OnGiftLogButton" },
             new Spec { Owner = GiftTop, Button = "SortButton", Method = "OnSortButton" },
             new Spec { Owner = GiftTop, Field = "beforePageButton_", Event = "onClick", Method = "OnBackPageButton" },
@@ -803,9 +809,21 @@ namespace ValdezoPlayer
             {
                 var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 var text = pair[1] == "#" ? i.ToString() : pair[1];
-                if (plain == null) { GameTypes.SetValue(item, pair[0], text); continue; }
+                if (plain == null) { SetProperty(item, pair[0], text); continue; }
                 plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
             }
+        }
+
+        /// <summary>Sets a property of the value, or of a part its object carries (a list's widget's pivot and size, its scroll view's clipping and
+        /// clip region: x,y,z,w), from its text.</summary>
+        static void SetProperty(object item, string name, string text)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var owner = new[] { item }.Concat(item is Component ? ((Component)item).GetComponents<Component>() : new Component[0]).First(o => o.GetType().GetProperty(name, any)?.CanWrite == true);
+            var p = owner.GetType().GetProperty(name, any);
+            var v = p.PropertyType == typeof(Vector4) ? text.Split(',').Select(t => float.Parse(t, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
+            p.SetValue(owner, v != null ? new Vector4(v[0], v[1], v[2], v[3]) : p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, text)
+                : Convert.ChangeType(text, p.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>A blank clip of a second whose curves carry its object along x over that width, through that place at its middle (a carousel

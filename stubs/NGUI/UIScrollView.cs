@@ -15,6 +15,7 @@ public class UIScrollView : MonoBehaviour
     public Vector3 currentMomentum = Vector3.zero;
 
     bool pressed_;
+    Vector3 pointer_;
     bool calculatedBounds_;
     Bounds bounds_;
 
@@ -103,13 +104,14 @@ public class UIScrollView : MonoBehaviour
         SetDragAmount(x, y, false);
     }
 
-    /// <summary>A touch on the content: stops the momentum and a running spring.</summary>
+    /// <summary>A touch on the content: stops the momentum and a running spring, and notes where the pointer is.</summary>
     public void Press(bool pressed)
     {
         pressed_ = pressed;
         currentMomentum = Vector3.zero;
         if (pressed)
         {
+            pointer_ = Pointer();
             SpringPanel spring = GetComponent<SpringPanel>();
             if (spring != null) spring.enabled = false;
         }
@@ -119,8 +121,24 @@ public class UIScrollView : MonoBehaviour
         }
     }
 
+    /// <summary>A drag of the touch: the content follows the pointer along the movement's axis, as far as it has moved since the press or the last drag.</summary>
     public void Drag()
     {
-        if (pressed_) isDragging = true;
+        if (!pressed_) return;
+        isDragging = true;
+        Vector3 at = Pointer();
+        Vector3 delta = at - pointer_;
+        pointer_ = at;
+        if (movement == Movement.Horizontal) delta.y = 0f;
+        if (movement == Movement.Vertical) delta.x = 0f;
+        MoveRelative(new Vector3(delta.x, delta.y, 0f));
+    }
+
+    /// <summary>The pointer (Input.mousePosition) in the space the content moves in, through the camera that draws it.</summary>
+    Vector3 Pointer()
+    {
+        Camera camera = NGUITools.FindCameraForLayer(gameObject.layer);
+        if (camera == null || transform.parent == null) return Vector3.zero;
+        return transform.parent.InverseTransformPoint(camera.ScreenToWorldPoint(Input.mousePosition));
     }
 }
