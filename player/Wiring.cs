@@ -813,7 +813,7 @@ namespace ValdezoPlayer
                 var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 var text = pair[1] == "#" ? i.ToString() : pair[1];
                 if (plain == null) { SetProperty(item, pair[0], text); continue; }
-                plain.SetValue(item, plain.FieldType.IsEnum ? Enum.Parse(plain.FieldType, text) : Convert.ChangeType(text, plain.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                plain.SetValue(item, Parse(plain.FieldType, text));
             }
         }
 
@@ -822,11 +822,17 @@ namespace ValdezoPlayer
         static void SetProperty(object item, string name, string text)
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var owner = new[] { item }.Concat(item is Component ? ((Component)item).GetComponents<Component>() : new Component[0]).First(o => o.GetType().GetProperty(name, any)?.CanWrite == true);
-            var p = owner.GetType().GetProperty(name, any);
-            var v = p.PropertyType == typeof(Vector4) ? text.Split(',').Select(t => float.Parse(t, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
-            p.SetValue(owner, v != null ? new Vector4(v[0], v[1], v[2], v[3]) : p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, text)
-                : Convert.ChangeType(text, p.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+            var set = new[] { item }.Concat(item is Component ? ((Component)item).GetComponents<Component>() : new Component[0])
+                .Select(o => (owner: o, property: o.GetType().GetProperty(name, any))).First(o => o.property?.CanWrite == true);
+            set.property.SetValue(set.owner, Parse(set.property.PropertyType, text));
+        }
+
+        /// <summary>A field's or property's value from a spec's text: an enum's name, a Vector4's x,y,z,w, or a plain value.</summary>
+        static object Parse(Type type, string text)
+        {
+            if (type != typeof(Vector4)) return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+            var v = text.Split(',').Select(t => float.Parse(t, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector4(v[0], v[1], v[2], v[3]);
         }
 
         /// <summary>A blank clip of a second whose curves carry its object along x over that width, through that place at its middle (a carousel

@@ -744,8 +744,7 @@ namespace GameServer
                     case 12: p.Add("GachaPoint", count); break;
                     case 11:
                     case 27:
-                        p.Stone["StoneCount"] = Convert.ToInt32(p.Stone["StoneCount"]) + count;
-                        p.Stone["EarnedBalance"] = Convert.ToInt32(p.Stone["EarnedBalance"]) + count;
+                        p.AddStones(count);
                         stone = true;
                         break;
                 }

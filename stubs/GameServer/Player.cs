@@ -103,5 +103,12 @@ namespace GameServer
         {
             Info[key] = Int(key) + amount;
         }
+
+        /// <summary>Stones given (earned, not paid): a gift's, a first read's.</summary>
+        public void AddStones(int count)
+        {
+            Stone["StoneCount"] = System.Convert.ToInt32(Stone["StoneCount"]) + count;
+            Stone["EarnedBalance"] = System.Convert.ToInt32(Stone["EarnedBalance"]) + count;
+        }
     }
 }

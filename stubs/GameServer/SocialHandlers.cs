@@ -108,8 +108,7 @@ namespace GameServer
             // a reward table's stones (its rows of type 11) added to the player's earned stones, as a received gift's; the items gained (RewardItem)
             Func<Player, IEnumerable<Dictionary<string, string>>, List<Map>> gainStones = (p, rows) => rows.Where(c => c["type"] == "11").Select(c =>
             {
-                p.Stone["StoneCount"] = Convert.ToInt32(p.Stone["StoneCount"]) + int.Parse(c["count"]);
-                p.Stone["EarnedBalance"] = Convert.ToInt32(p.Stone["EarnedBalance"]) + int.Parse(c["count"]);
+                p.AddStones(int.Parse(c["count"]));
                 return new Map { { "Type", 11 }, { "ItemId", int.Parse(c["id"]) }, { "Count", int.Parse(c["count"]) } };
             }).ToList();
             h["story/noticestory"] = (p, r) =>
