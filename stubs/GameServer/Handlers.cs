@@ -305,10 +305,10 @@ namespace GameServer
             h["stage/close"] = (p, r) =>
             {
                 // The live's result: a normal live's clear counts, a higher score or combo is kept on the player's stage; the deck's cards as
-                // they are now. A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose) and opens the song's
-                // next difficulty when not held (AddStageList). An event's live (PlayType 10 on) plays the event's stage (master_event_stage):
-                // its reward, and no stage of the player's is counted or opened. A lesson time that began during the live (after its stage/entry)
-                // is IsLessonTimeStart, whose result goes to the music select.
+                // they are now. A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose, AddStoryIdList the
+                // stories its level-up released) and opens the song's next difficulty when not held (AddStageList). An event's live (PlayType 10
+                // on) plays the event's stage (master_event_stage): its reward, and no stage of the player's is counted or opened. A lesson time
+                // that began during the live (after its stage/entry) is IsLessonTimeStart, whose result goes to the music select.
                 bool regular = r.Int("PlayType") < 10;
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
@@ -330,7 +330,8 @@ namespace GameServer
                 }
                 clearMissions(p);
                 Row master = regular ? stageMaster(r.Int("MusicId"), r.Int("Difficulty")) : eventStage(p, r.Int("Difficulty"));
-                Map rose = clear && master != null ? addExp(p, int.Parse(master["reward_exp"])) : new Map();
+                var stories = new List<int>();
+                Map rose = clear && master != null ? addExp(p, int.Parse(master["reward_exp"]), stories) : new Map();
                 var opened = new List<Map>();
                 if (clear && master != null)
                 {
@@ -360,7 +361,7 @@ namespace GameServer
                     { "UpdateHighScore", regular && clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", regular && clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
-                    { "DeckCardRoseList", roses }, { "PlayerRoseInfo", rose }, { "AddStageList", opened },
+                    { "DeckCardRoseList", roses }, { "PlayerRoseInfo", rose }, { "AddStageList", opened }, { "AddStoryIdCount", stories.Count }, { "AddStoryIdList", stories },
                     { "IsLessonTimeStart", lessonTimes().Any(l => p.LiveEntryTime < (int)l["StartTime"] && (int)l["StartTime"] <= Now()) ? 1 : 0 },
                 };
                 // a first clear on hard or expert releases the song's music video
@@ -558,9 +559,10 @@ namespace GameServer
 
         /// <summary>
         /// Adds exp to the player's level: each level's exp_max reached (master_player_level, while a next level is there) raises the
-        /// level, and the next level's lp_max, friend_max and avatar_max are its limits. Gives what rose (PlayerRoseInfo's fields).
+        /// level, and the next level's lp_max, friend_max and avatar_max are its limits; the master_story rows of that level not held become
+        /// the player's stories, unread, their ids added to stories. Gives what rose (PlayerRoseInfo's fields).
         /// </summary>
-        private Map addExp(Player p, int exp)
+        private Map addExp(Player p, int exp, List<int> stories)
         {
             var rose = new Map { { "Exp", exp }, { "Level", 0 }, { "LpMax", 0 }, { "FriendLimit", 0 }, { "AvatarInviteLimit", 0 } };
             List<Row> levels = files_.Table("master_player_level");
@@ -575,6 +577,11 @@ namespace GameServer
                 {
                     rose[limit[0]] = (int)rose[limit[0]] + int.Parse(next[limit[1]]) - p.Int(limit[0]);
                     p.Info[limit[0]] = int.Parse(next[limit[1]]);
+                }
+                foreach (Row story in files_.Table("master_story").Where(s => s["player_level"] == next["player_level"] && p.Find("story", "StoryId", s["story_id"]) == null))
+                {
+                    p.List("story").Add(schema_.Make("StoryInfo", new Map { { "StoryId", int.Parse(story["story_id"]) }, { "Status", 0 } }));
+                    stories.Add(int.Parse(story["story_id"]));
                 }
                 level = next;
             }
