@@ -29,6 +29,8 @@ namespace ValdezoPlayer
         /// <summary>The scroll view a swipe moves (scroll:list=place), and the place it goes to.</summary>
         static UIScrollView swiped_;
         static float swipeTo_;
+        /// <summary>The way a swipe's first step moves the content.</summary>
+        static Vector3 swipeWay_;
         /// <summary>How far a swipe's finger moves the content a frame at most: less than a list's row, which the list's code brings in a frame.</summary>
         const float SwipeStep = 100f;
         static readonly Dictionary<GameObject, long> shownSince_ = new Dictionary<GameObject, long>();
@@ -165,6 +167,7 @@ namespace ValdezoPlayer
                 if (swiped == null) return false;
                 swiped_ = swiped.GetComponentInChildren<UIScrollView>();
                 swipeTo_ = float.Parse(line.Substring(line.IndexOf('=') + 1), System.Globalization.CultureInfo.InvariantCulture);
+                swipeWay_ = Vector3.zero;
                 Console.WriteLine("player: scroll " + NameOf(swiped) + " to " + swipeTo_.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 var at = NGUITools.FindCameraForLayer(swiped.layer).WorldToScreenPoint(swiped.transform.position);
                 Input.mousePosition = new Vector3(at.x, at.y, 0f);
@@ -207,7 +210,8 @@ namespace ValdezoPlayer
         /// <summary>
         /// A frame of a swipe: the finger moves (Input.mousePosition, the list gets OnDrag) a step towards where the scroll view shows the swipe's
         /// place of its content, 0 its start and 1 its end as its bounds hold them now (SetDragAmount's place; the rows the list's code brings in as
-        /// it moves widen them); false once it is there, or when the list did not follow the finger (its drag off).
+        /// it moves widen them); false once it is there, once that place lies back the way it came (the list goes no further: its code moved its rows
+        /// back), or when the list did not follow the finger (its drag off).
         /// </summary>
         static bool Swipe()
         {
@@ -217,7 +221,8 @@ namespace ValdezoPlayer
             view.SetDragAmount(swipeTo_, swipeTo_, false);
             var left = view.transform.localPosition - at;
             view.MoveRelative(-left);
-            if (left.magnitude < 1f) return false;
+            if (swipeWay_ == Vector3.zero) swipeWay_ = left;
+            if (left.magnitude < 1f || Vector3.Dot(left, swipeWay_) <= 0f) return false;
             var camera = NGUITools.FindCameraForLayer(held_.layer);
             var from = Input.mousePosition;
             var finger = view.transform.parent.InverseTransformPoint(camera.ScreenToWorldPoint(from)) + (left.magnitude > SwipeStep ? left * (SwipeStep / left.magnitude) : left);
