@@ -576,6 +576,7 @@ namespace ValdezoPlayer
             new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
             new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
             new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
+            new Spec { Owner = F + "ScrollView.ScrollViewMessage", Values = "MaxCellMember=1" },
             new Spec { Owner = F + "Invite.FriendInviteDisplay", Field = "input_", With = "BoxCollider", Event = "onChange", Method = "OnInputChanged" },
             new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
             new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
