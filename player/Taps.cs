@@ -48,7 +48,7 @@ namespace ValdezoPlayer
             foreach (var m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 var type = m.GetType();
-                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled || Unseen(m)) continue;
+                if (!m.enabled || !Takes(type, "OnClick") && !Takes(type, "OnPress") || m is UIButton && !((UIButton)m).isEnabled || Unseen(m) || Clipped(m)) continue;
                 var collider = m.GetComponent<Collider>();
                 if (Listened(m)) listened_.Add(m.gameObject);
                 if (listened_.Contains(m.gameObject) || collider != null && collider.enabled) found.Add(m.gameObject);
@@ -263,7 +263,7 @@ namespace ValdezoPlayer
             var groups = list.GetType().GetProperty("CellGroupList_", any)?.GetValue(list) as IEnumerable;
             var cells = groups?.Cast<IEnumerable>().SelectMany(g => g.Cast<Component>()) ?? (list.GetType().GetProperties(any).FirstOrDefault(p => p.Name == "CellList_")?.GetValue(list) as IEnumerable)?.Cast<Component>();
             return cells == null ? Enumerable.Empty<GameObject>() : cells
-                .Where(c => c != null && c.gameObject.activeInHierarchy && !Unseen(c) && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
+                .Where(c => c != null && c.gameObject.activeInHierarchy && !Unseen(c) && !Clipped(c) && (c.GetComponent<UIRect>() == null || c.GetComponent<UIRect>().finalAlpha > 0f))
                 .Select(c => c.gameObject);
         }
 
@@ -278,6 +278,9 @@ namespace ValdezoPlayer
             var at = camera != null ? camera.WorldToViewportPoint(m.transform.position) : new Vector3(0.5f, 0.5f, 0f);
             return rect != null && rect.finalAlpha < 0.001f || m.transform.lossyScale == Vector3.zero || at.x < -1f || at.x > 2f || at.y < -1f || at.y > 2f;
         }
+
+        /// <summary>True when the object's widget lies wholly outside the clip region of a clipping panel above it (a list's spare cell left where it was), where NGUI's touch doesn't reach it.</summary>
+        static bool Clipped(Component m) { return m.GetComponent<UIWidget>() != null && m.GetComponentsInParent<UIPanel>().Any(p => !p.IsVisible(m.GetComponent<UIWidget>())); }
 
         static bool Takes(Type type, string message)
         {

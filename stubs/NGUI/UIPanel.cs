@@ -38,6 +38,15 @@ public class UIPanel : UIRect
         return NGUITools.screenSize;
     }
 
+    /// <summary>False when the widget lies wholly outside the clipped area: NGUI draws none of it, and its touch doesn't reach it.</summary>
+    public bool IsVisible(UIWidget w)
+    {
+        if (clipping == UIDrawCall.Clipping.None || clipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
+        Vector4 r = finalClipRegion;
+        Vector3 min = transform.InverseTransformPoint(w.worldCorners[0]), max = transform.InverseTransformPoint(w.worldCorners[2]);
+        return min.x <= r.x + r.z * 0.5f && max.x >= r.x - r.z * 0.5f && min.y <= r.y + r.w * 0.5f && max.y >= r.y - r.w * 0.5f;
+    }
+
     public float width { get { return GetViewSize().x; } }
     public float height { get { return GetViewSize().y; } }
 
