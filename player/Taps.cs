@@ -280,7 +280,11 @@ namespace ValdezoPlayer
         }
 
         /// <summary>True when the object's widget lies wholly outside the clip region of a clipping panel above it (a list's spare cell left where it was), where NGUI's touch doesn't reach it.</summary>
-        static bool Clipped(Component m) { return m.GetComponent<UIWidget>() != null && m.GetComponentsInParent<UIPanel>().Any(p => !p.IsVisible(m.GetComponent<UIWidget>())); }
+        static bool Clipped(Component m)
+        {
+            var widget = m.GetComponent<UIWidget>();
+            return widget != null && m.GetComponentsInParent<UIPanel>().Any(p => !p.IsVisible(widget));
+        }
 
         static bool Takes(Type type, string message)
         {
