@@ -578,10 +578,10 @@ namespace GameServer
                     rose[limit[0]] = (int)rose[limit[0]] + int.Parse(next[limit[1]]) - p.Int(limit[0]);
                     p.Info[limit[0]] = int.Parse(next[limit[1]]);
                 }
-                foreach (Row story in files_.Table("master_story").Where(s => s["player_level"] == next["player_level"] && p.Find("story", "StoryId", s["story_id"]) == null))
+                foreach (int story in files_.Table("master_story").Where(s => s["player_level"] == next["player_level"] && p.Find("story", "StoryId", s["story_id"]) == null).Select(s => int.Parse(s["story_id"])))
                 {
-                    p.List("story").Add(schema_.Make("StoryInfo", new Map { { "StoryId", int.Parse(story["story_id"]) }, { "Status", 0 } }));
-                    stories.Add(int.Parse(story["story_id"]));
+                    p.List("story").Add(schema_.Make("StoryInfo", new Map { { "StoryId", story }, { "Status", 0 } }));
+                    stories.Add(story);
                 }
                 level = next;
             }
