@@ -35,7 +35,7 @@ namespace ValdezoPlayer
         /// placed inside another field's (element's) object, the fields' objects (a list's elements) stacked one a row of that height (Row, top
         /// down in the order given) or side by side a column of that width (Column, left to right: a slide panel's boards), a script, NGUI or engine part the field's object carries as well (With, at commas; a texture with its material, an animation with its clip, which plays a second and carries the object across its list; for a field of an abstract part, the first is the field's part), one spec for several fields (at commas), 
         /// a part referring to the field's own component (an input showing the field's label), the values the prefab gives
-        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them; or a property: a label's text, a format with {0}; or one of a part its object carries: a list's area, its widget's pivot and size and its scroll view's clip region), the parts of an object of its
+        /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them; or a property: a label's text, a format with {0}; or one of a part its object carries: a list's area, its widget's pivot and size and its scroll view's clip region; an edge anchor, relative,absolute to the object it is placed under), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
         /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
@@ -536,8 +536,11 @@ namespace ValdezoPlayer
             new Spec { Owner = Sorter, Field = "decisionButton_", Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnDicisionButton" },
             new Spec { Owner = Sorter, Under = "sorterPopUp_", Button = "CloseButton", Method = "OnCloseBtn" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Values = "width=1920;height=1080" },
-            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Values = "width=1920;height=1080" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Values = "pivot=BottomLeft;width=1920;height=1080" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=0,0,1920,1080" },
+            // each costume screen hands the list its own clip region; the cells stand from its bottom-left corner
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Field = "scrollView_", Values = "clipping=SoftClip" },
+            new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Field = "cellParentpanel_", Under = "scrollView_", Values = "pivot=BottomLeft;leftAnchor=0,0;rightAnchor=0,0;bottomAnchor=0,0" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
             new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
@@ -815,8 +818,16 @@ namespace ValdezoPlayer
                 var plain = item.GetType().GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 var text = pair[1] == "#" ? i.ToString() : pair[1];
                 if (plain == null) { SetProperty(item, pair[0], text); continue; }
-                plain.SetValue(item, Parse(plain.FieldType, text));
+                plain.SetValue(item, plain.FieldType == typeof(UIRect.AnchorPoint) ? Anchor(item, text) : Parse(plain.FieldType, text));
             }
+        }
+
+        /// <summary>An edge anchor from a spec's relative,absolute, its target the object the field's object is placed under (a list's cell parent
+        /// kept at its scroll view's clipped area).</summary>
+        static UIRect.AnchorPoint Anchor(object item, string text)
+        {
+            var v = text.Split(',');
+            return new UIRect.AnchorPoint(float.Parse(v[0], System.Globalization.CultureInfo.InvariantCulture)) { target = TransformOf(item).parent, absolute = int.Parse(v[1]) };
         }
 
         /// <summary>Sets a property of the value, or of a part its object carries (a list's widget's pivot and size, its scroll view's clipping and

@@ -97,6 +97,25 @@ public class UIWidget : UIRect
         SetDimensions(w, h);
     }
 
+    /// <summary>Moves each edge whose anchor has a target to the target's side, the others staying where they are, and sizes the
+    /// rectangle between them.</summary>
+    protected override void OnAnchor()
+    {
+        Transform space = cachedTransform.parent;
+        Vector3 pos = cachedTransform.localPosition;
+        Vector3[] c = localCorners;
+        float left = Edge(leftAnchor, space, true, pos.x + c[0].x), right = Edge(rightAnchor, space, true, pos.x + c[2].x);
+        float bottom = Edge(bottomAnchor, space, false, pos.y + c[0].y), top = Edge(topAnchor, space, false, pos.y + c[2].y);
+        SetRect(left, bottom, right - left, top - bottom);
+    }
+
+    static float Edge(AnchorPoint anchor, Transform space, bool horizontal, float current)
+    {
+        if (anchor.target == null) return current;
+        Vector3[] corners = CornersOf(anchor.target, space);
+        return horizontal ? Mathf.Lerp(corners[0].x, corners[1].x, anchor.relative) + anchor.absolute : Mathf.Lerp(corners[0].y, corners[1].y, anchor.relative) + anchor.absolute;
+    }
+
     /// <summary>Fits a BoxCollider on this object to the rectangle.</summary>
     public void ResizeCollider()
     {
