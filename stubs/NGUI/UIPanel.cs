@@ -43,7 +43,8 @@ public class UIPanel : UIRect
     {
         if (clipping == UIDrawCall.Clipping.None || clipping == UIDrawCall.Clipping.ConstrainButDontClip) return true;
         Vector4 r = finalClipRegion;
-        Vector3 min = transform.InverseTransformPoint(w.worldCorners[0]), max = transform.InverseTransformPoint(w.worldCorners[2]);
+        Vector3[] corners = w.worldCorners;
+        Vector3 min = transform.InverseTransformPoint(corners[0]), max = transform.InverseTransformPoint(corners[2]);
         return min.x <= r.x + r.z * 0.5f && max.x >= r.x - r.z * 0.5f && min.y <= r.y + r.w * 0.5f && max.y >= r.y - r.w * 0.5f;
     }
 
