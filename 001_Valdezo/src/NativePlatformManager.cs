@@ -76,8 +76,8 @@ public class NativePlatformManager : MonoBehaviourSingleton<NativePlatformManage
     }
 
     /// <summary>
-    /// Takes the account kept on the device; a first start gets a new device id, and its user
-    /// token comes from DeviceRegister.
+    /// Takes the account kept on the device and gives PlayerData its device id; a first start gets
+    /// a new device id, and its user token comes from DeviceRegister.
     /// </summary>
     protected override void OnAwake()
     {
@@ -93,6 +93,7 @@ public class NativePlatformManager : MonoBehaviourSingleton<NativePlatformManage
             device_id = Guid.NewGuid().ToString("N");
             initializationFailed_ = !SaveUser();
         }
+        DataManager.PlayerData.DeviceId = device_id;
         initFinished = true;
     }
 
