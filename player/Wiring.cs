@@ -535,9 +535,9 @@ namespace ValdezoPlayer
             new Spec { Owner = Sorter, Field = "labelArray_", Count = 16, Under = "sorterPopUp_", In = "UIButton", Event = "onClick", Method = "OnConditionButton" },
             new Spec { Owner = Sorter, Field = "decisionButton_", Under = "sorterPopUp_", With = "UIButton", Event = "onClick", Method = "OnDicisionButton" },
             new Spec { Owner = Sorter, Under = "sorterPopUp_", Button = "CloseButton", Method = "OnCloseBtn" },
-            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Values = "width=1920;height=1080" },
+            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Values = "pivot=BottomLeft;width=1920;height=1080" },
             new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Values = "pivot=BottomLeft;width=1920;height=1080" },
-            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=0,0,1920,1080" },
+            new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=960,540,1920,1080" },
             // each costume screen hands the list its own clip region; the cells stand from its bottom-left corner
             new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Field = "scrollView_", Values = "clipping=SoftClip" },
             new Spec { Owner = "Valdezo.ScrollView.AllCostumeIconCellDragPanel", Field = "cellParentpanel_", Under = "scrollView_", Values = "pivot=BottomLeft;leftAnchor=0,0;rightAnchor=0,0;bottomAnchor=0,0" },
