@@ -544,8 +544,20 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
             new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
-            new Spec { Owner = Wrapper, Values = "pivot=TopLeft;width=960;height=540" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Values = "clipping=SoftClip;baseClipRegion=480,-270,960,540" },
+            // an item a group (the lists' code passes an item's index where it takes a group's), the groups standing down the list
+            new Spec { Owner = Wrapper, Values = "pivot=TopLeft;width=960;height=540;MaxCellMember=1" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Values = "movement=Vertical;clipping=SoftClip;baseClipRegion=480,-270,960,540" },
+            // by class (Inside, as a class's own spec is set before its base's): the lists whose cells stand side by side scroll across, a friend's
+            // card (550 by 800), a song's ranking (430 by 770, its end taken along x), the prepare screen's (ScrollTweenCellBase, moved across)
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendList", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendApprovalList", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendsSearchResultList", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewTotalRankingEachMusic", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectGuestList", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectCenterGirlList", Values = "movement=Horizontal" },
+            // the music list's rows (258 high) stand in a screen's height, its three songs at once
+            new Spec { Owner = Wrapper, Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewMusicList", Values = "height=1080" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewMusicList", Values = "baseClipRegion=480,-540,960,1080" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.ValdezoSimpleDragPanelBase", Field = "cellParentpanel_", Under = "scrollView_" },
             new Spec { Owner = "Valdezo.Scene.ScrollView.MenuDragPanel", Field = "playCell_,inviteCell_,formUnitCell_,girlsCell_,closetCell_,theatorCell_,avatarCell_,shopCell_,friendCell_,profileCell_,otherCell_", Under = "cellParentpanel_", Row = 100 },
             new Spec { Owner = "Valdezo.Scene.FormUnit.FormUnitTopDisplay", Button = "EditDeckNameButton", Method = "onEditDeckNameButton" },
@@ -581,7 +593,6 @@ namespace ValdezoPlayer
             new Spec { Owner = F + "Request.RequestFriendListParts", Button = "BodyButton", Method = "OnBodyButton" },
             new Spec { Owner = F + "FriendList.FriendListParts", Button = "FriendCancelButton", Method = "OnFriendCancelButton" },
             new Spec { Owner = F + "Message.MessageTopDisplay", Field = "messageInput_", Event = "onChange", Method = "OnMessageInputChanged" },
-            new Spec { Owner = F + "ScrollView.ScrollViewMessage", Values = "MaxCellMember=1" },
             new Spec { Owner = F + "Invite.FriendInviteDisplay", Field = "input_", With = "BoxCollider", Event = "onChange", Method = "OnInputChanged" },
             new Spec { Owner = F + "Message.FriendMessageParts", Field = "commentLabelFriendOne_,dateLabelFriendOne_,commentLabelFriendTwo_,dateLabelFriendTwo_,commentLabelFriendThree_,dateLabelFriendThree_,commentLabelFriendFour_,dateLabelFriendFour_,commentLabelMyOne_,dateLabelMyOne_,commentLabelMyTwo_,dateLabelMyTwo_,commentLabelMyThree_,dateLabelMyThree_,commentLabelMyFour_,dateLabelMyFour_", With = "UILabel" },
             new Spec { Owner = FriendDialog + "FriendIdSearchFailPopup", Button = "OKButton", Method = "OnOKButton" },
