@@ -38,7 +38,7 @@ namespace ValdezoPlayer
         /// plain fields of the field's value (Values, name=value at semicolons: a setting slider's kind and range; # a list element's place, an order cell's index; a sound button's lines, made for them; or a property: a label's text, a format with {0}; or one of a part its object carries: a list's area, its widget's pivot and size and its scroll view's clip region; an edge anchor, relative,absolute to the object it is placed under), the parts of an object of its
         /// own that each of the field's objects sits in (In: a label in its button, whose event the spec's is), a dialog the
         /// owner holds as its own rather than the scene's (Own: the sorter's pop-up in its prefab), a list's objects placed
-        /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside:
+        /// each in the same element of another field's list, a spec that holds only inside a component of that class (Inside, or of one of several at commas:
         /// a shared part's button in one screen's prefab),
         /// children the code finds by name in the field's object (Children, at semicolons, as Prefabs.Named gives them), a prefab the field holds (made as Resources.Load makes the prefab of that name), the tag
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
@@ -549,12 +549,10 @@ namespace ValdezoPlayer
             new Spec { Owner = Wrapper, Field = "scrollView_", Values = "movement=Vertical;clipping=SoftClip;baseClipRegion=480,-270,960,540" },
             // by class (Inside, as a class's own spec is set before its base's): the lists whose cells stand side by side scroll across, a friend's
             // card (550 by 800), a song's ranking (430 by 770, its end taken along x), the prepare screen's (ScrollTweenCellBase, moved across)
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendList", Values = "movement=Horizontal" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendApprovalList", Values = "movement=Horizontal" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = F + "ScrollView.ScrollViewFriendsSearchResultList", Values = "movement=Horizontal" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewTotalRankingEachMusic", Values = "movement=Horizontal" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectGuestList", Values = "movement=Horizontal" },
-            new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectCenterGirlList", Values = "movement=Horizontal" },
+            new Spec { Owner = Wrapper, Field = "scrollView_", Values = "movement=Horizontal",
+                Inside = F + "ScrollView.ScrollViewFriendList," + F + "ScrollView.ScrollViewFriendApprovalList," + F + "ScrollView.ScrollViewFriendsSearchResultList,"
+                    + "Valdezo.Scene.ResultInGameScene.ScrollViewTotalRankingEachMusic,Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectGuestList,"
+                    + "Valdezo.Scene.PrepareInGame.ScrollView.ScrollViewSelectCenterGirlList" },
             // the music list's rows (258 high) stand in a screen's height, its three songs at once
             new Spec { Owner = Wrapper, Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewMusicList", Values = "height=1080" },
             new Spec { Owner = Wrapper, Field = "scrollView_", Inside = "Valdezo.Scene.ResultInGameScene.ScrollViewMusicList", Values = "baseClipRegion=480,-540,960,1080" },
@@ -764,7 +762,7 @@ namespace ValdezoPlayer
             var behaviour = owner as MonoBehaviour;
             if (behaviour == null) return;
             LinkButtons(behaviour, type);
-            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type) && (s.Inside == null || chain_.Any(c => NameOf(c.GetType()) == s.Inside))))
+            foreach (var spec in Specs.Where(s => s.Owner == NameOf(type) && (s.Inside == null || chain_.Any(c => s.Inside.Split(',').Contains(NameOf(c.GetType()))))))
             foreach (var field in spec.Field?.Split(',') ?? new string[] { null })
             {
                 var value = field != null ? GameTypes.GetValue(owner, field) : behaviour;
