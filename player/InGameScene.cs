@@ -110,10 +110,10 @@ namespace ValdezoPlayer
             return manager;
         }
 
-        /// <summary>The girls' buttons and the pause button of the live shown now (the pause's widget not hidden, as the tutorial hides it), which the live reads touches of by their place.</summary>
+        /// <summary>The girls' buttons, the mirror ball and the pause button of the live shown now (the pause's widget not hidden, as the tutorial hides it), which the live reads touches of by their place.</summary>
         public static IEnumerable<ButtonBase> Buttons()
         {
-            return UnityEngine.Object.FindObjectsOfType<ButtonBase>().Where(b => b.gameObject.activeInHierarchy && (b is GirlButton || b is PauseButton && b.GetComponent<UIWidget>().enabled));
+            return UnityEngine.Object.FindObjectsOfType<ButtonBase>().Where(b => b.gameObject.activeInHierarchy && (b is GirlButton || b is MirrorBallButtonBase || b is PauseButton && b.GetComponent<UIWidget>().enabled));
         }
 
         /// <summary>

@@ -129,12 +129,12 @@ namespace ValdezoPlayer
                 tappedAt_ = Time.time;
                 return true;
             }
-            // a button of a live: the screen is pressed on it, on a girl's once a note is on it (the line waits till then); the next
-            // such line waits for the next note
+            // a button of a live: the screen is pressed on it, on a girl's once a note is on it, on the mirror ball once the combo
+            // shows it (its sprite; the line waits till then); the next such line waits for the next note
             var buttons = InGameScene.Buttons().Where(b => line.Length > 0 && PathOf(b.gameObject).IndexOf(line, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
             if (buttons.Count > 0)
             {
-                var button = buttons.FirstOrDefault(b => !(b is GirlButton) || InGameScene.NoteOn((GirlButton)b));
+                var button = buttons.FirstOrDefault(b => b is GirlButton ? InGameScene.NoteOn((GirlButton)b) : !(b is MirrorBallButtonBase) || b.GetComponent<SpriteRenderer>().enabled);
                 if (button == null) return false;
                 Console.WriteLine("player: tap " + PathOf(button.gameObject) + (button is GirlButton ? " (a note on it)" : ""));
                 InGameScene.Press(button);

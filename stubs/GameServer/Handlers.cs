@@ -308,7 +308,9 @@ namespace GameServer
                 // they are now. A clear brings the stage's reward gal and exp (master_stage; PlayerRoseInfo tells what rose, AddStoryIdList the
                 // stories its level-up released) and opens the song's next difficulty when not held (AddStageList). An event's live (PlayType 10
                 // on) plays the event's stage (master_event_stage): its reward, and no stage of the player's is counted or opened. A lesson time
-                // that began during the live (after its stage/entry) is IsLessonTimeStart, whose result goes to the music select.
+                // that began during the live (after its stage/entry) is IsLessonTimeStart, whose result goes to the music select. The play's
+                // ranks and the stage's goals as the game reads them (reachGoals); a normal live's clear keeps the best mirror rate and counts
+                // a full combo (the combo of every note) and a full-full (with the mirror rate of 10000).
                 bool regular = r.Int("PlayType") < 10;
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
@@ -319,7 +321,7 @@ namespace GameServer
                         p.List("stage").Add(stage);
                     }
                 }
-                int lastScore = Convert.ToInt32(stage["HighScore"]), lastCombo = Convert.ToInt32(stage["HighCombo"]);
+                int lastScore = Convert.ToInt32(stage["HighScore"]), lastCombo = Convert.ToInt32(stage["HighCombo"]), lastMirror = Convert.ToInt32(stage["HighMirrorRate"]);
                 bool clear = r.Int("StageResult") == 2;
                 if (regular)
                 {
@@ -327,9 +329,14 @@ namespace GameServer
                     stage["ClearCount"] = Convert.ToInt32(stage["ClearCount"]) + (clear ? 1 : 0);
                     stage["HighScore"] = clear ? Math.Max(lastScore, r.Int("PlayScore")) : lastScore;
                     stage["HighCombo"] = clear ? Math.Max(lastCombo, r.Int("PlayCombo")) : lastCombo;
+                    stage["HighMirrorRate"] = clear ? Math.Max(lastMirror, r.Int("PlayMirrorRate")) : lastMirror;
+                    bool fullCombo = clear && r.Int("StageNoteTotal") > 0 && r.Int("PlayCombo") >= r.Int("StageNoteTotal");
+                    stage["FullComboCount"] = Convert.ToInt32(stage["FullComboCount"]) + (fullCombo ? 1 : 0);
+                    stage["FullFullCount"] = Convert.ToInt32(stage["FullFullCount"]) + (fullCombo && r.Int("PlayMirrorRate") == 10000 ? 1 : 0);
                 }
                 clearMissions(p);
                 Row master = regular ? stageMaster(r.Int("MusicId"), r.Int("Difficulty")) : eventStage(p, r.Int("Difficulty"));
+                List<Map> firstRewards = regular ? reachGoals(p, stage, master, clear) : new List<Map>();
                 var stories = new List<int>();
                 Map rose = clear && master != null ? addExp(p, int.Parse(master["reward_exp"]), stories) : new Map();
                 var opened = new List<Map>();
@@ -358,6 +365,9 @@ namespace GameServer
                 var answer = new Map {
                     { "StageResult", r.Int("StageResult") }, { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") },
                     { "PlayScore", r.Int("PlayScore") }, { "PlayCombo", r.Int("PlayCombo") }, { "LastHighScore", lastScore }, { "LastHighCombo", lastCombo },
+                    { "PlayMirrorRate", r.Int("PlayMirrorRate") }, { "LastHighMirrorRate", lastMirror }, { "ScoreRank", rank(master, "score", r.Int("PlayScore")) },
+                    { "ComboRank", rank(master, "combo", r.Int("PlayCombo")) }, { "MirrorRank", rank(master, "mirror", r.Int("PlayMirrorRate")) },
+                    { "StageRewardInfo", new Map { { "StageFirstRewardCount", firstRewards.Count }, { "StageFirstRewardList", firstRewards } } },
                     { "UpdateHighScore", regular && clear && r.Int("PlayScore") > lastScore ? 1 : 0 }, { "UpdateHighCombo", regular && clear && r.Int("PlayCombo") > lastCombo ? 1 : 0 },
                     { "PlayType", r.Int("PlayType") }, { "PlayerInfo", p.Info }, { "StageInfo", stage }, { "DeckCardList", deckCards },
                     { "GuestInviteCode", r.Str("GuestPlayerCode") }, { "GuestCardMasterId", r.Int("GuestSupportCardId") },
@@ -374,7 +384,8 @@ namespace GameServer
                 // Count is a level (the level reached, whose centre girl image the result's release pop-up shows)
                 if (rose.ContainsKey("AvatarInviteLimit") && (int)rose["AvatarInviteLimit"] > 0)
                 {
-                    answer["StageRewardInfo"] = new Map { { "GainItemCount", 1 }, { "GainItemList", new List<Map> { new Map { { "Type", 19 }, { "ItemId", 0 }, { "Count", p.Int("Level") } } } } };
+                    ((Map)answer["StageRewardInfo"])["GainItemCount"] = 1;
+                    ((Map)answer["StageRewardInfo"])["GainItemList"] = new List<Map> { new Map { { "Type", 19 }, { "ItemId", 0 }, { "Count", p.Int("Level") } } };
                 }
                 addEventPoints(p, r, answer);
                 return answer;
@@ -555,6 +566,56 @@ namespace GameServer
         private Row stageMaster(int musicId, int difficulty)
         {
             return files_.Table("master_stage").FirstOrDefault(m => m["music_id"] == musicId.ToString() && m["difficulty"] == difficulty.ToString());
+        }
+
+        /// <summary>
+        /// A rank as the game reads it (Score.cs, NewMusicPlayGoalsPopup.GetLastRank): how many of a master_stage row's targets of a kind
+        /// (score_target_c to _ss, or combo_, clear_ or mirror_target_c to _s; none that the row lacks) a value is at or above, 0 none to 5 SS.
+        /// </summary>
+        private static int rank(Row master, string kind, int value)
+        {
+            string target;
+            return new[] { "c", "b", "a", "s", "ss" }.Take(kind == "score" ? 5 : 4).TakeWhile(x => master != null && master.TryGetValue(kind + "_target_" + x, out target) && value >= int.Parse(target)).Count();
+        }
+
+        /// <summary>
+        /// Keeps a normal live's stage's goals (TargetRankScore, Combo, Clear and Mirror: the ranks of its best score, combo, clear count and
+        /// mirror rate). Each goal's rank newly reached gives its master_stage_first_reward rows (target 1 score, 2 combo, 3 clear, 4 mirror, at
+        /// the stage's difficulty) once, and a first clear that leaves the song's easy, normal and hard cleared, or its expert, the song's
+        /// all-clear rows (difficulty 9, target 0, rank 1 or 2); each row's stones (type 11) or gal (3) are paid. Gives the rows paid (StageFirstRewardItem).
+        /// </summary>
+        private List<Map> reachGoals(Player p, Map stage, Row master, bool clear)
+        {
+            string music = stage["MusicId"].ToString();
+            int difficulty = Convert.ToInt32(stage["Difficulty"]);
+            var reached = new List<int[]>();
+            string[] goals = { "Score", "Combo", "Clear", "Mirror" }, values = { "HighScore", "HighCombo", "ClearCount", "HighMirrorRate" };
+            for (int i = 0; i < goals.Length; i++)
+            {
+                int before = Convert.ToInt32(stage["TargetRank" + goals[i]]);
+                stage["TargetRank" + goals[i]] = rank(master, goals[i].ToLower(), Convert.ToInt32(stage[values[i]]));
+                reached.AddRange(Enumerable.Range(before + 1, Math.Max(0, (int)stage["TargetRank" + goals[i]] - before)).Select(x => new[] { difficulty, i + 1, x }));
+            }
+            Func<int, bool> cleared = d => p.List("stage").Any(s => s["MusicId"].ToString() == music && Convert.ToInt32(s["Difficulty"]) == d && Convert.ToInt32(s["ClearCount"]) > 0);
+            if (clear && Convert.ToInt32(stage["ClearCount"]) == 1 && (difficulty == 4 || new[] { 1, 2, 3 }.All(cleared)))
+            {
+                reached.Add(new[] { 9, 0, difficulty == 4 ? 2 : 1 });
+            }
+            var paid = new List<Map>();
+            foreach (Row row in reached.SelectMany(g => files_.Table("master_stage_first_reward").Where(m => m["music_id"] == music && m["difficulty"] == g[0].ToString() && m["target"] == g[1].ToString() && m["rank"] == g[2].ToString())))
+            {
+                int count = int.Parse(row["count"]);
+                if (row["type"] == "11")
+                {
+                    p.AddStones(count);
+                }
+                else if (row["type"] == "3")
+                {
+                    p.Add("GalCount", count);
+                }
+                paid.Add(new Map { { "Target", int.Parse(row["target"]) }, { "Rank", int.Parse(row["rank"]) }, { "Type", int.Parse(row["type"]) }, { "ItemId", int.Parse(row["id"]) }, { "Count", count } });
+            }
+            return paid;
         }
 
         /// <summary>
