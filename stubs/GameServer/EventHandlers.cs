@@ -57,14 +57,25 @@ namespace GameServer
             {
                 h[family + "/getrewardrankingall"] = (p, r) => new Map { { "ValdezoEvent", openEvent(p) }, { "ValdezoEventRewardRanking", rankingRewards(p) } };
             }
-            h["musicvideo/top"] = (p, r) => new Map {
-                { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") }, { "FirstFlag", 1 }, { "PlayType", r.Int("PlayType") },
+            // The costumes the centre girl (the favourite, else the first) wears, those of the last video (its musicvideo/end), and the player's girls in their order.
+            h["musicvideo/top"] = (p, r) =>
+            {
+                Map girl = p.Find("avatar", "PlayerAvatarId", p.Info["FavoritePlayerAvatarId"]) ?? p.List("avatar").First();
+                return new Map {
+                    { "MusicId", r.Int("MusicId") }, { "Difficulty", r.Int("Difficulty") }, { "FirstFlag", p.LastMusicVideo == null ? 1 : 0 }, { "PlayType", r.Int("PlayType") },
+                    { "MusicVideoCostume", new Map { { "DefaultCostume", new[] { "Head", "Body", "Foot" }.ToDictionary(k => k + "PlayerCostumeId", k => girl["Equip" + k + "PlayerCostumeId"]) }, { "LastCostume", p.LastMusicVideo } } },
+                    { "AvatarList", p.List("avatar").Select((a, i) => new Map { { "PlayerAvatarId", a["PlayerAvatarId"] }, { "AvatarId", a["AvatarId"] }, { "Level", a["Level"] }, { "Sort", i + 1 } }).ToList() },
+                };
             };
             // The song's timed lyrics, from data/lyrics.tsv.
             h["musicvideo/start"] = (p, r) => new Map {
                 { "LyricsList", files_.Lines("lyrics.tsv").Where(c => c[0] == r.Int("MusicId").ToString()).Select(c => new Map { { "StartTime", int.Parse(c[1]) }, { "EndTime", int.Parse(c[2]) }, { "Lyrics", c[3] } }).ToList() },
             };
-            h["musicvideo/end"] = (p, r) => new Map { { "EndTime", Now() } };
+            h["musicvideo/end"] = (p, r) =>
+            {
+                p.LastMusicVideo = r.Map;
+                return new Map { { "EndTime", Now() } };
+            };
         }
 
         /// <summary>

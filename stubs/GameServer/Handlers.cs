@@ -337,6 +337,9 @@ namespace GameServer
                 {
                     rose["GalCount"] = int.Parse(master["reward_gal"]);
                     p.Add("GalCount", int.Parse(master["reward_gal"]));
+                    // and the friend points of the live's guest
+                    rose["GachaPoint"] = gachaPoints(p, r.Str("GuestPlayerCode"));
+                    p.Add("GachaPoint", (int)rose["GachaPoint"]);
                     Row next = files_.Table("master_stage").Where(m => m["music_id"] == master["music_id"] && int.Parse(m["difficulty"]) > r.Int("Difficulty")).OrderBy(m => int.Parse(m["difficulty"])).FirstOrDefault();
                     if (regular && next != null && !p.List("stage").Any(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && s["Difficulty"].ToString() == next["difficulty"]))
                     {
@@ -765,6 +768,8 @@ namespace GameServer
                 { "IsCardLimit", cardLimit }, { "IsCostumeLimit", costumeLimit },
                 { "AddCardCount", cards.Count }, { "AddCardList", cards }, { "AddCostumeCount", costumes.Count }, { "AddCostumeList", costumes },
                 { "AddAvatarCount", avatars.Count }, { "AddAvatarList", avatars },
+                // the costume limit materials held, all of them: the game takes this list in place of its own
+                { "UpdateCostumeLimitMaterialCount", p.List("limitmaterial").Count }, { "UpdateCostumeLimitMaterialList", p.List("limitmaterial") },
             };
         }
 

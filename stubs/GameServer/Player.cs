@@ -54,6 +54,9 @@ namespace GameServer
         /// <summary>The soul event's note souls held: a soul play's clear gains them, a task live spends them (stage/close's EventSoulDataList).</summary>
         public int EventSoul;
 
+        /// <summary>The last music video's request (musicvideo/end), whose costumes musicvideo/top answers as its LastCostume; null before the first.</summary>
+        public Dictionary<string, object> LastMusicVideo;
+
         /// <summary>The time of the last stage/entry (Unix seconds), after which a lesson time's start makes stage/close's IsLessonTimeStart.</summary>
         public int LiveEntryTime;
 

@@ -39,6 +39,7 @@ namespace GameServer
                     { "DailyCost", 0 }, { "DailyOpenFlag", p.DailyGachaUsed == 0 }, { "Description", c[5] }, { "Description11", c[5] },
                     { "StartDate", Now() - 86400 }, { "EndDate", Now() + 30 * 86400 }, { "FreeChance", c[2] == FreeType && p.FreeGachaUsed == 0 ? 1 : 0 },
                     { "TicketItemId", c[2] == TicketType ? int.Parse(c[6]) : 0 }, { "DescriptionUrl", "/gacha/" + c[1] + ".html" },
+                    { "IsTicketGacha11Flag", c[2] == TicketType && int.Parse(c[4]) > 0 },
                 }).ToList();
                 return new Map { { "GachaStatusCount", list.Count }, { "GachaStatusList", list }, { "Gacha11", 1 }, { "TicketInfoList", p.List("ticket") } };
             };

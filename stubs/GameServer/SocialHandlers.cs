@@ -245,8 +245,18 @@ namespace GameServer
                 { "PlayerCode", other.Code }, { "Nickname", name(other) }, { "Level", other.Int("Level") }, { "Comment", other.Profile["Comment"] },
                 { "AvatarId", avatar != null ? avatar["AvatarId"] : 0 }, { "AvatarLevel", avatar != null ? avatar["Level"] : 0 },
                 { "SupportCardInfo", card ?? new Map() }, { "IsFriend", me.Friends.Contains(other.Code) ? 1 : 0 },
-                { "IsFriendApplyReady", me.Friends.Contains(other.Code) || me.Sent.Contains(other.Code) ? 0 : 1 },
+                { "IsFriendApplyReady", me.Friends.Contains(other.Code) || me.Sent.Contains(other.Code) ? 0 : 1 }, { "GachaPoint", gachaPoints(me, other.Code) },
             });
+        }
+
+        /// <summary>The friend points a live with this guest brings, the game's own amounts (ValdezoConfig): a friend's, another player's; none for no player.</summary>
+        private int gachaPoints(Player me, string guestCode)
+        {
+            if (!players_.Exists(x => x.Code == guestCode))
+            {
+                return 0;
+            }
+            return me.Friends.Contains(guestCode) ? Valdezo.Utility.ValdezoConfig.GachaPointByFriend : Valdezo.Utility.ValdezoConfig.GachaPointByOther;
         }
 
         private Map guests(Player p, IEnumerable<string> codes, string countKey, string listKey)
