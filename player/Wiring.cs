@@ -44,7 +44,7 @@ namespace ValdezoPlayer
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
-        /// that it hangs under), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
+        /// that it hangs under; with a Name of a field of it, that field's object: the display's ranking rewards list), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
         /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty; with Under, one that holds that list's element at UnderIndex),
         /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner; for a serializable
         /// value's GameObject field, the value's own object, which carries its parts: a reward group's parentObj_ with its label).
@@ -513,6 +513,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Field = "frendButton_", Event = "onClick", Method = "OnPressFrendButton" },
             new Spec { Owner = "Valdezo.Scene.EventGhostRankingScene.EventGhostRankingTopDisplay", Button = "PrizeButton", Method = "OnPressPrize" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
+            new Spec { Owner = "Valdezo.Scene.EventScene.EventRewardTabSelector", Field = "scrollviewRewardRanking_", Of = "Valdezo.Scene.DisplayBase", Name = "rewardEventRanking_" },
             new Spec { Owner = "Valdezo.Scene.EventScene.EventPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
             new Spec { Owner = "Valdezo.Scene.EventScene.Soul.EventSoulPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
             new Spec { Owner = "Valdezo.Scene.EventGhostScene.EventGhostPrizeDisplay", Field = "slidePanel_,rewardView_", Of = "Valdezo.Scene.DisplayBase" },
@@ -1119,6 +1120,10 @@ namespace ValdezoPlayer
         static Object OfRoot(Type root, Type fieldType, string name, IList<Component> shared, int depth)
         {
             var of = chain_.LastOrDefault(root.IsInstanceOfType) ?? Shared(root, shared);
+            // a GameObject field whose spec names a field of the root holds that field's object, made there first (a display's list its tab selectors show)
+            var held = fieldType == typeof(GameObject) ? of.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) : null;
+            if (held != null && held.GetValue(of) == null) held.SetValue(of, Make(held.FieldType, ChildName(name), of.transform, shared, depth, 1));
+            if (held != null) return TransformOf(held.GetValue(of)).gameObject;
             return fieldType == typeof(GameObject) ? of.gameObject
                 : (Object)of.GetComponentsInChildren<Component>(true).FirstOrDefault(fieldType.IsInstanceOfType) ?? NewObject(fieldType, name, of.transform, shared, depth);
         }
