@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, a message between friends, a request cancelled from its popup; a player with none sees the empty list; the message screen left after a plate's close.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; a player with none sees the empty list; the message screen left after a plate's close.</summary>
     public class FriendTests
     {
         [Fact]
@@ -37,6 +37,26 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
             Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+
+        [Fact]
+        public void ApprovingARequestAtTheFriendLimitOpensTheLimitPopupWithTheCount()
+        {
+            PlayerHelpers.SignIn();
+            DataManager.PlayerData.PlayerInfo.FriendCount = 1;
+            DataManager.PlayerData.PlayerInfo.FriendLimit = 1;
+            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FriendScene");
+            var row = new UnityEngine.GameObject().AddComponent<Valdezo.Scene.Friend.Approval.WaitOfApprovalListParts>();
+
+            row.OnApprovalButton();
+            FriendApprovalFailPopupDialog popup = null;
+            Game.RunUntil(() => (popup = UnityEngine.Object.FindObjectOfType<FriendApprovalFailPopupDialog>()) != null && popup.State_ == DialogState.Show);
+            Assert.Equal("現在のフレンド数  1/1", ((UILabel)ValdezoPlayer.GameTypes.GetValue(popup, "friendCountLabel_")).text);
+            popup.OnCancelButton();
+            UnityEngine.Object.Destroy(row.gameObject);
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
         [Fact]

@@ -274,7 +274,7 @@ namespace Valdezo.Scene.Friend.Approval
 
 		private void SetFriendApprovalFailPopup()
 		{
-			friendApprovalFailPopupDialog_.OpenDialog();
+			friendApprovalFailPopupDialog_.OpenDialog(null);
 		}
 
 		//	フレンドエラーポップアップ
