@@ -102,6 +102,10 @@ namespace GameServer
                         {
                             throw new Refusal(100, "unknown player token");
                         }
+                        if (player != null)
+                        {
+                            recoverLp(player);
+                        }
                         Dictionary<string, object> result = handler(player, request) ?? new Dictionary<string, object>();
                         player = player ?? players_.Find(p => p.PlayerToken == (result.ContainsKey("PlayerToken") ? result["PlayerToken"] as string : null));
                         if (player != null)
@@ -110,6 +114,7 @@ namespace GameServer
                             player.Info["CostumeCount"] = player.List("costume").Count;
                             player.Info["GiftCount"] = player.List("gift").Count;
                             player.Info["FriendCount"] = player.Friends.Count;
+                            recoverLp(player);
                         }
                         data = schema_.Fill(name, result);
                     }

@@ -58,6 +58,7 @@ namespace GameServer
                 string[] election = files_.Setting("election.tsv");
                 return new Map {
                     { "PlayerInfo", p.Info }, { "FreeGachaUsed", p.FreeGachaUsed }, { "NewFriendApplyCount", p.Received.Count },
+                    { "NewFriendCount", p.UncheckedFriends.Count }, { "NewMessageCount", p.UncheckedMessages.Values.Sum() },
                     { "GiftBoxCount", p.List("gift").Count }, { "ResistDate", p.ResistDate }, { "ReviewPopupStatus", p.ReviewPopupStatus },
                     { "BannerList", files_.Lines("banner.tsv").Select(c => new Map { { "ImagePath", c[0] }, { "Link", c[1] } }).ToList() },
                     { "LessonTimeList", lessonTimes() },
@@ -123,6 +124,7 @@ namespace GameServer
                 p.Add("GalCount", -int.Parse(files_.Table("master_card_rarity").First(m => m["rarity"] == master["rarity"])["evolve_money"]));
                 card["CardId"] = int.Parse(next["card_id"]);
                 card["Friendly"] = Math.Min(friendly, int.Parse(next["friendly_max"]));
+                power(card, next, int.Parse(next["level_end"]));
                 return new Map {
                     { "GalCount", p.Int("GalCount") }, { "EvolveInfo", new Map() }, { "PlayerCardInfo", card }, { "DeletedPlayerCardId", material },
                     { "CardEvolveItemCount", items.Count }, { "CardEvolveItemList", items },
@@ -153,7 +155,7 @@ namespace GameServer
                 card["Level"] = level;
                 card["Exp"] = total;
                 return new Map {
-                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", level - before } } },
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map(power(card, master, int.Parse(master["level_end"]))) { { "TotalExp", exp }, { "RoseLevel", level - before } } },
                     { "PlayerCardInfo", card }, { "DeletedPlayerCardList", materials },
                 };
             };
@@ -183,7 +185,7 @@ namespace GameServer
                 costume["Level"] = level;
                 costume["Exp"] = total;
                 return new Map {
-                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map { { "TotalExp", exp }, { "RoseLevel", level - before } } },
+                    { "GalCount", p.Int("GalCount") }, { "UpgradeInfo", new Map(power(costume, master, costumeMaxLevel(master))) { { "TotalExp", exp }, { "RoseLevel", level - before } } },
                     { "PlayerCostumeInfo", costume }, { "DeletedPlayerCostumeList", materials },
                 };
             };
@@ -551,6 +553,20 @@ namespace GameServer
             return paid;
         }
 
+        /// <summary>
+        /// Gives LP back while it is under LpMax, a point each master_config 1's seconds (the interval DataManager counts down) from the
+        /// time it fell under the max; PlayerInfo's LpRecoveryLast is the seconds to the next point, 0 at the max, as the header counts it.
+        /// </summary>
+        private void recoverLp(Player p)
+        {
+            int interval = configParam("1"), now = Now();
+            p.LpTime = p.Int("Lp") >= p.Int("LpMax") ? 0 : p.LpTime == 0 ? now : p.LpTime;
+            int points = p.LpTime == 0 ? 0 : Math.Min((now - p.LpTime) / interval, p.Int("LpMax") - p.Int("Lp"));
+            p.Add("Lp", points);
+            p.LpTime = p.Int("Lp") >= p.Int("LpMax") ? 0 : p.LpTime + points * interval;
+            p.Info["LpRecoveryLast"] = p.LpTime == 0 ? 0 : p.LpTime + interval - now;
+        }
+
         /// <summary>The master_stage row of a song's difficulty, or null.</summary>
         private Row stageMaster(int musicId, int difficulty)
         {
@@ -594,6 +610,29 @@ namespace GameServer
             return files_.Table("master_card").First(c => c["card_id"] == card["CardId"].ToString());
         }
 
+        /// <summary>
+        /// Sets a held card's or costume's Attack and StageLp at its level, on the line from its master's start values at level_start to
+        /// its end values at maxLevel, as CostumeUtility.GetAttackTemporaryLevel reckons them; gives what rose (RoseAttack, RoseStageLp).
+        /// </summary>
+        private static Map power(Map held, Row master, int maxLevel)
+        {
+            var rose = new Map();
+            foreach (string[] field in new[] { new[] { "Attack", "attack" }, new[] { "StageLp", "stage_lp" } })
+            {
+                int start = int.Parse(master[field[1] + "_start"]), levelStart = int.Parse(master["level_start"]);
+                int value = start + (Convert.ToInt32(held["Level"]) - levelStart) * (int.Parse(master[field[1] + "_end"]) - start) / Math.Max(1, maxLevel - levelStart);
+                rose["Rose" + field[0]] = value - Convert.ToInt32(held[field[0]]);
+                held[field[0]] = value;
+            }
+            return rose;
+        }
+
+        /// <summary>A costume's last level, its cap at its last limit (level_max_start, level_step more a limit level to limit_max), as CostumeUtility.GetMaxLevel.</summary>
+        private static int costumeMaxLevel(Row master)
+        {
+            return int.Parse(master["level_max_start"]) + int.Parse(master["level_step"]) * int.Parse(master["limit_max"]);
+        }
+
         /// <summary>The master_costume row of a held costume.</summary>
         private Row costumeMaster(Map costume)
         {
@@ -635,6 +674,8 @@ namespace GameServer
             }
             var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
+            // its strength and its share of the live's power: its master's at the first level
+            power(costume, costumeMaster(costume), costumeMaxLevel(costumeMaster(costume)));
             return costume;
         }
 

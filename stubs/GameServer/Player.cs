@@ -57,6 +57,9 @@ namespace GameServer
         /// <summary>The time of the last stage/entry (Unix seconds), after which a lesson time's start makes stage/close's IsLessonTimeStart.</summary>
         public int LiveEntryTime;
 
+        /// <summary>The time (Unix seconds) the countdown to the next LP point runs from while LP is under LpMax: LP fell under it then or the last point came back; 0 at the max.</summary>
+        public int LpTime;
+
         /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>
         public HashSet<string> Friends = new HashSet<string>();
         public HashSet<string> Sent = new HashSet<string>();

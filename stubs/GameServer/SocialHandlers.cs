@@ -9,6 +9,9 @@ namespace GameServer
 
     public partial class Api
     {
+        /// <summary>When the server started: the start of the songs' rankings, which count the scores it has kept since.</summary>
+        private readonly DateTime started_ = DateTime.Now;
+
         private void addSocialHandlers()
         {
             var h = handlers_;
@@ -181,10 +184,11 @@ namespace GameServer
                 return new Map { { "SelectNumber", r.Int("SelectNumber") } };
             };
 
-            // ランキング: the players by total score (a friends' ranking: the player and the friends, with the number of friends).
+            // ランキング: the players by total score, a song's (ranking/) by their best score at the song, of those who cleared it, over the time
+            // since the server started, collected now (a friends' ranking: the player and the friends, with the number of friends).
             foreach (string path in new[] { "ranking", "eventranking", "eventghostranking", "eventsoulranking" }.SelectMany(f => new[] { "gettop", "getrival", "getpart", "getfriend", "geteventtop", "geteventrival", "geteventpart", "geteventfriend" }.Select(n => f + "/" + n)).Where(schema_.Knows))
             {
-                h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"));
+                h[path] = (p, r) => ranking(p, r, path.EndsWith("friend"), path.StartsWith("ranking/"));
             }
         }
 
@@ -289,22 +293,28 @@ namespace GameServer
             };
         }
 
-        private Map ranking(Player p, Api.Request r, bool friendsOnly)
+        private Map ranking(Player p, Api.Request r, bool friendsOnly, bool song)
         {
-            List<Player> ranked = players_.Where(x => !friendsOnly || x == p || p.Friends.Contains(x.Code))
-                .OrderByDescending(x => x.Int("EventTotalPoint")).ToList();
+            Func<Player, int> score = x => !song ? x.Int("EventTotalPoint")
+                : x.List("stage").Where(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId")).Select(s => Convert.ToInt32(s["HighScore"])).DefaultIfEmpty().Max();
+            List<Player> ranked = players_.Where(x => (!friendsOnly || x == p || p.Friends.Contains(x.Code)) && (!song || score(x) > 0))
+                .OrderByDescending(score).ToList();
             var list = new List<Map>();
             for (int i = 0; i < ranked.Count; i++)
             {
                 Map card = ranked[i].List("card").FirstOrDefault();
                 list.Add(new Map {
                     { "RankingIndex", i }, { "Rank", i + 1 }, { "PlayerCode", ranked[i].Code }, { "Nickname", name(ranked[i]) },
-                    { "Level", ranked[i].Int("Level") }, { "Score", ranked[i].Int("EventTotalPoint") }, { "SupportCardId", card != null ? card["CardId"] : 0 },
+                    { "Level", ranked[i].Int("Level") }, { "Score", score(ranked[i]) }, { "SupportCardId", card != null ? card["CardId"] : 0 },
+                    { "SupportCardLevel", card != null ? card["Level"] : 0 }, { "SupportCardNormalSkillLevel", card != null ? card["NormalSkillLevel"] : 0 },
                 });
             }
+            // the player's index; as many as listed when the player has no place (the rival tab's caution)
+            int mine = ranked.IndexOf(p);
             return new Map {
-                { "MusicId", r.Int("MusicId") }, { "TotalCount", list.Count }, { "MyIndex", ranked.IndexOf(p) }, { "RankingPlayerCount", list.Count },
+                { "MusicId", r.Int("MusicId") }, { "TotalCount", list.Count }, { "MyIndex", mine < 0 ? list.Count : mine }, { "RankingPlayerCount", list.Count },
                 { "RankingPlayerList", list }, { "EventId", r.Int("EventId") }, { "FriendInfoCount", p.Friends.Count },
+                { "StartDate", started_.ToString("yyyy-MM-dd HH:mm") }, { "CollectDate", DateTime.Now.ToString("yyyy-MM-dd HH:mm") },
             };
         }
     }
