@@ -54,8 +54,14 @@ namespace GameServer
         /// <summary>The soul event's note souls held: a soul play's clear gains them, a task live spends them (stage/close's EventSoulDataList).</summary>
         public int EventSoul;
 
+        /// <summary>The last music video's request (musicvideo/end), whose costumes musicvideo/top answers as its LastCostume; null before the first.</summary>
+        public Dictionary<string, object> LastMusicVideo;
+
         /// <summary>The time of the last stage/entry (Unix seconds), after which a lesson time's start makes stage/close's IsLessonTimeStart.</summary>
         public int LiveEntryTime;
+
+        /// <summary>The time (Unix seconds) the countdown to the next LP point runs from while LP is under LpMax: LP fell under it then or the last point came back; 0 at the max.</summary>
+        public int LpTime;
 
         /// <summary>Friends, applications sent and received (player codes), messages by friend code.</summary>
         public HashSet<string> Friends = new HashSet<string>();
