@@ -739,7 +739,8 @@ namespace GameServer
             var costume = new Map { { "PlayerCostumeId", p.NewId() }, { "CostumeId", costumeId }, { "Level", 1 }, { "BlowSkillLevel", 1 }, { "SortCostumeId", costumeId } };
             p.List("costume").Add(schema_.Make("CostumeInfo", costume));
             // its strength and its share of the live's power: its master's at the first level
-            power(costume, costumeMaster(costume), costumeMaxLevel(costumeMaster(costume)));
+            Row master = costumeMaster(costume);
+            power(costume, master, costumeMaxLevel(master));
             return costume;
         }
 
