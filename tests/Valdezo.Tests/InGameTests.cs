@@ -61,6 +61,37 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
+        /// The music select's ranking button asks the shown song's ranking and opens its screen on the players who cleared it,
+        /// the player among them with the best score at the song.
+        /// </summary>
+        [Fact]
+        public void MusicSelectsRankingButtonOpensTheShownSongsRanking()
+        {
+            Screen.SignInWithMasterData();
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
+            Game.Call(done => ApiManager.Instance.StageClose(close, done));
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            ValdezoPlayer.SceneBuilder.Build("MusicSelectScene");
+            try {
+                ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.MusicSelectRotate);
+                MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
+                Object.FindObjectOfType<MusicSelectScene>().ColdStart();
+                Assert.True(ValdezoPlayer.Taps.Tap("RankingButton", ValdezoPlayer.Taps.Targets()));
+                Game.RunUntil(() => game.CurrentDisplay_ == GameManager.Displays.TotalRankingEachMusic && !game.IsTransition_, 10);
+
+                var ranking = Object.FindObjectOfType<TotalRankingEachMusicDisplay>();
+                Assert.Equal("Song One", Screen.Part<UILabel>(ranking, "MusicNameLabel").text);
+                var rows = (System.Collections.Generic.List<MusicRankingStatus>)ValdezoPlayer.GameTypes.GetValue(ranking, "list_");
+                Assert.Contains(rows, r => r.playerCode == DataManager.PlayerData.InviteCode && r.score == 100);
+            } finally {
+                ScreenHelpers.SetCurrentDisplay(game, resting);
+                Object.Destroy(GameObject.Find("MusicSelectRotateScene_UIRoot"));
+                Object.Destroy(GameObject.Find("ResultInGameScene_Hiroi_UI Root"));
+            }
+        }
+
+        /// <summary>
         /// In a lesson time of the server's (its data folder's lesson_time.tsv) the music select reached from Home opens on the lesson's song
         /// (the highest of its songs, Song Two), as the transition's stage/dailylist answer sets it.
         /// </summary>

@@ -256,6 +256,28 @@ namespace Valdezo.Scene.MusicSelect
             }
         }
 
+        /// <summary>
+        /// Asks the shown song's top ranking as the ranking screen's top tab asks it (the event's in a soul play) and opens
+        /// that screen, which reads the answer as it opens.
+        /// </summary>
+        public void OnRankingButton()
+        {
+            MusicSet music = SelectedMusic;
+            if (music == null)
+            {
+                return;
+            }
+            MainSoundManager.Instance_.PlaySE(SeConst.Ok);
+            RequestRankingGettop request = new RequestRankingGettop();
+            request.MusicId = music.music_id;
+            request.Count = Valdezo.Scene.ResultInGameScene.TotalRankingEachMusicDisplay.GET_RANKING_COUNT;
+            request.EventId = musicPlayMode == PLAY_MODE.SOULEVENT ? DataManager.PlayerData.EventInfo.EventId : 0;
+            ApiManager.Instance.RankingGettop(request, delegate
+            {
+                GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.TotalRankingEachMusic, Color.black, false, null);
+            });
+        }
+
         private MusicSet SelectedMusic
         {
             get { return musicIndex_ < musicList_.Count ? musicList_[musicIndex_] : null; }
@@ -293,6 +315,7 @@ namespace Valdezo.Scene.MusicSelect
                 leftPanel_.SetMusicNumber(music);
                 leftPanel_.SetMusicScoreGroup(difficulty.targetRankScore, difficulty.targetRankCombo, difficulty.targetRankClear, difficulty.targetRankMirror, difficulty.targetFullFullCount);
                 leftPanel_.SetMusicEventSleeve(musicPlayMode);
+                leftPanel_.SetRankingAndDetailButtonActive(music);
             }
             if (rightPanel_ != null)
             {
