@@ -7,11 +7,12 @@ using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Friend.FriendList;
 using Valdezo.Scene.Friend.Message;
 using Valdezo.Scene.Friend.ScrollView;
+using Valdezo.Scene.Friend.Top;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; a player with none sees the empty list; the message screen left after a plate's close.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; the friend top's badges; a player with none sees the empty list; the message screen left after a plate's close.</summary>
     public class FriendTests
     {
         [Fact]
@@ -37,6 +38,32 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
             Assert.Equal(new[] { second }, DataManager.ResponseFriendList.FriendInfoList.Select(f => f.PlayerCode));
+        }
+
+        [Fact]
+        public void TheFriendTopShowsABadgeWithItsCountOnlyWhereThereIsSomethingNew()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+            DataManager.PlayerToken = firstToken;
+            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("FriendScene");
+            var top = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<FriendTopDisplay>(true);
+            var approval = (UILabel)ValdezoPlayer.GameTypes.GetValue(top, "approvalBadgeLabel_");
+            var message = (UILabel)ValdezoPlayer.GameTypes.GetValue(top, "messageBadgeLabel_");
+
+            // the screen is shown as a transition shows it: its start, then its children switched on
+            top.gameObject.SetActive(true);
+            top.StartCoroutine(top.OnActivateStart());
+            Game.RunUntil(() => approval.text == "1");
+            top.SetActive(true);
+            Assert.True(approval.gameObject.activeInHierarchy);
+            Assert.False(message.gameObject.activeInHierarchy);
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
         [Fact]
