@@ -61,6 +61,31 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
+        /// The music select's panels show the song's difficulties as the music list's rows do (song 1 of a new player, its Easy played):
+        /// the Hard not held locked, the Normal held new, the played Easy and the song no longer new.
+        /// </summary>
+        [Fact]
+        public void MusicSelectLocksTheDifficultiesNotHeldAndMarksTheUnplayedNew()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.PlayerData.StageList.First(s => s.StageInfo.MusicId == 1 && s.StageInfo.Difficulty == 1).StageInfo.PlayCount = 1;
+            Device.Scene();
+            try {
+                MusicSelectScene.SetSelectedMusic(1, 0, PlayType.Normal);
+                var select = Screen.Dialog<MusicSelectScene>();
+                select.ColdStart();
+
+                Assert.True(Screen.Part<Transform>(select, "DifficultyHardButton").Find("Btn_Lock").gameObject.activeSelf);
+                Assert.False(Screen.Part<Transform>(select, "DifficultyNormalButton").Find("Btn_Lock").gameObject.activeSelf);
+                Assert.Equal(new[] { false, true }, new[] { "DifficultyEasyButtonNewIcon", "DifficultyNormalButtonNewIcon" }.Select(n => Screen.Part<UISprite>(select, n).gameObject.activeSelf));
+                Assert.False(Screen.Part<Transform>(select, "NewIcon").gameObject.activeSelf);
+            } finally {
+                Device.LeaveScene();
+                Screen.Clear();
+            }
+        }
+
+        /// <summary>
         /// In a lesson time of the server's (its data folder's lesson_time.tsv) the music select reached from Home opens on the lesson's song
         /// (the highest of its songs, Song Two), as the transition's stage/dailylist answer sets it.
         /// </summary>

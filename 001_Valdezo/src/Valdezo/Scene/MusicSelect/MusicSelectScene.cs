@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Valdezo.Common;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Scene.CommonUI;
@@ -291,6 +292,15 @@ namespace Valdezo.Scene.MusicSelect
             if (leftPanel_ != null)
             {
                 leftPanel_.SetMusicNumber(music);
+                // The jacket, the tapes and the icons as the music list's rows work them out.
+                TextureCacher.Instance.GetContainer(MUSIC_IMAGE_CACHE).Load(Format.MusicJacket, string.Format("{0:000}", music.music_resource_id), (id, jacket) => leftPanel_.SetMusicJacket(jacket, music));
+                MasterMusicRelease release = DataManager.MasterData.MasterMusicRelease.LastOrDefault(r => r.Music_id == music.music_id);
+                leftPanel_.SetMusicUnlockLevelTape(release != null && release.Player_level > DataManager.PlayerData.PlayerInfo.Level, release != null ? release.Player_level : 0);
+                int releaseScore;
+                DataManager.PlayerData.MusicTotalScoreDictionary.TryGetValue(music.music_id, out releaseScore);
+                leftPanel_.SetMusicUnlockTotalScoreTape(DataManager.PlayerData.TotalMusciScore < releaseScore, releaseScore);
+                leftPanel_.SetMusicNew(music.difficulty.All(d => d.playCount == 0));
+                leftPanel_.SetMusicDance(DataManager.MasterData.MasterMusic.Any(m => m.Music_id == music.music_id && m.Dance_motion == 1));
                 leftPanel_.SetMusicScoreGroup(difficulty.targetRankScore, difficulty.targetRankCombo, difficulty.targetRankClear, difficulty.targetRankMirror, difficulty.targetFullFullCount);
                 leftPanel_.SetMusicEventSleeve(musicPlayMode);
             }
@@ -299,10 +309,15 @@ namespace Valdezo.Scene.MusicSelect
                 rightPanel_.SetMusicTitle(music, 2); // 2: the centre panel, which measures the title
                 rightPanel_.SetMusicAttributeIcon(music);
                 rightPanel_.SetMusicVocal(music);
-                rightPanel_.SetMucsicDifficultyButtonAndDotLine(musicPlayMode, Enumerable.Range(1, MusicSet.DIFFICULTY_NUM)
-                    .Select(d => DataManager.MasterData.MasterStage.Where(s => s.Music_id == music.music_id && s.Difficulty == d).Select(s => s.Difficulty_level).FirstOrDefault()).ToArray());
+                // Each difficulty's button: 0 hidden (no stage), 1 locked (not held), 2 off, 3 on (the chosen one).
+                int[] buttons = Enumerable.Range(0, MusicSet.DIFFICULTY_NUM).Select(d => !DataManager.MasterData.MasterStage.Any(s => s.Music_id == music.music_id && s.Difficulty == d + 1) ? 0
+                    : !music.difficulty[d].isEnable ? 1 : d == selectedDifficulty_ ? 3 : 2).ToArray();
+                rightPanel_.SetMucsicDifficultyButtonAndDotLine(musicPlayMode, buttons);
+                rightPanel_.SetDifficultyButtonNewIcon(musicPlayMode, music.difficulty.Select(d => d.isEnable && d.playCount == 0).ToArray());
+                rightPanel_.SetMusicLimitedIcon(music, musicPlayMode, musicPlayMode != PLAY_MODE.NORMAL && buttons[3] != 0, music.isSeasonLimit_);
                 if (stage != null)
                 {
+                    rightPanel_.SetMucsicDifficultyStar(stage.Difficulty_level);
                     rightPanel_.SetMusicNeedLp(stage.Need_lp, musicPlayMode);
                     rightPanel_.SetMusicExperience(stage.Reward_exp);
                 }

@@ -26,6 +26,7 @@ namespace Valdezo.Scene.MusicSelect
             }
 
             public bool isEnable;
+            public int playCount;
             public int clearCount;
             public int highScore;
             public int highCombo;
@@ -129,6 +130,7 @@ namespace Valdezo.Scene.MusicSelect
             if (info != null)
             {
                 result.isEnable = true;
+                result.playCount = info.PlayCount;
                 result.clearCount = info.ClearCount;
                 result.highScore = info.HighScore;
                 result.highCombo = info.HighCombo;
