@@ -546,6 +546,8 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortConditionButton", Method = "OnSortConditionBtn" },
             new Spec { Owner = "Valdezo.ScrollView.AllGirlIconDragPanel", Under = "iconSorter_", Button = "SortConditionObj/SortOrderButton", Method = "OnSortOrderBtn" },
             new Spec { Owner = DragPanel, Field = "cellParentpanel_", Under = "scrollView_" },
+            // a scroll view's bars stand beside its content, not among the widgets it measures (the code reads their value only)
+            new Spec { Owner = "UIScrollView", Field = "horizontalScrollBar,verticalScrollBar", Hidden = true },
             // an item a group (the lists' code passes an item's index where it takes a group's), the groups standing down the list
             new Spec { Owner = Wrapper, Values = "pivot=TopLeft;width=960;height=540;MaxCellMember=1" },
             new Spec { Owner = Wrapper, Field = "scrollView_", Values = "movement=Vertical;clipping=SoftClip;baseClipRegion=480,-270,960,540" },

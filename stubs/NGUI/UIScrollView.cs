@@ -104,9 +104,13 @@ public class UIScrollView : MonoBehaviour
         SetDragAmount(x, y, false);
     }
 
-    /// <summary>A touch on the content: stops the momentum and a running spring, and notes where the pointer is.</summary>
+    /// <summary>
+    /// A touch on the content: stops the momentum and a running spring, and notes where the pointer is; its release brings the content
+    /// back within the clipped area (restrictWithinPanel). Neither when the content fits the panel and disableDragIfFits is on.
+    /// </summary>
     public void Press(bool pressed)
     {
+        if (disableDragIfFits && Fits()) return;
         pressed_ = pressed;
         currentMomentum = Vector3.zero;
         if (pressed)
@@ -118,7 +122,39 @@ public class UIScrollView : MonoBehaviour
         else
         {
             isDragging = false;
+            if (restrictWithinPanel) RestrictWithinPanel();
         }
+    }
+
+    /// <summary>True when the content is no bigger than the clipped area along the way it moves.</summary>
+    bool Fits()
+    {
+        InvalidateBounds();
+        Vector2 view = panel.GetViewSize();
+        return (movement == Movement.Vertical || bounds.size.x <= view.x) && (movement == Movement.Horizontal || bounds.size.y <= view.y);
+    }
+
+    /// <summary>
+    /// Springs the content, along the way it moves, to the nearest place where it lies within the clipped area, or where it
+    /// covers it when it is bigger.
+    /// </summary>
+    void RestrictWithinPanel()
+    {
+        UIPanel p = panel;
+        if (p == null || p.clipping == UIDrawCall.Clipping.None) return;
+        InvalidateBounds();
+        Bounds b = bounds;
+        Vector4 clip = p.finalClipRegion;
+        Vector3 delta = Vector3.zero;
+        if (movement != Movement.Vertical) delta.x = Within(clip.x - clip.z * 0.5f - b.min.x, clip.x + clip.z * 0.5f - b.max.x);
+        if (movement != Movement.Horizontal) delta.y = Within(clip.y - clip.w * 0.5f - b.min.y, clip.y + clip.w * 0.5f - b.max.y);
+        if (delta != Vector3.zero) SpringPanel.Begin(gameObject, transform.localPosition + delta, 13f);
+    }
+
+    /// <summary>No move when the content already lies within the area (or covers it), else the nearer of the moves putting its start at the area's start and its end at its end.</summary>
+    static float Within(float toStart, float toEnd)
+    {
+        return Mathf.Clamp(0f, Mathf.Min(toStart, toEnd), Mathf.Max(toStart, toEnd));
     }
 
     /// <summary>A drag of the touch: the content follows the pointer along the movement's axis, as far as it has moved since the press or the last drag.</summary>
