@@ -49,10 +49,7 @@ namespace Valdezo.Tests
             PlayerHelpers.SignIn();
             Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
             DataManager.PlayerToken = firstToken;
-            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
-            ScreenHelpers.SettledGameManager();
-            ValdezoPlayer.SceneBuilder.Build("FriendScene");
-            var top = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<FriendTopDisplay>(true);
+            var top = RebuildFriendScene<FriendTopDisplay>();
             var approval = (UILabel)ValdezoPlayer.GameTypes.GetValue(top, "approvalBadgeLabel_");
             var message = (UILabel)ValdezoPlayer.GameTypes.GetValue(top, "messageBadgeLabel_");
 
@@ -120,10 +117,7 @@ namespace Valdezo.Tests
             DataManager.PlayerToken = firstToken;
             Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
             Game.Call(done => ApiManager.Instance.FriendList(done));
-            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
-            ScreenHelpers.SettledGameManager();
-            ValdezoPlayer.SceneBuilder.Build("FriendScene");
-            var screen = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<MessageTopDisplay>(true);
+            var screen = RebuildFriendScene<MessageTopDisplay>();
             var messages = (ScrollViewMessage)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessage_");
             var friends = (ScrollViewMessageFriendList)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessageFriendList_");
             screen.gameObject.SetActive(true);
@@ -210,13 +204,19 @@ namespace Valdezo.Tests
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
-        /// <summary>The friend scene's invite screen as its opening leaves it once its status has come.</summary>
-        private static Valdezo.Scene.Friend.Invite.FriendInviteDisplay OpenInvite()
+        /// <summary>The friend scene built anew beside a settled game manager, and its display of the given kind.</summary>
+        private static T RebuildFriendScene<T>() where T : UnityEngine.Component
         {
             UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("FriendScene_UI Root"));
             ScreenHelpers.SettledGameManager();
             ValdezoPlayer.SceneBuilder.Build("FriendScene");
-            var invite = UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<Valdezo.Scene.Friend.Invite.FriendInviteDisplay>(true);
+            return UnityEngine.GameObject.Find("FriendScene_UI Root").GetComponentInChildren<T>(true);
+        }
+
+        /// <summary>The friend scene's invite screen as its opening leaves it once its status has come.</summary>
+        private static Valdezo.Scene.Friend.Invite.FriendInviteDisplay OpenInvite()
+        {
+            var invite = RebuildFriendScene<Valdezo.Scene.Friend.Invite.FriendInviteDisplay>();
             var input = (UIInput)ValdezoPlayer.GameTypes.GetValue(invite, "input_");
             input.label.text = string.Empty;
             invite.gameObject.SetActive(true);
