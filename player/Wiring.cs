@@ -44,7 +44,7 @@ namespace ValdezoPlayer
         /// the code finds the field's object (or, with no field, the owner's) by, or, with no field,
         /// a button (a toggle, With UIToggle, called with its value) at a path inside a field's object or the owner, or the parts the owner's own object carries; a GameObject
         /// field that holds the object of a scene's root component of that class (Of: the display the code gets from it; first, one being wired
-        /// that it hangs under; with a Name of a field of it, that field's object: the display's ranking rewards list), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
+        /// that it hangs under; with a Name of a field of it, that field's object: the display's ranking rewards list; of none, an object of that name in its object: the debug menu's master list), or a part's field the part of its type under it (the scene's shared list, made beside the displays when
         /// there is none; a display's panels, which its tab selectors switch), or a field the prefab leaves empty (Empty; with Under, one that holds that list's element at UnderIndex),
         /// or a part the owner's own object carries (Self: the opening's animator, whose clips' events reach the owner; for a serializable
         /// value's GameObject field, the value's own object, which carries its parts: a reward group's parentObj_ with its label).
@@ -234,6 +234,7 @@ namespace ValdezoPlayer
             new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelParent", Field = "slider_", Event = "onRelease", Method = "OnPointerUp" },
             new Spec { Owner = "Valdezo.Scene._3DModelDebug.ModelPreviewDisplay", Button = "ReturnButton", Method = "ReturnMenuScene" },
             new Spec { Owner = "Valdezo.Scene.Menu.MenuScene", With = "Valdezo.Game.NoteData.NoteDataFileManager" },
+            new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "masterMusicScrollViewObj_", Of = "Valdezo.Scene.Menu.MenuScene", Name = "MasterMusicScrollViewObj" },
             new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "masterMusicScrollView_", Under = "masterMusicScrollViewObj_" },
             new Spec { Owner = "Valdezo.Scene.Menu.MenuSceneDisplay", Field = "panel_", Of = "Valdezo.Scene.Menu.MenuScene" },
             new Spec { Owner = "Valdezo.Scene.Menu.DebugMasterMusicScrollView", Field = "originalCell_", Hidden = true, With = "Valdezo.Scene.Menu.DebugMasterMusicCell,UILabel,UIButton,BoxCollider" },
@@ -591,6 +592,7 @@ namespace ValdezoPlayer
             new Spec { Owner = EditName, Field = "deckNameLabel_", With = "UIInput", Event = "onChange", Method = "OnChangeInput" },
             new Spec { Owner = EditName, Field = "decideButton_", Event = "onClick", Method = "OnClickDecision" },
             new Spec { Owner = F + "Top.FriendTopDisplay", Field = "newFriendBadgeLabel_", Under = "friendListButton_" },
+            new Spec { Owner = F + "Top.FriendTopDisplay", Field = "scrollViewNewFriendList_", Hidden = true },
             new Spec { Owner = F + "Top.FriendTopDisplay", Field = "approvalBadgeLabel_", Under = "approvalButton_" },
             new Spec { Owner = F + "Top.FriendTopDisplay", Field = "messageBadgeLabel_", Under = "messageButton_" },
             new Spec { Owner = FriendSearch, Field = "idSearchInput_", Event = "onChange", Method = "OnIDSearchInputChanged" },
@@ -1007,7 +1009,7 @@ namespace ValdezoPlayer
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
                     partCount_ = typeof(Component).IsAssignableFrom(fieldType) ? spec.Count : 0;
-                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : (object)host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : (object)host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, spec.Name != null, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
@@ -1131,13 +1133,15 @@ namespace ValdezoPlayer
         /// field the part of its type under it (a list the scene shares, the panels a display and its tab selectors switch), made there
         /// when the root holds none yet.
         /// </summary>
-        static Object OfRoot(Type root, Type fieldType, string name, IList<Component> shared, int depth)
+        static Object OfRoot(Type root, Type fieldType, string name, bool named, IList<Component> shared, int depth)
         {
             var of = chain_.LastOrDefault(root.IsInstanceOfType) ?? Shared(root, shared);
             // a GameObject field whose spec names a field of the root holds that field's object, made there first (a display's list its tab selectors show)
             var held = fieldType == typeof(GameObject) ? of.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) : null;
             if (held != null && held.GetValue(of) == null) held.SetValue(of, Make(held.FieldType, ChildName(name), of.transform, shared, depth, 1));
             if (held != null) return TransformOf(held.GetValue(of)).gameObject;
+            // one whose spec names no field of the root holds an object of that name in the root's (the debug menu's master list, which no display switches)
+            if (fieldType == typeof(GameObject) && named) return NewObject(fieldType, name, of.transform, shared, depth);
             return fieldType == typeof(GameObject) ? of.gameObject
                 : (Object)of.GetComponentsInChildren<Component>(true).FirstOrDefault(fieldType.IsInstanceOfType) ?? NewObject(fieldType, name, of.transform, shared, depth);
         }

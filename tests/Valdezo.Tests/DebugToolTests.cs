@@ -7,12 +7,13 @@ using Valdezo.EventScript;
 using Valdezo.ModelAssetBundleLoader.OutGame;
 using Valdezo.Scene;
 using Valdezo.Scene._3DModelDebug;
+using Valdezo.Scene.Menu;
 using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows.</summary>
+    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows; the debug menu back from a live of the master list shows that list with the song's row marked.</summary>
     public class DebugToolTests
     {
         /// <summary>The model debug's scene built for a new player past the tutorial, as the music select that leads to it is, with the tables the title loads.</summary>
@@ -131,6 +132,33 @@ namespace Valdezo.Tests
             ScreenHelpers.SetCurrentDisplay(game, resting);
             Assert.Equal(ScriptFile.EventType.Debug, ScriptFile.GetEventType());
             Assert.Equal(1, ScriptFile.ScriptIndex);
+        }
+
+        /// <summary>Back from a live started from the debug menu's master list (the list and the row kept in static fields), the menu shows that list alone with the song's row marked: its cells are made as the scene loads, before the display's start marks one.</summary>
+        [Fact]
+        public void TheDebugMenuBackFromAMasterSongsLiveShowsTheMasterListWithTheSongMarked()
+        {
+            var masterShown = typeof(MenuSceneDisplay).GetField("isActiveMasterMusicScrollView_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            // a second player on the server, the menu's guest
+            Screen.NewPlayer();
+            Screen.SignInWithMasterData();
+            ScreenHelpers.SettledGameManager();
+            masterShown.SetValue(null, true);
+            MenuSceneDisplay.currentIndex_ = 1;
+            try {
+                ValdezoPlayer.SceneBuilder.Build("MenuScene");
+                var display = GameObject.Find("MenuScene_UI Root").GetComponentInChildren<MenuSceneDisplay>(true);
+                var master = (DebugMasterMusicScrollView)ValdezoPlayer.GameTypes.GetValue(display, "masterMusicScrollView_");
+                display.StartCoroutine(display.OnActivateStart());
+                Game.RunUntil(() => master.musicObjList_.Count > 1 && master.musicObjList_[1].GetComponent<UIButton>().defaultColor == Color.red);
+                display.SetActive(true);
+                Assert.True(master.gameObject.activeInHierarchy);
+                Assert.False(((Component)ValdezoPlayer.GameTypes.GetValue(display, "panel_")).gameObject.activeInHierarchy);
+            } finally {
+                masterShown.SetValue(null, false);
+                MenuSceneDisplay.currentIndex_ = 0;
+                Object.DestroyImmediate(GameObject.Find("MenuScene_UI Root"));
+            }
         }
     }
 }

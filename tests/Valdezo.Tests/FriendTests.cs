@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; the friend top's badges; a player with none sees the empty list; the message screen left after a plate's close.</summary>
+    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; the friend top's badges and new friends list; a player with none sees the empty list; the message screen left after a plate's close.</summary>
     public class FriendTests
     {
         [Fact]
@@ -41,7 +41,7 @@ namespace Valdezo.Tests
         }
 
         [Fact]
-        public void TheFriendTopShowsABadgeWithItsCountOnlyWhereThereIsSomethingNew()
+        public void TheFriendTopShowsABadgeWithItsCountAndTheNewFriendsOnlyWhereThereIsSomethingNew()
         {
             PlayerHelpers.SignIn();
             string first = DataManager.PlayerData.InviteCode;
@@ -60,6 +60,12 @@ namespace Valdezo.Tests
             top.SetActive(true);
             Assert.True(approval.gameObject.activeInHierarchy);
             Assert.False(message.gameObject.activeInHierarchy);
+            // with no new friend, no list of them, nor once the screen is left
+            var newFriends = (UnityEngine.Component)ValdezoPlayer.GameTypes.GetValue(top, "scrollViewNewFriendList_");
+            Assert.False(newFriends.gameObject.activeInHierarchy);
+            top.SetActive(false);
+            top.OnDeactivateComplete().MoveNext();
+            Assert.False(newFriends.gameObject.activeInHierarchy);
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
