@@ -55,6 +55,8 @@ namespace GameServer
                     string text = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
                     if (path.Contains("platform/"))
                     {
+                        // HttpListener drops an idle connection after 15 s, racing the platform client's next call on it: each call gets its own
+                        response.KeepAlive = false;
                         response.ContentType = "application/json";
                         body = Encoding.UTF8.GetBytes(platform.Call(text));
                     }
