@@ -39,6 +39,34 @@ namespace Valdezo.Tests
             Assert.Equal(record.score_, stage.HighScore);
         }
 
+        /// <summary>
+        /// A card skill's type as MasterNormalSkill.Type_id gives it (CardSkillType): a Focus, type 3, is a middle perception up whose value,
+        /// 10 in tenths, runs 1.0 s; at its combo it raises the girls' perception and ends after its time, as the replay log records.
+        /// </summary>
+        [Fact]
+        public void APerceptionUpSkillRaisesTheGirlsPerceptionAndEndsAfterItsTime()
+        {
+            var skills = DataManager.MasterData.MasterNormalSkill;
+            // the live's cards hold normal skill 0 at level 0
+            var focus = new MasterNormalSkill { Normal_skill_id = 0, Skill_level = 0, Type_id = 3, Type_value = 10, Term_id = 2, Term_value = 1, Rate = 10000 };
+            skills.Add(focus);
+            var seen = new System.Collections.Generic.List<RecognizeUpType>();
+            try {
+                var manager = InGameHelpers.Play(Chart, GameState.Finish, () => {
+                    var live = Object.FindObjectOfType<InGameManagerBase>();
+                    var girl = live == null || live.ButtonManager_ == null ? null : live.ButtonManager_.GetGirlButton(ButtonType.Girl1);
+                    if (girl != null) seen.Add(girl.GetCurrentRecognizeUpType());
+                }, (0.0f, ButtonType.Girl1, TouchPhase.Began), (0.5f, ButtonType.Girl1, TouchPhase.Began), (1.08f, ButtonType.Girl1, TouchPhase.Began));
+
+                var girl1 = manager.ReplayLog_.skillList.FindAll(s => s.buttonType == (int)ButtonType.Girl1);
+                Assert.Contains(RecognizeUpType.Middle, seen);
+                Assert.Equal(new[] { (int)GhostSkillState.Running, (int)GhostSkillState.Finish }, girl1.Take(2).Select(s => s.state));
+                Assert.InRange(girl1[1].soundSec - girl1[0].soundSec, 0.95f, 1.1f);
+            } finally {
+                skills.Remove(focus);
+            }
+        }
+
         /// <summary>The player's typed lines naming the girls' buttons (InGame/Girl: whichever a note is on) tap the notes as they reach a button.</summary>
         [Fact]
         public void TypedTapsHitTheNotesAsTheyReachTheGirlsButtons()

@@ -1,15 +1,16 @@
 namespace Valdezo.Utility
 {
     /// <summary>
-    /// The effect of a card skill (MasterNormalSkill.Type_id), numbered as BlowType.
+    /// The effect of a card skill (MasterNormalSkill.Type_id), numbered as its readers read it: the effect text
+    /// GirlsNomalSkill_Ability_ + Type_id, and types 2 to 4, the perception ups, with their value in tenths and an effect time.
     /// </summary>
     public enum CardSkillType : int
     {
         None = 0,
-        Heal = 2,
-        ScoreUp = 3,
-        RecognizeUpSmall = 5,
-        RecognizeUpMiddle = 6,
-        RecognizeUpLarge = 7,
+        ScoreUp = 1,
+        RecognizeUpSmall = 2,
+        RecognizeUpMiddle = 3,
+        RecognizeUpLarge = 4,
+        Heal = 5,
     }
 }
