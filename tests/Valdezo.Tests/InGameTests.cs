@@ -62,6 +62,7 @@ namespace Valdezo.Tests
                 Assert.Contains(RecognizeUpType.Middle, seen);
                 Assert.Equal(new[] { (int)GhostSkillState.Running, (int)GhostSkillState.Finish }, girl1.Take(2).Select(s => s.state));
                 Assert.InRange(girl1[1].soundSec - girl1[0].soundSec, 0.95f, 1.1f);
+                Assert.Equal(RecognizeUpType.None, seen.Last());   // each end takes the perception up off: none after the second (2.1 s)
             } finally {
                 skills.Remove(focus);
             }

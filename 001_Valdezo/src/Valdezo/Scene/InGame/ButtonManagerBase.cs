@@ -428,6 +428,7 @@ namespace Valdezo.Scene.InGame
                 }
                 if (girl.InGameCardData_.DecreaseRemainEndValue(deltaTime) == InGameCardData.EndState.End)
                 {
+                    EndRecognizeUp(girl);
                     OnSkillEnd(girl);
                 }
             }
@@ -479,7 +480,7 @@ namespace Valdezo.Scene.InGame
             OnSkillStart(girl);
         }
 
-        /// <summary>この女の子の認識アップを外す (次の発動判定まで続く)</summary>
+        /// <summary>この女の子の認識アップを外す (効果時間の終わり、次の発動判定で)</summary>
         private void EndRecognizeUp(GirlButton girl)
         {
             foreach (GirlButton target in girlButtonList_)
