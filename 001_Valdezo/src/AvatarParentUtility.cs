@@ -81,7 +81,7 @@ public class AvatarParentUtility : MonoBehaviour
         // The rate goes from 0 to 1 over MovePositionTime. At the end it is capped, and the motion
         // is marked as finished.
         MovePositionElapsedTime += Time.deltaTime;
-        float rate = MovePositionElapsedTime / MovePositionTime;
+        float rate = Mathf.Min(MovePositionElapsedTime / MovePositionTime, 1f);
 
         if (MovePositionElapsedTime > MovePositionTime)
         {
@@ -508,7 +508,7 @@ public class AvatarParentUtility : MonoBehaviour
             // ForcedSightControlPer blends from rest (0) to the full look direction (1), and the
             // iTween calls animate it.
             eyeL.transform.transform.localRotation = Quaternion.Slerp(radRotL, localRotL, ForcedSightControlPer);
-            eyeR.transform.transform.localRotation = Quaternion.Slerp(radRotR, localRotL, ForcedSightControlPer);
+            eyeR.transform.transform.localRotation = Quaternion.Slerp(radRotR, localRotR, ForcedSightControlPer);
 
             Quaternion localRotL2 = eyeLChild.localRotation;
             Quaternion localRotR2 = eyeRChild.localRotation;
@@ -793,7 +793,7 @@ public class AvatarParentUtility : MonoBehaviour
         // fires when the last queued motion is taken out.
         int nextMotion = defaultWaitMotion_;
 
-        if (nextMotionList_.Count > 0)
+        if (nextMotionList_.Count > 0 && !IsBlendTime())
         {
             nextMotion = nextMotionList_.Dequeue();
 
