@@ -89,9 +89,9 @@ public class BGMSound : SoundBase
 		{
 			soundResource.Resource.startTime = start_time;
 		}
-		soundResource.Resource.Play(cue_name);
-		soundResource.Resource.cueSheet = cueSheetOnCueName;
+		soundResource.Resource.cueSheet = soundResourcePath + cueSheetOnCueName;
 		soundResource.Resource.cueName = cue_name;
+		soundResource.Resource.Play(cue_name);
 		SourceList.Add(soundResource);
 		Valdezo.Debug.Log.Debug("--- Sound Play BGM --- (Cue Name) : " + cue_name);
 		return 1L;
