@@ -299,6 +299,7 @@ public class EventGhostMatchingFinishDisplay : DisplayBase
                   transform.Find("avatarParent1");
                     this.SetLoadAvatarPosition(rivalAvatar);
 
+                    CommonUIManager.Instance_.Spinner_.gameObject.SetActive(false);
                     complete();
                 });
         });
@@ -510,6 +511,7 @@ public class EventGhostMatchingFinishDisplay : DisplayBase
     /// </summary>
     private void OnClickStartButton()
     {
+        startButton.enabled = false;
         MainSoundManager.Instance_.PlaySE(SeConst.Ok);
 
         //楽曲チャレンジパターンセット

@@ -335,6 +335,7 @@ namespace  Valdezo.Scene.EventGhostResultScene
 					// This flag gates taps and the timer transition. It is set only after both
 					// avatars are placed and turned, and before the effects start.
 					isAvatarLoadComplete = true;
+					CommonUIManager.Instance_.Spinner_.gameObject.SetActive(false);
 					complete ();
 				});
 			});
