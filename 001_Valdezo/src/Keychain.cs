@@ -64,7 +64,7 @@ public class Keychain
     #region Calling External Source
     private static long Keychain_ItemAdd(string key, string item, string cryptKey)
     {
-        AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME);
+        using (AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME))
         if (jc != null)
         {
             jc.CallStatic("addItem", key, item, cryptKey);
@@ -75,7 +75,7 @@ public class Keychain
 
     private static long Keychain_ItemDelete(string key)
     {
-        AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME);
+        using (AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME))
         if (jc != null)
         {
             jc.CallStatic("deleteItem", key);
@@ -86,8 +86,8 @@ public class Keychain
 
     private static string Keychain_GetItem(string key, string cryptKey)
     {
-        AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME);
         string result = null;
+        using (AndroidJavaClass jc = new AndroidJavaClass(KEYCHAIN_PACKAGE_NAME))
         if (jc != null)
         {
             result = jc.CallStatic<string>("getItem", key, cryptKey);

@@ -25,6 +25,7 @@ public class ValdezoPlugin {
 	            Debug.LogError("CLASS_NAME_NavigationBarControll is not find.");
 	        }
 			AndroidPluginClass.CallStatic("TransparentBars");
+			AndroidPluginClass.Dispose();
 	    }
 	    catch (Exception ex)
 	    {
@@ -38,6 +39,7 @@ public class ValdezoPlugin {
 		{
 			AndroidJavaClass AndroidPluginClass = new AndroidJavaClass(CLASS_NAME_NavigationBarControll);
 			AndroidPluginClass.CallStatic("SetUpChangetransparentBars");
+			AndroidPluginClass.Dispose();
 		}
 		catch (Exception)
 		{
@@ -51,6 +53,7 @@ public class ValdezoPlugin {
         {
             AndroidJavaClass AndroidPluginClass = new AndroidJavaClass(CLASS_NAME_PLUGIN_MISC);
             AndroidPluginClass.CallStatic("restart", 2);
+            AndroidPluginClass.Dispose();
         }
         catch (Exception)
         {
