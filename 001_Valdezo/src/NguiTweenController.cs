@@ -59,9 +59,9 @@ public class NguiTweenController : MonoBehaviour {
 
 	void Start()
 	{
-		// Group 0 or below is not played at startup; the default -1 is skipped, and so is group 0,
-		// even if 0 was stored.
-		if ( 0 < CurrentGroupNo  )
+		// Groups below 0 are not played at startup; the default -1 is skipped, while group 0
+		// is played when it was stored.
+		if ( 0 <= CurrentGroupNo  )
 		{
 			Play();
 		}
