@@ -49,10 +49,12 @@ public class OpeningMovie : MonoBehaviour
         {
             if (criManaPlayer.GetStatus() == CriManaPlayer.Status.PlayEnd)
             {
-                // While endCallback is set, this runs on every frame in which the player reports
-                // PlayEnd, so the event and callback can fire more than once.
+                // endCallback is cleared before it runs, so the event and callback fire once per
+                // StartMovie call.
+                Action callback = endCallback;
+                endCallback = null;
                 Valdezo.Scene.tutorial.tutorialScript.Logger4TutorialEvent(TutorialData.tutorialStatusType.OpeningMovieEnd, null);
-                endCallback();
+                callback();
             }
             else
             {
