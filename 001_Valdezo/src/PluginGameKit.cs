@@ -75,7 +75,7 @@ public class PluginGameKit : PluginProtocol
             {
                 NativePlatformManager.GameCenterUserSignature setResult = new NativePlatformManager.GameCenterUserSignature();
                 setResult.playerId = "test.playerId";
-                setResult.timestamp = (ulong)(System.DateTime.Now - new System.DateTime(1970, 1, 1)).TotalMilliseconds;
+                setResult.timestamp = (ulong)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalMilliseconds;
                 setResult.signature = "q0usvwM+NyhnC2baxeAN4AZ6CT+6La8fdy1H4EHaaficlt0GVA3xdqTXo4drfPBGRrtjz9EboJlcKT3HaincnvMP/4VIwxBV+qUpkU4IVjIpLd+CNSD8bGJjy2wkSeFaTRHOuOjB7CiAGoeN0HIuRsljnqYcHItOpx7ozLwPYzKebfdI/1tU6fLIpzRHDACsSGx879dq24uLFQPsZu6MM2HCnnfmaun7WzxRIMAGp4lY8Bi+aIihoIsxkUTUWPkCERnCKRHaoKLThqorEscqqTb0Y4bgXDIdl+8HvR2uazEzaVD9yGFvkmicNyPCnpZrmbrASnSN6JA1lxiHl9797Q==";
                 setResult.salt = "9lTbGw==";
                 setResult.publicKeyUrl = "https://static.gc.apple.com/public-key/gc-prod-2.cer";
