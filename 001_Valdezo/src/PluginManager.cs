@@ -88,9 +88,9 @@ public class PluginManager : MonoBehaviour
             {
                 messageTag = result.requestId;
             }
-            resultMessage = result.result.ToString();
+            resultMessage = (result.result != null) ? result.result.ToString() : string.Empty;
         }
-        catch (FormatException)
+        catch (Exception)
         {
             requestId = 0;
             resultMessage = string.Empty;
@@ -215,19 +215,23 @@ public class PluginManager : MonoBehaviour
 #region Calling External Source
     private static void PluginManager_LoadPlugin(string requestId, string pluginId, string pluginName)
     {
-        AndroidJavaClass jc = new AndroidJavaClass(PLUGIN_MANAGER_PACKAGE_NAME);
-        if (jc != null)
+        using (AndroidJavaClass jc = new AndroidJavaClass(PLUGIN_MANAGER_PACKAGE_NAME))
         {
-            jc.CallStatic("loadPlugin", requestId, pluginId, pluginName);
+            if (jc != null)
+            {
+                jc.CallStatic("loadPlugin", requestId, pluginId, pluginName);
+            }
         }
     }
     
     private static void PluginManager_UnloadPlugin(string requestId, string pluginId, string pluginName)
     {
-        AndroidJavaClass jc = new AndroidJavaClass(PLUGIN_MANAGER_PACKAGE_NAME);
-        if (jc != null)
+        using (AndroidJavaClass jc = new AndroidJavaClass(PLUGIN_MANAGER_PACKAGE_NAME))
         {
-            jc.CallStatic("unloadPlugin", requestId, pluginId, pluginName);
+            if (jc != null)
+            {
+                jc.CallStatic("unloadPlugin", requestId, pluginId, pluginName);
+            }
         }
     }
 #endregion
