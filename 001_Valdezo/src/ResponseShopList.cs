@@ -123,7 +123,7 @@ public class ResponseShopList : BaseModel<ResponseShopList>
 				SetProperty(key, playerInfo);				
 			}
 
-			else if (val.GetType() == typeof(object[]))
+			else if (val != null && val.GetType() == typeof(object[]))
 			{
 				var list = new List<ProductInfo>();
 				foreach (var d in val as object[])
