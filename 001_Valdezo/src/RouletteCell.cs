@@ -162,9 +162,8 @@ public class RouletteCell : MonoBehaviour
 
     IEnumerator Stoproulette()
     {
-        // Since StrongStopMove sets loopCount_ to loopCountMax_, a loop still running after this
-        // point ends at its next wrap through FinishMove. That means Finish can be called a second
-        // time for the same cell.
+        // StrongStopMove stops a loop still running at this point, and Finish acts only once for
+        // the same cell.
         yield return new WaitForSeconds(3.50f);
         StrongStopMove();
     }
@@ -260,17 +259,18 @@ public class RouletteCell : MonoBehaviour
 
 	public void StrongStopMove( )
 	{
-        // Setting loopCount_ to the maximum makes a running LoopingMove take the final-loop branch
-        // at its next wrap instead of running on.
+        // loopCount_ is set to the maximum and the running coroutines are stopped, so LoopingMove
+        // does not run on.
         loopCount_ = loopCountMax_;
+        StopAllCoroutines();
 
         SetCenterMusicContents();
 			
 		// 位置修正
 		this.gameObject.transform.localPosition = new Vector3( this.gameObject.transform.localPosition.x , beginY_ , this.gameObject.transform.localPosition.z );
 
-		// Finish runs again on every call. The skip button, the 3.5 s timer and the natural finish
-		// can each fire it, so endMove_ and finishCallBack_ may be called more than once per cell.
+		// The skip button, the 3.5 s timer and the natural finish can each reach Finish, but it
+		// calls endMove_ and finishCallBack_ only once per cell.
 		Finish( );
 	}
 
@@ -279,6 +279,11 @@ public class RouletteCell : MonoBehaviour
 	/// </summary>
 	void Finish( )
 	{
+        if (isFinished_)
+        {
+            return;
+        }
+
         isFinished_ = true;
 
         if (endMove_ != null)
