@@ -152,7 +152,7 @@ public class RouletteManager : MonoBehaviour
             cells_[i].GetComponent<RouletteCell>().isCenterGirl_ = ((i == centerCellIndex_) ? true : false);
             
             //以下のifが無いと配列外参照
-            if (nowListIndex_ < DataManager.MasterData.MasterEventMusicLots.Count)
+            if (nowListIndex_ < lots.Count)
             {
                 // 前の画像の数を持たせる
                 cells_[i].beforeMusicResId_ = -1;
