@@ -183,6 +183,7 @@ namespace SoundDictionary
                 if (crsw == null || crsw.acb == null)
                 {
                     SysLog.Error("acb file load faile: " + cueSheetName);
+                    CriAtom.RemoveCueSheet(setCueSheetPath);
                     return;
                 }
 
@@ -194,6 +195,7 @@ namespace SoundDictionary
                 if (acb == null)
                 {
                     Valdezo.Debug.Log.Debug(" <color=red>Can Not Loaded. acb file on AddSoundDictionary: </color>" + directoryName + fileName);
+                    CriAtom.RemoveCueSheet(setCueSheetPath);
                     return;
                 }
 
