@@ -33,8 +33,6 @@ public class SupportMail
                            isHTML ? true : false,
                            attachFilePathList,
                            OnComplete);
-
-                OnComplete(MailComposeViewPlugin.SendMailResultType.Sent);
         }
         else
         {
