@@ -172,6 +172,7 @@ namespace TalsaRa
             if( _changing == true )
             {
                 Debug.LogError("SceneManager: changing "+_targetScene+" now, so cant change "+targetScenes);
+                parms.Clear();
                 return;
             }
             if( _currentScene == targetScenes ) {
