@@ -1003,7 +1003,7 @@ public class ResponseStageClose : BaseModel<ResponseStageClose>
                 {
                     // The list is stored under the key name as it arrives. Each element is decoded
                     // from bytes the same way the keys are.
-                    case "PlayerCardList":
+                    case "PlayerCardIdList":
                         {
                             var ary = new List<string>();
                             foreach ( object obj in kvp.Value as object[])
