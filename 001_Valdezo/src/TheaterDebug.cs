@@ -179,6 +179,7 @@ public class TheaterDebug : MonoBehaviour {
         // ScriptIndex and AvatarIndex are reset to 1 so that each auto-play run starts from the
         // first entry.
         Singleton<DebugParam>.Instance.ScriptIndex = 1;
+        Singleton<DebugParam>.Instance.AvatarIndex = 1;
     }
     public void OnClickAutoPlayEpisode() {
         Singleton<DebugParam>.Instance.AutoPlay = true;
