@@ -137,7 +137,7 @@ public struct UniWebViewMessage {
 	/// </summary>
 	public UniWebViewMessage (string rawMessage) {
 		this.rawMessage = rawMessage;
-		string[] comp = rawMessage.Split (new string[]{ ":" }, StringSplitOptions.None);
+		string[] comp = rawMessage.Split (new string[]{ ":" }, 2, StringSplitOptions.None);
 		if (comp.Length >= 2) {
 			scheme = comp [0];
 			string otherPart = string.Empty;
@@ -147,6 +147,9 @@ public struct UniWebViewMessage {
 			}
 			// Only the text between the first and second '?' becomes args. Anything after a second
 			// '?' is dropped.
+			if (otherPart.StartsWith ("//")) {
+				otherPart = otherPart.Substring (1);
+			}
 			string[] finalPart = otherPart.Split (new char[]{ '?' });
 			path = finalPart [0].TrimEnd (new char[]{ '/' });
 			args = new Dictionary<string, string> ();
