@@ -34,6 +34,7 @@ public class UserDefaults
     private static long UserDefaults_ItemAdd(string userDefaultsKey, string dicKey, string dicValue)
     {
         string writeFile = null;
+        long ret = 0;
         // リソースは別領域から取得できるので .sd上（外部ストレージ上）に作成
         writeFile = Keychain.GetExternalBasePath() + userDefaultsKey + "_" + dicKey + ".dat";
         
@@ -43,6 +44,10 @@ public class UserDefaults
             File.Delete(writeFile);
         }
         WriteText(writeFile, dicValue, System.Text.Encoding.UTF8);
+        if (ReadText(writeFile, System.Text.Encoding.UTF8) != (dicValue ?? string.Empty))
+        {
+            ret = -1;
+        }
 
         // 同じように端末内にもデータを追加。
         writeFile = Keychain.GetTerminalBasePath() + userDefaultsKey + "_" + dicKey + ".dat";
@@ -52,8 +57,12 @@ public class UserDefaults
             File.Delete(writeFile);
         }
         WriteText(writeFile, dicValue, System.Text.Encoding.UTF8);
+        if (ReadText(writeFile, System.Text.Encoding.UTF8) != (dicValue ?? string.Empty))
+        {
+            ret = -1;
+        }
         
-        return 0;
+        return ret;
     }
     
     private static long UserDefaults_ItemDelete(string userDefaultsKey, string dicKey)
@@ -106,9 +115,10 @@ public class UserDefaults
         {
             File.WriteAllText(path, txt, encoding);
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
             // ファイルが開かれているなどで書き込みできなかった
+            Debug.LogException(e);
         }
     }
     
