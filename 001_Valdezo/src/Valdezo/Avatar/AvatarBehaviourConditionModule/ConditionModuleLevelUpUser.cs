@@ -20,7 +20,7 @@ namespace Valdezo.Avatar.AvatarBehaviourConditionModule
 		public override AvatarBehaviourPlayData Execute()
 		{
 			//レベル1で条件を満たしても意味ないので、条件チェックを行わない
-			if (DataManager.PlayerData.PlayerInfo.Level > 2 && DataManager.UserPreference.AvatarBehaviourConditionModuleLevelUpUserAvatarId != 0)
+			if (DataManager.PlayerData.PlayerInfo.Level > 1 && DataManager.UserPreference.AvatarBehaviourConditionModuleLevelUpUserAvatarId != 0)
 			{
 				// Plays at every level-up from level 21 on, while below that only when the saved
 				// level is 1 or less.
