@@ -30,7 +30,10 @@ namespace Valdezo.Avatar
         private void ResetPlayDataList()
         {
             this.IsAvatarBehaviourDataPlaying = false;
-            this.playDataList.Clear();
+            if (this.playDataList != null)
+            {
+                this.playDataList.Clear();
+            }
         }
 
         public void SetPlayData(List<AvatarBehaviourPlayData> playDataList)
@@ -69,8 +72,8 @@ namespace Valdezo.Avatar
 
         public void PlayStop()
         {
-            this.ResetPlayDataList();
             this.OnPlayEnded();
+            this.ResetPlayDataList();
         }
 
         public void PlayStart()
