@@ -316,6 +316,7 @@ namespace Valdezo.AvatarRenderTexture
             
             currentGachaCameraMayaCameraConverter_ = outGameCameraLoader_.taikiMayaCameraConverterArrayList_[0][0];
             currentGachaCameraMayaCameraConverter_.enabled = true;
+            isReady_ = true;
         }
 
         /// <summary>
