@@ -806,7 +806,9 @@ namespace Valdezo.AvatarRenderTexture
             var animatorStateInfo = bodyAnimator_.GetCurrentAnimatorStateInfo(0);
             // Normalised by the layer-0 state length, e.g. 0.5 s over a 2 s state gives 0.25, even
             // when the cross-fade runs on another layer.
-            var transitionTime = transitionAbsoluteTime / animatorStateInfo.length;
+            var transitionTime = animatorStateInfo.length > float.Epsilon
+                ? transitionAbsoluteTime / animatorStateInfo.length
+                : transitionAbsoluteTime;
 
             // The controller is reset to the original first so that each override wraps the base
             // controller and does not stack on an earlier override.
