@@ -270,7 +270,7 @@ namespace Valdezo.AvatarRenderTexture
 
             CostumeModelInfomationLoader costumeInfoLoader = new CostumeModelInfomationLoader();
             AvatarIdCharacterModelInfomation avatarModelInfomation
-                = AvatarModelInfomations.Instance.GetCharacterModelInfomation(tupleValue.masterAvatarId_);
+                = AvatarModelInfomations.Instance.GetCharacterModelInfomation(this.GetMasterAvatarIdFromIdTuple(tupleValue));
 
             yield return StartCoroutine(this.LoadTupleAssetBundleUrlPath(tupleValue, costumeInfoLoader, avatarModelInfomation));
             this.SetTypeStructValue(tupleValue, typeStructValues);
