@@ -247,6 +247,7 @@ namespace Valdezo.AvatarRenderTexture
             readTex.ReadPixels(readArea, 0, 0);
             readTex.Apply();
             byte[] bytes = readTex.EncodeToPNG();
+            Destroy(readTex);
             Utility.FileUtility.WriteAllBytes(path, bytes, true);
         }
 
@@ -317,7 +318,7 @@ namespace Valdezo.AvatarRenderTexture
             var ray = avatarCameraManger_.renderTexCamera_.ScreenPointToRay(screenPosition);
 
             RaycastHit hit;
-            if (Physics.Raycast(ray, out hit, gameObject.layer))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << gameObject.layer))
             {
                 var t = hit.collider.transform;
 

@@ -1509,6 +1509,8 @@ namespace Valdezo.Scene._3DModelDebug
 
             pngData = rgb.EncodeToPNG();
             FileUtility.WriteAllBytes(path + "_RGB.png", pngData, true);
+            Destroy(com);
+            Destroy(rgb);
 
             //後片付け
             camera.targetTexture = null;
