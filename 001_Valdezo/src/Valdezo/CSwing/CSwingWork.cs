@@ -101,7 +101,7 @@ public class CSwingWork
 				childDic.TryGetValue (bone.transform, out child);
 				// The parent lookup uses the unity parent transform, so a parent outside the
 				// dynamic list leaves parentBone null.
-				parentDic.TryGetValue (bone.transform.parent, out parent);
+				if (bone.transform.parent != null) parentDic.TryGetValue (bone.transform.parent, out parent);
 
 				bone.InitializeDynamicBone (child, parent, bone.transform.parent);
 			}
