@@ -218,7 +218,7 @@ namespace Valdezo.Card
 
         /// <summary>
         /// If no master line matches the card group, line group and index, nothing is sent and
-        /// endCallback is never invoked.
+        /// endCallback is invoked at once.
         /// </summary>
         private IEnumerator SendServer(PlayerCardInfo playerCardInfo, MainSoundManager.SpeechSound speechSound, Action endCallback = null)
         {
@@ -235,6 +235,10 @@ namespace Valdezo.Card
                     masterLinesCardList.Add(targetMasterData);
 
                     yield return StartCoroutine(CardVoiceLibraryManager.Instance.SendServer(new SendCardVoiceData(playerCardInfo, masterLinesCardList), endCallback));
+                }
+                else if (endCallback != null)
+                {
+                    endCallback();
                 }
             }
             else
