@@ -100,8 +100,8 @@ namespace Valdezo.Character
             var offset = target.position.y - targetBaseHeight;
 
             // Scale falls linearly with height: offsetScale 1 and a rise of 0.2 give 0.8 of the
-            // base scale; past a rise of 1/offsetScale the factor turns negative.
-            shadow.localScale = shadowBaseScale * (1f - (offset * offsetScale));
+            // base scale; past a rise of 1/offsetScale the factor stays at zero.
+            shadow.localScale = shadowBaseScale * Mathf.Max(0f, 1f - (offset * offsetScale));
         }
 
         private IEnumerator IE_SyncShadow()
