@@ -255,6 +255,7 @@ namespace Valdezo.Character
             if (target == null)
             {
                 Valdezo.Debug.Log.Error("characterId is not set up, OR , And over the number of characterTextureList which has been prepared.");
+                return null;
             }
 
             // The character stays hidden until LoadCharacter calls back, so the previous
@@ -477,7 +478,7 @@ namespace Valdezo.Character
             if (target != null)
             {
                 //topOffsetがマイナスの時は足下を基準として画像を拡大縮小、プラスの時は頭の上のオフセットを基準として先のオフセットの状態から画像を拡大縮小
-                int offset = (target.height / UniversalCharacter.ORIGINAL_HEIGHT_CHARACTER) * topOffset;
+                int offset = (int)(((float)target.height / UniversalCharacter.ORIGINAL_HEIGHT_CHARACTER) * topOffset);
 
                 //EasyScaleを0にしても小さくなりすぎるので自前で拡大縮小を行うようにして対処
                 //scalePointを使用する
