@@ -49,6 +49,11 @@ namespace Valdezo.Character
 				isMixMode = value;
 				// The mix-mode texture renders only while mix mode is on.
 				characterSimpleTexture.CachedMeshRenderer.enabled = isMixMode;
+				if ( !isMixMode )
+				{
+					mainImg.cachedGameObject.SetActive( true );
+					faceImg.cachedGameObject.SetActive( true );
+				}
 			}
 		}
 
@@ -374,7 +379,7 @@ namespace Valdezo.Character
 		/// </summary>
 		public void TweenAllComplete()
 		{
-			foreach ( string tweenName in tweenNameList )
+			foreach ( string tweenName in tweenNameList.ToArray() )
 			{
 				if ( tweenName.Equals( GetTweenName( TWEEN_NAME_FADE_IN ) ) )
 				{
@@ -444,6 +449,7 @@ namespace Valdezo.Character
 		private void FadeInStop()
 		{
 			iTween.StopByName( GetTweenName( TWEEN_NAME_FADE_IN ) );
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_FADE_IN ) );
 		}
 
 		private void FadeInOnUpdate( float value )
@@ -454,6 +460,7 @@ namespace Valdezo.Character
 		private void FadeInOnComplete()
 		{
 			alpha = 1f;
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_FADE_IN ) );
 			fadeInEndCallback();
 		}
 
@@ -501,6 +508,7 @@ namespace Valdezo.Character
 		private void FadeOutStop()
 		{
 			iTween.StopByName( GetTweenName( TWEEN_NAME_FADE_OUT ) );
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_FADE_OUT ) );
 		}
 
 		private void FadeOutOnUpdate( float value )
@@ -511,6 +519,7 @@ namespace Valdezo.Character
 		private void FadeOutOnComplete()
 		{
 			alpha = 0f;
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_FADE_OUT ) );
 			fadeOutEndCallback();
 		}
 
@@ -562,12 +571,14 @@ namespace Valdezo.Character
 		private void MoveStop()
 		{
 			iTween.StopByName( GetTweenName( TWEEN_NAME_MOVE ) );
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_MOVE ) );
 		}
 
 		private void MoveOnComplete()
 		{
 			// Snaps to the exact target so a tween cut short still ends in place.
 			cachedTransform.localPosition = moveToPosition;
+			tweenNameList.Remove( GetTweenName( TWEEN_NAME_MOVE ) );
 			moveEndCallback();
 		}
 
