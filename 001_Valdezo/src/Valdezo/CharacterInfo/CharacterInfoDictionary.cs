@@ -115,6 +115,12 @@ namespace Valdezo.CharacterInfo
         public void GetCharacterLikeMusic(int character_id,out int music_id, out string music_name)
         {
             MasterAvatar Mst = GetMstAvatarOnCharacterID(character_id);
+            if (Mst == null)
+            {
+                music_id = 0;
+                music_name = null;
+                return;
+            }
 
 
             // Linear scan where the first matching profile wins.
