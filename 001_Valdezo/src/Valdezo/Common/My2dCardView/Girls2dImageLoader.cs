@@ -156,9 +156,11 @@ namespace Valdezo.Common.My2dCardView
             isLoadCompleteMain = false;
             isLoadCompleteSub = false;
 
+            bool isLoadFailedMain = false;
+
             //通常
             mainTextureCacher.LoadTexture(loadKey + "_0", (string obj) => { isLoadCompleteMain = true; },
-                                          () => { Log.Error("load failed. loadKey : " + loadKey + "_0"); },
+                                          () => { Log.Error("load failed. loadKey : " + loadKey + "_0"); isLoadFailedMain = true; },
                                           IMAGE_LOAD_OPTION
                                          );
 
@@ -169,9 +171,9 @@ namespace Valdezo.Common.My2dCardView
                                         );
 
 
-            // Waits only for the main image. If its load fails, this loop never ends and
-            // endCallback is never called.
-            while (isLoadCompleteMain == false)
+            // Waits only for the main image. If its load fails, this loop ends and endCallback is
+            // still called with no main texture loaded.
+            while (isLoadCompleteMain == false && isLoadFailedMain == false)
             {
                 yield return null;
             }
