@@ -126,7 +126,7 @@ namespace Valdezo.Common
 					{
 						xStart = 0;
 					}
-					var xEnd = w + degreePixel;
+					var xEnd = w + Mathf.Max (degreePixel, 1);
 					if (width < xEnd)
 					{
 						xEnd = width;
@@ -136,7 +136,7 @@ namespace Valdezo.Common
 					{
 						yStart = 0;
 					}
-					var yEnd = h + degreePixel;
+					var yEnd = h + Mathf.Max (degreePixel, 1);
 					if (height < yEnd)
 					{
 						yEnd = height;
@@ -153,12 +153,16 @@ namespace Valdezo.Common
 							count++;
 						}
 					}
-					// count is at least one when degreePixel is at least one. When it is zero the
-					// window is empty, so the division is by zero.
+					// count is always at least one. When degreePixel is zero the window holds
+					// only the pixel itself.
 					newTexture.SetPixel (w, h, new Color (r / count, g / count, b / count, a / count));
 				}
 			}
 			newTexture.Apply ();
+			if (copyTexture != targetTexture)
+			{
+				UnityEngine.Object.Destroy (copyTexture);
+			}
 			return newTexture;
 		}
 	}
