@@ -32,8 +32,8 @@ namespace Valdezo.Common
 			// builds a new loader only once the list is empty.
 			for (int i = 0; i < 10; i++)
 			{
-				// The handler passed in is whatever errorAction_ holds at this moment.
-				ModelAssetBundleLoader.AssetBundleLoader.BaseAssetBundleLoader newBaseAssetBundleLoader = new ModelAssetBundleLoader.AssetBundleLoader.BaseAssetBundleLoader(errorAction_);
+				// The handler passed in calls whatever errorAction_ holds when an error occurs.
+				ModelAssetBundleLoader.AssetBundleLoader.BaseAssetBundleLoader newBaseAssetBundleLoader = new ModelAssetBundleLoader.AssetBundleLoader.BaseAssetBundleLoader((path, error) => { if (errorAction_ != null) errorAction_(path, error); });
 				newBaseAssetBundleLoader.Initialize();
 				freeBaseAssetBundleLoaderList_.Add(newBaseAssetBundleLoader);
 			}
@@ -651,7 +651,7 @@ namespace Valdezo.Common
 					bool isLoadComplete = false;
 					Coroutine co = AssetDownloadManager.Instance.GetImageFile((data) =>
 					{
-						loadDataDictinary.Add(consolidatedOfIdStringArray, data);
+						loadDataDictinary[consolidatedOfIdStringArray] = data;
 
 						// 初期生成の場合の処理
 						if (textureObj.mainTexture == null)
@@ -743,7 +743,8 @@ namespace Valdezo.Common
 
 					}, () =>
 					{
-
+						loadQueDic.Remove(idString);
+						isLoadComplete = true;
 					}, format, idString);
 
 					if (!isLoadComplete)
@@ -777,9 +778,12 @@ namespace Valdezo.Common
 
 						//Remove Que
 						loadQueDic.Remove(idString);
+						isLoadComplete = true;
 					}, () =>
 					{
-
+						loadTextureDictinary.Remove(idString);
+						loadQueDic.Remove(idString);
+						isLoadComplete = true;
 					}, format, idString);
 
 					if (!isLoadComplete)
@@ -850,12 +854,12 @@ namespace Valdezo.Common
 					tempLoader = new ModelAssetBundleLoader.AssetBundleLoader.BaseAssetBundleLoader(errorAction_);
 				}
 
-				// The loader is added to the dictionary only after this coroutine finishes. Until
-				// then, a request for the same path does not find it.
-				yield return StartCoroutine(tempLoader.LoadAssetBundle(tempAssetBundleStruct, false));
-
+				// The loader is added to the dictionary before loading starts, so a request for
+				// the same path finds it and waits for it.
 				//辞書に追加
 				baseAssetBundleLoaderDic.Add(pathPart, tempLoader);
+
+				yield return StartCoroutine(tempLoader.LoadAssetBundle(tempAssetBundleStruct, false));
 			}
 			else
 			{
@@ -871,6 +875,13 @@ namespace Valdezo.Common
 			//エラーが発生した場合、読み込みを途中で辞める
 			if (tempLoader.loadError_ != AssetBundleLoadError.NONE)
 			{
+				// The failed loader is dropped, not reset for reuse, so a request still waiting on it
+				// sees the error too.
+				if (baseAssetBundleLoaderDic.ContainsKey(pathPart) && baseAssetBundleLoaderDic[pathPart] == tempLoader)
+				{
+					tempLoader.UnloadAssetBundleContiner();
+					baseAssetBundleLoaderDic.Remove(pathPart);
+				}
 				yield break;
 			}
 
