@@ -67,14 +67,14 @@ namespace Valdezo.Data.AvatarIdCharacterModelInfomationData
 				AvatarAssetName.bodyHeightType_ = GetBodyHeightType(colum[BodyHeightColumIndex]);
 				AvatarAssetName.bodyHabitusType_= GetBodyHabitusType(colum[BodyHabitusColumIndex]);
 
-				AvatarAssetName.addedBias_   = float.Parse(colum[AddBiasColumIndex]);
+				AvatarAssetName.addedBias_   = float.Parse(colum[AddBiasColumIndex], System.Globalization.CultureInfo.InvariantCulture);
 
 				// Each channel is parsed on its own into the default white, so a failure mid-way
 				// leaves the later channels at 1.
-				AvatarAssetName.skinColor_.r = float.Parse(colum[ColorRColumIndex]);
-				AvatarAssetName.skinColor_.g = float.Parse(colum[ColorGColumIndex]);
-				AvatarAssetName.skinColor_.b = float.Parse(colum[ColorBColumIndex]);
-				AvatarAssetName.skinColor_.a = float.Parse(colum[ColorAColumIndex]);
+				AvatarAssetName.skinColor_.r = float.Parse(colum[ColorRColumIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.skinColor_.g = float.Parse(colum[ColorGColumIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.skinColor_.b = float.Parse(colum[ColorBColumIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.skinColor_.a = float.Parse(colum[ColorAColumIndex], System.Globalization.CultureInfo.InvariantCulture);
 
 				AvatarAssetName.avatarAssetName_  = colum[AvatarNameColumIndex];
 				AvatarAssetName.clearMotionName_  = colum[ClearMotionNameIndex];
@@ -89,16 +89,16 @@ namespace Valdezo.Data.AvatarIdCharacterModelInfomationData
 				// below.
 				if( colum.Length <= BodyScaleGpValueIndex ) return AvatarAssetName;
 
-				// float.Parse uses the current culture, so a decimal comma locale can read "1.5"
-				// differently or fail.
-				AvatarAssetName.bodyScaleGpValue_  = float.Parse(colum[BodyScaleGpValueIndex]);
-				AvatarAssetName.headScaleGpValue_  = float.Parse(colum[HeadScaleGpValueIndex]);
+				// float.Parse uses the invariant culture, so "1.5" is read the same in a decimal
+				// comma locale.
+				AvatarAssetName.bodyScaleGpValue_  = float.Parse(colum[BodyScaleGpValueIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.headScaleGpValue_  = float.Parse(colum[HeadScaleGpValueIndex], System.Globalization.CultureInfo.InvariantCulture);
 
-				AvatarAssetName.inGameCameraPositionX_ = float.Parse(colum[InGameCameraPositionXIndex]);
-				AvatarAssetName.inGameCameraPositionY_ = float.Parse(colum[InGameCameraPostionYIndex]);
-				AvatarAssetName.inGameCameraPositionZ_ = float.Parse(colum[InGameCameraPositionZIndex]);
-				AvatarAssetName.inGameCameraFovBias_ = float.Parse(colum[InGameCameraFovBiasIndex]);
-				AvatarAssetName.inGameCameraFovMultiple_ = float.Parse(colum[InGameCameraFovMultipleIndex]);
+				AvatarAssetName.inGameCameraPositionX_ = float.Parse(colum[InGameCameraPositionXIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.inGameCameraPositionY_ = float.Parse(colum[InGameCameraPostionYIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.inGameCameraPositionZ_ = float.Parse(colum[InGameCameraPositionZIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.inGameCameraFovBias_ = float.Parse(colum[InGameCameraFovBiasIndex], System.Globalization.CultureInfo.InvariantCulture);
+				AvatarAssetName.inGameCameraFovMultiple_ = float.Parse(colum[InGameCameraFovMultipleIndex], System.Globalization.CultureInfo.InvariantCulture);
 					
 
 			}
