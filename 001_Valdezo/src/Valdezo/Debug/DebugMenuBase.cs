@@ -205,9 +205,9 @@ namespace Valdezo.Debug
 
             foreach ( Transform t in grid.transform )
             {
-                // Matches by containment of the zero-padded index, e.g. 3 as "003". Any item whose
-                // name contains "003" is rewritten too.
-                if ( t.name.Contains( selectedIndex.ToString( "000" ) ) )
+                // Matches the part before the colon against the zero-padded index, e.g. 3 as "003".
+                // Only the item whose name starts with "003" before any colon is rewritten.
+                if ( t.name.Split( ':' )[ 0 ] == selectedIndex.ToString( "000" ) )
                 {
                     var rewriteName = selectedIndex.ToString( "000" ) + ":" + newLabel;
                     t.GetComponent<UILabel>().text = rewriteName;
