@@ -426,10 +426,9 @@ namespace Valdezo.Debug
     public class DebugMenuEffect3D : DebugMenuBase
     {
         /// <summary>
-        /// This holds the effect that is currently playing; 0 means none, so an effect at list
-        /// position 0 is never stopped.
+        /// This holds the effect that is currently playing; -1 means none.
         /// </summary>
-        private int index = 0;
+        private int index = -1;
 
         public DebugMenuEffect3D() : base() { }
         public DebugMenuEffect3D(string name, string label)
@@ -455,7 +454,7 @@ namespace Valdezo.Debug
             SetLabel();
             // The previous effect is stopped before the new one starts, so only one effect plays
             // from this menu at a time.
-            if (index != 0)
+            if (index >= 0)
             {
                 ScriptCharacter.Instance.StopEffect(index);
             }
@@ -466,7 +465,7 @@ namespace Valdezo.Debug
 
     public class DebugMenuEffect2D : DebugMenuBase
     {
-        private int index = 0;
+        private int index = -1;
 
         public DebugMenuEffect2D() : base() { }
         public DebugMenuEffect2D(string name, string label)
@@ -492,7 +491,7 @@ namespace Valdezo.Debug
         public override void OnClick()
         {
             SetLabel();
-            if (index != 0)
+            if (index >= 0)
             {
                 ScriptCharacter2d.Instance.StopEffect(index);
             }
