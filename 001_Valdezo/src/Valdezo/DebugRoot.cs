@@ -109,7 +109,7 @@ namespace Valdezo
                     timer_ += Time.deltaTime;
                     // Shows seconds modulo 60 and hundredths, for example 75.43 s shows as
                     // "15:43". Minutes are dropped.
-                    timerLabel.text = string.Format("{0:00}:{1:00}", System.Math.Floor(timer_ % 60), (timer_ % 1 * 100));
+                    timerLabel.text = string.Format("{0:00}:{1:00}", System.Math.Floor(timer_ % 60), System.Math.Floor(timer_ % 1 * 100));
                 }
 
             }
