@@ -352,9 +352,10 @@ namespace Valdezo.Dialog.Avatar
 
         private void OnClickPanel()
         {
-            // A tap during the level-up shine hides the all-effect overlay here, because that
-            // shine state's own callback does not hide it.
-            if (nowState == ShowState.LEVEL_UP_SHINE_EFFECT)
+            // A tap during the level-up script, the level-up shine or the rank-up script hides the
+            // all-effect overlay here, because those states' callbacks do not hide it once the
+            // sequence has moved on.
+            if (nowState == ShowState.FRIEND_LEVEL_UP || nowState == ShowState.LEVEL_UP_SHINE_EFFECT || nowState == ShowState.FRIEND_RANK_UP)
             {
                 HideAllEffect();
             }
@@ -774,8 +775,8 @@ namespace Valdezo.Dialog.Avatar
         }
 
         /// <summary>
-        /// This runs before the step's work. Because oldState is given the current value before the
-        /// delegate is called, both arguments that onChangeStateDelegate receives are always equal.
+        /// This runs before the step's work. oldState is given the current value after the delegate
+        /// is called, so onChangeStateDelegate receives the new and the previous state.
         /// </summary>
         private void ChangeState()
         {
@@ -783,11 +784,11 @@ namespace Valdezo.Dialog.Avatar
             OnEndShowOrder();
 
             // 開始処理
-            oldState = nowState;
-
             if (onChangeStateDelegate != null) {
                 onChangeStateDelegate(nowState, oldState);
             }
+
+            oldState = nowState;
         }
 
         private void OnEndShowOrder()
