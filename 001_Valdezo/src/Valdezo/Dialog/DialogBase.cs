@@ -15,8 +15,7 @@ namespace Valdezo.Dialog
     public abstract class DialogBase : BaseDialog
     {
         /// <summary>
-        /// Runs after the close animation, and only when it is non-null; OnCloseFunction is skipped
-        /// too when it is null.
+        /// Runs after the close animation, and only when it is non-null.
         /// </summary>
         public Action OnCloseEndAction = null;
 
@@ -57,15 +56,14 @@ namespace Valdezo.Dialog
             {
                 MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
             }
-            // OnCloseFunction runs only inside this callback and only when OnCloseEndAction is
-            // set, so a subclass hook never fires for dialogs opened without a close action.
+            // OnCloseFunction runs inside this callback whether or not OnCloseEndAction is set.
             CloseDialog(delegate ()
             {
+                OnCloseFunction();
                 if (OnCloseEndAction == null)
                 {
                     return;
                 }
-                OnCloseFunction();
                 OnCloseEndAction();
             });
         }
@@ -256,14 +254,15 @@ namespace Valdezo.Dialog
         }
 
         /// <summary>
-        /// Snaps to fully opaque. isOverlayFadeIn is not cleared here, so a waiting
-        /// OverLayFadeInAnimation keeps looping if the tween was stopped before it completed.
+        /// Snaps to fully opaque. isOverlayFadeIn is cleared here, so a waiting
+        /// OverLayFadeInAnimation finishes even if the tween was stopped before it completed.
         /// </summary>
         public void FadeInTweenStop()
         {
             if (isOverlayFadeIn == true)
             {
                 iTween.StopByName(TweenNameOverlayFadeIn);
+                isOverlayFadeIn = false;
             }
 
             overlayBGSprite_.alpha = 1.0f;
@@ -344,7 +343,7 @@ namespace Valdezo.Dialog
         }
 
         /// <summary>
-        /// Snaps to transparent. isOverlayFadeOut stays true after a stop, just like in the fade-in
+        /// Snaps to transparent. isOverlayFadeOut is cleared after a stop, just like in the fade-in
         /// version.
         /// </summary>
         public void FadeOutTweenStop()
@@ -352,6 +351,7 @@ namespace Valdezo.Dialog
             if (isOverlayFadeOut == true)
             {
                 iTween.StopByName(TweenNameOverlayFadeOut);
+                isOverlayFadeOut = false;
             }
 
             overlayBGSprite_.alpha = 0;

@@ -267,14 +267,15 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
         }
 
         /// <summary>
-        /// Snaps to the end state. The callback is not cleared and the flag is not reset, so a
-        /// waiting OverLayFadeInAnimation keeps looping.
+        /// Snaps to the end state. The callback is not cleared; the flag is reset, so a waiting
+        /// OverLayFadeInAnimation finishes.
         /// </summary>
         public void FadeInTweenStop()
         {
             if (this.isOverlayFadeIn)
             {
                 iTween.StopByName(TweenNameOverlayFadeIn);
+                this.isOverlayFadeIn = false;
             }
             this.overlayBG.alpha = 1f;
             if (this.overlayAlphaFadeInCallback != null)
@@ -341,14 +342,15 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
         }
 
         /// <summary>
-        /// Snaps to the end state in the same way as FadeInTweenStop, leaving the flag and callback
-        /// as they are.
+        /// Snaps to the end state in the same way as FadeInTweenStop, clearing the flag and leaving
+        /// the callback as it is.
         /// </summary>
         public void FadeOutTweenStop()
         {
             if (this.isOverlayFadeOut)
             {
                 iTween.StopByName(TweenNameOverlayFadeOut);
+                this.isOverlayFadeOut = false;
             }
             this.overlayBG.alpha = 0f;
             if (this.overlayAlphaFadeOutCallback != null)
