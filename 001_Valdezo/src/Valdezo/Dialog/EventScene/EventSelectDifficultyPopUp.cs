@@ -95,8 +95,7 @@ namespace Valdezo.Dialog.EventScene
             }
             else if (jumpEvent != null && jumpEvent.Id >= 1
                 && TimeUtility.GetDateTimeFromString(jumpEvent.StartDate) <= serverTime && TimeUtility.GetDateTimeFromString(jumpEvent.EndDate) >= serverTime
-                && jumpEvent.DisplayRanking == 1
-                && DataManager.PlayerData.EventInfo.AlterDisplay != 1)
+                && jumpEvent.DisplayRanking == 1)
             {
                 OpenEventLpPopup();
             }
