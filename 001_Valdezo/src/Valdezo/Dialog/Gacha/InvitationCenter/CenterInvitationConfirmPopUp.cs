@@ -331,7 +331,7 @@ namespace Valdezo.Dialog.Gacha.InvitationCenter
             // The hardware back key skips the avatar-ready guard and tears down immediately. The
             // third argument asks for the close sound.
             AvavtarFunctionOff();
-            CloseDialog(null, null, true);
+            CloseDialog(CloseCallBack, null, true);
         }
 
         // AvatarParentPanel のDepthをUI下に戻す
