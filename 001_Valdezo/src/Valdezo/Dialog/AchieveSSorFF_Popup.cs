@@ -50,6 +50,9 @@ namespace Valdezo.Dialog
 
         private string loadQue_ = string.Empty;
 
+        // Container name of the pending icon load.
+        private string loadContainerName_ = rewardContaionerName_;
+
         /// <summary>
         /// ダイアログを開く
         /// </summary>
@@ -131,9 +134,9 @@ namespace Valdezo.Dialog
         /// </summary>
         private void SetRewardTexture(int type, int id)
         {
-            // The stop uses the base container name while loading uses the name plus type, so the
-            // stop only reaches a load queued in the base container.
-            Common.TextureCacher.Instance.GetContainer(rewardContaionerName_).StopLoad(loadQue_);
+            // The stop goes to the container of the pending load, the name plus its type.
+            Common.TextureCacher.Instance.GetContainer(loadContainerName_).StopLoad(loadQue_);
+            loadContainerName_ = rewardContaionerName_ + type.ToString();
 
             // The returned key is kept so a later call can cancel this load.
             loadQue_ = Common.TextureCacher.Instance.GetContainer(rewardContaionerName_ + type.ToString()).LoadTexture(texture_, Format.Reward, type.ToString(), id.ToString(), GetRewardIconTextureCallBack);

@@ -16,9 +16,14 @@ namespace Valdezo.Dialog
 
 		/// <summary>
 		/// Base name for texture containers. Loads use this name plus the reward type; stopping
-		/// uses the bare name.
+		/// uses the container of the pending load.
 		/// </summary>
 		private const string rewardContaionerName_ = "MusicPlayRewardConfirmationPopUp";
+
+		/// <summary>
+		/// Container name of the pending icon load.
+		/// </summary>
+		private string loadContainerName_ = rewardContaionerName_;
 
 		[SerializeField]
 		private UILabel titleLabel_;
@@ -156,7 +161,8 @@ namespace Valdezo.Dialog
 		private void SetRewardTexture(int type, int id)
 		{
 			// Cancels the previous load so a slow earlier icon cannot overwrite this one.
-			Singleton<TextureCacher>.Instance.GetContainer (rewardContaionerName_).StopLoad (loadQue_);
+			Singleton<TextureCacher>.Instance.GetContainer (loadContainerName_).StopLoad (loadQue_);
+			loadContainerName_ = rewardContaionerName_ + type.ToString ();
 			
 			loadQue_ = Singleton<TextureCacher>.Instance.GetContainer (rewardContaionerName_+type.ToString ()).LoadTexture (texture_, Valdezo.Utility.Format.Reward, type.ToString(), id.ToString (), GetRewardIconTextureCallBack);
 			
