@@ -455,6 +455,7 @@ namespace Valdezo.Dialog
                 // afterwards because isSS, isFullFull and the popups below check it.
                 this.isAnimation_ = false;
                 this.SkipAnimation();
+                this.SetAllRankClearAnimation();
                 this.isAnimation_ = true;
                 this.OpenAchieveSSorFF_Popup();
             }
@@ -897,7 +898,7 @@ namespace Valdezo.Dialog
                         for (num3 = 0; num3 < 4; num3++)
                         {
                             localScale = this.comboGauge_.transform.localScale;
-                            if ((localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
+                            if ((type == Type.COMBO) && (localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
                             {
                                 this.SetRankClearAnimation(num3 + 1, this.comboRankClears_);
                                 this.SetRankButton(this.comboRankButtons_, num3 + 1, false);
@@ -906,7 +907,7 @@ namespace Valdezo.Dialog
                         for (num3 = 0; num3 < 4; num3++)
                         {
                             localScale = this.mirrorGauge_.transform.localScale;
-                            if ((localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
+                            if ((type == Type.MIRROR) && (localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
                             {
                                 this.SetRankClearAnimation(num3 + 1, this.mirrorRankClears_);
                                 this.SetRankButton(this.mirrorRankButtons_, num3 + 1, false);
@@ -915,7 +916,7 @@ namespace Valdezo.Dialog
                         for (num3 = 0; num3 < 4; num3++)
                         {
                             localScale = this.clearGauge_.transform.localScale;
-                            if ((localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
+                            if ((type == Type.CLEAR) && (localScale.x >= this.rankPoint[num3]) && (targetRank >= (num3 + 1)))
                             {
                                 this.SetRankClearAnimation(num3 + 1, this.clearRankClears_);
                                 this.SetRankButton(this.clearRankButtons_, num3 + 1, false);
@@ -1051,7 +1052,7 @@ namespace Valdezo.Dialog
                 this.lastHighNums_.Add(DataManager.ResponseStageClose.LastHighScore);
                 this.lastHighNums_.Add(DataManager.ResponseStageClose.LastHighCombo);
                 this.lastHighNums_.Add(DataManager.ResponseStageClose.LastHighMirrorRate);
-                this.lastHighNums_.Add(this.targetDifficulty.clearCount);
+                this.lastHighNums_.Add(this.targetDifficulty.clearCount - 1);
                 for (int i = 0; i < this.lastHighNums_.Count; i++)
                 {
                     this.lastRanks_.Add(this.GetLastRank((Type) i, this.lastHighNums_[i]));
