@@ -159,6 +159,7 @@ namespace Valdezo.Dialog.Profile
         {
             // The button is disabled when not permitted. This check also guards calls that do not
             // come from a click.
+            IntroductionTextBoxDelegateMethod();
             if (!isAllPermit) { return; }
             MainSoundManager.Instance_.PlaySE(SeConst.Ok, null);
 
