@@ -98,7 +98,7 @@ namespace Valdezo.Dialog.Profile
             }
             set
             {
-                isNickNamePermit_ = value;
+                isLastNamePermit_ = value;
                 isFirstNamePermit_ = value;
                 isNickNamePermit_ = value;
                 isFirst = value;
