@@ -67,7 +67,10 @@ namespace Valdezo.Dialog.ResultInGame
             else if (ReleaseMusicPopup.CheckOpen())
             {
                 Valdezo.Debug.Log.DebugHR("ReleaseMusicPopupが開けるので開く");
-                OpenStagePopup();
+                if (!OpenStagePopup())
+                {
+                    OnMusicPopupOK();
+                }
             }
             // ストーリー解放
             else if (ReleaseStoryPopup.CheckOpen())
