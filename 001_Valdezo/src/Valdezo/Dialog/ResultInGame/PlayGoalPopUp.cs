@@ -761,11 +761,11 @@ namespace Valdezo.Dialog.ResultInGame
 				}
 				StartCoroutine(ComboGaugeAnimation(gaugeScale));
 			}
-			else if (DataManager.ResponseStageClose.LastHighCombo > 0)
+			else if (DataManager.ResponseStageClose.StageInfo.HighCombo > 0)
 			{
 				comboTarget = float.Parse(comboLabelS_.text);
-				// In this branch the width comes from LastHighCombo.
-				gaugeScale = (DataManager.ResponseStageClose.LastHighCombo) / (comboTarget);
+				// In this branch the width comes from the current HighCombo.
+				gaugeScale = (DataManager.ResponseStageClose.StageInfo.HighCombo) / (comboTarget);
 				if (gaugeScale > MaxGaugeScale_)
 				{
 					gaugeScale = MaxGaugeScale_;
@@ -790,7 +790,7 @@ namespace Valdezo.Dialog.ResultInGame
 
 			if (DataManager.ResponseStageClose.StageInfo.ClearCount > 0)
 			{
-				lastClearScale = (DataManager.ResponseStageClose.StageInfo.ClearCount) / (clearTarget);
+				lastClearScale = (DataManager.ResponseStageClose.StageInfo.ClearCount - 1) / (clearTarget);
 			}
 			else
 			{
@@ -907,7 +907,7 @@ namespace Valdezo.Dialog.ResultInGame
                     {
                         easyClearSprite_.SetInteger("isClear", 1);
                     }
-                    if (easyClearCount <= 0)
+                    else if (easyClearCount <= 0)
                     {
                         easyClearSprite_.SetInteger("isClear", 0);
                     }
@@ -919,7 +919,7 @@ namespace Valdezo.Dialog.ResultInGame
                     {
                         normalClearSprite_.SetInteger("isClear", 1);
                     }
-                    if (normalClearCount <= 0)
+                    else if (normalClearCount <= 0)
                     {
                         normalClearSprite_.SetInteger("isClear", 0);
                     }
@@ -931,7 +931,7 @@ namespace Valdezo.Dialog.ResultInGame
                     {
                         hardClearSprite_.SetInteger("isClear", 1);
                     }
-                    if (hardClearCount <= 0)
+                    else if (hardClearCount <= 0)
                     {
                         hardClearSprite_.SetInteger("isClear", 0);
                     }
@@ -949,7 +949,7 @@ namespace Valdezo.Dialog.ResultInGame
                     expertClearSprite_.SetInteger("isClear", 1);
                     expertDiffculityObjects_.isEnabled = false;
                 }
-                if (expertClearCount <= 0)
+                else if (expertClearCount <= 0)
                 {
                     expertClearSprite_.SetInteger("isClear", 0);
                     expertDiffculityObjects_.isEnabled = true;
