@@ -39,6 +39,7 @@ namespace Valdezo.Dialog.ResultInGame
         public UITexture texture_;
 
         private string loadQue_ = string.Empty;
+        private string loadContainerName_ = rewardContaionerName_;
 
         /// <summary>
         /// When isAnimation is false the reward comes from the passed difficulty; otherwise it is
@@ -52,6 +53,7 @@ namespace Valdezo.Dialog.ResultInGame
             // open animation runs.
             base.OpenDialog(() => { complete?.Invoke(); }, null, false);
 
+            titleLabel_.gameObject.SetActive(true);
             switch (goalCategory)
             {
                 case NewMusicPlayGoalsPopup.GoalCategory.Score:
@@ -218,12 +220,13 @@ namespace Valdezo.Dialog.ResultInGame
 
         /// <summary>
         /// Stops the previous request before starting a new one so a late texture cannot replace
-        /// the current icon. The stop goes to the base container while the load goes to a container
-        /// named with the type appended; for type 3 that is "RewardConfirmationPopUp3".
+        /// the current icon. The stop goes to the container that took the previous load; each load
+        /// goes to a container named with the type appended; for type 3 that is "RewardConfirmationPopUp3".
         /// </summary>
         private void SetRewardTexture(int type, int id)
         {
-            Singleton<TextureCacher>.Instance.GetContainer(rewardContaionerName_).StopLoad(loadQue_);
+            Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_).StopLoad(loadQue_);
+            loadContainerName_ = rewardContaionerName_ + type.ToString();
             loadQue_ = Singleton<TextureCacher>.Instance.GetContainer(rewardContaionerName_ + type.ToString()).LoadTexture(
                 texture_,
                 Format.Reward,
