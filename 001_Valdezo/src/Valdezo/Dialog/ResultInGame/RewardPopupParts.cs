@@ -49,6 +49,7 @@ namespace Valdezo.Dialog.ResultInGame
         public UILabel girlName_;
 
         private string loadQue_ = string.Empty;
+        private string loadContainerName_ = rewardContaionerName_;
 
         /// <summary>
         /// Stops any load still running for this row before starting a new one, because scroll rows
@@ -56,8 +57,9 @@ namespace Valdezo.Dialog.ResultInGame
         /// </summary>
         public void SetRewardTexture()
         {
-            Singleton<TextureCacher>.Instance.GetContainer(rewardContaionerName_).StopLoad(loadQue_);
-            loadQue_ = Singleton<TextureCacher>.Instance.GetContainer(rewardContaionerName_ + type_.ToString()).LoadTexture(
+            Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_).StopLoad(loadQue_);
+            loadContainerName_ = rewardContaionerName_ + type_.ToString();
+            loadQue_ = Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_).LoadTexture(
                 texture_,
                 Format.Reward,
                 type_.ToString(),
