@@ -216,6 +216,9 @@ public class SelectSpendNoteSoulPopup : BaseDialog
     private void SetButtonActive(int leftNeedSoul, int centerNeedSoul ,int rightNeedSoul)
     {
         int playerSoul = DataManager.PlayerData.EventInfo.EventSoul;
+        leftPlayButton.isEnabled   = true;
+        centerPlayButton.isEnabled = true;
+        rightPlayButton.isEnabled  = true;
     
         // プレイヤーのソウル < 右ボタンのレート <= 1.7倍になるソウル
         if (rightNeedSoul > playerSoul)
@@ -231,8 +234,8 @@ public class SelectSpendNoteSoulPopup : BaseDialog
         }
         else if (leftNeedSoul > playerSoul && playerSoul >= centerNeedSoul)// 1.0倍 <= プレイヤーのソウル < 1.3倍
         {
-            // No branch re-enables a button, so buttons stay as they are in the prefab whenever
-            // the player can afford the left cost.
+            // All buttons are enabled first, so every button stays enabled whenever the player
+            // can afford the left cost.
             leftPlayButton.isEnabled   = false;
         }
     }
