@@ -51,6 +51,11 @@ public class SimpleWebViewDialog : BaseDialog
     private bool isOpenedWebViewDialog_ = false;
 
 	/// <summary>
+	/// 開く時にLoadしたページの読み込みが成功したかを示す
+	/// </summary>
+	private bool isLoadedWebView_ = false;
+
+	/// <summary>
 	/// デバッグ用ログ出力関数
 	/// </summary>
 	/// <param name="name">Name.</param>
@@ -135,6 +140,10 @@ public class SimpleWebViewDialog : BaseDialog
             // Set only when the open tween completes; IsPermitVisibleWebView also requires this,
             // so the view can be shown only after the dialog has fully opened.
             isOpenedWebViewDialog_ = true;
+			if (isLoadedWebView_ && !wvClose_ && webViewObj_ != null)
+			{
+				webViewObj_.Show();
+			}
 			OriginalDebug ("OpenDialog() tween complete!!");
 			Utility.Utility.ExecuteAction(openComplete);
 
@@ -267,6 +276,7 @@ public class SimpleWebViewDialog : BaseDialog
 		///////////////////////////////////
 
 		// Urlを指定して表示処理を開始する
+		isLoadedWebView_ = false;
 		webViewObj_.url = wvUrl;
 		webViewObj_.Load();
 	}
@@ -293,7 +303,9 @@ public class SimpleWebViewDialog : BaseDialog
 
 	private void OnLoadComplete(UniWebView webView, bool success, string errorMessage) {
 		if (success) {
-			webView.Show();
+			if (wvClose_) return;
+			isLoadedWebView_ = true;
+			if (isOpenedWebViewDialog_) webView.Show();
 		} else {
 			Debug.Log.Warning("Something wrong in webview loading: " + errorMessage);
 		}
