@@ -53,7 +53,7 @@ namespace Valdezo.Dialog.dataTransferPopUp
         public void pressedApplyButton()
         {
             // 次の処理はセットされたものを提示する.
-            onApplyAction_();
+            if (onApplyAction_ != null) onApplyAction_();
         }
 
         /// <summary>
