@@ -192,11 +192,11 @@ namespace Valdezo.DialogOld.DialogParts
                 targetWidget.leftAnchor.relative = 0.5f;
                 // Offsets here are measured from the previous part's centre. With widths of 100
                 // and spacing 20, this gives 70 and 170, leaving a 20 gap.
-                targetWidget.leftAnchor.SetHorizontal(targetParent.transform, targetWidget.localSize.x * 0.5f + betweenButtonAbsolute);
+                targetWidget.leftAnchor.SetHorizontal(targetParent.transform, targetParent.localSize.x * 0.5f + betweenButtonAbsolute);
 
                 targetWidget.rightAnchor.target = targetParent.transform;
                 targetWidget.rightAnchor.relative = 0.5f;
-                targetWidget.rightAnchor.SetHorizontal(targetParent.transform, targetWidget.localSize.x * 0.5f + targetParent.localSize.x + betweenButtonAbsolute);
+                targetWidget.rightAnchor.SetHorizontal(targetParent.transform, targetParent.localSize.x * 0.5f + targetWidget.localSize.x + betweenButtonAbsolute);
             }
         }
     }
