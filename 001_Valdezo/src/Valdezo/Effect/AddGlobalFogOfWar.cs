@@ -156,7 +156,7 @@ namespace Valdezo.Effect
 
 			if (index < 0)
 			{
-				index = ~index;
+				index = ~index - 1;
 			}
 
 			if (specificParameterList_.Count < index)
@@ -164,9 +164,9 @@ namespace Valdezo.Effect
 				return;
 			}
 			
-			// Step back one and clamp into 0 to Count-1. For example, with three entries and a
-			// time after all of them, index 3 becomes 2.
-			--index;
+			// Without an exact match, step back one from the insertion point; then clamp into 0 to
+			// Count-1. For example, with three entries and a time after all of them, index 3
+			// becomes 2.
 			index = index != specificParameterList_.Count ? index : index - 1;
 			index = index > 0 ? index : 0;
 			DofParameter resultParam = specificParameterList_[index];
