@@ -93,19 +93,20 @@ namespace Valdezo.Effect
 			}
 
 			var findParameterTemp = new BloomParameter();
-			findParameterTemp.startTime_ = currentTime_;
+			findParameterTemp.startTime_ = time;
 			var index = specificParameterList_.BinarySearch(findParameterTemp);
+			var isExactMatch = index >= 0;
 
 			// マイナス値は返ってくると該当するものの無い値なので
 			// ここでビット反転を起こして正の値に変換する
 			if (index < 0)
 			{
                 // The complement is the index of the first entry that starts later than
-                // currentTime_.
+                // time.
                 index = ~index;
 			}
 
-            // サーチの結果、見つかった要素よりもcurrentTime_が大きい場合は
+            // サーチの結果、見つかった要素よりもtimeが大きい場合は
             // ArrayIndexOutOfBoundsExceptionになる可能性があるのでここで抑制する
 			if (specificParameterList_.Count < index)
 			{
@@ -113,14 +114,16 @@ namespace Valdezo.Effect
 			}
 
             // 一つ手前の設定値を使うためにここで要素数を往復
-            index--;
+            if (!isExactMatch) {
+                index--;
+            }
             // 最後の要素も使うため、隙間が無くなるように1減らす
 			index = index != specificParameterList_.Count ? index : index - 1;
 			// 対象が負の値になることを防ぐ
 			index = index > 0 ? index : 0;
 			var param = specificParameterList_[index];
             // 対象のパラメータが範囲内にあるかどうか
-            if (param.startTime_ <= currentTime_ && param.endTime_ > currentTime_) {
+            if (param.startTime_ <= time && param.endTime_ > time) {
 				setBloomParam (param, fx_);
             }
             // 範囲内に無い場合は初期パラメータを食わせる
