@@ -2,6 +2,7 @@ using Valdezo.Utility;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 namespace Valdezo.Effect.CSVLoader
 {
@@ -188,16 +189,16 @@ namespace Valdezo.Effect.CSVLoader
 				}
 
                 var tintColor = Color.white;
-                // float.Parse follows the current culture's number format.
-                tintColor.r = float.Parse(targetArray[TintRedIndex_]);
-                tintColor.g = float.Parse(targetArray[TintGreenIndex_]);
-                tintColor.b = float.Parse(targetArray[TintBlueIndex_]);
+                // float.Parse follows the invariant culture's number format.
+                tintColor.r = float.Parse(targetArray[TintRedIndex_], CultureInfo.InvariantCulture);
+                tintColor.g = float.Parse(targetArray[TintGreenIndex_], CultureInfo.InvariantCulture);
+                tintColor.b = float.Parse(targetArray[TintBlueIndex_], CultureInfo.InvariantCulture);
                 result.bloomTint_ = tintColor;
-                result.threshodld_ = float.Parse(targetArray[ThreshodldIndex_]);
-                result.intansity_ = float.Parse(targetArray[IntansityIndex_]);
-                result.softness_ = float.Parse(targetArray[SoftnessIndex_]);
-                result.startTime_ = float.Parse(targetArray[StartTimeIndex_]);
-                result.endTime_ = float.Parse(targetArray[EndTimeIndex_]);
+                result.threshodld_ = float.Parse(targetArray[ThreshodldIndex_], CultureInfo.InvariantCulture);
+                result.intansity_ = float.Parse(targetArray[IntansityIndex_], CultureInfo.InvariantCulture);
+                result.softness_ = float.Parse(targetArray[SoftnessIndex_], CultureInfo.InvariantCulture);
+                result.startTime_ = float.Parse(targetArray[StartTimeIndex_], CultureInfo.InvariantCulture);
+                result.endTime_ = float.Parse(targetArray[EndTimeIndex_], CultureInfo.InvariantCulture);
                 // bool.Parse takes "true"/"false" in any case. Anything else throws and falls to
                 // the defaults.
                 result.isUseBloom_ = bool.Parse(targetArray[isUseBloomIndex_]);
