@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,10 +152,10 @@ namespace Valdezo.Effect.CSVLoader
 				return false;
 			}
 			
-			// float.Parse uses the current culture's number format and throws on text it cannot
+			// float.Parse uses the invariant culture's number format and throws on text it cannot
 			// read.
-			result.startTime_ = float.Parse(targetArray[StartTimeIndex_]);
-			result.endTime_ = float.Parse(targetArray[EndTimeIndex_]);
+			result.startTime_ = float.Parse(targetArray[StartTimeIndex_], CultureInfo.InvariantCulture);
+			result.endTime_ = float.Parse(targetArray[EndTimeIndex_], CultureInfo.InvariantCulture);
 			result.targetName_ = targetArray[TargetNameIndex_];
 			return true;
 		}
