@@ -67,6 +67,10 @@ namespace Valdezo.EventScript.Command
                                 isEnd = true;
                             }
                         }
+                        else
+                        {
+                            isEnd = true;
+                        }
                     }
                 }
             }
