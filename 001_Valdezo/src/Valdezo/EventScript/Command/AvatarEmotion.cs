@@ -10,7 +10,7 @@ namespace Valdezo.EventScript.Command
         // 実行前の初期化
         public override void Setup()
         {
-            isEnd = true;
+            isEnd = false;
         }
 
         // 終了することを確定させてReleaseものを解放する
