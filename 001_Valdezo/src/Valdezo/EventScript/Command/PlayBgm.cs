@@ -67,7 +67,7 @@ namespace Valdezo.EventScript.Command
 			
 			//0=ナシ 1=ハードシャープ 2=ソフト立ち上がり 3=ソフトフェードアウト
 			if(type == 1){
-				return;
+				MainSoundManager.Instance_.PlayBGM(soundBgmResourceName[index], fadeInFadeOutSpeed);
 			}else if(type == 2){
 				fadeInFadeOutSpeed = 0.034f;
 				MainSoundManager.Instance_.PlayBGM(soundBgmResourceName[index], fadeInFadeOutSpeed);
