@@ -20,7 +20,7 @@ namespace Valdezo.EventScript.Command
 
 		public override void Setup()
 		{
-			isEnd = true;
+			isEnd = false;
 		}
 
 		public override void Cleanup()
