@@ -848,6 +848,7 @@ namespace Valdezo.EventScript
     /// <param name="avatarId">Avatar identifier.</param>
     public void StartCoroutineShowAvatars(int avatarId, int headId, int bodyId, int shoeId, bool isRelease, Action Complate = null)
     {
+        StopCoroutineShowAvatars();
         // The enumerator is stored so StopCoroutineShowAvatars can stop this exact run.
         showAvatarsCoroutine = ShowAvatars(avatarId, headId, bodyId, shoeId, isRelease, Complate);
         StartCoroutine(showAvatarsCoroutine);
