@@ -35,9 +35,9 @@ namespace Valdezo.EventScript
             /// </summary>
             public IEnumerator SetupGachaCamera(bool isNotCheackUpdate)
             {
-                  // The flag is set before anything is loaded, so it stays true even when the id 4
-                  // lookup fails and nothing loads.
-                  isGachaCamera_ = true;
+                  // The flag is set only after the camera objects have loaded, so it stays false
+                  // while loading runs and when the id 4 lookup fails.
+                  isGachaCamera_ = false;
 
                   List<OutGameCameraObjectLoader.OutGameCameraInfomation> infomations = new List<OutGameCameraObjectLoader.OutGameCameraInfomation>();
                   OutGameCameraObjectLoader.OutGameCameraInfomation outGameCameraInfomation = new OutGameCameraObjectLoader.OutGameCameraInfomation();
@@ -77,6 +77,8 @@ namespace Valdezo.EventScript
 
                         // カメラの読み込み
                         yield return StartCoroutine(AvatarRenderTextureManager.Instance.avatarCameraManger_.LoadCameraObjects(infomations, outGameCameraInfomation));
+
+                        isGachaCamera_ = true;
                   }
             }
 
