@@ -345,9 +345,8 @@ namespace Valdezo.EventScript
 		}
 		public IEnumerator SetupModelLocal(int id0,int id1,int id2)
 		{
-			// setup_ stays false for the whole load and is set back to true on every failure path
-			// except the last null check, so a waiter on IsSetup can wait forever if that check
-			// fails.
+			// setup_ stays false for the whole load and is set back to true on every failure path,
+			// so a waiter on IsSetup is always released.
 			setup_=false;
 			//idが0の場合はデフォルトのものを使う
             if(id0==0) {id0=int.Parse(CsvFile.Instance.GetHead(GetAvatarIndex(),0));}
@@ -433,6 +432,7 @@ namespace Valdezo.EventScript
                 if(avatar==null)
                 {
                     Dbg.Error("After Tポーズ対策. Avatar is NULL: "+tuple);
+                    setup_=true;
                     yield break;
                 }
 
@@ -675,10 +675,11 @@ namespace Valdezo.EventScript
 					p=0;
 					break;
 				case 2://右
+					p=-p;
 					break;
 				case 3://画面外
-					// Off-screen uses the mirrored left offset. Left and right both keep +p here,
-					// and posIndex 4 falls through with +p as well.
+					// Off-screen uses the mirrored left offset. Left keeps +p and right takes -p
+					// here, and posIndex 4 falls through with +p as well.
 					p=-p;
 					break;
 			}
@@ -1164,7 +1165,7 @@ namespace Valdezo.EventScript
 
             // The other types position the camera at the avatar's head height below. If the avatar
             // is missing, the camera is left where it was.
-            if(cameraType_==CameraType.Default||cameraType_==CameraType.KneeUp||cameraType_==CameraType.AllBody)
+            if(cameraType_==CameraType.Default||cameraType_==CameraType.KneeUp||cameraType_==CameraType.AllBody||cameraType_==CameraType.BustUpUp)
             {
 			    AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarCameraManger_.RenderTexCameraTransform_.localPosition=new Vector3(0,cameraHeight,p);
             }
