@@ -118,27 +118,27 @@ namespace LantaNor.EventScript
         {
             if (param.GetType().Name == "String")
             {
-                return(float.Parse((string) param));
+                return(float.Parse((string) param, System.Globalization.CultureInfo.InvariantCulture));
             }
             else
             {
                 // Any non-string argument is treated as encoded bytes; other types throw
                 // InvalidCastException.
                 string str = Valdezo.Utility.ConvertUtility.ConvertByteToStringEncode((byte[]) param);
-                return(float.Parse(str));
+                return(float.Parse(str, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
         /// float型パラメータ取得関数(実引数)
         public static float getFloatParameter(string param)
         {
-            return(float.Parse(param));
+            return(float.Parse(param, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public static float getFloatParameter(ref byte[] param)
         {
             string str = Valdezo.Utility.ConvertUtility.ConvertByteToStringEncode(param);
-            return(float.Parse(str));
+            return(float.Parse(str, System.Globalization.CultureInfo.InvariantCulture));
         }
 
 

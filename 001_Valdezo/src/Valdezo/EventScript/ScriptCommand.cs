@@ -47,7 +47,7 @@ namespace Valdezo.EventScript
                 enable_ = false;
             }
 
-            delayTime_ = float.Parse(delay);
+            delayTime_ = float.Parse(delay, System.Globalization.CultureInfo.InvariantCulture);
             // Parameters are copied into this command's own list, so later edits to the caller's
             // list do not affect it.
             for (int i = 0; i < param.Count; i++)

@@ -30,7 +30,7 @@ namespace Valdezo.EventScript.Command
 			float posZ = 0f;
 			// Places the camera at the start x from parameter 0, with y and z at 0, before the
 			// tween starts.
-			AvatarRenderTextureManager.Instance.avatarCameraManger_.transform.localPosition = new Vector3(float.Parse(parameter_[0]), 0f, posZ);
+			AvatarRenderTextureManager.Instance.avatarCameraManger_.transform.localPosition = new Vector3(float.Parse(parameter_[0], System.Globalization.CultureInfo.InvariantCulture), 0f, posZ);
 			// A pan from 0.3 to 0 also tweens z to 0.3. Every other pan keeps z at 0.
 			if (parameter_[0] == "0.3" && parameter_[1] == "0")
 			{
@@ -39,7 +39,7 @@ namespace Valdezo.EventScript.Command
 			iTween.MoveTo(AvatarRenderTextureManager.Instance.avatarCameraManger_.gameObject, iTween.Hash(new object[]
 			{
 				"x",
-				float.Parse(parameter_[1]),
+				float.Parse(parameter_[1], System.Globalization.CultureInfo.InvariantCulture),
 				"z",
 				posZ,
 				"time",

@@ -25,8 +25,8 @@ namespace Valdezo.EventScript.Command
 		public override void Setup()
 		{
 			string waitTimeText = LantaNor.EventScript.ScriptCommandBase.getStringParameter(parameter_[0]);
-			// float.Parse follows the current culture and throws on text it cannot read.
-			waitTime_ = float.Parse(waitTimeText);
+			// float.Parse follows the invariant culture and throws on text it cannot read.
+			waitTime_ = float.Parse(waitTimeText, System.Globalization.CultureInfo.InvariantCulture);
 			elapsedWaitTime_ = 0f;
 		}
 
