@@ -188,7 +188,7 @@ namespace Valdezo.EventScript
 				}
 				// Passing false clears character-attached effects but leaves the three named
 				// screen overlays running.
-				if (all)
+				if (all && can2DUIRoot != null)
 				{
 					ResetScreenEffect("Recollection");
 					ResetScreenEffect("Delusion");
@@ -611,7 +611,7 @@ namespace Valdezo.EventScript
 		}
 
 		/// <summary>
-		/// On a failed load this exits silently and EndAction is never called, unlike the camera
+		/// On a failed load this logs the error and calls EndAction, like the camera
 		/// loader.
 		/// </summary>
 		private IEnumerator LoadObject(GameObject parent, string filename,Action EndAction = null)
@@ -624,6 +624,11 @@ namespace Valdezo.EventScript
 
 			if (baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.Success)
 			{
+				Debug.Error(filename + " ScriptBGLoadError: " + baseAssetBundleLoader_.loadError_);
+				if (EndAction != null)
+				{
+					EndAction.Invoke();
+				}
 				yield break;
 			}
 
@@ -647,6 +652,10 @@ namespace Valdezo.EventScript
 			{
 				Debug.Error("bgObject is not found: " + tempStruct.urlPart_);
 				AssetBundleLoader.AbstructAssetBundleLoaderBehavior.LogAllObject(baseAssetBundleLoader_.assetBundleContainer_.AssetBundle.LoadAllAssets());
+				if (EndAction != null)
+				{
+					EndAction.Invoke();
+				}
 			}
 		}
 
