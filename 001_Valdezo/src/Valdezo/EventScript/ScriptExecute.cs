@@ -368,9 +368,8 @@ namespace Valdezo.EventScript
 		
 		public System.Collections.IEnumerator DownloadGachaCostume( bool isNotCheackUpdate, ScriptGroup group, bool flag = false )
 		{
-			// These arrays are allocated once and then reused. Every costumeList and motionList
-			// entry therefore refers to the same array and holds the values of the last matching
-			// command.
+			// A fresh array is allocated for each matching command, so every costumeList and
+			// motionList entry holds the values of its own command.
 			int[] gachaId = new int[3];
 			int[] motionId = new int[3];
 			int gachaAvatarIndex = 0;
@@ -381,6 +380,7 @@ namespace Valdezo.EventScript
 				if( group.ScriptCommand[ i ].Command.Contains( "cmd_SetupModelData" ) )
 				{
 					ScriptCommand command = group.ScriptCommand[ i ];
+					gachaId = new int[3];
 					gachaId[0] = LantaNor.EventScript.ScriptCommandBase.getIntParameter( command.Parameter[0] );
 					gachaId[1] = LantaNor.EventScript.ScriptCommandBase.getIntParameter( command.Parameter[1] );
 					gachaId[2] = LantaNor.EventScript.ScriptCommandBase.getIntParameter( command.Parameter[2] );
@@ -396,6 +396,7 @@ namespace Valdezo.EventScript
 				if( group.ScriptCommand[ i ].Command.Contains( "cmd_AvatarMotion" ) )
 				{
 					ScriptCommand command = group.ScriptCommand[ i ];
+					motionId = new int[3];
 					for( int j=0; j<3; j++) {
 						int id = LantaNor.EventScript.ScriptCommandBase.getIntParameter( command.Parameter[j] );
 						motionId[j] = id;
@@ -608,9 +609,10 @@ namespace Valdezo.EventScript
 					bool execEnd = ExecCommand(delayCommand, delayCommand.Parameter);
 					//そのコマンドの実行が終わったら遅延コマンドの削除
 					if (execEnd) {
-						// After RemoveAt, i is not decremented, so the next delayed command is
-						// skipped for this frame and gets its time added on the next frame.
+						// After RemoveAt, i is decremented so the next delayed command is not
+						// skipped for this frame.
 						delayCommands_.RemoveAt(i);
+						i--;
 					}
 				}
 			}
