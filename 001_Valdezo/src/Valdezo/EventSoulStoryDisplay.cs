@@ -32,7 +32,7 @@ namespace Valdezo
                         // The reward girl texture is set from master data at activation start;
                         // when the event is not found the texture is left as it was.
                         MasterEvent masterEvent = Valdezo.Utility.FindData.GetMasterEvent(Valdezo.Data.DataManager.PlayerData.EventInfo.EventId);
-                        if (masterEvent != null) {
+                        if (masterEvent != null && rewardGirlTexture_ != null) {
                             rewardGirlTexture_.SetTexture(masterEvent.Reward_girl_id.ToString ());
                         }
 
