@@ -59,9 +59,12 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
             string str = "BMSBarData: ";
             str += " magnification_: " + magnification_;
             str += " barSecTime_: " + barSecTime_;
-            foreach (var n in bmsNoteList_)
+            if (bmsNoteList_ != null)
             {
-                str = str + "Note: " + n.ToString();
+                foreach (var n in bmsNoteList_)
+                {
+                    str = str + "Note: " + n.ToString();
+                }
             }
             return str;
         }
