@@ -555,20 +555,20 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
             // The running tempo starts at the truncated incoming bpm, so leading "00" slots are
             // timed at the tempo in force before this bar.
             int num8 = (int)bpm;
-            for (i = 0; i < value.Length; i += 2)
+            for (i = 0; i + 1 < value.Length; i += 2)
             {
                 string text = value.Substring(i, 2);
                 try
                 {
                     if (text != "00")
                     {
+                        num8 = int.Parse(text, NumberStyles.AllowHexSpecifier);
                         BMSNoteMaterial value2 = new BMSNoteMaterial();
                         value2.numerator_ = num3;
                         value2.denominator_ = num2;
                         value2.playMusicList_ = new List<string>();
                         value2.playMusicList_.Add(text);
                         bmsNoteDataList.Add(value2);
-                        num8 = int.Parse(text, NumberStyles.AllowHexSpecifier);
                     }
                 }
                 catch (FormatException)
@@ -600,7 +600,7 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
             int num2 = num / 2;
             int num3 = 0;
             double num4 = 0d;
-            for (i = 0; i < value.Length; i += 2)
+            for (i = 0; i + 1 < value.Length; i += 2)
             {
                 string text = value.Substring(i, 2);
                 try
@@ -612,8 +612,9 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
                     }
                     try
                     {
-                        int key = int.Parse(text, NumberStyles.AllowHexSpecifier);
-                        if (this.specificBpmDictionary_.ContainsKey(key))
+                        int key;
+                        bool isKeyValid = int.TryParse(text, NumberStyles.AllowHexSpecifier, NumberFormatInfo.CurrentInfo, out key);
+                        if (isKeyValid && this.specificBpmDictionary_.ContainsKey(key))
                         {
                             bpm = this.specificBpmDictionary_[key];
                         }
@@ -627,7 +628,7 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
                                 double num9 = (double)num3 / (double)num2;
                                 // A tempo from the header table takes priority. A channel 3 change
                                 // only applies to slots whose key is not in that table.
-                                if (num9 >= num8 && !this.specificBpmDictionary_.ContainsKey(key))
+                                if (num9 >= num8 && !(isKeyValid && this.specificBpmDictionary_.ContainsKey(key)))
                                 {
                                     bpm = (double)int.Parse(this.bpmChangeValueList_[j].playMusicList_[0], NumberStyles.HexNumber);
                                 }
@@ -684,7 +685,7 @@ namespace Valdezo.Game.NoteData.NoteDataBuilder
             int num2 = num / 2;
             int num3 = 0;
             double num4 = 0d;
-            for (i = 0; i < value.Length; i += 2)
+            for (i = 0; i + 1 < value.Length; i += 2)
             {
                 string text = value.Substring(i, 2);
                 try
