@@ -105,6 +105,7 @@ namespace Valdezo
                         // A loader left from an earlier scene is reset before being replaced, so
                         // each scene starts with a fresh special camera loader.
                         if (specialCameraDofControllerLoader_ != null) {
+                            specialCameraDofControllerLoader_.UnloadAssetBundleContiner ();
                             specialCameraDofControllerLoader_.Initialize ();
                             specialCameraDofControllerLoader_ = null;
                         }
