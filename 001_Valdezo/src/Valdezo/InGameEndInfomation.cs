@@ -52,8 +52,8 @@ namespace Valdezo
 						//構造体を取得
 						try {
 
-							// A parse failure here leaves the remaining fields at their defaults,
-							// because the catch below swallows the exception.
+							// A parse failure here is logged by the catch below and then
+							// passed on to the caller.
 							tempStruct.gameEndType_ = GetGameEndInfomatoinType (int.Parse (csvStrings [0]));
 							tempStruct.voiceString_ = csvStrings [1];
 							tempStruct.motionAssetName_ = csvStrings [2];
@@ -66,6 +66,7 @@ namespace Valdezo
 						} catch (System.Exception e) {
 
 							Valdezo.Debug.Log.Exception (e);
+							throw;
 						}
 					
 						return tempStruct;
