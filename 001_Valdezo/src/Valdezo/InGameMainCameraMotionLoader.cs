@@ -218,6 +218,8 @@ namespace Valdezo
                         // resultAnimator_ here.
                         resultAnimatorController_ = stepControllerLoader_.assetBundleContainer_.GetAsset<RuntimeAnimatorController> (
                                                          "step_" + info.assetName_ + "_Camera_Controller" + AssetBundlePathUtility.GetCameraTypePreffix (avatarInfomation , AssetBundleCameraType.Other));
+
+                        isReady_ = true;
 					
                     }
 
@@ -232,8 +234,8 @@ namespace Valdezo
                         if (!isContainLoadReousrce (LoadResourceType.DanceMotion)) {
                             yield break;
                         }
-                        // isReady_ is set true only at the end of the dance path; the early exits
-                        // and the step path leave it false.
+                        // isReady_ is set true only at the end of the dance and step paths; the
+                        // early exits leave it false.
                         isReady_ = false;
                         //InGameCameraMoveListにカメラの移動情報を格納する
                         yield return StartCoroutine (InGameCameraMoveList.Instance.LoadCameraMoveList (info.assetName_));
