@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Valdezo.Utility;
 using UnityEngine;
 
@@ -76,21 +77,21 @@ namespace Valdezo.ModelAssetBundleLoader
                 }
                 try
                 {
-                    // float.Parse follows the current culture, so a comma decimal locale can
-                    // reject "1.5"; such rows are logged and skipped.
-                    float positionX = float.Parse(column[0]);
-                    float positionY = float.Parse(column[1]);
-                    float positionZ = float.Parse(column[2]);
+                    // Values are parsed with the invariant culture so dot decimals read the same
+                    // in any locale; rows that fail to parse are logged and skipped.
+                    float positionX = float.Parse(column[0], CultureInfo.InvariantCulture);
+                    float positionY = float.Parse(column[1], CultureInfo.InvariantCulture);
+                    float positionZ = float.Parse(column[2], CultureInfo.InvariantCulture);
                     Vector3 position = new Vector3(positionX, positionY, positionZ);
 
-                    float rotationX = float.Parse(column[3]);
-                    float rotationY = float.Parse(column[4]);
-                    float rotationZ = float.Parse(column[5]);
+                    float rotationX = float.Parse(column[3], CultureInfo.InvariantCulture);
+                    float rotationY = float.Parse(column[4], CultureInfo.InvariantCulture);
+                    float rotationZ = float.Parse(column[5], CultureInfo.InvariantCulture);
                     Vector3 rotation = new Vector3(rotationX, rotationY, rotationZ);
 
-                    float scaleX = float.Parse(column[6]);
-                    float scaleY = float.Parse(column[7]);
-                    float scaleZ = float.Parse(column[8]);
+                    float scaleX = float.Parse(column[6], CultureInfo.InvariantCulture);
+                    float scaleY = float.Parse(column[7], CultureInfo.InvariantCulture);
+                    float scaleZ = float.Parse(column[8], CultureInfo.InvariantCulture);
                     Vector3 scale = new Vector3(scaleX, scaleY, scaleZ);
 
                     resultStruct_ = new AccessoryBiasStruct(position, rotation, scale);
