@@ -143,9 +143,14 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader
           }
 
           Dbg.iPadLog( localPath + " loading is Failed...");
-          // This failure path sets loadError_ without calling errorAction_, unlike the timeout and
+          // This failure path sets loadError_ and calls errorAction_, like the timeout and
           // bundle error paths.
+          this.errorMessage_ = localPath + " loading is Failed...";
           this.loadError_ = AssetBundleLoadError.Other;
+          if( this.errorAction_ != null )
+          {
+            this.errorAction_( this.errorMessage_, this.loadError_ );
+          }
         }
       }
 
@@ -182,9 +187,9 @@ namespace Valdezo.ModelAssetBundleLoader.AssetBundleLoader
       }
       if( this.errorAction_ != null )
       {
-        // The callback gets the container's message when one exists, even if the cause was a
-        // timeout.
-        this.errorAction_( continer != null ? continer.ErrorMsg : this.errorMessage_, this.loadError_ );
+        // The callback gets the container's message on a bundle error, and the timeout message
+        // otherwise.
+        this.errorAction_( this.errorMessage_, this.loadError_ );
       }
 
     }
