@@ -376,10 +376,10 @@ namespace Valdezo.ModelAssetBundleLoader
     private IEnumerator LoadAcceObject( CostumeAccesoryImfomation acceInformation)
     {
 			string assetName = string.Empty;
-      // Checks the asset name but loads by the URL part; an empty name fails the whole model load.
+      // Checks the asset name; the bundle loads by the URL part. An empty name fails the whole model load.
       if( string.IsNullOrEmpty( acceInformation.assetBundleName_) == false )
       {
-        assetName = acceInformation.assetBundleUrl_;
+        assetName = acceInformation.assetBundleName_;
       }else
       {
         this.isSuccess_ = false;
@@ -387,7 +387,7 @@ namespace Valdezo.ModelAssetBundleLoader
         yield break;
       }
       BaseAssetBundleStruct assetBundleStruct = new BaseAssetBundleStruct();
-      assetBundleStruct.urlPart_ = assetName;
+      assetBundleStruct.urlPart_ = acceInformation.assetBundleUrl_;
 
       // All accessories share one base loader, so each load replaces the previous accessory
       // container.
