@@ -99,6 +99,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
             }
 
 			targetScreenAnimaiton.Initialize (resultVJTextureList_, resultAnimatorController_);
+			isReady_ = true;
 
         }
     }
