@@ -92,10 +92,14 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
                 }
 
                 yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(tempAssetBundleStruct, false));
-                // When the dance bundle fails, loading stops here and the caller receives no
+                // When the dance bundle fails, loading stops here and the caller receives the
                 // errorAction_ callback. Properties left unassigned keep their earlier values.
                 if(baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.Noting)
+                {
+                    if(errorAction_ != null)
+                        errorAction_("CommonDanceLoader Load Fail", AssetBundleLoadError.Other);
                     yield break;
+                }
 
                 // The controller is looked up by the suffixed name, for example
                 // "Dance_Controller_Quake" when the quake path was taken.
@@ -124,7 +128,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
                 yield return StartCoroutine(baseAssetBundleLoader_.LoadAssetBundle(tempAssetBundleStruct, false));
                 if(baseAssetBundleLoader_.loadError_ != AssetBundleLoadError.Noting)
                 {
-                    // Only the step branch reports a failure. It passes
+                    // The step branch reports a failure the same way. It passes
                     // AssetBundleLoadError.Other, whatever loadError_ actually held.
                     if(errorAction_ != null)
                         errorAction_("CommonDanceLoader Load Fail", AssetBundleLoadError.Other);
@@ -144,6 +148,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 			targetFullComboClearClip_  = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<AnimationClip>(CommonFullComboClearMotionName);
 			targetGameOverClip_        = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<AnimationClip>(CommonGameOverMotionName);
 			targetWaitClip_            = baseAssetBundleLoader_.assetBundleContainer_.GetAsset<AnimationClip>(CommonWaitMotionName);
+			isReady_ = true;
         }
     }
 }
