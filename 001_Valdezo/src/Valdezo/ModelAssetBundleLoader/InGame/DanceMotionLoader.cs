@@ -40,6 +40,8 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 		private AnimationClip targetDanceMotionClip_;
 
+		private bool mainDanceMotionLoadFailed_;
+
 		private AnimationClip targetWaitMotionClip_;
 
 		private AnimationClip targetStepStartClip_;
@@ -288,11 +290,13 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 			// 待つ
 			while( isReady_ == false ) yield return null;
+			isReady_ = false;
 
 			// ここからDanceMotionの読み込み
 			yield return StartCoroutine( commonDanceAnimationControllerLoader_.LoadCommonDanceObject(infomation) );
 
 			yield return StartCoroutine( LoadMainDanceMotion(infomation) );
+			if( mainDanceMotionLoadFailed_ ) yield break;
 
 			yield return StartCoroutine( LoadCostumeSkillMotion(inGamePrepareData) );
 
@@ -336,6 +340,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 		private IEnumerator LoadMainDanceMotion(InGameInfomationContiner.InGameMusicInfomation infomation)
 		{
+			mainDanceMotionLoadFailed_ = false;
 			if(! isContainLoadReousrce(LoadResourceType.DanceMotion) ){
 				yield break;
 			}
@@ -363,6 +368,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 			if(resultGameObject == null)
 			{
+				mainDanceMotionLoadFailed_ = true;
 				Log.Error("Dance GameObject is null");
 				if(errorAction_ != null)
 				{
@@ -394,6 +400,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
                 if (targetDanceMotionClip_ == null)
                 {
+                    mainDanceMotionLoadFailed_ = true;
                     Log.Error("Danceアニメーションクリップが有りません");
                     if (errorAction_ != null)
                     {
@@ -416,6 +423,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 
 					if(startObj == null)
 					{
+						mainDanceMotionLoadFailed_ = true;
 						Log.Error("Step StartGameObject is not Found");
 						if(errorAction_ != null)
 						{
@@ -522,8 +530,8 @@ namespace Valdezo.ModelAssetBundleLoader.InGame
 			// URL.
 			targetWaitMotionClip_ = waitMotionLoader_.assetBundleContainer_.GetAsset<AnimationClip>(avatarInfomation.waitMotionName_);
 
-			if( avatarInfomation.clearMotionName_ == null ){
-				Log.Error("ClearMotionName is null");
+			if( avatarInfomation.waitMotionName_ == null ){
+				Log.Error("WaitMotionName is null");
 			}
 		}
 
