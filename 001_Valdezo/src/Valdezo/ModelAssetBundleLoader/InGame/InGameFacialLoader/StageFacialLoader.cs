@@ -268,6 +268,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader
                         return;
                     }), (System.Action)(() =>
                     {
+                        this.isSuccess_ = false;
                         isCSVLoadEnd = true;
                         return;
                     }), Valdezo.Utility.CSVFormat.InGameEndInfomation, avatarIdModelInfomation.avatarId_.ToString("000"), 0);
@@ -280,9 +281,12 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader
 
             yield return this.StartCoroutine(this.LoadBaseHeadObjectModel(avatarIdModelInfomation));
             yield return this.StartCoroutine(this.facialAllLoader_.LoadOutGameFacial(avatarIdModelInfomation));
-            yield return this.StartCoroutine(this.LoadGameOverFacialController(avatarIdModelInfomation));
-            yield return this.StartCoroutine(this.LoadGameClearFacialController(avatarIdModelInfomation));
-            yield return this.StartCoroutine(this.LoadGameFullComboFacialController(avatarIdModelInfomation));
+            if (0 < this.currentInGameEndInfomationList_.Count)
+            {
+                yield return this.StartCoroutine(this.LoadGameOverFacialController(avatarIdModelInfomation));
+                yield return this.StartCoroutine(this.LoadGameClearFacialController(avatarIdModelInfomation));
+                yield return this.StartCoroutine(this.LoadGameFullComboFacialController(avatarIdModelInfomation));
+            }
             // The head bundle is unloaded right after loading, once LoadAllAssets has pulled its
             // contents in. The controller bundles stay loaded so their controllers remain usable.
             this.headModelAssetBundleLoader_.UnloadAssetBundleContiner();
@@ -420,7 +424,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader
 
         /// <summary>
         /// Loads the clear controller from its own bundle. When the asset is missing from a loaded
-        /// bundle, this only logs; isSuccess_ is left as it is.
+        /// bundle, this logs and clears isSuccess_.
         /// </summary>
         private System.Collections.IEnumerator LoadGameClearFacialController(Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarIdCharacterModelInfomation avatarIdInfomation)
         {
@@ -446,6 +450,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame.InGameFacialLoader
                 if (this.gameClearFacialAnimatorController_ == null)
                 {
                     Valdezo.Debug.Log.Error("Fail: GameClearFacialController: " + assetName);
+                    this.isSuccess_ = false;
                 }
             }
 
