@@ -193,6 +193,11 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.OutGameCameraObjectLoader
 				this.loadedAnimatorArrayList_.Clear();
 			}
 
+			if (this.loadedMayaCameraConverterArrayList_ != null)
+			{
+				this.loadedMayaCameraConverterArrayList_.Clear();
+			}
+
 			if (this.overrideControllerArrayList_ != null)
 			{
 				this.overrideControllerArrayList_.Clear();
