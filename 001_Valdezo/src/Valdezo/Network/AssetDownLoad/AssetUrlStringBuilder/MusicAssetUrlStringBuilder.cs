@@ -49,8 +49,8 @@ namespace Valdezo.Network.AssetDownLoad.AssetUrlStringBuilder
         {
             if (isAppleCheck)
             {
-                // Apple-check mode result: base/newmusic/Score/file.dsc?x= with no time value,
-                // unlike the other branches.
+                // Apple-check mode result: base/newmusic/Score/file.dsc?x=t, without the
+                // status-server segment used by the other branch.
                 targetBuilder.Append(this.NewFolderString_);
                 targetBuilder.Append(ChangeAssetTypeToString(DownloadType.Music));
                 targetBuilder.Append(this.ScoreFolderString_);
@@ -58,6 +58,7 @@ namespace Valdezo.Network.AssetDownLoad.AssetUrlStringBuilder
 
                 #region キャッシュ防止
                 targetBuilder.Append(CacheClearSuffix_);
+                targetBuilder.Append(TimeUtility.GetDateTimeToUnixTime(DateTime.Now));
                 #endregion
             }
             else
