@@ -39,10 +39,10 @@ namespace Valdezo.Network.AssetDownLoad.HashParser
                 if (isTiming(hash, targetCoroutine))
                 {
 
-                    // Queues as Story rather than Music, unlike parseOnPastListExist in this
+                    // Queues as Music, like parseOnPastListExist in this
                     // class.
                     targetCoroutine.AddToManageDictionaries(hash.FileName,
-                        Valdezo.Utility.DownloadType.Story, hash);
+                        Valdezo.Utility.DownloadType.Music, hash);
                 }
             }
         }
