@@ -122,6 +122,11 @@ namespace Valdezo.Network
 		bool isCancelTry = false;
 
 		/// <summary>
+		/// Whether a transfer coroutine is still inside its loop
+		/// </summary>
+		bool isRunning = false;
+
+		/// <summary>
 		/// ²½ŠèÏ¹
 		/// XVÌtOïøÈêêsÈ¢½ßÊ½ÍTCv
 		/// </summary>
@@ -131,8 +136,8 @@ namespace Valdezo.Network
 			// The loop reads this flag between items and after a transfer ends, so a cancelled
 			// item is never dequeued or reported as a success.
 			isCancelTry = true;
-			// isDone is set at once, so a new HttpStart can begin while the cancelled coroutine is
-			// still unwinding.
+			// isDone is set at once, so a new HttpStart is accepted; it waits for the cancelled
+			// coroutine to unwind before it runs.
 			isDone = true;
 
 			//IÌÊMÉjI TCv¤
@@ -187,6 +192,11 @@ namespace Valdezo.Network
 			}
 			
 			isDone		= false;
+			// A cancelled run may still be unwinding; wait until it has left its loop.
+			while( isRunning ) {
+				yield return null;
+			}
+			isRunning	= true;
 			isCancelTry = false;
 			while( isCancelTry == false && valdezoHttpClientDataQueue.Count > 0 ) {
 
@@ -218,7 +228,12 @@ namespace Valdezo.Network
 						//IxgÖÉø¦½lð®µ¢é
 						if(nowValdezoHttpClientData.ProgressCallback != null)
 						{
-							nowValdezoHttpClientData.ProgressCallback( nowValdezoHttpClientData.Response );
+							try {
+								nowValdezoHttpClientData.ProgressCallback( nowValdezoHttpClientData.Response );
+							}
+							catch( System.Exception e ) {
+								Debug.Log.Exception( e );
+							}
 						}
 
 						// This polls once per frame, so the progress callback fires every frame
@@ -236,12 +251,17 @@ namespace Valdezo.Network
 						isCancelTry == false	) {
 						// The count check guards against a queue cleared from a callback during
 						// the transfer.
-						if( valdezoHttpClientDataQueue.Count > 0 ) {
+						if( valdezoHttpClientDataQueue.Count > 0 && valdezoHttpClientDataQueue.Peek() == nowValdezoHttpClientData ) {
 							valdezoHttpClientDataQueue.Dequeue();
 						}
 						// IxgÖ
 						if( nowValdezoHttpClientData.SuccessCallback != null ) {
-							nowValdezoHttpClientData.SuccessCallback( nowValdezoHttpClientData );
+							try {
+								nowValdezoHttpClientData.SuccessCallback( nowValdezoHttpClientData );
+							}
+							catch( System.Exception e ) {
+								Debug.Log.Exception( e );
+							}
 						}
 					}
 					else {
@@ -256,7 +276,7 @@ namespace Valdezo.Network
 						nowValdezoHttpClientData.Response.HttpError.Error = httpClient.Error;
 						}
 						//kïvÈÊMÍLDO
-						if(nowValdezoHttpClientData.Request.GetNoRetryRequest() && valdezoHttpClientDataQueue.Count > 0)
+						if(nowValdezoHttpClientData.Request.GetNoRetryRequest() && valdezoHttpClientDataQueue.Count > 0 && valdezoHttpClientDataQueue.Peek() == nowValdezoHttpClientData)
 						{
 							valdezoHttpClientDataQueue.Dequeue();
 						}
@@ -264,11 +284,19 @@ namespace Valdezo.Network
 						//GG[úsÈ¤
 						if(nowValdezoHttpClientData.ErrorCallback != null)
 						{
-							nowValdezoHttpClientData.ErrorCallback(nowValdezoHttpClientData);
+							try {
+								nowValdezoHttpClientData.ErrorCallback(nowValdezoHttpClientData);
+							}
+							catch( System.Exception e ) {
+								Debug.Log.Exception( e );
+							}
 						}
 						// Any failure stops the whole queue; items behind the failed one stay
 						// queued.
-						isDone = true;
+						if( isCancelTry == false ) {
+							isDone = true;
+						}
+						isRunning = false;
 						yield break;
 					}
 
@@ -276,7 +304,10 @@ namespace Valdezo.Network
 
 			}
 			// This is reached when the queue empties or after a cancel between items.
-			isDone = true;
+			if( isCancelTry == false ) {
+				isDone = true;
+			}
+			isRunning = false;
 
 		}
 
