@@ -179,6 +179,7 @@ namespace Valdezo.Parts.UIButtonTween
 					// ScrollView使用時の対応
 					if( RegisterScrollViewCellTapAction() == false )
 					{
+						RegistEventListenerParent();
 					}
 				}
 
