@@ -186,6 +186,10 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
 			{
 				CommonUIManager.Instance_.AvatarManager_.StartScriptHandle();
 			}
+			else
+			{
+				AvatarParent.IsSRFacial = false;
+			}
 		}
 
 		private void SRMotionStop()
@@ -486,9 +490,10 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
 			if (characterProfileDialog == null)
 			{
 				Log.Error("dialog is open failed.");
+				return;
 			}
 			MainSoundManager.Instance_.PlaySE(SeConst.PopupOpen, null);
-			// The null check above only logs, so SetUp still runs on a null dialog.
+			// SetUp runs only when the dialog opened.
 			characterProfileDialog.SetUp(AvatarSceneManager.targetAvatarData.targetPlayerAvatarInfo.PlayerCharacterInfo.MasterCharacter.Character_id);
 		}
 
@@ -511,9 +516,14 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
 			TalkDialogType talkDialogType = JudgmentTalkDialogType();
 			if (talkDialogType == TalkDialogType.OK)
 			{
-				// OpenDialog's result is used directly here, unlike the other callers, which check
-				// it for null.
-				OpenDialog<AvatarTalkToGirlDialog>(AvatarTalkToGirlDialog.PREFAB_PATH, OnCloseDialogCommon).SetUp(AvatarTalkLevelUpSuccessCallback);
+				// OpenDialog's result is checked for null, like the other callers.
+				AvatarTalkToGirlDialog avatarTalkToGirlDialog = OpenDialog<AvatarTalkToGirlDialog>(AvatarTalkToGirlDialog.PREFAB_PATH, OnCloseDialogCommon);
+				if (avatarTalkToGirlDialog == null)
+				{
+					Log.Error("AvatarTalkToGirlDialog open failed.");
+					return;
+				}
+				avatarTalkToGirlDialog.SetUp(AvatarTalkLevelUpSuccessCallback);
 				MainSoundManager.Instance_.PlaySE(SeConst.Ok, null);
 			}
 			else if (talkDialogType == TalkDialogType.NG)
