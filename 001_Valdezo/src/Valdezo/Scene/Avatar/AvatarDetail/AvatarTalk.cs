@@ -147,11 +147,15 @@ namespace Valdezo.Scene.Avatar.AvatarDetail
 					                                                                                                               obj.AvatarLevelupMaterialId == targetData.MasterAvatarLevelupMaterial.Avatar_levelup_material_id);
 
 					// If the player has no record for a required material, the error is logged and
-					// the icon keeps its earlier values, and lvUpEnable is not cleared for this
-					// slot.
+					// the slot is shown as lacking the material, which also clears lvUpEnable.
 					if(playerMaterialData == null)
 					{
 						Valdezo.Debug.Log.Error ("playerMaterialData is null.");
+						icon.HaveNumber = 0;
+						icon.RequireNumber = targetData.MasterAvatarLevelup.Count;
+						icon.Type = RequireMaterialIcon.IconType.Disable;
+						icon.ClickEnable = false;
+						lvUpEnable = false;
 						index++;
 						continue;
 					}
