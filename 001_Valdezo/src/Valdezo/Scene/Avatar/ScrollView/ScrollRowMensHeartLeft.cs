@@ -61,7 +61,8 @@ namespace Valdezo.Scene.Avatar.ScrollView
             {
                 // Miracle-sense rows carry costumeMaterialInfo instead of materialInfo, so the
                 // name must come from the costume material.
-                if (data.type == MensHeartIcon.IconType.MIRACLE_SENSE || data.type == MensHeartIcon.IconType.MIRACLE_SENSE_LACK)
+                if (data.type == MensHeartIcon.IconType.MIRACLE_SENSE || data.type == MensHeartIcon.IconType.MIRACLE_SENSE_LACK
+                 || data.type == MensHeartIcon.IconType.MIRACLE_SENSE_ONLY_TEXTURE)
                 {
                     nameLabel.text = data.costumeMaterialInfo.MasterCostumeLimitMaterial.Name;
                 }
