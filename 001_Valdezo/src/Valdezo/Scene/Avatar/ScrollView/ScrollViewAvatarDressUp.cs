@@ -117,12 +117,13 @@ namespace Valdezo.Scene.Avatar.ScrollView
             {
                 emptyText.cachedGameObject.SetActive(true);
                 notFindText.cachedGameObject.SetActive(false);
-                // The collider is disabled only here and is never re-enabled in this class.
+                // The collider is disabled only here and is re-enabled once the list has costumes.
                 GetComponent<BoxCollider>().enabled = false;
             }
             else
             {
                 emptyText.cachedGameObject.SetActive(false);
+                GetComponent<BoxCollider>().enabled = true;
                 notFindText.cachedGameObject.SetActive(sortCostumeList.Count <= 0);
             }
 
