@@ -70,6 +70,7 @@ namespace Valdezo.Scene.Avatar.ScrollView
 
             // Set
             cell.SetUp(OnClickProtection);
+            cell.viewContainer.SetProtectIcon(data.IsLock);
         }
 
         /// <summary>
