@@ -187,9 +187,8 @@ namespace Valdezo.Scene.Avatar.ScrollView
 					cell.badgeContainer.SetConditionLabel(data.masterAvatarLibraryMenu.Hint);
 				}
 
-				// This assumes a menu entry was found; a null masterAvatarLibraryMenu reaches here
-				// as a hidden row and is dereferenced.
-				if (data.masterAvatarLibraryMenu.Avatar_level > 0)
+				// The level badge is set up only when a menu entry was found.
+				if (data.masterAvatarLibraryMenu != null && data.masterAvatarLibraryMenu.Avatar_level > 0)
 				{
 					cell.badgeContainer.SetGoodFriendLevelBadgeEnable(true);
 					cell.badgeContainer.SetGoodFriendLevelLabel(data.masterAvatarLibraryMenu.Avatar_level);
@@ -369,11 +368,14 @@ namespace Valdezo.Scene.Avatar.ScrollView
 		/// </summary>
 		public void StopVoice()
 		{
-			// The sound is stopped only when the playing cell is on screen.
+			// The playing cell's gauge and icon are reset only when it is on screen.
 			if (getVoiceCell() != null)
 			{
 				getVoiceCell().showContainer.SetPlayingGage(0f, 0f);
 				getVoiceCell().showContainer.SetVoiceIcon(true);
+			}
+			if (targetData != null)
+			{
 				MainSoundManager.Instance_.StopVoice(true);
 			}
 
