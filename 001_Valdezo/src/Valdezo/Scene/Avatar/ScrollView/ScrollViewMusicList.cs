@@ -212,7 +212,7 @@ namespace Valdezo.Scene.Avatar.ScrollView
             //楽曲IDの昇順で並び替える。
             var resultOrderByMusicID = tmpListForAll.OrderBy(status => status.masterMusic.Music_id);
             //さらに、難易度の昇順で並び替える。
-            var resultOrderByMusicIDAndDifficulty = resultOrderByMusicID.OrderBy(status => status.masterStage.Difficulty);
+            var resultOrderByMusicIDAndDifficulty = resultOrderByMusicID.ThenBy(status => status.masterStage.Difficulty);
             //IOrderedEnumerable→変数Listにコンバートをかける。
             var resultList = new List<ScrollMusicData>();
             foreach (var item in resultOrderByMusicIDAndDifficulty)
