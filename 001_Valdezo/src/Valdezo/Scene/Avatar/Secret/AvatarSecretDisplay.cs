@@ -233,7 +233,7 @@ namespace Valdezo.Scene.Avatar.Secret
             // the order of these calls matters.
             NguiMisc.SetLayerRecursively(CommonUIManager.Instance_.Marquee_.gameObject, LayerMask.NameToLayer("UI"), true);
             
-            yield return StartCoroutine(
+            yield return (
                     OverLayFadeInAnimation(
                         callBack: () =>
                         {
@@ -265,7 +265,7 @@ namespace Valdezo.Scene.Avatar.Secret
             avatarVoiceModalLayer.SetColliderEnable(true);
             SetMarquee(-1);
 
-            yield return StartCoroutine(
+            yield return (
                         OverLayFadeOutAnimation(
                             callBack: () =>
                             {
@@ -303,6 +303,12 @@ namespace Valdezo.Scene.Avatar.Secret
             {
                 StopCoroutine(avatarEffectCoroutine);
             }
+            iTween.StopByName(TweenNameOverlayFadeIn);
+            iTween.StopByName(TweenNameOverlayFadeOut);
+            isOverlayFadeIn = false;
+            isOverlayFadeOut = false;
+            overlayAlphaFadeInCallback = null;
+            overlayAlphaFadeOutCallback = null;
         }
 
         /// <summary>
