@@ -22,6 +22,7 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
         private bool isAvatarEffect;
         private bool isAvatarEffectActive;
         private Coroutine avatarEffectCoroutine;
+        private Coroutine overlayFadeCoroutine;
         /// <summary>
         /// The enlargement at the end of the fade. At tween value 0.5 the scale is 1 + (1.12 - 1) *
         /// 0.5 = 1.06.
@@ -116,8 +117,8 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
             // restart the tween from alpha 0.
             if (this.isAvatarEffect != isEnable)
             {
-                // Stopping the running coroutine does not stop its iTween value tween, and it does
-                // not clear isAvatarEffectActive.
+                // Stopping the running coroutine also stops its fade and iTween value tween, but it
+                // does not clear isAvatarEffectActive.
                 this.StopAvatarEffect();
                 if (isEnable)
                 {
@@ -154,7 +155,7 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
             Valdezo.NGUIExtendTools.NguiMisc.SetLayerRecursively(this.CachedGameObject_, LayerMask.NameToLayer("Background"), true);
             Valdezo.NGUIExtendTools.NguiMisc.SetLayerRecursively(CommonUI.CommonUIManager.Instance_.gameObject, LayerMask.NameToLayer("Background"), true);
             Valdezo.NGUIExtendTools.NguiMisc.SetLayerRecursively(CommonUI.CommonUIManager.Instance_.Marquee_.gameObject, LayerMask.NameToLayer("UI"), true);
-            yield return base.StartCoroutine(this.OverLayFadeInAnimation(delegate {
+            yield return this.overlayFadeCoroutine = base.StartCoroutine(this.OverLayFadeInAnimation(delegate {
                 this.avatarEffectCoroutine = null;
                 this.isAvatarEffectActive = false;
             }, delegate (float obj) {
@@ -173,7 +174,7 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
             this.ResetMarquee(-1);
             // This reuses the same interpolation as AvatarEffectToCenter. Because the fade-out
             // value runs from 1 to 0, the character shrinks and slides back along the same path.
-            yield return base.StartCoroutine(this.OverLayFadeOutAnimation(delegate {
+            yield return this.overlayFadeCoroutine = base.StartCoroutine(this.OverLayFadeOutAnimation(delegate {
                 this.avatarEffectCoroutine = null;
                 Valdezo.NGUIExtendTools.NguiMisc.SetLayerRecursively(this.CachedGameObject_, LayerMask.NameToLayer("UI"), true);
                 Valdezo.NGUIExtendTools.NguiMisc.SetLayerRecursively(CommonUI.CommonUIManager.Instance_.gameObject, LayerMask.NameToLayer("UI"), true);
@@ -197,6 +198,14 @@ namespace Valdezo.Scene.Avatar.VoiceLibrary
             if (this.avatarEffectCoroutine != null)
             {
                 base.StopCoroutine(this.avatarEffectCoroutine);
+                if (this.overlayFadeCoroutine != null)
+                {
+                    base.StopCoroutine(this.overlayFadeCoroutine);
+                }
+                iTween.StopByName(TweenNameOverlayFadeIn);
+                iTween.StopByName(TweenNameOverlayFadeOut);
+                this.isOverlayFadeIn = false;
+                this.isOverlayFadeOut = false;
             }
         }
 
