@@ -205,12 +205,12 @@ namespace Valdezo.Scene.Common.UI.ProgressBar
             // 表示設定でなければ処理を続けない
             if (timerViewEnable_)
             {
-                // At or above the maximum the timer is pushed to x = 0 and made transparent with
-                // no animation; below it, it sits at its saved position, visible.
+                // At or above the maximum the timer is pushed 130 left of its saved position and
+                // made transparent with no animation; below it, it sits at its saved position, visible.
                 if (playerInfo.LpMax <= currentLp_)
                 {
                     isLpMax_ = true;
-                    timerContainer_.transform.localPosition = timerContainerPos_ + Vector3.left * timerContainerPos_.x;
+                    timerContainer_.transform.localPosition = timerContainerPos_ + Vector3.left * 130;
                     timerContainer_.color = new Color(1, 1, 1, 0);
                 }
                 else
