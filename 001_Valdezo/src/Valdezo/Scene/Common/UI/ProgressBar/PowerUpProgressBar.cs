@@ -199,10 +199,11 @@ namespace Valdezo.Scene.Common.UI.ProgressBar {
         public void SkipAnimation(int currentExp, int maxExp, int beforeMaxExp = 0, bool isMaxLevel = false) {
             Initialize(currentExp, maxExp, beforeMaxExp, isMaxLevel);
 
-            // endAction_ is not cleared here, so it can still run later from Update or CountUp if
-            // stock remains.
+            // endAction_ is cleared before it runs, so it cannot run again later.
             if (endAction_ != null) {
-                endAction_();
+                var endAction = endAction_;
+                endAction_ = null;
+                endAction();
             }
         }
 
