@@ -67,9 +67,9 @@ namespace Valdezo.Scene.Common.UI.ScrollView {
 						oy = 0f;
 						break;
 					case UIWidget.Pivot.Right:
-						// This is 1, not the 0.5 used for the other right-side pivots, so the
-						// Right pivot's corners move a full width.
-						ox = 1f;
+						// This is 0.5, the same as the other right-side pivots, so the
+						// Right pivot's corners move half a width.
+						ox = 0.5f;
 						oy = 0f;
 						break;
 					case UIWidget.Pivot.BottomLeft:
