@@ -134,10 +134,10 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			if (scrollBar != null)
 			{
 				// スクロールバーを更新
-				float value = -cellAnimationCurrentTime / (cellAnimationIntervalTime * (DataSortList_.Count - 1f));
+				float value = DataSortList_.Count > 1 ? -cellAnimationCurrentTime / (cellAnimationIntervalTime * (DataSortList_.Count - 1f)) : 0f;
 				// Maps the scroll time onto 0..1 for the bar; times run negative as the list
 				// advances, hence the sign flip. With an interval of 0.2 and 11 items, a time of
-				// -1.0 gives 1.0 / (0.2 * 10) = 0.5. With a single item the divisor is zero.
+				// -1.0 gives 1.0 / (0.2 * 10) = 0.5. With one item or none the bar stays at 0.
 				scrollBar.value = value;
 			}
 		}
@@ -170,7 +170,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			{
 				for (j = 0; j < cellCount; j++)
 				{
-					updateCellShowNoList.Add(j);
+					updateCellShowNoList.Add(currentNoGroup + j);
 				}
 			}
 
