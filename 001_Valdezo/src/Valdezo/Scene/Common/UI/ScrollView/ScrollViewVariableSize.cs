@@ -212,9 +212,8 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 				base_no = base_no - Mathf.CeilToInt(MaxCellGroup / 2);
 			}
 
-			// Integer division happens before the ceiling, so a partial last group is dropped: 10
-			// items with 3 per group gives maxNo 2.
-			int maxNo = Mathf.CeilToInt((dataSortList.Count / MaxCellMember)) - 1;
+			// The ceiling keeps a partial last group: 10 items with 3 per group gives maxNo 3.
+			int maxNo = Mathf.CeilToInt(((float)dataSortList.Count / MaxCellMember)) - 1;
 
 			if (base_no < 0 || maxNo < 0)
 			{
@@ -357,7 +356,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 		{
 			Vector3 position = Vector3.zero;
 
-			int maxNo = Mathf.CeilToInt(dataSortList.Count / MaxCellMember) - 1;
+			int maxNo = Mathf.CeilToInt((float)dataSortList.Count / MaxCellMember) - 1;
 
 			if (groupNo < 0 || maxNo < 0)
 			{

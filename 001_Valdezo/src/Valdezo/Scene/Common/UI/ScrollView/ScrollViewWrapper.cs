@@ -231,7 +231,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			}
 
 			//indexがdataSortListに入らないようなデータを渡されないように判定
-			int maxNo = Mathf.CeilToInt(dataSortList.Count / MaxCellMember) - 1;
+			int maxNo = Mathf.CeilToInt((float)dataSortList.Count / MaxCellMember) - 1;
 			if (noGroup < 0 || maxNo < 0) {
 				noGroup = 0;
 			} else if(maxNo < noGroup)
@@ -684,7 +684,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			Vector3 FitPosition = Vector3.zero;
 
 			//indexがdataSortListに入らないようなデータを渡されないように判定
-			int maxNo = Mathf.CeilToInt(dataSortList.Count / MaxCellMember) - 1;
+			int maxNo = Mathf.CeilToInt((float)dataSortList.Count / MaxCellMember) - 1;
 			if (groupNo < 0 || maxNo < 0)
 			{
 				groupNo = 0;
