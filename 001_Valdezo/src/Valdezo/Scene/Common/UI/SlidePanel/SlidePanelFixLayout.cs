@@ -71,16 +71,16 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
                 Valdezo.Common.Point loopPoint = Valdezo.Common.Point.zero;
                 if (movePoint.x < 0)
                 {
-                    // This wraps a negative point to the far end. With maxPoint.x 4, -1 % 4 + 4 +
-                    // 1 gives 4.
-                    loopPoint.x = movePoint.x % maxPoint.x + maxPoint.x + 1;
+                    // This wraps a negative point to the far end. With maxPoint.x 4, -1 wraps over
+                    // the five cells to 4.
+                    loopPoint.x = (movePoint.x % (maxPoint.x + 1) + maxPoint.x + 1) % (maxPoint.x + 1);
                 }
                 else if (maxPoint.x < movePoint.x)
                 {
-                    // This wraps past the end. With maxPoint.x 4, point 5 gives 5 % 4 - 1 = 0. The
+                    // This wraps past the end. With maxPoint.x 4, point 5 gives 5 % 5 = 0. The
                     // target is also shifted back by one base offset, so the tween starts near the
                     // wrapped cell.
-                    loopPoint.x = movePoint.x % maxPoint.x - 1;
+                    loopPoint.x = movePoint.x % (maxPoint.x + 1);
                     moveTarget.transform.localPosition = new Vector3(moveTarget.transform.localPosition.x - moveTargetBasePosition.x,
                                                                         moveTarget.transform.localPosition.y,
                                                                         moveTarget.transform.localPosition.z);
@@ -93,13 +93,12 @@ namespace Valdezo.Scene.Common.UI.SlidePanel
 
                 if (movePoint.y < 0)
                 {
-                    // A maxPoint of 0 on an axis makes this remainder divide by zero, so looping
-                    // needs at least two cells on each axis.
-                    loopPoint.y = movePoint.y % maxPoint.y + maxPoint.y + 1;
+                    // The remainder is taken over the cell count, so a one-cell axis wraps to 0.
+                    loopPoint.y = (movePoint.y % (maxPoint.y + 1) + maxPoint.y + 1) % (maxPoint.y + 1);
                 }
                 else if (maxPoint.y < movePoint.y)
                 {
-                    loopPoint.y = movePoint.y % maxPoint.y - 1;
+                    loopPoint.y = movePoint.y % (maxPoint.y + 1);
                 }
                 else
                 {
