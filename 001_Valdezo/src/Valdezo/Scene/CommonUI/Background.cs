@@ -240,6 +240,7 @@ namespace Valdezo.Scene.CommonUI
 
             // Cleared first so the old image does not stay on screen while the new one loads.
             currentTexture_.mainTexture = null;
+            currentTexture_.alpha = 1.0f;
             loadQue = Valdezo.Common.TextureCacher.Instance.GetContainer(KEY_OF_CACHE).
                 LoadTextureExt(currentTexture_, Utility.Format.Background, key,
                 (obj,width,height) =>
@@ -297,6 +298,7 @@ namespace Valdezo.Scene.CommonUI
             int prevIdNumber = targetIdNumber;  // クロージャ用保存
 
             targetIdNumber = idNumber;
+            targetBlurEnable = enableBlur;
 
             Valdezo.Common.TextureCacher.Instance.GetContainer(KEY_OF_CACHE).StopLoad(loadQue);
 
