@@ -73,7 +73,7 @@ namespace Valdezo.Scene.CommonUI.DetailPopUp
         {
             var dialog = GetDialog<Home.Girls.Popup.SupportSettingPopup>(Home.Girls.Popup.SupportSettingPopup.PREFAB_PATH);
             dialog.OpenDialog(null, null, true);
-            dialog.Initialize(supportGirlIconList, message, decidedAction, null);
+            dialog.Initialize(supportGirlIconList, message, decidedAction, canceledAction);
         }
 
         private PopupType GetDialog<PopupType> (string path) where PopupType : BaseDialog

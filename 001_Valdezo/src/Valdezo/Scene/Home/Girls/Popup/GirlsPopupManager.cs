@@ -105,8 +105,7 @@ namespace Valdezo.Scene.Home.Girls.Popup
 		{
 			this.OpenDialog<SupportSettingPopup>(Path.SupportSetting);
 			var popup = (SupportSettingPopup)openDialog_;
-			// The cancel action is not passed on, so only the decided action is forwarded.
-			popup.Initialize(supportGirlIconList, message, decidedAction, null);
+			popup.Initialize(supportGirlIconList, message, decidedAction, canceledAction);
 		}
 		#endregion
 
