@@ -344,7 +344,7 @@ namespace Valdezo.Scene.CommonUI
 
 		public override string ToString()
 		{
-			return string.Format("{0}, {1}, {2}, {3}", "state_ : " + state_, "label_title_Name_ : " + label_title_Name_, "discriptionSpriteName_" + discriptionSpriteName_, "backTransitionData_ : " + backTransitionData_, "titleFontSize_ : " + titleFontSize_, "titleFontSpacingX_ : " + titleFontSpacingX_);
+			return string.Format("{0}, {1}, {2}, {3}, {4}, {5}", "state_ : " + state_, "label_title_Name_ : " + label_title_Name_, "discriptionSpriteName_" + discriptionSpriteName_, "backTransitionData_ : " + backTransitionData_, "titleFontSize_ : " + titleFontSize_, "titleFontSpacingX_ : " + titleFontSpacingX_);
 		}
 
 		public static DisplayHeaderSetting Hide_
