@@ -636,8 +636,8 @@ namespace Valdezo.Scene.CommonUI
 			{
 				widget_.topAnchor.relative = 0.0f;
 				widget_.bottomAnchor.relative = 0.0f;
-				widget_.topAnchor.absolute = (int)(1080.0f - _frameRect.y - _frameRect.w);
-				widget_.bottomAnchor.absolute = (int)(1080.0f - _frameRect.y);
+				widget_.topAnchor.absolute = (int)(1080.0f - _frameRect.y);
+				widget_.bottomAnchor.absolute = (int)(1080.0f - _frameRect.y - _frameRect.w);
 			}
 			else
 			{
@@ -803,10 +803,10 @@ namespace Valdezo.Scene.CommonUI
 			//再調整パネル幅調整、無しなら今まで値を維持
 			if (_width < 0)
 			{
-				// Without a width argument, the current clip width is reused; this already
-				// includes both margins, so the width grows by 2 * margin on each such call.
+				// Without a width argument, the current clip width is reused; both margins are
+				// taken off first, so the width stays the same on each such call.
 				var width = marqueePanel_.baseClipRegion;
-				_width = (int)(width.z);
+				_width = (int)(width.z - margin_ * 2);
 			}
 
 			marqueePanel_.baseClipRegion = new Vector4(((_width - widget_.width) / 2) + offset_ - margin_, 0, _width + margin_ * 2, widget_.height);
