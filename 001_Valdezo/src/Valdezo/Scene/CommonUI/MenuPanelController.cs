@@ -181,8 +181,8 @@ namespace Valdezo.Scene.CommonUI
         /// </summary>
         private void EndOpenAnimation()
         {
-            // The open end turns touch back on, while SetOpen leaves it off.
-            AvatarRenderTextureManager.Instance.isEnableTouch_ = true;
+            // The open end keeps touch off, the same as SetOpen.
+            AvatarRenderTextureManager.Instance.isEnableTouch_ = false;
             IsAnimation_ = false;
             menuBG_.cachedGameObject.SetActive(true);
         }
