@@ -247,9 +247,11 @@ namespace Valdezo.Scene.CommonUI
 				ShowPos.y = cachedloaclCorners_[2].y;
 				HidePos.y = cachedloaclCorners_[2].y;
 
-				// Unlike the later null-checked call, this one assumes the shop button is
-				// assigned.
-				shopButton_.gameObject.SetActive( true );
+				// Like the later null-checked call, this one skips an unassigned shop button.
+				if( shopButton_ != null )
+				{
+					shopButton_.gameObject.SetActive( true );
+				}
 			}
 			
 			SetUserStatus();
@@ -374,18 +376,20 @@ namespace Valdezo.Scene.CommonUI
 			
 			GirlsUtility girlsUtility = new GirlsUtility();
 			
-			// Without a level master row no label is refreshed, so level, currency and stone keep
-			// their previous text.
+			// Labels are always refreshed; a missing level row at level 1000 still draws a full bar.
+			currentLevelLabel_.text = Localization.Get( "Caption_Level" ) + playerInfo.Level.ToString();
+			
+			galLabel_.text = girlsUtility.AddCommaToMessage( playerInfo.GalCount.ToString() );
+			
+			daiamondLabel_.text = girlsUtility.AddCommaToMessage( DataManager.PlayerData.StoneInfo.StoneCount.ToString() );
+
 			if( masterLevel != null ) 
 			{
-				currentLevelLabel_.text = Localization.Get( "Caption_Level" ) + playerInfo.Level.ToString();
-				
-				galLabel_.text = girlsUtility.AddCommaToMessage( playerInfo.GalCount.ToString() );
-				
-				daiamondLabel_.text = girlsUtility.AddCommaToMessage( DataManager.PlayerData.StoneInfo.StoneCount.ToString() );
-
-				
 				expBar_.SetUpProgressBar( playerInfo.Exp , masterLevel.Exp_max , playerInfo.Level == 1000 );
+			}
+			else if( playerInfo.Level == 1000 )
+			{
+				expBar_.SetUpProgressBar( playerInfo.Exp , playerInfo.Exp , true );
 			}
 		}
 
