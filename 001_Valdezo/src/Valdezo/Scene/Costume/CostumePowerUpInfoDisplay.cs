@@ -336,7 +336,7 @@ namespace Valdezo.Scene.Costume
 							}
 							
 							// 1回でも加算対象なら
-							if ((tempAddLevel >= 1) && tempRiseRate == 0) {
+							else if ((tempAddLevel >= 1) && tempRiseRate == 0) {
 
 								// 素材の経験値がなかった時用に100%にしておく
 								tempRiseRate = 100;
