@@ -85,6 +85,11 @@ namespace Valdezo.Scene.Costume
         /// コストをめぐる計算を行う時に用いるユーティリティ
         /// </summary>
         private CostumeUtility util = new CostumeUtility();
+
+        /// <summary>
+        /// 到達レベルラベルの元の色
+        /// </summary>
+        private Color? levelAchieveDefaultColor_ = null;
         
         #region 値チェック
         protected override bool Valid()
@@ -529,9 +534,17 @@ namespace Valdezo.Scene.Costume
 
             willReceiveExpLabel_.text = totalEXP.ToString();
             levelAchieveLabel_.text = resultLevel.ToString();
+            if (levelAchieveDefaultColor_ == null)
+            {
+                levelAchieveDefaultColor_ = levelAchieveLabel_.color;
+            }
             if (resultLevel > data.BaseCostume_.CostumeInfo.Level)
             {
                 levelAchieveLabel_.color = ValdezoColor.Faint_Yellow;
+            }
+            else
+            {
+                levelAchieveLabel_.color = levelAchieveDefaultColor_.Value;
             }
         }
 
