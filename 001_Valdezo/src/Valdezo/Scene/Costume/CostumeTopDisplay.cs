@@ -56,7 +56,7 @@ namespace Valdezo.Scene.Costume
 			ButtonAnimation( powerupWidget_, MoveAfterLocalPosX, 0.0f, 0.05f );
 			ButtonAnimation( exceedLimitWidget_, MoveAfterLocalPosX, 0.0f, 0.10f );
 			ButtonAnimation( sellWidget_, MoveAfterLocalPosX, 0.0f, 0.15f );
-			yield return ButtonAnimation( costumeListWidget_, MoveAfterLocalPosX, 0.0f, 0.20f );
+			yield return ButtonAnimation( costumeListWidget_, MoveAfterLocalPosX, 0.0f, 0.20f ).WaitForCompletion();
 		}
 
 		public override IEnumerator OnDeactivateComplete()
