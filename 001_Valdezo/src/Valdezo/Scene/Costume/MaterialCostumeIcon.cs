@@ -369,8 +369,8 @@ namespace Valdezo.Scene.Costume
             switch(costumeSortCondition_)
             {
                 // Only one base label stays on for each sort: Level keeps the level label and
-                // HitPoint keeps the stage LP label. Performance and any other value keep the
-                // level label, not the performance label.
+                // HitPoint keeps the stage LP label. Performance keeps the performance label,
+                // and any other value keeps the level label.
                 case SortCondition.Level:
                     performanceBaseLabel_.gameObject.SetActive(false);
                     stageLpBaseLabel_.gameObject.SetActive(false);
@@ -380,6 +380,9 @@ namespace Valdezo.Scene.Costume
                     levelBaseLabel_.gameObject.SetActive(false);
                     break;
                 case SortCondition.Performance:
+                    stageLpBaseLabel_.gameObject.SetActive(false);
+                    levelBaseLabel_.gameObject.SetActive(false);
+                    break;
                 default:
                     performanceBaseLabel_.gameObject.SetActive(false);
                     stageLpBaseLabel_.gameObject.SetActive(false);
