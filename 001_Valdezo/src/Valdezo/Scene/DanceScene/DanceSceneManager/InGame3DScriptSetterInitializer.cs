@@ -115,11 +115,11 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
             resultList.Add(targetLoader.eyeFacialLayer_);
             List<List<InGameFacialLayer>> targetList = scriptSetter.headInfoSetter_.danceFacialSetterStageObject_.facialLayerList_;
 
-            // A fresh list made here is only held in the local variable and is not written back to
-            // facialLayerList_.
+            // A fresh list made here is written back to facialLayerList_.
             if (targetList==null)
             {
                 targetList = new List<List<InGameFacialLayer>>();
+                scriptSetter.headInfoSetter_.danceFacialSetterStageObject_.facialLayerList_ = targetList;
             }
 
             // Example: with an index of 2 and a count of 0, two nulls are added and then the
