@@ -670,8 +670,7 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
 
                 // The stored animator is replaced with whatever Animator sits on the stage object,
                 // which may be null here. ResetCameras, StopCamera and
-                // RestAnimatorSpeedForResumeCamera read animator_ from every entry without a
-                // check.
+                // RestAnimatorSpeedForResumeCamera skip an entry whose animator_ is null.
                 loadedCameraStructDictionary_[InGameCameraType.MainCamera].animator_ = cameraStageObj.GetComponent<Animator>();
 
                 MayaCameraConverter cameraConverter = inGameMainCameraLoader_.resultGameObject_.GetComponent<MayaCameraConverter>();
@@ -819,13 +818,15 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
 
         /// <summary>
         /// Every loaded camera is rewound by trigger and its progress is set to zero. Each entry
-        /// must have an animator and a stage object.
+        /// must have a stage object; an entry without an animator is not triggered.
         /// </summary>
         public void ResetCameras()
         {            
             foreach(var keyValuePair in loadedCameraStructDictionary_)
             {
-                keyValuePair.Value.animator_.SetTrigger("ReStart");
+                if(keyValuePair.Value.animator_ != null){
+                    keyValuePair.Value.animator_.SetTrigger("ReStart");
+                }
                 keyValuePair.Value.baseStageObject_.timeProgress_ = 0;
             }
             if(normalCameraAnimator_ != null)
@@ -932,7 +933,9 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
         public void StopCamera(){
             foreach(var keyValuePair in loadedCameraStructDictionary_)
             {
-                keyValuePair.Value.animator_.speed = 0;
+                if(keyValuePair.Value.animator_ != null){
+                    keyValuePair.Value.animator_.speed = 0;
+                }
             }
             if(normalCameraAnimator_ != null){
                 normalCameraAnimator_.speed = 0;
@@ -945,7 +948,9 @@ namespace Valdezo.Scene.DanceScene.DanceSceneManager
         public void RestAnimatorSpeedForResumeCamera(){
             foreach(var keyValuePair in loadedCameraStructDictionary_)
             {
-                keyValuePair.Value.animator_.speed = 1;
+                if(keyValuePair.Value.animator_ != null){
+                    keyValuePair.Value.animator_.speed = 1;
+                }
             }
             if(normalCameraAnimator_ != null){
                 normalCameraAnimator_.speed = 1;
