@@ -113,7 +113,7 @@ namespace Valdezo.Scene.DanceScene.ModelUpdate
             else if (forearmEulerAngles.y > 180.0f)
             {
                 // 181 ～ 360°は最大値から360°を引いた値を2で割ります。
-                elbowEulerAngles.y = (360.0f - forearmEulerAngles.y) * 0.5f;
+                elbowEulerAngles.y = (forearmEulerAngles.y - 360.0f) * 0.5f;
             }
 
             elbow.localEulerAngles = elbowEulerAngles;
