@@ -192,8 +192,10 @@ namespace Valdezo.Scene.DanceScene.StageObject
 				}
 			}
 
-			// This line runs even when specialCamera_ could not be found.
-			specialCamera_. enabled = false;
+			// Skipped when specialCamera_ could not be found.
+			if (specialCamera_ != null) {
+				specialCamera_. enabled = false;
+			}
 		}
 		
 		public void Initialize (Animator renderTextureColorChangeAnimator)
@@ -537,6 +539,7 @@ namespace Valdezo.Scene.DanceScene.StageObject
 			}
 
 			isModelGameEndMotionEnded_ = false;
+			isCameraGameEndMotionEnded_ = false;
 			isClearMotionStarted_ = true;
 			director_.StartGameClear (isFullCombo);
 			if(isFullCombo){
@@ -614,7 +617,7 @@ namespace Valdezo.Scene.DanceScene.StageObject
 			}else{
 				MainSoundManager. Instance_
 					.PlayVoiceInGame(Scene.InGame.Sound.PlayVoiceDirector.Instatnce.rightCostumeSkillVoiceName_.cue_name,
-					                 Scene.InGame.Sound.PlayVoiceDirector.Instatnce.leftCostumeSkillVoiceName_.cue_sheet_index);
+					                 Scene.InGame.Sound.PlayVoiceDirector.Instatnce.rightCostumeSkillVoiceName_.cue_sheet_index);
 			}
 		}
 		#endregion
