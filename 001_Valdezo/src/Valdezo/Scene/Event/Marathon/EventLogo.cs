@@ -24,14 +24,14 @@ namespace Valdezo.Scene.Event.Marathon
     /// </summary>
     private void OnDestroy()
     {
-      if( !label_ ) {
+      if( label_ ) {
         GameObject.Destroy( label_ );
         label_ = null;
       }
 
-      if( !texture_ ) {
-        if( !texture_.material ) {
-          if( !texture_.material.mainTexture ) {
+      if( texture_ ) {
+        if( texture_.material ) {
+          if( texture_.material.mainTexture ) {
             GameObject.Destroy( texture_.material.mainTexture );
             texture_.material.mainTexture = null;
           }
@@ -58,7 +58,7 @@ namespace Valdezo.Scene.Event.Marathon
 
       // ロゴ読み込み
       bool isComplete = false;
-      // On success the widget takes the loaded texture's pixel size; on failure only an error is
+      // On success the widget takes the loaded texture's pixel size; on failure an error is
       // logged.
       texture_.LoadTexture( eventId,
         str => {
@@ -68,9 +68,10 @@ namespace Valdezo.Scene.Event.Marathon
         },
         () => {
           Debug.Log.Error( "イベントロゴの読み取りエラー" );
+          isComplete = true;
         }
           );
-      // Only the success callback sets isComplete, so if loading fails this loop keeps waiting.
+      // Both callbacks set isComplete, so this loop waits until loading finishes or fails.
       while( true ) {
         if( isComplete ) {
           break;
