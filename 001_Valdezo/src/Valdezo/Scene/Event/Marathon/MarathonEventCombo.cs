@@ -78,7 +78,7 @@ namespace Valdezo.Scene.Event.Marathon
     private int GetTargetCombo()
     {
       // 指定インデックスを超えた場合
-      if( index_ >= EventData_.MasterEventCombo_.Count - 1 ) {
+      if( index_ >= EventData_.MasterEventCombo_.Count ) {
         // もう無いので-1を返す.
         return -1;
       }

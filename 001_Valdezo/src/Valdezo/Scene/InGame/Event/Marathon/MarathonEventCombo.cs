@@ -73,8 +73,8 @@ namespace Valdezo.Scene.InGame.Event.Marathon
 		/// <returns>The target combo.</returns>
 		private int GetTargetCombo()
 		{
-			// The last master entry is never used as a target, and an empty list also gives -1.
-			if (index_ >= marathonManager_.MasterEventCombo_.Count - 1) {
+			// Past the last master entry, and for an empty list, there is no target: -1.
+			if (index_ >= marathonManager_.MasterEventCombo_.Count) {
 				return -1;
 			} else {
 				return marathonManager_.MasterEventCombo_[index_].Combo;
