@@ -535,6 +535,10 @@ namespace Valdezo.Scene.EventGhostRankingScene
         /// </summary>
         private void SetNowPrize()
         {
+            foreach (var cell in new[] { nowPrizeIcon1_, nowPrizeIcon2_, nowPrizeIcon3_, nowPrizeIcon4_, nextPrizeIcon1_, nextPrizeIcon2_, nextPrizeIcon3_, nextPrizeIcon4_ })
+            {
+                ResetPrizeCell(cell);
+            }
             // myRanking_ stays 0 when MyIndex matches no returned row.
             int myRanking_ = 0;
             int rangeFirst = 0;
@@ -552,7 +556,7 @@ namespace Valdezo.Scene.EventGhostRankingScene
                 }
 
                 int rewardCount = 0;
-                // The dashed text stays when no band matches, and the icons are left untouched.
+                // The dashed text stays when no band matches, and the icon parts stay hidden.
                 nowPrize_.text = "--------------------------";
                 // 自分の順位を含む範囲の報酬を表示する。
                 foreach (var rewardInfo in DataManager.ResponseEventGhostrankingGetrewardrankingall.ValdezoEventRewardRanking)
@@ -712,8 +716,9 @@ namespace Valdezo.Scene.EventGhostRankingScene
         /// <param name="rewardCount">数</param>
         private void SetPrizeCount(EventRankingRewardCell rewardCell, int rewardId, int rewardType, int rewardCount)
         {
-            // Each reward type turns on one part of the cell with its count. The parts are never
-            // turned off here, so a slot reused with another type can show more than one part.
+            // Each reward type turns on one part of the cell with its count. All parts are turned
+            // off first, so a slot reused with another type shows only its own part.
+            ResetPrizeCell(rewardCell);
             GiftItemType _giftType = GiftItemTypeConverter.ConvertGiftItemTypeFromInt(rewardType);
             MasterCard masterCard;
             switch (_giftType)
@@ -764,11 +769,25 @@ namespace Valdezo.Scene.EventGhostRankingScene
                     }
                 default:
                     {
-                        // An unknown type only logs, and leaves the cell's parts as they were.
+                        // An unknown type only logs, and leaves the cell's parts turned off.
                         Log.WithStack("giftType is out of range");
                         break;
                     }
             }
+        }
+
+        /// <summary>
+        /// 報酬セルの表示を初期状態に戻す
+        /// </summary>
+        /// <param name="rewardCell">報酬の出す箇所</param>
+        private void ResetPrizeCell(EventRankingRewardCell rewardCell)
+        {
+            rewardCell.girlIcon_.parentObj_.SetActive(false);
+            rewardCell.girlIcon_.image_.cachedGameObject.SetActive(true);
+            rewardCell.girlIcon_.flame_.cachedGameObject.SetActive(true);
+            rewardCell.luckStone_.parentObj_.SetActive(false);
+            rewardCell.money_.parentObj_.SetActive(false);
+            rewardCell.item_.parentObj_.SetActive(false);
         }
 
         /// <summary>

@@ -466,6 +466,10 @@ namespace Valdezo.Scene.EventScene.Soul
         /// </summary>
         private void SetNowPrize()
         {
+            foreach (var cell in new[] { nowPrizeIcon1_, nowPrizeIcon2_, nowPrizeIcon3_, nowPrizeIcon4_, nextPrizeIcon1_, nextPrizeIcon2_, nextPrizeIcon3_, nextPrizeIcon4_ })
+            {
+                ResetPrizeCell(cell);
+            }
             int nowRank = 0;
             int nowLank = 0;
             int nextLank = 0;
@@ -633,10 +637,11 @@ namespace Valdezo.Scene.EventScene.Soul
 
         /// <summary>
         /// Activates the sub-view that matches the reward type and writes its count. Sub-views for
-        /// other types are left as they were.
+        /// other types are turned off first.
         /// </summary>
         private void SetPrizeCount(EventRankingRewardCell rewardCell, int rewardId, int rewardType, int rewardCount)
         {
+            ResetPrizeCell(rewardCell);
             Valdezo.Utility.GiftItemType giftType = GiftItemTypeConverter.ConvertGiftItemTypeFromInt(rewardType);
             MasterCard card;
 
@@ -678,6 +683,20 @@ namespace Valdezo.Scene.EventScene.Soul
                     Debug.Log.WithStack("giftType is out of range", isError: true);
                     break;
             }
+        }
+
+        /// <summary>
+        /// 報酬セルの表示を初期状態に戻す
+        /// </summary>
+        /// <param name="rewardCell">報酬の出す箇所</param>
+        private void ResetPrizeCell(EventRankingRewardCell rewardCell)
+        {
+            rewardCell.girlIcon_.parentObj_.SetActive(false);
+            rewardCell.girlIcon_.image_.cachedGameObject.SetActive(true);
+            rewardCell.girlIcon_.flame_.cachedGameObject.SetActive(true);
+            rewardCell.luckStone_.parentObj_.SetActive(false);
+            rewardCell.money_.parentObj_.SetActive(false);
+            rewardCell.item_.parentObj_.SetActive(false);
         }
 
         /// <summary>
