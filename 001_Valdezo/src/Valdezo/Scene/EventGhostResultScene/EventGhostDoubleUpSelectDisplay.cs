@@ -181,7 +181,10 @@ namespace Valdezo.Scene.EventGhostResultScene
 
 			// 必要LP
 			ValdezoEventNeedLpList needLpList = DataManager.ResponseEventGhostGeteventtop.ValdezoEventNeedLpList.Find( NeedLpList => NeedLpList.EventId == DataManager.ResponseEventGhostGeteventmusic.ValdezoEvent.Id && NeedLpList.Difficulty == DataManager.ResponseEventGhostGeteventmusic.ValdezoEventMusic.Difficulty );
-			consumptionNumLabel.text = needLpList.NeedLp.ToString();
+			if (needLpList != null)
+			{
+				consumptionNumLabel.text = needLpList.NeedLp.ToString();
+			}
 
 			// アバター
 			if (((EventGhostInfo)DataManager.PlayerData.EventInfo).ChallengeId == 1)
