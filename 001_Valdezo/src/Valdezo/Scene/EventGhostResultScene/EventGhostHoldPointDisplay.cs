@@ -51,6 +51,7 @@ namespace Valdezo.Scene.EventGhostResultScene
         /// </summary>
         private const int SELECT_STAGE_COUNT = 3;
         private int currentPointViewDepthPlus = 10;
+        private bool isCurrentDepthRaised;
         private Coroutine startAnimationCoroutine;
         private bool isAnimationFinished;
         private int TweenedTotalPoint
@@ -127,6 +128,7 @@ namespace Valdezo.Scene.EventGhostResultScene
                     // The current stage is drawn above the other stage views while it scales up.
                     stageView.pointLabel.depth += currentPointViewDepthPlus;
                     stageView.texture.depth += currentPointViewDepthPlus;
+                    isCurrentDepthRaised = true;
                     stageView.scaleAnimator.SetInteger("isStart", 1);
                     MainSoundManager.Instance_.PlaySE(SeConst.RankClear);
                 }
@@ -172,6 +174,7 @@ namespace Valdezo.Scene.EventGhostResultScene
 
         public override IEnumerator OnActivateStart()
         {
+            isCurrentDepthRaised = false;
             InitView();
             yield break;
         }
@@ -281,12 +284,16 @@ namespace Valdezo.Scene.EventGhostResultScene
             var challengeId = ((EventGhostInfo)DataManager.PlayerData.EventInfo).ChallengeId;
             var stageView = stages[challengeId-1];
             var state = stageView.scaleAnimator.GetCurrentAnimatorStateInfo(0);
-            // The depth is raised and the loop clip is jumped to only when the animator is not
-            // already in that clip.
+            // The loop clip is jumped to only when the animator is not already in that clip, and
+            // the depth is raised then only if the count-up has not raised it already.
             if(!state.IsName(eventGhostHoldPointAcLoop.name))
             {
-                stageView.pointLabel.depth += currentPointViewDepthPlus;
-                stageView.texture.depth += currentPointViewDepthPlus;
+                if (!isCurrentDepthRaised)
+                {
+                    stageView.pointLabel.depth += currentPointViewDepthPlus;
+                    stageView.texture.depth += currentPointViewDepthPlus;
+                    isCurrentDepthRaised = true;
+                }
                 stageView.scaleAnimator.Play(eventGhostHoldPointAcLoop.name);
             }
             var label = stageView.pointLabel;
