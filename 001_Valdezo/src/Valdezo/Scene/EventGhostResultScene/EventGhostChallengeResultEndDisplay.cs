@@ -510,7 +510,11 @@ namespace Valdezo.Scene.EventGhostResultScene
             // gift item name lookup.
             if (rewardType == 20)
             {
-				textNextRewardLabel_.text = string.Format(Localization.Get("Event_GetStoryPoint"), DataManager.MasterData.MasterEventStory[rewardId].Event_story_number);
+				MasterEventStory rewardStory = DataManager.MasterData.MasterEventStory.Find(story => story.Event_story_id == rewardId);
+				if (rewardStory != null)
+				{
+					textNextRewardLabel_.text = string.Format(Localization.Get("Event_GetStoryPoint"), rewardStory.Event_story_number);
+				}
             }
             else
             {

@@ -327,9 +327,12 @@ namespace Valdezo.Scene.EventGhostScene
 				{
 					int num = 0;
 					this.nextPrizeBalloon.SetUp(nextValdezoEventRewardAll.RewardType, num);
-					// The reward id is used as a list index into MasterEventStory, not matched
-					// against a story id.
-					this.prizeNameLabel_.text = "第" + DataManager.MasterData.MasterEventStory[nextValdezoEventRewardAll.RewardId].Event_story_number + "話　？？？？？";
+					// The reward id is matched against the story id in MasterEventStory.
+					MasterEventStory rewardStory = DataManager.MasterData.MasterEventStory.FirstOrDefault((MasterEventStory story) => story.Event_story_id == nextValdezoEventRewardAll.RewardId);
+					if (rewardStory != null)
+					{
+						this.prizeNameLabel_.text = "第" + rewardStory.Event_story_number + "話　？？？？？";
+					}
 					this.prizeGoalLabel_.text = nextValdezoEventRewardAll.EventPoint.ToString();
 				}
 				else

@@ -605,7 +605,11 @@ namespace Valdezo.Scene.EventScene
 
                         if (obj.RewardType == (int)GiftItemType.Story)
                         {
-                            textNextRewardLabel_.text = string.Format(Localization.Get("MarathonLimitedStory"), DataManager.MasterData.MasterEventStory[obj.RewardId].Event_story_number);
+                            MasterEventStory rewardStory = DataManager.MasterData.MasterEventStory.Find(story => story.Event_story_id == obj.RewardId);
+                            if (rewardStory != null)
+                            {
+                                textNextRewardLabel_.text = string.Format(Localization.Get("MarathonLimitedStory"), rewardStory.Event_story_number);
+                            }
                         }
                         else
                         {

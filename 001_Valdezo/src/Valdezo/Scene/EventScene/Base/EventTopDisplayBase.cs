@@ -571,7 +571,8 @@ namespace Valdezo.Scene.EventScene.Base
 				if (nextValdezoEventRewardAll.RewardType == 20)
 				{
 					arg = 0;
-					text = string.Format(Localization.Get("Event_Top_RewardStory"), Data.DataManager.MasterData.MasterEventStory[nextValdezoEventRewardAll.RewardId].Event_story_number);
+					MasterEventStory rewardStory = Data.DataManager.MasterData.MasterEventStory.Find(story => story.Event_story_id == nextValdezoEventRewardAll.RewardId);
+					text = string.Format(Localization.Get("Event_Top_RewardStory"), rewardStory != null ? rewardStory.Event_story_number : string.Empty);
 				}
 				else
 				{
