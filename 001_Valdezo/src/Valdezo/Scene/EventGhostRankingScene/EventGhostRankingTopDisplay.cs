@@ -231,8 +231,9 @@ namespace Valdezo.Scene.EventGhostRankingScene
                 // 最初のプレイヤーを取得
                 if (i == 0)
                 {
-                    //何位から始まるか(Indexは0から始まるので1足されるように計算する)
-                    nowMinIndex_ = rivalData.RankingPlayerList[i].Rank - 1;
+                    // The first rival's RankingIndex is the window's first index; Rank can
+                    // differ from it when players share a rank.
+                    nowMinIndex_ = rivalData.RankingPlayerList[i].RankingIndex;
                 }
 
                 //2行目の位置を予約する
@@ -383,8 +384,8 @@ namespace Valdezo.Scene.EventGhostRankingScene
                         //最初のプレイヤーを取得
                         if (i == 0)
                         {
-                            //何位から始まるか(Indexは0から始まるので1足されるように計算する)
-                            nowMinIndex_ = entity.RankingPlayerList[i].Rank - 1;
+                            // The first rival's RankingIndex is the window's first index.
+                            nowMinIndex_ = entity.RankingPlayerList[i].RankingIndex;
                         }
                         //2行目の位置を予約する
                         if (entity.RankingPlayerList[i].PlayerCode == DataManager.PlayerData.InviteCode)

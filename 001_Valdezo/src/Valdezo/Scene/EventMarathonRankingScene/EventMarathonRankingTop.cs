@@ -168,9 +168,9 @@ namespace Valdezo.Scene.EventMarathonRankingScene
                 for (int i = 0; i < count; i++) {
                     // 先頭セルのインデックスを保持
                     if (i == 0) {
-                        // Rank is 1-based while the window indexes are 0-based, so the first
-                        // rival's rank minus 1 is the window's first index; e.g. rank 51 gives 50.
-                        nowMinIndex_ = DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].Rank - 1;
+                        // The first rival's RankingIndex is the window's first index; Rank can
+                        // differ from it when players share a rank.
+                        nowMinIndex_ = DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].RankingIndex;
                     }
                     if (DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].PlayerCode == DataManager.PlayerData.InviteCode) {
                         // Aim the view two rows above the player's own row so nearby rivals above
@@ -285,7 +285,7 @@ namespace Valdezo.Scene.EventMarathonRankingScene
                     for (int i = 0; i < count; i++) {
                         // 先頭セルのインデックスを保持
                         if (i == 0) {
-                            nowMinIndex_ = DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].Rank - 1;
+                            nowMinIndex_ = DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].RankingIndex;
                         }
                         if (DataManager.ResponseEventrankingGeteventrival.RankingPlayerList[i].PlayerCode == DataManager.PlayerData.InviteCode) {
                             if (i - 2 > 0) {

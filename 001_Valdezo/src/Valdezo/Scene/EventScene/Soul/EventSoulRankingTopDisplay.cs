@@ -185,9 +185,9 @@ namespace Valdezo.Scene.EventScene.Soul
             {
                 if (i == 0)
                 {
-                    // Rank is 1-based and indexes are 0-based. For example, a first entry of rank
-                    // 41 gives nowMinIndex_ 40.
-                    nowMinIndex_ = rivalData.RankingPlayerList[i].Rank - 1;
+                    // The first rival's RankingIndex is the window's first index; Rank can
+                    // differ from it when players share a rank.
+                    nowMinIndex_ = rivalData.RankingPlayerList[i].RankingIndex;
                 }
                 if (rivalData.RankingPlayerList[i].PlayerCode == DataManager.PlayerData.InviteCode)
                 {
@@ -327,7 +327,7 @@ namespace Valdezo.Scene.EventScene.Soul
                     {
                         if (i == 0)
                         {
-                            nowMinIndex_ = DataManager.ResponseEventSoulrankingGeteventrival.RankingPlayerList[i].Rank - 1;
+                            nowMinIndex_ = DataManager.ResponseEventSoulrankingGeteventrival.RankingPlayerList[i].RankingIndex;
                         }
                         if (DataManager.ResponseEventSoulrankingGeteventrival.RankingPlayerList[i].PlayerCode == DataManager.PlayerData.InviteCode)
                         {
