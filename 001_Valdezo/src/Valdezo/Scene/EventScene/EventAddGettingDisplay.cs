@@ -649,9 +649,9 @@ namespace Valdezo.Scene.EventScene
         {
             difficulty_level = Mathf.Clamp(difficulty_level, 0, 10);
 
-            for (int i = 0; i < difficulty_level; i++)
+            for (int i = 0; i < stars_.Length; i++)
             {
-                stars_[i].SetActive(true);
+                stars_[i].SetActive(i < difficulty_level);
             }
         }
 
