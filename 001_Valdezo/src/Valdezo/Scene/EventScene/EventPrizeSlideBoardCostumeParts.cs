@@ -336,7 +336,7 @@ namespace Valdezo.Scene.EventScene
             this.skillLevelLabel_.text = string.Format(
                 Localization.Get("Event_Prize_SkillLevel"),
                 skillLevel,
-                costumeInfo.MasterCostumeSkill.Blow_level_max);
+                costumeInfo.MasterCostumeSkill != null ? (object)costumeInfo.MasterCostumeSkill.Blow_level_max : "---");
         }
 
         // 衣装の限界を変えるボタンの
