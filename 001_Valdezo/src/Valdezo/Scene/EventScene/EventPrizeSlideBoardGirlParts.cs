@@ -274,8 +274,12 @@ namespace Valdezo.Scene.EventScene
 				currentSkillLevelAndColorText = cardInfo.CardInfo.NormalSkillLevel.ToString ();
 			}
 
-			// MasterCardSkill is read without the null check SetLeedSkillLabel makes, so this
-			// label needs it present.
+			// MasterCardSkill is checked as in SetLeedSkillLabel; without it the label shows a
+			// placeholder.
+			if (cardInfo.MasterCardSkill == null) {
+				skillLevelLabel_.text = "---";
+				return;
+			}
 			skillLevelLabel_.text = string.Format (Localization.Get ("Event_Prize_SkillLevel"), currentSkillLevelAndColorText, cardInfo.MasterCardSkill.Normal_level_max);
 		}
 
@@ -288,11 +292,13 @@ namespace Valdezo.Scene.EventScene
 			}
 
 			var leadSkill = FindData.GetMasterLeaderSkill (cardInfo.MasterCardSkill.Leader_skill_id);
-			// When the leader skill id has no master entry, the labels keep whatever the last
-			// stage wrote.
+			// When the leader skill id has no master entry, the labels show a placeholder.
 			if (leadSkill != null) {
 				leedSkillNameLabel_.text = cardInfo.MasterCardSkill.Leader_name;
 				leedSkillEffLabel_.text = cardInfo.MasterCardSkill.Leader_detail;
+			} else {
+				leedSkillNameLabel_.text = "---";
+				leedSkillEffLabel_.text = "---";
 			}
 		}
 
@@ -407,6 +413,7 @@ namespace Valdezo.Scene.EventScene
 				}
 			} else {
                 soundButton_.gameObject.SetActive(false);
+				noVoiceObject_.SetActive(false);
 			}
 		}
 
