@@ -599,6 +599,11 @@ namespace Valdezo.Scene.EventScene
             /// </summary>
             public static void RestartTimer()
             {
+                if (monoBehaviour == null)
+                {
+                    return;
+                }
+
                 if (coroutine != null)
                 {
                     monoBehaviour.StopCoroutine(coroutine);
