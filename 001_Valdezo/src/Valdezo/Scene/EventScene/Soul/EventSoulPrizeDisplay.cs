@@ -134,11 +134,12 @@ namespace Valdezo.Scene.EventScene.Soul
         void ChangeTab(EventRewardTabSelector.EventRewardTab changedTab)
         {
 
-            // Without a master event, this starts a fade back to MyPageTop, but the tab switch
-            // below still runs.
+            // Without a master event, this starts a fade back to MyPageTop and skips the tab
+            // switch below.
             if (masterEvent_ == null)
             {
                 GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.MyPageTop, Color.black);
+                return;
             }
 
             switch (changedTab)
