@@ -59,7 +59,7 @@ namespace Valdezo.Scene.EventScene.Soul
         private EventRankingRewardCell nextPrizeIcon4_; //次の報酬アイコン4つ目
 
         /// <summary>
-        /// Set before a paging request and cleared only in RankingGetpartApiCallback, so
+        /// Set before a paging request and cleared in RankingGetpartApiCallback (and by SetTab), so
         /// scroll-edge events are ignored while a page is in flight.
         /// </summary>
         private bool isLoading_ = false;
@@ -80,8 +80,7 @@ namespace Valdezo.Scene.EventScene.Soul
         public List<ScrollViewEventRanking.Data> cellList_ = new List<ScrollViewEventRanking.Data>();
 
         /// <summary>
-        /// Left at its default value, Rival, until a tab button is pressed. SetTab shows the rival
-        /// tab without assigning it.
+        /// Set to Rival by SetTab on activation, and changed when a tab button is pressed.
         /// </summary>
         private TabCurcor tabCurcor_;
         private enum TabCurcor
@@ -276,6 +275,8 @@ namespace Valdezo.Scene.EventScene.Soul
         /// </summary>
         private void SetTab()
         {
+            tabCurcor_ = TabCurcor.Rival;
+            isLoading_ = false;
             rivalTab_.gameObject.SetActive(true);
             ribalButton_.gameObject.SetActive(false);
             topUserTab_.gameObject.SetActive(false);
