@@ -222,9 +222,9 @@ public class OrderCellBase:Valdezo.Scene.Common.UI.ScrollView.TouchWidget {
 	public virtual void SetUp(int orderIndex, string PlayerCardId) {
         defaultPos_ = CachedTransform_.localPosition;
         defaultScale_ = CachedTexTransform_.localScale;
-        defaultOrderIndex_ = orderIndex_;
+        defaultOrderIndex_ = orderIndex;
 
-        OrderIndex_ = orderIndex_;
+        OrderIndex_ = orderIndex;
 		this.SetPlayerCardId(PlayerCardId);
 	}
 
