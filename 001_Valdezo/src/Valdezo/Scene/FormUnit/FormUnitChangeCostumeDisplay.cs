@@ -744,8 +744,8 @@ namespace Valdezo.Scene.FormUnit
 			int all = DataManager.PlayerData.CostumeList.Count();
 			int limit = DataManager.PlayerData.PlayerInfo.CostumeLimit;
 
-			// The label shows the filtered count against the player's costume limit.
-			ownCostumeNumLabel_.text = String.Format(Localization.Get("Costume_OwnNum"), have, limit);
+			// The label shows the total owned count against the player's costume limit.
+			ownCostumeNumLabel_.text = String.Format(Localization.Get("Costume_OwnNum"), all, limit);
 
 			if (have == 0)
 			{
