@@ -168,7 +168,7 @@ namespace Valdezo.Scene.FormUnit
 
 					foreach (var playerCardId in tempDeckData.DeckInfo.PlayerCardIdList)
 					{
-						if (string.IsNullOrEmpty(playerCardId)){ continue; }
+						if (string.IsNullOrEmpty(playerCardId) || playerCardId == FormUnitScene.tempDeckData.GetTargetGirlId()){ continue; }
 
 						var playerCardInfo = FindData.GetPlayerCardInfo(playerCardId);
 
