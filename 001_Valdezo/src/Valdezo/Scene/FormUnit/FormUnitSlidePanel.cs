@@ -191,9 +191,9 @@ namespace Valdezo.Scene.FormUnit
         /// <param name="data"></param>
         private void CleanUpRow(DeckDetailSlideBoard board, FormUnitSlideData data)
         {
-            // An empty page takes its default name from the current point, so the first deck reads
+            // An empty page takes its default name from its own point, so the first deck reads
             // as number 1.
-            board.DeckNameLabel_.text = string.Format(Localization.Get("FormUnit_Default_DeckName"), currentPoint.x + 1);
+            board.DeckNameLabel_.text = string.Format(Localization.Get("FormUnit_Default_DeckName"), data.point.x + 1);
 
             board.StaminaLabel_.text = Localization.Get("FormUnit_NothingSet");
 
@@ -236,12 +236,15 @@ namespace Valdezo.Scene.FormUnit
                 }
             }
 
+            board.CostumeHeadIcon_.PlayerCostumeInfo_ = null;
             MaterialCostumeIconBuilder.SetIconInformation(board.CostumeHeadIcon_, MaterialCostumeIcon.MaterialCostumeIconStatus.NothingSpecial, true);
             board.CostumeHeadIcon_.SetTapActions(new System.Action<MaterialCostumeIcon>(OnNormalTapCostume), new System.Action<MaterialCostumeIcon>(OnLongTapCostume), new System.Action<MaterialCostumeIcon>(OnSwipeCostume));
 
+            board.CostumeBodyIcon_.PlayerCostumeInfo_ = null;
             MaterialCostumeIconBuilder.SetIconInformation(board.CostumeBodyIcon_, MaterialCostumeIcon.MaterialCostumeIconStatus.NothingSpecial, true);
             board.CostumeBodyIcon_.SetTapActions(new System.Action<MaterialCostumeIcon>(OnNormalTapCostume), new System.Action<MaterialCostumeIcon>(OnLongTapCostume), new System.Action<MaterialCostumeIcon>(OnSwipeCostume));
 
+            board.CostumeFootIcon_.PlayerCostumeInfo_ = null;
             MaterialCostumeIconBuilder.SetIconInformation(board.CostumeFootIcon_, MaterialCostumeIcon.MaterialCostumeIconStatus.NothingSpecial, true);
             board.CostumeFootIcon_.SetTapActions(new System.Action<MaterialCostumeIcon>(OnNormalTapCostume), new System.Action<MaterialCostumeIcon>(OnLongTapCostume), new System.Action<MaterialCostumeIcon>(OnSwipeCostume));
         }
