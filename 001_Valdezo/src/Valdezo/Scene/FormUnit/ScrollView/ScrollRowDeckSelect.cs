@@ -209,7 +209,7 @@ namespace Valdezo.Scene.FormUnit.ScrollView
 
                 Vector3 fix = blackMask_.cachedTransform.localPosition;
 
-                blackMask_.SetRect(0, 0, emptyMaskWidth, maskHeight);
+                blackMask_.SetRect(0, 0, reserverMaskWidth, maskHeight);
                 blackMask_.cachedTransform.localPosition = fix;
 
                 return true;
@@ -265,7 +265,7 @@ namespace Valdezo.Scene.FormUnit.ScrollView
 
                 Vector3 fix = blackMask_.cachedTransform.localPosition;
 
-                blackMask_.SetRect(0, 0, emptyMaskWidth, maskHeight);
+                blackMask_.SetRect(0, 0, playerCardInfo_ == null ? emptyMaskWidth : reserverMaskWidth, maskHeight);
                 blackMask_.cachedTransform.localPosition = fix;
             }
             else
