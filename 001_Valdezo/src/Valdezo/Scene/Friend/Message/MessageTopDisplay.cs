@@ -229,8 +229,11 @@ namespace Valdezo.Scene.Friend.Message
 
             // The list is cleared before the request so the reply's messages are not appended to
             // the previous friend's; if the same friend is tapped again no request is made and the
-            // list stays empty until the plate is reopened.
-            messageList_.Clear();
+            // list is kept as it is.
+            if (nowUserCode_ != current.FriendStatus_.UserCode_)
+            {
+                messageList_.Clear();
+            }
             messageInput_.value = string.Empty;
 
             // The selection sound plays only when the plate actually switched to a different
