@@ -189,7 +189,7 @@ namespace Valdezo.Scene.Gacha.FreeGachaTop
 			if (FriendPoint >= UnitPrice) {
 				dialog.SetPopupType (GachaPopupBase.PopupType.PlayGacha);
 			} else {
-				dialog.SetPopupType (GachaPopupBase.PopupType.BuyLackStone);
+				dialog.SetPopupType (GachaPopupBase.PopupType.NothingFriendPoint);
 			}
 			dialog.CostNum = UnitPrice;
 
