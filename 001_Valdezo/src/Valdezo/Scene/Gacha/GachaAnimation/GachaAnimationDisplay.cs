@@ -72,6 +72,7 @@ namespace Valdezo.Scene.Gacha.GachaAnimation {
 			Sequencer = Animate.GetComponent <GachaAnimationSequencer> ();
 
 			Sequencer.SetTouchCallback (TouchAnimationDisplay);
+			Animate.SetActive( true );
 
 			yield break;
 		}
