@@ -593,7 +593,7 @@ namespace Valdezo.Scene.Gacha
             int next_level = (from pl in DataManager.MasterData.MasterPlayerLevel
                               where (pl.Player_level > player_level && pl.Avatar_max > current_avatar_max)
                               group pl by pl.Player_level into level_group
-                              select level_group.Key).Min();
+                              select level_group.Key).DefaultIfEmpty().Min();
             return next_level;
         }
 
