@@ -420,6 +420,7 @@ namespace Valdezo.Scene.Gacha.GachaResultDisplay
             {
                 GameObject.DestroyImmediate(card_image_obj[tCount]);
             }
+            card_image_obj.Clear();
         }
 
         /// <summary>
