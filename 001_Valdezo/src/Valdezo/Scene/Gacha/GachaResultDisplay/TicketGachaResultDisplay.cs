@@ -183,6 +183,7 @@ namespace Valdezo.Scene.Gacha.GachaResultDisplay
             for (var i = 0; i < resultCardImageGameObjectList.Count; i++) {
                 DestroyImmediate(resultCardImageGameObjectList[i]);
             }
+            resultCardImageGameObjectList.Clear();
         }
 
         protected override void SetAnyMoreButton(bool is_active)
