@@ -1328,7 +1328,12 @@ namespace Valdezo.Scene
 
                 if (target != null)
                 {
+                    int countBeforeStop = iTween.tweens.Count;
                     iTween.Stop(target);
+                    if (iTween.tweens.Count < countBeforeStop)
+                    {
+                        continue;
+                    }
                 }
 
                 i++;
