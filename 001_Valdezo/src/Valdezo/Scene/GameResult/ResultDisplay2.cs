@@ -577,7 +577,7 @@ namespace Valdezo.Scene.GameResult
             setEnableRecursion(getGalFriendPtObj, false);
 
             levelNumObj.GetComponent<UILabel>().text = playerLevel.ToString();
-            expNumObj.GetComponent<UILabel>().text = string.Format("{0}/{1}", getExp, playerExp);
+            expNumObj.GetComponent<UILabel>().text = string.Format("{0}/{1}", playerExp, levelExpMax);
             bonusExpNumObj.GetComponent<UILabel>().text = string.Format("+{0}", totalAmountExp);
             specialBonusExpNumObj.GetComponent<UILabel>().text = string.Format("(特別ボーナス{0})", getBonusExp);
 
@@ -1006,9 +1006,10 @@ namespace Valdezo.Scene.GameResult
                             setEnableRecursion(levelUpObj, false);
                         }
 
-                        if (getBonusExp > 0)
+                        if (totalAmountExp > 0 || getBonusExp > 0)
                         {
                             setEnableRecursion(expBonusNumObj);
+                            specialBonusExpNumObj.GetComponent<UILabel>().enabled = getBonusExp > 0;
                             expBonusNumAnim.Play(ANIM_STATE, 0, 1f);
                         }
 
@@ -1017,7 +1018,8 @@ namespace Valdezo.Scene.GameResult
 
                         // The level-up banner stays on for a level gain only while the final level
                         // is below 1000.
-                        if (inGameResult.StartLevel_ < stageClose.PlayerInfo.Level
+                        if (stageClose.PlayerInfo != null
+                            && inGameResult.StartLevel_ < stageClose.PlayerInfo.Level
                             && stageClose.PlayerInfo.Level < 1000)
                         {
                             setEnableRecursion(levelUpObj);
