@@ -238,6 +238,10 @@ namespace Valdezo.Scene.GameScene.NoteData.NoteBatchInfomationListFactory
                             // of 0.5 with a 2 s unit gives a 1 s frame.
                             frameSecond = currentUnitSecond * bmsBuilder_.resultDictionary_[pair.Key].magnification_;
                         }
+                        else
+                        {
+                            frameSecond = currentUnitSecond;
+                        }
                     }
                 }
 
