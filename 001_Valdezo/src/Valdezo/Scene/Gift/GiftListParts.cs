@@ -25,6 +25,7 @@ namespace Valdezo.Scene.Gift
         public UITexture giftIconTexture_ = null;
         public string giftIconTextureKey_ = null;
         public string loadQue_ = string.Empty;
+        private string loadContainerName_ = null;
 
         private GiftGetOnePopup giftGetOnePopup_ = null;
         private GiftGetFailGirlPopup giftGetFailGirlPopup_ = null;
@@ -322,7 +323,8 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    cacher.StopLoad(loadQue_);
+                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
+                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
                     giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
                     loadQue_ = cacher.LoadTexture(giftIconTexture_,
                                                   Format.GirlsSmallCard, giftIconTextureKey_, GetGiftIconTextureCallBack);
@@ -340,7 +342,8 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    cacher.StopLoad(loadQue_);
+                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
+                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
                     giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
                     loadQue_ = cacher.LoadTexture(giftIconTexture_,
                                                   Format.CostumeSmallCard, giftIconTextureKey_, GetGiftIconTextureCallBack);
@@ -358,7 +361,8 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    cacher.StopLoad(loadQue_);
+                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
+                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
 
                     //アイテムと住民権は、テクスチャを見つけ出すときにintに無理やり変換しているので、アイテムIDは1からスタートしていないといけない。
                     //もし、アイテムIDが0始まりと言う限りが出来た時は、以下のコードの修正が必要になる。
@@ -372,7 +376,8 @@ namespace Valdezo.Scene.Gift
                         Singleton<TextureCacher>.Instance.GetContainer(giftIconTextureContainerName_ +
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
-                    cacher.StopLoad(loadQue_);
+                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
+                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
 
                     // Story gifts always load the reward icon for id "0", so every story gift
                     // shows the same icon whatever its ItemId_ is.
@@ -388,7 +393,8 @@ namespace Valdezo.Scene.Gift
                         Singleton<TextureCacher>.Instance.GetContainer(giftIconTextureContainerName_ +
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
-                    cacher.StopLoad(loadQue_);
+                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
+                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
 
                     loadQue_ = cacher.LoadTexture(
                         giftIconTexture_,

@@ -25,6 +25,7 @@ namespace Valdezo.Scene.Gift
 		/// the first StopLoad is given an empty handle.
 		/// </summary>
 		public string loadQue_ = string.Empty;
+		private string loadContainerName_ = null;
 		private readonly string giftIconTextureContainerName_ = "GetGiftIcon_GiftLogListParts";
 
 		public GiftStatus GiftStatus_
@@ -93,7 +94,8 @@ namespace Valdezo.Scene.Gift
 					// so each gift row gets its own container. Any queued load for this row is
 					// stopped before a new one starts, so a reused row never receives a late icon
 					// from an earlier gift.
-					TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
 					giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
@@ -106,7 +108,8 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = new Vector3(GiftDisplayManager.cardImageAspectX / GiftDisplayManager.cardImageAspectY, 1, 1);
 					break;
 				case GiftItemType.Costume:
-					TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
 					giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						  giftIconTexture_,
@@ -124,7 +127,8 @@ namespace Valdezo.Scene.Gift
 				case GiftItemType.GachaPt:
 				case GiftItemType.LoveCrystal:
 				case GiftItemType.LuckStoneAdditional:
-					TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
 						  Format.Reward,
@@ -134,7 +138,8 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = Vector3.one;
 					break;
 				case GiftItemType.Story:
-					TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
 						  Format.Reward,
@@ -145,7 +150,8 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = Vector3.one;
 					break;
 				case GiftItemType.Item:
-					TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
+					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						 giftIconTexture_,
 						 Format.Reward,
