@@ -180,6 +180,29 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>A marathon's roulette, as its display starts it: each of its eight cells shows the song drawn for it, so the
+        /// normal draw of Song One and Song Two (never the same twice in a row) alternates along all the cells, the later ones too.</summary>
+        [Fact]
+        public void TheRoulettesCellsEachShowTheSongDrawnForThem()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
+            DataManager.PlayerData.EventInfo.Difficulty = 1;   // as the difficulty pop-up sets it
+            Game.Call(done => ApiManager.Instance.EventGeteventmusic(new RequestEventGeteventmusic { EventId = DataManager.ResponseEventGeteventtop.ValdezoEvent.Id, Difficulty = 1 }, done));
+            try {
+                var roulette = Screen.Dialog<RouletteManager>();
+                roulette.RouletteStart();
+                var songs = roulette.cells_.Select(c => c.musicNameLabel_.text).ToList();
+                Assert.Equal(8, songs.Count);
+                for (int i = 1; i < songs.Count; i++) {
+                    Assert.NotEqual(songs[i - 1], songs[i]);
+                }
+            } finally {
+                Screen.Clear();
+            }
+        }
+
         /// <summary>An event's live plays the event's stage: its clears (Normal, then Hard) open none of the song's difficulties nor its music video, and keep no stage of the player's.</summary>
         [Fact]
         public void AnEventLiveOpensNoneOfTheSongsStagesNorItsVideo()
