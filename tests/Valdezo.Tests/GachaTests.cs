@@ -190,6 +190,36 @@ namespace Valdezo.Tests
         }
 
         /// <summary>
+        /// The back key closes the invitation centre's confirm pop-up as its close button does: the screen's close callback
+        /// (the centre's screen sets it, to take back its pop-up and menu) runs.
+        /// </summary>
+        [Fact]
+        public void TheBackKeyClosesTheCentresConfirmPopUpWithTheScreensCloseCallback()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"));
+            Game.Call(done => Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            Device.Scene();
+            try {
+                var centre = GachaParameter.Instance;
+                centre.GetMstAvatarChoices();
+                centre.GetMasterAvatarList();
+                Game.Call(done => centre.GetPlayerAvatarList(done));
+                centre.SelectCharacterID = centre.AvatarCharacters[0].Character_id;
+                int closed = 0;
+                var popup = DialogsManager.CreateDialog<CenterInvitationConfirmPopUp>(CenterInvitationConfirmPopUp.PREFAB_PATH);
+                popup.CloseCallBack = () => closed++;
+                popup.OpenDialog(null, null, false);
+                Game.RunUntil(() => popup.State_ == DialogState.Show && (bool)ValdezoPlayer.GameTypes.GetValue(popup, "isAvatarStanbyOk"));
+                popup.TouchBackButtonOnHard();
+                Game.RunUntil(() => closed == 1);
+            } finally {
+                Device.LeaveScene();
+            }
+        }
+
+        /// <summary>
         /// The ticket gacha (a new player holds 2 of its tickets) draws from its pop-up for a ticket: 2, 1, then 0 left, each draw
         /// a girl or a costume held; with none left the pop-up opens on its no-ticket view and draws nothing.
         /// </summary>
