@@ -198,6 +198,28 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>
+        /// A clear that reaches a clear-count goal (Song One Easy's B, 5 clears) opens the song goals' pop-up, though its score and combo
+        /// reach none: the count before this play is one less than the stage's clear count, which holds this play.
+        /// </summary>
+        [Fact]
+        public void AClearReachingTheClearCountGoalOpensTheSongGoalsPopUp()
+        {
+            Screen.SignInWithMasterData();
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 10, PlayCombo = 1, PlayerCardIdList = new string[0] };
+            try {
+                for (int clears = 1; clears <= 5; clears++)
+                {
+                    Game.Call(done => ApiManager.Instance.StageClose(close, done));
+                    var popup = Screen.Dialog<NewMusicPlayGoalsPopup>();
+                    popup.Init(MusicSet.CreateMusicSet(1, PlayType.Normal), 0, true);
+                    Assert.Equal(clears == 1 || clears == 5, popup.NeedOpen());
+                }
+            } finally {
+                Screen.Clear();
+            }
+        }
+
         /// <summary>The music select's song panel hides all ten of its stars until a song is shown.</summary>
         [Fact]
         public void SongPanelHidesItsTenStarsUntilASongIsShown()
