@@ -445,6 +445,23 @@ namespace Valdezo.Tests
             Assert.Equal(1.5f, NoteBatchInfomationListFactory.Instance_.GetArrivalSecond());
         }
 
+        /// <summary>A chart saved with Windows line ends (each line ending "\r") loads the same notes: the odd last character is left out.</summary>
+        [Fact]
+        public void ChartWithWindowsLineEndsGivesTheSameNotes()
+        {
+            Game.Start();
+            if (FindData.GetMasterMusic(1002) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1002, Music_recouce_id = 902 });
+            string path = MusicScoreUtility.GetMusicScoreFilePath(1002, 1);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            string bms = "#TITLE demo\r\n#BPM 120\r\n#ArrivalSecond 1.5\r\n#WAV01 tap.wav\r\n#00116:01010101\r\n#00211:0100\r\n#00213:0001\r\n";
+            File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
+
+            var batches = NoteBatchInfomationListFactory.Instance_.CreateNoteBatchInfomationList(path);
+
+            var notes = batches.SelectMany(b => b.infomationList_.Select(n => b.GetFloatStartTime().ToString("0.00") + " " + n.buttonType_));
+            Assert.Equal(new[] { "-1.50 Girl1", "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl2", "1.50 GirlLeader" }, notes);
+        }
+
         [Theory]
         [InlineData(0f, NoteResultType.Perfect)]
         [InlineData(-0.049f, NoteResultType.Perfect)]
