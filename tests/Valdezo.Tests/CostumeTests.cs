@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp; the power-up result skipped during its gauge.</summary>
+    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp; the power-up result skipped during its gauge; the power-up material reset's reached level colour.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)
@@ -106,6 +106,38 @@ namespace Valdezo.Tests
             Game.RunUntil(() => gauge.IsStockAnim_, 5);
             result.SkipLevelUpAnimation();
             Assert.Equal("24/50", Screen.Part<UILabel>(gauge, "ExpLabel").text);
+        }
+
+        /// <summary>The power-up's material select: three free costumes chosen raise the loafers' reached level (yellow); the reset button leaves the level as it is and its label in its own colour again.</summary>
+        [Fact]
+        public void APowerUpsMaterialsResetGivesTheReachedLevelItsOwnColourAgain()
+        {
+            Screen.SignInWithMasterData();
+            var data = CostumeScene.targetCostumeData.PowerUpData_;
+            data.RefreshBase(DataManager.PlayerData.CostumeList.First(c => c.MasterCostume.Name == "Loafers").CostumeInfo.PlayerCostumeId);
+            // three free costumes: more exp than the loafers' first level holds
+            data.MaterialCostumeList_.AddRange(DataManager.PlayerData.CostumeList.Where(c => c != data.BaseCostume_ && new CostumeUtility().IsSellable(c)).Take(3));
+
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("CostumeScene");
+            var root = GameObject.Find("CostumeScene_UI Root");
+            try {
+                var select = root.GetComponentInChildren<CostumePowerUpMaterialSelectDisplay>(true);
+                var level = (UILabel)ValdezoPlayer.GameTypes.GetValue(select, "levelAchieveLabel_");
+                var own = level.color;
+                // shown, as the transition to it shows it
+                select.SetActive(true);
+                EngineHost.Step(1f / 30);   // its Start
+                select.StartCoroutine(select.OnActivateStart());
+                Game.RunUntil(() => level.text != "", 5);
+                Assert.Equal(ValdezoColor.Faint_Yellow, level.color);
+
+                select.OnResetButton();
+                Assert.Equal(data.BaseCostume_.CostumeInfo.Level.ToString(), level.text);
+                Assert.Equal(own, level.color);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
         }
 
         /// <summary>A costume icon's long tap (the unit screen's head slot, held as a long: line holds it) opens that costume's detail dialog.</summary>
