@@ -140,6 +140,40 @@ namespace Valdezo.Tests
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
         }
 
+        /// <summary>The friend whose plate is open tapped again in the message screen's list keeps the conversation shown (no new request is made for it).</summary>
+        [Fact]
+        public void TheOpenFriendTappedAgainKeepsTheConversationShown()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            string second = DataManager.PlayerData.InviteCode;
+            string secondToken = DataManager.PlayerToken;
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            DataManager.PlayerToken = secondToken;
+            Game.Call(done => ApiManager.Instance.MessageSendfriendmessage(new RequestMessageSendfriendmessage { PlayerCode = first, MessageText = "Hello" }, done));
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendList(done));
+            var screen = RebuildFriendScene<MessageTopDisplay>();
+            var messages = (System.Collections.IList)ValdezoPlayer.GameTypes.GetValue(screen, "messageList_");
+            var friends = (ScrollViewMessageFriendList)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessageFriendList_");
+            screen.gameObject.SetActive(true);
+            screen.OnActivateStart().MoveNext();
+            screen.OnActivateComplete().MoveNext();
+            // the friend's plate opens with the one message
+            Game.RunUntil(() => messages.Count == 1);
+            var cell = friends.CellGroupList_.SelectMany(group => group).First(c => c.FriendStatus_ != null && c.FriendStatus_.UserCode_ == second);
+
+            screen.OnFriendCell(cell);
+            for (int frame = 0; frame < 30; frame++) { UnityEngine.EngineHost.Step(1f / 30); }
+
+            Assert.Equal(1, messages.Count);
+            UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+        }
+
         [Fact]
         public void WithNoFriendsTheListGoesToTheEmptyScreenOnceTheSlideIntoItHasEnded()
         {
