@@ -35,6 +35,32 @@ namespace Valdezo.Tests
             Assert.Equal(stones - GachaParameter.Instance.GetPayGachaStatus(0).Cost1, DataManager.PlayerData.StoneInfo.StoneCount);
         }
 
+        /// <summary>The draw's animation screen, once shown, plays its animation (the sequencer starts it), whose touch leads on to the result.</summary>
+        [Fact]
+        public void TheDrawsAnimationScreenPlaysItsAnimation()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => GachaParameter.Instance.GetGachaStatus(done));
+            var popup = DialogsManager.CreateDialog<PayGachaOnePopup>(PayGachaOnePopup.PREFAB_PATH, CommonUIManager.Instance_.gameObject);
+            Game.Call(done => { popup.setCallback(done); popup.PlayPayGachaOneTime(); });
+            UnityEngine.Object.DestroyImmediate(UnityEngine.GameObject.Find("GachaScene_UIRoot"));
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("GachaScene");
+            var root = UnityEngine.GameObject.Find("GachaScene_UIRoot");
+            try {
+                var screen = root.GetComponentInChildren<Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay>(true);
+                screen.GachaType = Valdezo.Scene.Gacha.GachaAnimation.GachaAnimationDisplay.GType.PayOnce;
+                screen.gameObject.SetActive(true);
+                screen.OnActivateStart().MoveNext();
+                screen.OnActivateComplete().MoveNext();
+                var animate = (UnityEngine.GameObject)ValdezoPlayer.GameTypes.GetValue(screen, "Animate");
+
+                Game.RunUntil(() => animate.GetComponent<UnityEngine.Animator>().GetBool("isStart"), 5);
+            } finally {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
         [Fact]
         public void TheDailyDrawFromItsPopupIsTakenOnceADayAtTheDailyCost()
         {
