@@ -43,8 +43,7 @@ public class UserDefaults
         {
             File.Delete(writeFile);
         }
-        WriteText(writeFile, dicValue, System.Text.Encoding.UTF8);
-        if (ReadText(writeFile, System.Text.Encoding.UTF8) != (dicValue ?? string.Empty))
+        if (!WriteText(writeFile, dicValue, System.Text.Encoding.UTF8))
         {
             ret = -1;
         }
@@ -56,8 +55,7 @@ public class UserDefaults
         {
             File.Delete(writeFile);
         }
-        WriteText(writeFile, dicValue, System.Text.Encoding.UTF8);
-        if (ReadText(writeFile, System.Text.Encoding.UTF8) != (dicValue ?? string.Empty))
+        if (!WriteText(writeFile, dicValue, System.Text.Encoding.UTF8))
         {
             ret = -1;
         }
@@ -105,7 +103,7 @@ public class UserDefaults
     }
 
 
-    private static void WriteText(string path, string txt, System.Text.Encoding encoding)
+    private static bool WriteText(string path, string txt, System.Text.Encoding encoding)
     {
         // ディレクトリ作成
         UserDefaults.CreateDirectory(path);
@@ -114,11 +112,13 @@ public class UserDefaults
         try
         {
             File.WriteAllText(path, txt, encoding);
+            return true;
         }
         catch (System.Exception e)
         {
             // ファイルが開かれているなどで書き込みできなかった
             Debug.LogException(e);
+            return false;
         }
     }
     

@@ -139,7 +139,7 @@ namespace Valdezo.Dialog
             loadContainerName_ = rewardContaionerName_ + type.ToString();
 
             // The returned key is kept so a later call can cancel this load.
-            loadQue_ = Common.TextureCacher.Instance.GetContainer(rewardContaionerName_ + type.ToString()).LoadTexture(texture_, Format.Reward, type.ToString(), id.ToString(), GetRewardIconTextureCallBack);
+            loadQue_ = Common.TextureCacher.Instance.GetContainer(loadContainerName_).LoadTexture(texture_, Format.Reward, type.ToString(), id.ToString(), GetRewardIconTextureCallBack);
         }
         private void GetRewardIconTextureCallBack(string idid)
         {

@@ -164,7 +164,7 @@ namespace Valdezo.Dialog
 			Singleton<TextureCacher>.Instance.GetContainer (loadContainerName_).StopLoad (loadQue_);
 			loadContainerName_ = rewardContaionerName_ + type.ToString ();
 			
-			loadQue_ = Singleton<TextureCacher>.Instance.GetContainer (rewardContaionerName_+type.ToString ()).LoadTexture (texture_, Valdezo.Utility.Format.Reward, type.ToString(), id.ToString (), GetRewardIconTextureCallBack);
+			loadQue_ = Singleton<TextureCacher>.Instance.GetContainer (loadContainerName_).LoadTexture (texture_, Valdezo.Utility.Format.Reward, type.ToString(), id.ToString (), GetRewardIconTextureCallBack);
 			
 		}
 		

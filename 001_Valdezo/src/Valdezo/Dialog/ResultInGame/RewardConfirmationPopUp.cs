@@ -227,7 +227,7 @@ namespace Valdezo.Dialog.ResultInGame
         {
             Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_).StopLoad(loadQue_);
             loadContainerName_ = rewardContaionerName_ + type.ToString();
-            loadQue_ = Singleton<TextureCacher>.Instance.GetContainer(rewardContaionerName_ + type.ToString()).LoadTexture(
+            loadQue_ = Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_).LoadTexture(
                 texture_,
                 Format.Reward,
                 type.ToString(),

@@ -309,6 +309,16 @@ namespace Valdezo.Scene.Gift
             GetGiftIconTexture();
         }
 
+        /// <summary>
+        /// Stops this row's queued icon load in the container it was started in, and keeps the
+        /// container of the load that follows.
+        /// </summary>
+        private void StopPreviousLoad(string containerName)
+        {
+            Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? containerName).StopLoad(loadQue_);
+            loadContainerName_ = containerName;
+        }
+
         private void GetGiftIconTexture()
         {
             GiftItemType type = GiftItemTypeConverter.ConvertGiftItemTypeFromInt(GiftStatus_.Type_);
@@ -323,8 +333,7 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
-                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
+                    StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
                     giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
                     loadQue_ = cacher.LoadTexture(giftIconTexture_,
                                                   Format.GirlsSmallCard, giftIconTextureKey_, GetGiftIconTextureCallBack);
@@ -342,8 +351,7 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
-                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
+                    StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
                     giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
                     loadQue_ = cacher.LoadTexture(giftIconTexture_,
                                                   Format.CostumeSmallCard, giftIconTextureKey_, GetGiftIconTextureCallBack);
@@ -361,8 +369,7 @@ namespace Valdezo.Scene.Gift
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //前のものを止める
-                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
-                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
+                    StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     //アイテムと住民権は、テクスチャを見つけ出すときにintに無理やり変換しているので、アイテムIDは1からスタートしていないといけない。
                     //もし、アイテムIDが0始まりと言う限りが出来た時は、以下のコードの修正が必要になる。
@@ -376,8 +383,7 @@ namespace Valdezo.Scene.Gift
                         Singleton<TextureCacher>.Instance.GetContainer(giftIconTextureContainerName_ +
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
-                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
-                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
+                    StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     // Story gifts always load the reward icon for id "0", so every story gift
                     // shows the same icon whatever its ItemId_ is.
@@ -393,8 +399,7 @@ namespace Valdezo.Scene.Gift
                         Singleton<TextureCacher>.Instance.GetContainer(giftIconTextureContainerName_ +
                                                                        GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
-                    Singleton<TextureCacher>.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_).StopLoad(loadQue_);
-                    loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_;
+                    StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_ + GiftStatus_.SendTime_);
 
                     loadQue_ = cacher.LoadTexture(
                         giftIconTexture_,

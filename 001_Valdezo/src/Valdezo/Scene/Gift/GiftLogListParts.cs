@@ -84,6 +84,16 @@ namespace Valdezo.Scene.Gift
 			GetGiftIconTexture();
 		}
 
+		/// <summary>
+		/// Stops this row's queued icon load in the container it was started in, and keeps the
+		/// container of the load that follows.
+		/// </summary>
+		private void StopPreviousLoad(string containerName)
+		{
+			TextureCacher.Instance.GetContainer(loadContainerName_ ?? containerName).StopLoad(loadQue_);
+			loadContainerName_ = containerName;
+		}
+
 		private void GetGiftIconTexture()
 		{
 			GiftItemType giftItemType = GiftItemTypeConverter.ConvertGiftItemTypeFromInt(GiftStatus_.Type_);
@@ -94,8 +104,7 @@ namespace Valdezo.Scene.Gift
 					// so each gift row gets its own container. Any queued load for this row is
 					// stopped before a new one starts, so a reused row never receives a late icon
 					// from an earlier gift.
-					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
-					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
+					StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString());
 					giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
@@ -108,8 +117,7 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = new Vector3(GiftDisplayManager.cardImageAspectX / GiftDisplayManager.cardImageAspectY, 1, 1);
 					break;
 				case GiftItemType.Costume:
-					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
-					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
+					StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString());
 					giftIconTextureKey_ = GiftStatus_.ItemId_.ToString();
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						  giftIconTexture_,
@@ -127,8 +135,7 @@ namespace Valdezo.Scene.Gift
 				case GiftItemType.GachaPt:
 				case GiftItemType.LoveCrystal:
 				case GiftItemType.LuckStoneAdditional:
-					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
-					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
+					StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString());
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
 						  Format.Reward,
@@ -138,8 +145,7 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = Vector3.one;
 					break;
 				case GiftItemType.Story:
-					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
-					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
+					StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString());
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						giftIconTexture_,
 						  Format.Reward,
@@ -150,8 +156,7 @@ namespace Valdezo.Scene.Gift
 					giftIconTexture_.gameObject.transform.localScale = Vector3.one;
 					break;
 				case GiftItemType.Item:
-					TextureCacher.Instance.GetContainer(loadContainerName_ ?? giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).StopLoad(loadQue_);
-					loadContainerName_ = giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString();
+					StopPreviousLoad(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString());
 					loadQue_ = TextureCacher.Instance.GetContainer(giftIconTextureContainerName_ + GiftStatus_.GetTime_.ToString() + GiftStatus_.SendTime_.ToString()).LoadTexture(
 						 giftIconTexture_,
 						 Format.Reward,
