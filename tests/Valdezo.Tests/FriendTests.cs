@@ -92,15 +92,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AMessageToAFriendReachesThemWithItsTextAndTime()
         {
-            PlayerHelpers.SignIn();
-            string first = DataManager.PlayerData.InviteCode;
-            string firstToken = DataManager.PlayerToken;
-            PlayerHelpers.SignIn();
-            string second = DataManager.PlayerData.InviteCode;
-            string secondToken = DataManager.PlayerToken;
-            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
-            DataManager.PlayerToken = firstToken;
-            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            var (first, firstToken, second, secondToken) = TwoFriends();
             Game.Call(done => ApiManager.Instance.MessageSendfriendmessage(new RequestMessageSendfriendmessage { PlayerCode = second, MessageText = "Hello" }, done));
 
             DataManager.PlayerToken = secondToken;
@@ -114,14 +106,7 @@ namespace Valdezo.Tests
         [Fact]
         public void TheMessageScreenLeftAfterAPlateWasClosedEmptiesItsListsAndLeaves()
         {
-            PlayerHelpers.SignIn();
-            string first = DataManager.PlayerData.InviteCode;
-            string firstToken = DataManager.PlayerToken;
-            PlayerHelpers.SignIn();
-            string second = DataManager.PlayerData.InviteCode;
-            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
-            DataManager.PlayerToken = firstToken;
-            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            TwoFriends();
             Game.Call(done => ApiManager.Instance.FriendList(done));
             var screen = RebuildFriendScene<MessageTopDisplay>();
             var messages = (ScrollViewMessage)ValdezoPlayer.GameTypes.GetValue(screen, "scrollViewMessage_");
@@ -144,15 +129,7 @@ namespace Valdezo.Tests
         [Fact]
         public void TheOpenFriendTappedAgainKeepsTheConversationShown()
         {
-            PlayerHelpers.SignIn();
-            string first = DataManager.PlayerData.InviteCode;
-            string firstToken = DataManager.PlayerToken;
-            PlayerHelpers.SignIn();
-            string second = DataManager.PlayerData.InviteCode;
-            string secondToken = DataManager.PlayerToken;
-            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
-            DataManager.PlayerToken = firstToken;
-            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            var (first, firstToken, second, secondToken) = TwoFriends();
             DataManager.PlayerToken = secondToken;
             Game.Call(done => ApiManager.Instance.MessageSendfriendmessage(new RequestMessageSendfriendmessage { PlayerCode = first, MessageText = "Hello" }, done));
             DataManager.PlayerToken = firstToken;
@@ -242,6 +219,21 @@ namespace Valdezo.Tests
             Assert.Equal(0, DataManager.ResponseInviteGetstatus.IsRegistered);
             popup.OnOKButton();
             UnityEngine.Object.Destroy(UnityEngine.GameObject.Find("FriendScene_UI Root"));
+        }
+
+        /// <summary>Two new players made friends (the second's request, the first's approval), the first signed in.</summary>
+        private static (string first, string firstToken, string second, string secondToken) TwoFriends()
+        {
+            PlayerHelpers.SignIn();
+            string first = DataManager.PlayerData.InviteCode;
+            string firstToken = DataManager.PlayerToken;
+            PlayerHelpers.SignIn();
+            string second = DataManager.PlayerData.InviteCode;
+            string secondToken = DataManager.PlayerToken;
+            Game.Call(done => ApiManager.Instance.FriendSendapply(new RequestFriendSendapply { PlayerCode = first }, done));
+            DataManager.PlayerToken = firstToken;
+            Game.Call(done => ApiManager.Instance.FriendReplyapply(new RequestFriendReplyapply { PlayerCode = second, IsAccept = 1 }, done));
+            return (first, firstToken, second, secondToken);
         }
 
         /// <summary>The friend scene built anew beside a settled game manager, and its display of the given kind.</summary>

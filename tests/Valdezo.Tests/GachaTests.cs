@@ -20,6 +20,16 @@ namespace Valdezo.Tests
             get { return DataManager.PlayerData.CardList.Count + DataManager.PlayerData.CostumeList.Count; }
         }
 
+        /// <summary>A signed-in player in a scene, with the downloads, the avatar model list and the costume tables that the invitation centre's girls load from.</summary>
+        private static void SignInInASceneWithTheGirlsModels()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"));
+            Game.Call(done => Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
+            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
+            Device.Scene();
+        }
+
         [Fact]
         public void PaidDrawFromItsPopupLandsTheCardAndTheStonesLeft()
         {
@@ -176,11 +186,7 @@ namespace Valdezo.Tests
         [Fact]
         public void TheInvitationCentreInvitesAGirlFromHerConfirmPopUp()
         {
-            Screen.SignInWithMasterData();
-            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"));
-            Game.Call(done => Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
-            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
-            Device.Scene();
+            SignInInASceneWithTheGirlsModels();
             var game = GameManager.Instance_;
             var resting = game.CurrentDisplay_;
             try {
@@ -222,11 +228,7 @@ namespace Valdezo.Tests
         [Fact]
         public void TheBackKeyClosesTheCentresConfirmPopUpWithTheScreensCloseCallback()
         {
-            Screen.SignInWithMasterData();
-            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, Valdezo.Utility.DownloadShow.Full, Valdezo.Utility.DownloadType.All, false, null, "1"));
-            Game.Call(done => Valdezo.Data.AvatarIdCharacterModelInfomationData.AvatarModelInfomations.Instance.LoadAvatarIdModelInfomationList(done));
-            Game.Call(done => CsvFile.Instance.StartCoroutine(CsvFile.Instance.LoadCpkCsvWithoutAndroidEffect(done)));
-            Device.Scene();
+            SignInInASceneWithTheGirlsModels();
             try {
                 var centre = GachaParameter.Instance;
                 centre.GetMstAvatarChoices();

@@ -430,17 +430,9 @@ namespace Valdezo.Tests
         [Fact]
         public void ChartGivesEachNoteItsLaneAndLaunchTime()
         {
-            Game.Start();
-            if (FindData.GetMasterMusic(1002) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1002, Music_recouce_id = 902 });
-            string path = MusicScoreUtility.GetMusicScoreFilePath(1002, 1);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string bms = "#TITLE demo\n#BPM 120\n#ArrivalSecond 1.5\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n";
-            File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
-
-            var batches = NoteBatchInfomationListFactory.Instance_.CreateNoteBatchInfomationList(path);
+            var notes = LoadedNotes("#TITLE demo\n#BPM 120\n#ArrivalSecond 1.5\n#WAV01 tap.wav\n#00116:01010101\n#00211:0100\n#00213:0001\n");
 
             // one bar is 2 s at BPM 120; each note is launched its arrival second (1.5 s) before it reaches its button
-            var notes = batches.SelectMany(b => b.infomationList_.Select(n => b.GetFloatStartTime().ToString("0.00") + " " + n.buttonType_));
             Assert.Equal(new[] { "-1.50 Girl1", "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl2", "1.50 GirlLeader" }, notes);
             Assert.Equal(1.5f, NoteBatchInfomationListFactory.Instance_.GetArrivalSecond());
         }
@@ -449,17 +441,22 @@ namespace Valdezo.Tests
         [Fact]
         public void ChartWithWindowsLineEndsGivesTheSameNotes()
         {
+            var notes = LoadedNotes("#TITLE demo\r\n#BPM 120\r\n#ArrivalSecond 1.5\r\n#WAV01 tap.wav\r\n#00116:01010101\r\n#00211:0100\r\n#00213:0001\r\n");
+
+            Assert.Equal(new[] { "-1.50 Girl1", "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl2", "1.50 GirlLeader" }, notes);
+        }
+
+        /// <summary>The chart saved as song 1002's Easy score and read as the live reads it: each note's launch time and button.</summary>
+        static System.Collections.Generic.List<string> LoadedNotes(string bms)
+        {
             Game.Start();
             if (FindData.GetMasterMusic(1002) == null) DataManager.MasterData.MasterMusic.Add(new MasterMusic { Music_id = 1002, Music_recouce_id = 902 });
             string path = MusicScoreUtility.GetMusicScoreFilePath(1002, 1);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string bms = "#TITLE demo\r\n#BPM 120\r\n#ArrivalSecond 1.5\r\n#WAV01 tap.wav\r\n#00116:01010101\r\n#00211:0100\r\n#00213:0001\r\n";
             File.WriteAllBytes(path, CryptUtility.EncryptSaveData(Encoding.UTF8.GetBytes(bms), "DSC_KEY_16_BYTES", "DSC_IV_16__BYTES"));
 
             var batches = NoteBatchInfomationListFactory.Instance_.CreateNoteBatchInfomationList(path);
-
-            var notes = batches.SelectMany(b => b.infomationList_.Select(n => b.GetFloatStartTime().ToString("0.00") + " " + n.buttonType_));
-            Assert.Equal(new[] { "-1.50 Girl1", "-1.00 Girl1", "-0.50 Girl1", "0.00 Girl1", "0.50 Girl2", "1.50 GirlLeader" }, notes);
+            return batches.SelectMany(b => b.infomationList_.Select(n => b.GetFloatStartTime().ToString("0.00") + " " + n.buttonType_)).ToList();
         }
 
         [Theory]
