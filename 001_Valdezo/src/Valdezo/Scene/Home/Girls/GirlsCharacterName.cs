@@ -57,8 +57,12 @@ namespace Valdezo.Scene.Home.Girls
 
             if (rarity != null)
             {
-                // If no rarity is found, the name label keeps its previous text.
                 this.characterNameLabel_.text = characterName + " | " + rarity.Name;
+            }
+            else
+            {
+                // If no rarity is found, the name label shows only the character name.
+                this.characterNameLabel_.text = characterName;
             }
 
             FirstSetting(isTitle, isBackButton);
