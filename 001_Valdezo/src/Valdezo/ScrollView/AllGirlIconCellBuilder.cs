@@ -271,7 +271,7 @@ namespace Valdezo.ScrollView {
    // GetHeartValue never returns less than 1, so the division below never divides by zero.
    float oneValue = 0;
    // Calculate how many points one heart is worth.
-   oneValue = playerCardInfo.MasterCard.Friendly_max / maxHeartValue;
+   oneValue = (float)playerCardInfo.MasterCard.Friendly_max / maxHeartValue;
    // Confirm that the value we will use as the heart value.
    int drawHeartValue = 0;
    // A zero per-heart value, or affection below one heart, draws no full hearts and leaves them

@@ -76,7 +76,7 @@ public class ImpressionUp : DisplayBase {
   private const string rarityYellowSSRPlus = "img_rarity_ssr_yellow";
   private const string rarityYellowUR_ = "img_rarity_ur_yellow";
   private readonly int myCardMax_ = 7;
-  private int favorabilityUpInterval_ = 40;
+  private float favorabilityUpInterval_ = 40;
   private enum GirlCardCellLabelOrder {
     NowFavorability = 0,
     MaxFavorability = 1,
@@ -305,17 +305,17 @@ public class ImpressionUp : DisplayBase {
             // Each heart stands for this many affection points. For example, a maximum of 200 over
             // 5 hearts gives 40 points per heart. The value carries over to later cards only
             // through this field.
-            favorabilityUpInterval_ = maxFavorability / maxHeartCount;
+            favorabilityUpInterval_ = (float)maxFavorability / maxHeartCount;
             Log.DebugHR (i.ToString () + "のカードの最大好感度取得成功");
             break;
           }
         }
         // This is the affection before this song: the current total minus what was gained now. It
-        // is then turned into whole hearts by integer division, so 119 points at 40 per heart
+        // is then turned into whole hearts, rounded down, so 119 points at 40 per heart
         // gives 2 hearts.
         int beforeFriendly = DataManager.ResponseStageClose.DeckCardList[i].Friendly - DataManager.ResponseStageClose.DeckCardRoseList[i].Friendly;
         if (beforeFriendly > 0) {
-          beforeFriendly /= favorabilityUpInterval_;
+          beforeFriendly = (int)(beforeFriendly / favorabilityUpInterval_);
         } else {
           beforeFriendly = 0;
         }
@@ -323,7 +323,7 @@ public class ImpressionUp : DisplayBase {
         // totals become 0 hearts so that no negative heart count reaches the heart widget.
         int addedFriendly = DataManager.ResponseStageClose.DeckCardList[i].Friendly;
         if (addedFriendly > 0) {
-          addedFriendly /= favorabilityUpInterval_;
+          addedFriendly = (int)(addedFriendly / favorabilityUpInterval_);
         } else {
           addedFriendly = 0;
         }
@@ -396,7 +396,7 @@ public class ImpressionUp : DisplayBase {
           // This reassigns the shared per-heart step for card i. The before and after heart counts
           // below must be computed after this line so they use this card's step and not the
           // previous card's.
-          favorabilityUpInterval_ = maxFavorability / maxHeartCount;
+          favorabilityUpInterval_ = (float)maxFavorability / maxHeartCount;
           masterCard = card;
           Log.DebugHR ("masterCardテスト出力：" + masterCard.Card_id);
           Log.DebugHR (i.ToString () + "のカードの最大好感度取得成功");
@@ -444,13 +444,13 @@ public class ImpressionUp : DisplayBase {
       //ハートアニメーション
       int beforeFriendly = DataManager.ResponseStageClose.DeckCardList[i].Friendly - DataManager.ResponseStageClose.DeckCardRoseList[i].Friendly;
       if (beforeFriendly > 0) {
-        beforeFriendly /= favorabilityUpInterval_;
+        beforeFriendly = (int)(beforeFriendly / favorabilityUpInterval_);
       } else {
         beforeFriendly = 0;
       }
       int addedFriendly = DataManager.ResponseStageClose.DeckCardList[i].Friendly;
       if (addedFriendly > 0) {
-        addedFriendly /= favorabilityUpInterval_;
+        addedFriendly = (int)(addedFriendly / favorabilityUpInterval_);
       } else {
         addedFriendly = 0;
       }

@@ -78,9 +78,9 @@ namespace Valdezo.Scene.Home.Girls
             float valueOfHeart = 0.0f;
 
             // 最大か心の数を計算し、ハート数を前後に分ける。
-            valueOfHeart = maxFavorite / GetHeartValue(evolveLevel);
+            valueOfHeart = (float)maxFavorite / GetHeartValue(evolveLevel);
 
-            // A zero value (max smaller than the heart count) shows no hearts and avoids dividing
+            // A zero value (max of zero) shows no hearts and avoids dividing
             // by zero.
             if (valueOfHeart != 0)
             {
@@ -232,7 +232,7 @@ namespace Valdezo.Scene.Home.Girls
             //変化前の格納しているハートの値
             int currentHeartCount = resultHeartCount_ - increaseHeart_;
 
-            for (int i = 0; i < resultHeartCount_; i++)
+            for (int i = 0; i < resultHeartCount_ && i < heartCount_; i++)
             {
                 if (i < currentHeartCount)
                 {
