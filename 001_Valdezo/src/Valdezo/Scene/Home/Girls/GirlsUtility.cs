@@ -379,13 +379,13 @@ namespace Valdezo.Scene.Home.Girls
 
         /// <summary>
         /// Shuffles the list in place and returns the same list. Each index is swapped with a
-        /// random index drawn from the whole list.
+        /// random index drawn from itself to the end of the list.
         /// </summary>
         public List<PlayerCardInfo> ShuffleCardList(List<PlayerCardInfo> list)
         {
             for (int i = 0; i < list.Count; i++) {
                 PlayerCardInfo temp = list[i];
-                int randomIndex = UnityEngine.Random.Range(0, list.Count);
+                int randomIndex = UnityEngine.Random.Range(i, list.Count);
                 list[i] = list[randomIndex];
                 list[randomIndex] = temp;
             }
