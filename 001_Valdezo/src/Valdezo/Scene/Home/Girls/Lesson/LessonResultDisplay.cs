@@ -242,7 +242,10 @@ namespace Valdezo.Scene.Home.Girls.Lesson
             SwitchOfButtons(GirlsScene.girlsData.GirlLessonData_.BaseGirl_);
 
             // The enlarged card view starts hidden and is shown only through OnGirlCardTap.
-            this.cardMaximiser_.gameObject.SetActive(false);
+            if (this.cardMaximiser_ != null)
+            {
+                this.cardMaximiser_.gameObject.SetActive(false);
+            }
 
             this.SetHeart();
 
