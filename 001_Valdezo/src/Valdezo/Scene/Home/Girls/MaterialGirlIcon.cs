@@ -104,8 +104,8 @@ namespace Valdezo.Scene.Home.Girls
 
 		/// <summary>
 		/// Draw order relies on higher depth drawing on top: placeholder, girl texture, frame,
-		/// stars, rarity, then both level labels at the top. Default 30 gives 30, 31, 32, 34, 35,
-		/// 36, 36.
+		/// stars, rarity, then the back level label and the front level label at the top.
+		/// Default 30 gives 30, 31, 32, 34, 35, 37, 36.
 		/// </summary>
 		public void SetDepth(int baseDepth = 30)
 		{
@@ -114,9 +114,8 @@ namespace Valdezo.Scene.Home.Girls
 			this.frameSprite_.depth = baseDepth + 2;
 			this.starSprite_.depth = baseDepth + 4;
 			this.raritySprite_.depth = baseDepth + 5;
-			this.levelLabel_.depth = baseDepth + 6;
-			// Shares the front label's depth, so which of the two labels draws above the other is
-			// not fixed by depth.
+			this.levelLabel_.depth = baseDepth + 7;
+			// Sits one below the front label, so the front label always draws above it.
 			this.levelLabelBack_.depth = baseDepth + 6;
 		}
 
