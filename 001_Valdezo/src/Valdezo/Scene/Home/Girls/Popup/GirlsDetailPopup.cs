@@ -599,11 +599,13 @@ namespace Valdezo.Scene.Home.Girls.Popup
 			{
 				if(!cardMaximiser_.CheckBackButton())
 				{
+					MainSoundManager.Instance_.StopVoice(true);
 					this.CloseDialog(null, this.backAction_, false);
 				}
 			}
 			else
 			{
+				MainSoundManager.Instance_.StopVoice(true);
 				this.CloseDialog(null, this.backAction_, false);
 			}
 		}
