@@ -81,14 +81,10 @@ public class MaterialConfirmationPopup : BaseDialog
     // earlier call.
     this.DecidedAction_ = decidedAction;
     this.CanceledAction_ = canceledAction;
-    if (isIncludeRare) {
-      // The warning labels are only turned on here, never off, so a reused popup keeps any warning
-      // it showed before.
-      this.includeRare_.gameObject.SetActive(true);
-    }
-    if (isIncludeNotLevelOne) {
-      this.includeNotLevelOne_.gameObject.SetActive(true);
-    }
+    // The warning labels are shown or hidden on every call, so a reused popup only shows the
+    // warnings for the current selection.
+    this.includeRare_.gameObject.SetActive(isIncludeRare);
+    this.includeNotLevelOne_.gameObject.SetActive(isIncludeNotLevelOne);
     if (isIncludeRare && isIncludeNotLevelOne) {
       // When both warnings show, they are stacked at fixed heights so they do not overlap.
       this.includeRare_.transform.localPosition = new Vector3(0.0f, 260.0f, 0.0f);
@@ -109,7 +105,7 @@ public class MaterialConfirmationPopup : BaseDialog
     // アイコンリストの表示調整
     // ---
     if (rarityIconList.Count <= 5) {
-      Vector3 iconPosition = this.iconListGroup_.transform.localPosition;
+      Vector3 iconPosition = this.iconListPos_;
       this.iconListGroup_.transform.localPosition =
         new Vector3(iconPosition.x, iconPosition.y - this.iconListGroup_.height / 5, iconPosition.z);
     } else {
