@@ -98,7 +98,7 @@ public class RaritySellConfirmationPopup : BaseDialog
     // アイコンリストの表示調整
     // ---
     if (rarityIconList.Count <= 5) {
-      Vector3 iconPosition = this.iconListGroup_.transform.localPosition;
+      Vector3 iconPosition = this.iconListPos_;
       this.iconListGroup_.transform.localPosition =
         new Vector3(iconPosition.x, iconPosition.y - this.iconListGroup_.height / 4, iconPosition.z);
     } else {
