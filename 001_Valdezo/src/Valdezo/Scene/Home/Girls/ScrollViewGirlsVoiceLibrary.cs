@@ -131,6 +131,10 @@ namespace Valdezo.Scene.Home.Girls
         {
             // Playback state is cleared before the list is rebuilt, so a stale index can't mark a
             // new row.
+            if (targetData != null)
+            {
+                MainSoundManager.Instance_.StopVoice(true);
+            }
             Reset();
 
             NormalTapAction_ = OnNormalTapAction;
@@ -182,7 +186,7 @@ namespace Valdezo.Scene.Home.Girls
         {
             // Any voice already playing is stopped first, which also clears the previous target
             // and its timer.
-            if (MainSoundManager.Instance_.PlayVoiceCount() != 0)
+            if (MainSoundManager.Instance_.PlayVoiceCount() != 0 || this.targetData != null)
             {
                 StopVoice();
             }
