@@ -77,7 +77,7 @@ public class GirlsBlinkTexture : MonoBehaviour
   /// @~
   public void StartBlink() {
     // StartBlink must come after SetTexture; with a null key the name becomes just "_1". Every
-    // call that loads successfully starts one more blink coroutine.
+    // call that loads successfully restarts the blink coroutine.
     this.girlEyeTexture_.LoadTexture(this.loadKey_ + "_1", this.LoadEyeTextureComplete);
   }
 
@@ -97,6 +97,7 @@ public class GirlsBlinkTexture : MonoBehaviour
     // テクスチャーが大きいので縮小表示
     Utility.Utility.SetScale(this.girlEyeTexture_, 1f, 1f, UIWidget.Pivot.TopLeft);
     // 更新開始
+    this.StopCoroutine("BlinkEyes");
     this.StartCoroutine("BlinkEyes");
   }
 
