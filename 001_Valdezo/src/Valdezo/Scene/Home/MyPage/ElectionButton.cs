@@ -29,6 +29,9 @@ namespace Valdezo.Scene.Home.MyPage
 
         // ---- inspector上に表示しない ----
         private readonly string ticketNumObjLongBgName = "NoticeNumberBG02";    // 投票券バッジ背景3桁以上時の画像名
+        private bool ticketNumBgDefaultSaved = false;   // 初期背景を保存済みか
+        private string ticketNumBgDefaultName = null;   // 初期背景の画像名
+        private int ticketNumBgDefaultWidth = 0;        // 初期背景の幅
 
         /// <summary>
         /// ホーム画面から起動して初期化
@@ -55,11 +58,23 @@ namespace Valdezo.Scene.Home.MyPage
 
             ticketNumLabel.text = ticketNumStr;     // バッジラベルに投票券数セット
 
+            if (!ticketNumBgDefaultSaved)
+            {
+                ticketNumBgDefaultName = ticketNumBadgeBg.spriteName;
+                ticketNumBgDefaultWidth = ticketNumBadgeBg.width;
+                ticketNumBgDefaultSaved = true;
+            }
+
             // 3文字以上の場合は背景切り替え
             if (ticketNumLabel.text.Length > 2)
             {
                 ticketNumBadgeBg.spriteName = ticketNumObjLongBgName;   // 定数＝背景切り替え
                 ticketNumBadgeBg.width = ticketNumBgWidth;              // 幅広げる
+            }
+            else
+            {
+                ticketNumBadgeBg.spriteName = ticketNumBgDefaultName;   // 初期背景に戻す
+                ticketNumBadgeBg.width = ticketNumBgDefaultWidth;       // 初期幅に戻す
             }
         }
         
