@@ -209,9 +209,9 @@ namespace Valdezo.Scene.Home.MyPage
         {
             base.OnSlide(type, movePoint);
 
-            // When the timer is stopped the dots are not moved, which includes the auto-slide
-            // started from Update.
-            if (isTimerStop_)
+            // When the timer is stopped the dots are not moved, except for the auto-slide
+            // started from Update, which leaves the count at zero.
+            if (isTimerStop_ && countTimer_ > 0.0f)
             {
                 // スクロールさせないときは何もしない
             }
