@@ -55,6 +55,9 @@ namespace Valdezo.Scene.Home.MyPage {
         /// <summary>次回楽曲画像キャッシュ格納用変数</summary>
         Dictionary<int, Texture2D> textureCache_;
 
+        /// <summary>ジャケットの初期位置格納用変数</summary>
+        Vector3? jucketBasePosition_;
+
         /// <summary>
         /// Start this instance.
         /// </summary>
@@ -256,7 +259,10 @@ namespace Valdezo.Scene.Home.MyPage {
         /// <returns>The special music.</returns>
         /// <param name="dateTime">表示する日付</param>
         int SetSpecialMusic(DateTime dateTime) {
-            this.jucketTexture_.transform.localPosition += (Vector3.right * this.nextMusicBG_.transform.localPosition.x);
+            if (jucketBasePosition_ == null) {
+                jucketBasePosition_ = this.jucketTexture_.transform.localPosition;
+            }
+            this.jucketTexture_.transform.localPosition = jucketBasePosition_.Value + (Vector3.right * this.nextMusicBG_.transform.localPosition.x);
 
             int jucketNum = 0;
             BoxCollider touchArea = gameObject.GetComponent<BoxCollider>();
