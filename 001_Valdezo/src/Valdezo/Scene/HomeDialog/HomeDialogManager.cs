@@ -445,6 +445,8 @@ namespace Valdezo.Scene.HomeDialog
             // CommonUIアニメーション
             this.ExecCommonUIAnimation(CommonUIState.Show, currentDisplay, targetDisplay);
 
+            yield return StartCoroutine(targetDisplay.OnActiveComplete());
+
             // 切り替え処理終了後に呼び出す関数郡
             action();
         }
