@@ -238,15 +238,16 @@ namespace Valdezo.Scene.HomeDialog.OtherMenu
                         },
                             () =>
                             {
-                                // This failure path releases the lock but leaves the spinner
-                                // active.
+                                // This failure path clears the spinner and releases the lock.
+                                CommonUIManager.Instance_.Spinner_.Deactive();
                                 invalidButton = false;
                             });
                     });
                 },
                 () =>
                 {
-                    // Login failure also releases the lock without deactivating the spinner.
+                    // Login failure also clears the spinner and releases the lock.
+                    CommonUIManager.Instance_.Spinner_.Deactive();
                     invalidButton = false;
                 });
             });
