@@ -859,11 +859,13 @@ namespace Valdezo.Scene.HomeDialog.Settings
 			{
 				// The tag is "1" only when the flag is exactly 1. Any other value sends "0".
 				PushControl.ValdezoSetTag( PushControl.ValdezoTag.Message, struseMessagePush_ == 1 ? "1" : "0" );	// プッシュ通知にメッセージ情報が来る、来ないを設定
+				settingPushChecker_.NoticeMessage_ = struseMessagePush_;
 			}
 			int struseCampaignPush_ = DataManager.UserPreference.OptionCampaignNotificationFlag;
 			if( settingPushChecker_.NoticeCampaign_ != struseCampaignPush_ )
 			{
 				PushControl.ValdezoSetTag( PushControl.ValdezoTag.Campaign, struseCampaignPush_ == 1 ? "1" : "0" );	// プッシュ通知にキャンペーン情報が来る、来ないを設定
+				settingPushChecker_.NoticeCampaign_ = struseCampaignPush_;
 			}
 		}
 		#endregion func.
