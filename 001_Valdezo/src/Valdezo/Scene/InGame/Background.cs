@@ -14,7 +14,7 @@ namespace Valdezo.Scene.InGame
 		#region public
 		
 		/// <summary>
-		/// The coroutine finishes only after the texture loads, and drawing stays off until then.
+		/// The coroutine finishes when the texture loads or fails; drawing stays off unless it loaded.
 		/// </summary>
 		public System.Collections.IEnumerator Initialize(string resourceId, Camera camera, float z)
 		{
@@ -26,6 +26,7 @@ namespace Valdezo.Scene.InGame
 			meshRender_.enabled = false;
 
 			var isLoaded = false;
+			var isFailed = false;
 			Singleton<cache>.Instance.GetContainer("Background").LoadTexture
 			(
 				meshRender_,
@@ -37,14 +38,19 @@ namespace Valdezo.Scene.InGame
 				loadFailedCallback: () =>
 				{
 					Debug.Log.Error("error");
+					isFailed = true;
 				},
 				format: Format.Background,
 				idString: new string[] { resourceId }
 			);
-			// The failure callback does not set isLoaded, so a failed load keeps this loop waiting
-			// forever.
+			// The failure callback sets isFailed, so a failed load ends the coroutine without
+			// initializing.
 			while (true)
 			{
+				if (isFailed)
+				{
+					yield break;
+				}
 				if (isLoaded)
 				{
 					break;
