@@ -194,7 +194,11 @@ namespace Valdezo.Scene.InGame {
                 if( null != this.girlSprite_.sprite ) {
                     // The sprite is made at runtime by Sprite.Create, so it has to be destroyed
                     // explicitly.
+                    Texture2D heartTex = this.girlSprite_.sprite.texture;
                     Destroy( this.girlSprite_.sprite );
+                    if( null != heartTex ) {
+                        Destroy( heartTex );
+                    }
                 }
                 Destroy( this.girlSprite_ );
             }
