@@ -288,8 +288,8 @@ namespace Valdezo.Scene.InGame {
 		/// </summary>
 		/// <param name="count">値</param>
 		public TermState DecreaseRemainTermValue(float count) {
-			// A card with no skill record never triggers.
-			if(MasterCardSkill_ == null) {
+			// A card with no skill record or no trigger condition never triggers.
+			if(MasterCardSkill_ == null || NormalSkillTermId_ == INVALID_ID) {
 				return TermState.None;
 			}
 
