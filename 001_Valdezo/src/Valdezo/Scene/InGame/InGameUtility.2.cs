@@ -537,15 +537,15 @@ namespace Valdezo.Scene.InGame
         /// </summary>
         public static Color GetTapColor(ValdezoAttribute attribute, bool isSameAttribute)
         {
-            // TryGetValue sets color to default (clear black) on a miss, not to white.
+            // TryGetValue sets color to default (clear black) on a miss, so white is set again then.
             Color color = Color.white;
             if (isSameAttribute)
             {
-                SameAttrTapColor.TryGetValue(attribute, out color);
+                if (!SameAttrTapColor.TryGetValue(attribute, out color)) color = Color.white;
             }
             else
             {
-                DiffAttrTapColor.TryGetValue(attribute, out color);
+                if (!DiffAttrTapColor.TryGetValue(attribute, out color)) color = Color.white;
             }
             return color;
         }
