@@ -18,7 +18,13 @@ namespace Valdezo.Scene.InGame.Sound
 		public override System.String ToString()
 		{
 			String str = String.Format("[PlayVoiceDirector: healingAppealVoiceName_={0}, scoreAppealVoiceName_={1}, loseAppealVoiceName_={2}, continueVoiceName_={3}, hp0VoiceName_={4}, gameOverDecidedVoiceName_={5}, leftCostumeSkillVoiceName_={6}, rightCostumeSkillVoiceName_={7}]",
-			                           	healingAppealVoiceName_.cue_name,scoreAppealVoiceName_.cue_name, loseAppealVoiceName_.cue_name, continueVoiceName_.cue_name, hp0VoiceName_.voiceString_, gameOverDecidedVoiceName_.voiceString_, leftCostumeSkillVoiceName_, rightCostumeSkillVoiceName_);
+			                           	healingAppealVoiceName_ != null ? healingAppealVoiceName_.cue_name : null,
+			                           	scoreAppealVoiceName_ != null ? scoreAppealVoiceName_.cue_name : null,
+			                           	loseAppealVoiceName_ != null ? loseAppealVoiceName_.cue_name : null,
+			                           	continueVoiceName_ != null ? continueVoiceName_.cue_name : null,
+			                           	hp0VoiceName_.voiceString_,
+			                           	gameOverDecidedVoiceName_.voiceString_,
+			                           	leftCostumeSkillVoiceName_, rightCostumeSkillVoiceName_);
 
 			str += "\nclearVoice: ";
 			foreach(var data in clearVoiceNameList_)
