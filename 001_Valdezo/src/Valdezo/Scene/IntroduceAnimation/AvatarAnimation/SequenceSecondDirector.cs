@@ -149,7 +149,10 @@ namespace Valdezo.Scene.IntroduceAnimation.AvatarAnimation
             bool ended = !current_.MoveNext();
             if (ended)
             {
-                blackOutSprite_.enabled = true;
+                if (blackOutSprite_ != null)
+                {
+                    blackOutSprite_.enabled = true;
+                }
                 isScriptExecuted_ = false;
                 Debug.Log.Debug("End ReleaseAnimation");
                 TransitionNextScene();
