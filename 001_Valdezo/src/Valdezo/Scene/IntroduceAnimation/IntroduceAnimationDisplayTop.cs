@@ -103,6 +103,7 @@ namespace Valdezo.Scene.IntroduceAnimation
                 default:
                     Debug.Log.Debug("<color=red>Not sure item type. type number : </color>" + item.NoticeType);
                     Data.DataManager.ResponseHomeLogin.NoticeNewItemList.RemoveAt(0);
+                    Data.DataManager.ResponseHomeLogin.NoticeNewItemCount--;
                     GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.MyPageTop, Color.black);
                     yield break;
             }
