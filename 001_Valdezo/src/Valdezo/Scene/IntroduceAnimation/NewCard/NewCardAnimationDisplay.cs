@@ -81,12 +81,12 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
 
         public void LoadObject(System.Action callback)
         {
-            // If no type-3 notice is found, a blank info is used, so the card ids below come from
+            // If no type-1 or type-3 notice is found, a blank info is used, so the card ids below come from
             // that empty object.
             new_item_info = new NoticeNewItemInfo(null);
             for (int i = 0; Data.DataManager.ResponseHomeLogin.NoticeNewItemList.Count > i; i++)
             {
-                if (Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 3)
+                if (Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 3 || Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 1)
                 {
                     new_item_info = Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i];
                     // The matched notice is removed and the count decremented, so each card is
