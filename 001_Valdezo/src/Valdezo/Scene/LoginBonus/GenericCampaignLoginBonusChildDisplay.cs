@@ -37,7 +37,7 @@ namespace Valdezo.Scene.LoginBonus
 
         #endregion SerializeField
         
-        private List<GenericCampaignLoginBonusRewardCell> mainCellList_;
+        private List<GenericCampaignLoginBonusRewardCell> mainCellList_ = new List<GenericCampaignLoginBonusRewardCell>();
         private Animator parentAnimator_;
 
         private MasterLoginbonusCp currentMasterData_;
@@ -326,8 +326,13 @@ namespace Valdezo.Scene.LoginBonus
         {
             if ( IsFinished_ ) { return; }
             
-            // This assumes todayRewardCell_ is set; it is null when no master row matches
-            // CaseParam.
+            // todayRewardCell_ is null when no master row matches CaseParam; the screen then
+            // goes straight to the end step.
+            if ( todayRewardCell_ == null )
+            {
+                Modal_.Activate( TransitionEnd, 0.1f );
+                return;
+            }
             todayRewardCell_.UpDepthPanel( 1 );
             todayRewardCell_.PlayState( CellState.GetItem );
             // The next step runs after 2 seconds on its own, or earlier on a tap after 0.5
