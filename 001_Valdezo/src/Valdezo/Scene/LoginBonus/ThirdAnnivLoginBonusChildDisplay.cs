@@ -351,6 +351,12 @@ namespace Valdezo.Scene.LoginBonus
             {
                 return;
             }
+            // With no cell for today there is nothing to claim, so the sequence goes to the end.
+            if (this.todayRewardCell_ == null)
+            {
+                base.Modal_.Activate(new Action(this.TransitionEnd), 0.1f);
+                return;
+            }
             // Raises today's cell panels above its neighbours while its claim animation plays.
             this.todayRewardCell_.UpDepthPanel(1);
             this.todayRewardCell_.PlayState(CellState.GetItem);

@@ -229,8 +229,8 @@ namespace Valdezo.Scene.LoginBonus.ChristmasLoginBonus
                 if(LoginBonusInfo_.CaseParam == sortedMasterList_[i].Day)
                 {
                     // A cell becomes today's cell only when its Day equals CaseParam exactly. If
-                    // no master row matches, todayRewardCell_ stays null, and the receive
-                    // animation steps rely on it being set.
+                    // no master row matches, todayRewardCell_ stays null, and Transition03 then
+                    // goes straight to the end step.
                     todayRewardCell_ = cell;
 
                     // 現在のマスターデータを保存しておく
@@ -597,6 +597,9 @@ namespace Valdezo.Scene.LoginBonus.ChristmasLoginBonus
         {
             // 終了開始後は何もしない
             if(IsFinished_) { return; }
+
+            // 今日のセルがない場合は受け取る報酬がないので終了へ
+            if(todayRewardCell_ == null) { Modal_.Activate(TransitionEnd, 0.1f); return; }
 
             // 現在表示の最上位のパネルの深度を設定する
             todayRewardCell_.SetDepthPanels(todayRewardCell_.GetPanelsTopDepth());
