@@ -30,6 +30,7 @@ namespace Valdezo.Scene.Menu
 				if (!current_.MoveNext())
 				{
 					current_ = InGameInfomationContiner.Instance.infomationDictionaryEnumerator_;
+					current_.MoveNext();
 					break;
 				}
 			}
@@ -41,10 +42,11 @@ namespace Valdezo.Scene.Menu
 		// この関数をダンス選択ボタンに貼り付ける
 		public void PressedButton () {
 			// Steps to the next dance and wraps to the start after the last. A freshly restarted
-			// enumerator sits before the first item, so Current is then the default entry.
+			// enumerator sits before the first item, so it is advanced once onto that item.
 			if (!current_.MoveNext())
 			{
 				current_ = InGameInfomationContiner.Instance.infomationDictionaryEnumerator_;
+				current_.MoveNext();
 			}
 
 			// ResourceIDを現在のinfomationから取得し、
