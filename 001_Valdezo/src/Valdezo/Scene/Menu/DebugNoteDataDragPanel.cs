@@ -120,7 +120,7 @@ namespace Valdezo.Scene.Menu
 			}
 			else if (IsPartCellGroupInPanel(CellGroupList_.Last.Value))
 			{
-				if (CellGroupList_.Last.Value[0].Index_ + MaxCellMember <= dataList_.Count)
+				if (CellGroupList_.Last.Value[0].Index_ + MaxCellMember < dataList_.Count)
 				{
 					var firstCellGroup = CellGroupList_.First.Value;
 					
