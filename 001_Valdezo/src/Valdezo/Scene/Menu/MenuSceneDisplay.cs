@@ -257,9 +257,7 @@ namespace Valdezo.Scene.Menu
 
         public void PressedStartButton()
         {
-            // The flag is set before the checks below, so an early return leaves it set for the
-            // next deactivation.
-            isTransitionInGame_ = true; ;
+            // The flag is set only after the checks below pass, just before the transition.
             // Prepare data runs first so that MusicId_ is already filled in when the catalogue
             // branch checks it.
             SetInGamePreparData();
@@ -283,6 +281,7 @@ namespace Valdezo.Scene.Menu
                 DataManager.InGamePrepareData.InGameType_ = InGameType.Debug;
             }
             
+            isTransitionInGame_ = true;
             GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.InGamePlay, Color.black);
         }
 
@@ -293,7 +292,6 @@ namespace Valdezo.Scene.Menu
 
         public void OnAutoPlayStartButton()
         {
-            isTransitionInGame_ = true;
             SetInGamePreparData();
                      
             if (!isActiveMasterMusicScrollView_)
@@ -313,6 +311,7 @@ namespace Valdezo.Scene.Menu
                 DataManager.InGamePrepareData.GameType_ = GameType.AutoPlay;
             }
 
+            isTransitionInGame_ = true;
             GameManager.Instance_.FadeTransitionDisplay(GameManager.Displays.InGamePlay, Color.black);
         }
 
