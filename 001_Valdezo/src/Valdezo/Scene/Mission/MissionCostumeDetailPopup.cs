@@ -212,8 +212,8 @@ namespace Valdezo.Scene.Mission
 				appealObject_.SetActive(true);
 				powerMistObject_.SetActive(false);
 				appealPowerMistObject_.SetActive(false);
-				// Only the "Lv:" prefix is written; no level number follows it in this text.
-				appealNameLabel_.text		= costume_skil.Blow_name + "Lv:";
+				// The "Lv:" prefix is followed by the costume's appeal skill level.
+				appealNameLabel_.text		= costume_skil.Blow_name + "Lv:" + PlayerCostumeInfo_.CostumeInfo.BlowSkillLevel;
 				appealEffectLabel_.text		= Localization.Get("Caption_Appeal_Effect")  + blow_skill.GetEffectText(false, false);
 				appealConditionLabel_.text	= Localization.Get("Caption_Appeal_Term")  + blow_skill.GetTermText(false);
 			} else if(master_costume.Type == 2) {
