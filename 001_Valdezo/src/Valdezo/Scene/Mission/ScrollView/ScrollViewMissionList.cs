@@ -122,9 +122,9 @@ namespace Valdezo.Scene.Mission.ScrollView
 		/// <returns></returns>
 		private Vector3 GetTouchScreenPosition()
 		{
-			if (Input.touchSupported)
+			if (Input.touchSupported && Input.touchCount > 0)
 			{
-				// Reads the first touch; this assumes a touch is active when touch is supported.
+				// Reads the first touch when one is active; otherwise the mouse position is used.
 				Vector2 touchPosition = Input.GetTouch(0).position;
 				return new Vector3(touchPosition.x, touchPosition.y);
 			}
