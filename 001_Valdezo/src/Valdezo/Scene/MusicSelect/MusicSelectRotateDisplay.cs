@@ -195,9 +195,9 @@ namespace Valdezo.Scene.MusicSelect
                         if (EventSoulInfo_ == null || EventSoulInfo_.IsBackMusicSelectToEventTop == false){ return; }
                         break;
                     default:                                            // 楽曲選択に戻れない場合は、戻ってはいけない
-                        // Any other origin clears the mark; this line does not check
-                        // EventSoulInfo_ for null.
-                        EventSoulInfo_.IsBackMusicSelectToEventTop = false; return;
+                        // Any other origin clears the mark when EventSoulInfo_ is
+                        // present.
+                        if (EventSoulInfo_ != null){ EventSoulInfo_.IsBackMusicSelectToEventTop = false; } return;
                 }
             }
             else
