@@ -251,6 +251,7 @@ namespace Valdezo.Scene.MusicVideo {
 
           // Turning the buttons off prevents a second finish or a resume while finishing.
           this.SwitchButtonEnabled(false);
+          this.status_ = Status.Close;
           // リトライに関する情報は設定しない
           this.StartCoroutine(this.musicVideo_.FinishMusicVideo(MusicVideoController.FinishMode.Retire));
         }
