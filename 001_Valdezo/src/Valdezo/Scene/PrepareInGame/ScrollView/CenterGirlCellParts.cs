@@ -174,7 +174,7 @@ namespace Valdezo.Scene.PrepareInGame.ScrollView
             if (bonusPoint % 10 == 0) {
                 modBonusPoint = modBonusPoint / 10;
             }
-            costumeBonusPoint_.text = string.Format(textBonusPoint, modBonusPoint);
+            costumeBonusPoint_.text = string.Format(textBonusPoint, bonusPoint % 10 == 0 ? modBonusPoint.ToString() : modBonusPoint.ToString("00"));
         }
 
         private void SetProudMark(bool isProud)
