@@ -738,10 +738,11 @@ namespace Valdezo.Scene.FormUnit
 
 		private void SetOwnCostumeNumLabel()
 		{
-			// "have" counts the panel's sorted and filtered list, while "all" counts every owned
-			// costume. This tells "owns none" apart from "filter matched none".
+			// "have" counts the panel's sorted and filtered list, while "tabAll" counts the open
+			// tab's list. This tells "none in this tab" apart from "filter matched none".
 			int have = dragPanel_.CostumeSortedList_.Count();
 			int all = DataManager.PlayerData.CostumeList.Count();
+			int tabAll = (currentOpenTab_ == CostumePosition.BODY ? bodyCostumeList_ : currentOpenTab_ == CostumePosition.LEG ? footCostumeList_ : headCostumeList_).Count;
 			int limit = DataManager.PlayerData.PlayerInfo.CostumeLimit;
 
 			// The label shows the total owned count against the player's costume limit.
@@ -750,7 +751,7 @@ namespace Valdezo.Scene.FormUnit
 			if (have == 0)
 			{
                 // フィルター、ソートの結果制服が一枚もない
-				if (all == 0)
+				if (tabAll == 0)
 				{
 					// 所持制服０
 					noCostume_.SetActive(true);

@@ -447,10 +447,10 @@ namespace Valdezo.Scene.PrepareMusicVideo
         void SetOwnCostumeNumLabel()
         {
             // sortedNum counts what the panel shows after sorting and filtering, while allNum
-            // counts every costume the player owns. With 5 owned and 0 shown, the filter label
-            // appears instead of the no-costume label.
+            // counts the costumes in the open tab's list. With 5 in the list and 0 shown, the
+            // filter label appears instead of the no-costume label.
             int sortedNum = dragPanel_.CostumeSortedList_.Count();          // ソート済み装備数
-            int allNum = DataManager.PlayerData.CostumeList.Count();    // 総数
+            int allNum = GetCostumeList(currentOpenTab_).Count;    // 総数
 
             if (sortedNum == 0)
             {
