@@ -387,7 +387,7 @@ namespace Valdezo.Scene
 						anylist_index = 0;
 						currentBarScoreNum = 0;
 						isFirstCountUpSe_ = false;
-						isRankSSGetSe = true;
+						isRankSSGetSe = false;
 						state = displayState.ready;
 						break;
 
@@ -554,7 +554,7 @@ namespace Valdezo.Scene
 							// below the score.
 							if (currentBarScoreNum < playScore)
 							{
-								if (stateCount % 20 == 0)
+								if (stateCount++ % 20 == 0)
 									ResultSound.SE_GAUGE();
 							}
 							else if (currentBarScoreNum == playScore)
