@@ -544,7 +544,7 @@ public class ImpressionUp : DisplayBase {
   }
   private void CallTextureCacher (int i) {
     Singleton<TextureCacher>.Instance.GetContainer (leaderGirlLoadCountainerName_ + iconTextureCardIdList_[i]).StopLoad (iconLoadQueue_);
-    iconLoadQueue_ = Singleton<TextureCacher>.Instance.GetContainer (iconLoadQueue_ + leaderGirlTextureKey_).LoadTexture (girlsList_[i + 1].GetComponentInChildren<UITexture>(), Format.GirlsRoundIcon, iconTextureCardIdList_[i], GetOtherGirlIconTextureCallBack);
+    iconLoadQueue_ = Singleton<TextureCacher>.Instance.GetContainer (leaderGirlLoadCountainerName_ + iconTextureCardIdList_[i]).LoadTexture (girlsList_[i + 1].GetComponentInChildren<UITexture>(), Format.GirlsRoundIcon, iconTextureCardIdList_[i], GetOtherGirlIconTextureCallBack);
   }
   private void GetOtherGirlIconTextureCallBack (string id) {
     TextureCacher.ClearByKey (leaderGirlLoadCountainerName_ + id);
