@@ -115,9 +115,9 @@ namespace Valdezo.Scene.ResultInGameScene
             // スクロールビュー上でitemがidxが切り替わったタイミング
             if (IsExistDataByIndex(currentNo) && lastChangeCurrentNo != currentNo)
             {
-                // currentNo is -1 only on the first call after a reset; that call, like any call
-                // inside the wait, plays no sound.
-                var isFirst = (currentNo == -1);
+                // lastChangeCurrentNo is -1 only on the first call after a reset; that call, like
+                // any call inside the wait, plays no sound.
+                var isFirst = (lastChangeCurrentNo == -1);
                 // ひとつ変更したらフラグをつける
                 lastChangeCurrentNo = currentNo;
                 //選曲リスト初めに回ってくる時になるので弾く
