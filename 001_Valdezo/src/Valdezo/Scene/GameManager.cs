@@ -666,16 +666,19 @@ namespace Valdezo.Scene
 
         private void ChangeKeybordVisiblity()
         {
-            ValdezoPlugin.TransparentBars();
+            if (!SystemInfo.graphicsDeviceName.Contains("Tegra 3"))
+            {
+                ValdezoPlugin.TransparentBars();
+            }
         }
 
         private void OnApplicationPause(bool pauseStatus)
         {
             Dbg.Info("OnApplicationPause start : " + pauseStatus, null);
 
-            // When the app resumes, the system bars are made transparent again and a new analytics
-            // session start is sent.
-            if (!pauseStatus)
+            // When the app resumes, the system bars are made transparent again (not on Tegra 3
+            // devices) and a new analytics session start is sent.
+            if (!pauseStatus && !SystemInfo.graphicsDeviceName.Contains("Tegra 3"))
             {
                 ValdezoPlugin.TransparentBars();
             }

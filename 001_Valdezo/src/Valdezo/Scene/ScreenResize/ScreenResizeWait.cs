@@ -27,7 +27,9 @@ namespace Valdezo.Scene.ScreenResize {
 
             previousWidth = Screen.width;
             previousHeight = Screen.height;
-            Plugins.ValdezoPlugin.TransparentBars();
+            if (!SystemInfo.graphicsDeviceName.Contains("Tegra 3")) {
+                Plugins.ValdezoPlugin.TransparentBars();
+            }
         }
         IEnumerator Start() {
 
