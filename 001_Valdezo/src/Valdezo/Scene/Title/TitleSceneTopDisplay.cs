@@ -569,14 +569,14 @@ namespace Valdezo.Scene.Title
             if (DataManager.UserPreference.TutorialClearFlag && DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialCompleteScreen1
                 || !DataManager.UserPreference.TutorialClearFlag && DataManager.UserPreference.TutorialState >= TutorialData.tutorialStatusType.TutorialCompleteScreen1)
             {
-                // A clear flag that contradicts the stored step is normalised to the completion
-                // screen step with the flag off; the TutorialClose branch below then finishes it.
-                DataManager.UserPreference.TutorialState = TutorialData.tutorialStatusType.TutorialCompleteScreen1;
+                // A clear flag that contradicts the stored step is normalised to the present
+                // event step with the flag off; the TutorialClose branch below then finishes it.
+                DataManager.UserPreference.TutorialState = TutorialData.tutorialStatusType.TutorialPresentEvent;
                 DataManager.UserPreference.TutorialClearFlag = false;
                 UserPreferenceUtility.Save(DataManager.UserPreference);
             }
 
-            if (DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialCompleteScreen1)
+            if (!DataManager.UserPreference.TutorialClearFlag)
             {
                 if (DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.FirstGachaStart)
                 {
@@ -635,7 +635,7 @@ namespace Valdezo.Scene.Title
                         }
                     );
                 }
-                else if (DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialCompleteScreen1)
+                else
                 {
                     // TutorialClose runs asynchronously while CheckAfterLoginBonusDisplay is
                     // called at once, so the transition does not wait for the close response.
