@@ -146,7 +146,7 @@ namespace Valdezo.ScrollView
 		{
 			if (isTouched)
 			{
-				if (Input.touchSupported)
+				if (Input.touchSupported && Input.touchCount > 0)
 				{
 					// Reads touch 0 only; with several fingers the first touch picks the cell.
 					var touch = Input.GetTouch(0);
@@ -163,7 +163,7 @@ namespace Valdezo.ScrollView
 					{
 						beganTouchedCell_.OnPressInCell_(true);
 					}
-					if (Input.touchSupported)
+					if (Input.touchSupported && Input.touchCount > 0)
 					{
 						var touch = Input.GetTouch(0);
 						var touchPos = touch.position;
@@ -312,13 +312,13 @@ namespace Valdezo.ScrollView
 		/// <param name="cell">Cell.</param>
 		protected bool IsCellInPanel(T cell)
 		{
-			// Cell corners are moved by the scroll panel offset so both sets share the drag
-			// panel's space.
+			// Cell corners are moved by the scroll panel and cell parent offsets so both sets share
+			// the drag panel's space, as FindTouchedCell does.
 			var drag_panel_corners = CachedWidget_.localCorners;
 			var cell_corners = cell.LocalCorners_;
 			for (int i = 0; i < cell_corners.Length; i++)
 			{
-				cell_corners[i] += scrollView_.panel.cachedTransform.localPosition;
+				cell_corners[i] += scrollView_.panel.cachedTransform.localPosition + cellParentpanel_.cachedTransform.localPosition;
 			}
 			// Counts as inside if any part overlaps the drag panel; only a cell fully outside on
 			// an axis returns false.
