@@ -229,14 +229,14 @@ namespace Valdezo.ScrollView
 		}
 
 		/// <summary>
-		/// Lays out the last CellGroupList_.Count entries, clamped to 0 when the list is shorter,
+		/// Lays out the last CellGroupList_.Count * MaxCellMember entries, clamped to 0 when the list is shorter,
 		/// so the scroll view bounds span the whole content.
 		/// </summary>
 		public void UpdateLastCells()
 		{
-			// This subtracts a column count from an item count, e.g. 40 costumes and 14 columns
-			// start at index 26.
-			int index = costumeOriginalList_.Count - CellGroupList_.Count;
+			// This subtracts the pool's cell count from the item count, e.g. 40 costumes and 14
+			// columns of 2 start at index 12.
+			int index = costumeSortedList_.Count - CellGroupList_.Count * MaxCellMember;
 			if (index < 0)
 			{
 				index = 0;
@@ -246,7 +246,7 @@ namespace Valdezo.ScrollView
 				foreach (AllCostumeIconCell cell in group)
 				{
 					cell.StopShortageMoneyAnimation();
-					if (index >= costumeOriginalList_.Count)
+					if (index >= costumeSortedList_.Count)
 					{
 						cell.CachedGameObject_.SetActive(false);
 						continue;
@@ -283,9 +283,9 @@ namespace Valdezo.ScrollView
 			}
 
 			InitPanel();
-			// Width grows with Count / 3 columns of DistanceX past basePosX_, e.g. 30 costumes
-			// give 10 × DistanceX.
-			cellParentpanel_.rightAnchor.absolute = (int)(basePosX_ + costumeSortedList_.Count / 3f * AllCostumeIconCell.DistanceX);
+			// Width grows with Count / MaxCellMember columns of DistanceX past basePosX_, e.g. 30
+			// costumes give 15 × DistanceX.
+			cellParentpanel_.rightAnchor.absolute = (int)(basePosX_ + costumeSortedList_.Count / (float)MaxCellMember * AllCostumeIconCell.DistanceX);
 			cellParentpanel_.ResetAnchors();
 			cellParentpanel_.UpdateAnchors();
 
@@ -300,6 +300,10 @@ namespace Valdezo.ScrollView
 				// threshold.
 				scrollBar_.gameObject.SetActive(costumeSortedList_.Count >= ScrollbarShowItemMin_);
 			}
+
+			UpdateLastCells();
+			scrollView_.InvalidateBounds();
+			scrollViewBoundsMaxX_ = scrollView_.bounds.max.x;
 		}
 
 		private void UpdateReflectionAnim()
@@ -369,7 +373,7 @@ namespace Valdezo.ScrollView
 
 		/// <summary>
 		/// Horizontal version of NGUI's scrollbar update; a non-negative cached max X replaces the
-		/// live bounds so the bar keeps the full-content extent measured at activation.
+		/// live bounds so the bar keeps the full-content extent measured on the last reset.
 		/// </summary>
 		protected void UpdateHorizontalScrollbar(UIScrollView scrollView, UISlider scrollBar, float scrollViewBoundsMaxX)
 		{
@@ -478,7 +482,7 @@ namespace Valdezo.ScrollView
 					CellGroupList_.AddFirst(lastGroup);
 				}
 			}
-			else if (IsPartCellGroupInPanel(CellGroupList_.Last.Value) && CellGroupList_.Last.Value[0].Index_ + MaxCellMember <= costumeSortedList_.Count)
+			else if (IsPartCellGroupInPanel(CellGroupList_.Last.Value) && CellGroupList_.Last.Value[0].Index_ + MaxCellMember < costumeSortedList_.Count)
 			{
 				List<AllCostumeIconCell> firstGroup = CellGroupList_.First.Value;
 				for (int i = 0; i < firstGroup.Count; i++)

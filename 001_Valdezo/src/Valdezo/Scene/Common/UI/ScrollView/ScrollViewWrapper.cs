@@ -993,7 +993,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			else if (IsPartCellGroupInPanel(CellGroupList_.Last.Value))
 			{
 				CellType lastCelllist = CellGroupList_.Last.Value[0];
-				if (lastCelllist.Index_ + MaxCellMember <= dataSortList.Count)
+				if (lastCelllist.Index_ + MaxCellMember < dataSortList.Count)
 				{
 
 					//一番最初の要素を一番最後の状態にする場合
