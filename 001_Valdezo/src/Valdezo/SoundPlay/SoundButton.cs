@@ -307,7 +307,8 @@ namespace Valdezo.SoundPlay
 		{
 			if(isMusicPlay)
 			{
-				StartCoroutine(StopBGMProcess(  MainSoundManager.Instance_.GetPlayingBGM(), musicTimeLength - MusicTimeLengthTmp ));
+				stopBGMProcess = StopBGMProcess(  MainSoundManager.Instance_.GetPlayingBGM(), musicTimeLength - MusicTimeLengthTmp );
+				StartCoroutine(stopBGMProcess);
 			}
 
 			if( null == musicInfo )
