@@ -110,9 +110,10 @@ namespace Valdezo.Utility
                 Vector3 cameraPositionVectorNormalized = cameraPositionVector.normalized;
                 if (Mathf.Approximately(0, cameraPositionVectorNormalized.x) == false)
                 {
-                    // The Acos argument is z/x, not a component of a unit vector, so it can leave
-                    // [-1, 1] and give NaN. NaN is caught below and replaced by ±π/2.
-                    xzAngle_ = cameraPositionVectorNormalized.z > 0 ? Mathf.Acos(cameraPositionVectorNormalized.z / cameraPositionVectorNormalized.x) : Pi2_ - Mathf.Acos(cameraPositionVectorNormalized.z / cameraPositionVectorNormalized.x);
+                    // The Acos argument is x over the horizontal (XZ) length, so it stays within
+                    // [-1, 1]. A NaN is still caught below and replaced by ±π/2.
+                    float xzLength = new Vector2(cameraPositionVectorNormalized.x, cameraPositionVectorNormalized.z).magnitude;
+                    xzAngle_ = cameraPositionVectorNormalized.z > 0 ? Mathf.Acos(cameraPositionVectorNormalized.x / xzLength) : Pi2_ - Mathf.Acos(cameraPositionVectorNormalized.x / xzLength);
                     if (float.IsNaN(xzAngle_))
                     {
                         xzAngle_ = (cameraPositionVectorNormalized.z > 0 ? 1f * PiHalf_ : 3f * PiHalf_);
