@@ -418,9 +418,8 @@ namespace Valdezo.Utility
         private void executeOneTochSwipCommand()
         {
             Touch one = Input.GetTouch(0);
-            // Begin is detected on Stationary, not Began, so a finger held still re-arms the
-            // baseline every frame.
-            if (one.phase == TouchPhase.Stationary)
+            // Begin is detected on Began, so the baseline is set once when the finger lands.
+            if (one.phase == TouchPhase.Began)
             {
                 // タッチ開始時の処理
                 if (touchBeginAction_ != null)
