@@ -89,7 +89,7 @@ namespace Valdezo.Utility
 
             //正整数だったら代入
             System.Type type = param.GetType();
-            if( type == typeof(int) || type == typeof(System.UInt32) )
+            if( type == typeof(int) || (type == typeof(System.UInt32) && (System.UInt32)param <= int.MaxValue) )
             {
                 safeValue = System.Convert.ToInt32(param);
             }
