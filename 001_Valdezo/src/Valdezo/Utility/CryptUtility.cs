@@ -188,7 +188,7 @@ namespace Valdezo.Utility
         {
             StringBuilder sb = new StringBuilder();
 
-            using (System.IO.FileStream fileStream = new System.IO.FileStream(data, System.IO.FileMode.Open))
+            using (System.IO.FileStream fileStream = new System.IO.FileStream(data, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
             {
                 using (System.IO.BufferedStream bufferedStream = new System.IO.BufferedStream(fileStream))
                 {
