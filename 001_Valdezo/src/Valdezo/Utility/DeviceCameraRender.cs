@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -203,6 +204,21 @@ namespace Valdezo.Utility
 
 			// カメラ開始
 			webcamTexture_.Play();
+
+			StartCoroutine(ApplyCameraSize(webcamTexture_));
+		}
+
+		private IEnumerator ApplyCameraSize(WebCamTexture texture)
+		{
+			// The texture reports a placeholder size until its first frame arrives.
+			while (texture != null && texture == webcamTexture_ && texture.width <= 16)
+			{
+				yield return null;
+			}
+			if (texture == null || texture != webcamTexture_)
+			{
+				yield break;
+			}
 
 			Width = webcamTexture_.width;
 			Height = webcamTexture_.height;
