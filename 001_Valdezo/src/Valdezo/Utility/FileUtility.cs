@@ -66,10 +66,10 @@ namespace Valdezo.Utility {
 			// assumes the directory has already been created. The single "*" pattern lists every
 			// file in it, with no subdirectories.
 			foreach (string searchPattern in new [] { "*"}) {
-				// GetFiles returns paths built as saveDir plus a separator plus the name. The
-				// entries in nowFiles are built the same way with "/", so the join below only
-				// matches when both produce identical strings.
-				dirLists.AddRange (System.IO.Directory.GetFiles (saveDir, searchPattern));
+				// GetFiles returns paths built as saveDir plus the platform's separator plus the
+				// name. The separator is turned into "/", with which the entries in nowFiles are
+				// built, so the join below matches on every platform.
+				dirLists.AddRange (System.IO.Directory.GetFiles (saveDir, searchPattern).Select (p => p.Replace (System.IO.Path.DirectorySeparatorChar, '/')));
 			}
 
 			//端末保存場所
@@ -108,12 +108,16 @@ namespace Valdezo.Utility {
 		/// <param name="noBackupFlag">バックアップフラグ.</param>
 		public static void BeginWriteAllBytes(string path, byte[] data, Action onComplete, bool noBackupFlag = true) {
 			// FileMode.Create truncates an existing file before writing.
-			using( var fs = new System.IO.FileStream(path, System.IO.FileMode.Create))
+			var fs = new System.IO.FileStream(path, System.IO.FileMode.Create);
 			{
 				// The callback runs when the write completes, and onComplete may be null. The
 				// noBackupFlag parameter is not read here.
 				fs.BeginWrite( data, 0, data.Length, ( System.IAsyncResult r ) => {
-					fs.EndWrite(r);
+					try {
+						fs.EndWrite(r);
+					} finally {
+						fs.Dispose();
+					}
 					if(onComplete != null) onComplete();
 				}, null );
 			}
