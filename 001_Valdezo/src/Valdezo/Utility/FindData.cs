@@ -1142,7 +1142,7 @@ namespace Valdezo.Utility
 			}
 
 			// 当選番号の決定
-			int at_value = UnityEngine.Random.Range( 0, lotteryValueSum + 1 );
+			int at_value = UnityEngine.Random.Range( 0, lotteryValueSum );
 			// Starts from the first entry so that the result is never null once the list is
 			// non-empty. The loop always replaces it, because the running sum reaches
 			// lotteryValueSum and at_value never exceeds that.
@@ -1151,7 +1151,7 @@ namespace Valdezo.Utility
 			foreach( var master in list ) {
 				now_lottery_value = now_lottery_value + master.Lottery_value;
 
-				if( at_value <= now_lottery_value ) {
+				if( at_value < now_lottery_value ) {
 					result_item = master;
 					break;
 				}
