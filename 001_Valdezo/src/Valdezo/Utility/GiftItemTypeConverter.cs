@@ -66,9 +66,8 @@ namespace Valdezo.Utility
             case 23: return GiftItemType.GoodFriendRelation;     //なかよし関係
             case 25: return GiftItemType.Item;     //アイテム
             case 26: return GiftItemType.LoveCrystal;     //ラブクリスタル
-            // Code 27 maps in here, but ConvertIntFromGiftItemType has no case for
-            // LuckStoneAdditional and returns -1 for it, so the round trip does not hold for this
-            // value.
+            // Code 27 maps in here, and ConvertIntFromGiftItemType maps LuckStoneAdditional back
+            // to 27, so the round trip holds for this value.
             case 27: return GiftItemType.LuckStoneAdditional;     //ラックストーン追加分
             default: return GiftItemType.None;     //指定なし
             }
@@ -107,7 +106,8 @@ namespace Valdezo.Utility
             case GiftItemType.GoodFriendRelation: return 23;    //なかよし関係
             case GiftItemType.Item: return 25;    //アイテム
             case GiftItemType.LoveCrystal: return 26;    //ラブクリスタル
-            // None and LuckStoneAdditional both land here, log an error and give -1, so callers
+            case GiftItemType.LuckStoneAdditional: return 27;    //ラックストーン追加分
+            // None lands here, logs an error and gives -1, so callers
             // should treat a negative result as unmapped.
             default:
                 Log.Error("EnumConverter Error : GiftItemType is not defined.");
