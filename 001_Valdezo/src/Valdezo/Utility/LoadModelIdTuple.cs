@@ -213,7 +213,19 @@ namespace Valdezo.Utility
 				}
 				return result;
 			}
-			result.masterAvatarId_ = playerAvatarInfo.MasterAvatar.Avatar_id;
+			if ( playerAvatarInfo.MasterAvatar != null )
+			{
+				result.masterAvatarId_ = playerAvatarInfo.MasterAvatar.Avatar_id;
+			}
+			else
+			{
+				Log.Error( "Avatar not Found: " + playerAvatarId );
+				if ( errorAction != null )
+				{
+					errorAction();
+				}
+				result.masterAvatarId_ = DataManager.PlayerData.AvatarId;
+			}
 
 			return result;
 		}
