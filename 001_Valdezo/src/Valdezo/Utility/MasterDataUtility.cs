@@ -49,13 +49,7 @@ namespace Valdezo.Utility
                 List<MasterDataHash> nowList = DataManager.MasterDataHash;
                 List<MasterDataHash> pastList = DataManager.DownloadList.MasterDataHash;
 
-                var updateMasterHash = nowList.Join(
-                    pastList, now => now.FileName, past => past.FileName,
-                    (now, past) => new
-                    {
-                        now,
-                        past
-                    }).Where(a => a.now.Hash != a.past.Hash).Select(a => new { fileName = a.now.FileName });
+                var updateMasterHash = nowList.Where(now => !pastList.Any(past => past.FileName == now.FileName && past.Hash == now.Hash)).Select(now => new { fileName = now.FileName });
                 foreach (var masterHash in updateMasterHash)
                 {
                     downLoadList.Add(masterHash.fileName);
@@ -862,7 +856,7 @@ namespace Valdezo.Utility
             }
 
             playerSoulEventMusicInfo.MasterStageFriendlyReward = new MasterStageFriendlyReward();
-            var masterMasterStageFriendlyRewardEnumerable = DataManager.MasterData.MasterStageFriendlyReward.Where(playerMasterStageFriendlyReward => param.MusicId == playerSoulEventMusicInfo.DailyMusicInfo.MusicId);
+            var masterMasterStageFriendlyRewardEnumerable = DataManager.MasterData.MasterStageFriendlyReward.Where(playerMasterStageFriendlyReward => param.MusicId == playerSoulEventMusicInfo.SoulEventMusicInfo.MusicId);
             playerSoulEventMusicInfo.MasterStageFriendlyReward = masterMasterStageFriendlyRewardEnumerable.FirstOrDefault();
 
             playerSoulEventMusicInfo.MasterMusic = new MasterMusic();

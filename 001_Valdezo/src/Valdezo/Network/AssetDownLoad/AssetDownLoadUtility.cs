@@ -23,13 +23,21 @@ namespace Valdezo.Network.AssetDownLoad
         public static void UpdateHash( DownloadType type, DlHash downloadHashFile, bool saveFlag, Dictionary<string, DlHash> targetOtherDictionary, Dictionary<string, MasterDataHash> targetMasterDictionary)
         {
             #region 更新
-            // Master hashes are only overwritten, never added: a file name missing from the
-            // dictionary is ignored.
+            // A master file missing from the dictionary, one the server added after the list was
+            // stored, is added to the stored list as well, so the master parse reads it.
             if (type == DownloadType.Master)
             {
                 if (targetMasterDictionary.ContainsKey(downloadHashFile.FileName))
                 {
                     targetMasterDictionary[downloadHashFile.FileName].Hash = downloadHashFile.Hash;
+                }
+                else
+                {
+                    var masterHash = new MasterDataHash();
+                    masterHash.FileName = downloadHashFile.FileName;
+                    masterHash.Hash = downloadHashFile.Hash;
+                    DataManager.DownloadList.MasterDataHash.Add(masterHash);
+                    targetMasterDictionary.Add(masterHash.FileName, masterHash);
                 }
             }
             else
