@@ -479,8 +479,10 @@ namespace Valdezo.Utility
         /// </summary>
         public static void AddEventDelegateEveryNew(this List<EventDelegate> list, EventDelegate eventDelegate)
         {
-            // The parameter is reassigned to a fresh list, so the caller's list is not touched.
-            list = new List<EventDelegate>();
+            // The caller's list is cleared and then holds only the given delegate.
+            if (list == null)
+                return;
+            list.Clear();
             list.Add(eventDelegate);
         }
 
@@ -515,15 +517,15 @@ namespace Valdezo.Utility
                 picHeight++;
             }
 
-            // The offset uses the unscaled texture size and defaults to a centre pivot when no
+            // The offset uses the scaled rect size and defaults to a centre pivot when no
             // case matches.
-            float x = -mainTexture.width * 0.5f;
-            float y = -mainTexture.height * 0.5f;
+            float x = -picWidth * 0.5f;
+            float y = -picHeight * 0.5f;
 
             switch (pivot)
             {
                 case UIWidget.Pivot.Bottom:
-                    x = -mainTexture.width * 0.5f;
+                    x = -picWidth * 0.5f;
                     y = 0;
                     break;
                 case UIWidget.Pivot.BottomLeft:
@@ -531,28 +533,28 @@ namespace Valdezo.Utility
                     y = 0;
                     break;
                 case UIWidget.Pivot.BottomRight:
-                    x = -mainTexture.width;
+                    x = -picWidth;
                     y = 0;
                     break;
                 case UIWidget.Pivot.Left:
                     x = 0;
-                    y = -mainTexture.height * 0.5f;
+                    y = -picHeight * 0.5f;
                     break;
                 case UIWidget.Pivot.Right:
-                    x = -mainTexture.width;
-                    y = -mainTexture.height * 0.5f;
+                    x = -picWidth;
+                    y = -picHeight * 0.5f;
                     break;
                 case UIWidget.Pivot.Top:
-                    x = -mainTexture.width * 0.5f;
-                    y = -mainTexture.height;
+                    x = -picWidth * 0.5f;
+                    y = -picHeight;
                     break;
                 case UIWidget.Pivot.TopLeft:
                     x = 0;
-                    y = -mainTexture.height;
+                    y = -picHeight;
                     break;
                 case UIWidget.Pivot.TopRight:
-                    x = -mainTexture.width;
-                    y = -mainTexture.height;
+                    x = -picWidth;
+                    y = -picHeight;
                     break;
             }
 
@@ -643,6 +645,8 @@ namespace Valdezo.Utility
             // the heart icon.
             for (int i = 0, max = mcList.Count; i < max; i++)
             {
+                if (mcList[i] == null)
+                    continue;
                 int mcId = mcList[i].Card_id;
 
                 //既に使われているMasterIDはスキップ
