@@ -44,7 +44,8 @@ namespace Valdezo.Utility
         public virtual void Start()
         {
             // Start may be called again; it creates a new thread and replaces the old reference,
-            // and isDone is not reset here.
+            // and isDone is reset here.
+            IsDone = false;
             thread_ = new Thread(task);
             thread_.Start();
         }
@@ -68,8 +69,8 @@ namespace Valdezo.Utility
 
         public virtual bool Update()
         {
-            // Update reads the field directly, not through the locked IsDone property.
-            if (isDone)
+            // Update reads the flag through the locked IsDone property.
+            if (IsDone)
             {
                 // OnFinished runs on the thread that calls Update, and again on every Update call
                 // once done.
@@ -91,10 +92,15 @@ namespace Valdezo.Utility
 
         private void task()
         {
-            Func();
-            // Set only after Func returns; an exception in Func leaves it false and Wait never
-            // ends.
-            isDone = true;
+            try
+            {
+                Func();
+            }
+            finally
+            {
+                // Set once Func returns or throws, so Wait always ends.
+                IsDone = true;
+            }
         }
     }
 }
