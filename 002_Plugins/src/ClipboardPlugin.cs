@@ -28,14 +28,18 @@ public class ClipboardPlugin
 	{
 		// A new Java object is created on every call, and a JNI failure reaches the caller
 		// uncaught.
-		AndroidJavaObject jo = new AndroidJavaObject("jp.co.peltalin.clipboardplugin.ClipboardPlugin");
-		jo.Call("copyToClipboard",text);
+		using (AndroidJavaObject jo = new AndroidJavaObject("jp.co.peltalin.clipboardplugin.ClipboardPlugin"))
+		{
+			jo.Call("copyToClipboard",text);
+		}
 	}
 
 	// クリップボードのテキストを取得する
 	public static string GetClipboardText(){
-		AndroidJavaObject jo = new AndroidJavaObject("jp.co.peltalin.clipboardplugin.ClipboardPlugin");
-		// The method name must match the Java side exactly as it is spelled here.
-		return 	jo.Call<string>("copyFromCllipboard");
+		using (AndroidJavaObject jo = new AndroidJavaObject("jp.co.peltalin.clipboardplugin.ClipboardPlugin"))
+		{
+			// The method name must match the Java side exactly as it is spelled here.
+			return 	jo.Call<string>("copyFromCllipboard");
+		}
 	}
 }
