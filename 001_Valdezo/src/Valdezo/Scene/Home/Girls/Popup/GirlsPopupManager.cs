@@ -154,7 +154,7 @@ namespace Valdezo.Scene.Home.Girls.Popup
 			// The complete action is passed as the activated callback, not as the complete one.
 			this.OpenDialog<SellEndPopup>(Path.SellEnd, completeAction);
 			var popup = (SellEndPopup)openDialog_;
-			popup.Initialize(acquisitionGal, beforeGal, updateGal);
+			popup.Initialize(acquisitionGal, beforeGal, updateGal, decidedAction);
 		}
 		#endregion
 

@@ -34,6 +34,8 @@ public class SellEndPopup : BaseDialog
   [SerializeField]
   private UISprite closeButton_;
 
+  private System.Action DecidedAction_;
+
   #region Public
 
   /// @~japanese
@@ -52,7 +54,8 @@ public class SellEndPopup : BaseDialog
   /// @param[in]    beforeGal           更新前的加尔价格
   /// @param[in]    updateGal           更新后的加尔价格
   /// @~
-  public void Initialize(string acquisitionGal, string beforeGal, string updateGal) {
+  public void Initialize(string acquisitionGal, string beforeGal, string updateGal, System.Action decidedAction = null) {
+    this.DecidedAction_ = decidedAction;
     // All three values come in as strings that were already formatted; this popup does no
     // arithmetic.
     this.acquisitionGal_.text = acquisitionGal;
@@ -87,11 +90,11 @@ public class SellEndPopup : BaseDialog
   /// @brief      确定按钮被压下时的处理
   /// @~
   public void OnDecisionButton() {
-    // There is no callback here; closing only dismisses the result.
+    // Closing runs the decided action given to Initialize, if any.
     MainSoundManager.Instance_.PlaySE("se_074_popupclose");
     // There is no back-key override in this class, so the back key does whatever BaseDialog does
     // by default.
-    this.CloseDialog();
+    this.CloseDialog(this.DecidedAction_);
   }
 
   #endregion Publc
