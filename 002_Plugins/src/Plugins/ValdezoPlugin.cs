@@ -55,8 +55,9 @@ public class ValdezoPlugin {
             AndroidPluginClass.CallStatic("restart", 2);
             AndroidPluginClass.Dispose();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            Debug.LogException(ex);
         }
     }
 }
