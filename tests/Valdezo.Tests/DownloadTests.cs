@@ -45,6 +45,20 @@ namespace Valdezo.Tests
         }
 
         [Fact]
+        public void AMasterFileTheStoredListLacksIsFetchedAndParsed()
+        {
+            Device.NewPlayer();
+            download("3");
+            // the list stored before the server added STM, the songs' master file
+            DataManager.DownloadList.MasterDataHash.RemoveAll(m => m.FileName == "STM");
+            File.Delete(Application.persistentDataPath + "/mst/STM");
+            DataManager.MasterData.MasterMusic.Clear();
+
+            download("1");
+            Assert.NotEmpty(DataManager.MasterData.MasterMusic);
+        }
+
+        [Fact]
         public void ClearingTheCacheAsksTheNextStartForTheFirstDownloadAgain()
         {
             Device.NewPlayer();
