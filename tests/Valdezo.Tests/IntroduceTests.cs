@@ -1,5 +1,6 @@
 using System.Linq;
 using Valdezo.Data;
+using Valdezo.Scene;
 using Valdezo.Scene.IntroduceAnimation;
 using Xunit;
 using Step = TutorialData.tutorialStatusType;
@@ -7,7 +8,7 @@ using Step = TutorialData.tutorialStatusType;
 namespace Valdezo.Tests
 {
     /// <summary>Job 23: whether the new card, costume and avatar introductions are shown, and the new items the login brings for them.</summary>
-    public class IntroduceTests
+    public class IntroduceTests : ScreenTest
     {
         [Theory]
         [InlineData(Step.GirlsGachaStart, 0)]
@@ -37,6 +38,27 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.NoticeReceipt(new RequestNoticeReceipt { Type = 1, ParamList = notices.Select(n => n.NoticeNewItemId).ToArray() }, done));
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
             Assert.Equal(0, DataManager.ResponseHomeLogin.NoticeNewItemCount);
+        }
+
+        /// <summary>A notice of a kind the game does not know is dropped with its count: Home then shows, not the introductions again on an empty list.</summary>
+        [Fact]
+        public void ANoticeOfAnUnknownKindIsDroppedAndHomeShowsNext()
+        {
+            PlayerHelpers.SignIn();
+            DataManager.UserPreference.TutorialState = Step.TutorialFinished;
+            DataManager.ResponseHomeLogin.NoticeNewItemList.Add(new NoticeNewItemInfo { NoticeType = 9 });
+            DataManager.ResponseHomeLogin.NoticeNewItemCount = 1;
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            ScreenHelpers.SetCurrentDisplay(game, GameManager.Displays.MyPageTop);   // its fade Home is then not run
+            try {
+                var top = Screen.Dialog<IntroduceAnimationDisplayTop>();
+                top.StartCoroutine(top.OnActivateComplete());
+                Game.RunUntil(() => DataManager.ResponseHomeLogin.NoticeNewItemList.Count == 0, 5);
+            } finally {
+                ScreenHelpers.SetCurrentDisplay(game, resting);
+            }
+            Assert.Equal(GameManager.Displays.MyPageTop, GameManangerTransitionCommndeer.CommndeerTransition(GameManager.Displays.GirlsTop, GameManager.Displays.MyPageTop));
         }
     }
 }
