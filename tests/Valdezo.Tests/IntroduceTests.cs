@@ -40,6 +40,28 @@ namespace Valdezo.Tests
             Assert.Equal(0, DataManager.ResponseHomeLogin.NoticeNewItemCount);
         }
 
+        /// <summary>A limited card's notice (kind 1), which the top sends to the card screen, introduces that card there: her name shows and the notice is taken.</summary>
+        [Fact]
+        public void ALimitedCardsNoticeIntroducesTheCardOnTheCardScreen()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.ResponseHomeLogin.NoticeNewItemList.Add(new NoticeNewItemInfo { NoticeType = 1, InitCardId = 1003001, EvolveCardId = 1003001, CharacterId = 1 });
+            DataManager.ResponseHomeLogin.NoticeNewItemCount = 1;
+            ScreenHelpers.SettledGameManager();
+            ValdezoPlayer.SceneBuilder.Build("IntroduceAnimationScene");
+            var root = UnityEngine.GameObject.Find("IntroduceAnimationScene_UI Root");
+            try {
+                var card = root.GetComponentInChildren<Valdezo.Scene.IntroduceAnimation.NewCard.NewCardAnimationDisplay>(true);
+                var shown = (UnityEngine.GameObject)ValdezoPlayer.GameTypes.GetValue(card, "AnimationObject");
+                card.StartCoroutine(card.OnActivateStart());
+                Game.RunUntil(() => shown.activeSelf, 10);
+                Assert.Equal("Aoi", ((UILabel)ValdezoPlayer.GameTypes.GetValue(card, "CharacterName")).text);
+                Assert.Empty(DataManager.ResponseHomeLogin.NoticeNewItemList);
+            } finally {
+                UnityEngine.Object.DestroyImmediate(root);
+            }
+        }
+
         /// <summary>A notice of a kind the game does not know is dropped with its count: Home then shows, not the introductions again on an empty list.</summary>
         [Fact]
         public void ANoticeOfAnUnknownKindIsDroppedAndHomeShowsNext()
