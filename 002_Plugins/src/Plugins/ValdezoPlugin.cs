@@ -14,6 +14,11 @@ public class ValdezoPlugin {
 
 	// [透過設定：Android]
 	public static void TransparentBars(){
+	    // Transparent bars cause faults on Tegra 3 devices, so their bars are left as they are.
+	    if (SystemInfo.graphicsDeviceName.Contains("Tegra 3"))
+	    {
+	        return;
+	    }
 
 	    // Failures, such as a missing class when not on Android, are logged instead of being
 	    // thrown to the caller.

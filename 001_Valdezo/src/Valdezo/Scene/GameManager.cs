@@ -666,19 +666,16 @@ namespace Valdezo.Scene
 
         private void ChangeKeybordVisiblity()
         {
-            if (!SystemInfo.graphicsDeviceName.Contains("Tegra 3"))
-            {
-                ValdezoPlugin.TransparentBars();
-            }
+            ValdezoPlugin.TransparentBars();
         }
 
         private void OnApplicationPause(bool pauseStatus)
         {
             Dbg.Info("OnApplicationPause start : " + pauseStatus, null);
 
-            // When the app resumes, the system bars are made transparent again (not on Tegra 3
-            // devices) and a new analytics session start is sent.
-            if (!pauseStatus && !SystemInfo.graphicsDeviceName.Contains("Tegra 3"))
+            // When the app resumes, the system bars are made transparent again and a new analytics
+            // session start is sent.
+            if (!pauseStatus)
             {
                 ValdezoPlugin.TransparentBars();
             }

@@ -27,9 +27,7 @@ namespace Valdezo.Scene.ScreenResize {
 
             previousWidth = Screen.width;
             previousHeight = Screen.height;
-            if (!SystemInfo.graphicsDeviceName.Contains("Tegra 3")) {
-                Plugins.ValdezoPlugin.TransparentBars();
-            }
+            Plugins.ValdezoPlugin.TransparentBars();
         }
         IEnumerator Start() {
 
