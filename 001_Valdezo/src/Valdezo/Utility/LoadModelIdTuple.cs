@@ -102,21 +102,7 @@ namespace Valdezo.Utility
 			{
 				loadModelInfo.shoeCostumeMasterId_ = -1;
 			}
-			if( mPlayerAvatarInfo.MasterAvatar != null )
-			{
-				loadModelInfo.masterAvatarId_ = mPlayerAvatarInfo.MasterAvatar.Avatar_id;
-			}
-			else
-			{
-				// A missing MasterAvatar falls back to the player's current AvatarId after
-				// errorAction runs, so the caller still receives a usable tuple.
-				Log.Error( "Avatar not Found: " + userAvatarId );
-				if( errorAction != null )
-				{
-					errorAction();	
-				}
-				loadModelInfo.masterAvatarId_ = DataManager.PlayerData.AvatarId;
-			}
+			loadModelInfo.masterAvatarId_ = FindMasterAvatarId( mPlayerAvatarInfo, userAvatarId, errorAction );
 			return loadModelInfo;
 		}
 
@@ -213,21 +199,25 @@ namespace Valdezo.Utility
 				}
 				return result;
 			}
-			if ( playerAvatarInfo.MasterAvatar != null )
-			{
-				result.masterAvatarId_ = playerAvatarInfo.MasterAvatar.Avatar_id;
-			}
-			else
-			{
-				Log.Error( "Avatar not Found: " + playerAvatarId );
-				if ( errorAction != null )
-				{
-					errorAction();
-				}
-				result.masterAvatarId_ = DataManager.PlayerData.AvatarId;
-			}
+			result.masterAvatarId_ = FindMasterAvatarId( playerAvatarInfo, playerAvatarId, errorAction );
 
 			return result;
+		}
+
+		static int FindMasterAvatarId( PlayerAvatarInfo playerAvatarInfo, string playerAvatarId, Action errorAction )
+		{
+			if( playerAvatarInfo.MasterAvatar != null )
+			{
+				return playerAvatarInfo.MasterAvatar.Avatar_id;
+			}
+			// A missing MasterAvatar falls back to the player's current AvatarId after
+			// errorAction runs, so the caller still receives a usable tuple.
+			Log.Error( "Avatar not Found: " + playerAvatarId );
+			if( errorAction != null )
+			{
+				errorAction();
+			}
+			return DataManager.PlayerData.AvatarId;
 		}
 
 		static int FindMasterCostumeId( string userCostumeId )
