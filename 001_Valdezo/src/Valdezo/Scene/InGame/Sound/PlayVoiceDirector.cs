@@ -152,7 +152,7 @@ namespace Valdezo.Scene.InGame.Sound
 			PlayerCostumeInfo leftPlayerCostumeInfo = FindData.GetPlayerCostumeInfo(Data.DataManager.InGamePrepareData.LeftPlayerCostumeId_);
 
 			//チュートリアル用のコスチュームの変更を行う
-			if((int)Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
+			if(Valdezo.Data.DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished)
 			{
 				// While the tutorial is unfinished, the saved left costume is replaced by a fixed
 				// master costume at skill level 1.
@@ -196,7 +196,7 @@ namespace Valdezo.Scene.InGame.Sound
 			PlayerCostumeInfo rightPlayerCostumeInfo = FindData.GetPlayerCostumeInfo(Data.DataManager.InGamePrepareData.RightPlayerCostumeId_);
 
 			//チュートリアル用のコスチュームの変更を行う
-			if((int)Valdezo.Data.DataManager.UserPreference.TutorialState < 11200)
+			if(Valdezo.Data.DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished)
 			{
 				// The right side gets its own fixed tutorial costume, also at skill level 1.
 				Int32 masterCostumeId = 200000102;

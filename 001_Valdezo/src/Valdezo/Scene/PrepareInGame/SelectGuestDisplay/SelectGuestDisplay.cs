@@ -187,7 +187,7 @@ namespace Valdezo.Scene.PrepareInGame.SelectGuestDisplay
 			scrollViewSelectGuestList_.InitData(new Action<GuestCellParts>(this.ShortTapDelegate), new Action<GuestCellParts>(this.LongTapDelegate));
 
 			// チュートリアルが最初まで到達していないユーザーならば
-			if ((int)Data.DataManager.UserPreference.TutorialState < 11200)
+			if (Data.DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished)
 			{
 				this.transform.parent.parent.transform.FindChild ("MusicInfoBottomParts").gameObject.SetActive (false);
 				this.gameObject.transform.parent.transform.parent.FindChild ("tutorialObject(Clone)").transform.GetComponent<tutorialScript> ().fingerEffect (tutorialScript.fingerSituationType.TUTORIAL_MEMBER, null);
@@ -244,7 +244,7 @@ namespace Valdezo.Scene.PrepareInGame.SelectGuestDisplay
         {
             DisplayHeader_.SetBackButtonDelegate(null);
 
-			if ((int)Data.DataManager.UserPreference.TutorialState < 11200) {
+			if (Data.DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished) {
 				this.gameObject.transform.parent.transform.parent.FindChild ("tutorialObject(Clone)").transform.GetComponent<tutorialScript> ().tutorialFin ();
 			}
 
