@@ -472,7 +472,7 @@ namespace Valdezo.ScrollView
             // 現状の確認
             var position = -scrollView_.transform.localPosition.x;
             // 最終的なセルパーネルの大きさ
-            var size = ((int)((girlSortList_.Count + 2) / 3)) * AllGirlIconCell.DistanceX;
+            var size = ((girlSortList_.Count + 2) / 3) * AllGirlIconCell.DistanceX;
 
             // 動かせる距離に対する現状の割合
             scrollBar_.value = position / (size - scrollView_.panel.GetViewSize().x);

@@ -159,9 +159,9 @@ namespace Valdezo.Scene.EventScene
 		/// </summary>
 		private void ImageInit(UITextureCacher icon)
 		{
-			((UnityEngine.Component)icon).gameObject.SetActive(true);
+			icon.gameObject.SetActive(true);
 			rankNum_.SetActive(false);
-			((UnityEngine.Component)itemLabel).gameObject.SetActive(false);
+			itemLabel.gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("GirlIcon")).gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("Costume")).gameObject.SetActive(false);
 			((UnityEngine.Component)((UnityEngine.Component)icon).transform.Find("LuckStone")).gameObject.SetActive(false);

@@ -305,7 +305,7 @@ namespace Valdezo.Scene.ResultInGameScene
 
                 // Below SSR, a card only gives an entry when this stage brought it to full
                 // affection.
-                if ((Rarity)RarityConverter.ConvertRarityFromInt(rarity) < Rarity.SSR)
+                if (RarityConverter.ConvertRarityFromInt(rarity) < Rarity.SSR)
                 {
                     //SR以下
                     bool add_check_ssr = false;
