@@ -86,7 +86,7 @@ namespace Valdezo.Scene.IntroduceAnimation.NewCard
             new_item_info = new NoticeNewItemInfo(null);
             for (int i = 0; Data.DataManager.ResponseHomeLogin.NoticeNewItemList.Count > i; i++)
             {
-                if (Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 3 || Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 1)
+                if (Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == 3 || Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i].NoticeType == AnimationNoticeType.Limit)
                 {
                     new_item_info = Data.DataManager.ResponseHomeLogin.NoticeNewItemList[i];
                     // The matched notice is removed and the count decremented, so each card is
