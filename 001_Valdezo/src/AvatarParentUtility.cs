@@ -142,12 +142,12 @@ public class AvatarParentUtility : MonoBehaviour
             ScalePositionElapsedTime = ScalePositionTime;
         }
 
-        float temp1 = PositionScale.y;
+        float positionScaleY = PositionScale.y;
 
         // Only x and z are scaled. The current height is kept, and z is negated to match the
         // parent's axis.
         var movePos = PositionScale * ScalePositionScale;
-        movePos.y = temp1;
+        movePos.y = positionScaleY;
         avatar_.transform.localPosition = new Vector3(movePos.x, avatar_.transform.localPosition.y, -movePos.z);
     }
     #endregion

@@ -741,12 +741,12 @@ namespace Valdezo.EventScript
 		{
 			for(int i=0;i<positionIndex_.Length;i++)
 			{
-				int tmp=positionIndex_[i];
-				if(tmp==0)
+				int avatarIndex=positionIndex_[i];
+				if(avatarIndex==0)
 				{
 					continue;
 				}
-				AvatarRenderTexture.AvatarParent avatar=AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarParentManager_.GetObject(tmp);
+				AvatarRenderTexture.AvatarParent avatar=AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarParentManager_.GetObject(avatarIndex);
 				if (avatar==null)
 				{
 					continue;
@@ -760,17 +760,17 @@ namespace Valdezo.EventScript
 			for(int i=0;i<positionIndex_.Length;i++)
 			{
 
-                int tmp=positionIndex_[i];
-				if(tmp==0)
+                int avatarIndex=positionIndex_[i];
+				if(avatarIndex==0)
 				{
 					continue;
 				}
-				if(tmp==currentIndex_)
+				if(avatarIndex==currentIndex_)
 				{
 					continue;
 				}
 
-				AvatarRenderTexture.AvatarParent avatar=AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarParentManager_.GetObject(tmp);
+				AvatarRenderTexture.AvatarParent avatar=AvatarRenderTexture.AvatarRenderTextureManager.Instance.avatarParentManager_.GetObject(avatarIndex);
 				if (avatar==null)
 				{
 					continue;

@@ -1350,15 +1350,15 @@ namespace Valdezo.Utility
 
 		public static List<MasterLinesCharacter> GetMasterLinesCharacter( int character_id, bool isOnlyHasVoice = false )
 		{
-			var hoge = DataManager.MasterData.MasterLinesCharacter;
+			var masterLinesCharacterList = DataManager.MasterData.MasterLinesCharacter;
 
 			// When isOnlyHasVoice is true, only voiced lines whose Open_date has passed by the
 			// current game time are kept.
 			if( isOnlyHasVoice ) {
 				var time = DataManager.Instance.GetGameTime();
-				return hoge.FindAll( x => x.Character_id == character_id && x.Has_voice > 0 && time >= x.Open_date );
+				return masterLinesCharacterList.FindAll( x => x.Character_id == character_id && x.Has_voice > 0 && time >= x.Open_date );
 			}
-			return hoge.FindAll( x => x.Character_id == character_id );
+			return masterLinesCharacterList.FindAll( x => x.Character_id == character_id );
 		}
 
 		public static List<MasterLinesCard> GetMasterLinesCard( int card_group_id, bool hasVoice = false, int isOpend = 0 )

@@ -20,22 +20,22 @@ namespace Valdezo.Utility
         /// <returns></returns>
         public static string AddCommaToString(this string str)
         {
-            string tmp = string.Copy(str);
+            string result = string.Copy(str);
             int i = 3;    // 挿入位置
 
-            for (int j = tmp.Length / 3; j > 0; j--)
+            for (int j = result.Length / 3; j > 0; j--)
             {
                 // 数値が1001未満（length == 3）ならカンマ挿入なしで抜ける
-                if (tmp.Length - i <= 0)
+                if (result.Length - i <= 0)
                     break;
 
-                tmp = tmp.Insert(tmp.Length - i, ",");
+                result = result.Insert(result.Length - i, ",");
                 // The offset grows by 3 digits plus the comma just inserted, always counting from
                 // the end of the string.
                 i += 4; // カンマ分の+1
             }
 
-            return tmp;
+            return result;
         }
 
         /// <summary>

@@ -156,9 +156,9 @@ namespace Valdezo.Network.AssetDownLoad
                         MsgPack.BoxingPacker pack = new MsgPack.BoxingPacker();
                         // The master hash list is MsgPack: a map whose values are arrays of maps
                         // from file name bytes to hash bytes.
-                        System.Object hoge = pack.Unpack(response);
+                        System.Object unpacked = pack.Unpack(response);
 
-                        Dictionary<object,object> data = hoge as Dictionary<object, object>;
+                        Dictionary<object,object> data = unpacked as Dictionary<object, object>;
 
                         // The previous master hash list is replaced entirely; a null cast on
                         // malformed data throws here.

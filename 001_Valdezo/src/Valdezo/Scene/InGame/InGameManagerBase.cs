@@ -1434,8 +1434,8 @@ namespace Valdezo.Scene.InGame
         {
             if (screenSize_.Equals(Vector2.zero))
             {
-                Rect    tmp         = GameCamera_.pixelRect;
-                Vector3 screenEnd   = new Vector3 (tmp.width, GameCamera_.pixelRect.height, 0.0f);
+                Rect    pixelRect   = GameCamera_.pixelRect;
+                Vector3 screenEnd   = new Vector3 (pixelRect.width, GameCamera_.pixelRect.height, 0.0f);
                 Vector3 worldCoodinate = GameCamera_.ScreenToWorldPoint(screenEnd);
 
                 // A result with x below y is taken to mean a perspective camera. The zero result
