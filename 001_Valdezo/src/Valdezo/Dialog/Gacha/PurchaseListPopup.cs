@@ -46,7 +46,7 @@ namespace Valdezo.Dialog.Gacha
         {
             foreach (ProductInfo product in ShopParameter.Instance_.ShopInformation.ProductList)
             {
-                GameObject row = Instantiate(rowPrefab_.gameObject) as GameObject;
+                GameObject row = Instantiate(rowPrefab_.gameObject);
                 row.transform.parent = grid_.transform;
                 row.transform.localScale = Vector3.one;
                 ShopBuyLuckStoneObject parts = row.GetComponent<ShopBuyLuckStoneObject>();
