@@ -58,7 +58,7 @@ namespace Valdezo.Dialog.Gacha
 
         public void OnCloseButton()
         {
-            MainSoundManager.Instance_.PlaySE("se_074_popupclose");
+            MainSoundManager.Instance_.PlaySE(SeConst.PopupClose);
             CloseDialog(ParentCallBack, null, false);
         }
     }

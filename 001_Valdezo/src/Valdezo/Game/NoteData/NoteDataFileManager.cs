@@ -21,7 +21,7 @@ namespace Valdezo.Game.NoteData
 
         void Awake()
         {
-            string directory = FileUtility.GetPersistentDataPath() + "/snd";
+            string directory = FileUtility.GetPersistentDataPath() + UserPreferenceConst.MusicSaveDirctoryName;
             filePathList_.Clear();
             if (Directory.Exists(directory))
             {
