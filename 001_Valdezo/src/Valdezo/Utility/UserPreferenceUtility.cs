@@ -61,8 +61,7 @@ namespace Valdezo.Utility
 		/// </summary>
 		public static void Save(UserPreference preference)
 		{
-			string folder = SavePath();
-			write(folder, UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName, new ObjectPacker().Pack(preference));
+			write(SavePath(), UserPreferenceConst.FileName, UserPreferenceConst.BackupFileName, new ObjectPacker().Pack(preference));
 		}
 
 		/// <summary>
