@@ -42,10 +42,10 @@ namespace Valdezo
 				return;
 			}
 			delta_ += Time.deltaTime;
-			float rate = 1f / framesPerSecond_;
-			while (delta_ >= rate)
+			float frameTime = 1f / framesPerSecond_;
+			while (delta_ >= frameTime)
 			{
-				delta_ -= rate;
+				delta_ -= frameTime;
 				if (index_ + 1 >= frameNames_.Length && !loop_)
 				{
 					isPlaying_ = false;

@@ -65,33 +65,33 @@ namespace Valdezo.ModelAssetBundleLoader.OutGame.DressUpAfter
                             Debug.Log.Warning("LimitAngleInfomation row skipped: " + string.Join(",", row));
                             continue;
                         }
-                        float[] v = new float[20];
-                        for (int i = 0; i < v.Length; i++)
+                        float[] values = new float[20];
+                        for (int i = 0; i < values.Length; i++)
                         {
-                            v[i] = float.Parse(row[i + 1]);
+                            values[i] = float.Parse(row[i + 1]);
                         }
                         LimitAngleInfoStruct info = new LimitAngleInfoStruct
                         {
-                            positionYangleMax_ = v[0],
-                            positionYangleIKMax_ = v[1],
-                            positionYangleLimit_ = v[2],
-                            limitYangleByXZStart_ = v[3],
-                            limitYangleByXZReachLimit_ = v[4],
-                            limitYangleByXZStartDecrease_ = v[5],
-                            limitYangleByXZEndDecrease_ = v[6],
-                            limitYangleByXZEndDecreaseNext_ = v[7],
-                            maxTargetDistance_ = v[8],
-                            minTragetDistance_ = v[9],
-                            lookAtUpLimitDiffType1_ = v[10],
-                            lookAtUpLimitDiffType2_ = v[11],
-                            lookAtUpLimitDiffType3_ = v[12],
-                            lookAtUpLimitDiffType4_ = v[13],
-                            lookAtUpLimitDiffType5_ = v[14],
-                            initYPositionDiffType1_ = v[15],
-                            initYPositionDiffType2_ = v[16],
-                            initYPositionDiffType3_ = v[17],
-                            initYPositionDiffType4_ = v[18],
-                            initYPositionDiffType5_ = v[19],
+                            positionYangleMax_ = values[0],
+                            positionYangleIKMax_ = values[1],
+                            positionYangleLimit_ = values[2],
+                            limitYangleByXZStart_ = values[3],
+                            limitYangleByXZReachLimit_ = values[4],
+                            limitYangleByXZStartDecrease_ = values[5],
+                            limitYangleByXZEndDecrease_ = values[6],
+                            limitYangleByXZEndDecreaseNext_ = values[7],
+                            maxTargetDistance_ = values[8],
+                            minTragetDistance_ = values[9],
+                            lookAtUpLimitDiffType1_ = values[10],
+                            lookAtUpLimitDiffType2_ = values[11],
+                            lookAtUpLimitDiffType3_ = values[12],
+                            lookAtUpLimitDiffType4_ = values[13],
+                            lookAtUpLimitDiffType5_ = values[14],
+                            initYPositionDiffType1_ = values[15],
+                            initYPositionDiffType2_ = values[16],
+                            initYPositionDiffType3_ = values[17],
+                            initYPositionDiffType4_ = values[18],
+                            initYPositionDiffType5_ = values[19],
                         };
                         limitDictionary_[row[0]] = info;
                     }
