@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 12: the center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her dress-up's tabs and reset, her detail menu's men's heart, her episode's ending plate, and her behaviour conditions.</summary>
+    /// <summary>The center girl; talking to her in her talk dialog raises her level on the server for her level's gal, the talk's gal cost (the own gal shown red when short), a voice noticed in her library, her dress-up's tabs and reset, her detail menu's men's heart, her episode's ending plate, and her behaviour conditions.</summary>
     public class AvatarTests : ScreenTest
     {
         private static PlayerAvatarInfo girl()
@@ -73,7 +73,7 @@ namespace Valdezo.Tests
             Assert.True(new Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarVoiceLibrary.Data(DataManager.MasterData.MasterAvatarLibrary.Single(v => v.Script_id == 264)).IsReaded);
         }
 
-        /// <summary>Job 17: an episode's ending plate (no tournament) offers its close, which ends the script.</summary>
+        /// <summary>An episode's ending plate (no tournament) offers its close, which ends the script.</summary>
         [Fact]
         public void AnEpisodesEndingPlateOffersItsClose()
         {

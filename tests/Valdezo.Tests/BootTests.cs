@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 1: the boot scene waits for the screen to settle, then loads PreTitle.</summary>
+    /// <summary>The boot scene waits for the screen to settle, then loads PreTitle.</summary>
     public class BootTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 14: costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp; the power-up result skipped during its gauge; the power-up material reset's reached level colour.</summary>
+    /// <summary>Costumes; one the first unit wears can't be sold, one protected from its detail dialog can't be sold, another sold from the confirm dialog goes for its sell price; the detail's level and max level; the limit break's result stars; a costume icon's long tap opening its detail; what is sellable and the power-up exp; the power-up result skipped during its gauge; the power-up material reset's reached level colour.</summary>
     public class CostumeTests : ScreenTest
     {
         private static PlayerCostumeInfo held(string id)

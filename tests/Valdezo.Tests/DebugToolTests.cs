@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 25: the debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows; the debug menu back from a live of the master list shows that list with the song's row marked.</summary>
+    /// <summary>The debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows; the debug menu back from a live of the master list shows that list with the song's row marked.</summary>
     public class DebugToolTests
     {
         /// <summary>The model debug's scene built for a new player past the tutorial, as the music select that leads to it is, with the tables the title loads.</summary>

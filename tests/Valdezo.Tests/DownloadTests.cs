@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 3: the first download (timings "3" then "1") fills persistentDataPath and the master data; a later one fetches nothing new; after the cache is cleared the next start downloads again.</summary>
+    /// <summary>The first download (timings "3" then "1") fills persistentDataPath and the master data; a later one fetches nothing new; after the cache is cleared the next start downloads again.</summary>
     public class DownloadTests
     {
         [Fact]

@@ -13,7 +13,7 @@ using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 16: the open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
+    /// <summary>The open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
     public class EventTests
     {
         /// <summary>A ghost challenge's live holds its points; the result adds those held with the bonus rate of the challenge reached (20% for the second), and ranks the player; the next draw, asked with the challenge the game kept, starts again at the first; a lost challenge adds none.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 15: unit editing; a unit renamed in its dialog is stored by the server and read back, its order, its clearing, its costumes picked in the costume change, and the unit's working copy.</summary>
+    /// <summary>Unit editing; a unit renamed in its dialog is stored by the server and read back, its order, its clearing, its costumes picked in the costume change, and the unit's working copy.</summary>
     public class FormUnitTests : ScreenTest
     {
         /// <summary>A signed-in player with one unit of five slots (the first card in the first), and the unit screens' working copy of it.</summary>

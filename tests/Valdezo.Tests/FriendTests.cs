@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 8: friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; the friend top's badges and new friends list; a player with none sees the empty list; the message screen left after a plate's close.</summary>
+    /// <summary>Friends between two players: a request from the request popup and its approval, the limit popup of an approval at the friend limit, a message between friends, a request cancelled from its popup; the friend top's badges and new friends list; a player with none sees the empty list; the message screen left after a plate's close.</summary>
     public class FriendTests
     {
         [Fact]

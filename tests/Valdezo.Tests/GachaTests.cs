@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 6: gacha draws as the gacha screens and their popups make them.</summary>
+    /// <summary>Gacha draws as the gacha screens and their popups make them.</summary>
     public class GachaTests
     {
         private static int Held

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 9: gifts listed and received as the gift screen's all-tab button does it.</summary>
+    /// <summary>Gifts listed and received as the gift screen's all-tab button does it.</summary>
     public class GiftTests
     {
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 13: girls (cards); one locked from her detail pop-up stays locked on the server, the lead girl, and the girl list's sort orders.</summary>
+    /// <summary>Girls (cards); one locked from her detail pop-up stays locked on the server, the lead girl, and the girl list's sort orders.</summary>
     public class GirlsTests : ScreenTest
     {
         private static PlayerCardInfo held(int cardId)

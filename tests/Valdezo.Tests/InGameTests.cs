@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 5: the live's chart, judgement, score, combo, power and where the result goes.</summary>
+    /// <summary>The live's chart, judgement, score, combo, power and where the result goes.</summary>
     public class InGameTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Step = TutorialData.tutorialStatusType;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 23: whether the new card, costume and avatar introductions are shown, and the new items the login brings for them.</summary>
+    /// <summary>Whether the new card, costume and avatar introductions are shown, and the new items the login brings for them.</summary>
     public class IntroduceTests : ScreenTest
     {
         [Theory]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 11: the login bonuses that the login brings and the bonus screen each picks (LoginBonusUtility).</summary>
+    /// <summary>The login bonuses that the login brings and the bonus screen each picks (LoginBonusUtility).</summary>
     public class LoginBonusTests
     {
         [Fact]

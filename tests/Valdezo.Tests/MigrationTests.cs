@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 2: data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it; the account interchange's link; clearing the user data.</summary>
+    /// <summary>Data takeover, issued on the old device and applied on a new one as PreTitle's transfer popup does it; the account interchange's link; clearing the user data.</summary>
     public class MigrationTests
     {
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 10: missions: a clear kept by the server and shown in the next login, its reward received into the player's list, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
+    /// <summary>Missions: a clear kept by the server and shown in the next login, its reward received into the player's list, and the mission screen's tab, open-time and order rules (MissionUtility).</summary>
     public class MissionTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 4: the home info the my page fetches shows in the common header and the menu's gift badge; the card view and the banner panel.</summary>
+    /// <summary>The home info the my page fetches shows in the common header and the menu's gift badge; the card view and the banner panel.</summary>
     public class MyPageTests : ScreenTest
     {
         [Fact]

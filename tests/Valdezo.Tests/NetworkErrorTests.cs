@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 1 and 4: the rules every server call and the title's update check rest on.</summary>
+    /// <summary>The rules every server call and the title's update check rest on.</summary>
     public class NetworkErrorTests
     {
         [Theory]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 26: the native side's answer reaches the plugin request it belongs to, once; the clipboard plugin gives back
+    /// <summary>The native side's answer reaches the plugin request it belongs to, once; the clipboard plugin gives back
     /// the text copied; the Android restart starts the app again from its boot scene.</summary>
     public class PluginTests
     {

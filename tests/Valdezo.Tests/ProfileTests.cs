@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 19: the profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, the songs cleared at each difficulty, the player's id at a later start, and the name and comment limits.</summary>
+    /// <summary>The profile; a name changed in its pop-up is kept by the server and shown on the profile, the lead card's support skill, the songs cleared at each difficulty, the player's id at a later start, and the name and comment limits.</summary>
     public class ProfileTests : ScreenTest
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 2: registration on the first boot, after the title check as the title screen calls them.</summary>
+    /// <summary>Registration on the first boot, after the title check as the title screen calls them.</summary>
     public class RegistrationTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 17: story and event scripts; a packed script file in the downloaded story folder read and run by the script engine; the story motions its characters load.</summary>
+    /// <summary>Story and event scripts; a packed script file in the downloaded story folder read and run by the script engine; the story motions its characters load.</summary>
     public class ScriptTests
     {
         /// <summary>A command: its name (cmd_Kind_line), enable flag and delay, then its parameters.</summary>

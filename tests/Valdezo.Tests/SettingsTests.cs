@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 20: settings kept in UserPreference, saved, and read back by the next start.</summary>
+    /// <summary>Settings kept in UserPreference, saved, and read back by the next start.</summary>
     public class SettingsTests
     {
         [Theory]

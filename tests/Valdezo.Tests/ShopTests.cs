@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 7: the shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
+    /// <summary>The shop: a stone purchase, which the device's store never has as paid, and a limit extension bought with stones.</summary>
     public class ShopTests : ScreenTest
     {
         /// <summary>The shop's list as the shop holds it, and the device's store plug-in up, as the store's rows need them.</summary>

@@ -7,7 +7,7 @@ using Valdezo.Data;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 1, 2, 3, 20 and 24: a device the game has never run on, a scene for the game's dialogs, the app's restart.</summary>
+    /// <summary>A device the game has never run on, a scene for the game's dialogs, the app's restart.</summary>
     internal static class Device
     {
         /// <summary>A fresh data folder, no data held nor saved, no download running, no player token and no platform account.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 24: support mail on a device with no mail account, the review prompt's route check, the web view dialog.</summary>
+    /// <summary>Support mail on a device with no mail account, the review prompt's route check, the web view dialog.</summary>
     public class SupportTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 21: the tap timing setting's result: the mean of the measured taps, in frames, kept as the player's setting and shown by the settings.</summary>
+    /// <summary>The tap timing setting's result: the mean of the measured taps, in frames, kept as the player's setting and shown by the settings.</summary>
     public class TapTimingTests
     {
         [Fact]

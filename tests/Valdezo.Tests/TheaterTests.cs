@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 17 and 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
+    /// <summary>The theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
     public class TheaterTests : ScreenTest
     {
         private static TheaterTitleDialog open(MasterStoryReward reward)
@@ -46,7 +46,7 @@ namespace Valdezo.Tests
             Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
         }
     
-        /// <summary>Job 17: a story's ending plate (its tournament's layout) shows its close: each layout group is an object of its own.</summary>
+        /// <summary>A story's ending plate (its tournament's layout) shows its close: each layout group is an object of its own.</summary>
         [Fact]
         public void AStorysEndingPlateShowsItsClose()
         {

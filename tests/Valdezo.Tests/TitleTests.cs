@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 1: the title's login on a later start, in the order TitleSceneTopDisplay calls it, lands in PlayerData; a saved step at odds with the clear flag closes the tutorial.</summary>
+    /// <summary>The title's login on a later start, in the order TitleSceneTopDisplay calls it, lands in PlayerData; a saved step at odds with the clear flag closes the tutorial.</summary>
     public class TitleTests : ScreenTest
     {
         [Fact]

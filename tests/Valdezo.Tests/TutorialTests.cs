@@ -17,7 +17,7 @@ using Step = TutorialData.tutorialStatusType;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 22: the tutorial's steps as the screens record them on the server and in the saved settings.</summary>
+    /// <summary>The tutorial's steps as the screens record them on the server and in the saved settings.</summary>
     public class TutorialTests : ScreenTest
     {
         [Fact]
