@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Valdezo.Scene.InGame;
+using Valdezo.Utility;
 
 namespace GameServer
 {
@@ -88,12 +90,12 @@ namespace GameServer
         {
             Map open = openEvent(p);
             int type = r.Int("PlayType"), rate = Convert.ToInt32(p.EventPlay.GetValueOrDefault("PlayRate", 1));
-            bool clear = r.Int("StageResult") == 2;
-            Dictionary<string, string> stage = clear && type > 10 && type < 14 ? eventStage(p, r.Int("Difficulty")) : null;
+            bool clear = r.Int("StageResult") == (int)StageResult.GameClear;
+            Dictionary<string, string> stage = clear && type > (int)PlayType.Event && type < (int)PlayType.SoulTask ? eventStage(p, r.Int("Difficulty")) : null;
             int souls = stage != null ? int.Parse(stage["reward_soul"]) * Math.Max(1, rate) : 0;
             p.EventSoul += souls;
             answer["EventSoulDataList"] = new Map { { "AddSoulPoint", souls }, { "TotalSoulPoint", p.EventSoul } };
-            if (type < 10 || !open.ContainsKey("Id"))
+            if (type < (int)PlayType.Event || !open.ContainsKey("Id"))
             {
                 return;
             }
@@ -102,7 +104,7 @@ namespace GameServer
             p.EventPlay["Difficulty"] = r.Int("Difficulty");
             p.EventPlay["PlayerAvatarId"] = r.Int("PlayerAvatarId");
             p.EventPlay["PlayScore"] = clear ? r.Int("PlayScore") : -1;
-            Func<int, int> rated = point => type == 14 ? (int)Math.Round((rate + 100) / 100.0 * point, MidpointRounding.AwayFromZero) : point * Math.Max(1, rate);
+            Func<int, int> rated = point => type == (int)PlayType.SoulTask ? (int)Math.Round((rate + 100) / 100.0 * point, MidpointRounding.AwayFromZero) : point * Math.Max(1, rate);
             int scorePoint = clear ? rated(reached(files_.Table("master_event_score").Where(e => e["event_id"] == id), "score", r.Int("PlayScore"))) : 0;
             int comboPoint = clear ? rated(reached(files_.Table("master_event_combo").Where(e => e["event_id"] == id), "combo", r.Int("PlayCombo"))) : 0;
             answer["EventScorePoint"] = scorePoint;
@@ -257,7 +259,7 @@ namespace GameServer
                 { "RewardType", int.Parse(e["reward_type"]) }, { "RewardId", int.Parse(e["reward_id"]) }, { "RewardCount", int.Parse(e["reward_count"]) },
             }).ToList();
             // The girls and costumes among the rewards, with the need of LP of each of the event's stages (doubled for a double play).
-            List<Map> sort = rewards.Where(e => (int)e["RewardType"] == 1 || (int)e["RewardType"] == 2)
+            List<Map> sort = rewards.Where(e => (int)e["RewardType"] == (int)GiftItemType.Card || (int)e["RewardType"] == (int)GiftItemType.Costume)
                 .Select(e => new Map { { "RewardId", e["RewardId"] }, { "RewardType", e["RewardType"] } }).ToList();
             List<Map> needLp = files_.Table("master_event_stage").Where(e => e["event_id"] == id).Select(e => new Map {
                 { "EventId", int.Parse(id) }, { "Difficulty", int.Parse(e["difficulty"]) }, { "NeedLp", int.Parse(e["need_lp"]) },

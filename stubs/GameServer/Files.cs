@@ -169,7 +169,7 @@ namespace GameServer
                     case "evolveitem": p.List("evolveitem").Add(new Dictionary<string, object> { { "CardEvolveItemId", int.Parse(c[1]) }, { "Count", int.Parse(c[2]) } }); break;
                     case "gift": Api.Gift(p, int.Parse(c[1]), int.Parse(c[2]), int.Parse(c[3]), c[4]); break;
                     case "stage": p.List("stage").Add(api.Schema.Make("StageInfo", new Dictionary<string, object> { { "MusicId", int.Parse(c[1]) }, { "Difficulty", int.Parse(c[2]) } })); break;
-                    case "mission": p.List("mission").Add(api.Schema.Make("MissionInfo", new Dictionary<string, object> { { "MissionId", int.Parse(c[1]) }, { "Status", 1 } })); break;
+                    case "mission": p.List("mission").Add(api.Schema.Make("MissionInfo", new Dictionary<string, object> { { "MissionId", int.Parse(c[1]) }, { "Status", (int)MissionStatusType.Display } })); break;
                     case "deck": p.List("deck").Add(new Dictionary<string, object> {
                         { "PlayerDeckId", p.NewId() }, { "DeckIndex", int.Parse(c[1]) }, { "PlayerCardIdList", p.List("card").Select(x => c.Length > 2 ? string.Empty : x["PlayerCardId"]).ToList() }, { "Name", string.Empty },
                         { "PlayerAvatarId", p.List("avatar").Select(x => x["PlayerAvatarId"]).FirstOrDefault() ?? string.Empty }, { "HeadPlayerCostumeId", c.Length > 2 ? string.Empty : worn("1") }, { "BodyPlayerCostumeId", c.Length > 2 ? string.Empty : worn("2") },

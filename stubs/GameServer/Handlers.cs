@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Valdezo.Scene.InGame;
+using Valdezo.Utility;
 
 namespace GameServer
 {
@@ -45,7 +47,7 @@ namespace GameServer
             {
                 p.MigrationData = r.Str("Data");
                 p.MigrationTime = Now();
-                return new Map { { "DataLen", p.MigrationData.Length }, { "Sha1", Valdezo.Utility.CryptUtility.GetSha1Hash(p.MigrationData) }, { "UploadTime", p.MigrationTime } };
+                return new Map { { "DataLen", p.MigrationData.Length }, { "Sha1", CryptUtility.GetSha1Hash(p.MigrationData) }, { "UploadTime", p.MigrationTime } };
             };
             h["migration/download"] = (p, r) => new Map { { "Result", 1 }, { "Data", p.MigrationData }, { "UploadTime", p.MigrationTime } };
 
@@ -288,8 +290,8 @@ namespace GameServer
                 int type = r.Int("PlayType");
                 p.EventPlay["PlayRate"] = r.Int("PlayRate");
                 p.LiveEntryTime = Now();
-                int paid = payLp(p, type > 10 && type != 14 ? eventStage(p, r.Int("Difficulty")) : type >= 10 ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
-                if (type == 14)
+                int paid = payLp(p, type > (int)PlayType.Event && type != (int)PlayType.SoulTask ? eventStage(p, r.Int("Difficulty")) : type >= (int)PlayType.Event ? null : stageMaster(r.Int("MusicId"), r.Int("Difficulty")), Math.Max(1, r.Int("PlayRate")));
+                if (type == (int)PlayType.SoulTask)
                 {
                     paySouls(p, r.Int("MusicId"), r.Int("Difficulty"), r.Int("PlayRate"));
                 }
@@ -301,7 +303,7 @@ namespace GameServer
             h["stage/continue"] = (p, r) =>
             {
                 // A continue costs master_config 100's stones, as the game reads it (InGameUtility.GetUseStoneByContinue).
-                pay(p, configParam("100"));
+                pay(p, configParam(ValdezoConfig.MasterConfigId_NeedStoneCountForContinue));
                 return new Map { { "StageEntryId", p.NewId() }, { "IsStoneUpdate", 1 } };
             };
             h["stage/close"] = (p, r) =>
@@ -313,7 +315,7 @@ namespace GameServer
                 // that began during the live (after its stage/entry) is IsLessonTimeStart, whose result goes to the music select. The play's
                 // ranks and the stage's goals as the game reads them (reachGoals); a normal live's clear keeps the best mirror rate and counts
                 // a full combo (the combo of every note) and a full-full (with the mirror rate of 10000).
-                bool regular = r.Int("PlayType") < 10;
+                bool regular = r.Int("PlayType") < (int)PlayType.Event;
                 Map stage = p.List("stage").FirstOrDefault(s => Convert.ToInt32(s["MusicId"]) == r.Int("MusicId") && Convert.ToInt32(s["Difficulty"]) == r.Int("Difficulty"));
                 if (stage == null)
                 {
@@ -324,7 +326,7 @@ namespace GameServer
                     }
                 }
                 int lastScore = Convert.ToInt32(stage["HighScore"]), lastCombo = Convert.ToInt32(stage["HighCombo"]), lastMirror = Convert.ToInt32(stage["HighMirrorRate"]);
-                bool clear = r.Int("StageResult") == 2;
+                bool clear = r.Int("StageResult") == (int)StageResult.GameClear;
                 if (regular)
                 {
                     stage["PlayCount"] = Convert.ToInt32(stage["PlayCount"]) + 1;
@@ -334,7 +336,7 @@ namespace GameServer
                     stage["HighMirrorRate"] = clear ? Math.Max(lastMirror, r.Int("PlayMirrorRate")) : lastMirror;
                     bool fullCombo = clear && r.Int("StageNoteTotal") > 0 && r.Int("PlayCombo") >= r.Int("StageNoteTotal");
                     stage["FullComboCount"] = Convert.ToInt32(stage["FullComboCount"]) + (fullCombo ? 1 : 0);
-                    stage["FullFullCount"] = Convert.ToInt32(stage["FullFullCount"]) + (fullCombo && r.Int("PlayMirrorRate") == 10000 ? 1 : 0);
+                    stage["FullFullCount"] = Convert.ToInt32(stage["FullFullCount"]) + (fullCombo && r.Int("PlayMirrorRate") == InGameUtility.MaxMirrorBallRate ? 1 : 0);
                 }
                 clearMissions(p);
                 Row master = regular ? stageMaster(r.Int("MusicId"), r.Int("Difficulty")) : eventStage(p, r.Int("Difficulty"));
@@ -390,7 +392,7 @@ namespace GameServer
                 if (rose.ContainsKey("AvatarInviteLimit") && (int)rose["AvatarInviteLimit"] > 0)
                 {
                     ((Map)answer["StageRewardInfo"])["GainItemCount"] = 1;
-                    ((Map)answer["StageRewardInfo"])["GainItemList"] = new List<Map> { new Map { { "Type", 19 }, { "ItemId", 0 }, { "Count", p.Int("Level") } } };
+                    ((Map)answer["StageRewardInfo"])["GainItemList"] = new List<Map> { new Map { { "Type", (int)GiftItemType.NewAvatarInvitationPossible }, { "ItemId", 0 }, { "Count", p.Int("Level") } } };
                 }
                 addEventPoints(p, r, answer);
                 return answer;
@@ -573,7 +575,7 @@ namespace GameServer
         /// </summary>
         private void recoverLp(Player p)
         {
-            int interval = configParam("1"), now = Now();
+            int interval = configParam(ValdezoConfig.MasterConfigId_LpRecoverySecond), now = Now();
             p.LpTime = p.Int("Lp") >= p.Int("LpMax") ? 0 : p.LpTime == 0 ? now : p.LpTime;
             int points = p.LpTime == 0 ? 0 : Math.Min((now - p.LpTime) / interval, p.Int("LpMax") - p.Int("Lp"));
             p.Add("Lp", points);
@@ -785,7 +787,7 @@ namespace GameServer
             List<Map> list = p.List(kind).Where(g =>
             {
                 int type = Convert.ToInt32(g["Type"]);
-                return tab == 0 || (tab == 1 && type == 1) || (tab == 2 && type == 2) || (tab == 3 && type != 1 && type != 2);
+                return tab == 0 || (tab == 1 && type == (int)GiftItemType.Card) || (tab == 2 && type == (int)GiftItemType.Costume) || (tab == 3 && type != (int)GiftItemType.Card && type != (int)GiftItemType.Costume);
             }).Where(filter ?? (g => true)).OrderBy(g => Convert.ToInt64(g[time])).ThenBy(g => long.Parse((string)g["PlayerGiftId"])).ToList();
             if (r.Int("SortOrder") == 0)
             {
@@ -810,14 +812,14 @@ namespace GameServer
         {
             int type = Convert.ToInt32(gift["Type"]);
             Func<string, int, bool> lets = (param, bits) => r.Int(prefix + param) == 0 || (r.Int(prefix + param) & bits) != 0;
-            if (type != 1 && type != 2)
+            if (type != (int)GiftItemType.Card && type != (int)GiftItemType.Costume)
             {
-                int kind = type == 27 ? 0 : Array.IndexOf(new[] { 11, 3, 12, 6, 7 }, type);
+                int kind = type == (int)GiftItemType.LuckStoneAdditional ? 0 : Array.IndexOf(new[] { GiftItemType.LuckStone, GiftItemType.Gal, GiftItemType.GachaPt, GiftItemType.AvatarMaterial, GiftItemType.CostumeOverLimitMaterial }, (GiftItemType)type);
                 return lets("RefineParam1", 1 << (kind < 0 ? 5 : kind));
             }
-            Row m = files_.Table(type == 1 ? "master_card" : "master_costume").First(x => x[type == 1 ? "card_id" : "costume_id"] == gift["ItemId"].ToString());
+            Row m = files_.Table(type == (int)GiftItemType.Card ? "master_card" : "master_costume").First(x => x[type == (int)GiftItemType.Card ? "card_id" : "costume_id"] == gift["ItemId"].ToString());
             int rarity = int.Parse(m["rarity"]);
-            return lets("RefineParam1", 1 << (int.Parse(m["category"]) - 1)) && lets("RefineParam2", type == 1 ? 1 << Math.Min(3, (rarity - 1) / 2) : (2 << rarity) - 2)
+            return lets("RefineParam1", 1 << (int.Parse(m["category"]) - 1)) && lets("RefineParam2", type == (int)GiftItemType.Card ? 1 << Math.Min(3, (rarity - 1) / 2) : (2 << rarity) - 2)
                 && lets("RefineParam3", m["type"] == "1" ? 2 : 1);
         }
 
@@ -842,21 +844,21 @@ namespace GameServer
                 int type = Convert.ToInt32(gift["Type"]);
                 int item = Convert.ToInt32(gift["ItemId"]);
                 int count = Convert.ToInt32(gift["Count"]);
-                if (type == 1 && p.List("card").Count + count > p.Int("CardLimit") || type == 2 && p.List("costume").Count + count > p.Int("CostumeLimit"))
+                if (type == (int)GiftItemType.Card && p.List("card").Count + count > p.Int("CardLimit") || type == (int)GiftItemType.Costume && p.List("costume").Count + count > p.Int("CostumeLimit"))
                 {
-                    cardLimit |= type == 1 ? 1 : 0;
-                    costumeLimit |= type == 2 ? 1 : 0;
+                    cardLimit |= type == (int)GiftItemType.Card ? 1 : 0;
+                    costumeLimit |= type == (int)GiftItemType.Costume ? 1 : 0;
                     continue;
                 }
                 switch (type)
                 {
-                    case 1: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
-                    case 2: for (int i = 0; i < count; i++) costumes.Add(AddCostume(p, item)); break;
-                    case 10: avatars.Add(AddAvatar(p, item)); break;
-                    case 3: p.Add("GalCount", count); break;
-                    case 12: p.Add("GachaPoint", count); break;
-                    case 11:
-                    case 27:
+                    case (int)GiftItemType.Card: for (int i = 0; i < count; i++) cards.Add(AddCard(p, item)); break;
+                    case (int)GiftItemType.Costume: for (int i = 0; i < count; i++) costumes.Add(AddCostume(p, item)); break;
+                    case (int)GiftItemType.Avatar: avatars.Add(AddAvatar(p, item)); break;
+                    case (int)GiftItemType.Gal: p.Add("GalCount", count); break;
+                    case (int)GiftItemType.GachaPt: p.Add("GachaPoint", count); break;
+                    case (int)GiftItemType.LuckStone:
+                    case (int)GiftItemType.LuckStoneAdditional:
                         p.AddStones(count);
                         stone = true;
                         break;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Valdezo.Utility;
 
 namespace GameServer
 {
@@ -12,13 +13,13 @@ namespace GameServer
         /// <summary>The stones of an LP full recovery: master_config 200, as the game's no-LP pop-ups read it.</summary>
         private int LpRecoveryStone
         {
-            get { return configParam("200"); }
+            get { return configParam(ValdezoConfig.MasterConfigId_LpFullRecoveryCost); }
         }
 
         /// <summary>A master_config row's param (100: a continue's stones, 200: an LP full recovery's).</summary>
-        private int configParam(string configId)
+        private int configParam(int configId)
         {
-            return int.Parse(files_.Table("master_config").First(c => c["config_id"] == configId)["param"]);
+            return int.Parse(files_.Table("master_config").First(c => c["config_id"] == configId.ToString())["param"]);
         }
         /// <summary>The month's purchases in yen: none, as the store never charges here.</summary>
         private const int MonthPurchaseTotal = 0;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Valdezo.Utility;
 
 namespace GameServer
 {
@@ -93,11 +94,11 @@ namespace GameServer
             {
                 // The cleared missions asked for are received: each master row's reward goes to the gift box.
                 var received = new List<Map>();
-                foreach (Map mission in p.List("mission").Where(m => r.Strs("MissionIdList").Contains(m["MissionId"].ToString()) && Convert.ToInt32(m["Status"]) == 2))
+                foreach (Map mission in p.List("mission").Where(m => r.Strs("MissionIdList").Contains(m["MissionId"].ToString()) && Convert.ToInt32(m["Status"]) == (int)MissionStatusType.Clear))
                 {
                     Dictionary<string, string> master = files_.Table("master_mission").First(c => c["mission_id"] == mission["MissionId"].ToString());
                     Map gift = Gift(p, int.Parse(master["type"]), int.Parse(master["id"]), int.Parse(master["count"]), master["name"]);
-                    mission["Status"] = 3;
+                    mission["Status"] = (int)MissionStatusType.RewardReceived;
                     received.Add(new Map(mission) { ["GainItemCount"] = 1, ["GainItemList"] = new List<Map> { new Map { { "Type", gift["Type"] }, { "ItemId", gift["ItemId"] }, { "Count", gift["Count"] } } } });
                 }
                 return new Map { { "PlayerInfo", p.Info }, { "MissionRewardCount", received.Count }, { "GainItemCount", received.Count }, { "MissionRewardList", received } };
@@ -105,14 +106,14 @@ namespace GameServer
             h["mission/clear"] = (p, r) =>
             {
                 Map mission = held(p, "mission", "MissionId", r.Str("MissionId"));
-                mission["Status"] = Convert.ToInt32(mission["Status"]) == 1 ? 2 : mission["Status"];   // only a shown mission not yet cleared
+                mission["Status"] = Convert.ToInt32(mission["Status"]) == (int)MissionStatusType.Display ? (int)MissionStatusType.Clear : mission["Status"];   // only a shown mission not yet cleared
                 return new Map(mission);
             };
             // a reward table's stones (its rows of type 11) added to the player's earned stones, as a received gift's; the items gained (RewardItem)
             Func<Player, IEnumerable<Dictionary<string, string>>, List<Map>> gainStones = (p, rows) => rows.Where(c => c["type"] == "11").Select(c =>
             {
                 p.AddStones(int.Parse(c["count"]));
-                return new Map { { "Type", 11 }, { "ItemId", int.Parse(c["id"]) }, { "Count", int.Parse(c["count"]) } };
+                return new Map { { "Type", (int)GiftItemType.LuckStone }, { "ItemId", int.Parse(c["id"]) }, { "Count", int.Parse(c["count"]) } };
             }).ToList();
             h["story/noticestory"] = (p, r) =>
             {
@@ -206,9 +207,9 @@ namespace GameServer
         /// <summary>Clears the shown missions whose count has reached their goal.</summary>
         private void clearMissions(Player p)
         {
-            foreach (Map mission in p.List("mission").Where(m => Convert.ToInt32(m["Status"]) == 1 && parameter(m) != null && progress(p, parameter(m)) >= int.Parse(parameter(m)["clear_param1"])))
+            foreach (Map mission in p.List("mission").Where(m => Convert.ToInt32(m["Status"]) == (int)MissionStatusType.Display && parameter(m) != null && progress(p, parameter(m)) >= int.Parse(parameter(m)["clear_param1"])))
             {
-                mission["Status"] = 2;
+                mission["Status"] = (int)MissionStatusType.Clear;
             }
         }
 
@@ -260,7 +261,7 @@ namespace GameServer
             {
                 return 0;
             }
-            return me.Friends.Contains(guestCode) ? Valdezo.Utility.ValdezoConfig.GachaPointByFriend : Valdezo.Utility.ValdezoConfig.GachaPointByOther;
+            return me.Friends.Contains(guestCode) ? ValdezoConfig.GachaPointByFriend : ValdezoConfig.GachaPointByOther;
         }
 
         private Map guests(Player p, IEnumerable<string> codes, string countKey, string listKey)
