@@ -7,6 +7,7 @@ using Valdezo.Dialog.MusicPlay;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventMarathonRankingScene;
 using Valdezo.Scene.EventScene;
+using Valdezo.Scene.InGame;
 using Valdezo.Utility;
 using Xunit;
 using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
@@ -55,7 +56,7 @@ namespace Valdezo.Tests
         {
             Screen.SignInWithMasterData();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
             ScreenHelpers.SettledGameManager();
@@ -211,7 +212,7 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             foreach (int difficulty in new[] { 2, 3 })
             {
-                var close = new RequestStageClose { MusicId = 1, Difficulty = difficulty, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = 1, Difficulty = difficulty, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
                 Assert.Empty(DataManager.ResponseStageClose.AddStageList);
                 Assert.Equal(0, DataManager.ResponseStageClose.MusicVideoList.OpenFlag);
@@ -230,7 +231,7 @@ namespace Valdezo.Tests
             Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)PlayType.Event, PlayRate = playRate, PlayerCardIdList = new string[0] }, done));
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
 
@@ -251,7 +252,7 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             Action<PlayType, int> live = (type, rate) => {
                 Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)type, PlayRate = rate, PlayerCardIdList = new string[0] }, done));
-                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)type, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)type, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
             };
 

@@ -6,6 +6,7 @@ using Valdezo.Dialog;
 using Valdezo.Dialog.Gift;
 using Valdezo.Scene;
 using Valdezo.Scene.Gift;
+using Valdezo.Utility;
 using Xunit;
 
 namespace Valdezo.Tests
@@ -20,8 +21,8 @@ namespace Valdezo.Tests
             int stones = DataManager.PlayerData.StoneInfo.StoneCount;
             Game.Call(done => ApiManager.Instance.GiftAlltab(new RequestGiftAlltab { Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 }, done));
             var gifts = DataManager.ResponseGiftAlltab.EveryTabInfo.GiftList;
-            GiftInfo card = gifts.Single(g => g.Type == 1);
-            GiftInfo stone = gifts.Single(g => g.Type == 11);
+            GiftInfo card = gifts.Single(g => g.Type == (int)GiftItemType.Card);
+            GiftInfo stone = gifts.Single(g => g.Type == (int)GiftItemType.LuckStone);
 
             var request = new RequestGiftGetlist { PlayerGiftIdList = gifts.Select(g => g.PlayerGiftId).ToArray(), Unit = 10, EveryPage = 1, CardPage = 1, CostumePage = 1, OtherPage = 1 };
             Game.Call(done => ApiManager.Instance.GiftGettaball(request, () => ApiManager.Instance.PurchaseGetstone(done)));

@@ -97,7 +97,7 @@ namespace Valdezo.Tests
         public void MusicSelectsRankingButtonOpensTheShownSongsRanking()
         {
             Screen.SignInWithMasterData();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             var game = ScreenHelpers.SettledGameManager();
             var resting = game.CurrentDisplay_;
@@ -182,7 +182,7 @@ namespace Valdezo.Tests
         public void AFirstClearOpensTheSongGoalsPopUpAndTheMusicSelectShowsTheNewBest()
         {
             Screen.SignInWithMasterData();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayCombo = 4, PlayerCardIdList = new string[0] };
             try {
                 foreach (int clears in new[] { 1, 2 })
                 {
@@ -206,7 +206,7 @@ namespace Valdezo.Tests
         public void AClearReachingTheClearCountGoalOpensTheSongGoalsPopUp()
         {
             Screen.SignInWithMasterData();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 10, PlayCombo = 1, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Normal, PlayScore = 10, PlayCombo = 1, PlayerCardIdList = new string[0] };
             try {
                 for (int clears = 1; clears <= 5; clears++)
                 {
@@ -323,7 +323,7 @@ namespace Valdezo.Tests
             // Song One Hard's 30 exp a clear: the twelfth reaches level 3 (only the first releases the music video, whose pop-up would follow)
             for (int i = 0; i < 12; i++)
             {
-                var close = new RequestStageClose { MusicId = 1, Difficulty = 3, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 3, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
             }
             int ended = 0;
@@ -352,7 +352,7 @@ namespace Valdezo.Tests
         {
             Screen.SignInWithMasterData();
             ScreenHelpers.SettledGameManager();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayerCardIdList = DataManager.PlayerData.CardList.Take(7).Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Normal, PlayScore = 100, PlayerCardIdList = DataManager.PlayerData.CardList.Take(7).Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             // the first two girls brought to their maximum by the clear, each with a line of her group for it (one heart: lines group 10)
             var lines = new System.Collections.Generic.List<MasterLinesCard>();

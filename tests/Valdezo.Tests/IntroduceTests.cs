@@ -45,7 +45,7 @@ namespace Valdezo.Tests
         public void ALimitedCardsNoticeIntroducesTheCardOnTheCardScreen()
         {
             Screen.SignInWithMasterData();
-            DataManager.ResponseHomeLogin.NoticeNewItemList.Add(new NoticeNewItemInfo { NoticeType = 1, InitCardId = 1003001, EvolveCardId = 1003001, CharacterId = 1 });
+            DataManager.ResponseHomeLogin.NoticeNewItemList.Add(new NoticeNewItemInfo { NoticeType = AnimationNoticeType.Limit, InitCardId = 1003001, EvolveCardId = 1003001, CharacterId = 1 });
             DataManager.ResponseHomeLogin.NoticeNewItemCount = 1;
             ScreenHelpers.SettledGameManager();
             ValdezoPlayer.SceneBuilder.Build("IntroduceAnimationScene");

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Valdezo.Data;
 using Valdezo.Dialog.Profile;
+using Valdezo.Scene.InGame;
 using Valdezo.Scene.Profile;
 using Xunit;
 
@@ -67,7 +68,7 @@ namespace Valdezo.Tests
             string code = DataManager.PlayerData.InviteCode;
             foreach (var stage in new[] { new[] { 1, 1 }, new[] { 2, 1 }, new[] { 1, 2 } })
             {
-                var close = new RequestStageClose { MusicId = stage[0], Difficulty = stage[1], StageResult = 2, PlayType = (int)Valdezo.Utility.PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = stage[0], Difficulty = stage[1], StageResult = (int)StageResult.GameClear, PlayType = (int)Valdezo.Utility.PlayType.Normal, PlayScore = 10000, PlayCombo = 10, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
             }
             var own = Screen.Dialog<CommonProfileDisplay>();

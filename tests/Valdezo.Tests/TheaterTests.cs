@@ -29,7 +29,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AStoryTitleDialogShowsTheStoryFromTheMasterData()
         {
-            var dialog = open(new MasterStoryReward { Story_id = 1, Type = 11, Count = 5 });
+            var dialog = open(new MasterStoryReward { Story_id = 1, Type = (int)GiftItemType.LuckStone, Count = 5 });
             Assert.Equal("1", Screen.Part<UILabel>(dialog, "StageNumberLabel").text);
             Assert.Equal("「First day」", Screen.Part<UILabel>(dialog, "TitleLabel").text);
             Assert.True(Screen.Part<UILabel>(dialog, "GetRackStornLabel").gameObject.activeSelf);
@@ -60,7 +60,7 @@ namespace Valdezo.Tests
         public void AHardClearReleasesTheSongsVideo()
         {
             Screen.SignInWithMasterData();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = (int)StageResult.GameClear, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
             Game.Call(done => ApiManager.Instance.HomeLogin(done));

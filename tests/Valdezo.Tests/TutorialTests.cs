@@ -8,6 +8,7 @@ using Valdezo.Dialog.Costume;
 using Valdezo.EventScript;
 using Valdezo.Scene;
 using Valdezo.Scene.Avatar.Episode;
+using Valdezo.Scene.InGame;
 using Valdezo.Scene.ResultInGameScene;
 using Valdezo.Scene.tutorial;
 using Valdezo.Utility;
@@ -113,7 +114,7 @@ namespace Valdezo.Tests
         {
             Screen.SignInWithMasterData();
             ScreenHelpers.SettledGameManager();
-            var close = new RequestStageClose { MusicId = 10001, Difficulty = 1, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            var close = new RequestStageClose { MusicId = 10001, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             DataManager.UserPreference.TutorialState = Step.TutorialCompleteScreen1;
             DataManager.UserPreference.TutorialClearFlag = false;
