@@ -7,13 +7,14 @@ using Valdezo.Dialog.MusicPlay;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.EventMarathonRankingScene;
 using Valdezo.Scene.EventScene;
+using Valdezo.Scene.InGame;
 using Valdezo.Utility;
 using Xunit;
 using EventType = Valdezo.Scene.EventScene.EventUtility.EventType;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Job 16: the open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
+    /// <summary>The open event, a ghost challenge's points and the event ranking, and when an event counts as running.</summary>
     public class EventTests
     {
         /// <summary>A ghost challenge's live holds its points; the result adds those held with the bonus rate of the challenge reached (20% for the second), and ranks the player; the next draw, asked with the challenge the game kept, starts again at the first; a lost challenge adds none.</summary>
@@ -55,7 +56,7 @@ namespace Valdezo.Tests
         {
             Screen.SignInWithMasterData();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
             ScreenHelpers.SettledGameManager();
@@ -211,7 +212,7 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             foreach (int difficulty in new[] { 2, 3 })
             {
-                var close = new RequestStageClose { MusicId = 1, Difficulty = difficulty, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = 1, Difficulty = difficulty, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
                 Assert.Empty(DataManager.ResponseStageClose.AddStageList);
                 Assert.Equal(0, DataManager.ResponseStageClose.MusicVideoList.OpenFlag);
@@ -230,7 +231,7 @@ namespace Valdezo.Tests
             Screen.NewPlayer();
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)PlayType.Event, PlayRate = playRate, PlayerCardIdList = new string[0] }, done));
-            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)PlayType.Event, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Game.Call(done => ApiManager.Instance.EventGeteventtop(done));
 
@@ -251,7 +252,7 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
             Action<PlayType, int> live = (type, rate) => {
                 Game.Call(done => ApiManager.Instance.StageEntry(new RequestStageEntry { MusicId = 1, Difficulty = 1, PlayType = (int)type, PlayRate = rate, PlayerCardIdList = new string[0] }, done));
-                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = 2, PlayType = (int)type, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
+                var close = new RequestStageClose { MusicId = 1, Difficulty = 1, StageResult = (int)StageResult.GameClear, PlayType = (int)type, PlayScore = 10000, PlayCombo = 50, PlayerCardIdList = new string[0] };
                 Game.Call(done => ApiManager.Instance.StageClose(close, done));
             };
 

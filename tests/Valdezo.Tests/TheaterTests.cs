@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>Jobs 17 and 18: the theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
+    /// <summary>The theater and music videos; a story's title dialog shows its number, title and stone reward from the master data; a music video's release.</summary>
     public class TheaterTests : ScreenTest
     {
         private static TheaterTitleDialog open(MasterStoryReward reward)
@@ -29,7 +29,7 @@ namespace Valdezo.Tests
         [Fact]
         public void AStoryTitleDialogShowsTheStoryFromTheMasterData()
         {
-            var dialog = open(new MasterStoryReward { Story_id = 1, Type = 11, Count = 5 });
+            var dialog = open(new MasterStoryReward { Story_id = 1, Type = (int)GiftItemType.LuckStone, Count = 5 });
             Assert.Equal("1", Screen.Part<UILabel>(dialog, "StageNumberLabel").text);
             Assert.Equal("「First day」", Screen.Part<UILabel>(dialog, "TitleLabel").text);
             Assert.True(Screen.Part<UILabel>(dialog, "GetRackStornLabel").gameObject.activeSelf);
@@ -46,7 +46,7 @@ namespace Valdezo.Tests
             Assert.False(Screen.Part<UISprite>(dialog, "DiamondImage").gameObject.activeSelf);
         }
     
-        /// <summary>Job 17: a story's ending plate (its tournament's layout) shows its close: each layout group is an object of its own.</summary>
+        /// <summary>A story's ending plate (its tournament's layout) shows its close: each layout group is an object of its own.</summary>
         [Fact]
         public void AStorysEndingPlateShowsItsClose()
         {
@@ -60,7 +60,7 @@ namespace Valdezo.Tests
         public void AHardClearReleasesTheSongsVideo()
         {
             Screen.SignInWithMasterData();
-            var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = 2, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
+            var close = new RequestStageClose { MusicId = 1, Difficulty = (int)Difficulty.Hard, StageResult = (int)StageResult.GameClear, PlayerCardIdList = DataManager.PlayerData.CardList.Select(c => c.CardInfo.PlayerCardId).ToArray() };
             Game.Call(done => ApiManager.Instance.StageClose(close, done));
             Assert.Equal(MusicVideoUtility.ReleaseState.Release, MusicVideoUtility.GetReleaseStateFromMusicInfo(1, Difficulty.Hard));
             Game.Call(done => ApiManager.Instance.HomeLogin(done));
