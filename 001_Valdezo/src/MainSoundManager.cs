@@ -413,8 +413,7 @@ public class MainSoundManager : MonoBehaviour
     {
         EndOfInGameSound();
         inGameMusicName_ = musicName;
-        string path = SoundResourceDictionary.Instance_.SoundResourcePath;
-        inGameCueSheet_ = path + SoundResourceDictionary.Instance_.GetCueSheetOnCueName(musicName);
+        inGameCueSheet_ = SoundResourceDictionary.Instance_.SoundResourcePath + SoundResourceDictionary.Instance_.GetCueSheetOnCueName(musicName);
         if (CriAtom.GetCueSheet(inGameCueSheet_) == null)
         {
             CriAtom.AddCueSheet(inGameCueSheet_, inGameCueSheet_ + ".acb", "");
