@@ -290,7 +290,7 @@ public partial class ParseResponseParameter {
 		if (openEvent != null && openEvent.ValdezoEvent != null) {
 			InitEventInfoData (openEvent.ValdezoEvent.Type);
 		}
-		// The ghost event's challenge is the one its song was drawn for (the roulette, the unit select and the results read it; nothing set it);
+		// The ghost event's challenge is the one its song was drawn for (the roulette, the unit select and the results read it);
 		// the drawn song is then forced, so the unit select finds a rival for it (SelectUnitDisplay).
 		var ghostMusic = response as ResponseEventGhostGeteventmusic;
 		if (ghostMusic != null && ghostMusic.ValdezoEventChallengePlayer != null && player.EventInfo is EventGhostInfo) {
