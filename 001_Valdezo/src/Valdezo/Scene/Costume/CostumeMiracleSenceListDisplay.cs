@@ -34,7 +34,7 @@ namespace Valdezo.Scene.Costume
                 .FindAll(x => x.Count > 0);
             foreach (PlayerCostumeLimitMaterialInfo material in materials)
             {
-                GameObject obj = Instantiate(iconPrefab_.gameObject) as GameObject;
+                GameObject obj = Instantiate(iconPrefab_.gameObject);
                 obj.transform.parent = grid_.transform;
                 obj.transform.localScale = Vector3.one;
                 MensHeartIcon icon = obj.GetComponent<MensHeartIcon>();

@@ -39,7 +39,7 @@ namespace Valdezo.Scene.InGame
             List<T> managementList = new List<T>();
             for (int i = 0; i < pool; i++)
             {
-                T note = Instantiate(prefab) as T;
+                T note = Instantiate(prefab);
                 note.transform.parent = parent;
                 note.transform.localScale = Vector3.one;
                 note.name = name + "_" + (i + 1);
