@@ -1,3 +1,4 @@
+using Valdezo.Scene.Costume;
 using Valdezo.Utility;
 
 namespace Valdezo.Scene.Gift
@@ -49,7 +50,7 @@ namespace Valdezo.Scene.Gift
                 return false;
             }
             MasterCostume costume = FindData.GetMasterCostume(status.ItemId_);
-            return costume != null && costume.Upgrade_permit == 0;
+            return costume != null && costume.Upgrade_permit == (int)CostumeUpgradeFlag.Disavailable;
         }
     }
 }

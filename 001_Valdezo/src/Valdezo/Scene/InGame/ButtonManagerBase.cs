@@ -472,7 +472,7 @@ namespace Valdezo.Scene.InGame
                 }
                 break;
             }
-            if (2 <= card.NormalSkillTypeId_ && card.NormalSkillTypeId_ <= 4)
+            if ((int)CardSkillType.RecognizeUpSmall <= card.NormalSkillTypeId_ && card.NormalSkillTypeId_ <= (int)CardSkillType.RecognizeUpLarge)
             {
                 card.SetRemainEndValue((float)card.NormalSkillTypeValue_);
             }
