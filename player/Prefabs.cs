@@ -98,7 +98,7 @@ namespace ValdezoPlayer
             else if (underPrefab) Wiring.Blank(prefab, null);
             if (prefab.GetComponent<UIPanel>() == null && underPrefab) prefab.AddComponent<UIPanel>();
             AddChildren(prefab.transform, named?.Skip(2) ?? Enumerable.Empty<string>());
-            return typeof(Component).IsAssignableFrom(type) ? (Object)c : prefab;
+            return typeof(Component).IsAssignableFrom(type) ? c : prefab;
         }
 
         /// <summary>Adds the children found by name below root, each "path:Class,Class" or a plain path (made where missing; an empty path is root itself).</summary>

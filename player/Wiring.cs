@@ -1009,7 +1009,7 @@ namespace ValdezoPlayer
                     // a field of an abstract part holds the part its spec's With names first
                     var fieldType = f.FieldType.IsAbstract && spec.With != null ? Prefabs.PartType(spec.With.Split(',')[0]) : f.FieldType;
                     partCount_ = typeof(Component).IsAssignableFrom(fieldType) ? spec.Count : 0;
-                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : (object)host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, spec.Name != null, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
+                    var value = spec.Self ? (owner is Component ? AddFilled(((Component)owner).gameObject, fieldType, shared, depth) : host) : spec.Of != null ? OfRoot(GameTypes.Get(spec.Of), fieldType, name, spec.Name != null, shared, depth) : spec.Asset ? Prefabs.Load("Prefab/" + spec.Name, fieldType) : (host != null && spec.Name == null ? OnHost(owner, fieldType, host, shared, depth) : null)
                         ?? Make(fieldType, name, IsTemplate(f) ? EngineHost.NewPrefab(name).transform : spec.Hidden ? Group(parent) : parent,
                             spec.Own ? shared.Where(c => !fieldType.IsInstanceOfType(c)).ToList() : shared, depth, count);
                     // a serializable value with no constructor of no arguments, whose values a spec gives, is made as Unity makes it
