@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Reflection.Metadata.Ecma335;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -1178,7 +1180,7 @@ namespace ValdezoPlayer
                 // a call or callvirt of a generic method's instance (a MethodSpec token, 0x2B......)
                 for (int i = 0; i + 4 < il.Length; i++)
                 {
-                    if (il[i] != 0x28 && il[i] != 0x6F || il[i + 4] != 0x2B) continue;
+                    if (il[i] != OpCodes.Call.Value && il[i] != OpCodes.Callvirt.Value || il[i + 4] != (byte)TableIndex.MethodSpec) continue;
                     MethodBase callee;
                     try { callee = t.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), t.GetGenericArguments(), m.IsGenericMethod ? m.GetGenericArguments() : null); }
                     catch (ArgumentException) { continue; }
