@@ -324,12 +324,12 @@ namespace UnityEngine
                         if (waiting.wait_ == co && !waiting.done_ && !endOfFrame_) Advance(waiting);
                     return;
                 }
-                var y = top.Current;
-                var e2 = y as IEnumerator;
-                if (e2 != null) { co.stack_.Push(e2); continue; }
-                co.wait_ = y;
+                var yielded = top.Current;
+                var nested = yielded as IEnumerator;
+                if (nested != null) { co.stack_.Push(nested); continue; }
+                co.wait_ = yielded;
                 co.waitFrame_ = Time.frameCount;
-                co.wakeAt_ = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds_ : 0f;
+                co.wakeAt_ = yielded is WaitForSeconds ? Time.time + ((WaitForSeconds)yielded).seconds_ : 0f;
                 return;
             }
         }
