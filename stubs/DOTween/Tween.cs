@@ -91,7 +91,7 @@ namespace DG.Tweening
             return TweenSettingsExtensions.SetDelay(this, delay);
         }
 
-        internal abstract void SetOptions(bool flag);
+        internal abstract void SetOptions(bool alphaOnlyOrSnapping);
     }
 
     /// <summary>
@@ -115,15 +115,15 @@ namespace DG.Tweening
             duration_ = duration;
         }
 
-        internal override void SetOptions(bool flag)
+        internal override void SetOptions(bool alphaOnlyOrSnapping)
         {
             if (typeof(T).GetField("a") != null)
             {
-                alphaOnly_ = flag;
+                alphaOnly_ = alphaOnlyOrSnapping;
             }
             else
             {
-                snapping_ = flag;
+                snapping_ = alphaOnlyOrSnapping;
             }
         }
 
