@@ -179,7 +179,7 @@ namespace Valdezo.Dialog.Theater
             // fixed before any offset is ever applied.
             if (validFlag == true)
             {
-                SetGradeAndLabelText(masterCharacterGrade.Character_grade, masterCharacter.Catch_copy_short);
+                SetGradeAndLabelText(masterCharacterGrade.Character_grade, masterCharacterClub.Character_club);
                 SetNameLabelText(masterCharacter.Character_name);
                 SetCharacter(masterCharacter.Character_id);
 
@@ -203,8 +203,8 @@ namespace Valdezo.Dialog.Theater
         /// <param name="labelText">クラブ.</param>
         private void SetGradeAndLabelText(string gradeText, string labelText)
         {
-            // The localized format takes the grade as {0} and the short catch copy as {1}; a
-            // format with other placeholders would throw or drop text.
+            // The localized format takes the grade as {0} and the club as {1}; a format with
+            // other placeholders would throw or drop text.
             string text = string.Format(Localization.Get(LOCALIZE_KEY_GRADE_AND_CLUB_FORMAT), gradeText, labelText);
             gradeAndClubLabel.text = text;
         }

@@ -218,7 +218,7 @@ namespace Valdezo.Dialog.Theater
             // 正しいデータならUIセットアップ.
             if( validFlag == true )
             {
-                SetGradeAndLabelText(masterCharacterGrade.Character_grade, masterCharacter.Catch_copy_short);
+                SetGradeAndLabelText(masterCharacterGrade.Character_grade, masterCharacterClub.Character_club);
                 SetNameLabelText(masterCharacter.Character_name);
                 SetCharacter(masterCharacter.Character_id);
 

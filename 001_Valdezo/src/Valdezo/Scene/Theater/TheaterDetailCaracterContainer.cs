@@ -117,7 +117,7 @@ namespace Valdezo.Scene.Theater {
       });
 
       SetUpVoiceButton(masterLinesCharacter);
-      SetGradeAndClubLabelText(masterCharacterGrade.Character_grade, masterCharacter.Catch_copy_short);
+      SetGradeAndClubLabelText(masterCharacterGrade.Character_grade, masterCharacterClub.Character_club);
       SetNameLabelText(masterCharacter.Character_name);
       SetCharacter(masterCharacter.Character_id);
 
@@ -126,7 +126,7 @@ namespace Valdezo.Scene.Theater {
 
     // 学年とクラブラベル文言設定
     void SetGradeAndClubLabelText(string gradeText, string catchCopyShort) {
-      // The localized format gets the grade as {0} and the short catch copy as {1}.
+      // The localized format gets the grade as {0} and the club as {1}.
       string text = string.Format(Localization.Get(LOCALIZE_KEY_GRADE_AND_CLUB_FORMAT), gradeText, catchCopyShort);
       gradeAndClubLabel.text = text;
     }
