@@ -518,5 +518,29 @@ namespace Valdezo.Tests
                 Screen.Clear();
             }
         }
+
+        /// <summary>A girl's accessory whose location group holds two pieces puts both on that bone of her head model.</summary>
+        [Fact]
+        public void BothPiecesOfAnAccessoryGroupGoOnTheHeadsBone()
+        {
+            var head = new GameObject("Head");
+            var bone = new GameObject("AT_hair");
+            bone.transform.SetParent(head.transform, false);
+            var accessory = new GameObject("Accessory");
+            var group = new GameObject("AT_hair");
+            group.transform.SetParent(accessory.transform, false);
+            new GameObject("Ribbon").transform.SetParent(group.transform, false);
+            new GameObject("Clip").transform.SetParent(group.transform, false);
+            var setter = new GameObject("Girl").AddComponent<Valdezo.ModelAssetBundleLoader.InGame.CharacterModelScriptSetter>();
+            setter.headObject_ = head;
+            setter.accessoryList_.Add(accessory);
+            try {
+                ValdezoPlayer.GameTypes.Call(setter, "SetAccesoaryes");
+                Assert.Equal(new[] { "Ribbon", "Clip" }, Enumerable.Range(0, bone.transform.childCount).Select(i => bone.transform.GetChild(i).name));
+            } finally {
+                Object.DestroyImmediate(setter.gameObject);
+                Object.DestroyImmediate(head);
+            }
+        }
     }
 }

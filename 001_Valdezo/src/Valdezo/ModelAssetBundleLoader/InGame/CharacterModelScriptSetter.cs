@@ -425,9 +425,10 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 			// Each location is looked up in the head model only once, and the result is cached by
 			// name.
 			bool isAlreadySearched = accessoryLocationDictionary_.ContainsKey(parentName);
+			// Each accessory moved leaves this group, so the next one is always its first child.
 			for (int forCount = 0; forCount < accessoryCount; forCount++) {
 				if (isAlreadySearched) {
-					SetAccessoraryParent(originalParent.GetChild(forCount), accessoryLocationDictionary_[parentName], acceListIndex);
+					SetAccessoraryParent(originalParent.GetChild(0), accessoryLocationDictionary_[parentName], acceListIndex);
 				} else {
 					Transform findAccessoryParent = FindTransform(headObject_.transform, parentName);
 					// If the location is missing, the rest of this group stays under its root and
@@ -436,7 +437,7 @@ namespace Valdezo.ModelAssetBundleLoader.InGame {
 						Debug.Log.Error("Acce Location is not fonund: " + parentName);
 						return;
 					} else {
-						SetAccessoraryParent(originalParent.GetChild(forCount), findAccessoryParent, acceListIndex);
+						SetAccessoraryParent(originalParent.GetChild(0), findAccessoryParent, acceListIndex);
 						accessoryLocationDictionary_.Add(parentName, findAccessoryParent);
 						isAlreadySearched = true;//Dictionaryに登録されてるはず
 					}
