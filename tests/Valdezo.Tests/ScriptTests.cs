@@ -63,6 +63,16 @@ namespace Valdezo.Tests
             Assert.Equal(name, MessageName.messageName_);
         }
 
+        /// <summary>A menu object's command that hides it (flag 0) or names no object it shows goes on to the script's end.</summary>
+        [Theory]
+        [InlineData("0", "1")]
+        [InlineData("1", "2")]
+        public void AMenuObjectCommandShowingNothingGoesOn(string flag, string type)
+        {
+            Screen.SignInWithMasterData();
+            run(command("cmd_DisplayMenuObject_1", "1", "0", flag, type), command("cmd_ScriptEnd_2", "1", "0"));
+        }
+
         /// <summary>The story plate's auto button (as its prefab places it) sends the shown line on by itself, with no tap on the plate's next.</summary>
         [Fact]
         public void TheMessagePlatesAutoSendsTheLineOnByItself()

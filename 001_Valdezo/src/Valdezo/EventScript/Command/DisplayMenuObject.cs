@@ -8,8 +8,8 @@ using Valdezo.Scene.Home.MyPage;
 namespace Valdezo.EventScript.Command
 {
 	/// <summary>
-	/// Only the centre girl balloon with flag 1 is handled; any other flag or type never sets
-	/// isEnd, so the step never finishes.
+	/// Only the centre girl balloon with flag 1 is handled; any other flag or type shows nothing,
+	/// and the step ends either way.
 	/// </summary>
 	public class DisplayMenuObject : ScriptCommand
 	{
@@ -33,9 +33,9 @@ namespace Valdezo.EventScript.Command
 			if(flag) {
 				if(type == (int)ObjectName.CenterGirlBalloon) {
 					ShowCenterGirlBalloon();
-					isEnd = true;
 				}
 			}
+			isEnd = true;
 		}
 		// 終了
 		public override void Cleanup(){
