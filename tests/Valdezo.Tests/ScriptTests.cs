@@ -73,6 +73,17 @@ namespace Valdezo.Tests
             run(command("cmd_DisplayMenuObject_1", "1", "0", flag, type), command("cmd_ScriptEnd_2", "1", "0"));
         }
 
+        /// <summary>The script's executor is ready when it tells of its setup's end, so the one told may run it at once.</summary>
+        [Fact]
+        public void TheExecutorIsReadyWhenItTellsOfItsSetupsEnd()
+        {
+            Screen.SignInWithMasterData();
+            bool ready = false;
+            ScriptExecuteBase.SetNotificationSetupEnd(() => ready = GameObject.Find("ScriptExecute").GetComponent<ScriptExecuteBase>().IsReady_);
+            run(command("cmd_ScriptEnd_1", "1", "0"));
+            Assert.True(ready);
+        }
+
         /// <summary>The story plate's auto button (as its prefab places it) sends the shown line on by itself, with no tap on the plate's next.</summary>
         [Fact]
         public void TheMessagePlatesAutoSendsTheLineOnByItself()

@@ -93,6 +93,9 @@ namespace Valdezo.EventScript
 			SetupLocal( group );
 			yield return StartCoroutine( coroutine );
 
+			// Execution is blocked until setup has fully finished.
+			IsReady_ = true;
+
 			// The callback is static and fires once. It is cleared after the call, so it has to be
 			// registered again before each setup.
 			if( ScriptExecuteBase.NotificationSetupEnd != null )
@@ -100,9 +103,6 @@ namespace Valdezo.EventScript
 				ScriptExecuteBase.NotificationSetupEnd();
 				ScriptExecuteBase.NotificationSetupEnd = null;
 			}
-
-			// Execution is blocked until setup has fully finished.
-			IsReady_ = true;
 		}
 		//スクリプト再生準備の個別処理
 		public virtual void SetupLocal(ScriptGroup group)
