@@ -26,6 +26,34 @@ namespace Valdezo.Tests
             Assert.Equal("10,000", label("GalLabel", "UserStatus"));
         }
 
+        /// <summary>
+        /// Home's lesson-time countdown (a lesson ending in an hour and a half) goes on after the app is paused and resumed: the engine's
+        /// resume notice at the start, before any pause, counts no time away.
+        /// </summary>
+        [Fact]
+        public void TheLessonTimeCountdownGoesOnAfterAPause()
+        {
+            Screen.SignInWithMasterData();
+            int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "lesson_time.tsv");
+            System.IO.File.WriteAllText(file, "Morning lesson\t" + (now - 60) + "\t" + (now + 5400) + "\t1\t2\n");
+            try {
+                Game.Call(done => ApiManager.Instance.HomeGethomeinfo(null, done));
+            } finally {
+                System.IO.File.Delete(file);
+            }
+            var home = Screen.Dialog<MyPageTopDisplay>();
+            var countdown = Screen.Part<UILabel>(home, "LessonTimeLabel");
+            EngineHost.Pause(false);   // as the engine tells a script at its start
+            ValdezoPlayer.GameTypes.Call(home, "StartLessonTime");
+            EngineHost.Pause(true);
+            EngineHost.Pause(false);
+            countdown.text = string.Empty;
+            Game.RunUntil(() => countdown.text.Length > 0, 5);
+
+            Assert.StartsWith("1:", countdown.text);
+        }
+
         /// <summary>The home's card view shows the unit chosen last: the first (0 as saved) is the server's unit 1.</summary>
         [Fact]
         public void TheCardViewShowsTheCardsOfTheUnitChosenLast()

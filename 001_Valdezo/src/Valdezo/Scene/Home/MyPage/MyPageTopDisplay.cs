@@ -759,7 +759,7 @@ namespace Valdezo.Scene.Home.MyPage
                 }
                 isSuspend = true;
                 
-            }else{
+            }else if (isSuspend){
                 // The elapsed time is measured with the device clock against a stored game time,
                 // then added to the previous total so repeated pauses accumulate.
                 diffSeccond = DateTime.Now - suspendTime;
