@@ -73,6 +73,17 @@ namespace Valdezo.Tests
             Assert.True(new Valdezo.Scene.Avatar.ScrollView.ScrollViewAvatarVoiceLibrary.Data(DataManager.MasterData.MasterAvatarLibrary.Single(v => v.Script_id == 264)).IsReaded);
         }
 
+        /// <summary>The episodes' badge counts the episodes her level opens that are not read: her first, once read (story/noticeepisode), leaves it from the next login.</summary>
+        [Fact]
+        public void AnEpisodeReadLeavesTheEpisodesBadge()
+        {
+            Screen.SignInWithMasterData();
+            Assert.Equal(1, Valdezo.Utility.BrowseUtility.IsShowBadge(Valdezo.Utility.BadgeCategory.Episode));
+            Game.Call(done => ApiManager.Instance.StoryNoticeepisode(new RequestStoryNoticeepisode { EpisodeId = 1 }, done));
+            Game.Call(done => ApiManager.Instance.HomeLogin(done));
+            Assert.Equal(0, Valdezo.Utility.BrowseUtility.IsShowBadge(Valdezo.Utility.BadgeCategory.Episode));
+        }
+
         /// <summary>An episode's ending plate (no tournament) offers its close, which ends the script.</summary>
         [Fact]
         public void AnEpisodesEndingPlateOffersItsClose()

@@ -249,9 +249,9 @@ namespace Valdezo.Utility
 					int episodeCount = 0;
                     foreach (var avatar in DataManager.PlayerData.AvatarList)
 					{
-						// This counts every episode unlocked by each owned avatar's level. The
-						// browse history is not consulted, so viewed episodes still count.
-						IEnumerable<MasterEpisode> episodes = from episodeList in DataManager.MasterData.MasterEpisode where episodeList.Avatar_id == avatar.AvatarInfo.AvatarId && episodeList.Avatar_level <= avatar.AvatarInfo.Level select episodeList;
+						// This counts the episodes unlocked by each owned avatar's level that are not
+						// read yet, as the episode list marks them new.
+						IEnumerable<MasterEpisode> episodes = from episodeList in DataManager.MasterData.MasterEpisode where episodeList.Avatar_id == avatar.AvatarInfo.AvatarId && episodeList.Avatar_level <= avatar.AvatarInfo.Level && FindData.DidCheckEpisode(episodeList.Episode_id) != StoryReadState.Checked select episodeList;
 						episodeCount += episodes.Count();
 					}
 					return episodeCount;
