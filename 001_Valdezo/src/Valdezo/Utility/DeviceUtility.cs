@@ -377,22 +377,22 @@ namespace Valdezo.Utility
 			{
 				if (DeviceUtility.IsTablet())
 				{
-					return "iPhone";
+					return "iPad";
 				}
 				else
 				{
-					return "iPad";
+					return "iPhone";
 				}
 			}
 			else if (DeviceUtility.IsAndroid())
 			{
 				if (DeviceUtility.IsTablet())
 				{
-					return "Android";
+					return "AndroidTablet";
 				}
 				else
 				{
-					return "AndroidTablet";
+					return "Android";
 				}
 			}
 			else
