@@ -96,7 +96,7 @@ public class SoundBase : MonoBehaviour
                 }
 
                 CuePlayCounter.Remove(cue_sheet);
-                CriAtom.RemoveCueSheet(SoundResourceDictionary.Instance_.SoundResourcePath + cue_sheet);
+                CriAtom.RemoveCueSheet(cue_sheet);
             }
         }
 

@@ -116,6 +116,27 @@ namespace Valdezo.Tests
             Assert.Equal(0, MainSoundManager.Instance_.PlayVoice(new Valdezo.Scene.Home.Girls.GirlsUtility().GetSpeechSound(99, 4).CueName));
         }
 
+        /// <summary>A signed-in player with the voices (the download after the tutorial) and the sound dictionary the title makes; gives the cue sheet of Rin's talk line.</summary>
+        private static string voiceSheet()
+        {
+            Screen.SignInWithMasterData();
+            Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "1"));
+            var sounds = SoundDictionary.SoundResourceDictionary.Instance_;
+            Game.Call(done => sounds.DictionaryCreate(done));
+            return sounds.SoundResourcePath + sounds.GetCueSheetOnCueName("vg_2_4_1");
+        }
+
+        /// <summary>A girl's line heard to its end lets its cue sheet go.</summary>
+        [Fact]
+        public void AGirlsLineHeardToItsEndLetsItsCueSheetGo()
+        {
+            string sheet = voiceSheet();
+            Assert.NotEqual(0, MainSoundManager.Instance_.PlayVoice("vg_2_4_1"));
+            Assert.NotNull(CriAtom.GetCueSheet(sheet));
+            Game.RunUntil(() => MainSoundManager.Instance_.PlayVoiceCount() == 0, 5);
+            Assert.Null(CriAtom.GetCueSheet(sheet));
+        }
+
         /// <summary>A girl's detail names her rarity from the served master (GirlsCharacterName.SetGirlName).</summary>
         [Fact]
         public void AGirlsRarityIsNamed()
