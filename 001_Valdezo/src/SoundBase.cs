@@ -303,9 +303,7 @@ public class SoundBase : MonoBehaviour
 
         long time = 0;
 
-        // This checks the counter with the bare sheet name, while Play counts sheets under their
-        // full path.
-        if (CuePlayCounter.ContainsKey(cue_sheet) == false)
+        if (CuePlayCounter.ContainsKey(path + cue_sheet) == false)
         {
             CriAtom.AddCueSheet(path + cue_sheet, path + cue_sheet + ".acb", "");
         }

@@ -137,6 +137,16 @@ namespace Valdezo.Tests
             Assert.Null(CriAtom.GetCueSheet(sheet));
         }
 
+        /// <summary>The length of a girl's line asked while it plays (the voice library's play button) leaves its cue sheet loaded.</summary>
+        [Fact]
+        public void TheLengthOfAGirlsLineAskedWhileItPlaysLeavesItsCueSheetLoaded()
+        {
+            string sheet = voiceSheet();
+            Assert.NotEqual(0, MainSoundManager.Instance_.PlayVoice("vg_2_4_1"));
+            Assert.Equal(1500, MainSoundManager.Instance_.GetPlayTime_Voice("vg_2_4_1"));
+            Assert.NotNull(CriAtom.GetCueSheet(sheet));
+        }
+
         /// <summary>A girl's detail names her rarity from the served master (GirlsCharacterName.SetGirlName).</summary>
         [Fact]
         public void AGirlsRarityIsNamed()
