@@ -58,6 +58,30 @@ namespace Valdezo.Tests
             Assert.NotEmpty(DataManager.MasterData.MasterMusic);
         }
 
+        /// <summary>
+        /// The first download of a player past the tutorial on a device holding no list (as after the cache is cleared): the server's
+        /// hashes stay as its lists gave them while the device's own list starts empty, so the next download fetches none of the
+        /// charts and scripts it fetched again.
+        /// </summary>
+        [Fact]
+        public void AFirstDownloadKeepsTheServersHashesSoTheNextFetchesNoneOfItsFilesAgain()
+        {
+            Device.NewPlayer();
+            DataManager.UserPreference.TutorialClearFlag = true;
+            bool done = false;
+            Singleton<AssetDownloadManager>.Instance.Download(() => done = true, DownloadShow.Full, DownloadType.All, false, null, "3");
+            Game.RunUntil(() => DataManager.DownloadList.MasterDataHash.Count > 0);   // the device's own list made
+            Assert.DoesNotContain(DataManager.MasterDataHash, m => m.Hash == string.Empty);
+            Game.RunUntil(() => done);
+            string[] files = Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories)
+                .Where(f => f.Contains("/snd/") || f.Contains("/str/")).ToArray();
+            Assert.Contains(files, f => f.Contains("/snd/"));
+            var written = files.Select(File.GetLastWriteTimeUtc).ToArray();
+
+            download("1");
+            Assert.Equal(written, files.Select(File.GetLastWriteTimeUtc).ToArray());
+        }
+
         [Fact]
         public void ClearingTheCacheAsksTheNextStartForTheFirstDownloadAgain()
         {

@@ -471,7 +471,7 @@ namespace Valdezo.Network.AssetDownLoad
 			// the server hash.
 			if (DataManager.DownloadList.MasterDataHash != null && DataManager.DownloadList.MasterDataHash.Count == 0)
 			{
-				var masterDatas = new List<MasterDataHash>(DataManager.MasterDataHash);
+				var masterDatas = DataManager.MasterDataHash.ConvertAll(x => x.copy());
 				foreach (var masterData in masterDatas)
 				{
 					masterData.Hash = string.Empty;
@@ -481,7 +481,7 @@ namespace Valdezo.Network.AssetDownLoad
 
 			if (DataManager.DownloadList.MusicData != null && DataManager.DownloadList.MusicData.ScoreList.Count == 0)
 			{
-				var musicDatas = new DownloadData(DataManager.MusicData);
+				var musicDatas = new ObjectPacker().Unpack<DownloadData>(new ObjectPacker().Pack(DataManager.MusicData));
 				var scoreList = musicDatas.ScoreList;
 				foreach (var score in scoreList)
 				{
@@ -492,7 +492,7 @@ namespace Valdezo.Network.AssetDownLoad
 
 			if (DataManager.DownloadList.StoryData != null && DataManager.DownloadList.StoryData.ScriptList.Count == 0)
 			{
-				var storyDatas = new DownloadData(DataManager.StoryData);
+				var storyDatas = new ObjectPacker().Unpack<DownloadData>(new ObjectPacker().Pack(DataManager.StoryData));
 				var storyList = storyDatas.ScriptList;
 				foreach (var story in storyList)
 				{
