@@ -125,9 +125,9 @@ namespace Valdezo.Scene.Theater {
     }
 
     // 学年とクラブラベル文言設定
-    void SetGradeAndClubLabelText(string gradeText, string catchCopyShort) {
+    void SetGradeAndClubLabelText(string gradeText, string clubText) {
       // The localized format gets the grade as {0} and the club as {1}.
-      string text = string.Format(Localization.Get(LOCALIZE_KEY_GRADE_AND_CLUB_FORMAT), gradeText, catchCopyShort);
+      string text = string.Format(Localization.Get(LOCALIZE_KEY_GRADE_AND_CLUB_FORMAT), gradeText, clubText);
       gradeAndClubLabel.text = text;
     }
 
