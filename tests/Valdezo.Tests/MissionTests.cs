@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Valdezo.Character;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Scene.Mission;
@@ -66,6 +67,23 @@ namespace Valdezo.Tests
             Game.RunUntil(() => popup.State_ == DialogState.Show, 5);
             Assert.False(counter.gameObject.activeInHierarchy);
             UnityEngine.Object.Destroy(root);
+        }
+
+        /// <summary>The mission screen's girl first shows with her eyes open, once its renderer is up: the face layer drawn, not the blink.</summary>
+        [Fact]
+        public void TheMissionGirlFirstShowsWithHerEyesOpen()
+        {
+            try {
+                var render = Screen.Dialog<MissionCharacterRender>();
+                var face = (UITexture)ValdezoPlayer.GameTypes.GetValue(render, "faceImg");
+                ((UITexture)ValdezoPlayer.GameTypes.GetValue(render, "mainImg")).mainTexture = face.mainTexture = new Texture2D(1, 1);
+                face.alpha = 0.5f;
+                Screen.Dialog<MissionGirlImage>();
+                Game.RunUntil(() => face.alpha != 0.5f, 2);
+                Assert.Equal(1f, face.alpha);
+            } finally {
+                Screen.Clear();
+            }
         }
 
         [Theory]

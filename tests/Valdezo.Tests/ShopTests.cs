@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using Valdezo.Character;
 using Valdezo.Data;
 using Valdezo.Dialog;
 using Valdezo.Dialog.Gacha;
@@ -147,6 +148,19 @@ namespace Valdezo.Tests
             Game.Call(done => ApiManager.Instance.PurchaseGetstone(done));
 
             Assert.Equal(stones - DataManager.ResponseShopList.LpFullRecoveryStone, DataManager.PlayerData.StoneInfo.StoneCount);
+        }
+
+        /// <summary>The shop's girl first shows with her eyes open, once its renderer is up: the face layer drawn, not the blink.</summary>
+        [Fact]
+        public void TheShopsGirlFirstShowsWithHerEyesOpen()
+        {
+            var render = Screen.Dialog<ShopCharacterRender>();
+            var face = (UITexture)ValdezoPlayer.GameTypes.GetValue(render, "faceImg");
+            ((UITexture)ValdezoPlayer.GameTypes.GetValue(render, "mainImg")).mainTexture = face.mainTexture = new Texture2D(1, 1);
+            face.alpha = 0.5f;
+            Screen.Dialog<ShopGirlImage>();
+            Game.RunUntil(() => face.alpha != 0.5f, 2);
+            Assert.Equal(1f, face.alpha);
         }
     }
 }

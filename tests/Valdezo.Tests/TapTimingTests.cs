@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Valdezo.Character;
 using Valdezo.Data;
 using Valdezo.Scene;
 using Valdezo.Scene.HomeDialog.Settings;
@@ -58,6 +59,23 @@ namespace Valdezo.Tests
             var slider = (SettingsTopDisplay.SliderSettingClass)GameTypes.GetValue(settings.GetComponentInChildren<SettingsTopDisplay>(true), "tapTimigSlider_");
             Assert.Equal("-3", slider.percentNumLabel_.text);
             Object.Destroy(settings);
+        }
+
+        /// <summary>The tap timing setting's girl first shows with her eyes open, once its renderer is up: the face layer drawn, not the blink.</summary>
+        [Fact]
+        public void TheTapTimingSettingsGirlFirstShowsWithHerEyesOpen()
+        {
+            try {
+                var render = Screen.Dialog<TapTimigSettingCharacterRender>();
+                var face = (UITexture)GameTypes.GetValue(render, "faceImg");
+                ((UITexture)GameTypes.GetValue(render, "mainImg")).mainTexture = face.mainTexture = new Texture2D(1, 1);
+                face.alpha = 0.5f;
+                Screen.Dialog<TapTimingSettingGirlImage>();
+                Game.RunUntil(() => face.alpha != 0.5f, 2);
+                Assert.Equal(1f, face.alpha);
+            } finally {
+                Screen.Clear();
+            }
         }
 
         /// <summary>

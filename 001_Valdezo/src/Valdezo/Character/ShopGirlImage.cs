@@ -67,12 +67,12 @@ namespace Valdezo.Character
 
 		public void RequestBlinkEnable()
 		{
-			RequestBlink (false);
+			RequestBlink (true);
 		}
 		
 		public void RequestBlinkDisable()
 		{
-			RequestBlink (true);
+			RequestBlink (false);
 		}
 		
 		private void RequestBlink(bool enable)
