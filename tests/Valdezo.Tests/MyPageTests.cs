@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Valdezo.Card;
 using Valdezo.Common.My2dCardView;
+using Valdezo.Common.StaticScripts;
 using Valdezo.Data;
 using Valdezo.Scene.CommonUI;
 using Valdezo.Scene.Home.Girls;
@@ -81,6 +82,24 @@ namespace Valdezo.Tests
             }
             Assert.Same(first, ValdezoPlayer.GameTypes.GetValue(container, "nowData"));
             Assert.True(ValdezoPlayer.Taps.Tap("TouchButton", ValdezoPlayer.Taps.Targets()));
+        }
+
+        /// <summary>A portrait hidden while its image loads (at a slide's end, or as the view is left) stays hidden when the image comes.</summary>
+        [Fact]
+        public void APortraitHiddenWhileItsImageLoadsStaysHidden()
+        {
+            Screen.SignInWithMasterData();
+            DataManager.UserPreference.LastSelectedDeckIndex = 0;
+            var view = Screen.Dialog<My2dCardViewObj>();
+            var panel = (My2dCardSlidePanel)ValdezoPlayer.GameTypes.GetValue(view, "slidePanel_");
+            var container = Assert.Single(panel.GetComponentsInChildren<My2dCardSlidePanelContainer>(true));
+            var card = (Girls2dCardImage)ValdezoPlayer.GameTypes.GetValue(container, "girls2dCard");
+            view.StartCoroutine(view.SetUpTask(view));
+            Game.RunUntil(() => (bool)ValdezoPlayer.GameTypes.GetValue(panel, "isSetUped"), 10);
+            Assert.Equal(0f, card.Alpha);   // still loading
+            container.SetTextureVisible(false);
+            Game.RunUntil(() => card.Alpha == 1f, 10);   // loaded
+            Assert.False(((CharacterSimpleTexture)ValdezoPlayer.GameTypes.GetValue(card, "characterSimpleTexture")).CachedMeshRenderer.enabled);
         }
 
         /// <summary>Home left before its banners were set up (as in the first steps) puts its banner panel back on the first.</summary>

@@ -99,13 +99,13 @@ namespace Valdezo.Common.My2dCardView
             girls2dCard.Alpha = 0;
             girls2dCard.SetCharacterTextureVisible(false);
             // The card id turns into the loader key, and "_0" and "_1" are added to it. When the
-            // main image is ready, blinking starts and the portrait is shown.
+            // main image is ready, blinking starts and the portrait is shown if it is still asked to be.
             loader.StartLoad(string.Empty + data.cardInfo.CardId, new System.Action(() =>
            {
-                SetTextureVisible(true);
+                SetTextureVisible(isTextureVisible);
                 girls2dCard.BlinkStart(loader);
                 girls2dCard.Alpha = 1;
-                girls2dCard.SetCharacterTextureVisible(true);
+                girls2dCard.SetCharacterTextureVisible(isTextureVisible);
            }));
 
             // nowData is set before the load finishes, so a touch during loading passes along the
