@@ -13,6 +13,7 @@ using Valdezo.Scene.InGame;
 using Valdezo.Scene.MusicSelect;
 using Valdezo.Scene.PrepareInGame.ScrollView;
 using Valdezo.Scene.PrepareInGame.SelectGuestDisplay;
+using Valdezo.Scene.PrepareInGame.SelectUnitDisplay;
 using Valdezo.Scene.ResultInGameScene;
 using Valdezo.Utility;
 using Xunit;
@@ -515,6 +516,22 @@ namespace Valdezo.Tests
                 Assert.Same(guests[1], tapped.StageGuestInfo_);
             } finally {
                 Object.DestroyImmediate(root);
+                Screen.Clear();
+            }
+        }
+
+        /// <summary>The unit select's panel given its units before its Start keeps the place its layout gives it (off the screen) as the place it slides back to.</summary>
+        [Fact]
+        public void TheUnitPanelGivenItsUnitsBeforeItStartsKeepsItsLayoutPlace()
+        {
+            PlayerHelpers.SignIn();
+            try {
+                var panel = Screen.Dialog<SlidePanelSelectUnit>();
+                panel.CachedPanel_.cachedTransform.localPosition = new Vector3(1200f, 0f, 0f);
+                panel.CreateData(DataManager.PlayerData.DeckList.Select(d => d.DeckInfo).ToList(), null, null);
+                EngineHost.Step(1f / 30);
+                Assert.Equal(1200f, panel.InitPositionX_);
+            } finally {
                 Screen.Clear();
             }
         }

@@ -135,9 +135,6 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
 		/// </summary>
 		public void CreateData(List<DeckInfo> deckList, Action<SlidePanelContainerSelectUnit> slideComplete, Action<PlayerCardInfo> cardTap)
 		{
-			// デッキ情報セット前に座標のリセットを行う.
-			this.CachedPanel_.cachedTransform.localPosition = new Vector3(this.InitPositionX_, this.CachedPanel_.cachedTransform.localPosition.y, this.CachedPanel_.cachedTransform.localPosition.z);
-
 			this.cardTapAction_ = cardTap;
 			this.slideCompleteAction_ = slideComplete;
 			if (!isStartComplete)
@@ -145,6 +142,9 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
 				this.tmpCacheDeckList_ = deckList;
 				return;
 			}
+
+			// デッキ情報セット前に座標のリセットを行う.
+			this.CachedPanel_.cachedTransform.localPosition = new Vector3(this.InitPositionX_, this.CachedPanel_.cachedTransform.localPosition.y, this.CachedPanel_.cachedTransform.localPosition.z);
 			
 			// Deck index i becomes point (i, 0), so the first deck is at (0, 0), the fallback
 			// point.
@@ -217,14 +217,14 @@ namespace Valdezo.Scene.PrepareInGame.SelectUnitDisplay
 
 			this.isStartComplete = true;
 			
+			// 初期位置を保存しておく.
+			this.InitPositionX_ = this.CachedPanel_.cachedTransform.localPosition.x;
+
 			// Runs the CreateData call that was deferred because it came before Start.
 			if (this.tmpCacheDeckList_ != null)
 			{
 				CreateData(this.tmpCacheDeckList_, this.slideCompleteAction_, this.cardTapAction_);
 			}
-
-			// 初期位置を保存しておく.
-			this.InitPositionX_ = this.CachedPanel_.cachedTransform.localPosition.x;
 		}
 
 		protected override void SetUpRow(SlidePanelContainerSelectUnit row, SelectUnitSlideData data)
