@@ -77,6 +77,29 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>A ranking rewards' row as the list reuses it: an item reward's row shows the item's name and count, and the same row then set up as a rank band's hides them.</summary>
+        [Fact]
+        public void ARankRowReusedFromAnItemRewardsRowHidesTheItemsLabel()
+        {
+            Screen.NewPlayer();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            Game.Call(done => ApiManager.Instance.EventrankingGetrewardrankingall(new RequestEventrankingGetrewardrankingall { EventId = DataManager.PlayerData.EventInfo.EventId }, done));
+            var item = new MasterItem { Item_id = 1, Name = "Candy" };
+            DataManager.MasterData.MasterItem.Add(item);
+            try {
+                var row = Screen.Dialog<RewardEventRankingParts>();
+                var label = Screen.Part<UILabel>(row, "ItemLabel");
+                row.Setup(new ValdezoEventRewardRanking { RankHigh = 1, RankLower = 1, RewardType = (int)GiftItemType.Item, RewardId = 1, RewardCount = 3 }, true);
+                Assert.Equal("Candy x3", label.text);
+                Assert.True(label.gameObject.activeSelf);
+                row.Setup(new ValdezoEventRewardRanking { RankHigh = 2, RankLower = 10 }, false);
+                Assert.False(label.gameObject.activeSelf);
+            } finally {
+                DataManager.MasterData.MasterItem.Remove(item);
+                Screen.Clear();
+            }
+        }
+
         /// <summary>The event's story as its list's row starts it: its script, downloaded with the story files at the tutorial's end, plays its lines in the theater's message plate, each read with the plate's next button, to its end.</summary>
         [Fact]
         public void TheEventStoryPlaysItsLinesToItsEnd()

@@ -101,6 +101,7 @@ namespace Valdezo
                     else
                     {
                         itemImage_.cachedGameObject.SetActive(false);
+                        itemLabel.cachedGameObject.SetActive(false);
                         rankNum_.SetActive(true);
 
                         // RankHigh is passed as min and RankLower as max, filling the range

@@ -152,6 +152,7 @@ namespace Valdezo.Scene.EventGhostScene {
 				SetPrizeCount(reward.RewardType, reward.RewardCount, reward.RewardId);
 			} else {
 				itemImage_.cachedGameObject.SetActive(false);
+				itemLabel.cachedGameObject.SetActive(false);
 				rankNum_.SetActive(true);
 				SetRankNum(reward.RankHigh, reward.RankLower);
 				SetEventPoint(reward);

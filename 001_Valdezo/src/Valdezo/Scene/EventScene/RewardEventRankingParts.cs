@@ -49,6 +49,7 @@ namespace Valdezo.Scene.EventScene
 			else
 			{
 				((UnityEngine.Component)image1).gameObject.SetActive(false);
+				itemLabel.gameObject.SetActive(false);
 				rankNum_.SetActive(true);
 				// RankHigh is passed as the first number and RankLower as the second, so the label
 				// reads "RankHigh～RankLower位".
