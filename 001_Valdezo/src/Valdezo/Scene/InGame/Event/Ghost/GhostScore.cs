@@ -85,7 +85,7 @@ namespace Valdezo.Scene.InGame.Event.Ghost
 		{
 			// Whichever gauge is drawn second appears in front, so the higher score is drawn over
 			// the other one.
-			if(sortOrder_ == SortOrder.Player)
+			if(sortOrder_ == SortOrder.Ghost)
 			{
 				base.LateUpdate() ;
 				DrawCallGhostGauge();
