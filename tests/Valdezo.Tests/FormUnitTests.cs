@@ -80,7 +80,9 @@ namespace Valdezo.Tests
         public void ASlotOfTheSecondUnitTakesTheGirlTappedInTheList()
         {
             Screen.SignInWithMasterData();
-            ScreenHelpers.SettledGameManager();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var transition = ScreenHelpers.RunningTransition(game);
             ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
             var root = GameObject.Find("FormUnitScene_UI Root");
             try {
@@ -91,7 +93,7 @@ namespace Valdezo.Tests
                 EngineHost.Step(1f / 30);   // their Start
                 top.StartCoroutine(top.OnActivateStart());
                 Assert.True(ValdezoPlayer.Taps.Tap("RightArrowButton", ValdezoPlayer.Taps.Targets()));
-                // the slides to the girl list and back throw, as the test's game manager rests at its boot
+                // the slides to the girl list and back throw where the test's game manager rests at its boot; begun from a display an earlier test left, they are dropped at its end
                 Assert.True(ValdezoPlayer.Taps.Tap("ContainerList/LeaderGirlIcon", ValdezoPlayer.Taps.Targets()));
                 list.StartCoroutine(list.OnActivateStart());
                 Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#1", ValdezoPlayer.Taps.Targets()));
@@ -101,6 +103,7 @@ namespace Valdezo.Tests
                 Assert.Contains(DataManager.PlayerData.CardList, c => c.CardInfo.PlayerCardId == unit.GetTargetGirlId());
             } finally {
                 Object.DestroyImmediate(root);
+                ScreenHelpers.DropTransitionBegunSince(game, transition, resting);
             }
         }
 
@@ -112,7 +115,9 @@ namespace Valdezo.Tests
         public void AHeadPickedInTheCostumeChangeIsStoredWithTheUnit()
         {
             Screen.SignInWithMasterData();
-            ScreenHelpers.SettledGameManager();
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var transition = ScreenHelpers.RunningTransition(game);
             ValdezoPlayer.SceneBuilder.Build("FormUnitScene");
             var root = GameObject.Find("FormUnitScene_UI Root");
             try {
@@ -124,7 +129,7 @@ namespace Valdezo.Tests
                 top.StartCoroutine(top.OnActivateStart());
                 top.StartCoroutine(top.OnActivateComplete());
                 Assert.True(ValdezoPlayer.Taps.Tap("RightArrowButton", ValdezoPlayer.Taps.Targets()));
-                // the slides to the costume change and back throw, as the test's game manager rests at its boot
+                // the slides to the costume change and back throw where the test's game manager rests at its boot; begun from a display an earlier test left, they are dropped at its end
                 Assert.True(ValdezoPlayer.Taps.Tap("ContainerList/CostumeHeadIcon", ValdezoPlayer.Taps.Targets()));
                 change.StartCoroutine(change.OnActivateStart());
                 Assert.True(ValdezoPlayer.Taps.Tap("CellPrefab(Clone)#1", ValdezoPlayer.Taps.Targets()));
@@ -140,6 +145,7 @@ namespace Valdezo.Tests
                 Assert.Equal(head, DataManager.PlayerData.DeckList[1].DeckInfo.HeadPlayerCostumeId);
             } finally {
                 Object.DestroyImmediate(root);
+                ScreenHelpers.DropTransitionBegunSince(game, transition, resting);
             }
         }
 

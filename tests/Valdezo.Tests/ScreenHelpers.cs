@@ -18,6 +18,27 @@ namespace Valdezo.Tests
             return game;
         }
 
+        /// <summary>The transition the game manager runs now, if any (to tell one a test's taps begin from one left before).</summary>
+        public static object RunningTransition(GameManager game)
+        {
+            return typeof(GameManager).GetField("runTransCoroutine_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game);
+        }
+
+        /// <summary>
+        /// Drops a transition that a test's taps began into a scene the test then destroys: it would wait on that scene for ever and
+        /// the game manager refuse every later test's transition. Its coroutine stops, the modal it raised goes, the display is given back.
+        /// </summary>
+        public static void DropTransitionBegunSince(GameManager game, object before, GameManager.Displays resting)
+        {
+            var transition = RunningTransition(game) as System.Collections.IEnumerator;
+            if (transition == null || transition == before) return;
+            game.StopCoroutine(transition);
+            typeof(GameManager).GetField("runTransCoroutine_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, null);
+            typeof(GameManager).GetProperty("IsTransition_").SetValue(game, false);
+            Valdezo.Scene.CommonUI.CommonUIManager.Instance_.Modal_.Deactivate();
+            SetCurrentDisplay(game, resting);
+        }
+
         /// <summary>Stands the game manager on that display (its setter is private), as a fade that ended there leaves it.</summary>
         public static void SetCurrentDisplay(GameManager game, GameManager.Displays display)
         {

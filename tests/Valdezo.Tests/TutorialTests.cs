@@ -78,10 +78,17 @@ namespace Valdezo.Tests
             DataManager.UserPreference.TutorialState = Step.TutorialAfterDownload;
             Game.Call(done => Singleton<AssetDownloadManager>.Instance.Download(done, DownloadShow.Full, DownloadType.All, false, null, "2"));
             Device.Scene();
+            var game = GameManager.Instance_;
+            var resting = game.CurrentDisplay_;
+            var transition = ScreenHelpers.RunningTransition(game);
             var root = new GameObject("TheaterScene_UI Root");
             var tutorial = (GameObject)Object.Instantiate(Resources.Load("Prefab/tutorial/tutorialObject"));
             tutorial.name = "tutorialObject";
             tutorial.transform.SetParent(root.transform, false);
+            // a theater display an earlier test's scene left would be the one the script's set-up finds by its name
+            for (var left = GameObject.Find("TheaterMainDisplay"); left != null; left = GameObject.Find("TheaterMainDisplay")) {
+                Object.DestroyImmediate(left);
+            }
             var go = new GameObject("TheaterMainDisplay");
             go.transform.SetParent(root.transform, false);
             var theater = (TheaterMainDisplay)Wiring.AddWired(go, typeof(TheaterMainDisplay), new List<Component>());
@@ -100,7 +107,9 @@ namespace Valdezo.Tests
                 Assert.Equal(Step.CenterGirlChoise, UserPreferenceUtility.Load().TutorialState);
             }
             finally {
-                Object.Destroy(root);
+                // gone at once, with the display's wait for the script's end, and the fade that wait began (the test's scene is gone)
+                Object.DestroyImmediate(root);
+                ScreenHelpers.DropTransitionBegunSince(game, transition, resting);
                 Device.LeaveScene();
             }
         }
