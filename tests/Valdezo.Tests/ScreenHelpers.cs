@@ -21,7 +21,7 @@ namespace Valdezo.Tests
         /// <summary>The transition the game manager runs now, if any (to tell one a test's taps begin from one left before).</summary>
         public static object RunningTransition(GameManager game)
         {
-            return typeof(GameManager).GetField("runTransCoroutine_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game);
+            return ValdezoPlayer.GameTypes.GetValue(game, "runTransCoroutine_");
         }
 
         /// <summary>
@@ -33,8 +33,8 @@ namespace Valdezo.Tests
             var transition = RunningTransition(game) as System.Collections.IEnumerator;
             if (transition == null || transition == before) return;
             game.StopCoroutine(transition);
-            typeof(GameManager).GetField("runTransCoroutine_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, null);
-            typeof(GameManager).GetProperty("IsTransition_").SetValue(game, false);
+            ValdezoPlayer.GameTypes.SetValue(game, "runTransCoroutine_", null);
+            ValdezoPlayer.GameTypes.SetValue(game, "IsTransition_", false);
             Valdezo.Scene.CommonUI.CommonUIManager.Instance_.Modal_.Deactivate();
             SetCurrentDisplay(game, resting);
         }
