@@ -559,5 +559,49 @@ namespace Valdezo.Tests
                 Screen.Clear();
             }
         }
+
+        /// <summary>
+        /// A step dance (intro 10 s, loop 8 s) whose fourth loop began at 34 s, resumed at 30 s: the loop count, one ahead, steps back to
+        /// the third loop, 4 s into it.
+        /// </summary>
+        [Fact]
+        public void AStepDanceResumedBeforeItsLastLoopStartGoesBackIntoTheLoopBefore()
+        {
+            var dance = new GameObject("Dance").AddComponent<Valdezo.Scene.DanceScene.StageObject.DanceStageObject>();
+            try {
+                dance.isStepCharacterAnimation_ = true;
+                dance.stepStartLength_ = 10f;
+                dance.stepLoopLength_ = 8f;
+                dance.currentLoopCount_ = 3;
+                dance.timeProgress_ = 30f;
+                dance.ExecuteResumeAnimation(30f);
+                dance.ExecuteAnimatorParameterUpdate(0f);
+                Assert.Equal(2, dance.currentLoopCount_);
+                Assert.Equal(4f, dance.stepTimeProgress_);
+            } finally {
+                Object.DestroyImmediate(dance.gameObject);
+            }
+        }
+
+        /// <summary>
+        /// A dance's saved states in a wrapped ring (the oldest, at 10 s and 20 s, at the buffer's end; 30 s and 40 s from its start): a
+        /// resume at 25 s takes the state begun at 20 s, the last one begun before it.
+        /// </summary>
+        [Fact]
+        public void AResumeInAWrappedRingOfSavedStatesTakesTheStateBegunLastBeforeIt()
+        {
+            var dance = new GameObject("Dance").AddComponent<Valdezo.Scene.DanceScene.StageObject.DanceStageObject>();
+            try {
+                var states = new System.Collections.Generic.List<Valdezo.Scene.DanceScene.StageObject.DanceStageObject.StateInfoStruct>();
+                foreach (var start in new[] { 30f, 40f, 10f, 20f })
+                    states.Add(new Valdezo.Scene.DanceScene.StageObject.DanceStageObject.StateInfoStruct { startTime_ = start });
+                dance.stateInfoListList_.Add(states);
+                ((System.Collections.Generic.List<int>)ValdezoPlayer.GameTypes.GetValue(dance, "startIndexList_")).Add(2);
+                ((System.Collections.Generic.List<int>)ValdezoPlayer.GameTypes.GetValue(dance, "endIndexList_")).Add(1);
+                Assert.Equal(20f, dance.GetAnimatorStateInfo(25f, 0).startTime_);
+            } finally {
+                Object.DestroyImmediate(dance.gameObject);
+            }
+        }
     }
 }

@@ -380,7 +380,7 @@ namespace Valdezo.Scene.DanceScene.StageObject
 
                     loopCount = currentLoopCount_ > 0 ? currentLoopCount_ : 0;
 
-                    stepTimeProgress_ -= loopCount * stepLoopLength_;
+                    stepTimeProgress_ = timeProgress_ - stepStartLength_ - loopCount * stepLoopLength_;
                 }
             }
         }
@@ -523,7 +523,7 @@ namespace Valdezo.Scene.DanceScene.StageObject
                     {
                         return zeroToEndArrayIndex > 0
                             ? stateInfoListList_[layerIndex][zeroToEndArrayIndex - 1]
-                            : stateInfoListList_[layerIndex][0];
+                            : stateInfoListList_[layerIndex][endIndex];
                     }
                 }
 
