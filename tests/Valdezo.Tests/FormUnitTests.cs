@@ -71,6 +71,22 @@ namespace Valdezo.Tests
             unit.SetTargetGirlId(cards[1]);
             Assert.Equal(string.Empty, unit.GetTargetGirlId());
         }
+
+        /// <summary>A girl and a costume put in the working copy leave the player's unit as it was until the unit is sent.</summary>
+        [Fact]
+        public void EditsInTheWorkingCopyLeaveThePlayersUnitUntilSent()
+        {
+            var cards = signInWithUnit();
+            var held = DataManager.PlayerData.DeckList.First().DeckInfo;
+            var head = held.HeadPlayerCostumeId;
+            var unit = FormUnitScene.tempDeckData;
+            unit.TargetGirlIndex_ = 1;
+            unit.SetTargetGirlId(cards[1]);
+            unit.SetTargetHeadCostumeId(DataManager.PlayerData.CostumeList[0].CostumeInfo.PlayerCostumeId);
+
+            Assert.Equal(new[] { cards[0], "", "", "", "" }, held.PlayerCardIdList);
+            Assert.Equal(head, held.HeadPlayerCostumeId);
+        }
     
         /// <summary>
         /// The unit screen as its scene gives it: the first unit's seven girls on the board, the arrow to the new

@@ -51,7 +51,7 @@ namespace Valdezo.Scene.FormUnit
 		public void SetUp()
 		{
 			// まるまるコピー
-			temporaryDeckList = new List<PlayerDeckInfo>(DataManager.PlayerData.DeckList);
+			temporaryDeckList = DataManager.PlayerData.DeckList.ConvertAll(CopyDeck);
 
 			targetDeckIndex = 0;
 
@@ -161,13 +161,13 @@ namespace Valdezo.Scene.FormUnit
 		}
 
 		/// <summary>
-		/// Replaces the slot's object itself, unlike the RequestDeckUpdate overload, which writes
-		/// into the existing one.
+		/// Replaces the slot's object with a copy of the given one, unlike the RequestDeckUpdate
+		/// overload, which writes into the existing one.
 		/// </summary>
 		public void SetTargetDeckData(PlayerDeckInfo info)
 		{
 			if (temporaryDeckList != null) {
-				temporaryDeckList [targetDeckIndex] = info;
+				temporaryDeckList [targetDeckIndex] = CopyDeck (info);
 				// 編集
 				targetEdited = true;
 			}
@@ -240,6 +240,25 @@ namespace Valdezo.Scene.FormUnit
 			}
 		}
 
+
+		/// <summary>
+		/// A copy of the deck with its own card list, so edits here leave player data as it was
+		/// until a request is sent.
+		/// </summary>
+		private static PlayerDeckInfo CopyDeck(PlayerDeckInfo deck)
+		{
+			var info = deck.DeckInfo;
+			var copy = new DeckInfo ();
+			copy.PlayerDeckId = info.PlayerDeckId;
+			copy.DeckIndex = info.DeckIndex;
+			copy.Name = info.Name;
+			copy.PlayerAvatarId = info.PlayerAvatarId;
+			copy.HeadPlayerCostumeId = info.HeadPlayerCostumeId;
+			copy.BodyPlayerCostumeId = info.BodyPlayerCostumeId;
+			copy.FootPlayerCostumeId = info.FootPlayerCostumeId;
+			copy.PlayerCardIdList = new List<string> (info.PlayerCardIdList);
+			return new PlayerDeckInfo { DeckInfo = copy, DeckDetail = deck.DeckDetail };
+		}
 
 		private void DumpTargetDataLog()
 		{
