@@ -358,6 +358,8 @@ namespace Valdezo.Scene.tutorial
             //登録ボーナス演出
             if(parentName_ == "Scene_UIRoot"){
                 if(DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished ){
+                    // go_ holds the finger above; the bonus effect makes its own prefab.
+                    go_ = null;
                     bonusEffect(bonusType.AfterRegistration );
                 }
             
@@ -387,6 +389,8 @@ namespace Valdezo.Scene.tutorial
             //センターガール選択演出(ナレッジ)
             if(parentName_ == "Scene_UIRoot"){
                 if(DataManager.UserPreference.TutorialState < TutorialData.tutorialStatusType.TutorialFinished ){
+                    // go_ holds the bonus effect above; the centre girl's screen makes its own prefab.
+                    go_ = null;
                     centerGirlSelect();
                     centerGirlSelectOpen( centerGirlEventType.Knowledge );
                 }
