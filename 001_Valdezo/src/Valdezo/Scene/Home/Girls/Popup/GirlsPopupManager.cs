@@ -133,8 +133,7 @@ namespace Valdezo.Scene.Home.Girls.Popup
 		{
 			this.OpenDialog<RaritySellConfirmationPopup>(Path.RaritySellConfirmation);
 			var popup = (RaritySellConfirmationPopup)openDialog_;
-			// The cancel action is dropped here as well.
-			popup.Initialize(rarityIconList, girlCount, galCount, decidedAction);
+			popup.Initialize(rarityIconList, girlCount, galCount, decidedAction, canceledAction);
 		}
 		#endregion
 
@@ -144,7 +143,7 @@ namespace Valdezo.Scene.Home.Girls.Popup
 		{
 			this.OpenDialog<SellConfirmationPopup>(Path.SellConfirmation);
 			var popup = (SellConfirmationPopup)openDialog_;
-			popup.Initialize(girlCount, galCount, decidedAction);
+			popup.Initialize(girlCount, galCount, decidedAction, canceledAction);
 		}
 		#endregion
 
