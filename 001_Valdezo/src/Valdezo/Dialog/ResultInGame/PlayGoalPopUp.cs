@@ -357,6 +357,10 @@ namespace Valdezo.Dialog.ResultInGame
             // EventDelegate.Set replaces any handler already on the OK button, so each new
             // confirmation has exactly one OK handler.
             EventDelegate.Set(rewardConfirmationPopUp_.GetComponent<RewardConfirmationPopUp>().okButton_.onClick, OnOKButton);
+            // The goal picked is shown with its reward, read for the closed stage as this pop-up's
+            // targets are; both enums number their categories and ranks alike.
+            rewardConfirmationPopUp_.OpenDialog(null, (NewMusicPlayGoalsPopup.GoalCategory)goalCateGory_,
+                (NewMusicPlayGoalsPopup.RankState)rankState_, goalCount_, null, true);
         }
 
         /// <summary>確認ポップアップを閉じる</summary>
