@@ -473,6 +473,9 @@ namespace Valdezo.Dialog
             // EventDelegate.Set replaces any existing handlers on the OK button instead of adding
             // to them.
             EventDelegate.Set(rewardConfirmationPopUp_.GetComponent<MusicPlayRewardConfirmationPopUp>().okButton_.onClick, OnOKButton);
+            // The goal picked is shown with its reward; both enums number their categories and ranks alike.
+            rewardConfirmationPopUp_.OpenDialog(null, targetMusicSet, targetDifficulty,
+                (NewMusicPlayGoalsPopup.GoalCategory)goalCateGory_, (NewMusicPlayGoalsPopup.RankState)rankState_, goalCount_);
 
             var cmponent = rewardConfirmationPopUp_.GetComponent<Transform>();
             // Moving the popup 2 units toward the camera in z draws it in front of this dialog.
