@@ -139,6 +139,28 @@ namespace Valdezo.Tests
             Assert.Equal(0, panel.currentPoint.x);
         }
 
+        /// <summary>A banner whose link is shorter than a web page's prefix (the open event's, "event") is followed as the others are: the event's top is fetched.</summary>
+        [Fact]
+        public void ABannerWithAShortLinkIsFollowed()
+        {
+            PlayerHelpers.SignIn();
+            Game.Call(done => ApiManager.Instance.EventGetopenevent(done));
+            var game = ScreenHelpers.SettledGameManager();
+            var resting = game.CurrentDisplay_;
+            var transition = ScreenHelpers.RunningTransition(game);
+            var home = Screen.Dialog<MyPageTopDisplay>();
+            EngineHost.Step(1f / 30);
+            var panel = (MyPageBannerSlidePanel)ValdezoPlayer.GameTypes.GetValue(home, "bannerSlidePanel_");
+            panel.GetCenterSlideBoard().linkURL_ = "event";
+            DataManager.ResponseEventGeteventtop = null;
+            try {
+                home.OnBannerClick();
+                Game.RunUntil(() => DataManager.ResponseEventGeteventtop != null, 5);
+            } finally {
+                ScreenHelpers.DropTransitionBegunSince(game, transition, resting);
+            }
+        }
+
         private static string label(string name, string parent)
         {
             return CommonUIManager.Instance_.GetComponentsInChildren<UILabel>(true).Single(l => l.name == name && l.transform.parent.name == parent).text;

@@ -576,7 +576,7 @@ namespace Valdezo.Scene.Home.MyPage
                     StringBuilder s = new StringBuilder(centerBanner.linkURL_);
                     // Only the first 6 characters are searched, so the prefix tag is removed only
                     // when it sits at the start of the link.
-                    s.Replace(TransitionUtility.CommonPrefixTag, string.Empty, 0, 6);
+                    s.Replace(TransitionUtility.CommonPrefixTag, string.Empty, 0, Math.Min(6, s.Length));
                     TransitionUtility util = new TransitionUtility();
                     util.TransitionDisplay(s.ToString());
                 }
