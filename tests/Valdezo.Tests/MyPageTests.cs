@@ -55,6 +55,39 @@ namespace Valdezo.Tests
             Assert.StartsWith("1:", countdown.text);
         }
 
+        /// <summary>
+        /// The lesson-time countdown after a pause counts only the time away, where the device's clock is apart from the game's
+        /// (the server's): an hour ahead, a lesson ending in an hour and a half of the game's time still shows 1:...
+        /// </summary>
+        [Fact]
+        public void TheLessonTimeCountdownAfterAPauseHoldsWhereTheDeviceClockIsApart()
+        {
+            Screen.SignInWithMasterData();
+            int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;   // the game's time, an hour behind the device's
+            string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "lesson_time.tsv");
+            System.IO.File.WriteAllText(file, "Morning lesson\t" + (now - 60) + "\t" + (now + 5400) + "\t1\t2\n");
+            try {
+                Game.Call(done => ApiManager.Instance.HomeGethomeinfo(null, done));
+            } finally {
+                System.IO.File.Delete(file);
+            }
+            int held = DataManager.GameTime;
+            DataManager.GameTime = now;
+            try {
+                var home = Screen.Dialog<MyPageTopDisplay>();
+                var countdown = Screen.Part<UILabel>(home, "LessonTimeLabel");
+                ValdezoPlayer.GameTypes.Call(home, "StartLessonTime");
+                EngineHost.Pause(true);
+                EngineHost.Pause(false);
+                countdown.text = string.Empty;
+                Game.RunUntil(() => countdown.text.Length > 0, 5);
+
+                Assert.StartsWith("1:", countdown.text);
+            } finally {
+                DataManager.GameTime = held;
+            }
+        }
+
         /// <summary>The home's card view shows the unit chosen last: the first (0 as saved) is the server's unit 1.</summary>
         [Fact]
         public void TheCardViewShowsTheCardsOfTheUnitChosenLast()

@@ -751,17 +751,18 @@ namespace Valdezo.Scene.Home.MyPage
             if(pauseStatus){//ゲーム終了時
                 if (!isSuspend)
                 {
-                    suspendTime = DataManager.Instance.GetGameTime();
+                    suspendTime = DateTime.Now;
                 }else{
-                    // On a repeated pause the stored time includes the suspension time gathered so
-                    // far, matching the offset the countdown uses.
-                    suspendTime = DataManager.Instance.GetGameTime().Add(diffSeccond);
+                    // On a repeated pause too the device clock is stored, as the resume measures
+                    // with it; the suspension time gathered so far stays in beforeSuspendDiffSeccond.
+                    suspendTime = DateTime.Now;
                 }
                 isSuspend = true;
                 
             }else if (isSuspend){
-                // The elapsed time is measured with the device clock against a stored game time,
-                // then added to the previous total so repeated pauses accumulate.
+                // The elapsed time is measured with the device clock at both ends, so a device
+                // clock apart from the game time is not counted, then added to the previous total
+                // so repeated pauses accumulate.
                 diffSeccond = DateTime.Now - suspendTime;
                 diffSeccond += beforeSuspendDiffSeccond;
                 beforeSuspendDiffSeccond = diffSeccond;
