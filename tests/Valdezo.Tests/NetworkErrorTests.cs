@@ -109,6 +109,8 @@ namespace Valdezo.Tests
         [InlineData("1.0.0", "1.0.0\r\n", true)]
         [InlineData("1.0.0", "1.0.1", false)]
         [InlineData("1.0.1", "1.0.0", false)]
+        [InlineData("1.0", "1.0.0", true)]
+        [InlineData("1.0.0", "1.0", true)]
         public void AppIsUnderReviewOnlyWhenItsVersionIsTheReviewedOne(string installed, string reviewed, bool underReview)
         {
             string held = DataManager.StatusServer.AA;

@@ -274,12 +274,12 @@ namespace Valdezo.Utility
 		private static bool compairVersion(string[] clientVersion, string[] statusVersion, bool perfectMatching = false)
 		{
 			// 数値型として文字列のバージョンを解析する
-			int[] clientIntVersion = new int[clientVersion.Length];
+			int[] clientIntVersion = new int[Math.Max(clientVersion.Length, 3)];
 			for (int i = 0; i < clientVersion.Length; i++)
 			{
 				int.TryParse(clientVersion[i], out clientIntVersion[i]);
 			}
-			int[] statusIntVersion = new int[statusVersion.Length];
+			int[] statusIntVersion = new int[Math.Max(statusVersion.Length, 3)];
 			for (int i = 0; i < statusVersion.Length; i++)
 			{
 				int.TryParse(statusVersion[i], out statusIntVersion[i]);
