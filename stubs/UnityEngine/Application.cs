@@ -14,6 +14,7 @@ namespace UnityEngine
         public static string temporaryCachePath { get { return EngineHost.Folder("cache"); } }
         public static bool isPlaying { get; set; } = true;
         public static string unityVersion { get; set; } = "5.6.0f3";
+        public static string version { get; set; } = "1.0.0";
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 

@@ -223,7 +223,11 @@ namespace Valdezo.Utility
 
 		private static string getAppVersion()
 		{
-			return GetAppVersion_Android();
+			if (DeviceUtility.IsAndroid())
+			{
+				return GetAppVersion_Android();
+			}
+			return Application.version;
 		}
 
 		public static bool IsUpdateApp()
