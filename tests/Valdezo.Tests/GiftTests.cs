@@ -201,5 +201,40 @@ namespace Valdezo.Tests
             Object.Destroy(root);
             Object.Destroy(row.gameObject);
         }
+
+        /// <summary>
+        /// The receive-all pop-up's list moved to a later row, laid out three gifts a row as a grid of icons would be: its cells
+        /// hold that row's gifts and the rows under it (a row's number is not a gift's index), every cell used.
+        /// </summary>
+        [Fact]
+        public void AListOfThreeARowMovedToALaterRowHoldsThatRowsGifts()
+        {
+            var list = GiftGrid();
+            try {
+                list.SetScrollPositionByIndex(15);
+                Assert.Subset(new HashSet<int>(Held(list)), new HashSet<int>(Enumerable.Range(45, 15)));
+                Assert.Equal(list.CellGroupList_.Sum(g => g.Count), Held(list).Count);
+            } finally {
+                Object.DestroyImmediate(list.gameObject);
+            }
+        }
+
+        /// <summary>The receive-all pop-up's list, three a row, holding 60 gifts (20 rows).</summary>
+        private static ScrollViewGetGiftList GiftGrid()
+        {
+            var go = new GameObject("ScrollViewGetGiftList");
+            go.SetActive(false);
+            var list = (ScrollViewGetGiftList)ValdezoPlayer.Wiring.AddWired(go, typeof(ScrollViewGetGiftList), new List<Component>());
+            list.MaxCellMember = 3;
+            go.SetActive(true);
+            list.PanelActivate(Enumerable.Range(1, 60).Select(i => new GiftStatus(i.ToString(), (int)GiftItemType.Gal, 0, i, System.DateTime.Now, 0, "")).ToList());
+            return list;
+        }
+
+        /// <summary>The indexes of the gifts the list's cells hold.</summary>
+        private static List<int> Held(ScrollViewGetGiftList list)
+        {
+            return list.CellGroupList_.SelectMany(g => g).Select(c => c.Index_).Where(i => i >= 0).ToList();
+        }
     }
 }

@@ -219,8 +219,8 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 
 		/// <summary>
 		/// Clamps the first group so the recycled cells never run past the data, then reassigns
-		/// every cell from that index. In CENTER mode it starts half the spare groups before the
-		/// current one so cells exist on both sides.
+		/// every cell from that group's first item. In CENTER mode it starts half the spare groups
+		/// before the current one so cells exist on both sides.
 		/// </summary>
 		protected virtual void ReloadCell()
 		{
@@ -240,7 +240,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 			}
 						
 			//表示上限を越えないように表示上限に補正をかける
-			int calcMinNoGroup = Mathf.FloorToInt((float)noGroup / MaxCellMember);
+			int calcMinNoGroup = noGroup;
 			int maxGroupIndex = calcMinNoGroup + MaxCellGroup - 1;
 
 			//表示上限を越えないように表示上限に補正をかける
@@ -258,7 +258,7 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 				isDisableDrag = IsAllCellInDisplayRange();
 			}
 
-			int firstCellIndex = noGroup;
+			int firstCellIndex = noGroup * MaxCellMember;
 			//再配置
 			foreach (List<CellType> cellList in CellGroupList_)
 			{
