@@ -219,6 +219,20 @@ namespace Valdezo.Tests
             }
         }
 
+        /// <summary>The same list, which scrolls down, set at its end: it shows its last row, not its top.</summary>
+        [Fact]
+        public void AListSetAtItsEndShowsItsLastRow()
+        {
+            var list = GiftGrid();
+            try {
+                list.SetScrollPositionEnd();
+                Assert.Contains(59, Held(list));
+                Assert.DoesNotContain(0, Held(list));
+            } finally {
+                Object.DestroyImmediate(list.gameObject);
+            }
+        }
+
         /// <summary>The receive-all pop-up's list, three a row, holding 60 gifts (20 rows).</summary>
         private static ScrollViewGetGiftList GiftGrid()
         {

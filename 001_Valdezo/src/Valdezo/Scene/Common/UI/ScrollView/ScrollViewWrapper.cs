@@ -1100,7 +1100,14 @@ namespace Valdezo.Scene.Common.UI.ScrollView
 		{
 			Vector2 setPosition = Vector2.zero;
 
-			setPosition.x = GetCellPosition(dataSortList.Count, false).x - ScrollViewPanel_.width;
+			if (scrollView_.movement == UIScrollView.Movement.Horizontal)
+			{
+				setPosition.x = GetCellPosition(dataSortList.Count, false).x - ScrollViewPanel_.width;
+			}
+			else if (scrollView_.movement == UIScrollView.Movement.Vertical)
+			{
+				setPosition.y = GetCellPosition(dataSortList.Count, false).y + ScrollViewPanel_.height;
+			}
 			scrollAbsoluteByClipPosition(setPosition);
 		}
 
