@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Valdezo.Tests
 {
-    /// <summary>The debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, and it lists the costume table's rows; the debug menu back from a live of the master list shows that list with the song's row marked.</summary>
+    /// <summary>The debug connection selector's delete button forgets the saved player and the device's account; the theater debug's script button picks debug script 1; the model debug loads the second avatar and plays a story motion, its next motion button wraps to the first motion, its screenshot leaves the active render texture as it was, its return with the head's and the body's skills on fills both skill slots, and it lists the costume table's rows; the debug menu back from a live of the master list shows that list with the song's row marked.</summary>
     public class DebugToolTests
     {
         /// <summary>The model debug's scene built for a new player past the tutorial, as the music select that leads to it is, with the tables the title loads.</summary>
@@ -98,6 +98,53 @@ namespace Valdezo.Tests
                 Assert.Equal("StoryMotion_001", ((AnimatorOverrideController)body.runtimeAnimatorController).clips[0].overrideClip.name);
             } finally {
                 Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>The model debug's screenshot button saves the camera's picture and leaves the render texture that was active so, not the temporary one it released.</summary>
+        [Fact]
+        public void TheModelDebugsScreenShotLeavesTheActiveRenderTextureAsItWas()
+        {
+            var root = modelDebug();
+            try {
+                root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
+                Game.RunUntil(() => ValdezoPlayer.Taps.Tap("MotionComboBox/wait", ValdezoPlayer.Taps.Targets()));
+                var active = RenderTexture.active;
+                Assert.True(ValdezoPlayer.Taps.Tap("ScreenShotButton", ValdezoPlayer.Taps.Targets()));
+                Assert.Same(active, RenderTexture.active);
+            } finally {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>With the head's and the body's skill toggles on, the model debug's return puts the head's costume in the live's left skill slot and the body's in the right one.</summary>
+        [Fact]
+        public void TheModelDebugsReturnPutsTheHeadsAndTheBodysSkillCostumesInBothSlots()
+        {
+            var root = modelDebug();
+            var game = GameManager.Instance_;
+            var resting = game.CurrentDisplay_;
+            var transition = ScreenHelpers.RunningTransition(game);
+            try {
+                root.GetComponentInChildren<ModelPreviewDisplay>(true).SetActive(true);
+                var models = root.GetComponentInChildren<ModelParent>(true);
+                Game.RunUntil(() => ValdezoPlayer.Taps.Tap("MotionComboBox/wait", ValdezoPlayer.Taps.Targets()));
+                var head = DataManager.PlayerData.CostumeList.Last(c => c.MasterCostume != null && c.MasterCostume.Position == 1);
+                var body = DataManager.PlayerData.CostumeList.Last(c => c.MasterCostume != null && c.MasterCostume.Position == 2);
+                Assert.True(ValdezoPlayer.Taps.Tap("PlayerCostumeHeadComboBox/" + head.MasterCostume.Name, ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("PlayerCostumeBodyComboBox/" + body.MasterCostume.Name, ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("HeadSkillToggle", ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("BodySkillToggle", ValdezoPlayer.Taps.Targets()));
+                Assert.True(ValdezoPlayer.Taps.Tap("ReturnButton", ValdezoPlayer.Taps.Targets()));
+                // once avatar/setcostume has answered
+                Game.RunUntil(() => (bool)ValdezoPlayer.GameTypes.GetValue(models, "isEndHttp_"));
+                Assert.Equal(head.CostumeInfo.PlayerCostumeId, DataManager.InGamePrepareData.LeftPlayerCostumeId_);
+                Assert.Equal(body.CostumeInfo.PlayerCostumeId, DataManager.InGamePrepareData.RightPlayerCostumeId_);
+            } finally {
+                ModelParent.IsPlayerHeadCostumeUseSkill_ = false;
+                ModelParent.IsPlayerBodyCostumeUseSkill_ = false;
+                Object.DestroyImmediate(root);
+                ScreenHelpers.DropTransitionBegunSince(game, transition, resting);
             }
         }
 

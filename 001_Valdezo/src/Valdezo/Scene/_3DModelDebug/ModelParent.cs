@@ -1492,6 +1492,7 @@ namespace Valdezo.Scene._3DModelDebug
             Rect textureSize = new Rect(0, 0, width, height);
             // ReadPixels reads from the active render texture, so the target must be active before
             // camera.Render.
+            RenderTexture previousRenderTexture = RenderTexture.active;
             RenderTexture.active = temporaryRenderTexture;
             camera.targetTexture = temporaryRenderTexture;
 
@@ -1514,7 +1515,9 @@ namespace Valdezo.Scene._3DModelDebug
 
             //後片付け
             camera.targetTexture = null;
-            // The camera target is cleared before release so it renders to the screen again.
+            // The camera target is cleared and the previous render texture made active again before
+            // release, so the camera renders to the screen again and nothing points to the released one.
+            RenderTexture.active = previousRenderTexture;
             RenderTexture.ReleaseTemporary(temporaryRenderTexture);
         }
 
@@ -1809,14 +1812,14 @@ namespace Valdezo.Scene._3DModelDebug
 
             var isLeftFull = false;
 
-            // The chain is else-if, so at most one skill costume is written, and always to the
-            // left slot.
+            // The first enabled part, in the order head, body, shoe, goes to the left slot and a
+            // later one to the right slot (with all three, the shoe).
             if (IsPlayerHeadCostumeUseSkill_)
             {
                 DataManager.InGamePrepareData.LeftPlayerCostumeId_ = userTuple_.headId_;
                 isLeftFull = true;
             }
-            else if (IsPlayerBodyCostumeUseSkill_)
+            if (IsPlayerBodyCostumeUseSkill_)
             {
                 if (isLeftFull)
                 {
@@ -1828,7 +1831,7 @@ namespace Valdezo.Scene._3DModelDebug
                     isLeftFull = true;
                 }
             }
-            else if (IsPlayerShoeCostumeUseSkill_)
+            if (IsPlayerShoeCostumeUseSkill_)
             {
                 if (isLeftFull)
                 {
