@@ -29,38 +29,11 @@ namespace Valdezo.Tests
 
         /// <summary>
         /// Home's lesson-time countdown (a lesson ending in an hour and a half) goes on after the app is paused and resumed: the engine's
-        /// resume notice at the start, before any pause, counts no time away.
+        /// resume notice at the start, before any pause, counts no time away, and a device clock an hour ahead of the game's (the server's)
+        /// is not counted as time away either.
         /// </summary>
         [Fact]
         public void TheLessonTimeCountdownGoesOnAfterAPause()
-        {
-            Screen.SignInWithMasterData();
-            int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "lesson_time.tsv");
-            System.IO.File.WriteAllText(file, "Morning lesson\t" + (now - 60) + "\t" + (now + 5400) + "\t1\t2\n");
-            try {
-                Game.Call(done => ApiManager.Instance.HomeGethomeinfo(null, done));
-            } finally {
-                System.IO.File.Delete(file);
-            }
-            var home = Screen.Dialog<MyPageTopDisplay>();
-            var countdown = Screen.Part<UILabel>(home, "LessonTimeLabel");
-            EngineHost.Pause(false);   // as the engine tells a script at its start
-            ValdezoPlayer.GameTypes.Call(home, "StartLessonTime");
-            EngineHost.Pause(true);
-            EngineHost.Pause(false);
-            countdown.text = string.Empty;
-            Game.RunUntil(() => countdown.text.Length > 0, 5);
-
-            Assert.StartsWith("1:", countdown.text);
-        }
-
-        /// <summary>
-        /// The lesson-time countdown after a pause counts only the time away, where the device's clock is apart from the game's
-        /// (the server's): an hour ahead, a lesson ending in an hour and a half of the game's time still shows 1:...
-        /// </summary>
-        [Fact]
-        public void TheLessonTimeCountdownAfterAPauseHoldsWhereTheDeviceClockIsApart()
         {
             Screen.SignInWithMasterData();
             int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;   // the game's time, an hour behind the device's
@@ -76,6 +49,7 @@ namespace Valdezo.Tests
             try {
                 var home = Screen.Dialog<MyPageTopDisplay>();
                 var countdown = Screen.Part<UILabel>(home, "LessonTimeLabel");
+                EngineHost.Pause(false);   // as the engine tells a script at its start
                 ValdezoPlayer.GameTypes.Call(home, "StartLessonTime");
                 EngineHost.Pause(true);
                 EngineHost.Pause(false);
